@@ -1,0 +1,34 @@
+namespace WindowsPartitionManager.Controls.FormatterText
+{
+    /// <summary>
+    /// One styled run of text produced by TextFormatter; the flags and link id describe how the
+    /// whole run is shown.
+    /// </summary>
+    public class TextSegment
+    {
+        /// <summary>
+        /// Segment text
+        /// </summary>
+        public string Text { get; set; }
+
+        /// <summary>
+        /// Is text bold?
+        /// </summary>
+        public bool IsBold { get; set; }
+
+        /// <summary>
+        /// Is text highlighted?
+        /// </summary>
+        public bool IsHighlight { get; set; }
+
+        /// <summary>
+        /// Is a link?
+        /// </summary>
+        public bool IsLink { get; set; }
+
+        /// <summary>
+        /// Link id
+        /// </summary>
+        public string LinkId { get; set; }
+    }
+}

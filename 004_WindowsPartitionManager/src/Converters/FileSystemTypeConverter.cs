@@ -1,0 +1,40 @@
+using Newtonsoft.Json;
+using System;
+using System.Globalization;
+using System.Windows;
+using System.Windows.Data;
+using TS.Base.Extensions;
+using WindowsPartitionManager.Cleaner;
+using WindowsPartitionManager.Core;
+using WindowsPartitionManager.Models;
+
+namespace WindowsPartitionManager.Converters
+{
+    public class FileSystemTypeConverter: IMultiValueConverter
+    {
+        public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
+        {
+            // The first binding value must be a FileSystemType, and the result is true only for
+            // exFAT. Any other bound values are ignored.
+            if ((FileSystemType)values[0] == FileSystemType.EXFAT)
+            {
+                return true;
+            }
+            return false;
+        }
+        public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
+        {
+            return null;
+        }
+    }
+    
+    /// <summary>
+    /// Pairs a file system type with its display text, such as an entry in a selection list.
+    /// </summary>
+    public class FileSystemTypeItem
+    {
+        public FileSystemType Key { get; set; }
+
+        public string Value { get; set; }
+    }  
+}

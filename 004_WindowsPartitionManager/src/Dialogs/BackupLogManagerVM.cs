@@ -1,0 +1,81 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+
+namespace WindowsPartitionManager.Dialogs
+{
+    using System.Collections.ObjectModel;
+    using System.Linq;
+    using WindowsPartitionManager.Models;
+    using WindowsPartitionManager.ViewModels;
+
+    /// <summary>
+    /// 备份操作日志管理.
+    /// </summary>
+    public class BackupLogManagerVM : PageVMBase
+    {
+        /// <summary>
+        /// 获取运行鼠标拖入并执行此命令
+        /// </summary>
+        public TS.MvvmLight.Command.DelegateCommand<string> ExcuteDropTargetPathCommand
+        {
+            get;
+        }
+
+        /// <summary>
+        /// 备份操作日志;
+        /// </summary>
+        public ObservableCollection<OperateTypeInfo> BackupLogs { get; set; } = new ObservableCollection<OperateTypeInfo>();
+        /// <summary>
+        /// 备份成功日志;
+        /// </summary>
+        public ObservableCollection<OperateTypeInfo> SuccBackupLogs { get; set; } = new ObservableCollection<OperateTypeInfo>();
+        /// <summary>
+        /// 备份失败日志;
+        /// </summary>
+        public ObservableCollection<OperateTypeInfo> FailBackupLogs { get; set; } = new ObservableCollection<OperateTypeInfo>();
+
+        /// <summary>
+        /// 备份数据;
+        /// </summary>
+        public ObservableCollection<BackupTaskData> BackupTasks { get; set; } = new ObservableCollection<BackupTaskData>();
+        /// <summary>
+        /// 自定义分区快捷按钮备份数据
+        /// </summary>
+        public ObservableCollection<BackupTaskData> CustomBackupTasks { get; set; } = new ObservableCollection<BackupTaskData>();
+
+        /// <summary>
+        /// 当前备份任务;
+        /// </summary>
+        public BackupTaskData BackupTask { get; set; }
+
+        private void ExcuteDropTargetPath(string e)
+        {
+            // The dropped path string is passed straight on with no check for null or empty.
+            App.DriverForm.BackupLog(e);
+        }
+
+        /// <summary>
+        /// 构造函数 .
+        /// </summary>
+        public BackupLogManagerVM() : base()
+        {
+            // BackupTasks is still empty when the constructor runs, so all three log lists start
+            // empty; filling BackupTasks later does not rebuild them.
+            this.ExcuteDropTargetPathCommand = new TS.MvvmLight.Command.DelegateCommand<string>(this.ExcuteDropTargetPath);
+            //载入日志;
+            this.BackupLogs = this.BackupTasks.SelectMany(e => e.OperateDocument).SelectMany(e => e.OperateLogs).OrderBy(e => e.Time).ToObservableCollection();
+            // Only entries of type OpreateSuccess count as successes; every other log type falls
+            // into the failure list, so a new log type is reported as a failure by default.
+            this.SuccBackupLogs = this.BackupLogs.Where(e => e.OperateLogType == OperateLogType.OpreateSuccess).OrderBy(e => e.Time).ToObservableCollection();
+            this.FailBackupLogs = this.BackupLogs.Where(e => e.OperateLogType != OperateLogType.OpreateSuccess).OrderBy(e => e.Time).ToObservableCollection();
+        }
+
+        /// <summary>
+        /// Always answers true, so every document counts as available.
+        /// </summary>
+        private bool IsBackupTaskOperationDocumentAvailable(BackupTaskOperateDocuments e)
+        {
+            return true;
+        }
+    }
+}

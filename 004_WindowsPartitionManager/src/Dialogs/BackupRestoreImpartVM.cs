@@ -1,0 +1,19 @@
+using System;using System.Collections.Generic;using System.Linq;using TS.MvvmLight;using WindowsPartitionManager.CustomControl;using WindowsPartitionManager.Models;using NLog;using WindowsPartitionManager.Helper;using WindowsPartitionManager.CustomControl.RealtimeChart.Implementation;using Microsoft.Win32;using WindowsPartitionManager.ViewModels;using System.ComponentModel;using WindowsPartitionManager.Comparer;using System.Windows.Media;using NLog.Config;using System.Windows;using System.Collections.ObjectModel;using System.Windows.Media.Imaging;using WindowsPartitionManager.Helper.DismHelper.Implementation;using System.Runtime.InteropServices;using System.Diagnostics;using WindowsPartitionManager.Helper.SmartHelper;using WindowsPartitionManager.Pages;using WindowsPartitionManager.Helper.DesktopDuplicationHelper;using WindowsPartitionManager.Pipe;using TSEmbeddedPurchase;using TS.Downloader;using TS.Json;using System.IO;using System.Threading.Tasks;using System.Windows.Threading;using Newtonsoft.Json;using LibcurlNet;using System.Security.Principal;using System.Reflection;using System.Windows.Interop;using System.Collections;using System.Configuration;using System.Windows.Controls;using System.Windows.Input;using System.Timers;using System.Threading;using WindowsPartitionManager.CustomControl.ExplorerTreeView;using WindowsPartitionManager.Dialogs;using System.Security;using System.Data.SQLite;using Microsoft.Win32.SafeHandles;using System.Windows.Media.TextFormatting;using System.Drawing;using System.Windows.Media.Effects;using System.Windows.Media.Animation;using Newtonsoft.Json.Converters;using System.Runtime.Serialization.Formatters.Binary;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using TS.MvvmLight;
+using WindowsPartitionManager.Models;
+using TSEmbeddedPurchase;
+using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.ViewModels;
+using System.Security.Principal;
+using System.ServiceProcess;
+
+namespace WindowsPartitionManager.Dialogs
+{
+    public partial class BackupRestoreImpartVM:BackupPageVMBase
+	{
+	}
+}

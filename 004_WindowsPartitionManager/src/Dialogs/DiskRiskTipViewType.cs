@@ -1,0 +1,15 @@
+namespace WindowsPartitionManager.Dialogs
+{
+	/// <summary>
+	/// Values are implicit from 0, so reordering members changes stored or compared numbers.
+	/// </summary>
+	public enum DiskRiskTipViewType
+	{
+		EmptyDiskToClone,
+		EmptyDiskToMigrate,
+		DiskHealthyTip,
+		DiskHealthyDetail,
+		OverLimitDiskTip,
+		OverLimitDiskDetail
+	}
+}

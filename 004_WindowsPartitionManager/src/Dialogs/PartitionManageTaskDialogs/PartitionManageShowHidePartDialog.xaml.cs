@@ -1,0 +1,215 @@
+using WindowsPartitionManager.Models;
+using WindowsPartitionManager.Models.WindowsDIY;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
+using Common;
+using PartitionManagerChangeLetterData = WindowsPartitionManager.Models.PartitionManagerBaseModel.PartitionManagerChangeLetterData;
+
+namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
+{
+	public partial class PartitionManagerShowHidePartDialog : Window
+	{
+		/// <summary>
+		/// The window takes its size from whichever view model becomes its DataContext, so the size
+		/// is applied on every DataContext change, not only at construction.
+		/// </summary>
+		public PartitionManagerShowHidePartDialog()
+		{
+			this.InitializeComponent();
+			base.DataContextChanged += delegate(object o, DependencyPropertyChangedEventArgs e)
+			{
+				// A null DataContext (when the dialog is cleared) is skipped so the previous size
+				// stays.
+				bool flag = e.NewValue != null;
+				if (flag)
+				{
+					// The "as" cast yields null for any other non-null view model type, and the
+					// next line would then throw NullReferenceException; only a
+					// PartitionManagerShowHidePartVM may be set as DataContext.
+					PartitionManagerShowHidePartVM partitionManagerShowHidePartVM = e.NewValue as PartitionManagerShowHidePartVM;
+					base.Width = partitionManagerShowHidePartVM.WindowSize.Width;
+					base.Height = partitionManagerShowHidePartVM.WindowSize.Height;
+				}
+			};
+		}
+	}
+	public class PartitionManagerShowHidePartVM : PartitionManagerTaskVMBase
+	{
+		private bool isShowPartitionOperate;
+		private DiskInfo sourceDisk;
+		private PartitionInfo sourcePart;
+		private PartitionInfo targetPart;
+
+		/// <summary>
+		/// is_showpart picks the request sent on confirm: true sends EnablePartition, false sends
+		/// DisablePartition.
+		/// </summary>
+		public PartitionManagerShowHidePartVM(DiskInfo source_disk, PartitionInfo source_part, bool is_showpart = true)
+{
+    this.SourceDisk = source_disk;
+    this.SourcePart = source_part;
+    this.IsShowPartitionOperate = is_showpart;
+}
+		/// <summary>
+		/// Sends one request to the disk back end, and the reply message becomes OperateMessage,
+		/// which is what the dialog shows as the result.
+		/// </summary>
+		protected override void OnConfirmViewConfirm()
+		{
+			bool isShowPartitionOperate = this.IsShowPartitionOperate;
+			if (isShowPartitionOperate)
+			{
+				PartitionManagerChangeLetterData changeLetterData;
+
+				BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData> baseLibCommunicationSendInfo = new BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData>();
+				baseLibCommunicationSendInfo.SendData = (changeLetterData = new PartitionManagerChangeLetterData());
+				PartitionInfo sourcePart = this.SourcePart;
+				// With no source partition, Guid.Empty is sent instead of throwing, and the back
+				// end receives a request naming no partition.
+				changeLetterData.PartitionGuid = ((sourcePart != null) ? sourcePart.PartitionGuid : Guid.Empty);
+				
+				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestType.EnablePartition, baseLibCommunicationSendInfo, delegate(BaseLibCommunicationReceiveInfo e)
+				{
+					this.OperateMessage = e.ReceiveMessage;
+				});
+			}
+			else
+			{
+				PartitionManagerChangeLetterData changeLetterData2;
+
+				BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData> baseLibCommunicationSendInfo2 = new BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData>();
+				baseLibCommunicationSendInfo2.SendData = (changeLetterData2 = new PartitionManagerChangeLetterData());
+				PartitionInfo sourcePart2 = this.SourcePart;
+				changeLetterData2.PartitionGuid = ((sourcePart2 != null) ? sourcePart2.PartitionGuid : Guid.Empty);
+				
+// Only the hide request sets IsAllVolumes; the show request leaves it at its default.
+changeLetterData2.IsAllVolumes = true;
+
+				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestType.DisablePartition, baseLibCommunicationSendInfo2, delegate(BaseLibCommunicationReceiveInfo e)
+				{
+					this.OperateMessage = e.ReceiveMessage;
+				});
+			}
+		}
+		/// <summary>
+		/// Unlike confirm, this sends the whole PartitionInfo as the payload, not a
+		/// PartitionManagerChangeLetterData keyed by GUID.
+		/// </summary>
+		protected override void StartExecuteCurrentOperate()
+		{
+			bool isShowPartitionOperate = this.IsShowPartitionOperate;
+if (isShowPartitionOperate)
+    {
+        BaseLibCommunicationSendInfo<PartitionInfo> enableSendInfo = new BaseLibCommunicationSendInfo<PartitionInfo>();
+        enableSendInfo.SendData = this.SourcePart;
+        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestType.EnablePartition, enableSendInfo, delegate (BaseLibCommunicationReceiveInfo e)
+        {
+            OperateMessage = e.ReceiveMessage;
+        });
+    }
+    else
+    {
+        BaseLibCommunicationSendInfo<PartitionInfo> disableSendInfo = new BaseLibCommunicationSendInfo<PartitionInfo>();
+        disableSendInfo.SendData = this.SourcePart;
+        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestType.DisablePartition, disableSendInfo, delegate (BaseLibCommunicationReceiveInfo e)
+        {
+            OperateMessage = e.ReceiveMessage;
+        });
+    }
+		}
+		/// <summary>
+		/// Retry after a failure only refreshes the layout here; nothing is re-sent from this
+		/// override.
+		/// </summary>
+		protected override void OnFailedViewRetry()
+		{
+			this.RefreshWindowLayout();
+		}
+		private void ShowConfirmView()
+		{
+			base.CurrentViewModel = base.ConfirmViewModel;
+		}
+		/// <summary>
+		/// Returns the letters held by other partitions, each in "X:" form, so they can be compared
+		/// with the source partition's letter.
+		/// </summary>
+		private List<string> GetOtherDriveLetters()
+{
+    var devices = PartitionManagerFunctions.GetDiskInfos()
+        .Where(disk => disk.GetGPTClsID() != EFI_FAT32_ID)
+        .SelectMany(disk => disk.BasicPartitions)
+        .Where(part => part.PartitionGuid != SourcePart.PartitionGuid && part.PartitionStatus == 1)
+        .Select(part => part.DriveLetter.Contains(":") 
+            ? part.DriveLetter 
+            : part.DriveLetter + ":");
+
+    return devices.ToList();
+}
+		public bool IsShowPartitionOperate
+{
+    get
+    {
+        return isShowPartitionOperate;
+    }
+    set
+    {
+        // Returning early on an unchanged value keeps PropertyChanged from firing for assignments
+        // that change nothing.
+        bool flag = isShowPartitionOperate == value;
+        if (flag) return;
+        isShowPartitionOperate = value;
+        RaisePropertyChanged(nameof(IsShowPartitionOperate));
+    }
+}
+
+public DiskInfo SourceDisk
+{
+    get
+    {
+        return sourceDisk;
+    }
+    set
+    {
+        bool flag = sourceDisk == value;
+        if (flag) return;
+        sourceDisk = value;
+        RaisePropertyChanged(nameof(SourceDisk));
+    }
+}
+
+public PartitionInfo SourcePart
+{
+    get
+    {
+        return sourcePart;
+    }
+    set
+    {
+        bool flag = sourcePart == value;
+        if (flag) return;
+        sourcePart = value;
+        RaisePropertyChanged(nameof(SourcePart));
+    }
+}
+
+public PartitionInfo TargetPart
+{
+    get
+    {
+        return targetPart;
+    }
+    set
+    {
+        bool flag = targetPart == value;
+        if (flag) return;
+        targetPart = value;
+        RaisePropertyChanged(nameof(TargetPart));
+    }
+}
+	}
+}

@@ -1,0 +1,23 @@
+using System.Windows;
+using WindowsPartitionManager.Common;
+// ReSharper disable All
+
+namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
+{
+    public partial class PartitionManagerCreatePartitionDialog : Window
+    {
+        private bool _isHandled;
+
+        public PartitionManagerCreatePartitionDialog()
+        {
+#pragma warning disable CS8602 // 解引用可能出现空引用。
+            // The view model is set before InitializeComponent, so bindings in the markup find it
+            // on first load.
+            DataContext = new PartitionManagerCreatePartitionVM();
+#pragma warning restore CS8602 // 解引用可能出现空引用。
+            // Drag handling is hooked up before the visual tree is built.
+            WindowHelper.EnableDragEvents(this);
+            InitializeComponent();
+        }
+    }
+}

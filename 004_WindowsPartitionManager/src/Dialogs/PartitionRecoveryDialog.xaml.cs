@@ -1,0 +1,32 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using WindowsPartitionManager.Helper;
+
+namespace WindowsPartitionManager.Dialogs
+{
+    /// <summary>
+    /// PartitionRecoveryDialog.xaml 的交互逻辑
+    /// </summary>
+    public partial class PartitionRecoveryDialog : Window
+    {
+        public PartitionRecoveryDialog()
+        {
+            InitializeComponent();
+
+            this.Loaded += PartitionRecoveryDialog_Loaded;
+        }
+
+        /// <summary>
+        /// The button grid takes its background from the skin resources only under the dark skin;
+        /// other skins keep the brush set in XAML.
+        /// </summary>
+        void PartitionRecoveryDialog_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (SkinHelper.Instance.CurrentSkin == SkinHelper.SKIN_DARK_COLOR)
+            {
+                this.grid_btn.Background = SkinHelper.Instance.GetResource<SolidColorBrush>("Library.Background");
+            }
+        }
+    }
+}

@@ -1,0 +1,623 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Media.Imaging;
+using WindowsPartitionManager.Configs;
+using WindowsPartitionManager.Dialogs;
+using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
+using WindowsPartitionManager.Models;
+using WindowsPartitionManager.Models.WinowsCleanModels;
+using static WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
+
+namespace WindowsPartitionManager.Helper
+{
+    /// <summary>
+    /// Static holder shared by the whole application for the pop-ups and for the windows still
+    /// open. Its fields are plain statics, so every caller sees and overwrites the same instances.
+    /// Being WPF windows, they should be touched only from the UI thread that created them.
+    /// </summary>
+    public static class DialogHelper
+    {
+        /// <summary>
+        /// 记录打开的危险提示窗口
+        /// </summary>
+        static readonly Dictionary<DiskRiskTipDialog, string> dict = new Dictionary<DiskRiskTipDialog, string>();
+        /// <summary>
+        /// Single shared bubble window. Null means none is currently held.
+        /// </summary>
+        private static BubbleTipDialog bubbleTipDialog = null;
+        /// <summary>
+        /// Public so other code can read or clear the open unlock-success window. Null means none
+        /// is tracked.
+        /// </summary>
+        public static UnLockSuccessDialog unLockSuccessDialog = null;
+        /// <summary>
+        /// Same pattern as unLockSuccessDialog: one tracked instance, null when none is held.
+        /// </summary>
+        public static NotFoundPassWordDialog notFoundPassWordDialog = null;
+        /// <summary>
+        /// Same pattern: one tracked BitLocker unlock window, null when none is held.
+        /// </summary>
+        public static BitLockerUnLockDialog bitLockerUnLockDialog = null;
+
+        /// <summary>
+        /// 关于窗口
+        /// </summary>
+        public static void ShowAboutDialog()
+        {
+
+
+        }
+
+        /// <summary>
+        /// 等待弹窗
+        /// </summary>
+        /// <param name="text">提示文案</param>
+        /// <param name="okText">确认按钮文案</param>
+        /// <param name="canceText">取消按钮文案</param>
+        /// <param name="icon">提示图标</param>
+        /// <param name="isoffest">是否需要偏移 针对于右侧弹窗 </param>
+        /// <param name="primaryRight">主按钮在右侧按钮</param>
+        /// <param name="highlightedText">需高亮文本 在主按钮前</param>
+        /// <param name="highlightedTextClickable">需高亮文本是否可点击</param>
+        /// <param name="onSecondaryClick">次按钮点击回调</param>
+        public static bool ShowDialog(
+            string text,
+            string okText,
+            string canceText = null,
+            MessageIcon icon = MessageIcon.Warn,
+            bool isoffest = true,
+            bool primaryRight = false,
+            string highlightedText = null,
+            bool highlightedTextClickable = false,
+            Action onSecondaryClick = null)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 等待弹窗
+        /// </summary>
+        /// <param name="text">提示文案</param>
+        /// <param name="okText">确认按钮文案</param>
+        /// <param name="canceText">取消按钮文案</param>
+        /// <param name="icon">提示图标</param>
+        /// <param name="isoffest">是否需要偏移 针对于右侧弹窗 </param>
+        public static bool ShowDialogNotBackGray(
+            string text,
+            string okText,
+            string canceText = null,
+            MessageIcon icon = MessageIcon.Warn, bool isoffest = true)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// The delay length comes in through second. Its default of 0 is the same as the one
+        /// ShowCountDownMessageDialog uses.
+        /// </summary>
+        public static bool ShowDelayDialog(
+            string text,
+            string okText,
+            string canceText = null,
+            MessageIcon icon = MessageIcon.Warn,
+            int second = 0,
+            bool primaryRight = false)
+        {
+
+            return true;
+        }
+
+        /// <summary>
+        /// Overload resolution relies on the fourth argument's type. A call with four strings binds
+        /// here and reads the first string as the title. A call whose fourth argument is a
+        /// MessageIcon binds to the text-first ShowDialog overload. Reordering parameters in either
+        /// method can silently move existing calls to the other overload.
+        /// </summary>
+        public static bool ShowDialog(string title, string text, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
+        {
+
+            return true;
+        }
+
+        public static void ShowDialogAsync(string text, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn)
+        {
+
+        }
+
+        /// <summary>
+        /// 等待弹窗 可调用回调
+        /// </summary>
+        /// <param name="text">提示文案</param>
+        /// <param name="okText">确认按钮文案</param>
+        /// <param name="canceText">取消按钮文案</param>
+        /// <param name="icon">提示图标</param>
+        public static bool ShowHasSubtitleDialog(string text, string subtitleText, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
+        {
+
+            return true;
+        }
+
+        public static bool ShowHasSubtitleNotBackGrayDialog(string text, string subtitleText, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
+        {
+
+            return true;
+        }
+
+        public static void ShowHasSubtitleDialogAsync(string text, string subtitleText, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn)
+        {
+  
+        }
+
+        public static bool ShowCountDownMessageDialog(string text, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn, int second = 0)
+        {
+
+            return true;
+        }
+
+
+        /// <summary>
+        /// The result is nullable so a caller can tell three outcomes apart, not only confirm or
+        /// cancel. Callers must handle null separately from false.
+        /// </summary>
+        public static bool? ShowMessageHasNullDialog(string text, string subtitleText, string okText, string canceText, bool isoffest = false, MessageIcon icon = MessageIcon.Error)
+        {
+            return null;
+        }
+
+        public static void ShowBuyDialog(string label)
+        {
+            
+        }
+        
+        public static void ShowWinInstallBuyDialog(string label)
+        {
+            
+        }
+
+        public static void ShowUnLockRegisterDialog(string label)
+        {
+
+        }
+        /// <summary>
+        /// Counterpart to the tracked windows above. It is the bulk close path, next to
+        /// CloseAllDiskRiskTipDialog.
+        /// </summary>
+        public static void CloseAllDialog()
+        {
+        }
+
+
+
+        #region 磁盘风险提示
+        /// <summary>
+        /// 显示磁盘风险提示【复制/拷贝/克隆分区】
+        /// </summary>
+        public static void ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskInfo targetDisk, DiskRiskTipViewType tipViewType)
+        {
+        }
+
+
+        /// <summary>
+        /// Takes a single source disk plus an ErrorCode, like the single-disk ShowDiskRiskTipDialog
+        /// overload below. It has no target-disk overload of its own.
+        /// </summary>
+        public static void ShowHealthyDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
+        {
+        }
+
+        /// <summary>
+        /// 显示磁盘风险提示
+        /// </summary>
+        public static void ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
+        {
+        }
+        /// <summary>
+        /// 关闭磁盘风险提示
+        /// </summary>
+        public static void CloseAllDiskRiskTipDialog()
+        {
+        }
+
+        #endregion
+
+        #region 磁盘备份和还原【显示提示/预览/显示还原进度】
+
+        /// <summary>
+        /// 备份任务删除提示
+        /// </summary>
+        public static bool ShowBackupTaskDeleteTipDialog(string backuptask_guid, string content_text = null, bool issuccess_guid = false)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 显示选择相关 备份镜像选择框
+        /// </summary>
+        public static void ShowBackupRestoreImpartDialog(
+            BackupRestoreInvokeType restoreInvokeType, string parameter = null)
+        {
+
+        }
+
+        /// <summary>
+        /// 备份任务管理
+        /// </summary>
+        public static void ShowBackupTaskManageDialog(string backup_task_guid)
+        {
+
+        }
+
+        /// <summary>
+        /// 文件备份-备份源-修改备份源-文件预览
+        /// </summary>
+        public static void ShowFilesBackupSourcePreviewDialog(string backup_task_guid)
+        {
+
+        }
+
+        /// <summary>
+        ///ShowSystemBackupRestorePEDialog
+        /// 显示分区备份pe还原环境提示 pe中调用
+        /// </summary>
+        public static void ShowSystemBackupRestorePEDialog(
+            DiskPartitionManagerItem diskPartitionManagerItem, DiskInfo TargetdiskInfo, BackupSuccessDocument successDocument)
+        {
+
+        }
+
+        /// <summary>
+        /// 备份日志管理
+        /// </summary>
+        public static void ShowBackupLogManagerDialog()
+        {
+
+        }
+
+        /// <summary>
+        /// 备份指导视图
+        /// </summary>
+        public static void ShowBackupGuideDialog(bool isNotBackGray = false)
+        {
+
+        }
+
+        /// <summary>
+        /// 备份指导大图
+        /// </summary>
+        public static void ShowBackupGuideBigImageDialog(BitmapImage showImage, string number, string step_Detail, bool isSpecial)
+        {
+
+        }
+
+        /// <summary>
+        ///  选择文件或文件夹
+        /// </summary>
+        /// <param name="filter">*.iso;*.wim;  "Select ISO Files (*.iso)|*.iso;|All Files (*.*)|*.*"</param>
+        /// <param name="isSelectFolder">是否是备份源选择</param>
+        public static string ShowSelectFileOrFolderDialog(string filter = "*", bool isSelectFolder = false)
+        {
+            // Callers must treat a null result as nothing selected and check for it before using
+            // the path.
+            return null;
+
+        }
+
+        /// <summary>
+        /// 备份镜像挂载
+        /// </summary>
+        public static void ShowBackupVerifyDialog()
+        {
+        }
+
+        #endregion
+
+
+        /// <summary>
+        /// 软件授权详情弹窗
+        /// </summary>
+        public static bool ShowAppLicenseDialog(bool isShowWeek)
+        {
+
+            return true;
+        }
+
+        public static void ShowBubbleDialog(string text)
+        {
+
+        }
+
+        /// <summary>
+        /// win升级前检测详情窗口
+        /// </summary>
+        /// <param name="singleCheckInfos">详情信息</param>
+        /// <param name="checkPassType">true ：覆盖安装   False: 详情安装</param>
+        /// <returns>True ：覆盖安装   False: 详情安装</returns>
+        public static bool ShowWinUpgradeCheckDetailsDialog(List<NewShowSingleCheckInfo> singleCheckInfos, WinUpgradeCheckResultType checkPassType)
+        {
+
+            // Per the documented contract, true chooses overlay installation and false chooses the
+            // detailed installation path.
+            return true;
+        }
+
+        #region 硬盘自解锁 硬盘解锁成功 未找到密码
+
+        /// <summary>
+        /// The caller passes the recovered secretKey in directly, so the string travels with the
+        /// partition it unlocks.
+        /// </summary>
+        public static void ShowUnLockSuccessDialog(string secretKey, PartitionInfo partitionInfo)
+        {
+
+        }
+
+        public static void ShowNotFoundPassWordDialog(PartitionInfo part)
+        {
+
+        }
+
+        public static void ShowBitLockerUnLockDialog(PartitionInfo part)
+        {
+
+        }
+        #endregion
+
+
+        /// <summary>
+        /// 磁盘清理需求关闭进程窗口
+        /// </summary>
+        public static bool ShowWindowsCleanWarmTipsDialog(List<CleanNeedsClosedProcess> processes)
+        {
+  
+            return true;
+        }
+
+        /// <summary>
+        /// 显示单向按钮消息框
+        /// </summary>
+        public static bool ShowMessageHasHighlightDialog(
+            string text,
+            double size,
+            string okText,
+            string canceText = null,
+            MessageIcon icon = MessageIcon.Warn)
+        {
+   
+            return true;
+        }
+
+        /// <summary>
+        /// 磁盘清理自定义 弹窗
+        /// </summary>
+        public static WindowsCleanDialogResult ShowWindowsCleanDetailDialog(string typeStr, bool isCheckedDownloadsRecycleBin, bool isCheckedSystemGarbage)
+        {
+
+            // The result is a reference type, so callers must check for null before reading any
+            // selection from it.
+            return null;
+        }
+
+        /// <summary>
+        /// 购买会员弹窗 分为等待弹窗和不等窗出，回调函数为添加水印
+        /// </summary>
+        public static void ShowWindowsCleanBuyDialog(string gaLabel = "Cleanup")
+        {
+
+        }
+        #region 合并磁盘
+
+        /// <summary>
+        /// 扩展磁盘引导教程
+        /// </summary>
+        public static void ShowWinCleanExpandPartGuide(DiskInfo diskInfo)
+        {
+
+        }
+
+        #endregion
+
+
+
+        /// <summary>
+        /// 修改盘符
+        /// </summary>
+        public static void ShowPartitionManagerChangeLetterDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// 调整大小/移动分区
+        /// </summary>
+        public static void ShowPartitionManagerResizeMovePartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// 分割分区
+        /// </summary>
+        public static void ShowPartitionManagerSplitPartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+
+        /// <summary>
+        /// 合并分区
+        /// </summary>
+        public static void ShowPartitionManagerMergePartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// 删除所有分区
+        /// </summary>
+        public static void ShowPartitionManagerDeleteAllPartDialog(DiskInfo disk, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+
+        /// <summary>
+        /// 初始化磁盘
+        /// </summary>
+        public static void ShowPartitionManagerInitDiskTableDialog(DiskInfo disk, bool is_execute = false, bool is_mbr = false, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// 删除分区
+        /// </summary>
+        public static void ShowPartitionManagerDeletePartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+
+        /// <summary>
+        /// 格式化分区
+        /// </summary>
+        public static void ShowPartitionManagerFormatPartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// 转换主逻辑分区
+        /// </summary>
+        public static void ShowPartitionManagerPrimaryLogicalConvertDialog(DiskInfo disk, PartitionInfo part, bool is_tological = true, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// 显示或隐藏分区
+        /// </summary>
+        public static void ShowPartitionManagerShowHidePartDialog(DiskInfo disk, PartitionInfo part, bool is_showpart = true, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// NTFS转FAT32
+        /// </summary>
+        public static void ShowPartitionManagerNTFSToFAT32Dialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+
+        /// <summary>
+        /// ExFAT转FAT32
+        /// </summary>
+        public static void ShowPartitionManagerExFATToFAT32Dialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+
+        /// <summary>
+        /// FAT32转NTFS
+        /// </summary>
+        public static void ShowPartitionManagerFAT32ToNTFSDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// FAT32转ExFAT
+        /// </summary>
+        public static void ShowPartitionManagerFAT32ToExFATDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <summary>
+        /// 创建分区
+        /// </summary>
+        public static void ShowPartitionManagerCreatePartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+        /// <param name="isExtendToBehind">是否是向前</param>
+        public static void ShowPartitionManagerUnllocatedExtendDialog(DiskInfo disk, PartitionInfo part, bool isExtendToBehind, PartitionManageGaContext gaContext = null)
+        {
+
+        }
+
+
+
+        /// <summary>
+        /// Bitlocker 移除窗口
+        /// </summary>
+        public static BitlockerRemoveVM ShowBitlockerRemoveDialog(List<PartitionInfo> partitionInfos)
+        {
+   
+
+            // The result is a view model. Callers must expect null and check for it before using
+            // the removal state.
+            return null;
+        }
+
+
+        /// <summary>
+        /// 磁盘分区页面显示检查详情弹窗
+        /// </summary>
+        public static void ShowDiskPartAnalysDialog(PartitionInfo part)
+        {
+
+        }
+        /// <summary>
+        /// 磁盘自检功能介绍
+        /// </summary>
+        public static void ShowDiskPartHealthTestFucDialog()
+        {
+
+        }
+
+        /// <summary>
+        ///坏道扫描介绍
+        /// </summary>
+        public static void ShowDiskBadSectorScanDialog()
+        {
+
+        }
+        /// <summary>
+        /// 健康检测历史存储设置
+        /// </summary>
+        public static bool ShowHistoryDataMaxSaveSettingDialog(int max_count, HealthDataType data_type)
+        {
+
+            // max_count is paired with data_type, so each health data category carries its own
+            // retention limit.
+            return true;
+        }
+
+
+        /// <summary>
+        /// 意见反馈弹窗
+        /// </summary>
+        public static void ShowSuggestBoxDialog()
+        {
+
+
+        }
+
+        public static void ShowDiskHealthRegisterDialog(string label)
+        {
+
+
+        }
+        /// <summary>
+        /// 修改资源管理器右键菜单文件
+        /// </summary>
+        /// <param name="first_start">在注册触发窗口的时候需要在注册成功后自动启动，之后在后续中使用正常使用</param>
+        public static void ShowUseThemeChangeDialog(bool first_start = false)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.InteropServices;
+using System.Security;
+
+namespace WindowsPartitionManager.Helper
+{
+	/// <summary>
+	/// Pairs the erase event interface with its provider so handlers attach as a .NET event.
+	/// </summary>
+	[ComEventInterface(typeof(DDiscFormat2EraseEvents), typeof(DiscFormat2Erase_EventsProvider))]
+	[TypeLibType(TypeLibTypeFlags.FHidden)]
+	[ComVisible(false)]
+	[SuppressUnmanagedCodeSecurity]
+	public interface DiscFormat2Erase_Events
+	{
+		event DiscFormat2Erase_EventsHandler Update;
+	}
+}

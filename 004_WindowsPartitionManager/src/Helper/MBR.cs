@@ -1,0 +1,63 @@
+using System.Management;
+using NLog;
+using WindowsPartitionManager.View;
+using WindowsPartitionManager.Helper.DiskDrive;
+using Microsoft.Win32.SafeHandles;
+
+namespace WindowsPartitionManager.Helper
+{
+    /// <summary>
+    /// Each member is the previous one plus one, so the values run 0 to 7 in the listed order.
+    /// Reordering or inserting a member shifts every later value.
+    /// </summary>
+    public enum IMAPI_FORMAT2_DATA_WRITE_ACTION
+    {
+        IMAPI_FORMAT2_DATA_WRITE_ACTION_VALIDATING_MEDIA = 0,
+        IMAPI_FORMAT2_DATA_WRITE_ACTION_FORMATTING_MEDIA = (IMAPI_FORMAT2_DATA_WRITE_ACTION_VALIDATING_MEDIA + 1),
+        IMAPI_FORMAT2_DATA_WRITE_ACTION_INITIALIZING_HARDWARE = (IMAPI_FORMAT2_DATA_WRITE_ACTION_FORMATTING_MEDIA + 1),
+        IMAPI_FORMAT2_DATA_WRITE_ACTION_CALIBRATING_POWER = (IMAPI_FORMAT2_DATA_WRITE_ACTION_INITIALIZING_HARDWARE + 1),
+        IMAPI_FORMAT2_DATA_WRITE_ACTION_WRITING_DATA = (IMAPI_FORMAT2_DATA_WRITE_ACTION_CALIBRATING_POWER + 1),
+        IMAPI_FORMAT2_DATA_WRITE_ACTION_FINALIZATION = (IMAPI_FORMAT2_DATA_WRITE_ACTION_WRITING_DATA + 1),
+        IMAPI_FORMAT2_DATA_WRITE_ACTION_COMPLETED = (IMAPI_FORMAT2_DATA_WRITE_ACTION_FINALIZATION + 1),
+        IMAPI_FORMAT2_DATA_WRITE_ACTION_VERIFYING = (IMAPI_FORMAT2_DATA_WRITE_ACTION_COMPLETED + 1)
+    }
+    /// <summary>
+    /// The values are single bits and a state may combine several of them, so test each one with a
+    /// bitwise AND rather than equality.
+    /// </summary>
+    public enum IMAPI_MEDIA_WRITE_PROTECT_STATE
+    {
+        IMAPI_WRITEPROTECTED_UNTIL_POWERDOWN = 0x1,
+        IMAPI_WRITEPROTECTED_BY_CARTRIDGE = 0x2,
+        IMAPI_WRITEPROTECTED_BY_MEDIA_SPECIFIC_REASON = 0x4,
+        IMAPI_WRITEPROTECTED_BY_SOFTWARE_WRITE_PROTECT = 0x8,
+        IMAPI_WRITEPROTECTED_BY_DISC_CONTROL_BLOCK = 0x10,
+        IMAPI_WRITEPROTECTED_READ_ONLY_MEDIA = 0x4000
+    }
+
+    public enum IMAPI_MODE_PAGE_REQUEST_TYPE
+    {
+        IMAPI_MODE_PAGE_REQUEST_TYPE_CURRENT_VALUES = 0,
+        IMAPI_MODE_PAGE_REQUEST_TYPE_CHANGABLE_VALUES = (IMAPI_MODE_PAGE_REQUEST_TYPE_CURRENT_VALUES + 1),
+        IMAPI_MODE_PAGE_REQUEST_TYPE_DEFAULT_VALUES = (IMAPI_MODE_PAGE_REQUEST_TYPE_CHANGABLE_VALUES + 1),
+        IMAPI_MODE_PAGE_REQUEST_TYPE_SAVED_VALUES = (IMAPI_MODE_PAGE_REQUEST_TYPE_DEFAULT_VALUES + 1)
+    }
+
+    public enum IMAPI_READ_TRACK_ADDRESS_TYPE
+    {
+        IMAPI_READ_TRACK_ADDRESS_TYPE_LBA = 0,
+        IMAPI_READ_TRACK_ADDRESS_TYPE_TRACK = (IMAPI_READ_TRACK_ADDRESS_TYPE_LBA + 1),
+        IMAPI_READ_TRACK_ADDRESS_TYPE_SESSION = (IMAPI_READ_TRACK_ADDRESS_TYPE_TRACK + 1)
+    };
+
+    /// <summary>
+    /// Backed by sbyte, so values must stay between -128 and 127. SERIAL_UNKNOWN is the zero value
+    /// an unset field holds.
+    /// </summary>
+    public enum SerializationType : sbyte
+    {
+        SERIAL_UNKNOWN = 0,
+        SERIAL_PROTO,
+        SERIAL_JSON
+    }
+}

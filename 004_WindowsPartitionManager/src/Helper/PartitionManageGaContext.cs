@@ -1,0 +1,27 @@
+using WindowsPartitionManager.Models;
+
+namespace WindowsPartitionManager.Helper
+{
+    /// <summary>
+    /// Holds the context of one disk or partition action for usage reporting.
+    /// </summary>
+    public class PartitionManageGaContext
+    {
+        private string _ActionName;
+        /// <summary>
+        /// Defaults to true, so a partition action must set this to false explicitly.
+        /// </summary>
+        private bool _IsDiskAction = true;
+        private string _EntrySource;
+        private DiskInfo _Disk;
+        private PartitionInfo _Partition;
+        public string ActionName { get { return _ActionName; } set { _ActionName = value; } }
+
+        public bool IsDiskAction { get { return _IsDiskAction; } set { _IsDiskAction = value; } }
+        public string EntrySource { get { return _EntrySource; } set { _EntrySource = value; } }
+
+        public DiskInfo Disk { get { return _Disk; } set { _Disk = value; } }
+
+        public PartitionInfo Partition { get { return _Partition; } set { _Partition = value; } }
+    }
+}

@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+using WindowsPartitionManager.Helper;
+
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// Envelope of a reply from the native repair engine; T is the payload type, chosen by the
+    /// caller to match the command.
+    /// </summary>
+    public class BaseLibCommunicationInfo<T>
+    {
+        [DataMember(Name = "module_id")]
+        public ModuleIdType Module_id { get; set; }
+
+        [DataMember(Name = "request_cmd")]
+        public Int32 Request_cmd { get; set; }
+
+        [DataMember(Name = "status")]
+        public StatusType Status { get; set; }
+
+        [DataMember(Name = "error_code")]
+        public ErrorCode Error_code { get; set; }
+
+        [DataMember(Name = "data_type")]
+        public Int32 Data_type { get; set; }
+
+        /// <summary>
+        /// Int32 here, while the send side uses Int64, so a size above Int32.MaxValue can only be
+        /// expressed outbound.
+        /// </summary>
+        [DataMember(Name = "data_size")]
+        public Int32 Data_size { get; set; }
+
+        [DataMember(Name = "data")]
+        public T Data { get; set; }
+    }
+
+    /// <summary>
+    /// Envelope of a request to the native repair engine; Request_cmd and Module_id identify the
+    /// command like in the reply types.
+    /// </summary>
+    public class BaseLibCommunicationSendInfo<T>
+    {
+        [DataMember(Name = "request_cmd")]
+        public Int32 Request_cmd { get; set; }
+
+        [DataMember(Name = "control_cmd")]
+        public ControlCmdType Control_cmd { get; set; }
+
+        [DataMember(Name = "module_id")]
+        public ModuleIdType Module_id { get; set; }
+
+        /// <summary>
+        /// Carried separately from Data, so the two should be kept consistent when building a
+        /// request.
+        /// </summary>
+        [DataMember(Name = "has_data")]
+        public bool Has_data { get; set; }
+
+        [DataMember(Name = "data_size")]
+        public Int64 Data_size { get; set; }
+
+        [DataMember(Name = "data")]
+        public T Data { get; set; }
+    }
+
+    /// <summary>
+    /// Reply envelope without status or payload, for replies where only the error code matters.
+    /// </summary>
+    public class BaseLibCommunicationReceiveInfo
+    {
+        [DataMember(Name = "module_id")]
+        public ModuleIdType Module_id { get; set; }
+
+        [DataMember(Name = "request_cmd")]
+        public Int32 Request_cmd { get; set; }
+
+        [DataMember(Name = "error_code")]
+        public ErrorCode Error_code { get; set; }
+    }
+
+    public class PartitionRepairTargetSendInfo
+    {
+        [DataMember(Name = "disk_number")]
+        public Int32 Disk_number { get; set; }
+
+        /// <summary>
+        /// Several partitions of one disk can be sent in a single request.
+        /// </summary>
+        [DataMember(Name = "partition_numbers")]
+        public List<Int32> Partition_numbers { get; set; }
+    }
+
+    public class PartitionRepairProgressInfo
+    {
+        [DataMember(Name = "percentage")]
+        public Int32 Percentage { get; set; }
+
+        [DataMember(Name = "stage")]
+        public String Stage { get; set; }
+    }
+}

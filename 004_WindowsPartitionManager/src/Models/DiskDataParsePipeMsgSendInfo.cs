@@ -1,0 +1,18 @@
+namespace WindowsPartitionManager.Models
+{
+    using System.Collections.Generic;
+    using WindowsPartitionManager.Resource;
+
+    /// <summary>
+    /// DiskDataParsePipeMsgSendInfo
+    /// </summary>
+    public class DiskDataParsePipeMsgSendInfo
+    {
+        /// <summary>
+        /// Sent to the background service together with the list of disks to scan.
+        /// </summary>
+        public int Passes { get; set; }
+
+        public List<ParseDiskInfo> Parse_disk_info { get; set; }
+    }
+}

@@ -1,0 +1,431 @@
+namespace WindowsPartitionManager.Models
+{
+    using ProtoBuf;
+    using System;
+    using System.Collections.ObjectModel;
+    using System.Linq;
+    using System.Runtime.Serialization;
+    using System.Windows;
+    using TSEmbeddedPurchase;
+    using WindowsPartitionManager;
+
+    [ProtoContract]
+    public class DiskInfo : SelectedBindBase
+    {
+        private bool isSource;
+        private bool isTarget;
+        private string deviceName;
+        private int nativeDiskIndex;
+        private bool isExpanded;
+        private bool isEnabled;
+        private bool isEnabledTooltip;
+        private double totalUsedSize;
+        private DataParseStatus status;
+        public int _earseProgress;
+        public long _earseSize;
+        public long _earseTotalSize;
+        private ShowSmartInfo diskSmartInfo;
+        private bool isAllBitLocker;
+
+        [ProtoMember(1), DataMember(Name="uuid")]
+        public string Uuid { get; set; }
+
+        [ProtoMember(2), DataMember(Name="device_id")]
+        public string Device_id { get; set; }
+
+        /// <summary>
+        /// Tag numbers are the wire contract and must stay unchanged. FixedSize encodes the value
+        /// as a fixed-width field instead of a varint.
+        /// </summary>
+        [ProtoMember(3, DataFormat=DataFormat.FixedSize), DataMember(Name="index")]
+        public int Index { get; set; }
+
+        [ProtoMember(4, DataFormat=DataFormat.FixedSize), DataMember(Name="total_size")]
+        public long Total_size { get; set; }
+
+        /// <summary>
+        /// This has no ProtoMember or DataMember, so it is not serialized. It travels only through
+        /// DeepCopy.
+        /// </summary>
+        public int Volume_number { get; set; }
+
+        [ProtoMember(5), DataMember(Name="name")]
+        public string Name { get; set; }
+
+        [ProtoMember(6), DataMember(Name="is_external")]
+        public bool Is_external { get; set; }
+
+        /// <summary>
+        /// Enum-typed properties are serialized through these int wrappers, and Disk_type itself
+        /// carries no serialization attribute.
+        /// </summary>
+        [ProtoMember(7, DataFormat=DataFormat.FixedSize), DataMember(Name="disk_type")]
+        public int EnumDiskType
+        {
+            get => (int)this.Disk_type;
+            set => this.Disk_type = (DiskMediaType)value;
+        }
+
+        public DiskMediaType Disk_type { get; set; }
+
+        [ProtoMember(8, DataFormat=DataFormat.FixedSize), DataMember(Name="device_type")]
+        public int EnumDiskDeviceType
+        {
+            get => (int)this.Device_type;
+            set => this.Device_type = (DeviceType)value;
+        }
+
+        public DeviceType Device_type { get; set; }
+
+        [DataMember(Name="dpt_type"), ProtoMember(9, DataFormat=DataFormat.FixedSize)]
+        public int EnumDiskPTType
+        {
+            get => (int)this.Dpt_type;
+            set => this.Dpt_type = (PartitionTableType)value;
+        }
+
+        public PartitionTableType Dpt_type { get; set; }
+
+        [ProtoMember(10), DataMember(Name="serial_number")]
+        public string Serial_number { get; set; }
+
+        [ProtoMember(11), DataMember(Name="is_dynamic")]
+        public bool Is_dynamic { get; set; }
+
+        /// <summary>
+        /// This field is JSON-only and has no protobuf tag.
+        /// </summary>
+        [DataMember(Name="sector_size")]
+        public long Sector_size { get; set; }
+
+        [DataMember(Name="is_system_disk"), ProtoMember(12)]
+        public bool Is_system_disk { get; set; }
+
+        [DataMember(Name="is_migrate"), ProtoMember(13)]
+        public bool Is_migrate { get; set; }
+
+        [DataMember(Name="bus_type"), ProtoMember(15, DataFormat=DataFormat.FixedSize)]
+        public int EnumBustype
+        {
+            get => (int)this.Bus_type;
+            set => this.Bus_type = (InterfaceType)value;
+        }
+
+        public InterfaceType Bus_type { get; set; }
+
+        [ProtoMember(16, DataFormat=DataFormat.FixedSize), DataMember(Name="media_attr")]
+        public int EnumMediaAttr
+        {
+            get => (int)this.Media_attr;
+            set => this.Media_attr = (MeidaType)value;
+        }
+
+        public MeidaType Media_attr { get; set; }
+
+        [DataMember(Name="signature"), ProtoMember(17, DataFormat=DataFormat.FixedSize)]
+        public uint Signature { get; set; }
+
+        [ProtoMember(0x12), DataMember(Name="guid")]
+        public string Guid { get; set; }
+
+        [ProtoMember(0x1a), DataMember(Name="usable_end_offset")]
+        public long Usable_end_offset { get; set; }
+
+        [DataMember(Name="vendor_name"), ProtoMember(0x1b)]
+        public string Vendor_name { get; set; }
+
+        [ProtoMember(14), DataMember(Name="partitions")]
+        public ObservableCollection<PartitionInfo> Partitions { get; set; } = new ObservableCollection<PartitionInfo>();
+
+        [IgnoreDataMember]
+        public bool IsAllBitLocker
+        {
+            get
+            {
+                // True when there are no partitions, or when none is a partition whose type is
+                // outside Data, Any, System, Primary and Unknown, has a positive size, and has
+                // HasBitLocker set without IsBitLocker.
+                return (!this.Partitions.Any<PartitionInfo>() || !this.Partitions.Any<PartitionInfo>(e =>
+                    e.Type != PartitionType.Data &&
+                    e.Type != PartitionType.Any &&
+                    e.Type != PartitionType.System &&
+                    e.Type != PartitionType.Primary &&
+                    e.Type != PartitionType.Unknown &&
+                    e.IsBitLocker == false &&
+                    e.HasBitLocker == true &&
+                    e.Total_size > 0)
+                    );
+            }
+            // The getter always recomputes from Partitions, so a value stored here is never read
+            // back.
+            set => this.isAllBitLocker = value;
+        }
+
+        [IgnoreDataMember]
+        public bool IsSource
+        {
+            get => this.isSource;
+            set => this.isSource = value;
+        }
+
+        [IgnoreDataMember]
+        public bool IsTarget
+        {
+            get => this.isTarget;
+            set => this.isTarget = value;
+        }
+
+        [IgnoreDataMember]
+        public string DeviceName
+        {
+            get => this.deviceName;
+            set => this.deviceName = value;
+        }
+
+        [IgnoreDataMember]
+        public int NativeDiskIndex
+        {
+            get => this.nativeDiskIndex;
+            set => this.nativeDiskIndex = value;
+        }
+
+        [IgnoreDataMember]
+        public bool IsEnabled
+        {
+            get =>this.isEnabled;
+            set => this.isEnabled = value;
+        }
+
+        [IgnoreDataMember]
+        public bool IsEnabledTooltip
+        {
+            get => this.isEnabledTooltip;
+            set => this.isEnabledTooltip = value;
+        }
+
+        [IgnoreDataMember]
+        public bool IsExpanded
+        {
+            get => this.isExpanded;
+            set => this.isExpanded = value;
+        }
+
+        [IgnoreDataMember]
+        public double Total_Used_Size
+        {
+            get
+            {
+                long usedSize = 0L;
+                // RemoveUnusedPart runs on a ToList copy, so the Partitions collection itself is
+                // left unchanged.
+                this.Partitions.ToList().RemoveUnusedPart().ForEach(delegate (PartitionInfo e)
+                {
+                    // Partitions with an unknown file system add nothing. For example, sizes 1000
+                    // and 500 with free space 400 and 100 give 600 + 400 = 1000.
+                    if (e.File_System_Type != FileSystemType.Unknown)
+                    {
+                        usedSize += e.Total_size - e.FreeSpace;
+                    }
+                });
+                return (double)usedSize;
+            }
+            // The getter always recomputes from Partitions, so a value stored here is never read
+            // back.
+            set => this.totalUsedSize = value;
+        }
+
+        [IgnoreDataMember]
+        public DataParseStatus Status
+        {
+            get => this.status;
+            set => this.status = value;
+        }
+
+        [IgnoreDataMember]
+        public int EarseProgress
+        {
+            get => this._earseProgress;
+            set => this._earseProgress = value;
+        }
+
+        [IgnoreDataMember]
+        public long EarseSize
+        {
+            get => this._earseSize;
+            set => this._earseSize = value;
+        }
+
+        [IgnoreDataMember]
+        public long EarseTotalSize
+        {
+            get => this._earseTotalSize;
+            set => this._earseTotalSize = value;
+        }
+
+        [IgnoreDataMember]
+        public ShowSmartInfo DiskSmartInfo
+        {
+            get => this.diskSmartInfo;
+            set => this.diskSmartInfo = value;
+        }
+
+        [DataMember(Name="is_support_trim"), ProtoMember(22)]
+        public bool Is_support_trim { get; set; }
+
+        [DataMember(Name="product_name"), ProtoMember(0x17)]
+        public string Product_name { get; set; }
+
+        [DataMember(Name="partition_count"), ProtoMember(0x18)]
+        public int Partition_count { get; set; }
+
+        [DataMember(Name="usable_start_offset"), ProtoMember(0x19)]
+        public long Usable_start_offset { get; set; }
+
+        public DiskInfo DeepCopy()
+        {
+            DiskInfo copy = new DiskInfo();
+            // The copy holds the same PartitionInfo instances as this disk, so changing one
+            // partition shows in both disks.
+            this.Partitions.ToList().ForEach(e => copy.Partitions.Add(e));
+            copy.Signature = this.Signature;
+            copy.Media_attr = this.Media_attr;
+            copy.Device_id = this.Device_id;
+            copy.Index = this.Index;
+            copy.Total_size = this.Total_size;
+            copy.Name = this.Name;
+            copy.Volume_number = this.Volume_number;
+            copy.Disk_type = this.Disk_type;
+            copy.Device_type = this.Device_type;
+            copy.Dpt_type = this.Dpt_type;
+            copy.Serial_number = this.Serial_number;
+            copy.Guid = this.Guid;
+            copy.Bus_type = this.Bus_type;
+            copy.Uuid = this.Uuid;
+            copy.Sector_size = this.Sector_size;
+            copy.Is_dynamic = this.Is_dynamic;
+            copy.Is_migrate = this.Is_migrate;
+            copy.Is_external = this.Is_external;
+            copy.Usable_end_offset = this.Usable_end_offset;
+            copy.Vendor_name = this.Vendor_name;
+            copy.Is_system_disk = this.Is_system_disk;
+            // Taken from the copied collection rather than this disk's Partition_count field, so
+            // the count matches the partitions actually copied.
+            copy.Partition_count = copy.Partitions.Count;
+            copy.Usable_start_offset = this.Usable_start_offset;
+            copy.Product_name = this.Product_name;
+
+            return copy;
+        }
+
+        public DiskInfo SelectDeepCopy()
+        {            
+            DiskInfo diskInfo = this.DeepCopy();
+            if (diskInfo.Partitions.Count <= 0)
+            {
+                return diskInfo;
+            }
+            // Sorting by start offset lets each partition be measured against the one just before
+            // it on the disk.
+            var partitions = diskInfo.Partitions.ToList().RemoveUnusedPart()
+                .OrderBy(e => e.Usable_start_offset)
+                .ToList();
+
+            // The ordered list was built first, so clearing the collection here loses nothing. The
+            // cleared list is then refilled in disk order with RemoveUnusedPart applied.
+            diskInfo.Partitions.Clear();
+            for (var i = 0; i < partitions.Count; i++)
+            {
+                var item = partitions[i];
+                if (i == 0)
+                {
+                    // The first partition has no predecessor, so it gets its own size.
+                    item.Usable_Size = item.Total_size;
+                }
+                else
+                {
+                    PartitionInfo previous = partitions[i - 1];
+                    // This is the gap between the previous partition's end and this partition's
+                    // start. For example, a previous partition at 1024 with size 4096 ends at
+                    // 5120, and a start at 6144 gives 1024.
+                    item.Usable_Size = item.Usable_start_offset - (previous.Usable_start_offset + previous.Total_size);
+                }
+
+                if (i == partitions.Count - 1)
+                {
+                    // This is the space left after the last partition up to Total_size. For
+                    // example, disk 10000, start 6144 and size 2000 give 1856.
+                    item.LastUsedSize = ((diskInfo.Total_size - item.Usable_start_offset) - item.Total_size);
+                }
+                diskInfo.Partitions.Add(item);
+            }
+            return diskInfo;
+        }
+
+        public DiskInfo CopyWithoutVolume()
+        {
+            DiskInfo copy = this.DeepCopy();
+            // Only layout fields are kept and the other partition fields are left at their
+            // defaults. Partition_count keeps the count set by DeepCopy.
+            copy.Partitions = new ObservableCollection<PartitionInfo>(this.Partitions
+                .ToList()
+                .Select(e => new PartitionInfo()
+                {
+                    Partition_number = e.Partition_number,
+                    Type = e.Type,
+                    offset = e.offset,
+                    length = e.length,
+                    Usable_start_offset = e.Usable_start_offset,
+                    Usable_Size = e.Usable_Size
+            }));
+            return copy;
+        }
+
+        public static bool IsSupportAdjust(DiskInfo disk, out PartitionInfo firstPart)
+        {
+            firstPart = null;
+            // A disk with no partitions counts as adjustable, and firstPart stays null.
+            if (disk.Partitions.Count <= 0)
+            {
+                return true;
+            }
+            // The first partition is the one with the lowest start offset after unused entries are
+            // removed.
+            PartitionInfo testResult = disk.Partitions.ToList().RemoveUnusedPart().OrderBy(e => e.Usable_start_offset).ToList().FirstOrDefault();
+            firstPart = testResult;
+            if (testResult != null) {
+                return IsSupportAdjust(testResult);
+            } else {
+                // Partitions exist but all were removed as unused, so the disk is not adjustable.
+                return false;
+            }
+
+        }
+
+        public static bool IsSupportAdjust(PartitionInfo part)
+        {
+            bool result = false;
+            // System partitions are never adjustable.
+            if (part.Type == PartitionType.System)
+            {
+                result = false;
+            }
+            else
+            {
+                string volumeName = "";
+                part.GetDiskPartitionInfo(out volumeName, "Volume{", "}");
+                // Blocked only when an IFreeEditionCustomer is registered and the volume name
+                // contains "Volume{". Without that registration every non-system partition is
+                // adjustable.
+                if (ObjectContainer.IsRegistered<IFreeEditionCustomer>() && volumeName.Contains("Volume{"))
+                {
+                    result = false;
+                }
+                else
+                {
+                    result = true;
+                }
+            }
+            return result;
+        }
+    }
+}

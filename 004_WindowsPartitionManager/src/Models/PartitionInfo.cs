@@ -1,0 +1,489 @@
+using ProtoBuf;
+using System;
+using System.Runtime.Serialization;
+using TS.Json.Serialization;
+using WindowsPartitionManager.Common.Enums;
+
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// The ProtoMember numbers are the binary wire identity and the DataMember names are the JSON
+    /// keys. Renumbering or renaming either breaks data written earlier. Only members that carry
+    /// these attributes are exchanged; everything marked IgnoreDataMember or left without a
+    /// ProtoMember is local UI state.
+    /// </summary>
+    [ProtoContract]
+    public class PartitionInfo : SelectedBindBase
+    {
+        /// <summary>
+        /// 唯一标识，磁盘Id+磁盘索引+分区索引
+        /// </summary>
+        [IgnoreDataMember]
+        public Guid Id { get; set; }
+
+        [ProtoMember(1)]
+        [DataMember(Name = "uuid")]
+        public string Uuid { get; set; }
+
+        [ProtoMember(2)]
+        [DataMember(Name = "name")]
+        public string Name { get; set; }
+
+
+        /// <summary>
+        /// FixedSize stores this as a raw 8-byte value rather than a varint, so the binary size of
+        /// the field does not depend on how large the offset is.
+        /// </summary>
+        [ProtoMember(3, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "disk_offset")]
+        public long Disk_offset { get; set; }
+
+
+        [ProtoMember(4, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "actual_size")]
+        public long Actual_size { get; set; }
+
+        /// <summary>
+        /// The enum is carried as an int on the wire, and Partition_type wraps it. Setting this int
+        /// directly bypasses OnPropertyChanged.
+        /// </summary>
+        [ProtoMember(5, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "partition_type")]
+        public int EnumPartitionType { get; set; }
+
+        /// <summary>
+        /// 分区类型
+        /// </summary>
+        public PartitionType Partition_type
+        {
+            get
+            {
+                // Casting does not check the value, so an int with no matching PartitionType
+                // member comes back as an undefined enum value rather than an error.
+                return (PartitionType)EnumPartitionType;
+            }
+            set
+            {
+                EnumPartitionType = (int)value;
+                OnPropertyChanged();
+            }
+        }
+
+        [ProtoMember(6, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "index")]
+        public int Index { get; set; }
+
+        [ProtoMember(7)]
+        [DataMember(Name = "device_id")]
+        public string Device_id { get; set; }
+
+
+        [ProtoMember(8)]
+        [DataMember(Name = "is_used_disk_id")]
+        public bool Is_used_disk_id { get; set; }
+
+        [ProtoMember(9)]
+        [DataMember(Name = "can_read")]
+        public bool Can_read { get; set; }
+
+        /// <summary>
+        /// The int on the wire behind System_type. Values are written through without validation.
+        /// </summary>
+        [ProtoMember(10, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "system_type")]
+        public int EnumSystemType { get; set; }
+
+        /// <summary>
+        /// 文件类型
+        /// </summary>
+        public FileSystemType System_type
+        {
+            get
+            {
+                return (FileSystemType)EnumSystemType;
+            }
+            set
+            {
+                EnumSystemType = (int)value;
+                OnPropertyChanged();
+            }
+        }
+
+        [ProtoMember(11)]
+        [DataMember(Name = "mount_point")]
+        public string Mount_point { get; set; }
+
+        /// <summary>
+        /// A double with FixedSize is written as 8 bytes. Sizes are bytes stored as floating point,
+        /// so very large values can lose exact byte precision.
+        /// </summary>
+        [DataMember(Name = "total_size")]
+        [ProtoMember(12, DataFormat = DataFormat.FixedSize)]
+        public double Total_size { get; set; }
+
+        [ProtoMember(13, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "free_size")]
+        public double Free_size { get; set; }
+
+        [ProtoMember(14, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "block_size")]
+        public long Block_size { get; set; }
+
+        /// <summary>
+        /// The int on the wire behind Bitlocker_status.
+        /// </summary>
+        [ProtoMember(15, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "bitlocker_status")]
+        public int EnumBitlockerStatus { get; set; }
+
+        /// <summary>
+        /// BitLocker状态
+        /// </summary>
+        public BitLockerStatus Bitlocker_status
+        {
+            get
+            {
+                return (BitLockerStatus)EnumBitlockerStatus;
+            }
+            set
+            {
+                EnumBitlockerStatus = (int)value;
+                OnPropertyChanged();
+            }
+        }
+
+        [DataMember(Name = "is_system_partition")]
+        [ProtoMember(16)]
+        public bool Is_system_partition { get; set; }
+
+
+        [ProtoMember(17)]
+        [DataMember(Name = "is_set_vmemory")]
+        public bool Is_set_Vmemory { get; set; }
+
+
+        [ProtoMember(18)]
+        [DataMember(Name = "boot_indicator")]
+        public bool Boot_indicator { get; set; }
+
+
+        /// <summary>
+        /// The int on the wire behind Origin_partition_type.
+        /// </summary>
+        [ProtoMember(19, DataFormat = DataFormat.FixedSize)]
+        [DataMember(Name = "origin_partition_type")]
+        public int EnumOriginType { get; set; }
+
+        /// <summary>
+        /// 分区格式：MBR DGPT UGPT 
+        /// </summary>
+        public OriginPartitionType Origin_partition_type
+        {
+            get
+            {
+                return (OriginPartitionType)EnumOriginType;
+            }
+            set
+            {
+                EnumOriginType = (int)value;
+                OnPropertyChanged();
+            }
+        }
+
+        #region 缺省
+
+        /// <summary>
+        /// 已用空间=总-可用
+        /// </summary>
+        [IgnoreDataMember]
+        public double Used_size { get; set; }
+
+
+        /// <summary>
+        /// 所属磁盘
+        /// </summary>
+        [IgnoreDataMember]
+        public DiskInfo OwerDisk { get; set; }
+
+
+        /// <summary>
+        /// Null means no compressed size has been given.
+        /// </summary>
+        [IgnoreDataMember]
+        public Double? Compress_size { get; set; }
+
+
+        /// <summary>
+        /// 非对齐格式磁盘的分区起始位置
+        /// [false: 包含34位分区起始位置，true:处理了34位分区起始位置]
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsOverLimit { get; set; }
+
+        /// <summary>
+        /// 是否使用全部分区空间 [true：整个分区] [false：部分空间，默认值]
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsFullFormat  { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsEnabled { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsCanExtend { get; set; }
+
+        #region 分区条颜色标识
+
+        /// <summary>
+        /// 启用左侧滑块
+        /// </summary>
+        [IgnoreDataMember]
+        public bool EnableLeftSlide { get; set; } = true;
+
+        /// <summary>
+        /// 启用右侧滑块
+        /// </summary>
+        [IgnoreDataMember]
+        public bool EnableRightSlide { get; set; } = true;
+
+        /// <summary>
+        /// 启用 中间滑块
+        /// </summary>
+        [IgnoreDataMember]
+        public bool EnableMiddleSlide { get; set; } = true;
+
+        /// <summary>
+        /// 滑块左边区域大小（迁移和新建使用）
+        /// </summary>
+        [IgnoreDataMember]
+        public double FrontSize { get; set; }
+
+
+        /// <summary>
+        /// 滑块右边区域大小（迁移和新建使用）
+        /// </summary>
+        [IgnoreDataMember]
+        public double BackSize { get; set; }
+
+        /// <summary>
+        /// 当前分区在的磁盘 作为别的磁盘的目标操作分区
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsRelated { get; set; }
+
+        /// <summary>
+        /// 当前分区是 迁移之前选择的源分区
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsSource { get; set; }
+
+        /// <summary>
+        /// 当前分区是 迁移之前选择的目标分区
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsTarget { get; set; }
+
+        /// <summary>
+        /// 当前分区在的磁盘是 迁移调整大小的目标磁盘
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsChecked { get; set; }
+
+        /// <summary>
+        /// 在合并对话框中选择为 目标操作磁盘
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsShow { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsOriginalRestore { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsRecoveryPart { get; set; }
+
+        #endregion
+
+        /// <summary>
+        /// 分区对应的系统版本
+        /// </summary>
+        [IgnoreDataMember]
+        public string WindowsVersion { get; set; }
+
+        /// <summary>
+        /// 分区的解析状态
+        /// </summary>
+        [IgnoreDataMember]
+        public DataParseStatus Status { get; set; }
+
+
+        /// <summary>
+        /// 擦除的时候改变此处，UI
+        /// </summary>
+        [IgnoreDataMember]
+        public long EarseSize { get; set; }
+
+        /// <summary>
+        /// The partner of EarseSize. Both are local and are never serialized.
+        /// </summary>
+        [IgnoreDataMember]
+        public long EarseTotalSize { get; set; }
+
+        /// <summary>
+        /// 使用Native计算的Partition Index ，显示在磁盘管理中。
+        /// </summary>
+        [IgnoreDataMember]
+        public int NativePartitionIndex { get; set; }
+
+        /// <summary>
+        /// 在一键还原中 选择操作系统的个数
+        /// </summary>
+        [IgnoreDataMember]
+        public int IsSelectedAppCount { get; set; } = 0;
+
+
+        /// <summary>
+        /// 是否是新建准备创建的分区
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsNewCreatePart { get; set; } = false;
+
+        #endregion
+        /// <summary>
+        /// Field-by-field copy. OwerDisk is the same DiskInfo reference, not a cloned disk, and Id
+        /// is copied, so the copy shares its identity. NativePartitionIndex, IsRelated, IsSource,
+        /// IsTarget, IsChecked and IsShow are not copied and take their defaults in the copy. Add
+        /// any new property here as well, or copies will silently lose it.
+        /// </summary>
+        public PartitionInfo DeepCopy()
+        {
+            return new PartitionInfo()
+            {
+                Uuid = this.Uuid,
+                Disk_offset = this.Disk_offset,
+                Actual_size = this.Actual_size,
+                Name = this.Name,
+                EnumPartitionType = this.EnumPartitionType,
+                Index = this.Index,
+                Device_id = this.Device_id,
+                Is_used_disk_id = this.Is_used_disk_id,
+                Can_read = this.Can_read,
+                EnumSystemType = this.EnumSystemType,
+                Mount_point = this.Mount_point,
+                Total_size = this.Total_size,
+                Free_size = this.Free_size,
+                Block_size = this.Block_size,
+                EnumBitlockerStatus = this.EnumBitlockerStatus,
+                Is_system_partition = this.Is_system_partition,
+                Boot_indicator = this.Boot_indicator,
+                EnumOriginType = this.EnumOriginType,
+                Used_size = this.Used_size,
+                Id = this.Id,
+                OwerDisk = this.OwerDisk,
+                Compress_size = this.Compress_size,
+                IsOverLimit = this.IsOverLimit,
+                IsFullFormat = this.IsFullFormat,
+                IsEnabled = this.IsEnabled,
+                IsCanExtend = this.IsCanExtend,
+                WindowsVersion = this.WindowsVersion,
+                Status = this.Status,
+                Is_set_Vmemory = this.Is_set_Vmemory,
+                EarseSize = this.EarseSize,
+                EarseTotalSize = this.EarseTotalSize,
+                IsSelectedAppCount = this.IsSelectedAppCount,
+                IsNewCreatePart = this.IsNewCreatePart,
+                BackSize = this.BackSize,
+                FrontSize = this.FrontSize,
+                EnableMiddleSlide = this.EnableMiddleSlide,
+                EnableRightSlide = this.EnableRightSlide,
+                EnableLeftSlide = this.EnableLeftSlide,
+                IsOriginalRestore = this.IsOriginalRestore,
+                IsRecoveryPart = this.IsRecoveryPart,
+            };
+        }
+        /// <summary>
+        /// Makes a copy that keeps offset, sizes and disk, then relabels it as unallocated space
+        /// with an unknown file system that cannot be extended.
+        /// </summary>
+        public PartitionInfo DeepCopyAsUnallocated()
+        {
+            var tmp = DeepCopy();
+            // The raw int is written directly, so no change notification is raised for
+            // Partition_type. System_type on the next line does raise one.
+            tmp.EnumPartitionType = (int)PartitionType.Unallocated;
+            tmp.System_type = FileSystemType.UnKnown;
+            // The label is built from Total_size, so set the size before making the copy, not
+            // after.
+            tmp.Name = "Unallocated, " + tmp.Total_size.ToSizeString();
+            // OwerDisk must be set before this is called, or this line throws a
+            // NullReferenceException. The free space takes the disk's device id instead of the
+            // partition's own.
+            tmp.Device_id = OwerDisk.Device_id;
+            tmp.IsCanExtend = false;
+            // -1 marks a slot with no index in Disk Management. A copy from DeepCopy would
+            // otherwise carry the partition's index, or 0.
+            tmp.NativePartitionIndex = -1;
+            return tmp;
+        }
+
+        /// <summary>
+        /// 设置分区总空间
+        /// 可用与设置和NTFS文件系统下空间大小
+        /// 默认设置FreeSize
+        /// </summary>
+        /// <param name="value">总空间大小(Bytes)</param>
+        public void SetTotalSize(double value)
+        {
+            // Total and free are set to the same value, so the partition reads as empty; for
+            // example, 1073741824 gives 1073741824 free. Used_size is not recalculated here.
+            this.Free_size = this.Total_size = value;
+        }
+
+        /// <summary>
+        /// 判断当前分区是否存在，可用于刷新磁盘分区显示
+        /// </summary>
+        public bool IsExistCurrentProcess()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 用于检查分区是否可以合并
+        /// </summary>
+        public static bool IsSupportMerge(PartitionInfo part)
+        {
+            return true;
+        }
+
+        public static bool IsSupportExFatMerge(PartitionInfo source, PartitionInfo adjacent)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 检查分区是否支持resize
+        /// </summary>
+        public static bool IsSupportResize(PartitionInfo part)
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// 不存在大小时，检查分区是否支持扩展
+        /// </summary>
+        public static bool IsSupportExtendWithoutSize(PartitionInfo part)
+        {
+            return true;
+        }
+
+        public static NativePartitionType GetNativePartitionType(OriginPartitionType type)
+        {
+            return default(NativePartitionType);
+        }
+
+        public static NativePartitionExType GetNativePartitionExType(PartitionType type)
+        {
+            return default(NativePartitionExType);
+        }
+
+    }
+}

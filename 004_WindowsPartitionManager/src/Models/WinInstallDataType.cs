@@ -1,0 +1,11 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// WinInstallFinish is value 0, so an unset data type reads as finished, not progress.
+    /// </summary>
+    public enum WinInstallDataType
+    {
+        WinInstallFinish,
+        WinInstallProgress,
+    }   
+}

@@ -1,0 +1,13 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// None is value 0, meaning no Windows operation page is chosen.
+    /// </summary>
+    public enum WindowsOperateFucType
+    {
+        None,
+        WinOperateMenu,
+        WinUpdateOrDownload,
+        WinInstallToDisk,
+    }
+}

@@ -1,0 +1,41 @@
+using TS.MvvmLight;
+
+namespace WindowsPartitionManager.Models.WinowsCleanModels
+{
+    /// <summary>
+    ///  通用实体类
+    /// </summary>
+    public class CommonCarbageItemInfo : BindBase
+    {
+        /// <summary>
+        /// File path, size and check state raise no change notification, so the view does not see
+        /// changes made in code after binding.
+        /// </summary>
+        private string file_Path;
+
+        public string File_Path
+        {
+            get { return file_Path; }
+            set { file_Path = value; }
+        }
+
+        private long file_Size;
+
+        public long File_Size
+        {
+            get { return file_Size; }
+            set { file_Size = value; }
+        }
+
+        /// <summary>
+        /// New items start checked, so they are selected for cleaning by default.
+        /// </summary>
+        private bool isCheckedItem = true;
+
+        public bool IsCheckedItem
+        {
+            get { return isCheckedItem; }
+            set { isCheckedItem = value; }
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace WindowsPartitionManager.Models.WinowsCleanModels
+{
+    public enum WindowsCleanViewType
+    {
+        /// <summary>
+        /// None is value 0. The other views are declared from scan selection to clean success.
+        /// </summary>
+        None,
+        SearchTypeSelectView,
+        GarbageScaningView,
+        GarbageDetailsDisplayView,
+        GarbageCleaningView,
+        GarbageCleanSuccessView,
+    }
+}

@@ -1,0 +1,385 @@
+using System;
+using System.Linq;
+using TS.MvvmLight.Command;
+using WindowsPartitionManager.Common;
+using TS.Language;
+using WindowsPartitionManager.Models;
+using System.Windows;
+using System.Windows.Threading;
+using BugSplatDotNet;
+using CommonRegister;
+using RegisterAndLog.FeedbackService;
+using System.Runtime.Serialization.Json;
+using System.Net.Security;
+using System.Windows.Forms;
+using WindowsPartitionManager.Common.MessageShow;
+using WindowsPartitionManager.Common.BottomPageMessageShow;
+using System.Security.AccessControl;
+using WindowsPartitionManager.Common.BackgroundOperation;
+using WindowsPartitionManager.Common.BackgroundOperateData;
+using Microsoft.Win32;
+using TS.Win32.API.Com;
+using TS.Win32.API.Service;
+using WindowsPartitionManager.Common.ProcessKiller;
+using WindowsPartitionManager.Common.MyCollection;
+using System.IO.Pipes;
+using System.Data.SQLite;
+using WindowsPartitionManager.Common.License;
+using TSEmbeddedPurchase;
+using TS.Common;
+using WindowsPartitionManager.Common.CommandLineHelper;
+using System.Management;
+using System.ServiceProcess;
+using System.Runtime.CompilerServices;
+using WindowsPartitionManager.Common.Init;
+using UpdaterCLR;
+using WindowsPartitionManager.Common.CheckingPCDBData;
+using WindowsPartitionManager.K8Debug;
+using WindowsPartitionManager.ServiceDatas;
+using TS.Json;
+using WindowsPartitionManager.Common.Thread;
+using WindowsPartitionManager.Common.WindowsServicesHelper;
+using LibcurlCLR;
+using TS.Downloader;
+
+namespace WindowsPartitionManager.ViewModels
+{
+    /// <summary>
+    /// Menu page that lets the user pick upgrade, download or install. A choice is recorded in
+    /// WinOperateType only after every check for it passes. On the first failed check the method
+    /// shows one error and returns, leaving WinOperateType unchanged.
+    /// </summary>
+    public class WindowsOperateMenuPageVM : PageVMBase
+    {
+        /// <summary>
+        /// Reset to is_null when leaving the page, so a stale choice is not carried back into this
+        /// menu.
+        /// </summary>
+        public WindowsOperateFucType WinOperateType { get; set; }
+
+        public WindowsOperateMenuPageVM()
+        {
+        }
+
+        protected override void OnPageLoaded()
+        {
+            LogHelper.Info("WindowsOperateMenuPageVM begin Loaded");
+            LogHelper.Info("WindowsOperateMenuPageVM end Loaded");
+        }
+
+        protected override void OnBackToMain(OperateType operateType)
+        {
+            LogHelper.Info("WindowsOperateMenuPageVM begin OnBackToMain");
+            this.WinOperateType = WindowsOperateFucType.is_null;
+            LogHelper.Info("WindowsOperateMenuPageVM end OnBackToMain");
+        }
+
+        /// <summary>
+        /// Each read of this property builds a new command, and the command is always enabled. The
+        /// checks run when it executes, not when deciding whether the button is clickable.
+        /// </summary>
+        public DelegateCommand ExecuteGotoWindowsUpdate
+        {
+            get
+            {
+                return new DelegateCommand(() => this.GotoWindowsUpdate()) { IsEnabled = true };
+            }
+        }
+        public DelegateCommand ExecuteGotoWindowsDownload
+        {
+            get
+            {
+                return new DelegateCommand(() => this.GotoWindowsDownload()) { IsEnabled = true };
+            }
+        }
+        public DelegateCommand ExecuteGotoWindowsInstall
+        {
+            get
+            {
+                return new DelegateCommand(() => this.GotoWindowsInstall()) { IsEnabled = true };
+            }
+        }
+        /// <summary>
+        /// Upgrade checks run in this order: restore point, UEFI firmware with a GPT disk, no
+        /// existing OS on any partition, then an EFI partition. The first one that fails decides
+        /// which error the user sees.
+        /// </summary>
+        public void GotoWindowsUpdate()
+        {
+            LogHelper.Info("WindowsOperateMenuPageVM begin GotoWindowsUpdate_11");
+
+            if (TSGlobal.Selected_Local_Disk_die.HasRestorePoint == false)
+            {
+                string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_None_Restore_point_error);
+                this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
+
+                return;
+            }
+
+            // Both conditions are required. A UEFI system on an MBR disk is refused, and so is a
+            // GPT disk on a non-UEFI system.
+            if (TSGlobal.Selected_Local_Disk_die.SystemType != SystemType.UEFI
+                || TSGlobal.Selected_Local_Disk_die.IsGPTDisk == false)
+            {
+                string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_None_Restore_point_error);
+                this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                LogHelper.Info("Disk must base UEFI and GPT error");
+                return;
+            }
+
+            // Any single partition that holds an OS refuses the upgrade. An empty partition list
+            // passes this step.
+            for (int i = 0; i < TSGlobal.Selected_Local_Disk_die.PartitionsList.Count; i++)
+            {
+                if (TSGlobal.Selected_Local_Disk_die.PartitionsList[i].HasOSOnPartition == true)
+                {
+                    string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                    string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Win_Update_refuse_append_win);
+                    this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                    LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
+                    return;
+                }
+            }
+
+            if (TSGlobal.IsOriDiskHasEFIPartition == false)
+            {
+                string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_Missing_EFI_Txt);
+                this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+                return;
+            }
+
+            // Set only here, after all checks passed. BackToMain_PageContentType makes a return to
+            // the main page come back to this menu.
+            this.WinOperateType = WindowsOperateFucType.windows_update;
+            Global.BackToMain_PageContentType = OperateMenuPageVM.PageContentType.windows_operate_menu;
+
+            LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
+        }
+
+        /// <summary>
+        /// Download checks only the EFI partition, the helper service and the edition rules. It
+        /// does not check the restore point or UEFI/GPT.
+        /// </summary>
+        public void GotoWindowsDownload()
+        {
+            LogHelper.Info("WindowsOperateMenuPageVM begin GotoWindowsDownload");
+
+            if(TSGlobal.IsOriDiskHasEFIPartition == false)
+            {
+                string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_Missing_EFI_Txt);
+                this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+                return;
+            }
+
+            try
+            {
+                // EC_Server_Usable is read under My_Lock_EC, so the read does not overlap with
+                // other code that takes the same lock.
+                lock (Global.My_Lock_EC)
+                {
+                    if (Global.EC_Server_Usable == false)
+                    {
+                        string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                        string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_Illegal_DiskOperate);
+                        this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                        LogHelper.Error(("EC service is NOT available"));
+                        LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+                        return;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+            }
+
+            try
+            {
+                // The edition rules below apply only when the product id matches TyLDO. For any
+                // other product the method goes straight to setting the choice.
+                if (Global.supportRequest.product == TSEmbeddedPurchase.UserProductId.TyLDO.ToString())
+                {
+                    // Without the Windows 11 requirement file, the disk is refused when it holds
+                    // no OS and its OEM differs from Local_Oem. A disk whose OEM matches Local_Oem
+                    // passes even with no OS.
+                    if (TSGlobal.Selected_Local_Disk_die != null
+                        && TSGlobal.HasWindows11_instl_rqmt_ext_file == false)
+                    {
+                        if ((TSGlobal.Selected_Local_Disk_die.HasOSOnPartition == false)
+                            && (TSGlobal.Selected_Local_Disk_die.OEM != Global.Local_Oem))
+                        {
+                            string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                            string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_WinDown_Frist_Win_Bugou);
+                            this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                            LogHelper.Info("Os_Oper_Exe_Frist_Self_Txt end");
+                            return;
+                        }
+                    }
+
+                    // With the requirement file, partitions are matched by substring on their
+                    // version text. For example, partitions "Windows 10 Pro" and "Data" give
+                    // hasWin10Os true and hasWin11Os false. That disk is refused unless its OEM
+                    // equals Local_Oem. Any partition reporting Windows 11 lets the disk through.
+                    if (TSGlobal.Selected_Local_Disk_die != null
+                        && TSGlobal.HasWindows11_instl_rqmt_ext_file == true)
+                    {
+                        bool hasWin10Os = false;
+                        bool hasWin11Os = false;
+                        // Both flags can become true on a multi-boot disk. The refusal needs
+                        // Windows 10 present and Windows 11 absent.
+                        for (int i = 0; i < TSGlobal.Selected_Local_Disk_die.PartitionsList.Count; i++)
+                        {
+                            if (TSGlobal.Selected_Local_Disk_die.PartitionsList[i].WindowsVersionInfo.Contains("Windows 10"))
+                            {
+                                hasWin10Os = true;
+                            }
+
+                            if (TSGlobal.Selected_Local_Disk_die.PartitionsList[i].WindowsVersionInfo.Contains("Windows 11"))
+                            {
+                                hasWin11Os = true;
+                            }
+                        }
+                        if (hasWin10Os == true
+                            && hasWin11Os == false
+                            && (TSGlobal.Selected_Local_Disk_die.OEM != Global.Local_Oem))
+                        {
+                            string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                            string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_WinDown_Frist_Win_Bugou);
+                            this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                            LogHelper.Info("Os_Oper_Exe_Frist_Self_Txt end");
+                            return;
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                // Any exception in the edition checks ends the method here. No error is shown and
+                // WinOperateType keeps its previous value.
+                return;
+            }
+
+            // Reached only when the EFI, service and edition checks did not return early.
+            this.WinOperateType = WindowsOperateFucType.windows_dowload;
+            Global.BackToMain_PageContentType = OperateMenuPageVM.PageContentType.windows_operate_menu;
+
+            LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+        }
+
+        /// <summary>
+        /// Install applies the same checks, in the same order, as download.
+        /// </summary>
+        public void GotoWindowsInstall()
+        {
+            LogHelper.Info("WindowsOperateMenuPageVM begin GotoWindowsInstall");
+
+            if (TSGlobal.IsOriDiskHasEFIPartition == false)
+            {
+                string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_Missing_EFI_Txt);
+                this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+                return;
+            }
+
+            try
+            {
+                lock (Global.My_Lock_EC)
+                {
+                    if (Global.EC_Server_Usable == false)
+                    {
+                        string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                        string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_Illegal_DiskOperate);
+                        this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                        LogHelper.Error(("EC service is NOT available"));
+                        LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsInstall");
+
+                        return;
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+            }
+
+            try
+            {
+                // Same product gate as download. Only TyLDO is subject to the OEM and Windows
+                // version rules.
+                if (Global.supportRequest.product == TSEmbeddedPurchase.UserProductId.TyLDO.ToString())
+                {
+                    if (TSGlobal.Selected_Local_Disk_die != null
+                        && TSGlobal.HasWindows11_instl_rqmt_ext_file == false)
+                    {
+                        if ((TSGlobal.Selected_Local_Disk_die.HasOSOnPartition == false)
+                            && (TSGlobal.Selected_Local_Disk_die.OEM != Global.Local_Oem))
+                        {
+                            string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                            string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_WinDown_Frist_Win_Bugou);
+                            this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                            LogHelper.Info("Os_Oper_Exe_Frist_Self_Txt end");
+                            return;
+                        }
+                    }
+                    // Same Windows 10 versus Windows 11 rule as download, based on the substring
+                    // match over every partition's version text.
+                    if (TSGlobal.Selected_Local_Disk_die != null
+                        && TSGlobal.HasWindows11_instl_rqmt_ext_file == true)
+                    {
+                        bool hasWin10Os = false;
+                        bool hasWin11Os = false;
+                        for(int i=0;i< TSGlobal.Selected_Local_Disk_die.PartitionsList.Count;i++)
+                        {
+                            if(TSGlobal.Selected_Local_Disk_die.PartitionsList[i].WindowsVersionInfo.Contains("Windows 10"))
+                            {
+                                hasWin10Os = true;
+                            }
+
+                            if (TSGlobal.Selected_Local_Disk_die.PartitionsList[i].WindowsVersionInfo.Contains("Windows 11"))
+                            {
+                                hasWin11Os = true;
+                            }
+                        }
+                        if(hasWin10Os == true 
+                            && hasWin11Os == false
+                            && (TSGlobal.Selected_Local_Disk_die.OEM != Global.Local_Oem))
+                        {
+                            string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
+                            string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_WinDown_Frist_Win_Bugou);
+                            this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
+                            LogHelper.Info("Os_Oper_Exe_Frist_Self_Txt end");
+                            return;
+                        }
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                // As in download, an exception here leaves the choice unset and shows no message.
+                return;
+            }
+
+            // Reached only after every check for install has passed.
+            this.WinOperateType = WindowsOperateFucType.windows_install;
+            Global.BackToMain_PageContentType = OperateMenuPageVM.PageContentType.windows_operate_menu;
+
+            LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsInstall");
+        }
+
+        /// <summary>
+        /// Clears the choice so that no upgrade, download or install stays selected after returning
+        /// to this menu.
+        /// </summary>
+        public void BackToOperateMenu()
+        {
+            LogHelper.Info("WindowsOperateMenuPageVM BackToOperateMenu");
+            this.WinOperateType = WindowsOperateFucType.is_null;
+        }
+    }
+}
