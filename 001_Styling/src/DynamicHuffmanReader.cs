@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using TSICSharpCode.SharpZipLib;
-using TSICSharpCode.SharpZipLib.Zip.Compression;
+using ICSharpCode.SharpZipLib;
+using ICSharpCode.SharpZipLib.Zip.Compression;
 
 internal sealed partial class DynamicHuffmanReader
 {
