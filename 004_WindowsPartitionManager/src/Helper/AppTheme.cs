@@ -6,6 +6,7 @@ namespace WindowsPartitionManager.Helper
 	public enum AppTheme
 	{
 		Light,
-		Dark
+		Dark,
+		Default = Light
 	}
 }

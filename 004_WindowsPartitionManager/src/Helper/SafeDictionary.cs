@@ -95,6 +95,15 @@ public class SafeDictionary<TKey, TValue> : IReadOnlyDictionary<TKey, TValue>
         return functionReturnValue;
     }
 
+    /// <summary>
+    ///     取值，key不存在时返回默认值
+    /// </summary>
+    public TValue Get(TKey key)
+    {
+        TryGetValue(key, out TValue value);
+        return value;
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public bool TryRemove(TKey key, out TValue value)
     {

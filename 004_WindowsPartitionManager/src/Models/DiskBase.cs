@@ -5,7 +5,6 @@ namespace WindowsPartitionManager.Models
     using Newtonsoft.Json;
     using ProtoBuf;
     using WindowsPartitionManager.Helper;
-    using WindowsPartitionManager.Resource;
 
     /// <summary>
     /// 磁盘或分区或文件夹基类
@@ -146,6 +145,36 @@ namespace WindowsPartitionManager.Models
             get => m_IsHasChildItems;
             set => SetProperty(ref m_IsHasChildItems, value);
         }
+
+        /// <summary>
+        /// 显示名称
+        /// </summary>
+        public string Name { get; set; }
+
+        /// <summary>
+        /// 显示字号
+        /// </summary>
+        public double FontSize { get; set; }
+
+        /// <summary>
+        /// 占用比例
+        /// </summary>
+        public double Percentage { get; set; }
+
+        /// <summary>
+        /// 总大小
+        /// </summary>
+        public long Total { get; set; }
+
+        /// <summary>
+        /// 已用大小
+        /// </summary>
+        public long Used { get; set; }
+
+        /// <summary>
+        /// 是否固定项
+        /// </summary>
+        public bool Fixed { get; set; }
 
         /// <summary>
         /// 子文件ID列表（可能含子文件夹里的）

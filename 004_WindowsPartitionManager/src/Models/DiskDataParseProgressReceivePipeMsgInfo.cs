@@ -1,6 +1,5 @@
 namespace WindowsPartitionManager.Models
 {
-    using WindowsPartitionManager.Resource;
 
     /// <summary>
     /// DiskDataParseProgressReceivePipeMsgInfo

@@ -1,7 +1,6 @@
 using System.IO;
 
 using global::ProtoBuf;
-using TsProto;
 
 namespace WindowsPartitionManager.Models
 {

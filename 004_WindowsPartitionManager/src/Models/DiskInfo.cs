@@ -1,6 +1,7 @@
 namespace WindowsPartitionManager.Models
 {
     using ProtoBuf;
+    using DataFormat = ProtoBuf.DataFormat;
     using System;
     using System.Collections.ObjectModel;
     using System.Linq;
@@ -224,7 +225,7 @@ namespace WindowsPartitionManager.Models
                     // and 500 with free space 400 and 100 give 600 + 400 = 1000.
                     if (e.File_System_Type != FileSystemType.Unknown)
                     {
-                        usedSize += e.Total_size - e.FreeSpace;
+                        usedSize += (long)(e.Total_size - e.FreeSpace);
                     }
                 });
                 return (double)usedSize;

@@ -1,7 +1,6 @@
 namespace WindowsPartitionManager.Models
 {
     using System.Collections.Generic;
-    using WindowsPartitionManager.Resource;
 
     /// <summary>
     /// ParseDiskInfo

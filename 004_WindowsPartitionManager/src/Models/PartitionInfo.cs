@@ -1,8 +1,6 @@
 using ProtoBuf;
 using System;
 using System.Runtime.Serialization;
-using TS.Json.Serialization;
-using WindowsPartitionManager.Common.Enums;
 
 namespace WindowsPartitionManager.Models
 {
@@ -347,7 +345,82 @@ namespace WindowsPartitionManager.Models
         [IgnoreDataMember]
         public bool IsNewCreatePart { get; set; } = false;
 
+        /// <summary>
+        /// 与前一分区之间的空间（按起始位置排序后计算）
+        /// </summary>
+        [IgnoreDataMember]
+        public double Usable_Size { get; set; }
+
+        /// <summary>
+        /// 最后一个分区之后剩余的空间
+        /// </summary>
+        [IgnoreDataMember]
+        public double LastUsedSize { get; set; }
+
         #endregion
+
+        #region 别名
+
+        /// <summary>
+        /// The names other code uses for the fields above; each reads and writes that field.
+        /// </summary>
+        [IgnoreDataMember]
+        public PartitionType Type { get => Partition_type; set => Partition_type = value; }
+
+        [IgnoreDataMember]
+        public int Partition_number { get => Index; set => Index = value; }
+
+        [IgnoreDataMember]
+        public long offset { get => Disk_offset; set => Disk_offset = value; }
+
+        [IgnoreDataMember]
+        public long Usable_start_offset { get => Disk_offset; set => Disk_offset = value; }
+
+        [IgnoreDataMember]
+        public long length { get => Actual_size; set => Actual_size = value; }
+
+        [IgnoreDataMember]
+        public FileSystemType File_System_Type => System_type;
+
+        [IgnoreDataMember]
+        public double FreeSpace => Free_size;
+
+        /// <summary>
+        /// BitLocker is on the volume, locked or not.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool HasBitLocker => Bitlocker_status != BitLockerStatus.NotEncrypted;
+
+        /// <summary>
+        /// The volume is still locked by BitLocker.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsBitLocker => Bitlocker_status == BitLockerStatus.Locked;
+
+        #endregion
+
+        /// <summary>
+        /// Takes from the device path the part that starts with begin and ends with end, both
+        /// included, e.g. "Volume{...}"; says whether it was found, and gives "" when not.
+        /// </summary>
+        public bool GetDiskPartitionInfo(out string volumeName, string begin, string end)
+        {
+            volumeName = "";
+            string path = Device_id ?? "";
+            int start = path.IndexOf(begin, StringComparison.OrdinalIgnoreCase);
+            if (start < 0)
+            {
+                return false;
+            }
+            int stop = path.IndexOf(end, start + begin.Length, StringComparison.Ordinal);
+            if (stop < 0)
+            {
+                return false;
+            }
+            volumeName = path.Substring(start, stop + end.Length - start);
+            return true;
+        }
+
         /// <summary>
         /// Field-by-field copy. OwerDisk is the same DiskInfo reference, not a cloned disk, and Id
         /// is copied, so the copy shares its identity. NativePartitionIndex, IsRelated, IsSource,

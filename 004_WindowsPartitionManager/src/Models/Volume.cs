@@ -1,6 +1,7 @@
 namespace WindowsPartitionManager.Models
 {
     using ProtoBuf;
+    using DataFormat = ProtoBuf.DataFormat;
     using System;
     using System.Runtime.CompilerServices;
     using System.Runtime.Serialization;

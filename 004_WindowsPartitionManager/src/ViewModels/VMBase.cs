@@ -44,6 +44,7 @@ namespace WindowsPartitionManager.ViewModels
 
         protected VMBase()
         {
+            _logger = LogManager.GetLogger(GetType().FullName);
         }
     }
 }

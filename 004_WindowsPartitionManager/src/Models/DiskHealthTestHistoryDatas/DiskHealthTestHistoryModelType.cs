@@ -21,7 +21,8 @@ namespace WindowsPartitionManager.Models.DiskHealthTestHistoryDatas
         SequenceRead,
         SequenceWrite,
         RandomRead,
-        RandomWrite
+        RandomWrite,
+        GaoTangePlus
     }
 
     public enum HistoryShowType
@@ -32,7 +33,14 @@ namespace WindowsPartitionManager.Models.DiskHealthTestHistoryDatas
     public enum LineChartType
     {
         StraightLine,
-        LineSegment
+        LineSegment,
+        Tem_Stability,
+        Tem_Average,
+        Tem_Max,
+        Sequence_Read,
+        Sequence_Write,
+        Random_Read,
+        Random_Write
     }
     /// <summary>
     /// OrderByAsc is value 0, so an unset sort order is ascending.

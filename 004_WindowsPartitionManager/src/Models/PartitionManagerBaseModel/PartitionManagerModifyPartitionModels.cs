@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using ObteRexPartitionStruct;
 
 namespace WindowsPartitionManager.Models.PartitionManagerBaseModel
 {

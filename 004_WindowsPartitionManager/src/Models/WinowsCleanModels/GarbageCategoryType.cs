@@ -9,5 +9,6 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         Downloads_RecycleBin,
         Browser,
         ApplicationCache,
+        WindowsCarbage = System,
     }
 }

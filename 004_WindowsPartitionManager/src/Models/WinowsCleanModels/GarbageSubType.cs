@@ -113,5 +113,6 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         Brave_BrowserPasswordSaved,
         Brave_BrowserBookmark,
         Brave_BrowserRecentDownload,
+        Deskto,
     }
 }

@@ -1,0 +1,53 @@
+using System.Globalization;
+using System.Windows;
+using WindowsPartitionManager.Helper;
+
+namespace WindowsPartitionManager
+{
+    /// <summary>
+    /// The program; App.xaml starts it with MainWindow and holds the shared resources.
+    /// </summary>
+    public partial class App : Application
+    {
+        /// <summary>
+        /// The enumeration kind of the last disk request (DiskEnumMethod.Enum_type).
+        /// </summary>
+        public static sbyte Type { get; set; }
+
+        /// <summary>
+        /// The data kind of the last disk request (DiskEnumMethod.Serial_type).
+        /// </summary>
+        public static sbyte Request_type { get; set; }
+
+        /// <summary>
+        /// Turns on the extra disk-request logging.
+        /// </summary>
+        public static bool testLog;
+
+        public static AppSettings Settings { get; } = new AppSettings();
+
+        /// <summary>
+        /// The text of a numbered interface string; with no string table shipped, the number itself.
+        /// </summary>
+        public static string GetLanguage(int id)
+        {
+            return id.ToString(CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
+        /// The numbered text with its placeholder replaced by the value.
+        /// </summary>
+        public static string GetLanguage(int id, string placeholder, object value)
+        {
+            return GetLanguage(id).Replace(placeholder, value?.ToString());
+        }
+
+        /// <summary>
+        /// The user's settings while the program runs.
+        /// </summary>
+        public class AppSettings
+        {
+            public AppTheme Theme { get; set; }
+        }
+    }
+}

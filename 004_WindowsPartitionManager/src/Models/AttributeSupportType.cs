@@ -1,0 +1,9 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// Whether a disk supports a checked attribute.
+    /// </summary>
+    public enum AttributeSupportType
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// Attributes of a disk backup; numeric on the wire (backup_attr).
+    /// </summary>
+    public enum BackUpAttr
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// Where a backup task stands.
+    /// </summary>
+    public enum BackupTaskExecuteState
+    {
+        waitting,
+        HaveSuccessfulBackup
+    }
+}

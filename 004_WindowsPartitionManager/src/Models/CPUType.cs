@@ -1,0 +1,9 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// Processor of the machine (comp_cpu).
+    /// </summary>
+    public enum CPUType
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// Kind of a notification.
+    /// </summary>
+    public enum NotificationType
+    {
+        Success,
+        Error,
+        Info
+    }
+}
