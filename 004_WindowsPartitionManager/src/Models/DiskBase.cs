@@ -147,11 +147,6 @@ namespace WindowsPartitionManager.Models
         }
 
         /// <summary>
-        /// 显示名称
-        /// </summary>
-        public string Name { get; set; }
-
-        /// <summary>
         /// 显示字号
         /// </summary>
         public double FontSize { get; set; }

@@ -8,7 +8,7 @@ namespace WindowsPartitionManager.Models {
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public DiskFolder Copy() {
 			DiskFolder result = new DiskFolder();
-			result.Name = this.Name;
+			result.FileName = this.FileName;
 			// Assigning through FullPath runs any override of that setter on the copy.
 			result.FullPath = this.FullPath;
 			result.FontSize = this.FontSize;

@@ -147,11 +147,11 @@ namespace WindowsPartitionManager.Models
                 // outside Data, Any, System, Primary and Unknown, has a positive size, and has
                 // HasBitLocker set without IsBitLocker.
                 return (!this.Partitions.Any<PartitionInfo>() || !this.Partitions.Any<PartitionInfo>(e =>
-                    e.Type != PartitionType.Data &&
-                    e.Type != PartitionType.Any &&
-                    e.Type != PartitionType.System &&
-                    e.Type != PartitionType.Primary &&
-                    e.Type != PartitionType.Unknown &&
+                    e.Partition_type != PartitionType.Data &&
+                    e.Partition_type != PartitionType.Any &&
+                    e.Partition_type != PartitionType.System &&
+                    e.Partition_type != PartitionType.Primary &&
+                    e.Partition_type != PartitionType.Unknown &&
                     e.IsBitLocker == false &&
                     e.HasBitLocker == true &&
                     e.Total_size > 0)
@@ -223,9 +223,9 @@ namespace WindowsPartitionManager.Models
                 {
                     // Partitions with an unknown file system add nothing. For example, sizes 1000
                     // and 500 with free space 400 and 100 give 600 + 400 = 1000.
-                    if (e.File_System_Type != FileSystemType.Unknown)
+                    if (e.System_type != FileSystemType.Unknown)
                     {
-                        usedSize += (long)(e.Total_size - e.FreeSpace);
+                        usedSize += (long)(e.Total_size - e.Free_size);
                     }
                 });
                 return (double)usedSize;
@@ -328,7 +328,7 @@ namespace WindowsPartitionManager.Models
             // Sorting by start offset lets each partition be measured against the one just before
             // it on the disk.
             var partitions = diskInfo.Partitions.ToList().RemoveUnusedPart()
-                .OrderBy(e => e.Usable_start_offset)
+                .OrderBy(e => e.Disk_offset)
                 .ToList();
 
             // The ordered list was built first, so clearing the collection here loses nothing. The
@@ -348,14 +348,14 @@ namespace WindowsPartitionManager.Models
                     // This is the gap between the previous partition's end and this partition's
                     // start. For example, a previous partition at 1024 with size 4096 ends at
                     // 5120, and a start at 6144 gives 1024.
-                    item.Usable_Size = item.Usable_start_offset - (previous.Usable_start_offset + previous.Total_size);
+                    item.Usable_Size = item.Disk_offset - (previous.Disk_offset + previous.Total_size);
                 }
 
                 if (i == partitions.Count - 1)
                 {
                     // This is the space left after the last partition up to Total_size. For
                     // example, disk 10000, start 6144 and size 2000 give 1856.
-                    item.LastUsedSize = ((diskInfo.Total_size - item.Usable_start_offset) - item.Total_size);
+                    item.LastUsedSize = ((diskInfo.Total_size - item.Disk_offset) - item.Total_size);
                 }
                 diskInfo.Partitions.Add(item);
             }
@@ -371,11 +371,10 @@ namespace WindowsPartitionManager.Models
                 .ToList()
                 .Select(e => new PartitionInfo()
                 {
-                    Partition_number = e.Partition_number,
-                    Type = e.Type,
-                    offset = e.offset,
-                    length = e.length,
-                    Usable_start_offset = e.Usable_start_offset,
+                    Index = e.Index,
+                    Partition_type = e.Partition_type,
+                    Disk_offset = e.Disk_offset,
+                    Total_size = e.Total_size,
                     Usable_Size = e.Usable_Size
             }));
             return copy;
@@ -391,7 +390,7 @@ namespace WindowsPartitionManager.Models
             }
             // The first partition is the one with the lowest start offset after unused entries are
             // removed.
-            PartitionInfo testResult = disk.Partitions.ToList().RemoveUnusedPart().OrderBy(e => e.Usable_start_offset).ToList().FirstOrDefault();
+            PartitionInfo testResult = disk.Partitions.ToList().RemoveUnusedPart().OrderBy(e => e.Disk_offset).ToList().FirstOrDefault();
             firstPart = testResult;
             if (testResult != null) {
                 return IsSupportAdjust(testResult);
@@ -406,7 +405,7 @@ namespace WindowsPartitionManager.Models
         {
             bool result = false;
             // System partitions are never adjustable.
-            if (part.Type == PartitionType.System)
+            if (part.Partition_type == PartitionType.System)
             {
                 result = false;
             }

@@ -359,32 +359,6 @@ namespace WindowsPartitionManager.Models
 
         #endregion
 
-        #region 别名
-
-        /// <summary>
-        /// The names other code uses for the fields above; each reads and writes that field.
-        /// </summary>
-        [IgnoreDataMember]
-        public PartitionType Type { get => Partition_type; set => Partition_type = value; }
-
-        [IgnoreDataMember]
-        public int Partition_number { get => Index; set => Index = value; }
-
-        [IgnoreDataMember]
-        public long offset { get => Disk_offset; set => Disk_offset = value; }
-
-        [IgnoreDataMember]
-        public long Usable_start_offset { get => Disk_offset; set => Disk_offset = value; }
-
-        [IgnoreDataMember]
-        public long length { get => Actual_size; set => Actual_size = value; }
-
-        [IgnoreDataMember]
-        public FileSystemType File_System_Type => System_type;
-
-        [IgnoreDataMember]
-        public double FreeSpace => Free_size;
-
         /// <summary>
         /// BitLocker is on the volume, locked or not.
         /// </summary>
@@ -396,8 +370,6 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [IgnoreDataMember]
         public bool IsBitLocker => Bitlocker_status == BitLockerStatus.Locked;
-
-        #endregion
 
         /// <summary>
         /// Takes from the device path the part that starts with begin and ends with end, both
