@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using WindowsPartitionManager.ViewModels;
+
+namespace WindowsPartitionManager.Views
+{
+    /// <summary>
+    /// The plain view of a screen: its name and a button for each command of its view model. A page
+    /// view model is told when the view is loaded and unloaded.
+    /// </summary>
+    public partial class PageView : UserControl
+    {
+        public PageView()
+        {
+            InitializeComponent();
+        }
+
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            title.Text = DataContext?.GetType().Name;
+            commands.ItemsSource = DataContext?.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType) && p.GetIndexParameters().Length == 0
+                    && p.Name != nameof(PageVMBase.ExecutePageLoaded) && p.Name != nameof(PageVMBase.ExecutePageUnLoaded))
+                .Select(p => new KeyValuePair<string, ICommand>(p.Name, (ICommand)p.GetValue(DataContext)))
+                .ToList();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as PageVMBase)?.ExecutePageLoaded.Execute();
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as PageVMBase)?.ExecutePageUnLoaded.Execute();
+        }
+    }
+}
