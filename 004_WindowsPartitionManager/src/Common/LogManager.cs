@@ -6,5 +6,12 @@ namespace WindowsPartitionManager.Common
     public class LogManager
     {
         public static NLog.ILogger CommonLogger { get; } = NLog.LogManager.GetLogger("Common");
+
+        public static LogManager Instance { get; } = new LogManager();
+
+        public NLog.ILogger GetLog()
+        {
+            return CommonLogger;
+        }
     }
 }

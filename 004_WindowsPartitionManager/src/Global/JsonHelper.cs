@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using Newtonsoft.Json;
+using TS.Json;
 
 namespace WindowsPartitionManager.Global
 {
@@ -10,6 +13,35 @@ namespace WindowsPartitionManager.Global
         public static T FromJson<T>(string json)
         {
             return JsonConvert.DeserializeObject<T>(json);
+        }
+
+        /// <summary>
+        /// Writes the object as JSON to createPath\filename, making the folder when missing.
+        /// </summary>
+        public static void ObjToJsonAndWriteJsonFile(object jsonData, string filename, string createPath)
+        {
+            Directory.CreateDirectory(createPath);
+            File.WriteAllText(Path.Combine(createPath, filename), JsonConvert.SerializeObject(jsonData));
+        }
+
+        /// <summary>
+        /// Writes the object as JSON with camel-case names; false when the file can't be written.
+        /// </summary>
+        public static bool ObjectToJsonFile(object obj, string jsonFile)
+        {
+            try
+            {
+                File.WriteAllText(jsonFile, obj.ToJson(TextCase.CamelCase));
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+            catch (UnauthorizedAccessException)
+            {
+                return false;
+            }
         }
     }
 }

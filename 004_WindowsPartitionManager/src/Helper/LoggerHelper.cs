@@ -86,7 +86,7 @@ namespace WindowsPartitionManager.Helper
             var procWorkSetSize0 = currentProcess.WorkingSet64;
 
             // This sum runs before the null check below, so a null PartitionInfos throws here.
-            LogManager.Info($"当前分区信息大小(包含了文件系统数据的解析后的文件信息)：{SizeHelper.GetSizeString((double)PartitionHelper.PartitionInfos.Sum(m => m.BufferSize))}，{SizeHelper.GetSizeString((double)PartitionHelper.PartitionInfos.Sum(m => m.EstimateDataMemory))}");
+            LogManager.Info($"当前分区信息大小(包含了文件系统数据的解析后的文件信息)：{SizeStringHelper.ByteToString((double)PartitionHelper.PartitionInfos.Sum(m => m.BufferSize), showUnit: true)}，{SizeStringHelper.ByteToString((double)PartitionHelper.PartitionInfos.Sum(m => m.EstimateDataMemory), showUnit: true)}");
 
             if (PartitionHelper.PartitionInfos != null && PartitionHelper.PartitionInfos.Count > 0)
             {
@@ -94,19 +94,19 @@ namespace WindowsPartitionManager.Helper
                 // the order NTFS, FAT, exFAT.
                 if (PartitionHelper.PartitionInfos[0].Ntfs != null)
                 {
-                    LogManager.Info($"当前NTFS文件系统文件信息大小：{SizeHelper.GetSizeString((double)PartitionHelper.PartitionInfos[0].Ntfs.FileCache.Sum(m => m.Value.BufferSize))}，{SizeHelper.GetSizeString((double)PartitionHelper.PartitionInfos[0].Ntfs.EstimateMemory)}");
+                    LogManager.Info($"当前NTFS文件系统文件信息大小：{SizeStringHelper.ByteToString((double)PartitionHelper.PartitionInfos[0].Ntfs.FileCache.Sum(m => m.Value.BufferSize), showUnit: true)}，{SizeStringHelper.ByteToString((double)PartitionHelper.PartitionInfos[0].Ntfs.EstimateMemory, showUnit: true)}");
                 }
                 else if (PartitionHelper.PartitionInfos[0].Fat != null)
                 {
-                    LogManager.Info($"当前FAT文件系统文件信息大小：{SizeHelper.GetSizeString((double)PartitionHelper.PartitionInfos[0].Fat.FileSectorCache.Sum(m => m.Value.BufferSize))}，{SizeHelper.GetSizeString((double)PartitionHelper.PartitionInfos[0].Fat.EstimateMemory)}");
+                    LogManager.Info($"当前FAT文件系统文件信息大小：{SizeStringHelper.ByteToString((double)PartitionHelper.PartitionInfos[0].Fat.FileSectorCache.Sum(m => m.Value.BufferSize), showUnit: true)}，{SizeStringHelper.ByteToString((double)PartitionHelper.PartitionInfos[0].Fat.EstimateMemory, showUnit: true)}");
                 }
                 else if (PartitionHelper.PartitionInfos[0].Exfat != null)
                 {
-                    LogManager.Info($"当前EXFAT文件系统文件信息大小：{SizeHelper.GetSizeString((double)PartitionHelper.PartitionInfos[0].Exfat.FileSectorCache.Sum(m => m.Value.BufferSize))}，{SizeHelper.GetSizeString((double)PartitionHelper.PartitionInfos[0].Exfat.EstimateMemory)}");
+                    LogManager.Info($"当前EXFAT文件系统文件信息大小：{SizeStringHelper.ByteToString((double)PartitionHelper.PartitionInfos[0].Exfat.FileSectorCache.Sum(m => m.Value.BufferSize), showUnit: true)}，{SizeStringHelper.ByteToString((double)PartitionHelper.PartitionInfos[0].Exfat.EstimateMemory, showUnit: true)}");
                 }
 
             }
-            LogManager.Info($"当前内存数据占用：{strMem0}，{SizeHelper.GetSizeString(procWorkSetSize0)}");
+            LogManager.Info($"当前内存数据占用：{strMem0}，{SizeStringHelper.ByteToString(procWorkSetSize0, showUnit: true)}");
 
         }
         /// <summary>
@@ -154,34 +154,11 @@ namespace WindowsPartitionManager.Helper
             return true;
         }
         /// <summary>
-        /// Both variants of each scan type share one label; codes not listed map to the fallback
-        /// text.
+        /// This version's collect types have no labels of their own, so every code maps to the
+        /// fallback text.
         /// </summary>
         static string GetCollectType(int type)
         {
-            switch (type)
-            {
-                case (int)CollectType.SlowScanning:
-                case (int)CollectType.SlowScanningWithoutBackup:
-                    return "慢速扫描";
-                case (int)CollectType.QuickScanning:
-                case (int)CollectType.QuickScanningWithoutBackup:
-                    return "快速扫描";
-                case (int)CollectType.SearchResume:
-                    return "搜索资料";
-                case (int)CollectType.SearchTooFewResume:
-                    return "查看结果";
-                case (int)CollectType.ResumeFile:
-                    return "还原文件";
-                case (int)CollectType.Backup:
-                    return "1";
-                case (int)CollectType.Formatting:
-                    return "格式化";
-                case (int)CollectType.FileFiltering:
-                    return "文件筛选";
-                case (int)CollectType.BasicInfoCollection:
-                    return "抽取信息";
-            }
             return "未知报错";
         }
     }

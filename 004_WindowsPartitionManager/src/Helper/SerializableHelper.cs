@@ -1,8 +1,10 @@
+#pragma warning disable SYSLIB0011
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization.Formatters.Binary;
 using TS.Json;
+using WindowsPartitionManager.Global;
 
 namespace WindowsPartitionManager.Helper;
 

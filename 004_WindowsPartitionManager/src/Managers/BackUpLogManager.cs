@@ -35,7 +35,7 @@ namespace WindowsPartitionManager.Managers
         private static readonly string DontKnow = "<unknown>";
 
 
-        private ObservableCollection<BackupTaskOperateDocuments> _backupLogs;
+        private ObservableCollection<BackupTaskOperateDocuments> _backupLogs = new ObservableCollection<BackupTaskOperateDocuments>();
 
         public ObservableCollection<BackupTaskOperateDocuments> BackupLogs
         {
@@ -76,7 +76,7 @@ namespace WindowsPartitionManager.Managers
             string operateLogStr = "备份镜像";
             // A group is matched when any of its records carries the guid. Lookups below therefore
             // search all groups, not only a group keyed by the guid.
-            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTaskGuid == task_Guid));
+            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTask_Guid == task_Guid));
             if (backupTaskOperate == null)
             {
                 // Group ids are new 32-character hex guids ("N" format has no hyphens), so they
@@ -101,10 +101,10 @@ namespace WindowsPartitionManager.Managers
         public void AddDeleteBackupFileLog(string task_Guid, string backupFile_Path, long backupFile_Size)
         {
             string operateLogStr = "删除镜像";
-            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTaskGuid == task_Guid));
+            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTask_Guid == task_Guid));
             if (backupTaskOperate != null)
             {
-                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTaskGuid == task_Guid);
+                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTask_Guid == task_Guid);
                 if (backupTaskData != null)
                 {
                     BackupTaskDataDetail operateData = new BackupTaskDataDetail(DateTime.Now, operateLogStr, "成功", null);
@@ -159,10 +159,10 @@ namespace WindowsPartitionManager.Managers
                     // Any other mode writes nothing and skips the save.
                     return;
             }
-            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTaskGuid == task_Guid));
+            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTask_Guid == task_Guid));
             if (backupTaskOperate != null)
             {
-                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTaskGuid == task_Guid);
+                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTask_Guid == task_Guid);
                 if (backupTaskData != null)
                 {
                     // The label comes from the extent type already stored on the record. ByFull
@@ -220,10 +220,10 @@ namespace WindowsPartitionManager.Managers
         public void AddRestoreBackupFileFailedLog(string task_Guid, string backupFile_Path, ErrorCode failed_Cause, List<string> Failed_path)
         {
             string operateLogStr = "还原镜像";
-            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTaskGuid == task_Guid));
+            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTask_Guid == task_Guid));
             if (backupTaskOperate != null)
             {
-                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTaskGuid == task_Guid);
+                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTask_Guid == task_Guid);
                 if (backupTaskData != null)
                 {
                     string backupExtentType = backupTaskData.BackupExtentType == BackupExtentType.ByFull ? "完整备份" : "增量备份";
@@ -284,13 +284,13 @@ namespace WindowsPartitionManager.Managers
                     operateLogStr = "校验镜像";
                     break;
             }
-            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTaskGuid == task_Guid));
+            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTask_Guid == task_Guid));
             if (backupTaskOperate != null)
             {
                 // The group's path is moved to the newest image, so the group shows the latest
                 // file of the task.
                 backupTaskOperate.Backup_FilePath = backupFile_Path;
-                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTaskGuid == task_Guid);
+                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTask_Guid == task_Guid);
                 if (backupTaskData != null)
                 {
                     // The extent type passed in is used here, because this run decides it. The
@@ -353,10 +353,10 @@ namespace WindowsPartitionManager.Managers
                     operateLogStr = "校验镜像";
                     break;
             }
-            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTaskGuid == task_Guid));
+            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTask_Guid == task_Guid));
             if (backupTaskOperate != null)
             {
-                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTaskGuid == task_Guid);
+                BackupTaskData backupTaskData = backupTaskOperate.BackupTaskDatas.FirstOrDefault(t => t.BackupTask_Guid == task_Guid);
                 if (backupTaskData != null)
                 {
                     // The extent comes from the stored record, since a failed run passes none. A
@@ -413,7 +413,7 @@ namespace WindowsPartitionManager.Managers
         }
         public void SaveBackupLogsToFile()
         {
-
+            File.WriteAllText(BackupLogListPath, JsonConvert.SerializeObject(BackupLogs));
         }
 
         private List<T> ReadLogData<T>(string key)

@@ -91,11 +91,11 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
         BackupTaskData taskData = new BackupTaskData
         {
             IsSelected = false,
-            BackupType = backupTaskType,
-            TaskName = this.GetBackupTaskNameID(backupTaskType),
+            BackupTask_Type = backupTaskType,
+            Backup_Name_ID = this.GetBackupTaskNameID(backupTaskType),
             BackupCycle = App.GetLanguage(18530),
             ResetTime = DateTime.Now,
-            TaskGuid = Guid.NewGuid().ToString()
+            BackupTask_Guid = Guid.NewGuid().ToString()
         };
 
         this._backupTasks.Add(taskData);
@@ -111,7 +111,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
             this._backupTasks.First().IsSelected = true;
         }
 
-        return taskData.TaskGuid;
+        return taskData.BackupTask_Guid;
     }
 
     /// <summary>
@@ -135,10 +135,10 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
             // stored as is, with no duplicate check.
             BackupSuccessDocument backupDoc = new BackupSuccessDocument
             {
-                Backup_Success_Guid= string.IsNullOrEmpty(document_guid) ? backup_task_uuid : document_guid,
-                Backup_Task_Guid=backuptask_guid,
-                BackuCompleted_Date =DateTime.Now,
-                BackupDocumentPath=file_path,
+                Backup_Guid= string.IsNullOrEmpty(document_guid) ? backup_task_uuid : document_guid,
+                BackupTask_Guid=backuptask_guid,
+                Backup_Success_Time =DateTime.Now,
+                BackupFile_Path=file_path,
                 State=BackupTaskExecuteState.HaveSuccessfulBackup
             };
 
@@ -159,7 +159,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
                             // added.
                             temp.BackupSuccessDocuments.Remove(oldValue);
                             // UI变动了，删除物理文件		
-                            this.DeleteBackupFile(temp.TaskGuid);
+                            this.DeleteBackupFile(temp.BackupTask_Guid);
                         }
                         temp.BackupSuccessDocuments.Add(backupDoc);
                         break;
@@ -167,7 +167,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
                 // Other task types keep accumulating documents, and no files are deleted for them.
                 default: temp.BackupSuccessDocuments.Add(backupDoc); break;
             }
-            return backupDoc.Backup_Success_Guid;
+            return backupDoc.Backup_Guid;
         }
         else
         {
@@ -189,7 +189,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
         {
             // Machine tasks are enabled only when they are not automated and their cycle text
             // equals language entry 26092. Data tasks are enabled only when automated.
-            var tasks = this._backupTasks.Where(e => (e.BackupType==BackupTaskType.BackupMachine&&e.AutomateState==false&& e.BackupCycle==App.GetLanguage(26092))||(e.BackupType==BackupTaskType.BackupData&&e.AutomateState==true));
+            var tasks = this._backupTasks.Where(e => (e.BackupTask_Type==BackupTaskType.BackupMachine&&e.AutomateState==false&& e.BackupCycle==App.GetLanguage(26092))||(e.BackupTask_Type==BackupTaskType.BackupData&&e.AutomateState==true));
             if (tasks != null)
             {
                 foreach (var item in tasks)
@@ -217,10 +217,10 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
                 _ = this._backupTasks.Remove(item);
                 // Only data backups have their files deleted. Other task types are just removed
                 // from the list.
-                if (item.BackupType == BackupTaskType.BackupData)
+                if (item.BackupTask_Type == BackupTaskType.BackupData)
                 {
                     // 删除备份文件
-                    this.DeleteBackupFile(item.TaskGuid);
+                    this.DeleteBackupFile(item.BackupTask_Guid);
                 }
             }
         }
@@ -237,11 +237,11 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
             var tasks = this._backupTasks;
             // A selected task is never removed. A GUID that matches only the selected task is
             // logged as not found.
-            var backupTask = tasks.Where(e => e.TaskGuid == backuptask_guid && e.IsSelected == false).FirstOrDefault();
+            var backupTask = tasks.Where(e => e.BackupTask_Guid == backuptask_guid && e.IsSelected == false).FirstOrDefault();
             if (backupTask != null)
             {
                 _ = this._backupTasks.Remove(backupTask);
-                if (backupTask.BackupType == BackupTaskType.BackupData)
+                if (backupTask.BackupTask_Type == BackupTaskType.BackupData)
                 {
                     this.DeleteBackupFile(backuptask_guid);
 
@@ -274,7 +274,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     {
         // This query is lazy and reads the task list. The loop breaks right after the first match,
         // so enumeration does not continue over the changed documents.
-        var temp = this._backupTasks.Where(e => e.BackupSuccessDocuments.Any(x => x.Backup_Success_Guid == backup_success_guid));
+        var temp = this._backupTasks.Where(e => e.BackupSuccessDocuments.Any(x => x.Backup_Guid == backup_success_guid));
         if (temp != null)
         {
             BackupTaskData backupTask = null;
@@ -282,7 +282,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
             foreach (var item in temp)//理论上只有一个
             {
                 backupTask = item;
-                var backupDoc = item.BackupSuccessDocuments.Where(x => x.Backup_Success_Guid == backup_success_guid).ToList();
+                var backupDoc = item.BackupSuccessDocuments.Where(x => x.Backup_Guid == backup_success_guid).ToList();
                 foreach (var item1 in backupDoc)
                 {
                     item.BackupSuccessDocuments.Remove(item1);
@@ -291,10 +291,10 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
             }
             if (backupTask != null)
             {
-                if (backupTask.BackupType == BackupTaskType.BackupData)
+                if (backupTask.BackupTask_Type == BackupTaskType.BackupData)
                 {
                     // 删除备份成功的文件
-                    this.DeleteBackupFile(backupTask.TaskGuid, true);
+                    this.DeleteBackupFile(backupTask.BackupTask_Guid, true);
                     //删除OneStepBackup中不存在的方案（Livecd的）。
                     if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.DCQ2G2kB5A()))
                     {
@@ -315,13 +315,13 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     /// </summary>
     public void UpdateBackupSuccessDocument(string backup_success_guid, Action<BackupSuccessDocument> updateAction)
     {
-        var tasks = this._backupTasks.Where(backupTask => backupTask.BackupSuccessDocuments.Any(doc => doc.Backup_Success_Guid == backup_success_guid));
+        var tasks = this._backupTasks.Where(backupTask => backupTask.BackupSuccessDocuments.Any(doc => doc.Backup_Guid == backup_success_guid));
         if (tasks != null)
         {
             foreach (var item in tasks)
             {
                 // 找到第一个满足条件的BackupSuccessDocument并停止循环
-                BackupSuccessDocument updateSuccessDocument = item.BackupSuccessDocuments.FirstOrDefault(doc => doc.Backup_Success_Guid == backup_success_guid);
+                BackupSuccessDocument updateSuccessDocument = item.BackupSuccessDocuments.FirstOrDefault(doc => doc.Backup_Guid == backup_success_guid);
                 if (updateSuccessDocument != null)
                 {
                     // Only the first matching document across all tasks is updated. A null action
@@ -340,7 +340,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     public void UpdateBackupTaskData(string backuptask_guid, Action<BackupTaskData> updateAction)
     {
         // Selected tasks are excluded, so updates aimed at the selected task are silently ignored.
-        this._backupTasks.Where(e => e.TaskGuid == backuptask_guid && e.IsSelected == false)
+        this._backupTasks.Where(e => e.BackupTask_Guid == backuptask_guid && e.IsSelected == false)
             .ToList()
             .ForEach(e => updateAction?.Invoke(e));
     }
@@ -352,9 +352,9 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     /// <param name="backupTaskType"></param>
     public void UpdateBackupTaskName(string backuptask_guid, BackupTaskType backupTaskType)
     {
-        this._backupTasks.Where(e => e.TaskGuid == backuptask_guid)
+        this._backupTasks.Where(e => e.BackupTask_Guid == backuptask_guid)
             .ToList()
-            .ForEach(e => { e.TaskName = this.GetBackupTaskNameID(backupTaskType); });
+            .ForEach(e => { e.Backup_Name_ID = this.GetBackupTaskNameID(backupTaskType); });
     }
 
     /// <summary>
@@ -370,7 +370,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
         if (tasks.Count == 1)
         {
             this._backupTasks.First().IsSelected = true;
-            result = this._backupTasks.First().TaskGuid;
+            result = this._backupTasks.First().BackupTask_Guid;
         }
         return result;
     }
@@ -401,7 +401,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     public string GetIsUserImpartBackupBackupTypeID()
     {
         var backupTask = this._backupTasks.Where(temp => temp.AutomateState == false).FirstOrDefault();
-        var result = backupTask == null ? string.Empty : backupTask.TaskGuid;
+        var result = backupTask == null ? string.Empty : backupTask.BackupTask_Guid;
         return result;
     }
 
@@ -411,7 +411,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     /// <param name="backup_guid"></param>
     public BackupSuccessDocument GetBackupSuccessDocument(string backup_guid)
     {
-        var backupsuccessDocument = this._backupTasks.SelectMany(i => i.BackupSuccessDocuments).Where(i => i.Backup_Success_Guid == backup_guid).FirstOrDefault();
+        var backupsuccessDocument = this._backupTasks.SelectMany(i => i.BackupSuccessDocuments).Where(i => i.Backup_Guid == backup_guid).FirstOrDefault();
         if (backupsuccessDocument != null)
         {
             return backupsuccessDocument;
@@ -427,7 +427,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     {
         // The first task with a matching GUID is returned. When there is none, the miss is logged
         // and null is returned.
-        var temps = this._backupTasks.Where(e => e.TaskGuid == backuptask_guid);
+        var temps = this._backupTasks.Where(e => e.BackupTask_Guid == backuptask_guid);
         foreach (var item in temps)
         {
             //只有一个FIRST就返回
@@ -445,9 +445,9 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     /// <returns></returns>
     public BackupTaskType GetIsSelectedBackupTaskType(string backuptask_guid)
     {
-        var backuptask = this._backupTasks.Where(e => e.TaskGuid == backuptask_guid).FirstOrDefault();
+        var backuptask = this._backupTasks.Where(e => e.BackupTask_Guid == backuptask_guid).FirstOrDefault();
         // An unknown GUID is reported as BackupData rather than failing.
-        return backuptask == null ? BackupTaskType.BackupData : backuptask.BackupType;
+        return backuptask == null ? BackupTaskType.BackupData : backuptask.BackupTask_Type;
     }
 
     /// <summary>
@@ -456,7 +456,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     public string GetIsSelectedBackupTaskID()
     {
         var backuptask = this._backupTasks.Where(e => e.IsSelected == true).FirstOrDefault();
-        var result = backuptask == null ? string.Empty : backuptask.TaskGuid;
+        var result = backuptask == null ? string.Empty : backuptask.BackupTask_Guid;
         return result;
     }
 
@@ -579,6 +579,14 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
             }
         }
         return methodID;
+    }
+
+    /// <summary>
+    /// The name id of a data backup task.
+    /// </summary>
+    private int GetBackupDataNameID()
+    {
+        return 26101;
     }
 
     /// <summary>

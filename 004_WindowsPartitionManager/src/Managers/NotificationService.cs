@@ -14,7 +14,7 @@ namespace WindowsPartitionManager.Managers
                 Title = title,
                 Message = message,
                 Type = NotificationType.Success,
-                IsClosable = manualClose
+                RequiresManualClose = manualClose
             };
 
             // Goes through the manager so the add happens on the UI thread even when called from a
@@ -30,7 +30,7 @@ namespace WindowsPartitionManager.Managers
                 Title = title,
                 Message = message,
                 Type = NotificationType.Error,
-                IsClosable = manualClose
+                RequiresManualClose = manualClose
             };
 
             NotificationManager.AddNotification(notification);
@@ -44,7 +44,7 @@ namespace WindowsPartitionManager.Managers
                 Title = title,
                 Message = message,
                 Type = NotificationType.Info,
-                IsClosable = manualClose
+                RequiresManualClose = manualClose
             };
 
             NotificationManager.AddNotification(notification);

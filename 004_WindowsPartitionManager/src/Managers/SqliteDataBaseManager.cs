@@ -184,7 +184,7 @@ namespace WindowsPartitionManager.Managers {
                 "VALUES (@name, @path, @fullname, @modification_time, @creation_time, @access_time, @parent_path)";
             using (var command = new SQLiteCommand(dirInsertQuery, connection)) {
                 command.Parameters.AddWithValue("@name", dir.Name);
-                command.Parameters.AddWithValue("@path", dir.FileSystemName);
+                command.Parameters.AddWithValue("@path", dir.Path);
                 command.Parameters.AddWithValue("@fullname", dir.FullName);
                 // The "o" format writes round-trip ISO 8601 text such as
                 // 2024-01-02T03:04:05.0000000. GetDateTime reads this text back when the listing
@@ -205,7 +205,7 @@ namespace WindowsPartitionManager.Managers {
 
             using (var command = new SQLiteCommand(fileInsertQuery, connection)) {
                 command.Parameters.AddWithValue("@name", file.Name);
-                command.Parameters.AddWithValue("@path", file.FileSystemName);
+                command.Parameters.AddWithValue("@path", file.Path);
                 command.Parameters.AddWithValue("@fullname", file.FullName);
                 command.Parameters.AddWithValue("@modification_time", file.ModificationTime.ToString("o"));
                 command.Parameters.AddWithValue("@creation_time", file.CreationTime.ToString("o"));
@@ -248,7 +248,7 @@ namespace WindowsPartitionManager.Managers {
                                 CreationTime = creationTime,
                                 AccessTime = accessTime,
                                 FullName = fullname,
-                                FileSystemName = path
+                                Path = path
                             };
 
                             dirs.Add(preview_info);
@@ -296,7 +296,7 @@ namespace WindowsPartitionManager.Managers {
                                 CreationTime = creationTime,
                                 AccessTime = accessTime,
                                 FullName = fullname,
-                                FileSystemName = path,
+                                Path = path,
                                 Size = size
                             };
 

@@ -113,10 +113,10 @@ namespace WindowsPartitionManager.Managers
                             command.Parameters.AddWithValue("@FirmwareVersion", model.FirmwareVersion);
                             command.Parameters.AddWithValue("@TotalBytes", model.TotalBytes);
                             command.Parameters.AddWithValue("@ScanInterval", model.ScanInterval);
-                            command.Parameters.AddWithValue("@BadItemCounter", model.BadItemCounter);
+                            command.Parameters.AddWithValue("@BadItemCounter", model.Total_Count);
                             command.Parameters.AddWithValue("@SuccessAsPercent", model.SuccessAsPercent);
                             command.Parameters.AddWithValue("@BadSectorPartsJson", model.BadSectorPartsJson);
-                            command.Parameters.AddWithValue("@CreateTime", ToUnixTimeMilliseconds(model.CreateTime));
+                            command.Parameters.AddWithValue("@CreateTime", ToUnixTimeMilliseconds(model.Scan_Time));
 
                             int count = command.ExecuteNonQuery();
 
@@ -132,9 +132,9 @@ namespace WindowsPartitionManager.Managers
                     }
                 }
 
-                // model.Id is not updated from the inserted row, so this logs whatever Id the
+                // model.ID is not updated from the inserted row, so this logs whatever Id the
                 // caller set.
-                LogManager.CommonLogger.Info($"添加坏道扫描历史记录成功 ID: {model.Id}, 磁盘: {model.DiskModelName}");
+                LogManager.CommonLogger.Info($"添加坏道扫描历史记录成功 ID: {model.ID}, 磁盘: {model.DiskModelName}");
                 return true;
             }
             catch (Exception ex)
@@ -166,7 +166,7 @@ namespace WindowsPartitionManager.Managers
                     }
                 }
 
-                LogManager.CommonLogger.Info($"添加硬盘健康度历史记录成功 ID: {model.Id}, 磁盘: {model.DiskModelName}");
+                LogManager.CommonLogger.Info($"添加硬盘健康度历史记录成功 ID: {model.ID}, 磁盘: {model.DiskModelName}");
                 return true;
             }
             catch (Exception ex)
@@ -228,7 +228,7 @@ namespace WindowsPartitionManager.Managers
                             // @Id is bound after the shared parameters because
                             // AddHealthHistoryParameters does not include it. A missing Id matches
                             // no row and returns false.
-                            command.Parameters.AddWithValue("@Id", model.Id);
+                            command.Parameters.AddWithValue("@Id", model.ID);
 
                             // Zero rows updated, meaning no row with this Id, is reported as
                             // failure.
@@ -241,7 +241,7 @@ namespace WindowsPartitionManager.Managers
                     }
                 }
 
-                LogManager.CommonLogger.Info($"更新硬盘健康度历史记录成功 ID: {model.Id}, 磁盘: {model.DiskModelName}");
+                LogManager.CommonLogger.Info($"更新硬盘健康度历史记录成功 ID: {model.ID}, 磁盘: {model.DiskModelName}");
                 return true;
             }
             catch (Exception ex)
@@ -333,7 +333,7 @@ namespace WindowsPartitionManager.Managers
                                 {
                                     var model = new DiskBadSectorScanHistoryDataModel
                                     {
-                                        Id = GetInt32Safe(reader, "Id"),
+                                        ID = GetInt32Safe(reader, "Id"),
                                         DiskModelName = GetStringSafe(reader, "DiskModelName"),
                                         SerialNumber = GetStringSafe(reader, "SerialNumber"),
                                         Version = GetStringSafe(reader, "Version"),
@@ -341,15 +341,15 @@ namespace WindowsPartitionManager.Managers
                                         FirmwareVersion = GetStringSafe(reader, "FirmwareVersion"),
                                         TotalBytes = reader["TotalBytes"] == DBNull.Value ? 0L : System.Convert.ToInt64(reader["TotalBytes"]),
                                         ScanInterval = GetInt32Safe(reader, "ScanInterval"),
-                                        BadItemCounter = GetInt32Safe(reader, "BadItemCounter"),
+                                        Total_Count = GetInt32Safe(reader, "BadItemCounter"),
                                         SuccessAsPercent = GetDoubleSafe(reader, "SuccessAsPercent"),
                                         BadSectorPartsJson = GetStringSafe(reader, "BadSectorPartsJson"),
-                                        CreateTime = FromUnixTimeMilliseconds(reader["CreateTime"])
+                                        Scan_Time = FromUnixTimeMilliseconds(reader["CreateTime"])
                                     };
 
                                     // Invalid or empty JSON yields an empty collection rather than
                                     // null, so callers can iterate without a check.
-                                    model.BadSectorParts = DeserializeBadSectorPartDatas(model.BadSectorPartsJson);
+                                    model.BadSector_Scan_PartDatas = DeserializeBadSectorPartDatas(model.BadSectorPartsJson);
 
                                     result.Add(model);
                                 }
@@ -392,7 +392,7 @@ namespace WindowsPartitionManager.Managers
                                 {
                                     var model = new DiskHealthTestHistoryModel
                                     {
-                                        Id = GetInt32Safe(reader, "Id"),
+                                        ID = GetInt32Safe(reader, "Id"),
                                         DiskModelName = GetStringSafe(reader, "DiskModelName"),
                                         SerialNumber = GetStringSafe(reader, "SerialNumber"),
                                         Version = GetStringSafe(reader, "Version"),
@@ -400,12 +400,12 @@ namespace WindowsPartitionManager.Managers
                                         FirmwareVersion = GetStringSafe(reader, "FirmwareVersion"),
                                         TotalBytes = reader["TotalBytes"] == DBNull.Value ? 0L : System.Convert.ToInt64(reader["TotalBytes"]),
                                         HealthXmlJson = GetStringSafe(reader, "HealthXmlJson"),
-                                        CreateTime = FromUnixTimeMilliseconds(reader["CreateTime"])
+                                        Test_Time = FromUnixTimeMilliseconds(reader["CreateTime"])
                                     };
 
                                     // Empty or invalid JSON yields an empty model rather than
                                     // null.
-                                    model.HealthTestData = DeserializeHealthTestDatas(model.HealthXmlJson);
+                                    model.Disk_HealthTest_Datas = DeserializeHealthTestDatas(model.HealthXmlJson);
 
                                     result.Add(model);
                                 }
@@ -478,13 +478,13 @@ namespace WindowsPartitionManager.Managers
                         connection.Open();
                         // This guarantees the row exists, so the UPDATE affects exactly one row
                         // unless duplicate rows were inserted elsewhere.
-                        EnsureRecordData(connection, model.DataType);
+                        EnsureRecordData(connection, model.Data_Type);
 
                         var commandText = "UPDATE Health_DataRecord SET Count = @Count WHERE DataType = @DataType";
                         using (var command = new SQLiteCommand(commandText, connection))
                         {
-                            command.Parameters.AddWithValue("@Count", model.Count);
-                            command.Parameters.AddWithValue("@DataType", model.DataType.ToString());
+                            command.Parameters.AddWithValue("@Count", model.Max_Count);
+                            command.Parameters.AddWithValue("@DataType", model.Data_Type.ToString());
 
                             if (command.ExecuteNonQuery() <= 0)
                             {
@@ -786,7 +786,7 @@ namespace WindowsPartitionManager.Managers
             command.Parameters.AddWithValue("@FirmwareVersion", arg_business.FirmwareVersion);
             command.Parameters.AddWithValue("@TotalBytes", arg_business.TotalBytes);
             command.Parameters.AddWithValue("@HealthXmlJson", arg_business.HealthXmlJson);
-            command.Parameters.AddWithValue("@CreateTime", ToUnixTimeMilliseconds(arg_business.CreateTime));
+            command.Parameters.AddWithValue("@CreateTime", ToUnixTimeMilliseconds(arg_business.Test_Time));
         }
 
         /// <summary>

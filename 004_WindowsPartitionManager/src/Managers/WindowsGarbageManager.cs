@@ -6,13 +6,10 @@ using System.Linq;
 using System.Security.Principal;
 using System.Threading;
 using System.Windows;
-using WindowsPartitionManager.FilesDisk;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Language;
 using WindowsPartitionManager.Models.WinowsCleanModels;
-using WindowsPartitionManager.PublicViewModel;
-using WindowsPartitionManager.Properties;
-using WindowsPartitionManager.Native;
+using WindowsPartitionManager.Common;
+using WindowsPartitionManager.ViewModels;
 using static WindowsPartitionManager.Helpers.NativeMethodsHelper;
 
 namespace WindowsPartitionManager.Managers
@@ -113,8 +110,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageInfo RecycleBinCarbage = new GCSystemCarbageInfo
                         {
                             IsChecked = true,
-                            FolderPath = RecycleBinInfo.FullName,
-                            CarbageSubType = GarbageSubType.RecycleBinFiles,
+                            Path = RecycleBinInfo.FullName,
+                            Trash_type = GarbageSubType.RecycleBinFiles,
                             Size = RecycleBinSize
                         };
 
@@ -153,14 +150,14 @@ namespace WindowsPartitionManager.Managers
             }
             else
             {
-                switch (garbageInfo.GarbageSubType)
+                switch (garbageInfo.Trash_type)
                 {
                     case GarbageSubType.WindowsTemporaryFiles:
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -168,8 +165,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -177,8 +174,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -186,8 +183,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -195,8 +192,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -204,8 +201,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -213,8 +210,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -222,8 +219,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -231,8 +228,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -240,8 +237,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -249,8 +246,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -258,8 +255,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -267,8 +264,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -276,8 +273,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -285,8 +282,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -294,8 +291,8 @@ namespace WindowsPartitionManager.Managers
                         GCSystemCarbageCollection.Add(new GCSystemCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -305,8 +302,8 @@ namespace WindowsPartitionManager.Managers
                         GCRecycleBinAndDowloadsInfoCollection.Add(new GCRecycleBinAndDowloadsInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -314,8 +311,8 @@ namespace WindowsPartitionManager.Managers
                         GCBrowserCarbageInfoCollection.Add(new GCBrowserCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -323,8 +320,8 @@ namespace WindowsPartitionManager.Managers
                         GCBrowserCarbageInfoCollection.Add(new GCBrowserCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -332,8 +329,8 @@ namespace WindowsPartitionManager.Managers
                         GCBrowserCarbageInfoCollection.Add(new GCBrowserCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -341,8 +338,8 @@ namespace WindowsPartitionManager.Managers
                         GCBrowserCarbageInfoCollection.Add(new GCBrowserCarbageInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -352,8 +349,8 @@ namespace WindowsPartitionManager.Managers
                         GCAppLicationCacheInfoCollection.Add(new GCAppLicationCacheInfo
                         {
                             IsChecked = garbageInfo.IsChecked,
-                            FolderPath = garbageInfo.FolderPath,
-                            CarbageSubType = garbageInfo.GarbageSubType,
+                            Path = garbageInfo.Path,
+                            Trash_type = garbageInfo.Trash_type,
                             Size = garbageInfo.Size
                         });
                         break;
@@ -373,42 +370,42 @@ namespace WindowsPartitionManager.Managers
         {
             // The three group sums are added again on every pass of this loop. The number of
             // passes equals the count of DiskCollection, and an empty DiskCollection adds nothing.
-            for (int i = 0; i < MainWindowViewModel.Instance.DiskCollection.Count; i++)
+            for (int i = 0; i < MainWindowVM.Instance.DiskCollection.Count; i++)
             {
                 // FirstOrDefault picks the first row with this subtype, so any duplicate rows
                 // never receive a size.
-                GarbageStatisticsDataInfo gSys = statisticsDatas.FirstOrDefault(e => e.CarbageSubType == GarbageSubType.WindowsSystemCarbage);
+                GarbageStatisticsDataInfo gSys = statisticsDatas.FirstOrDefault(e => e.Trash_Type == (int)GarbageSubType.WindowsSystemCarbage);
 
-                switch (gSys.CarbageSubType)
+                switch ((GarbageSubType)gSys.Trash_Type)
                 {
                     case GarbageSubType.WindowsSystemCarbage:
                         // Skipping zero sizes does not change the sum. Bins of 0, 350 and 1024
                         // bytes add 1374.
-                        gSys.Size += GCSystemCarbageCollection.Where(e => e.Size != 0).Sum(e => e.Size);
+                        gSys.TotalSize += GCSystemCarbageCollection.Where(e => e.Size != 0).Sum(e => e.Size);
                         break;
                     default:
                         break;
                 }
 
-                GarbageStatisticsDataInfo gRb = statisticsDatas.FirstOrDefault(e => e.CarbageSubType == GarbageSubType.WindowRecycleBinAndDowload);
-                switch (gRb.CarbageSubType)
+                GarbageStatisticsDataInfo gRb = statisticsDatas.FirstOrDefault(e => e.Trash_Type == (int)GarbageSubType.WindowRecycleBinAndDowload);
+                switch ((GarbageSubType)gRb.Trash_Type)
                 {
                     case GarbageSubType.WindowRecycleBinAndDowload:
                         // This is the same additive rule, applied to the downloads and recycle-bin
                         // group.
-                        gRb.Size += GCRecycleBinAndDowloadsInfoCollection.Where(e => e.Size != 0).Sum(e => e.Size);
+                        gRb.TotalSize += GCRecycleBinAndDowloadsInfoCollection.Where(e => e.Size != 0).Sum(e => e.Size);
                         break;
                     default:
                         break;
                 }
 
-                GarbageStatisticsDataInfo gWa = statisticsDatas.FirstOrDefault(e => e.CarbageSubType == GarbageSubType.Win10ApplicationCache);
-                switch (gWa.CarbageSubType)
+                GarbageStatisticsDataInfo gWa = statisticsDatas.FirstOrDefault(e => e.Trash_Type == (int)GarbageSubType.Win10ApplicationCache);
+                switch ((GarbageSubType)gWa.Trash_Type)
                 {
                     case GarbageSubType.Win10ApplicationCache:
                         // The application-cache group, including WindowsApplicationException
                         // entries, is totalled under Win10ApplicationCache.
-                        gWa.Size += GCAppLicationCacheInfoCollection.Where(e => e.Size != 0).Sum(e => e.Size);
+                        gWa.TotalSize += GCAppLicationCacheInfoCollection.Where(e => e.Size != 0).Sum(e => e.Size);
                         break;
                     default:
                         break;
@@ -431,9 +428,9 @@ namespace WindowsPartitionManager.Managers
             switch (type)
             {
                 case BrowserItemType.InternetCache:
-                    var cacheInfo = MainWindowViewModel.Instance.BrowserCarbageCleanInfo.BrowserCarbageCollection
-                        .FirstOrDefault(e => e.BrowserCarbageType == GarbageSubType.BrowserCache);
-                    if (cacheInfo != null) cacheInfo.TotalCount += size;
+                    var cacheInfo = MainWindowVM.Instance.BrowserCarbageCleanInfo.BrowserCarbageTypeItemInfos
+                        .FirstOrDefault(e => e.CarbageType == (int)GarbageSubType.BrowserCache);
+                    if (cacheInfo != null) cacheInfo.File_TotalSize += (long)size;
                     break;
 
                 // All three history kinds feed the single BrowserHistory row, so their sizes
@@ -441,21 +438,21 @@ namespace WindowsPartitionManager.Managers
                 case BrowserItemType.History:
                 case BrowserItemType.SessionHistory:
                 case BrowserItemType.SearchHistory:
-                    var historyInfo = MainWindowViewModel.Instance.BrowserCarbageCleanInfo.BrowserCarbageCollection
-                        .FirstOrDefault(e => e.BrowserCarbageType == GarbageSubType.BrowserHistory);
-                    if (historyInfo != null) historyInfo.TotalCount += size;
+                    var historyInfo = MainWindowVM.Instance.BrowserCarbageCleanInfo.BrowserCarbageTypeItemInfos
+                        .FirstOrDefault(e => e.CarbageType == (int)GarbageSubType.BrowserHistory);
+                    if (historyInfo != null) historyInfo.File_TotalSize += (long)size;
                     break;
 
                 case BrowserItemType.Cookies:
-                    var cookiesInfo = MainWindowViewModel.Instance.BrowserCarbageCleanInfo.BrowserCarbageCollection
-                        .FirstOrDefault(e => e.BrowserCarbageType == GarbageSubType.BrowserCookies);
-                    if (cookiesInfo != null) cookiesInfo.TotalCount += size;
+                    var cookiesInfo = MainWindowVM.Instance.BrowserCarbageCleanInfo.BrowserCarbageTypeItemInfos
+                        .FirstOrDefault(e => e.CarbageType == (int)GarbageSubType.BrowserCookies);
+                    if (cookiesInfo != null) cookiesInfo.File_TotalSize += (long)size;
                     break;
 
                 case BrowserItemType.FormData:
-                    var formInfo = MainWindowViewModel.Instance.BrowserCarbageCleanInfo.BrowserCarbageCollection
-                        .FirstOrDefault(e => e.BrowserCarbageType == GarbageSubType.BrowserFormData);
-                    if (formInfo != null) formInfo.TotalCount += size;
+                    var formInfo = MainWindowVM.Instance.BrowserCarbageCleanInfo.BrowserCarbageTypeItemInfos
+                        .FirstOrDefault(e => e.CarbageType == (int)GarbageSubType.BrowserFormData);
+                    if (formInfo != null) formInfo.File_TotalSize += (long)size;
                     break;
 
                 default:
@@ -472,40 +469,40 @@ namespace WindowsPartitionManager.Managers
             switch (type)
             {
                 case BrowserItemType.InternetCache:
-                    var cacheInfo = MainWindowViewModel.Instance.BrowserCarbageCleanInfo.BrowserCarbageCollection
-                        .FirstOrDefault(e => e.BrowserCarbageType == GarbageSubType.BrowserCache);
+                    var cacheInfo = MainWindowVM.Instance.BrowserCarbageCleanInfo.BrowserCarbageTypeItemInfos
+                        .FirstOrDefault(e => e.CarbageType == (int)GarbageSubType.BrowserCache);
                     if (cacheInfo != null)
                     {
-                        cacheInfo.IsChecked = gcInfo.IsChecked;
+                        cacheInfo.IsCheckedItems = gcInfo.IsChecked;
                     }
                     break;
 
                 case BrowserItemType.History:
                 case BrowserItemType.SessionHistory:
                 case BrowserItemType.SearchHistory:
-                    var historyInfo = MainWindowViewModel.Instance.BrowserCarbageCleanInfo.BrowserCarbageCollection
-                        .FirstOrDefault(e => e.BrowserCarbageType == GarbageSubType.BrowserHistory);
+                    var historyInfo = MainWindowVM.Instance.BrowserCarbageCleanInfo.BrowserCarbageTypeItemInfos
+                        .FirstOrDefault(e => e.CarbageType == (int)GarbageSubType.BrowserHistory);
                     if (historyInfo != null)
                     {
-                        historyInfo.IsChecked = gcInfo.IsChecked;
+                        historyInfo.IsCheckedItems = gcInfo.IsChecked;
                     }
                     break;
 
                 case BrowserItemType.Cookies:
-                    var cookiesInfo = MainWindowViewModel.Instance.BrowserCarbageCleanInfo.BrowserCarbageCollection
-                        .FirstOrDefault(e => e.BrowserCarbageType == GarbageSubType.BrowserCookies);
+                    var cookiesInfo = MainWindowVM.Instance.BrowserCarbageCleanInfo.BrowserCarbageTypeItemInfos
+                        .FirstOrDefault(e => e.CarbageType == (int)GarbageSubType.BrowserCookies);
                     if (cookiesInfo != null)
                     {
-                        cookiesInfo.IsChecked = gcInfo.IsChecked;
+                        cookiesInfo.IsCheckedItems = gcInfo.IsChecked;
                     }
                     break;
 
                 case BrowserItemType.FormData:
-                    var formInfo = MainWindowViewModel.Instance.BrowserCarbageCleanInfo.BrowserCarbageCollection
-                        .FirstOrDefault(e => e.BrowserCarbageType == GarbageSubType.BrowserFormData);
+                    var formInfo = MainWindowVM.Instance.BrowserCarbageCleanInfo.BrowserCarbageTypeItemInfos
+                        .FirstOrDefault(e => e.CarbageType == (int)GarbageSubType.BrowserFormData);
                     if (formInfo != null)
                     {
-                        formInfo.IsChecked = gcInfo.IsChecked;
+                        formInfo.IsCheckedItems = gcInfo.IsChecked;
                     }
                     break;
                 default:
@@ -534,7 +531,7 @@ namespace WindowsPartitionManager.Managers
                 // partway is not put back, and the exception leaves the remaining entries queued.
                 while (GarbageClearQueue.TryDequeue(out gInfo))
                 {
-                    switch (gInfo.GarbageSubType)
+                    switch (gInfo.Trash_type)
                     {
                         case GarbageSubType.WindowsTemporaryFiles:
                             DeleteFileAndDirectoy(gInfo, true);

@@ -56,5 +56,22 @@ namespace WindowsPartitionManager.Models
             get;
             set;
         }
+
+        [JsonProperty("State")]
+        public BackupTaskExecuteState State
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// The one-step backup settings this backup was made with; given anew after each load.
+        /// </summary>
+        [JsonIgnore]
+        public Configs.OneStepBackupConfig RawConfig
+        {
+            get;
+            set;
+        }
     }
 }

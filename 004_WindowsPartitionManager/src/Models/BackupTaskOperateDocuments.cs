@@ -24,5 +24,19 @@ namespace WindowsPartitionManager.Models
         {
 
         }
+
+        /// <summary>
+        /// A group of task records for one image, opened by the given operation.
+        /// </summary>
+        public BackupTaskOperateDocuments(string task_Guid, OperateLogType operateLogType, string backup_FilePath)
+        {
+            BackupTask_Guid = task_Guid;
+            OperateTypeInfos = new List<OperateTypeInfo> { new OperateTypeInfo { OperateLog_Type = operateLogType } };
+            Backup_FilePath = backup_FilePath;
+        }
+
+        public List<BackupTaskData> BackupTaskDatas { get; set; } = new List<BackupTaskData>();
+
+        public string Backup_FilePath { get; set; }
     }
 }

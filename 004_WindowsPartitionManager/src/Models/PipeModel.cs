@@ -87,6 +87,28 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [DataMember(Name = "last_modified_time")]
         public long Last_modified_time { get; set; }
+
+        /// <summary>
+        /// The full name of the entry as the preview lists it.
+        /// </summary>
+        [IgnoreDataMember]
+        public string FullName { get; set; }
+
+        /// <summary>
+        /// Last_modified_time as local time (it is a Windows file time).
+        /// </summary>
+        [IgnoreDataMember]
+        public DateTime ModificationTime
+        {
+            get { return DateTime.FromFileTime(Last_modified_time); }
+            set { Last_modified_time = value.ToFileTime(); }
+        }
+
+        [IgnoreDataMember]
+        public DateTime CreationTime { get; set; }
+
+        [IgnoreDataMember]
+        public DateTime AccessTime { get; set; }
     }
     #endregion
 
@@ -315,6 +337,65 @@ namespace WindowsPartitionManager.Models
         ////////2024-3-28新增//////////////
         [Newtonsoft.Json.JsonProperty("BackupSuccessDocuments")]
         public ObservableCollection<BackupSuccessDocument> BackupSuccessDocuments { get => m_BackupSuccessDocuments; set => m_BackupSuccessDocuments = value; }
+
+        public BackupTaskData()
+        {
+            CompleteEnablementCommand = new TS.MvvmLight.Command.DelegateCommand(() => IsEnabled = true);
+            BackupSuccessDocuments = new ObservableCollection<BackupSuccessDocument>();
+        }
+
+        /// <summary>
+        /// A task record of the backup log: the image at backupFile_Path, made at create_Time, logged
+        /// at reset_Time.
+        /// </summary>
+        public BackupTaskData(string backupTask_Guid, BackupTaskType backupTask_Type, string backupTask_Name, string backupFile_Path, long backupFile_Size, DateTime create_Time, DateTime reset_Time, List<BackupTaskDataDetail> backupTaskDataDetails)
+            : this()
+        {
+            BackupTask_Guid = backupTask_Guid;
+            BackupTask_Type = backupTask_Type;
+            BackupTask_Name = backupTask_Name;
+            BackupFile_Path = backupFile_Path;
+            BackupFile_Size = backupFile_Size;
+            BackupTask_Create_Time = create_Time;
+            ResetTime = reset_Time;
+            BackupTaskDataDetails = backupTaskDataDetails;
+        }
+
+        [Newtonsoft.Json.JsonProperty("BackupFile_Path")]
+        public string BackupFile_Path { get; set; }
+
+        [Newtonsoft.Json.JsonProperty("BackupFile_Size")]
+        public long BackupFile_Size { get; set; }
+
+        [Newtonsoft.Json.JsonProperty("BackupTaskDataDetails")]
+        public List<BackupTaskDataDetail> BackupTaskDataDetails { get; set; } = new List<BackupTaskDataDetail>();
+
+        [Newtonsoft.Json.JsonProperty("BackupExtentType")]
+        public BackupExtentType BackupExtentType { get; set; }
+
+        /// <summary>
+        /// Whether the task runs by itself on its cycle.
+        /// </summary>
+        [Newtonsoft.Json.JsonProperty("AutomateState")]
+        public bool AutomateState { get; set; }
+
+        /// <summary>
+        /// The cycle as shown: App.GetLanguage(18530) until the task is configured.
+        /// </summary>
+        [Newtonsoft.Json.JsonProperty("BackupCycle")]
+        public string BackupCycle { get; set; }
+
+        [Newtonsoft.Json.JsonProperty("ResetTime")]
+        public DateTime ResetTime { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public Configs.OneStepBackupConfig RawConfig { get; set; }
+
+        /// <summary>
+        /// Enables the task.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public System.Windows.Input.ICommand CompleteEnablementCommand { get; }
     }
     #endregion
 }

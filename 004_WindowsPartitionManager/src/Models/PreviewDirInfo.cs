@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace WindowsPartitionManager.Models
@@ -82,5 +83,27 @@ namespace WindowsPartitionManager.Models
                 Last_modified_time_ = value;
             }
         }
+
+        /// <summary>
+        /// The full name of the entry as the preview lists it.
+        /// </summary>
+        [IgnoreDataMember]
+        public string FullName { get; set; }
+
+        /// <summary>
+        /// Last_modified_time as local time (it is a Windows file time).
+        /// </summary>
+        [IgnoreDataMember]
+        public DateTime ModificationTime
+        {
+            get { return DateTime.FromFileTime(Last_modified_time); }
+            set { Last_modified_time = value.ToFileTime(); }
+        }
+
+        [IgnoreDataMember]
+        public DateTime CreationTime { get; set; }
+
+        [IgnoreDataMember]
+        public DateTime AccessTime { get; set; }
     }
 }

@@ -7,5 +7,9 @@ namespace WindowsPartitionManager.Models
     {
         Complete,       //完整还原
         Partial,        //部分还原
+        Restore,
+        Verify,
+        RestoreAll,
+        VerifyAll,
     }
 }

@@ -12,5 +12,13 @@ namespace WindowsPartitionManager.Models
         {
             return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "WindowsPartitionManager", "Xml");
         }
+
+        /// <summary>
+        /// When the file was created, in local time.
+        /// </summary>
+        public static DateTime GetFileCreationTime(string path)
+        {
+            return File.GetCreationTime(path);
+        }
     }
 }

@@ -1,8 +1,11 @@
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
 using TS.MvvmLight.Command;
+using WindowsPartitionManager.Models;
+using WindowsPartitionManager.Models.WinowsCleanModels;
 
 namespace WindowsPartitionManager.ViewModels
 {
@@ -18,7 +21,23 @@ namespace WindowsPartitionManager.ViewModels
         {
             ExecuteNavigate = new DelegateCommand<string>(Navigate);
             ExecuteGoHome = new DelegateCommand(GoHome);
+            Instance = this;
         }
+
+        /// <summary>
+        /// The main window's view model last made.
+        /// </summary>
+        public static MainWindowVM Instance { get; private set; }
+
+        /// <summary>
+        /// The disks the main window lists.
+        /// </summary>
+        public ObservableCollection<DiskInfo> DiskCollection { get; } = new ObservableCollection<DiskInfo>();
+
+        /// <summary>
+        /// The browser junk rows of the cleanup summary, one per kind of browser data.
+        /// </summary>
+        public GCBrowserCarbageInfo BrowserCarbageCleanInfo { get; } = new GCBrowserCarbageInfo { BrowserCarbageTypeItemInfos = new List<BrowserCarbageTypeItemInfo>() };
 
         public DelegateCommand<string> ExecuteNavigate { get; }
 

@@ -104,5 +104,29 @@ namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
         public DiskBadSectorScanHistoryDataModel()
         {
         }
+
+        public string DiskModelName { get; set; }
+
+        public string SerialNumber { get; set; }
+
+        public string Version { get; set; }
+
+        public string Capacity { get; set; }
+
+        public string FirmwareVersion { get; set; }
+
+        public long TotalBytes { get; set; }
+
+        /// <summary>
+        /// Sectors between two reads of the scan.
+        /// </summary>
+        public int ScanInterval { get; set; }
+
+        public double SuccessAsPercent { get; set; }
+
+        /// <summary>
+        /// BadSector_Scan_PartDatas as stored: a JSON array.
+        /// </summary>
+        public string BadSectorPartsJson { get; set; }
     }
 }

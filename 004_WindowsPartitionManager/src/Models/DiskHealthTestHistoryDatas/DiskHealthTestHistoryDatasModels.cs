@@ -259,6 +259,23 @@ namespace WindowsPartitionManager.Models.DiskHealthTestHistoryDatas
                 _test_Time = value;
             }
         }
+
+        public string DiskModelName { get; set; }
+
+        public string SerialNumber { get; set; }
+
+        public string Version { get; set; }
+
+        public string Capacity { get; set; }
+
+        public string FirmwareVersion { get; set; }
+
+        public long TotalBytes { get; set; }
+
+        /// <summary>
+        /// Disk_HealthTest_Datas as stored: a JSON object.
+        /// </summary>
+        public string HealthXmlJson { get; set; }
     }
 
     /// <summary>

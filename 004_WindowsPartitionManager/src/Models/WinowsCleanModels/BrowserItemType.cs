@@ -11,5 +11,11 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         Opera,
         Firefox,
         Brave,
+        InternetCache,
+        History,
+        SessionHistory,
+        SearchHistory,
+        Cookies,
+        FormData,
     }
 }

@@ -6,7 +6,7 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
     /// <summary>
     /// 应用缓存类
     /// </summary>
-    public class GCAppLicationCacheInfo : BindBase
+    public class GCAppLicationCacheInfo : WindowsGarbageInfo
     {
         /// <summary>
         /// Only IsCheckedItems notifies the view; the name, counts, size and icon are plain fields.

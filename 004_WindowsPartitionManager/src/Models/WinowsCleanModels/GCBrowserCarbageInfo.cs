@@ -6,7 +6,7 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
     /// <summary>
     /// Browser junk scan result, with per-type entries below it.
     /// </summary>
-    public class GCBrowserCarbageInfo : BindBase
+    public class GCBrowserCarbageInfo : WindowsGarbageInfo
     {
         /// <summary>
         /// BrowserType and the other plain properties raise no change notification; only

@@ -6,7 +6,7 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
     /// <summary>
     /// Scan result for the recycle bin or downloads; CarbageType records which one.
     /// </summary>
-    public class GCRecycleBinAndDowloadsInfo : BindBase
+    public class GCRecycleBinAndDowloadsInfo : WindowsGarbageInfo
     {
         private int carbageType;
 

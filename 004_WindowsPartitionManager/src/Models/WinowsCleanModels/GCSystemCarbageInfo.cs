@@ -9,7 +9,7 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
     /// <summary>
     /// 系统垃圾系统信息
     /// </summary>
-    public class GCSystemCarbageInfo : BindBase
+    public class GCSystemCarbageInfo : WindowsGarbageInfo
     {
 
 

@@ -9,7 +9,7 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
     /// <summary>
     /// 清理信息类
     /// </summary>
-    public class WindowsGarbageInfo
+    public class WindowsGarbageInfo : BindBase
     {
         /// <summary>
         /// When the JSON has no "trash_category" or "trash_type", these defaults remain:
@@ -100,5 +100,11 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
             get { return _actionExperence; }
             set { _actionExperence = value; }
         }
+
+        /// <summary>
+        /// Whether the entry is chosen for cleaning; the display groups carry it over.
+        /// </summary>
+        [JsonIgnore]
+        public bool IsChecked { get; set; }
     }
 }
