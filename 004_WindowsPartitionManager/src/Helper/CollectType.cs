@@ -1,7 +1,7 @@
 namespace WindowsPartitionManager.Helper
 {
 	/// <summary>
-	/// Byte-backed values start at 200 and run to 205; adding past 255 overflows the type.
+	/// Byte-backed values start at 200 and run to 216; adding past 255 overflows the type.
 	/// </summary>
 	public enum CollectType : byte
 	{
@@ -10,6 +10,17 @@ namespace WindowsPartitionManager.Helper
 		BugSplatUp,
 		RepairPartFailed,
 		DiskCloneFailed,
-		SystemMigFailed
+		SystemMigFailed,
+		SlowScanning,
+		SlowScanningWithoutBackup,
+		QuickScanning,
+		QuickScanningWithoutBackup,
+		SearchResume,
+		SearchTooFewResume,
+		ResumeFile,
+		Backup,
+		Formatting,
+		FileFiltering,
+		BasicInfoCollection
 	}
 }

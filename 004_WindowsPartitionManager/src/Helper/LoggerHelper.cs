@@ -154,11 +154,34 @@ namespace WindowsPartitionManager.Helper
             return true;
         }
         /// <summary>
-        /// This version's collect types have no labels of their own, so every code maps to the
-        /// fallback text.
+        /// Both variants of each scan type share one label; codes not listed map to the fallback
+        /// text.
         /// </summary>
         static string GetCollectType(int type)
         {
+            switch (type)
+            {
+                case (int)CollectType.SlowScanning:
+                case (int)CollectType.SlowScanningWithoutBackup:
+                    return "慢速扫描";
+                case (int)CollectType.QuickScanning:
+                case (int)CollectType.QuickScanningWithoutBackup:
+                    return "快速扫描";
+                case (int)CollectType.SearchResume:
+                    return "搜索资料";
+                case (int)CollectType.SearchTooFewResume:
+                    return "查看结果";
+                case (int)CollectType.ResumeFile:
+                    return "还原文件";
+                case (int)CollectType.Backup:
+                    return "1";
+                case (int)CollectType.Formatting:
+                    return "格式化";
+                case (int)CollectType.FileFiltering:
+                    return "文件筛选";
+                case (int)CollectType.BasicInfoCollection:
+                    return "抽取信息";
+            }
             return "未知报错";
         }
     }
