@@ -8,7 +8,7 @@ namespace WindowsPartitionManager.Behaviors
 {
     /// <summary>
     /// Same as the leaf-only behavior: mirrors the tree selection into SelectedItem and runs
-    /// SelectionChangedCommand only for an ExplorerItem.
+    /// SelectionChangedCommand only for a FileManagerItem.
     /// </summary>
     public class TreeViewAllNodeSelectionBehavior : TS.MvvmLight.Interactivity.Behavior<TreeView>
     {
@@ -74,7 +74,7 @@ namespace WindowsPartitionManager.Behaviors
         {
             // Other node types, or null when the selection is cleared, skip the command but still
             // update SelectedItem.
-            if (e.NewValue is ExplorerItem)
+            if (e.NewValue is Models.FileManagerItem)
             {
                 if (SelectionChangedCommand != null && SelectionChangedCommand.CanExecute(e.NewValue))
                     SelectionChangedCommand.Execute(e.NewValue);

@@ -8,7 +8,7 @@ namespace WindowsPartitionManager.Behaviors
 {
     /// <summary>
     /// Attached to a TreeView, this behavior mirrors the tree's current selection into SelectedItem
-    /// and runs SelectionChangedCommand only when the new selection is an ExplorerItem.
+    /// and runs SelectionChangedCommand only when the new selection is a FileManagerItem.
     /// </summary>
     public class TreeViewLeafOnlySelectionBehavior : TS.MvvmLight.Interactivity.Behavior<TreeView>
     {
@@ -72,7 +72,7 @@ namespace WindowsPartitionManager.Behaviors
         {
             // Any other node type, or null when the selection is cleared, skips the command but
             // still reaches SelectedItem below.
-            if ( e.NewValue is ExplorerItem)
+            if ( e.NewValue is Models.FileManagerItem)
             {
                 // CanExecute is checked first so a command that rejects the item is never executed
                 // for it.

@@ -7,6 +7,7 @@ namespace WindowsPartitionManager.Controls
 	{
 		DynamicOrFinal,
 		DynamicOnly,
-		FinalOnly
+		FinalOnly,
+		Nominal
 	}
 }

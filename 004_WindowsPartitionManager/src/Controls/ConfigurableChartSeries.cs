@@ -55,6 +55,11 @@ public sealed class ConfigurableChartSeries : BindableBase
 
     private ObservableCollection<ConfigurableChartPoint> points;
 
+    /// <summary>
+    /// What the series is for; null for a plain data series (see ConfigurableChartSeriesRoles).
+    /// </summary>
+    private string seriesRole;
+
     public string Title
     {
         get
@@ -236,6 +241,18 @@ public sealed class ConfigurableChartSeries : BindableBase
         set
         {
             SetProperty(ref points, value, "Points");
+        }
+    }
+
+    public string SeriesRole
+    {
+        get
+        {
+            return seriesRole;
+        }
+        set
+        {
+            SetProperty(ref seriesRole, value, "SeriesRole");
         }
     }
 

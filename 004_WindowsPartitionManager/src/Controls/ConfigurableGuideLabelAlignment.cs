@@ -7,6 +7,7 @@ namespace WindowsPartitionManager.Controls
 	{
 		Start,
 		Center,
-		End
+		End,
+		Bottom
 	}
 }

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using WindowsPartitionManager.Helpers;
 using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Controls
@@ -305,7 +304,7 @@ namespace WindowsPartitionManager.Controls
             // provide raw points.
             return (seriesItems ?? Enumerable.Empty<ConfigurableChartSeries>())
                 .Where(item => item != null && !string.Equals(item.SeriesRole, ConfigurableChartSeriesRoles.DerivedReference, StringComparison.OrdinalIgnoreCase))
-                .ToDictionary(item => item.Key, item => (item.Points ?? new List<ConfigurableChartPoint>()).Where(point => point != null).ToList(), StringComparer.OrdinalIgnoreCase);
+                .ToDictionary(item => item.Title, item => ((IEnumerable<ConfigurableChartPoint>)item.Points ?? new List<ConfigurableChartPoint>()).Where(point => point != null).ToList(), StringComparer.OrdinalIgnoreCase);
         }
 
         private IList<ConfigurableChartPoint> GetPointsForKey(Dictionary<string, List<ConfigurableChartPoint>> lookup, string key)
@@ -320,12 +319,12 @@ namespace WindowsPartitionManager.Controls
             var values = points == null
                 ? new List<double>()
                 : points
-                    .Select(point => useLeftAxis ? (double?)point.Y : point.RightYValue)
-                    .Where(value => value.HasValue && MathHelper.IsFinite(value.Value))
+                    .Select(point => useLeftAxis ? (double?)point.Y : point.SecondaryValue)
+                    .Where(value => value.HasValue && double.IsFinite(value.Value))
                     .Select(value => value.Value)
                     .ToList();
 
-            // When no point has a finite RightYValue, the left axis retries with Y. Because the
+            // When no point has a finite SecondaryValue, the left axis retries with Y. Because the
             // first pass already read Y for the left axis, this retry finds the same values, so
             // the result stays empty.
             if (values.Count == 0 && useLeftAxis)
@@ -335,7 +334,7 @@ namespace WindowsPartitionManager.Controls
                         ? new List<double>()
                         : points
                             .Select(point => (double?)point.Y)
-                            .Where(value => value.HasValue && MathHelper.IsFinite(value.Value))
+                            .Where(value => value.HasValue && double.IsFinite(value.Value))
                             .Select(value => value.Value));
             }
 
@@ -356,12 +355,12 @@ namespace WindowsPartitionManager.Controls
         /// </summary>
         private double ResolveOverlayCenter(double average, double minimum, double maximum)
         {
-            if (MathHelper.IsFinite(average))
+            if (double.IsFinite(average))
             {
                 return average;
             }
 
-            if (MathHelper.IsFinite(minimum) && MathHelper.IsFinite(maximum))
+            if (double.IsFinite(minimum) && double.IsFinite(maximum))
             {
                 return (minimum + maximum) / 2d;
             }
@@ -371,9 +370,9 @@ namespace WindowsPartitionManager.Controls
 
         private List<ConfigurableChartAxisTick> BuildAxisTicks(ConfigurableChartAxis axis, double minimum, double maximum)
         {
-            // A null axis or a TickCount of zero or less falls back to 7 ticks. A single tick sits
+            // A null axis or a DesiredTickCount of zero or less falls back to 7 ticks. A single tick sits
             // at the minimum with no step.
-            var tickCount = axis == null || axis.TickCount <= 0 ? 7 : axis.TickCount;
+            var tickCount = axis == null || axis.DesiredTickCount <= 0 ? 7 : axis.DesiredTickCount;
             var ticks = new List<ConfigurableChartAxisTick>();
             // The step spreads the ticks evenly so the first lands on the minimum and the last on
             // the maximum. Example: minimum 0, maximum 60 and 7 ticks give a step of 10.

@@ -7,6 +7,10 @@ namespace WindowsPartitionManager.Controls
 	{
 		T,
 		GB,
-		MB
+		MB,
+		MiB,
+		GiB,
+		TiB,
+		TB = T
 	}
 }

@@ -13,7 +13,7 @@ namespace WindowsPartitionManager.Controls
     /// up.
     /// </summary>
     [TemplatePart(Name = "PART_root", Type = typeof(Grid))]
-    public class MigrateFailDataListBox : ListBox
+    public partial class MigrateFailDataListBox : ListBox
     {
         /// <summary>
         /// Defaults to 376 device-independent pixels when no value is set.
@@ -30,6 +30,7 @@ namespace WindowsPartitionManager.Controls
 
         public MigrateFailDataListBox()
         {
+            InitializeComponent();
         }
 
         public override void OnApplyTemplate()

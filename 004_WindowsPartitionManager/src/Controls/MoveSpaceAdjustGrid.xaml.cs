@@ -273,6 +273,7 @@ namespace WindowsPartitionManager.Controls
             // The first build waits for Loaded so that widths can be measured; RefreshUi also runs
             // earlier if ItemsSource is set before that.
             Loaded += MoveSpaceAdjustGrid_OnLoaded;
+            InitializeComponent();
         }
 
         #region 事件处理程序
@@ -327,7 +328,7 @@ namespace WindowsPartitionManager.Controls
             foreach (object item in ItemsSource)
             {
                 // 只添加项目集合源里有的可用空间（GB）大于0的项目，以过滤掉包含TickBar的项目（反正这个是个列表，多加几个删就行）
-                if (!(item is PartitionInfo { UsableSize: > 0 } partition)) continue;
+                if (!(item is PartitionInfo { Usable_Size: > 0 } partition)) continue;
 
                 // 计算项目的宽度（完全等比例缩放）
                 double width = CalculateItemWidth(partition, totalSizeValue);
@@ -357,18 +358,18 @@ namespace WindowsPartitionManager.Controls
             double totalSize = GetTotalSize();
             // 单位GB的宽度（实际宽度 = 实际大小 * 单位大小对应的宽度）
             double actualWidthPerGb = ActualTotalWidth / totalSize;
-            // lastIndex uses the same UsableSize > 0 filter as the loop below, so it marks the
+            // lastIndex uses the same Usable_Size > 0 filter as the loop below, so it marks the
             // last kept partition; if the two filters differed, the last-item flag would land on
             // the wrong partition.
-            int lastIndex = ItemsSource.OfType<PartitionInfo>().Count(x => x.UsableSize > 0) - 1;
+            int lastIndex = ItemsSource.OfType<PartitionInfo>().Count(x => x.Usable_Size > 0) - 1;
             foreach (object item in ItemsSource)
             {
                 // 过滤掉不是项目和无可用空间的分区的项目
-                if (!(item is PartitionInfo { UsableSize: > 0 } p)) continue;
+                if (!(item is PartitionInfo { Usable_Size: > 0 } p)) continue;
                 // 计算项目的实际大小
                 p.Width = ComputeActualSize(p, actualWidthPerGb, i == lastIndex);
                 // 使用项目对应的标识符查找UI元素
-                var e = FindVisualChild<MoveSpaceAdjustGridItem>(-1, (Guid?)p.GlobalId);
+                var e = FindVisualChild<MoveSpaceAdjustGridItem>(-1, (Guid?)p.Id);
                 // 刷新大小
                 e?.RefreshSize();
                 i++;

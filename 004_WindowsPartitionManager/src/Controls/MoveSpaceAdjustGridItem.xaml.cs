@@ -7,7 +7,7 @@ using Thickness = System.Windows.Thickness;
 
 namespace WindowsPartitionManager.Controls
 {
-    public class MoveSpaceAdjustGridItem : RadioButton
+    public partial class MoveSpaceAdjustGridItem : RadioButton
     {
         #region 内部计算变量
         
@@ -43,8 +43,36 @@ namespace WindowsPartitionManager.Controls
 
         #endregion
 
+        /// <summary>
+        /// Index of the block before this one in its grid (-1 for the first).
+        /// </summary>
+        public int PreviousIndex { get; set; }
+
+        /// <summary>
+        /// The size the block's width stands for now, and the range it may be set to.
+        /// </summary>
+        public double Volume { get; set; }
+        public double VolumeMin { get; set; }
+        public double VolumeMax { get; set; }
+
         public MoveSpaceAdjustGridItem()
         {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Converts the block's width and width limits to sizes by the grid's size per pixel.
+        /// </summary>
+        public void RefreshSize()
+        {
+            if (!(Parent is MoveSpaceAdjustGrid grid) || grid.ActualTotalWidth <= 0)
+            {
+                return;
+            }
+            double sizePerWidth = grid.ActualTotalSize / grid.ActualTotalWidth;
+            Volume = ActualWidth * sizePerWidth;
+            VolumeMin = ItemMinSize;
+            VolumeMax = ItemMaxWidth * sizePerWidth;
         }
     }
 }

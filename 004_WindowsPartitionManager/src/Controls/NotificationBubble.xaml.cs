@@ -6,10 +6,11 @@ namespace WindowsPartitionManager.Controls
     /// <summary>
     /// Declares no members beyond its empty constructor, so it behaves as a plain UserControl.
     /// </summary>
-    public class NotificationBubble : UserControl
+    public partial class NotificationBubble : UserControl
     {
         public NotificationBubble()
         {
+            InitializeComponent();
         }
     }
 }

@@ -253,7 +253,7 @@ namespace WindowsPartitionManager.Controls
             if (DiskTotalSize > 0 && ScanOffset > 0 && Partitions != null)
             {
                 // 找到第一个分区的起始偏移（通过最小的偏移量计算）
-                long minPartitionStart = Partitions.Min(p => p.StartingOffsetBytes);
+                long minPartitionStart = Partitions.Min(p => p.Disk_offset);
                 // The offset is measured from the earliest partition start, not from zero, so a
                 // bar showing only part of a disk starts its first segment at the left edge.
                 // Example: ScanOffset 600 MB, earliest start 100 MB, DiskTotalSize 1000 MB, width
@@ -338,7 +338,7 @@ namespace WindowsPartitionManager.Controls
             {
                 // The share is computed in double so that long division does not truncate to zero.
                 // A partition of 250 out of 1000 bytes on a 400 pixel bar gives a width of 100.
-                double ratio = (double)partition.SizeBytes / DiskTotalSize;
+                double ratio = (double)partition.Total_size / DiskTotalSize;
                 double width = ratio * totalWidth;
                 
                 // 应用最小宽度约束
@@ -369,7 +369,7 @@ namespace WindowsPartitionManager.Controls
                 }
 
                 // The segments are laid out in the order the partitions are enumerated, not sorted
-                // by StartingOffsetBytes.
+                // by Disk_offset.
                 segments.Add(new PartitionSegment(scanX, width, GetPartitionLabel(partition)));
 
                 usedWidth += width;
@@ -387,19 +387,19 @@ namespace WindowsPartitionManager.Controls
         /// </summary>
         private static string GetPartitionLabel(PartitionInfo partition)
         {
-            if (!string.IsNullOrWhiteSpace(partition.Label))
+            if (!string.IsNullOrWhiteSpace(partition.Name))
             {
-                return partition.Label;
+                return partition.Name;
             }
 
             // A label is used first if it is present. Otherwise the partition number is used, or a
             // generic word for a partition if the number is blank, followed by the file system,
             // which may be empty.
-            var numberText = string.IsNullOrWhiteSpace(partition.PartitionNumber)
+            var numberText = string.IsNullOrWhiteSpace(partition.Index.ToString())
                 ? "分区"
-                : partition.PartitionNumber;
+                : partition.Index.ToString();
 
-            return $"{numberText} {partition.FileSystem}";
+            return $"{numberText} {partition.System_type}";
         }
 
         /// <summary>

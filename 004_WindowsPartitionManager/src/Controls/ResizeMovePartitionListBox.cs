@@ -45,7 +45,7 @@ namespace WindowsPartitionManager.Controls
 
             foreach (object item in this.Items)
             {
-                Partition model = item as Partition;
+                PartitionInfo model = item as PartitionInfo;
                 if (model != null)
                 {
                     model.PropertyChanged += OnItemPropertyChanged;
@@ -116,10 +116,10 @@ namespace WindowsPartitionManager.Controls
         {
             // Disks and their tagged columns are both sorted by Model, so index i pairs each disk
             // with its own column.
-            var orderedDisks = Items.OfType<DiskGrid>().OrderBy(d => d.Disk?.Model).ToList();
+            var orderedDisks = Items.OfType<DiskGrid>().OrderBy(d => d.Disk?.Product_name).ToList();
             var orderedDiskColumnDefinitions = grid.ColumnDefinitions
                 .Where(c => c.ActualWidth != 0 && c.Tag is DiskGrid)
-                .OrderBy(c => ((DiskGrid)c.Tag)?.Disk?.Model)
+                .OrderBy(c => ((DiskGrid)c.Tag)?.Disk?.Product_name)
                 .ToArray();
 
             // IsLayoutReady stays false while widths are being rewritten and turns true only once
@@ -132,7 +132,7 @@ namespace WindowsPartitionManager.Controls
                 foreach (StackPanel stackPanel in o.Children.OfType<StackPanel>()
                     .Where(c => c != o.ImageStackPanel))
                 {
-                    PartitionType partitionType = ((Partition)stackPanel.DataContext).PartitionType;
+                    PartitionType partitionType = ((PartitionInfo)stackPanel.DataContext).Partition_type;
                     Grid partitionGrid = (Grid)stackPanel.Children.OfType<Grid>().First();
                     int gridIndex = Grid.GetColumn(partitionGrid);
                     int colSpan = Grid.GetColumnSpan(partitionGrid);
@@ -238,7 +238,7 @@ namespace WindowsPartitionManager.Controls
                 // With enough room, the widest column of each disk model is summed, taking at most
                 // one group per item, to check whether any disk has width yet.
                 totalSizeOfEverything = grid.ColumnDefinitions
-                    .GroupBy(c => (string)(c.Tag as DiskGrid)?.Disk.Model, (k, g) => g.Max(c => c.ActualWidth))
+                    .GroupBy(c => (string)(c.Tag as DiskGrid)?.Disk.Product_name, (k, g) => g.Max(c => c.ActualWidth))
                     .Take(Items.Count)
                     .Sum();
                 // A zero sum means nothing has been measured, so the rearrangement is skipped.

@@ -22,10 +22,6 @@ namespace WindowsPartitionManager.Controls
 				// Width and height maxima are kept separately: children of 100x20 and 50x40 give
 				// 100x40.
 				result = new Size((result.Width > child.DesiredSize.Width) ? result.Width : child.DesiredSize.Width, (result.Height > child.DesiredSize.Height) ? result.Height : child.DesiredSize.Height);
-				if (base.IsItemsHost)
-				{
-					base.UpdateItemHandle(child, new Rect(0.0, 0.0, child.DesiredSize.Width, child.DesiredSize.Height));
-				}
 			}
 			return result;
 		}
@@ -42,10 +38,6 @@ namespace WindowsPartitionManager.Controls
 					// Children keep their desired size and are not stretched to the arranged
 					// space.
 					theElement.Arrange(new Rect(0.0, 0.0, theElement.DesiredSize.Width, theElement.DesiredSize.Height));
-					if (base.IsItemsHost)
-					{
-						base.UpdateItemHandle(theElement, new Rect(0.0, 0.0, theElement.DesiredSize.Width, theElement.DesiredSize.Height));
-					}
 				}
 			}
 			finally

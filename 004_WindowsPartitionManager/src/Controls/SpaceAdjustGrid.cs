@@ -234,7 +234,7 @@ namespace WindowsPartitionManager.Controls
                 {
                     if (item is PartitionInfo childPartition)
                     {
-                        childPartition.Status = SpaceAdjustGridItemStatus.Normal;
+                        childPartition.Status = DataParseStatus.Normal;
                     }
                 }
             }
@@ -261,7 +261,7 @@ namespace WindowsPartitionManager.Controls
                 element.HorizontalAlignment = element.SelectedItemElement.HorizontalAlignment = HorizontalAlignment.Center;
                 element.VerticalAlignment = element.SelectedItemElement.VerticalAlignment = VerticalAlignment.Center;
 
-                if (element.SelectedItemElement.DataContext is PartitionInfo selectedInfo && selectedInfo.PartitionType == PartitionType.Simple)
+                if (element.SelectedItemElement.DataContext is PartitionInfo selectedInfo && selectedInfo.Partition_type == PartitionType.Simple)
                 {
                     element.SelectedItemElement.HorizontalAlignment = HorizontalAlignment.Left;
                     element.SelectedItemElement.VerticalAlignment = VerticalAlignment.Stretch;
@@ -287,7 +287,7 @@ namespace WindowsPartitionManager.Controls
 
                 if (element.SelectedItemElement.DataContext is PartitionInfo partitionInfo)
                 {
-                    if (partitionInfo.PartitionType == PartitionType.Simple)
+                    if (partitionInfo.Partition_type == PartitionType.Simple)
                     {
                         // Simple partitions get a left margin of minus the new size, while other
                         // kinds get none. RefreshView later resets every margin to 0.
@@ -355,37 +355,37 @@ namespace WindowsPartitionManager.Controls
             // pixel width is its share of this total times ActualTotalSize. For example, sizes 100
             // and 300 at an ActualTotalSize of 800 give 200 and 600 pixels.
             var minSizeTotal = Children.OfType<SpaceAdjustGridItem>()
-                .Where(x => x.DataContext is PartitionInfo).Sum(x => (double)((PartitionInfo)x.DataContext).Size);
+                .Where(x => x.DataContext is PartitionInfo).Sum(x => (double)((PartitionInfo)x.DataContext).Total_size);
 
             // SelectedItem and SelectedItemElement both take the first selected child. If none is
             // selected, both become null and all three sizes are reset to 0.
-            SelectedItem = Children.OfType<SpaceAdjustGridItem>().FirstOrDefault(x => x.IsSelected)?.DataContext;
+            SelectedItem = Children.OfType<SpaceAdjustGridItem>().FirstOrDefault(x => x.IsChecked == true)?.DataContext;
 
-            SelectedItemElement = Children.OfType<SpaceAdjustGridItem>().FirstOrDefault(x => x.IsSelected);
+            SelectedItemElement = Children.OfType<SpaceAdjustGridItem>().FirstOrDefault(x => x.IsChecked == true);
 
             if (SelectedItemElement?.DataContext is PartitionInfo partitionInfo)
             {
-                if (partitionInfo.PartitionType == PartitionType.Simple)
+                if (partitionInfo.Partition_type == PartitionType.Simple)
                 {
                     // Setting SelectedItemSize here runs
                     // SelectedItemSizeProperty_OnPropertyChanged, which resizes the selected
                     // column before the loop below sets every column again.
-                    SelectedItemSize = ((PartitionInfo)SelectedItemElement.DataContext).Size / minSizeTotal * ActualTotalSize;
-                    SelectedItemMinSize = partitionInfo.MinUsedSize / minSizeTotal * ActualTotalSize;
+                    SelectedItemSize = ((PartitionInfo)SelectedItemElement.DataContext).Total_size / minSizeTotal * ActualTotalSize;
+                    SelectedItemMinSize = partitionInfo.Used_size / minSizeTotal * ActualTotalSize;
                     // A simple partition can grow into all the free blocks in the grid, not only
                     // the adjacent ones. With 100 used, 300 free, a total of 400 and 800 pixels,
                     // the maximum is (300 + 100) / 400 * 800 = 800.
                     SelectedItemMaxSize = (Children.OfType<SpaceAdjustGridItem>()
-                                              .Where(x => x.DataContext is PartitionInfo info && info.PartitionType == PartitionType.Free)
-                                              .Sum(x => ((PartitionInfo)x.DataContext).Size) + partitionInfo.Size) / minSizeTotal * ActualTotalSize;
+                                              .Where(x => x.DataContext is PartitionInfo info && info.Partition_type == PartitionType.Free)
+                                              .Sum(x => ((PartitionInfo)x.DataContext).Total_size) + partitionInfo.Total_size) / minSizeTotal * ActualTotalSize;
                 }
                 else
                 {
-                    SelectedItemSize = ((PartitionInfo)SelectedItemElement.DataContext).Size / minSizeTotal * ActualTotalSize;
-                    SelectedItemMinSize = partitionInfo.MinUsedSize / minSizeTotal * ActualTotalSize;
+                    SelectedItemSize = ((PartitionInfo)SelectedItemElement.DataContext).Total_size / minSizeTotal * ActualTotalSize;
+                    SelectedItemMinSize = partitionInfo.Used_size / minSizeTotal * ActualTotalSize;
                     // For any partition that is not simple, the maximum equals the current size,
-                    // so the splitters can only shrink it, down to MinUsedSize.
-                    SelectedItemMaxSize = ((PartitionInfo)SelectedItemElement.DataContext).Size / minSizeTotal * ActualTotalSize;
+                    // so the splitters can only shrink it, down to Used_size.
+                    SelectedItemMaxSize = ((PartitionInfo)SelectedItemElement.DataContext).Total_size / minSizeTotal * ActualTotalSize;
                 }
             }
             else
@@ -398,7 +398,7 @@ namespace WindowsPartitionManager.Controls
             // Items without a PartitionInfo keep their MinWidth as their width. They are only
             // realigned and have their mark cleared, then they are skipped.
             foreach (var (item, itemWidth) in from item in Children.OfType<SpaceAdjustGridItem>()
-                                              let itemWidth = item.DataContext is PartitionInfo info ? info.Size / minSizeTotal * ActualTotalSize : item.MinWidth
+                                              let itemWidth = item.DataContext is PartitionInfo info ? info.Total_size / minSizeTotal * ActualTotalSize : item.MinWidth
                                               select (item, itemWidth))
             {
                 item.HorizontalAlignment = HorizontalAlignment.Center;
@@ -416,7 +416,7 @@ namespace WindowsPartitionManager.Controls
 
                 // Simple partitions hug the left edge of their column so the splitter can reveal
                 // free space to their right. Other kinds fill their column.
-                item.HorizontalAlignment = itemInfo.PartitionType == PartitionType.Simple ? HorizontalAlignment.Left : HorizontalAlignment.Stretch;
+                item.HorizontalAlignment = itemInfo.Partition_type == PartitionType.Simple ? HorizontalAlignment.Left : HorizontalAlignment.Stretch;
                 item.VerticalAlignment = VerticalAlignment.Stretch;
 
                 var column = Children.IndexOf(item);
@@ -429,12 +429,12 @@ namespace WindowsPartitionManager.Controls
 
                 item.Margin = new Thickness(0);
 
-                if (item.IsSelected)
+                if (item.IsChecked == true)
                 {
                     // Only the selected simple partition gets a floor at its used size in pixels.
                     // Every other item has its MinWidth cleared so neighbouring columns can shrink
                     // freely.
-                    item.MinWidth = itemInfo.PartitionType == PartitionType.Simple ? itemInfo.MinUsedSize / minSizeTotal * ActualTotalSize : 0;
+                    item.MinWidth = itemInfo.Partition_type == PartitionType.Simple ? itemInfo.Used_size / minSizeTotal * ActualTotalSize : 0;
 
                     Canvas.SetZIndex(item, 32);
                     continue;

@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace WindowsPartitionManager.Controls
@@ -26,6 +27,17 @@ namespace WindowsPartitionManager.Controls
 		/// Only this flag starts non-default; all sizes and the offset are zero until set.
 		/// </summary>
 		private bool _isCanExtend = true;
+
+		/// <summary>
+		/// Raised when any item becomes the checked one, in whichever grid it sits.
+		/// </summary>
+		public static event RoutedEventHandler SelectionChanged;
+
+		protected override void OnChecked(RoutedEventArgs e)
+		{
+			base.OnChecked(e);
+			SelectionChanged?.Invoke(this, e);
+		}
 
 		public double ItemWidth
 		{

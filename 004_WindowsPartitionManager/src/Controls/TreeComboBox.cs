@@ -28,7 +28,7 @@ namespace WindowsPartitionManager.Controls
                     // source.
                     switch (((FrameworkElement)(a.OriginalSource as TreeComboBox)?.Items[0]).DataContext)
                     {
-                        case ViewModel.VolumeModel _: _TreeView.ItemsSource = (a.OriginalSource as TreeComboBox)?.Items; break;
+                        case Models.Volume _: _TreeView.ItemsSource = (a.OriginalSource as TreeComboBox)?.Items; break;
                         default: _TreeView.ItemsSource = (a.OriginalSource as TreeComboBox)?.Items; break;
                     }
                     _TreeView.SelectedItemChanged += ComboBox_SelectionChanged;

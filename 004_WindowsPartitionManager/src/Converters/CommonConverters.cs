@@ -179,8 +179,8 @@ public class DiskIsEnabledTypeConverter : IValueConverter {
 			? parameter is true
 				? mode == 0 ? false : true
 				: value switch { 
-                    0 => DiskManager.GetPartitions().Any(partition => (partition.ExtendedPartType == Models.ExtendedPartitionType.XFAT && partition.FileSystemFormat?.IsSupported() != false) || partition.IsBootPartition || partition.FileSystemFormat == Models.FileSystemType.XFAT) ? false : true, 
-                    _ => DiskManager.GetPartitions().Any(partition => (partition.ExtendedPartType == Models.ExtendedPartitionType.XFAT && (partition.FileSystemFormat?.IsSupported() != true || (partition.ActualFileSystemFormat ?? Models.FileSystemType.None) == Models.FileSystemType.XFAT)) || partition.IsBootPartition) ? false : true, 
+                    0 => DiskManager.GetPartitions().Any(partition => (partition.ExtendedPartType == Models.ExtendedPartitionType.XFAT && partition.System_type.IsSupported() != false) || partition.Boot_indicator || partition.System_type == Models.FileSystemType.XFAT) ? false : true, 
+                    _ => DiskManager.GetPartitions().Any(partition => (partition.ExtendedPartType == Models.ExtendedPartitionType.XFAT && (partition.System_type.IsSupported() != true || partition.System_type == Models.FileSystemType.XFAT)) || partition.Boot_indicator) ? false : true, 
                 }
 			: false;
 

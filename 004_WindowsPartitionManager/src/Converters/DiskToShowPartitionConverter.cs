@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
-using TS.Base.Extensions;
 using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Converters
@@ -15,7 +14,7 @@ namespace WindowsPartitionManager.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            return ((BackDiskInfo)value)?.PartitionList?.Where(e => e.Usage != BackPartitionUsage.EFI && e.Type != BackPartitionType.SpecialPartition);
+            return ((BackDiskInfo)value)?.Part_infos?.Where(e => e.Usage != BackPartitionUsage.EFI && e.Type != BackPartitionType.SpecialPartition);
         }
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {

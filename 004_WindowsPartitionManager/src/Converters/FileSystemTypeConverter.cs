@@ -3,7 +3,6 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using TS.Base.Extensions;
 using WindowsPartitionManager.Cleaner;
 using WindowsPartitionManager.Core;
 using WindowsPartitionManager.Models;
@@ -25,6 +24,29 @@ namespace WindowsPartitionManager.Converters
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, CultureInfo culture)
         {
             return null;
+        }
+
+        /// <summary>
+        /// File systems Windows reads and writes itself, on either partition table.
+        /// </summary>
+        private static readonly string[] WindowsFileSystems = { "NTFS", "FAT", "FAT12", "FAT16", "FAT32", "exFAT", "ReFS" };
+
+        /// <summary>
+        /// The file system of an optical disc (UDF or CDFS).
+        /// </summary>
+        public static bool IsCDRomFileSystem(string fileSystem)
+        {
+            return string.Equals(fileSystem, "UDF", StringComparison.OrdinalIgnoreCase) || string.Equals(fileSystem, "CDFS", StringComparison.OrdinalIgnoreCase);
+        }
+
+        public bool IsMbrFileSystem(string fileSystem)
+        {
+            return Array.Exists(WindowsFileSystems, e => string.Equals(e, fileSystem, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public bool IsGptFileSystem(string fileSystem)
+        {
+            return IsMbrFileSystem(fileSystem);
         }
     }
     

@@ -3,7 +3,6 @@ using WindowsPartitionManager.Core;
 using System.Windows;
 using System.Windows.Controls;
 using WindowsPartitionManager.Models;
-using TS.Base.Model;
 
 namespace WindowsPartitionManager.Converters
 {

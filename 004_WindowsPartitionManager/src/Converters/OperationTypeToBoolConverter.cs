@@ -25,7 +25,7 @@ namespace WindowsPartitionManager.Converters
 			// The parameter must be a PartitionOperationType member name; any other string makes
 			// Enum.Parse throw.
 			PartitionOperationType operationType = (PartitionOperationType)Enum.Parse(typeof(PartitionOperationType), text);
-			return list.Any(p => p.OperationType == operationType);
+			return list.Any(p => p.Type == operationType);
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

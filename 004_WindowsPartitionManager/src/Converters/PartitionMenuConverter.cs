@@ -46,7 +46,7 @@ namespace WindowsPartitionManager.Converters
 			PartitionInfo partitionInfo = list2[0] as PartitionInfo;
 			// Selections spanning more than one partition name get Delete, ChangeDriveLetter and,
 			// once, Format if any item is native.
-			if (list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.PartitionName).Distinct()
+			if (list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.Name).Distinct()
 				.Count() > 1)
 			{
 				list.Add(new PartitionOperation(PartitionOperationType.ChangeDriveLetter));
@@ -59,7 +59,7 @@ namespace WindowsPartitionManager.Converters
 					}
 				}
 			}
-			else if (list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.PartitionName).ToList()
+			else if (list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.Name).ToList()
 				.Contains("Other"))
 			{
 				// An "Other" selection replaces the default Delete so Format comes first; Delete
@@ -72,7 +72,7 @@ namespace WindowsPartitionManager.Converters
 				}
 				// Only the first selected item decides the CD-ROM case, which leaves Eject as the
 				// sole action.
-				if (FileSystemTypeConverter.IsCDRomFileSystem(partitionInfo.PartitionFileSystem.ToString()))
+				if (FileSystemTypeConverter.IsCDRomFileSystem(partitionInfo.System_type.ToString()))
 				{
 					list.Clear();
 					list.Add(new PartitionOperation(PartitionOperationType.EjectPartition));
@@ -82,17 +82,17 @@ namespace WindowsPartitionManager.Converters
 			{
 				// A reserved partition in the selection drops the default Delete, and the check
 				// after Format keeps it from being re-added.
-				if (list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.DriveLetter).Contains("<reserved partition>"))
+				if (list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.Mount_point).Contains("<reserved partition>"))
 				{
 					list.Clear();
 				}
 				list.Add(new PartitionOperation(PartitionOperationType.FormatPartition));
 				// Only the first item's file system decides whether ChangeDriveLetter is offered.
-				if (partitionInfo.PartitionFileSystem == FileSystemType.NTFS || partitionInfo.PartitionFileSystem == FileSystemType.ReFS)
+				if (partitionInfo.System_type == FileSystemType.NTFS || partitionInfo.System_type == FileSystemType.ReFS)
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.ChangeDriveLetter));
 				}
-				if (list2.Count == 1 && partitionInfo.DriveLetter != "<reserved partition>")
+				if (list2.Count == 1 && partitionInfo.Mount_point != "<reserved partition>")
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.DeletePartition));
 				}
@@ -110,11 +110,11 @@ namespace WindowsPartitionManager.Converters
 			if (value is PartitionInfo partitionInfo)
 			{
 				list.Add(new PartitionOperation(PartitionOperationType.DeletePartition));
-				if (partitionInfo.OriginPartitionType == OriginPartitionType.PrimaryGPTPartition)
+				if (partitionInfo.Origin_partition_type == OriginPartitionType.PrimaryGPTPartition)
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.HyperPartition));
 				}
-				if (partitionInfo.PartitionFileSystem.ToString().Contains("NTFS") || partitionInfo.PartitionFileSystem.ToString().Contains("FAT") || partitionInfo.PartitionFileSystem.ToString().Contains("REFS"))
+				if (partitionInfo.System_type.ToString().Contains("NTFS") || partitionInfo.System_type.ToString().Contains("FAT") || partitionInfo.System_type.ToString().Contains("REFS"))
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.FormatPartition));
 					list.Add(new PartitionOperation(PartitionOperationType.ChangeDriveLetter));
@@ -124,7 +124,7 @@ namespace WindowsPartitionManager.Converters
 				if (!IsNativePartition(partitionInfo))
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.FormatPartition));
-					if (FileSystemTypeConverter.IsCDRomFileSystem(partitionInfo.PartitionFileSystem.ToString()))
+					if (FileSystemTypeConverter.IsCDRomFileSystem(partitionInfo.System_type.ToString()))
 					{
 						list.Clear();
 						list.Add(new PartitionOperation(PartitionOperationType.EjectPartition));
@@ -142,8 +142,8 @@ namespace WindowsPartitionManager.Converters
 		public bool IsNativePartition(PartitionInfo partitionInfo)
 		{
 			FileSystemTypeConverter fileSystemTypeConverter = new FileSystemTypeConverter();
-			string partitionFileSystem = partitionInfo.PartitionFileSystem.ToString();
-			return (DriveLetterConverter.Instance().KernelGetDiskLayout(partitionInfo.PartitionNumber).IsMbr() && fileSystemTypeConverter.IsMbrFileSystem(partitionFileSystem)) || (DriveLetterConverter.Instance().IsGpt(partitionInfo.PartitionNumber) && fileSystemTypeConverter.IsGptFileSystem(partitionFileSystem));
+			string partitionFileSystem = partitionInfo.System_type.ToString();
+			return (DriveLetterConverter.Instance().KernelGetDiskLayout(partitionInfo).IsMbr() && fileSystemTypeConverter.IsMbrFileSystem(partitionFileSystem)) || (DriveLetterConverter.Instance().IsGpt(partitionInfo) && fileSystemTypeConverter.IsGptFileSystem(partitionFileSystem));
 		}
 	}
 }

@@ -20,7 +20,7 @@ namespace WindowsPartitionManager.Converters
 				{
 					return 0;
 				}
-				text = ((PartitionInfo)values[0]).PartitionName;
+				text = ((PartitionInfo)values[0]).Name;
 				if (text == null)
 				{
 					return 0;

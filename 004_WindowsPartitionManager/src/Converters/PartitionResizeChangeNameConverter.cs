@@ -15,7 +15,7 @@ namespace WindowsPartitionManager.Converters
 				return null;
 			}
 			// Example: a partition named Data with NTFS shows "Data(NTFS)".
-			return $"{partitionInfo.PartitionName}({partitionInfo.PartitionFileSystem.ToString()})";
+			return $"{partitionInfo.Name}({partitionInfo.System_type.ToString()})";
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

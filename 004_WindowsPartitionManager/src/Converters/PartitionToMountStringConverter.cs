@@ -15,9 +15,9 @@ namespace WindowsPartitionManager.Converters
 			// usable letter are skipped in both English and Chinese placeholder text, as is the
 			// system partition.
 			return from p in (IEnumerable<PartitionInfo>)value
-				where !string.IsNullOrWhiteSpace(p.DriveLetter) && !p.DriveLetter.Contains("NO LETTER") && !p.DriveLetter.Contains("没有盘符") && !p.DriveLetter.Contains("<System Partition>")
+				where !string.IsNullOrWhiteSpace(p.Mount_point) && !p.Mount_point.Contains("NO LETTER") && !p.Mount_point.Contains("没有盘符") && !p.Mount_point.Contains("<System Partition>")
 				select p into m
-				select m.DriveLetter;
+				select m.Mount_point;
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, global::System.Globalization.CultureInfo culture)

@@ -112,5 +112,13 @@ namespace WindowsPartitionManager.Models
             get { return m_winVer; }
             set { m_winVer = value; }
         }
+
+        /// <summary>
+        /// What the partition serves for (an EFI system partition, ...); shown partitions leave
+        /// these out.
+        /// </summary>
+        public BackPartitionUsage Usage { get; set; }
+
+        public BackPartitionType Type { get; set; }
     }
 }

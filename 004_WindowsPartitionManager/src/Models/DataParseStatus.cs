@@ -5,5 +5,6 @@ namespace WindowsPartitionManager.Models
     /// </summary>
     public enum DataParseStatus
     {
+        Normal
     }
 }

@@ -4,6 +4,11 @@ namespace WindowsPartitionManager.Models
 {
     public class PartitionOperation : SelectedBindBase
     {
+        public PartitionOperation(PartitionOperationType type)
+        {
+            _type = type;
+        }
+
         PartitionOperationType _type;
         /// <summary>
         /// Setters go through SetProperty from SelectedBindBase instead of assigning the field

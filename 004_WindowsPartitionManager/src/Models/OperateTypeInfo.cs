@@ -16,5 +16,14 @@ namespace WindowsPartitionManager.Models
             get;
             set;
         }
+
+        /// <summary>
+        /// The operation the entry records, by name (e.g. "CreateBackupTask"); picks how it is shown.
+        /// </summary>
+        public string Content
+        {
+            get;
+            set;
+        }
     }
 }

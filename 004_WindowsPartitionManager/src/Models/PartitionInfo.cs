@@ -357,6 +357,18 @@ namespace WindowsPartitionManager.Models
         [IgnoreDataMember]
         public double LastUsedSize { get; set; }
 
+        /// <summary>
+        /// 分区的扩展文件系统格式
+        /// </summary>
+        [IgnoreDataMember]
+        public ExtendedPartitionType ExtendedPartType { get; set; }
+
+        /// <summary>
+        /// 在调整网格中按拖动后的宽度折算的大小
+        /// </summary>
+        [IgnoreDataMember]
+        public double Width { get; set; }
+
         #endregion
 
         /// <summary>

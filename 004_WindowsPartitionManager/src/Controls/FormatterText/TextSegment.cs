@@ -30,5 +30,23 @@ namespace WindowsPartitionManager.Controls.FormatterText
         /// Link id
         /// </summary>
         public string LinkId { get; set; }
+
+        /// <summary>
+        /// How the run is shown: a link before a highlight before bold text.
+        /// </summary>
+        public TextSegmentType Type => IsLink ? TextSegmentType.Link
+            : IsHighlight ? TextSegmentType.Highlight
+            : IsBold ? TextSegmentType.Bold
+            : TextSegmentType.Normal;
+
+        /// <summary>
+        /// Is a link that runs the text block's LinkCommand?
+        /// </summary>
+        public bool IsCommand { get; set; }
+
+        /// <summary>
+        /// Parameter of LinkCommand for a command link
+        /// </summary>
+        public string Command { get; set; }
     }
 }
