@@ -9,9 +9,9 @@ namespace WindowsPartitionManager.Core
     public static class GlobalValues
     {
         /// <summary>
-        /// The smallest partition size, in MB, a size input accepts.
+        /// The smallest partition size, in bytes, a size input accepts (8 MB).
         /// </summary>
-        public const double MiniPartitionSize = 1d;
+        public const double MiniPartitionSize = 8d * 1024 * 1024;
 
         /// <summary>
         /// The translated text of the key, with its placeholders filled from the arguments.
