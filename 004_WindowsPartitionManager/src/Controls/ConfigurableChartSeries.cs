@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
 
@@ -262,5 +263,14 @@ public sealed class ConfigurableChartSeries : BindableBase
     public ConfigurableChartSeries()
     {
         points = new ObservableCollection<ConfigurableChartPoint>();
+    }
+
+    /// <summary>
+    /// A series with its title and a copy of the given points.
+    /// </summary>
+    public ConfigurableChartSeries(string title, IEnumerable<ConfigurableChartPoint> points)
+    {
+        this.title = title;
+        this.points = new ObservableCollection<ConfigurableChartPoint>(points);
     }
 }

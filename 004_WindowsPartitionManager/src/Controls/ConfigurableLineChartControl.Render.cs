@@ -86,8 +86,9 @@ namespace WindowsPartitionManager.Controls
             overlays.GuideLines.AddRange((GuideLines ?? Enumerable.Empty<ConfigurableChartGuideLine>()).Where(e => e != null && e.IsVisible));
             overlays.RangeBands.AddRange((RangeBands ?? Enumerable.Empty<ConfigurableChartRangeBand>()).Where(e => e != null && e.IsVisible));
 
-            var lookup = GroupPointsBySeriesKey(series.Where(e => e.IsVisible));
-            foreach (var segment in GetVisibleSegments())
+            var segments = GetVisibleSegments().ToList();
+            var lookup = segments.Count > 0 ? GroupPointsBySeriesKey(series.Where(e => e.IsVisible)) : null;
+            foreach (var segment in segments)
             {
                 var overlay = GetOverlay(segment, lookup);
                 AddDerivedOverlays(overlays, PrimaryDerivedOverlaySettings, segment.Key, overlay);
@@ -382,7 +383,7 @@ namespace WindowsPartitionManager.Controls
         {
             _hoverTargets.Clear();
             var segments = GetVisibleSegments().ToList();
-            var lookup = GroupPointsBySeriesKey(seriesSnapshot.Where(e => e.IsVisible));
+            var lookup = segments.Count > 0 ? GroupPointsBySeriesKey(seriesSnapshot.Where(e => e.IsVisible)) : null;
             foreach (var series in seriesSnapshot.Where(e => e.IsVisible))
             {
                 var axisRange = series.UseSecondaryAxis && rightRange.IsEnabled ? rightRange : leftRange;
@@ -560,9 +561,8 @@ namespace WindowsPartitionManager.Controls
             var point = hoverTarget.DataPoint;
             var secondary = hoverTarget.Series.UseSecondaryAxis;
             var overlay = hoverTarget.OverlayValues ?? new CachedOverlay();
-            var lookup = GroupPointsBySeriesKey(new[] { hoverTarget.Series });
-            var segmentPoints = GetPointsForKey(lookup, hoverTarget.Series.Title)
-                .Where(e => string.Equals(e.SegmentKey, point.SegmentKey, StringComparison.OrdinalIgnoreCase))
+            var segmentPoints = hoverTarget.Series.Points
+                .Where(e => e != null && string.Equals(e.SegmentKey, point.SegmentKey, StringComparison.OrdinalIgnoreCase))
                 .ToList();
             var nominal = ResolveOverlayCenter(
                 (secondary ? overlay.SecondaryAverageValue : overlay.PrimaryAverageValue) ?? double.NaN,

@@ -102,6 +102,9 @@ namespace WindowsPartitionManager.Controls
             {
                 item.Template = ItemTemplate;
             }
+            // A click makes the block's partition the selected item before the selection is
+            // refreshed from it.
+            item.Checked += (sender, e) => SelectedItem = partition;
             item.Checked += MoveSpaceAdjustGrid_OnSelected;
             SetColumn(item, index);
             Children.Add(item);
