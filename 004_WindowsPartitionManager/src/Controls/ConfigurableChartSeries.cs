@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
 
@@ -54,6 +55,11 @@ public sealed class ConfigurableChartSeries : BindableBase
     private double? hoverRadius;
 
     private ObservableCollection<ConfigurableChartPoint> points;
+
+    /// <summary>
+    /// What the series is for; null for a plain data series (see ConfigurableChartSeriesRoles).
+    /// </summary>
+    private string seriesRole;
 
     public string Title
     {
@@ -239,11 +245,32 @@ public sealed class ConfigurableChartSeries : BindableBase
         }
     }
 
+    public string SeriesRole
+    {
+        get
+        {
+            return seriesRole;
+        }
+        set
+        {
+            SetProperty(ref seriesRole, value, "SeriesRole");
+        }
+    }
+
     /// <summary>
     /// Points starts empty rather than null, so an empty series is valid and ready for adding.
     /// </summary>
     public ConfigurableChartSeries()
     {
         points = new ObservableCollection<ConfigurableChartPoint>();
+    }
+
+    /// <summary>
+    /// A series with its title and a copy of the given points.
+    /// </summary>
+    public ConfigurableChartSeries(string title, IEnumerable<ConfigurableChartPoint> points)
+    {
+        this.title = title;
+        this.points = new ObservableCollection<ConfigurableChartPoint>(points);
     }
 }
