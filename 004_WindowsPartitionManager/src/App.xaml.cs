@@ -1,6 +1,8 @@
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
 using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager
 {
@@ -23,6 +25,15 @@ namespace WindowsPartitionManager
         /// Turns on the extra disk-request logging.
         /// </summary>
         public static bool testLog;
+
+        /// <summary>
+        /// The disks and volumes of the last enumeration, shared by the disk helpers.
+        /// </summary>
+        public static DiskInfoCollection DiskInfoCollection { get; set; } = new DiskInfoCollection
+        {
+            Disks = new ObservableCollection<DiskInfo>(),
+            Volumes = new ObservableCollection<Volume>()
+        };
 
         public static AppSettings Settings { get; } = new AppSettings();
 

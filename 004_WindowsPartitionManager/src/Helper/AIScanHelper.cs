@@ -1,6 +1,5 @@
 using NLog;
 using System;
-using WindowsPartitionManager.Helper.Control;
 using WindowsPartitionManager.ViewModels;
 using System.Windows;
 using Newtonsoft.Json;

@@ -6,7 +6,7 @@ namespace WindowsPartitionManager.Helper
 	/// <summary>
 	/// Hidden managed event wrapper; the provider type does the COM connection-point wiring.
 	/// </summary>
-	[ComEventInterface(typeof(DDiscFormat2DataEvents), typeof(DiscFormat2Data_EventsProvider))]
+	[ComEventInterface(typeof(DDiscFormat2DataEvents), typeof(EventProviders.DiscFormat2Data_EventProvider))]
 	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
 	[SuppressUnmanagedCodeSecurity]

@@ -6,7 +6,7 @@ namespace WindowsPartitionManager.Helper
 	/// <summary>
 	/// Pairs the erase event interface with its provider so handlers attach as a .NET event.
 	/// </summary>
-	[ComEventInterface(typeof(DDiscFormat2EraseEvents), typeof(DiscFormat2Erase_EventsProvider))]
+	[ComEventInterface(typeof(DDiscFormat2EraseEvents), typeof(EventProviders.DiscFormat2Erase_EventProvider))]
 	[TypeLibType(TypeLibTypeFlags.FHidden)]
 	[ComVisible(false)]
 	[SuppressUnmanagedCodeSecurity]

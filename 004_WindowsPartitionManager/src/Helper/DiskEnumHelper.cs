@@ -4,7 +4,6 @@ using System;
 using System.Diagnostics;
 using System.Management;
 using System.Windows;
-using WindowsPartitionManager.Commands;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.ViewModels;
 

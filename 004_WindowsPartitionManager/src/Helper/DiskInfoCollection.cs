@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Management;
 using NLog;
 using Newtonsoft.Json;
-using WindowsPartitionManager.Commands;
 using WindowsPartitionManager.Models;
 
 

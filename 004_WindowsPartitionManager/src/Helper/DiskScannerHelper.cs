@@ -9,6 +9,10 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         private sealed class DiskSafeHandle : SafeHandleZeroOrMinusOneIsInvalid
         {
+            public DiskSafeHandle() : base(true)
+            {
+            }
+
             protected override bool ReleaseHandle()
             {
                 return true;

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using WPM.CoreLanguage;
 
 namespace WindowsPartitionManager.Helper
 {

@@ -14,6 +14,12 @@ namespace WindowsPartitionManager.Helper
         /// reads as None, which means success.
         /// </summary>
         None = 0,//证明没有额外错误参数  就是成功的长太
+        /// <summary>
+        /// Other names the callers use for None.
+        /// </summary>
+        Success = None,
+        NOERROR = None,
+        NoError = None,
         Failed_Unkonow = 1,
         /// <summary>
         /// Cancellation has several codes: Stop, Failed_USER_EXIT, USER_STOP, User_Cancel and
@@ -562,6 +568,17 @@ namespace WindowsPartitionManager.Helper
         /// This reports that the disk or partition info used for a retry was null.
         /// </summary>
         Retry_DiskOrPart_Data_Null = 10101, // DiskOrPartInfo 为null
+        #endregion
+
+        #region 客户端管道错误码
+        /// <summary>
+        /// Set by the pipe clients themselves when the helper process gives no usable reply.
+        /// </summary>
+        SrvTimeOut = 13000,         // 等待回复超时
+        RetFormaterror = 13001,     // 回复格式错误
+        SrvCrash = 13002,           // 管道断开或服务异常
+        CheckBaseLibraryFailed = 13003, // 基础库检查失败
+        SendMsgFailed = 13004,      // 发送消息失败
         #endregion
     }
 }

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Management;
 using System.Threading;
 using System.Windows;
-using WindowsPartitionManager.Commands;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.ViewModels;
 

@@ -117,14 +117,6 @@ namespace WindowsPartitionManager.Helper
         Exit
     }
 
-    public enum SizeUnit : byte
-    {
-        Auto = 0,
-        T,
-        GB,
-        MB
-    }
-
     /// <summary>
     /// The groups start at 1, 101 and 301 and end at RESIZEEND 16, BURNISO 119 and FSCS_WRITEBOOT
     /// 306.

@@ -1,6 +1,5 @@
 using System.Management;
 using NLog;
-using WindowsPartitionManager.View;
 using WindowsPartitionManager.Helper.DiskDrive;
 using Microsoft.Win32.SafeHandles;
 

@@ -4,7 +4,6 @@ using System.IO.MemoryMappedFiles;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
-using TSEncryptionHelper;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 

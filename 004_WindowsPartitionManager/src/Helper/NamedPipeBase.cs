@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO.Pipes;
 using System.Linq;
 using System.Threading.Tasks;
-using PipeSecondSocket;
-using static WindowsPartitionManager.Models.PipeTaskType;
 using NLog;
 
 namespace WindowsPartitionManager.Helper
@@ -29,6 +27,15 @@ namespace WindowsPartitionManager.Helper
         /// In milliseconds; 600 * 1000 is ten minutes per reply.
         /// </summary>
         public int TimeOut { get; set; } = 600 * 1000;
+
+        /// <summary>
+        /// The helper's executable, beside the program's own.
+        /// </summary>
+        private string SubProcessName()
+        {
+            string fileName = ProcessName.EndsWith(".exe", StringComparison.OrdinalIgnoreCase) ? ProcessName : ProcessName + ".exe";
+            return System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
+        }
 
         protected Process _process;
         protected NamedPipeClientStream _writePipe;
@@ -66,7 +73,7 @@ namespace WindowsPartitionManager.Helper
                 else
                 {
                     // A null parse result means the reply was not a valid PipeReturnResult.
-                    result = JsonUtility.ToObject<PipeReturnResult<T>>(json1);
+                    result = Global.JsonHelper.FromJson<PipeReturnResult<T>>(json1);
                     if (result == null)
                     {
                         result = new PipeReturnResult<T> { Error_code = ErrorCode.RetFormaterror };
@@ -76,7 +83,7 @@ namespace WindowsPartitionManager.Helper
             catch (Exception ex)
             {
                 result = new PipeReturnResult<T>() { Error_code = ErrorCode.SrvCrash, Data = default(T) };
-                NLogFactory.GetLogger("Service").Fatal(ex, "_writePipe?.IsConnected:{0} _readPipe?.IsConnected:{1}", _writePipe?.IsConnected, _readPipe?.IsConnected);
+                LogManager.GetLogger("Service").Fatal(ex, "_writePipe?.IsConnected:{0} _readPipe?.IsConnected:{1}", _writePipe?.IsConnected, _readPipe?.IsConnected);
             }
         }
 
@@ -115,7 +122,7 @@ namespace WindowsPartitionManager.Helper
 
         protected bool CheckProcess()
         {
-            NLogFactory.GetLogger("Service").Fatal("CheckProcess ReuseOld:{0}", _process == null || (!_process.HasExited && _writePipe.IsConnected && _readPipe.IsConnected));
+            LogManager.GetLogger("Service").Fatal("CheckProcess ReuseOld:{0}", _process == null || (!_process.HasExited && _writePipe.IsConnected && _readPipe.IsConnected));
             // Also true when _process is null, so a missing process handle counts as reusable.
             return _process == null || (!_process.HasExited && _writePipe.IsConnected && _readPipe.IsConnected);
         }

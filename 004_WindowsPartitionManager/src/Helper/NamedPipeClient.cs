@@ -6,12 +6,11 @@ using System.Security.Principal;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using WindowsPartitionManager.Models;
-using TSWLib;
+using WindowsPartitionManager.Common;
 using TS.Common;
 using TS.Language;
 using System.Windows;
 using System.Windows.Threading;
-using TS.Common.Enums;
 using System.Linq;
 
 namespace WindowsPartitionManager.Helper
@@ -104,11 +103,19 @@ namespace WindowsPartitionManager.Helper
                     // changes here. An empty list stays empty, and callers that kept a reference
                     // to the old list do not see the refreshed entries.
                     _diskInfos = _diskInfos.Select(e => RefreshDiskInfo(e)).ToList();
-                    Log.Logger.Info("Get Physical DiskInfos Disk And Volume in " + methodName);
+                    LogManager.CommonLogger.Info("Get Physical DiskInfos Disk And Volume in " + methodName);
                 }
 
                 return _diskInfos;
             }
+        }
+        /// <summary>
+        /// The disk as the last enumeration (App.DiskInfoCollection) holds it; the cached entry when
+        /// that disk is no longer listed.
+        /// </summary>
+        private static DiskInfo RefreshDiskInfo(DiskInfo diskInfo)
+        {
+            return App.DiskInfoCollection.Disks.FirstOrDefault(d => d.Index == diskInfo.Index) ?? diskInfo;
         }
         #endregion
 
@@ -122,7 +129,7 @@ namespace WindowsPartitionManager.Helper
         /// through the base class, and the reply bytes are deserialized into the typed result. The
         /// caller's thread is blocked until the reply arrives.
         /// </summary>
-        public void SendMsg<P, T>(PipeMsg<P> msg, out PipeReturnResult<T> result) => JsonHelper.ByteToObject(SendMessage(JsonHelper.ObjectToByte(msg)), out result);
+        public void SendMsg<P, T>(PipeMsg<P> msg, out PipeReturnResult<T> result) => SendMsg(JsonConvert.SerializeObject(msg), out result);
 
 
         /// <summary>
@@ -132,14 +139,14 @@ namespace WindowsPartitionManager.Helper
         public Task<PipeReturnResult<string>> StartMigrated(StartMigrateMsg migrateStartInfo) => Task.Run(() =>
         {
 
-            SendMsg(new PipeMsg<StartMigrateMsg>() { Cmd = PipeMsgCmd.StartMoveOS, Data = migrateStartInfo }, out PipeReturnResult<string> result);
+            SendMsg(new PipeMsg<StartMigrateMsg>() { Cmd = PipeMsgCmd.StartMigrate, Data = migrateStartInfo }, out PipeReturnResult<string> result);
 
             return result;
         });
 
         public Task<PipeReturnResult<string>> StartCloneDisk(DiskCloneMsg diskCloneInfo) => Task.Run(() =>
         {
-            SendMsg(new PipeMsg<DiskCloneMsg>() { Cmd = PipeMsgCmd.CloneDisk, Data = diskCloneInfo }, out PipeReturnResult<string> result);
+            SendMsg(new PipeMsg<DiskCloneMsg>() { Cmd = PipeMsgCmd.DiskClone, Data = diskCloneInfo }, out PipeReturnResult<string> result);
 
             return result;
 
@@ -153,11 +160,11 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// The ClonePartitionSmallToLarge command is sent whatever value isSmallToLarge has.
+        /// The PartitionClone command is sent whatever value isSmallToLarge has.
         /// </summary>
         public Task<PipeReturnResult<bool>> StartClonePartition(PartitionCloneMsg partitionCloneInfo, bool isSmallToLarge = true) => Task.Run(() =>
        {
-           SendMsg(new PipeMsg<PartitionCloneMsg>() { Cmd = PipeMsgCmd.ClonePartitionSmallToLarge, Data = partitionCloneInfo }, out PipeReturnResult<bool> result);
+           SendMsg(new PipeMsg<PartitionCloneMsg>() { Cmd = PipeMsgCmd.PartitionClone, Data = partitionCloneInfo }, out PipeReturnResult<bool> result);
 
            return result;
        });
@@ -173,7 +180,7 @@ namespace WindowsPartitionManager.Helper
 
         public PipeReturnResult<DiskInfo> CalcDiskPreview(DiskCloneMsg diskCloneMsg)
         {
-            SendMsg(new PipeMsg<DiskCloneMsg>() { Cmd = PipeMsgCmd.CalcDiskPreview, Data = diskCloneMsg }, out PipeReturnResult<DiskInfo> result);
+            SendMsg(new PipeMsg<DiskCloneMsg>() { Cmd = PipeMsgCmd.CalcDiskAutoPreview, Data = diskCloneMsg }, out PipeReturnResult<DiskInfo> result);
 
             return result;
 
@@ -181,7 +188,7 @@ namespace WindowsPartitionManager.Helper
 
         public PipeReturnResult<bool> SetAutoMountDisk(List<int> diskIndexs)
         {
-            SendMsg(new PipeMsg<List<int>> { Cmd = PipeMsgCmd.SetAutoMountDisk, Data = diskIndexs }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<List<int>> { Cmd = PipeMsgCmd.AutoMountPoint, Data = diskIndexs }, out PipeReturnResult<bool> result);
             return result;
 
         }
@@ -203,7 +210,7 @@ namespace WindowsPartitionManager.Helper
         public PipeReturnResult<bool> IsMultiSystem()
         {
             // No Data is set, so the payload is sent with the default value of DiskOnlineMsg.
-            SendMsg(new PipeMsg<DiskOnlineMsg> { Cmd = PipeMsgCmd.IsMultiSystem }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<DiskOnlineMsg> { Cmd = PipeMsgCmd.MultiSystem }, out PipeReturnResult<bool> result);
             return result;
 
         }
@@ -214,14 +221,14 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public bool CheckFileSystemSize(ChekcFileSystemMsg chekcFileSystemMsg)
         {
-            SendMsg(new PipeMsg<ChekcFileSystemMsg> { Cmd = PipeMsgCmd.ChangeFileSystemWithChek, Data = chekcFileSystemMsg }, out PipeReturnResult<bool> result);
-            if (result.Success)
+            SendMsg(new PipeMsg<ChekcFileSystemMsg> { Cmd = PipeMsgCmd.CheckFileSystemSize, Data = chekcFileSystemMsg }, out PipeReturnResult<bool> result);
+            if (result.Error_code == ErrorCode.None)
             {
                 return result.Data;
             }
             else
             {
-                Log.Logger.Error($"CMD:CheckFileSystemSize errcode:{result.Code} errinfo:{result.Message}");
+                LogManager.CommonLogger.Error($"CMD:CheckFileSystemSize errcode:{result.Error_code} errinfo:{result.Message}");
                 return true;
             }
         }
@@ -239,20 +246,20 @@ namespace WindowsPartitionManager.Helper
         public bool DeleteShadowCopy(List<string> partIds)
         {
             SendMsg(new PipeMsg<List<string>> { Cmd = PipeMsgCmd.DeleteShadowCopy, Data = partIds }, out PipeReturnResult<bool> result);
-            if (!result.Success)
-                Log.Logger.Error($"DeleteShadowCopy {result.Message}");
+            if (result.Error_code != ErrorCode.None)
+                LogManager.CommonLogger.Error($"DeleteShadowCopy {result.Message}");
             return true;
         }
 
         public Task<PipeReturnResult<bool>> StartConvertFormat(DiskInfo diskInfo) => Task.Run(() =>
         {
-            SendMsg(new PipeMsg<DiskInfo>() { Cmd = PipeMsgCmd.ConvertFormat, Data = diskInfo }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<DiskInfo>() { Cmd = PipeMsgCmd.DiskConvertFormat, Data = diskInfo }, out PipeReturnResult<bool> result);
             return result;
         });
 
         public Task<PipeReturnResult<bool>> StartPEBurn(StartBurnMsg startBurnMsg) => Task.Run(() =>
         {
-            SendMsg(new PipeMsg<StartBurnMsg>() { Cmd = PipeMsgCmd.StartBurn, Data = startBurnMsg }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<StartBurnMsg>() { Cmd = PipeMsgCmd.PEStartBurn, Data = startBurnMsg }, out PipeReturnResult<bool> result);
             return result;
         });
 
@@ -261,19 +268,19 @@ namespace WindowsPartitionManager.Helper
         public PipeReturnResult<ISODeviceInfo> GetBurnDeviceInfo()
         {
             // The commands that take no arguments send an empty string as their payload.
-            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.GetBurnDeviceInfo, Data = "" }, out PipeReturnResult<ISODeviceInfo> result);
+            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.GetBurnDevice, Data = "" }, out PipeReturnResult<ISODeviceInfo> result);
             return result;
         }
 
         public PipeReturnResult<bool> DestoryBurnTask()
         {
-            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.DestoryBurnTask, Data = "" }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.DestoryBurn, Data = "" }, out PipeReturnResult<bool> result);
             return result;
         }
 
         public PipeReturnResult<bool> DeleteBitLockerPart(DeleteBitLockerPartInfo deleteBitLockerPartInfo)
         {
-            SendMsg(new PipeMsg<DeleteBitLockerPartInfo>() { Cmd = PipeMsgCmd.DeleteBitLockerPart, Data = deleteBitLockerPartInfo }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<DeleteBitLockerPartInfo>() { Cmd = PipeMsgCmd.DeleteBitLocker, Data = deleteBitLockerPartInfo }, out PipeReturnResult<bool> result);
             return result;
         }
 
@@ -287,7 +294,7 @@ namespace WindowsPartitionManager.Helper
 
         public PipeReturnResult<bool> CheckConvert()
         {
-            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.CheckConvert, Data = "" }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.CheckPartConvert, Data = "" }, out PipeReturnResult<bool> result);
 
             return result;
 
@@ -295,28 +302,28 @@ namespace WindowsPartitionManager.Helper
 
         public Task<PipeReturnResult<bool>> StartConvert(ConvertFileSystemMsg convertFileSystemMsg) => Task.Run(() =>
         {
-            SendMsg(new PipeMsg<ConvertFileSystemMsg> { Cmd = PipeMsgCmd.ChangeFileSystem, Data = convertFileSystemMsg }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<ConvertFileSystemMsg> { Cmd = PipeMsgCmd.StartConvert, Data = convertFileSystemMsg }, out PipeReturnResult<bool> result);
             return result;
 
         });
         public PipeReturnResult<List<NTFSLargeFileInfo>> GetPartFiles()
         {
-            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.GetPartFiles, Data = "" }, out PipeReturnResult<List<NTFSLargeFileInfo>> result);
+            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.GetFileInfo, Data = "" }, out PipeReturnResult<List<NTFSLargeFileInfo>> result);
             return result;
         }
         public Task<PipeReturnResult<List<string>>> MovePartFiles(List<NTFSLargeFileInfo> nTFSLargeFileInfos) => Task.Run(() =>
         {
             // Only entries marked IsSelect are sent; if none are marked, an empty list still goes
             // to the helper.
-            SendMsg(new PipeMsg<List<NTFSLargeFileInfo>>() { Cmd = PipeMsgCmd.MovePartFiles, Data = nTFSLargeFileInfos.Where(it => it.IsSelect).ToList() }, out PipeReturnResult<List<string>> result);
+            SendMsg(new PipeMsg<List<NTFSLargeFileInfo>>() { Cmd = PipeMsgCmd.MoveLargeFile, Data = nTFSLargeFileInfos.Where(it => it.IsSelected).ToList() }, out PipeReturnResult<List<string>> result);
             return result;
         });
 
 
         public Task<PipeReturnResult<UpdateCheckInfo>> GetUpdateCheckInfo() => Task.Run(() =>
         {
-            // The message carries no OSType value, so the helper receives that enum's default.
-            SendMsg(new PipeMsg<OSType> { Cmd = PipeMsgCmd.CheckWindowsUpdate }, out PipeReturnResult<UpdateCheckInfo> result);
+            // The message carries no WindowsType value, so the helper receives that enum's default.
+            SendMsg(new PipeMsg<WindowsType> { Cmd = PipeMsgCmd.UpdateCheck }, out PipeReturnResult<UpdateCheckInfo> result);
 
             return result;
 
@@ -324,13 +331,13 @@ namespace WindowsPartitionManager.Helper
 
         public PipeReturnResult<bool> DestroyMemory()
         {
-            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.DestroyMemory, Data = "" }, out PipeReturnResult<bool> result);
+            SendMsg(new PipeMsg<string>() { Cmd = PipeMsgCmd.DestroyConvert, Data = "" }, out PipeReturnResult<bool> result);
             return result;
         }
 
         public Task<PipeReturnResult<int>> Win11Update(Win11Update win11Update) => Task.Run(() =>
         {
-            SendMsg(new PipeMsg<Win11Update> { Cmd = PipeMsgCmd.StartWin11Update, Data = win11Update }, out PipeReturnResult<int> result);
+            SendMsg(new PipeMsg<Win11Update> { Cmd = PipeMsgCmd.Win11Update, Data = win11Update }, out PipeReturnResult<int> result);
 
             return result;
 

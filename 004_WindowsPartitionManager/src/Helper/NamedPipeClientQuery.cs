@@ -1,5 +1,5 @@
 using System.IO.Pipes;
-using WindowsPartitionManager.ConvertedClass;
+using Newtonsoft.Json;
 using System.Threading.Tasks;
 using WindowsPartitionManager.Models;
 using System.Runtime.CompilerServices;
@@ -27,25 +27,25 @@ namespace WindowsPartitionManager.Helper
         public override string ProcessName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get; 
+            get => Resource.PartitionMgrAdmin;
         }
 
         public override string WritePipeName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get; 
+            get => AppConstants.PIPE_PARTITION_WRITE_NAME;
         }
 
         public override string ReadPipeName
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get; 
+            get => AppConstants.PIPE_PARTITION_READ_NAME;
         }
 
         public override string Arguments
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get; 
+            get => AppConstants.PARTITION_ELEVATED_ARGUMENTS;
         }
 
         /// <summary>
@@ -54,7 +54,17 @@ namespace WindowsPartitionManager.Helper
         public static NamedPipeClientQuery Instance
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get; 
+            get
+            {
+                if (_instance == null)
+                {
+                    lock (_syncRoot)
+                    {
+                        _instance ??= new NamedPipeClientQuery();
+                    }
+                }
+                return _instance;
+            }
         }
 
         /// <summary>
@@ -72,7 +82,7 @@ namespace WindowsPartitionManager.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SendMsg<P, T>(PipeMsg<P> msg, out PipeReturnResult<T> result)
         {
-            result = default(PipeReturnResult<T>);
+            SendMsg(JsonConvert.SerializeObject(msg), out result);
         }
 
         /// <summary>
@@ -81,7 +91,11 @@ namespace WindowsPartitionManager.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected override void SendMsg<T>(string json, out PipeReturnResult<T> result)
         {
-            result = default(PipeReturnResult<T>);
+            // Progress polls come from timers on several threads; one request and its reply at a time.
+            lock (_synLock)
+            {
+                base.SendMsg(json, out result);
+            }
         }
 
         /// <summary>
@@ -91,25 +105,25 @@ namespace WindowsPartitionManager.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<bool> StopMigrated()
         {
-            return null;
+            return Task.Run(() => Query<bool>(PipeMsgCmd.StopMigrate).Data);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<bool> StopClone()
         {
-            return null;
+            return Task.Run(() => Query<bool>(PipeMsgCmd.StopClone).Data);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public TaskProgressInfo GetProgressInfo()
         {
-            return null;
+            return Query<TaskProgressInfo>(PipeMsgCmd.MigrateInfo).Data;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PipeReturnResult<CloneProgressInfo> GetCloneProgressInfo()
         {
-            return null;
+            return Query<CloneProgressInfo>(PipeMsgCmd.CloneInfo);
         }
 
         /// <summary>
@@ -119,31 +133,40 @@ namespace WindowsPartitionManager.Helper
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PipeReturnResult<bool> StopScan()
         {
-            return null;
+            return Query<bool>(PipeMsgCmd.StopScanPartFile);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PipeReturnResult<double> GetMovedSize()
         {
-            return null;
+            return Query<double>(PipeMsgCmd.GetMovedSize);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PipeReturnResult<TaskStep> GetConvertStatus()
         {
-            return null;
+            return Query<TaskStep>(PipeMsgCmd.GetConvertStatus);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<bool> StopDataParse()
         {
-            return null;
+            return Task.Run(() => Query<bool>(PipeMsgCmd.StopDataParse).Data);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public DataParseProgressInfo GetDataParseProgressInfo()
         {
-            return null;
+            return Query<DataParseProgressInfo>(PipeMsgCmd.GetDataParseProgress).Data;
+        }
+
+        /// <summary>
+        /// A command without arguments: the payload is an empty string, as NamedPipeClient sends them.
+        /// </summary>
+        private PipeReturnResult<T> Query<T>(PipeMsgCmd cmd)
+        {
+            SendMsg(new PipeMsg<string> { Cmd = cmd, Data = "" }, out PipeReturnResult<T> result);
+            return result;
         }
     }
 

@@ -8,7 +8,6 @@ using System.Management;
 using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;
-using WindowsPartitionManager.Commands;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.ViewModels;
 

@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System.Security.Principal;
 using System.Windows.Annotations;
 using WindowsPartitionManager.Models;
-using static WindowsPartitionManagerTools.Common.Helpers;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -15,6 +14,10 @@ namespace WindowsPartitionManager.Helper
     public class PipeReturnResult<T> : PipeMsg<T>
     {
         public ErrorCode Error_code { get; set; }
+        /// <summary>
+        /// The helper's text for a failed command.
+        /// </summary>
+        public string Message { get; set; }
     }
 
     public class PipeRepairReturnResult<T> : PipeMsg<T>

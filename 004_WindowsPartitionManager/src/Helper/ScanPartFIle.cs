@@ -1,8 +1,6 @@
 using System.Windows;
-using System.Windows.Forms;
 using Newtonsoft.Json;
 using WindowsPartitionManager.Models;
-using static WindowsPartitionManagerTools.Common.Helpers;
 
 namespace WindowsPartitionManager.Helper
 {
