@@ -8,6 +8,13 @@ namespace WindowsPartitionManager.Helper
 		Burnsuccess,
 		Formatfail,
 		Unzipfail,
-		FirmwareError
+		FirmwareError,
+		ISO_FILE_NOT_FOUND,
+		UNDEFINED_ERROR,
+		USB_FILE_COPY_FAILED,
+		/// <summary>
+		/// The name the burn code uses for Formatfail.
+		/// </summary>
+		MEDIA_FORMAT_FAIL = Formatfail
 	}
 }

@@ -26,6 +26,10 @@ namespace WindowsPartitionManager.Helper
         /// Left null on failure, so the JSON then carries "Data": null.
         /// </summary>
         public T Data { get; set; }
+        /// <summary>
+        /// The number of the enumeration that produced this result.
+        /// </summary>
+        public int Id { get; set; }
     }
 
     /// <summary>

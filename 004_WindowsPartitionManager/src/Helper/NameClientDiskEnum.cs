@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.IO.MemoryMappedFiles;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Windows;
 using Newtonsoft.Json;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Helper
 {
-    public class NameClientDiskEnum : NamedPipeBase
+    public partial class NameClientDiskEnum : NamedPipeBase
     {
         private static readonly object SyncObject = new object();
         private static NameClientDiskEnum _instance;
@@ -107,40 +108,40 @@ namespace WindowsPartitionManager.Helper
                         }
                         catch (Exception e)
                         {
-                            TsMessageBox.Show(Language.Resources.ErrorQueryDevicesEnumMMF + e);
+                            MessageBox.Show(LanguageHelper.GetString("ErrorQueryDevicesEnumMMF") + e);
                             Environment.Exit(0);
                         }
                     }
                     else
                     {
-                        TsMessageBox.Show(Language.Resources.ErrorQueryDevicesEnumMMF + "#1");
+                        MessageBox.Show(LanguageHelper.GetString("ErrorQueryDevicesEnumMMF") + "#1");
                         Environment.Exit(0);
                     }
                 }
                 else
                 {
-                    TsMessageBox.Show(Language.Resources.ErrorQueryDevicesEnumMMF + "#2");
+                    MessageBox.Show(LanguageHelper.GetString("ErrorQueryDevicesEnumMMF") + "#2");
                     Environment.Exit(0);
                 }
             }
             finally
             {
                 // Released in finally so a failed read does not leave later refreshes waiting.
-                Semaphore.Set();
+                Semaphore.Release();
             }
             // The first successful read seeds the previous snapshot, so the first pass reports no
             // additions or removals.
             if (virtualDtsInfos == null && result != null)
-                virtualDtsInfos = result.Result.ToArray();
+                virtualDtsInfos = result.Data.ToArray();
 
-            if ((result == null && !Env.Debug) || (result != null && !result.Success))
+            if ((result == null && !Env.Debug) || (result != null && result.Code != 0))
                 IsReady = false;
 
             if (!IsReady && !Env.Debug)
                 return false;
             
             //第一次执行直接赋值
-            _diskInfos = result.Result.ToArray();
+            _diskInfos = result.Data.ToArray();
             
             Id = result.Id;
             //对比返回空值
@@ -157,7 +158,7 @@ namespace WindowsPartitionManager.Helper
                 DiskQueue.Enqueue(queueDiskInfo);
             }
             //对比新增元素
-            foreach (var diskInfo in result.Result)
+            foreach (var diskInfo in result.Data)
             {
                 // Membership uses the Equals of DiskInfo, while removal uses disk number plus
                 // BasicEquals, so the two checks may differ.
@@ -178,9 +179,9 @@ namespace WindowsPartitionManager.Helper
                 return false;
 
             //新增
-            for (var i = 0; i < result.Result.Count; i++)
+            for (var i = 0; i < result.Data.Count; i++)
             {
-                var diskInfo = result.Result[i];
+                var diskInfo = result.Data[i];
                 foreach (var part in diskInfo.Partitions)
                 {
                     if (CheckPartitionExists(part))
@@ -199,7 +200,7 @@ namespace WindowsPartitionManager.Helper
                     var part = diskInfo.Partitions[i];
                     // A partition counts as kept when any current disk contains it, whichever disk
                     // it is on.
-                    if (result.Result.Any(c=>c.Partitions.Contains(part)))
+                    if (result.Data.Any(c=>c.Partitions.Contains(part)))
                         continue;
                     var tuple = new Tuple<int, int, PartitionInfo>(-1, i, part);
                     OnPartitionDelete(tuple);
@@ -212,7 +213,7 @@ namespace WindowsPartitionManager.Helper
                 return false;
             
             //刷新虚拟值
-            virtualDtsInfos = result.Result.ToArray();
+            virtualDtsInfos = result.Data.ToArray();
             OnPartitionsRefreshed();
             
             return true;
@@ -220,7 +221,7 @@ namespace WindowsPartitionManager.Helper
 
         public bool CheckDiskExists(Models.DiskInfo diskInfo)
         {
-            var diskInfo2 = _diskInfos.FirstOrDefault(value => value.DiskNumber == diskInfo.DiskNumber);
+            var diskInfo2 = _diskInfos.FirstOrDefault(value => value.Index == diskInfo.Index);
             return diskInfo2 != null && diskInfo2.BasicEquals(diskInfo);
         }
         
@@ -230,7 +231,7 @@ namespace WindowsPartitionManager.Helper
             {
                 // Matches by partition number on each disk, then BasicEquals, so equal numbers on
                 // different disks are checked one after another.
-                var partitionInfo2 = diskInfo.Partitions.FirstOrDefault(value => value.PartitionNumber == partitionInfo.PartitionNumber);
+                var partitionInfo2 = diskInfo.Partitions.FirstOrDefault(value => value.Index == partitionInfo.Index);
                 if (partitionInfo2 != null && partitionInfo2.BasicEquals(partitionInfo))
                     return true;
             }
@@ -240,8 +241,8 @@ namespace WindowsPartitionManager.Helper
         private void SendRefreshMessage()
         {
             DiskNotifyCount = DiskQueue.Count;
-            UnusedAreaNotifyCount = PartitionQueue.Count((C) => C.Item3.BitLockerInfo.GetStatus() == BitLockerStatus.NotEncrypted);
-            LockedAreaNotifyCount = PartitionQueue.Count((C) => C.Item3.BitLockerInfo.GetStatus() == BitLockerStatus.Locked);
+            UnusedAreaNotifyCount = PartitionQueue.Count((C) => C.Item3.Bitlocker_status == BitLockerStatus.NotEncrypted);
+            LockedAreaNotifyCount = PartitionQueue.Count((C) => C.Item3.Bitlocker_status == BitLockerStatus.Locked);
             // Counts not encrypted or locked are taken first; every other queued partition falls
             // into the used count.
             UsedAreaNotifyCount = PartitionQueue.Count - UnusedAreaNotifyCount - LockedAreaNotifyCount;
@@ -249,7 +250,7 @@ namespace WindowsPartitionManager.Helper
 
         public List<Models.DiskInfo> DiskInfoFilter(byte[] buffer)
         {
-            return DiskResultSerializer.Deserialize(buffer)?.Result;
+            return DiskResultSerializer.Deserialize(buffer)?.Data;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Management;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using System.Runtime.InteropServices.ComTypes;
 using System.Security;
 using System.Text;
 using NLog;
@@ -16,7 +17,7 @@ namespace WindowsPartitionManager.Helper
     /// Static helper over WMI, IMAPI2 and the MCI interface; Devices holds the last snapshot taken
     /// by RefreshDevices.
     /// </summary>
-    public static class PEDeviceManager
+    public static partial class PEDeviceManager
     {
         #region DllImport  
 
@@ -269,16 +270,10 @@ namespace WindowsPartitionManager.Helper
                 if (!File.Exists(isoPath))
                 {
                     errorCode = BurnErrorCode.ISO_FILE_NOT_FOUND;
-                    throw new BurnException(ResourceHelper.GetString("MESSAGE_ISOFILE_NOTFOUND"));
+                    throw new BurnException(LanguageHelper.GetString("MESSAGE_ISOFILE_NOTFOUND"));
                 }
-                MsftFileSystemImage msftFileSystemImage = new MsftFileSystemImage();
-                IDiscRecorder discRecorder = new MsftDiscRecorder2Class();
+                IDiscRecorder2 discRecorder = new MsftDiscRecorder2Class();
                 discRecorder.InitializeDiscRecorder(targetDisk);
-                // Defaults are chosen for the generic disk media type, not the media actually
-                // loaded.
-                msftFileSystemImage.ChooseImageDefaultsForMediaType(IMAPI_MEDIA_PHYSICAL_TYPE.IMAPI_MEDIA_TYPE_DISK);
-                bool multisessionInterfaces = IsMultiSessionSupported(discRecorder.ActiveDiscRecorder.QueryMediaType());
-                msftFileSystemImage.MultisessionInterfaces = multisessionInterfaces;
                 DiscFormat2Erase discFormat2Erase = new MsftDiscFormat2EraseClass();
                 discFormat2Erase.Recorder = discRecorder;
                 discFormat2Erase.ClientName = "IMAPI2_Recorder_Erase";
@@ -286,18 +281,17 @@ namespace WindowsPartitionManager.Helper
                 // disc already blank.
                 discFormat2Erase.EraseMedia();
 
-                FileSystemImageResult fileSystemImage = msftFileSystemImage.CreateResultImage();
                 // The stream is never disposed here, so the ISO file stays open after this method
                 // returns.
                 FileStream isoImage = new FileStream(isoPath, FileMode.Open, FileAccess.Read);
                 IStream inputStream = new COMStreamWrapper(isoImage);
-                msftFileSystemImage.SetInputStream(inputStream);
                 DiscFormat2Data discFormat2Data = new MsftDiscFormat2DataClass();
                 discFormat2Data.Recorder = discRecorder;
                 discFormat2Data.ClientName = "IMAPI2_Recorder_Burn";
                 // Closing the media prevents further sessions from being appended.
                 discFormat2Data.ForceMediaToBeClosed = true;
-                discFormat2Data.Format(fileSystemImage.ImageStream);
+                // The ISO file is already a finished disc image, so its bytes are written as they are.
+                discFormat2Data.Write(inputStream);
                 // Ejects the tray after a successful write.
                 OpenDVDRW();
                 result = 0;

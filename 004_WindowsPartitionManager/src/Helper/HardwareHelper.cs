@@ -1,0 +1,28 @@
+using System;
+using WindowsPartitionManager.Common;
+
+namespace WindowsPartitionManager.Helper
+{
+    /// <summary>
+    /// Reads the disks again; the pages' refresh button comes here.
+    /// </summary>
+    public static class HardwareHelper
+    {
+        /// <summary>
+        /// Refreshes the disk enumeration, which republishes App.DiskInfoCollection; false when the
+        /// enumeration helper could not be read.
+        /// </summary>
+        public static bool RefreshHardware()
+        {
+            try
+            {
+                return NameClientDiskEnum.Instance.RefreshDiskInfo().Result;
+            }
+            catch (Exception e)
+            {
+                LogManager.CommonLogger.Error(e, "RefreshHardware");
+                return false;
+            }
+        }
+    }
+}
