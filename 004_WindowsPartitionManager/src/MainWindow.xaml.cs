@@ -11,6 +11,11 @@ namespace WindowsPartitionManager
         public static MainWindow Instance { get; private set; }
 
         /// <summary>
+        /// The disk whose SMART data is read.
+        /// </summary>
+        public static Helper.SmartInfoHelper.DiskInfo DiskInfo { get; set; } = new Helper.SmartInfoHelper.DiskInfo();
+
+        /// <summary>
         /// The view a click was made in, for the click log.
         /// </summary>
         public enum ViewType

@@ -9,7 +9,7 @@ using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Helper
 {
-    public class SmartInfoHelper
+    public partial class SmartInfoHelper
     {
         private static readonly object _locker = new object();
         private static SmartInfoHelper _instance;
@@ -186,7 +186,7 @@ namespace WindowsPartitionManager.Helper
                     descriptionStr = $@"{1}次连续的软件读取期间，使用ECC机制后磁盘处于读取状态时发生的未修复硬件错误";
                     try
                     {
-                        var hexStr = Convert.ToString(e.RawValue, 2).PadLeft(48, '0');
+                        var hexStr = Convert.ToString(e.Raw, 2).PadLeft(48, '0');
 
                         var errorcount = Convert.ToInt64(hexStr.Substring(16, 32), 2);
                         descriptionStr = "1次软件读取期间,使用ECC机制后仍存在读取状态错误的次数为：" + errorcount;
@@ -232,7 +232,7 @@ namespace WindowsPartitionManager.Helper
                     descriptionStr = $@"{1}次软件读取期间，使用ECC机制后仍然处于读取状态的未修复硬件错误";
                     try
                     {
-                        var hexStr = Convert.ToString(e.RawValue, 2).PadLeft(48, '0');
+                        var hexStr = Convert.ToString(e.Raw, 2).PadLeft(48, '0');
 
                         var errorcount = Convert.ToInt64(hexStr.Substring(16, 32), 2);
                         descriptionStr = "1次软件读取期间,使用ECC机制后仍存在读取状态错误的次数为：" + errorcount;
@@ -322,7 +322,7 @@ namespace WindowsPartitionManager.Helper
 
                 case 194:
                     e.AttributeName = @"温度";
-                    descriptionStr = $@"最高温度={e.WorstRaw >> 32}℃,最低温度={e.WorstRaw % 65536}℃";
+                    descriptionStr = $@"最高温度={e.Raw >> 32}℃,最低温度={e.Raw % 65536}℃";
                     break;
 
                 case 195:
@@ -345,7 +345,7 @@ namespace WindowsPartitionManager.Helper
                     descriptionStr = $@"脱机无法修复扇区的相对计数,只能通过脱机扫描来修复";
                     try
                     {
-                        var raw = e.RawValue;
+                        var raw = e.Raw;
 
                         var hex = Convert.ToString(raw, 2);
                         var arr = hex.PadLeft(64, '0');
@@ -417,17 +417,17 @@ namespace WindowsPartitionManager.Helper
 
                 case 240:
                     e.AttributeName = @"磁头飞行";
-                    descriptionStr = $"驱动器磁头的飞行时间={DivisionByte(e.RawValue, 48, 2)},{DivisionByte(e.RawValue, 0, 3)}";
+                    descriptionStr = $"驱动器磁头的飞行时间={DivisionByte(e.Raw, 48, 2)},{DivisionByte(e.Raw, 0, 3)}";
                     break;
 
                 case 250:
                     e.AttributeName = @"读取错误重试率";
-                    descriptionStr = $"读取重试率={e.WorstRaw}";
+                    descriptionStr = $"读取重试率={e.Raw}";
                     break;
 
                 case 220220220:
                     e.AttributeName = @"Unexpected Power Loss";
-                    descriptionStr = $@"计算机由于关闭电源或拔出电源而意外关闭的次数={e.WorstRaw}";
+                    descriptionStr = $@"计算机由于关闭电源或拔出电源而意外关闭的次数={e.Raw}";
                     break;
 
                 default:
@@ -472,39 +472,39 @@ namespace WindowsPartitionManager.Helper
 
         private static System.Collections.Generic.IEnumerable<System.Collections.Generic.KeyValuePair<string, object>> GetDescriptionByLogId(NvmeSmartHealthInformationLog healthInfo)
         {
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"1.警告", healthInfo.CriticalWarning);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"1.警告", healthInfo.Critical_warning);
             yield return new System.Collections.Generic.KeyValuePair<string, object>(@"2.摄氏温度",
                 healthInfo.Temperature - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"3.可用备用空间", healthInfo.AvailableSpare);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"4.可用备用空间阈值", healthInfo.AvailableSpareThreshold);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"3.可用备用空间", healthInfo.Available_spare);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"4.可用备用空间阈值", healthInfo.Available_spare_threshold);
             yield return new System.Collections.Generic.KeyValuePair<string, object>(@"5.生命周期已用百分比",
-                healthInfo.PercentageUsed);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"6.数据单元读取计数", healthInfo.DataUnitsRead);
+                healthInfo.Percentage_used);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"6.数据单元读取计数", healthInfo.Data_units_read);
             yield return new System.Collections.Generic.KeyValuePair<string, object>(@"7.数据单元写入计数",
-                healthInfo.DataUnitsWritten);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"8.读取命令计数", healthInfo.HostReadCommands);
+                healthInfo.Data_units_written);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"8.读取命令计数", healthInfo.Host_reads);
             yield return new System.Collections.Generic.KeyValuePair<string, object>(@"9.写入命令计数",
-                healthInfo.HostWrittenCommands);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"10.控制器忙碌时间", healthInfo.ControllerBusyTime);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"11.电源周期", healthInfo.PowerCycles);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"12.电源开启小时数", healthInfo.PowerOnHours);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"13.意外断电计数", healthInfo.UnsafeShutdowns);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"14.媒体错误计数", healthInfo.MediaErrors);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"15.错误日志信息条目", healthInfo.NumErrLogEntries);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"16.警告温度时间", healthInfo.WarningTemperatureTime);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"17.临界温度时间", healthInfo.CriticalCompositeTemperatureTime);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"18.温度传感器1", healthInfo.TemperatureSensor1 - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"19.温度传感器2", healthInfo.TemperatureSensor2 - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"20.温度传感器3", healthInfo.TemperatureSensor3 - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"21.温度传感器4", healthInfo.TemperatureSensor4 - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"22.温度传感器5", healthInfo.TemperatureSensor5 - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"23.温度传感器6", healthInfo.TemperatureSensor6 - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"24.温度传感器7", healthInfo.TemperatureSensor7 - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"25.温度传感器8", healthInfo.TemperatureSensor8 - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"26.热管理T阈值1", healthInfo.ThermalManagementTemperature1TransitionCount - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"27.热管理T阈值2", healthInfo.ThermalManagementTemperature2TransitionCount - 273);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"28.T阈值1总秒数", healthInfo.TotalTimeForThermalManagementTemperature1);
-            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"29.T阈值2总秒数", healthInfo.TotalTimeForThermalManagementTemperature2);
+                healthInfo.Host_writes);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"10.控制器忙碌时间", healthInfo.Controller_busy_time);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"11.电源周期", healthInfo.Power_cycles);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"12.电源开启小时数", healthInfo.Power_on_hours);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"13.意外断电计数", healthInfo.Unsafe_shutdowns);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"14.媒体错误计数", healthInfo.Media_errors);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"15.错误日志信息条目", healthInfo.Num_err_log_entries);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"16.警告温度时间", healthInfo.Warning_temp_time);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"17.临界温度时间", healthInfo.Critical_comp_time);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"18.温度传感器1", healthInfo.Temperature_sensors[0] - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"19.温度传感器2", healthInfo.Temperature_sensors[1] - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"20.温度传感器3", healthInfo.Temperature_sensors[2] - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"21.温度传感器4", healthInfo.Temperature_sensors[3] - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"22.温度传感器5", healthInfo.Temperature_sensors[4] - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"23.温度传感器6", healthInfo.Temperature_sensors[5] - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"24.温度传感器7", healthInfo.Temperature_sensors[6] - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"25.温度传感器8", healthInfo.Temperature_sensors[7] - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"26.热管理T阈值1", healthInfo.Thermal_temp1_transition_count - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"27.热管理T阈值2", healthInfo.Thermal_temp2_transition_count - 273);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"28.T阈值1总秒数", healthInfo.Thermal_temp1_total_time);
+            yield return new System.Collections.Generic.KeyValuePair<string, object>(@"29.T阈值2总秒数", healthInfo.Thermal_temp2_total_time);
         }
 
         public bool SmartToolToJson(DiskInfo disk)

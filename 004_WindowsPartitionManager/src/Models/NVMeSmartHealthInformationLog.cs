@@ -30,5 +30,13 @@ namespace WindowsPartitionManager.Models
         /// possible.
         /// </summary>
         public List<int> Temperature_sensors { get; set; }
+        /// <summary>
+        /// How often the drive entered thermal management at the first and second threshold, and
+        /// the seconds it spent there.
+        /// </summary>
+        public long Thermal_temp1_transition_count { get; set; }
+        public long Thermal_temp2_transition_count { get; set; }
+        public long Thermal_temp1_total_time { get; set; }
+        public long Thermal_temp2_total_time { get; set; }
     }
 }
