@@ -9,7 +9,6 @@ using System.Runtime.ExceptionServices;
 using System.Security;
 using System.Threading;
 using System.Threading.Tasks;
-using TS.Common.Core.APIs;
 using TS.Common.Core.Extensions;
 using TS.Common.Core.System;
 using WindowsPartitionManager.Models;
@@ -18,7 +17,7 @@ using static COSHelpers.NamedPipeInterop;
 
 namespace WindowsPartitionManager.Helper
 {
-    public class NamePipeBaseLibrary : NamedPipeBase
+    public partial class NamePipeBaseLibrary : NamedPipeBase
     {
         /// <summary>
         /// 进程名称
@@ -123,7 +122,7 @@ namespace WindowsPartitionManager.Helper
                     {
                         Status = StatusType.Fault,
                         ExitCode = ExitCodeDefine.CheckBaseLibraryFailed,
-                        Errcode = ErrorCode.CheckBaseLibraryFailed,
+                        Error_code = ErrorCode.CheckBaseLibraryFailed,
                     };
                     return;
                 }
@@ -136,7 +135,7 @@ namespace WindowsPartitionManager.Helper
                     {
                         Status = StatusType.Fault,
                         ExitCode = start_exitCode,
-                        Errcode = start_errcode
+                        Error_code = start_errcode
                     };
 
                     return;
@@ -154,7 +153,7 @@ namespace WindowsPartitionManager.Helper
                 {
                     Status = StatusType.Fault,
                     ExitCode = ExitCodeDefine.SendMsgFailed,
-                    Errcode = ErrorCode.SendMsgFailed,
+                    Error_code = ErrorCode.SendMsgFailed,
                     ExceptionMessage = ex.Message
                 };
             }
@@ -197,11 +196,20 @@ namespace WindowsPartitionManager.Helper
         [SecuritySafeCritical]
         public bool Start<T>(BaseLibCommunicationSendInfo<T> sendInfo, bool w_log = true)
         {
+            return Start(sendInfo.Json, w_log);
+        }
+
+        /// <summary>
+        /// Puts the request text into the shared memory and its length on the write pipe.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        [SecuritySafeCritical]
+        private bool Start(string str, bool w_log)
+        {
             bool flag;
             try
             {
-                Logger.WriteLine(sendInfo.Json, w_log: w_log);
-                string str = sendInfo.Json;
+                Logger.WriteLine(str, w_log: w_log);
                 // A blank request returns false without touching the mapped file or the pipes.
                 if (str.IsNotBlank())
                 {

@@ -41,6 +41,14 @@ namespace WindowsPartitionManager.Helper
         protected NamedPipeClientStream _writePipe;
         protected NamedPipeClientStream _readPipe;
 
+        /// <summary>
+        /// The pipes for clients that connect on their own: made when first asked for, not yet
+        /// connected.
+        /// </summary>
+        protected NamedPipeClientStream WritePipeClient => _writePipe ??= new NamedPipeClientStream(".", WritePipeName, PipeDirection.Out, PipeOptions.None);
+
+        protected NamedPipeClientStream ReadPipeClient => _readPipe ??= new NamedPipeClientStream(".", ReadPipeName, PipeDirection.In, PipeOptions.None);
+
         private byte[] _buffer;
 
         protected readonly object _synLock = new object();

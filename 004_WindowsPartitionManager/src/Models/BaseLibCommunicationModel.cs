@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using Newtonsoft.Json;
 
 using WindowsPartitionManager.Helper;
 
@@ -65,10 +66,17 @@ namespace WindowsPartitionManager.Models
 
         [DataMember(Name = "data")]
         public T Data { get; set; }
+
+        /// <summary>
+        /// The request as the base library receives it.
+        /// </summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string Json => JsonConvert.SerializeObject(this);
     }
 
     /// <summary>
-    /// Reply envelope without status or payload, for replies where only the error code matters.
+    /// Reply envelope without payload, for replies where only the status and error code matter.
     /// </summary>
     public class BaseLibCommunicationReceiveInfo
     {
@@ -80,6 +88,21 @@ namespace WindowsPartitionManager.Models
 
         [DataMember(Name = "error_code")]
         public ErrorCode Error_code { get; set; }
+
+        [DataMember(Name = "status")]
+        public StatusType Status { get; set; }
+
+        /// <summary>
+        /// How the call ended on this side or in the base library.
+        /// </summary>
+        [DataMember(Name = "exit_code")]
+        public ExitCodeDefine ExitCode { get; set; }
+
+        /// <summary>
+        /// The text of an exception the call ran into here; never sent.
+        /// </summary>
+        [IgnoreDataMember]
+        public string ExceptionMessage { get; set; }
     }
 
     public class PartitionRepairTargetSendInfo

@@ -7,5 +7,6 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         Excuting = 1,
         Finish,
+        Fault,
     }
 }
