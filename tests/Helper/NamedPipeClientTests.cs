@@ -1,0 +1,215 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Pipes;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.Models;
+using Xunit;
+
+namespace Tests.Helper
+{
+    /// <summary>
+    /// The partition helper's clients against a peer in the test: a process under the helper's
+    /// name, and the two pipes served here.
+    /// </summary>
+    public class NamedPipeClientTests : IDisposable
+    {
+        private readonly Process _helper;
+        private readonly NamedPipeServerStream _requests;
+        private readonly NamedPipeServerStream _replies;
+
+        public NamedPipeClientTests()
+        {
+            string dir = Directory.CreateTempSubdirectory().FullName;
+            if (OperatingSystem.IsWindows())
+            {
+                string exe = Path.Combine(dir, Resource.PartitionMgrAdmin + ".exe");
+                File.Copy(Path.Combine(Environment.SystemDirectory, "PING.EXE"), exe);
+                _helper = Process.Start(new ProcessStartInfo(exe, "-n 120 127.0.0.1") { CreateNoWindow = true });
+            }
+            else
+            {
+                string exe = Path.Combine(dir, Resource.PartitionMgrAdmin);
+                File.Copy("/bin/sleep", exe);
+                _helper = Process.Start(exe, "120");
+            }
+            var mode = OperatingSystem.IsWindows() ? PipeTransmissionMode.Message : PipeTransmissionMode.Byte;
+            _requests = new NamedPipeServerStream(AppConstants.PIPE_PARTITION_WRITE_NAME, PipeDirection.In, 1, mode);
+            _replies = new NamedPipeServerStream(AppConstants.PIPE_PARTITION_READ_NAME, PipeDirection.Out, 1, mode);
+        }
+
+        public void Dispose()
+        {
+            // Dispose ends the helper process it found, as it would the real one.
+            NamedPipeClient.Instance.Dispose();
+            NamedPipeClientQuery.Instance.Dispose();
+            if (!_helper.HasExited)
+            {
+                _helper.Kill();
+            }
+            _helper.Dispose();
+            _requests.Dispose();
+            _replies.Dispose();
+        }
+
+        private void Connect(NamedPipeBase client)
+        {
+            Task accepted = Task.WhenAll(_requests.WaitForConnectionAsync(), _replies.WaitForConnectionAsync());
+            try
+            {
+                Assert.True(client.CheckExistProcess());
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // Pipes outside Windows have no message mode; both pipes are connected before it is set.
+            }
+            Assert.True(accepted.Wait(5000));
+        }
+
+        private JObject ReadRequest()
+        {
+            byte[] length = ReadExactly(_requests, 4);
+            return JObject.Parse(Encoding.UTF8.GetString(ReadExactly(_requests, BitConverter.ToInt32(length, 0))));
+        }
+
+        private static byte[] ReadExactly(Stream stream, int count)
+        {
+            byte[] buffer = new byte[count];
+            stream.ReadExactly(buffer, 0, count);
+            return buffer;
+        }
+
+        private void Reply(string json)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(json);
+            _replies.Write(BitConverter.GetBytes(bytes.Length), 0, 4);
+            _replies.Write(bytes, 0, bytes.Length);
+            _replies.Flush();
+        }
+
+        [Fact]
+        public void PartitionAnalysSendsItsCommandAndReadsTheClusterMap()
+        {
+            NamedPipeClient client = NamedPipeClient.Instance;
+            Connect(client);
+            var peer = Task.Run(() =>
+            {
+                JObject request = ReadRequest();
+                Reply("{\"Cmd\":36,\"Error_code\":0,\"Data\":{\"Total_clusters\":100,\"Used_clusters\":40,"
+                    + "\"Data_info\":[{\"Start\":8,\"Count_total\":10,\"count_used\":4,\"Data_type\":1,\"Info_type\":1}]}}");
+                return request;
+            });
+
+            PipeReturnResult<ClusterAreaInfoCollection> result = client.PartitionAnalys(
+                new PartitionAnalysMsg { Volume_id = @"\\?\Volume{1}\", Block_count = 100, filesystem_type = FileSystemType.NTFS });
+
+            JObject sent = peer.Result;
+            Assert.Equal(36, (int)sent["Cmd"]);
+            Assert.Equal(@"\\?\Volume{1}\", (string)sent["Data"]["Volume_id"]);
+            Assert.Equal(100, (long)sent["Data"]["Block_count"]);
+            Assert.Equal(ErrorCode.None, result.Error_code);
+            Assert.Equal(40, result.Data.Used_clusters);
+            ClusterAreaInfo area = Assert.Single(result.Data.Data_info);
+            Assert.Equal(8, area.Start);
+            Assert.Equal(DataType.Sector, area.Data_type);
+            Assert.Equal(InfoType.Mft, area.Info_type);
+        }
+
+        /// <summary>
+        /// The command the code calls ChangeFileSystemWithChek goes out as CheckFileSystemSize (33); a
+        /// failed check lets the change go ahead.
+        /// </summary>
+        [Theory]
+        [InlineData("{\"Cmd\":33,\"Error_code\":0,\"Data\":false}", false)]
+        [InlineData("{\"Cmd\":33,\"Error_code\":1408,\"Data\":false,\"Message\":\"format\"}", true)]
+        public void CheckFileSystemSizeAnswersTheHelpersVerdictOrTrueOnFailure(string reply, bool expected)
+        {
+            NamedPipeClient client = NamedPipeClient.Instance;
+            Connect(client);
+            var peer = Task.Run(() =>
+            {
+                JObject request = ReadRequest();
+                Reply(reply);
+                return request;
+            });
+
+            bool allowed = client.CheckFileSystemSize(new ChekcFileSystemMsg { Disk_id = "disk0", Start_offset = 1048576, Part_size = 4096, Filesystem_type = 3 });
+
+            Assert.Equal(33, (int)peer.Result["Cmd"]);
+            Assert.Equal(1048576UL, (ulong)peer.Result["Data"]["Start_offset"]);
+            Assert.Equal(expected, allowed);
+        }
+
+        public enum PeerFault
+        {
+            NoReply,
+            ClosesPipe,
+            NullReply,
+            BrokenJson
+        }
+
+        [Theory]
+        [InlineData(PeerFault.NoReply, ErrorCode.SrvTimeOut)]
+        [InlineData(PeerFault.ClosesPipe, ErrorCode.SrvCrash)]
+        [InlineData(PeerFault.NullReply, ErrorCode.RetFormaterror)]
+        [InlineData(PeerFault.BrokenJson, ErrorCode.SrvCrash)]
+        public void AFailedExchangeComesBackAsAnErrorCode(PeerFault fault, ErrorCode expected)
+        {
+            NamedPipeClient client = NamedPipeClient.Instance;
+            Connect(client);
+            client.TimeOut = 500;
+            var peer = Task.Run(() =>
+            {
+                ReadRequest();
+                switch (fault)
+                {
+                    case PeerFault.ClosesPipe:
+                        _replies.Dispose();
+                        break;
+                    case PeerFault.NullReply:
+                        Reply("null");
+                        break;
+                    case PeerFault.BrokenJson:
+                        Reply("{\"Cmd\":");
+                        break;
+                }
+            });
+
+            PipeReturnResult<int> result;
+            try
+            {
+                result = client.GetVolumeNumber(new VolumeNumberGetMsg { Volume_id = "v" });
+            }
+            finally
+            {
+                client.TimeOut = 600 * 1000;
+            }
+
+            peer.Wait(5000);
+            Assert.Equal(expected, result.Error_code);
+        }
+
+        [Fact]
+        public void QueryClientPollsTheMovedSize()
+        {
+            NamedPipeClientQuery client = NamedPipeClientQuery.Instance;
+            Connect(client);
+            var peer = Task.Run(() =>
+            {
+                JObject request = ReadRequest();
+                Reply(JsonConvert.SerializeObject(new PipeReturnResult<double> { Cmd = PipeMsgCmd.GetMovedSize, Data = 1536.5 }));
+                return request;
+            });
+
+            PipeReturnResult<double> moved = client.GetMovedSize();
+
+            Assert.Equal(56, (int)peer.Result["Cmd"]);
+            Assert.Equal("", (string)peer.Result["Data"]);
+            Assert.Equal(1536.5, moved.Data);
+        }
+    }
+}
