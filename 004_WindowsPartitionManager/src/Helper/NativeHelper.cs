@@ -7,14 +7,13 @@ using System.Linq;
 using System.Management;
 using System.Text;
 using WindowsPartitionManager.Common;
-using WindowsPartitionManager.CustomControls;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Resources.Languages;
 using WindowsPartitionManager.ViewModels;
+using NativeEngine;
 
 namespace WindowsPartitionManager.Helper
 {
-    public static class NativeHelper
+    public static partial class NativeHelper
     {
         /// <summary>
         /// This holds the native operations queued for each task, keyed by `TaskIndex`.
@@ -52,7 +51,7 @@ namespace WindowsPartitionManager.Helper
         /// This sends a task's undo to a builder based on its operation. Operations not listed add
         /// nothing.
         /// </summary>
-        public static void UnDoCommands(WindowsPartitionManager.Models.TaskInfo task)
+        public static void UnDoCommands(TaskInfo task)
         {
             switch (task.Operation)
             {
@@ -173,7 +172,7 @@ namespace WindowsPartitionManager.Helper
         /// This rebuilds the queued commands for a task being resumed. Only Format, Resize, Extend,
         /// Split, ResizeMaximum and MultiResize add anything.
         /// </summary>
-        public static void ResumeCommands(WindowsPartitionManager.Models.TaskInfo task)
+        public static void ResumeCommands(TaskInfo task)
         {
             switch (task.Operation)
             {
@@ -487,7 +486,7 @@ namespace WindowsPartitionManager.Helper
                             break;
                         }
                     default:
-                        TraceLog.Error($"怎么回事： {(int)fileSystem}");
+                        Common.LogManager.CommonLogger.Error($"怎么回事： {(int)fileSystem}");
                         break;
                 }
 
@@ -511,7 +510,7 @@ namespace WindowsPartitionManager.Helper
                 ConvertDptBuilder.Append($"ASSIGN LETTER={driveLetter}{Environment.NewLine}");
                 ConvertDptBuilder.Append(isActive ? $"SET ID={FileHelper.DefaultId[pinfo.NumericId]}{Environment.NewLine}" : $"SET ID={FileHelper.DefaultId[pinfo.NumericId]}{Environment.NewLine}");
                 ConvertDptBuilder.Append(isActive ? $"ACTIVE{Environment.NewLine}" : "");
-                ConvertDptBuilder.Append($"{command}");
+                ConvertDptBuilder.Append($"{command}{Environment.NewLine}");
 
                 if (isActive)
                 {
@@ -550,22 +549,22 @@ namespace WindowsPartitionManager.Helper
             return "";
         }
 
-        public static void ConvertSpiltTaskCommand(WindowsPartitionManager.Models.TaskInfo task)
+        public static void ConvertSpiltTaskCommand(TaskInfo task)
         {
             BuildNativeInfo(task, NativeExcuteType.Split, task.SourcePartition);
         }
 
-        public static void ConvertResizeTaskCommand(WindowsPartitionManager.Models.TaskInfo task)
+        public static void ConvertResizeTaskCommand(TaskInfo task)
         {
             BuildNativeInfo(task, NativeExcuteType.Resize, task.SourcePartition);
         }
 
-        public static void ConvertExtendTaskCommand(WindowsPartitionManager.Models.TaskInfo task)
+        public static void ConvertExtendTaskCommand(TaskInfo task)
         {
             BuildNativeInfo(task, NativeExcuteType.Extend, task.SourcePartition);
         }
 
-        public static void ConvertMultiResizeTaskCommand(WindowsPartitionManager.Models.TaskInfo task)
+        public static void ConvertMultiResizeTaskCommand(TaskInfo task)
         {
             // Every match calls `BuildResizeMoveCommand`, so an index listed twice in
             // `MultiPartitions` is processed twice.
@@ -573,7 +572,7 @@ namespace WindowsPartitionManager.Helper
             {
                 foreach (Models.MultiPartitionInfo multiTarget in task.MultiPartitions)
                 {
-                    if (target.Index == multiTarget.Index)
+                    if (target.Index == multiTarget.Id)
                     {
                         BuildResizeMoveCommand(task, task.SourceDisk, target);
                     }
@@ -581,7 +580,7 @@ namespace WindowsPartitionManager.Helper
             }
         }
 
-        public static void ConvertMultiResizeTaskCommand(WindowsPartitionManager.Models.DiskInfo sourceDisk, WindowsPartitionManager.Models.DiskInfo targetDisk)
+        public static void ConvertMultiResizeTaskCommand(DiskInfo sourceDisk, DiskInfo targetDisk)
         {
             foreach (PartitionInfo target in sourceDisk.Partitions)
             {
@@ -606,7 +605,7 @@ namespace WindowsPartitionManager.Helper
         /// This adds one diskpart script to `task.Source` for the task's file system. Unknown file
         /// systems add nothing.
         /// </summary>
-        public static void ConvertFormatTaskCommand(WindowsPartitionManager.Models.TaskInfo task)
+        public static void ConvertFormatTaskCommand(TaskInfo task)
         {
 
             var sourceDisk = task.SourceDisk;
@@ -849,9 +848,9 @@ namespace WindowsPartitionManager.Helper
         /// This swaps two backup entries, saves the disk map, and takes undo and redo snapshots of
         /// the task's lists.
         /// </summary>
-        public static void BuildResizeMoveCommand(WindowsPartitionManager.Models.TaskInfo task, DiskInfo diskInfo, PartitionInfo partition)
+        public static void BuildResizeMoveCommand(TaskInfo task, DiskInfo diskInfo, PartitionInfo partition)
         {
-            WindowsPartitionManager.Models.TaskInfo file1 = new WindowsPartitionManager.Models.TaskInfo()
+            TaskInfo file1 = new TaskInfo()
             {
                 Operation = task.Operation,
                 FileSystem = task.FileSystem,
@@ -868,7 +867,7 @@ namespace WindowsPartitionManager.Helper
                 IsUpdateFile = task.IsUpdateFile,
             };
             file1.SourceDisk.Lock = false;
-            WindowsPartitionManager.Models.TaskInfo file2 = new WindowsPartitionManager.Models.TaskInfo()
+            TaskInfo file2 = new TaskInfo()
             {
                 Operation = task.Operation,
                 FileSystem = task.FileSystem,
@@ -947,7 +946,7 @@ namespace WindowsPartitionManager.Helper
             }
         }
 
-        public static void BuildConvertCommand(WindowsPartitionManager.Models.TaskInfo task, PartitionInfo partition)
+        public static void BuildConvertCommand(TaskInfo task, PartitionInfo partition)
         {
         }
         public static bool ExcuteCommand(List<DiskInfo> diskInfoCollection, bool isConvertDpt)
@@ -956,7 +955,7 @@ namespace WindowsPartitionManager.Helper
             return true;
         }
 
-        public static void BuildNativeInfo(WindowsPartitionManager.Models.TaskInfo task, NativeExcuteType type, PartitionInfo partition)
+        public static void BuildNativeInfo(TaskInfo task, NativeExcuteType type, PartitionInfo partition)
         {
             switch (type)
             {
@@ -1157,7 +1156,7 @@ namespace WindowsPartitionManager.Helper
                             }
                             catch
                             {
-                                TraceLog.Error("NativeHelper.BuildNativeInfo:获取类型Id错误");
+                                Common.LogManager.CommonLogger.Error("NativeHelper.BuildNativeInfo:获取类型Id错误");
 
                             }
                         }
@@ -1196,7 +1195,7 @@ namespace WindowsPartitionManager.Helper
             }
         }
 
-        public static void BuildNativeInfo(WindowsPartitionManager.Models.DiskInfo sourceDisk, NativeExcuteType type, PartitionInfo partition)
+        public static void BuildNativeInfo(DiskInfo sourceDisk, NativeExcuteType type, PartitionInfo partition)
         {
 
         }
@@ -1248,7 +1247,7 @@ namespace WindowsPartitionManager.Helper
                 // `Result` is not set.
                 if (!result)
                 {
-                    TraceLog.Error($"BuildNativeCommand：{command.Command}////{command.Result}");
+                    Common.LogManager.CommonLogger.Error($"BuildNativeCommand：{command.Command}////{command.Result}");
                     break;
                 }
 
