@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.Models;
+using Xunit;
+using static WindowsPartitionManager.Helper.NativeHelper;
+
+namespace Tests.Helper
+{
+    /// <summary>
+    /// The partition-table rules of the native tasks: the diskpart script of a table conversion, the
+    /// legacy-aligned partitions to check, and the queue of native commands.
+    /// </summary>
+    public class NativeHelperTests
+    {
+        private static NativeHelper.PartitionInfo Part(int index, ulong offset, FileSystemType fileSystem, string letter, string label)
+        {
+            return new NativeHelper.PartitionInfo
+            {
+                Index = index,
+                PartitionOffset = offset,
+                PartitionSize = 10UL * 1024 * 1024 * 1024,
+                DeviceType = DriveType.Fixed,
+                FileSystem = fileSystem,
+                NumericId = "Installable File System",
+                NtfsPartionName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()),
+                _driveLetter = letter,
+                _label = label
+            };
+        }
+
+        [Fact]
+        public void ConvertingTheTableCleansTheDiskAndRecreatesEachPartition()
+        {
+            var disk = new NativeHelper.DiskInfo { Index = 2, PartitionType = PartitionType.MBR };
+            disk.Partitions.Add(new NativeHelper.PartitionInfo { Index = 0, IsSystemReserved = true });
+            disk.Partitions.Add(Part(1, 1048576, FileSystemType.NTFS, "D", "Data"));
+            disk.Partitions.Add(Part(2, 11812208640, FileSystemType.ReFS, null, "Archive"));
+
+            ConvertDiskInfo(new List<NativeHelper.DiskInfo> { disk });
+
+            string[] lines = ConvertDptBuilder.ToString().Split(Environment.NewLine);
+            Assert.Equal(new[] { "SELECT DISK 2", "CLEAN", "CONVERT MBR" }, lines[..3]);
+            // Every partition but the reserved one is deleted, by its 1-based place in the list.
+            Assert.Equal(new[] { "SELECT PARTITION 2", "DELETE PARTITION OVERRIDE", "SELECT PARTITION 3", "DELETE PARTITION OVERRIDE" }, lines[3..7]);
+            // Recreated from the last to the first; a file system diskpart cannot make becomes NTFS,
+            // a partition without a letter gets the next free one (*).
+            Assert.Contains("CREATE PARTITION PRIMARY OFFSET=11812208640", lines);
+            Assert.Contains("ASSIGN LETTER=*", lines);
+            Assert.Contains("FORMAT FS=NTFS LABEL=\"Archive\" QUICK", lines);
+            Assert.Contains("CREATE PARTITION PRIMARY OFFSET=1048576", lines);
+            Assert.Contains("ASSIGN LETTER=D", lines);
+            Assert.Contains("SET ID=07", lines);
+            Assert.Equal("FORMAT FS=NTFS LABEL=\"Data\" QUICK", lines[^2]);
+            Assert.True(Array.IndexOf(lines, "FORMAT FS=NTFS LABEL=\"Archive\" QUICK") < Array.IndexOf(lines, "ASSIGN LETTER=D"));
+        }
+
+        [Fact]
+        public void OnGptTheCreateLinesGoOnPastErrors()
+        {
+            var disk = new NativeHelper.DiskInfo { Index = 0, PartitionType = PartitionType.GPT };
+            disk.Partitions.Add(Part(1, 16777216, FileSystemType.NTFS, "E", "Gpt"));
+
+            ConvertDiskInfo(new List<NativeHelper.DiskInfo> { disk });
+
+            string[] lines = ConvertDptBuilder.ToString().Split(Environment.NewLine);
+            Assert.Equal("CONVERT GPT", lines[2]);
+            Assert.Contains("CREATE PARTITION PRIMARY NOERR OFFSET=16777216", lines);
+            Assert.Contains("FORMAT FS=NTFS LABEL=\"Gpt\" QUICK NOERR", lines);
+        }
+
+        /// <summary>
+        /// Unaligned partitions are checked; one at the old 63-sector start (32256 bytes) keeps its length.
+        /// </summary>
+        [Fact]
+        public void UnalignedPartitionsAreListedForTheCheck()
+        {
+            var disk = new NativeHelper.DiskInfo();
+            disk.Partitions.Add(new NativeHelper.PartitionInfo { Index = 0, Offset = 32256, Length = 104825856, AlignmentSize = 0 });
+            disk.Partitions.Add(new NativeHelper.PartitionInfo { Index = 1, Offset = 104858112, Length = 4096, AlignmentSize = 0 });
+            disk.Partitions.Add(new NativeHelper.PartitionInfo { Index = 2, Offset = 1048576, Length = 4096, AlignmentSize = 1048576 });
+
+            Assert.Equal(new[] { "0,104825856,1", "1,0,0" }, GetCheckPartitionIds(new List<NativeHelper.DiskInfo> { disk }));
+        }
+
+        [Fact]
+        public void AConversionIsQueuedOncePerTask()
+        {
+            Reset();
+            var partition = new NativeHelper.PartitionInfo { Index = 1, Offset = 1048576, IsMbr = true, IsBoot = true, NumericId = "07" };
+            var task = new NativeHelper.TaskInfo
+            {
+                TaskIndex = 4,
+                Operation = NativeHelper.PartitionOperation.ConvertPartitionType,
+                SourceDisk = new NativeHelper.DiskInfo { Index = 1 },
+                SourcePartition = partition
+            };
+
+            BuildNativeInfo(task, NativeExcuteType.Convert, partition);
+            BuildNativeInfo(task, NativeExcuteType.Convert, partition);
+
+            NativeHelper.NativeInfo queued = Assert.Single(DicNativeCommands[4]);
+            Assert.Equal("\"1,1048576,GPT,1,07\"", queued.Tag);
+            Assert.Equal(new[] { "FH", "S", "" }, queued.Params);
+        }
+    }
+}
