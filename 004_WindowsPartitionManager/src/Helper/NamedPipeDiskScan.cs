@@ -11,10 +11,11 @@ using System.Security;
 using System.Threading;
 using System.Threading.Tasks;
 using ProtoBuf.Meta;
+using WindowsPartitionManager.Common;
 
 namespace WindowsPartitionManager.Helper
 {
-    public class NamedPipeDiskScan : NamedPipeBase
+    public partial class NamedPipeDiskScan : NamedPipeBase
     {
         private static readonly object lockObj = new object();
         private static NamedPipeDiskScan namedPipeDiskScan;
@@ -97,7 +98,7 @@ namespace WindowsPartitionManager.Helper
                 //最后返回总共找到的分区数量
                 ScanPartitionCount = 0;
 
-                LoggerService.Instance.Info($"Start");
+                LogManager.CommonLogger.Info($"Start");
 
                 //清空流
                 ClearObject();
@@ -105,7 +106,7 @@ namespace WindowsPartitionManager.Helper
                 // The small-memory setting is read from the singleton rather than from this
                 // object; both are the same object, because the constructor is private.
                 if (Instance.EnableSmallMemory)
-                    LoggerService.Instance.Info($"EnableSmallMemory On");
+                    LogManager.CommonLogger.Info($"EnableSmallMemory On");
 
                 int uCmd;
                 // Only the first scan after construction or after Reconnect sends a full scan
@@ -140,11 +141,11 @@ namespace WindowsPartitionManager.Helper
                 // the next Start still sending the first-scan command.
                 isFirstScan = false;
 
-                LoggerService.Instance.Info($"Start Write Waiting");
+                LogManager.CommonLogger.Info($"Start Write Waiting");
 
                 WriteWait();
 
-                LoggerService.Instance.Info($"Write Waiting Finished");
+                LogManager.CommonLogger.Info($"Write Waiting Finished");
 
                 lock (disposeLock)
                 {
@@ -152,7 +153,7 @@ namespace WindowsPartitionManager.Helper
                     // task signals scanNoCompleteEvent when the scan finishes.
                     if ( scanCompleteEvent == IntPtr.Zero || scanNoCompleteEvent == IntPtr.Zero)
                     {
-                        LoggerService.Instance.Info($"Error:WaitOne Event Not Created ProcessName:{ProcessName} EventName:{scanCompleteEvent} {scanNoCompleteEvent}");
+                        LogManager.CommonLogger.Info($"Error:WaitOne Event Not Created ProcessName:{ProcessName} EventName:{scanCompleteEvent} {scanNoCompleteEvent}");
                         throw new InvalidOperationException($"WaitOne Event Not Created");
                     }
                 }
@@ -165,7 +166,7 @@ namespace WindowsPartitionManager.Helper
             }
             catch (Exception e)
             {
-                LoggerService.Instance.Info($"Start:{e.Message} {e.StackTrace}");
+                LogManager.CommonLogger.Info($"Start:{e.Message} {e.StackTrace}");
             }
         }
 
@@ -177,7 +178,7 @@ namespace WindowsPartitionManager.Helper
 
         public void Pause()
         {
-            LoggerService.Instance.Info($"Pause");
+            LogManager.CommonLogger.Info($"Pause");
             // The progress loop is cancelled before DoPause is sent. Otherwise it could still be
             // reading the shared file while the scan process answers the pause.
             source?.Cancel();
@@ -188,7 +189,7 @@ namespace WindowsPartitionManager.Helper
             {
                 if (scanCompleteEvent == IntPtr.Zero || scanNoCompleteEvent == IntPtr.Zero)
                 {
-                    LoggerService.Instance.Info($"Error:WaitOne Event Not Created ProcessName:{ProcessName} EventName:{scanCompleteEvent} {scanNoCompleteEvent}");
+                    LogManager.CommonLogger.Info($"Error:WaitOne Event Not Created ProcessName:{ProcessName} EventName:{scanCompleteEvent} {scanNoCompleteEvent}");
                     throw new InvalidOperationException("Pause Event Not Created");
                 }   
             }
@@ -202,7 +203,7 @@ namespace WindowsPartitionManager.Helper
 
         public void Resume()
         {
-            LoggerService.Instance.Info($"Resume");
+            LogManager.CommonLogger.Info($"Resume");
             CheckReadPipeServer();
             // The listener is started before DoResume is written, so the first progress signal
             // after resuming is not missed.
@@ -214,7 +215,7 @@ namespace WindowsPartitionManager.Helper
 
         public void Stop()
         {
-            LoggerService.Instance.Info($"Stop");
+            LogManager.CommonLogger.Info($"Stop");
             source?.Cancel();
             CheckReadPipeServer();
             WritePipeClient.Write(BitConverter.GetBytes((Int32)PipeMsgCmd.DoStop), 0, 4);
@@ -228,7 +229,7 @@ namespace WindowsPartitionManager.Helper
         {
             CloseDownPipe();
             isCompleted = false;
-            LoggerService.Instance.Info($"Reconnect");
+            LogManager.CommonLogger.Info($"Reconnect");
             int ret = StartCommunicationWithServer(false, out _);
             isFirstScan = true;
             return ret;
@@ -240,7 +241,7 @@ namespace WindowsPartitionManager.Helper
         {
             try
             {
-                LoggerService.Instance.Info("1868");
+                LogManager.CommonLogger.Info("1868");
                 WritePipeClient.Write(BitConverter.GetBytes((int)PipeMsgCmd.DoGetResult), 0, 4);
                 WriteWait();
 
@@ -250,7 +251,7 @@ namespace WindowsPartitionManager.Helper
                 Task.Run(() =>
                 {
                     Thread.Sleep(5000 * 1000);
-                    LoggerService.Instance.Info($"GetReturnStatus Timeout");
+                    LogManager.CommonLogger.Info($"GetReturnStatus Timeout");
                     try
                     {
                         ScanResult result = new ScanResult();
@@ -276,13 +277,13 @@ namespace WindowsPartitionManager.Helper
                     }
                     catch (Exception e)
                     {
-                        LoggerService.Instance.Info($"GetReturnStatus Timeout 出错了:{e.Message}");
+                        LogManager.CommonLogger.Info($"GetReturnStatus Timeout 出错了:{e.Message}");
                     }
                 });
 
                 ReadWait();
 
-                LoggerService.Instance.Info("Get_Result returnByte " + memoryMapView.Length);
+                LogManager.CommonLogger.Info("Get_Result returnByte " + memoryMapView.Length);
                 memoryMapView.Position = 0;
                 byte[] returnByte = new byte[memoryMapView.Length];
                 memoryMapView.Read(returnByte, 0, returnByte.Length);
@@ -290,7 +291,7 @@ namespace WindowsPartitionManager.Helper
             }
             catch (Exception ex)
             {
-                LoggerService.Instance.Info("exception occurred. " + ex.Message);
+                LogManager.CommonLogger.Info("exception occurred. " + ex.Message);
             }
         }
 
@@ -307,7 +308,7 @@ namespace WindowsPartitionManager.Helper
             if (memoryMapView == null)
                 memoryMapView = memoryMappedFile.CreateViewStream();
 
-            LoggerService.Instance.Info("Return " + memoryMapView.Length);
+            LogManager.CommonLogger.Info("Return " + memoryMapView.Length);
             memoryMapView.Position = 0;
             byte[] returnByte = new byte[memoryMapView.Length];
             memoryMapView.Read(returnByte, 0, returnByte.Length);
@@ -316,7 +317,7 @@ namespace WindowsPartitionManager.Helper
             // value.
             if (returnByte.Where(c => c == byte.MinValue).Count() == returnByte.Length)
             {
-                LoggerService.Instance.Info("returnByte is null");
+                LogManager.CommonLogger.Info("returnByte is null");
                 return;
             }
 
@@ -327,18 +328,18 @@ namespace WindowsPartitionManager.Helper
 
             metaType.UseConstructor = false;
 
-            LoggerService.Instance.Info("returnByte:" + string.Concat(Array.ConvertAll(returnByte, x => x.ToString("X2"))));
+            LogManager.CommonLogger.Info("returnByte:" + string.Concat(Array.ConvertAll(returnByte, x => x.ToString("X2"))));
             using (MemoryStream ms = new MemoryStream(returnByte))
                 ret = (PipeRepairReturnResult<T>)model.Deserialize(ms, null, typeof(PipeRepairReturnResult<T>));
-            string jsonString = MiscHelper.Instance.JsonSerialize(ret);
-            LoggerService.Instance.Info("jsonString " + jsonString);
+            string jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(ret);
+            LogManager.CommonLogger.Info("jsonString " + jsonString);
         }
 
         [HandleProcessCorruptedStateExceptions]
         [SecuritySafeCritical]
         public override void Dispose()
         {
-            LoggerService.Instance.Info("NamedPipeDiskScan Dispose");
+            LogManager.CommonLogger.Info("NamedPipeDiskScan Dispose");
             // This takes the same lock as the event checks in Start and Pause, so those checks
             // never see a half-disposed object.
             lock (disposeLock)
@@ -358,7 +359,7 @@ namespace WindowsPartitionManager.Helper
 
         private void ReceiveProgress()
         {
-            LoggerService.Instance.Info("ReceiveProgress");
+            LogManager.CommonLogger.Info("ReceiveProgress");
             try
             {
                 // Each loop pass waits for a signal from the scan process, then reads one progress
@@ -374,7 +375,7 @@ namespace WindowsPartitionManager.Helper
                     if (memoryMapView == null)
                         memoryMapView = memoryMappedFile.CreateViewStream();
 
-                    LoggerService.Instance.Info("Return " + memoryMapView.Length);
+                    LogManager.CommonLogger.Info("Return " + memoryMapView.Length);
                     memoryMapView.Position = 0;
                     byte[] returnByte = new byte[memoryMapView.Length];
                     memoryMapView.Read(returnByte, 0, returnByte.Length);
@@ -410,12 +411,12 @@ namespace WindowsPartitionManager.Helper
                 // A failure is reported to the UI as a tuple of -1 and the error message, not as a
                 // percentage.
                 progressCallback((-1,e.Message));
-                LoggerService.Instance.Info($"ReceiveProgress:{e.Message} {e.StackTrace}");
+                LogManager.CommonLogger.Info($"ReceiveProgress:{e.Message} {e.StackTrace}");
                 Debugger.Log(2, "", $"ReceiveProgress:{e.Message} {e.StackTrace}");
             }
             finally
             {
-                LoggerService.Instance.Info($"ReceiveProgress Finished");
+                LogManager.CommonLogger.Info($"ReceiveProgress Finished");
                 // Every exit from the loop, including completion and errors, ends in Pause. That
                 // sends DoPause and waits again for the scan process.
                 Pause();
