@@ -9,6 +9,9 @@ using WindowsPartitionManager.Models;
 using System.Runtime.ExceptionServices;
 using System.Security;
 using System.Diagnostics;
+using NativeEngine;
+using WindowsPartitionManager.Common;
+using WindowsPartitionManager.Helper.DiskDrive;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -16,7 +19,7 @@ namespace WindowsPartitionManager.Helper
     /// Singleton client for the elevated disk-repair helper: it sends commands over the write pipe,
     /// reads replies, and shares memory with the helper.
     /// </summary>
-    public class NamedPipeDiskRepair : NamedPipeBase
+    public partial class NamedPipeDiskRepair : NamedPipeBase
     {
         MemoryMappedFile _mmf;
 
@@ -210,17 +213,17 @@ namespace WindowsPartitionManager.Helper
             String path = @"\\.\PHYSICALDRIVE" + diskId.Substring(0, diskId.Length - 1);
             _hd = Native.CreateFile(
                 path,
-                DesiredAccess.GENERIC_READ | DesiredAccess.GENERIC_WRITE,
+                EFileAccess.GenericRead | EFileAccess.GenericWrite,
                 0,
                 IntPtr.Zero,
-                CreationDisposition.OPEN_EXISTING,
+                ECreationDisposition.OpenExisting,
                 0,
                 IntPtr.Zero);
             if (_hd == Native.INVALID_HANDLE_VALUE)
             {
                 // Every early return calls Clear so the shared state and command flags are reset
                 // before the error code goes back.
-                Clear(); Debuger.Debuglog("+++FinallySolve" + "禁止分区操作+++");
+                Clear(); LogManager.CommonLogger.Debug("+++FinallySolve" + "禁止分区操作+++");
                 return CurrentProcess.AddWork((int)MoveDiskErrors.Show_Not_Auth_Errors);
             }
 
@@ -230,7 +233,7 @@ namespace WindowsPartitionManager.Helper
             if (createPart.Count != 0)
                 foreach (Volume vol in createPart)
                 {
-                    DiskSize += (int)(vol.Size / 1024 / 1024);
+                    DiskSize += (int)(vol.Total_size / 1024 / 1024);
                 }
             else DiskSize = 8192;
 
@@ -248,7 +251,7 @@ namespace WindowsPartitionManager.Helper
             // The size cap is enforced only for limited users.
             if (isLimted && DiskSize > RegisterOption.DEMO_UNLOCK_MAX_SIZE)
             {
-                Clear(); Debuger.Debuglog("+++FinallySolve" + "demo结束+++");
+                Clear(); LogManager.CommonLogger.Debug("+++FinallySolve" + "demo结束+++");
                 return CurrentProcess.AddWork((int)MoveDiskErrors.NoAuthForUnlockMaxSizeErrors);
             }
 
@@ -268,7 +271,7 @@ namespace WindowsPartitionManager.Helper
             }
             catch (Exception e)
             {
-                Debuger.Debuglog("+++FinallySolve" + "修复分区表异常: " + e.Message + e.StackTrace + "+++");
+                LogManager.CommonLogger.Debug("+++FinallySolve" + "修复分区表异常: " + e.Message + e.StackTrace + "+++");
                 Clear();
                 return 10;
             }
@@ -415,7 +418,7 @@ namespace WindowsPartitionManager.Helper
                 }
                 catch (Exception e)
                 {
-                    Debuger.Debuglog(e.Message);
+                    LogManager.CommonLogger.Debug(e.Message);
                     Clear();
                 }
                 finally

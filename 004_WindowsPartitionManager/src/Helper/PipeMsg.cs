@@ -23,5 +23,13 @@ namespace WindowsPartitionManager.Helper
     public class PipeRepairReturnResult<T> : PipeMsg<T>
     {
         public ErrorCode Code { get; set; }
+        /// <summary>
+        /// The protocol result of the message; a failed one carries no data.
+        /// </summary>
+        public int Result { get; set; }
+        /// <summary>
+        /// The protocol type: which record Data holds.
+        /// </summary>
+        public sbyte Type { get; set; }
     }
 }
