@@ -8,7 +8,7 @@ using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Helper
 {
-    public static class DataParseHelper
+    public static partial class DataParseHelper
     {
         private static readonly object _lock = new object();
         private static readonly object _lockForFolderRoot = new object();
@@ -138,7 +138,7 @@ namespace WindowsPartitionManager.Helper
                                             .Select(x =>
                                             new DiskFolder()
                                             {
-                                                Name = volume?.DriveLetter ?? x.Key.ToString(),
+                                                Name = volume?.Mount_point ?? x.Key.ToString(),
                                                 Id = x.Key,
                                                 Children = x.Select(y =>
                                                 {
@@ -286,8 +286,8 @@ namespace WindowsPartitionManager.Helper
                         .Select(x =>
                         new DiskFolder()
                         {
-                            DriveLetter = DataParseThreadObj?.DriveLetter,
-                            FileSystem = DataParseThreadObj?.FileSystem,
+                            DriveLetter = DataParseThreadObj?.Mount_point,
+                            FileSystem = DataParseThreadObj?.Filesystem_type,
                             Name = x.Key.ToString(),
                             Id = x.Key,
                             Children = x.Select(y =>
