@@ -71,6 +71,27 @@ namespace Tests.Helper
         }
 
         /// <summary>
+        /// A FAT partition is recreated as FAT12, FAT16 or FAT32 by its size in MiB; MBR allows
+        /// FAT12 below 512 MiB, GPT does not.
+        /// </summary>
+        [Theory]
+        [InlineData(PartitionType.MBR, 256UL, "FAT12")]
+        [InlineData(PartitionType.GPT, 256UL, "FAT16")]
+        [InlineData(PartitionType.MBR, 768UL, "FAT16")]
+        [InlineData(PartitionType.MBR, 2048UL, "FAT32")]
+        public void AFatPartitionGetsTheFatOfItsSize(PartitionType table, ulong mib, string fileSystem)
+        {
+            var disk = new NativeHelper.DiskInfo { Index = 1, PartitionType = table };
+            NativeHelper.PartitionInfo partition = Part(1, 1048576, FileSystemType.FAT, "F", "Usb");
+            partition.PartitionSize = mib * 1024 * 1024;
+            disk.Partitions.Add(partition);
+
+            ConvertDiskInfo(new List<NativeHelper.DiskInfo> { disk });
+
+            Assert.Contains($"FORMAT FS={fileSystem} LABEL=\"Usb\" QUICK", ConvertDptBuilder.ToString());
+        }
+
+        /// <summary>
         /// Unaligned partitions are checked; one at the old 63-sector start (32256 bytes) keeps its length.
         /// </summary>
         [Fact]
