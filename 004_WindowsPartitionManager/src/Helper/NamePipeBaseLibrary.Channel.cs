@@ -50,7 +50,7 @@ namespace WindowsPartitionManager.Helper
                 }
                 byte[] text = new byte[BitConverter.ToInt32(length.Reverse().ToArray(), 0)];
                 m_memoryMappedViewStream.Seek(0L, SeekOrigin.Begin);
-                m_memoryMappedViewStream.Read(text, 0, text.Length);
+                m_memoryMappedViewStream.ReadExactly(text, 0, text.Length);
                 Logger.WriteLine(Encoding.UTF8.GetString(text));
                 WaitReadCompleted.TrySetResult(true);
                 return Encoding.UTF8.GetString(text);

@@ -202,8 +202,6 @@ namespace WindowsPartitionManager.Helper
         /// <summary>
         /// Puts the request text into the shared memory and its length on the write pipe.
         /// </summary>
-        [HandleProcessCorruptedStateExceptions]
-        [SecuritySafeCritical]
         private bool Start(string str, bool w_log)
         {
             bool flag;
