@@ -68,7 +68,7 @@ namespace Tests.Managers
             BackupTaskDataDetail success = Record("task2").BackupTaskDataDetails[0];
             BackupTaskDataDetail failed = Record("task2").BackupTaskDataDetails[1];
             Assert.Equal(("备份镜像", "成功", "大镜像备份"), (success.Operate_Log, success.Operate_Result, success.Backup_Extent));
-            Assert.Equal(("校验镜像", "失败", "None", "完整备份"), (failed.Operate_Log, failed.Operate_Result, failed.Failed_Cause, failed.Backup_Extent));
+            Assert.Equal(("校验镜像", "失败", ErrorCode.None.ToString(), "完整备份"), (failed.Operate_Log, failed.Operate_Result, failed.Failed_Cause, failed.Backup_Extent));
             Assert.Equal(BackupTaskType.BackupFile, Record("task3").BackupTask_Type);
             Assert.Equal("还原镜像", Record("task3").BackupTaskDataDetails.Single().Operate_Log);
 

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using System.Management;
 using NLog;
 using Newtonsoft.Json;
-using WindowsPartitionManager.Commands;
 using WindowsPartitionManager.Models;
 
 
@@ -27,6 +26,10 @@ namespace WindowsPartitionManager.Helper
         /// Left null on failure, so the JSON then carries "Data": null.
         /// </summary>
         public T Data { get; set; }
+        /// <summary>
+        /// The number of the enumeration that produced this result.
+        /// </summary>
+        public int Id { get; set; }
     }
 
     /// <summary>

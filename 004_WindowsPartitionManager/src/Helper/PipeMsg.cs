@@ -2,7 +2,6 @@ using Newtonsoft.Json;
 using System.Security.Principal;
 using System.Windows.Annotations;
 using WindowsPartitionManager.Models;
-using static WindowsPartitionManagerTools.Common.Helpers;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -15,10 +14,22 @@ namespace WindowsPartitionManager.Helper
     public class PipeReturnResult<T> : PipeMsg<T>
     {
         public ErrorCode Error_code { get; set; }
+        /// <summary>
+        /// The helper's text for a failed command.
+        /// </summary>
+        public string Message { get; set; }
     }
 
     public class PipeRepairReturnResult<T> : PipeMsg<T>
     {
         public ErrorCode Code { get; set; }
+        /// <summary>
+        /// The protocol result of the message; a failed one carries no data.
+        /// </summary>
+        public int Result { get; set; }
+        /// <summary>
+        /// The protocol type: which record Data holds.
+        /// </summary>
+        public sbyte Type { get; set; }
     }
 }
