@@ -1,5 +1,8 @@
+using System;
 using System.Collections.ObjectModel;
+using System.Diagnostics;
 using System.Globalization;
+using System.Runtime.InteropServices;
 using System.Windows;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
@@ -51,6 +54,44 @@ namespace WindowsPartitionManager
         public static string GetLanguage(int id, string placeholder, object value)
         {
             return GetLanguage(id).Replace(placeholder, value?.ToString());
+        }
+
+        [DllImport("powrprof.dll")]
+        private static extern bool SetSuspendState(bool hibernate, bool forceCritical, bool disableWakeEvent);
+
+        [DllImport("user32.dll")]
+        private static extern IntPtr SendMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
+
+        /// <summary>
+        /// Closes the program after a partition task and does to the computer what
+        /// Settings.PartitionManageAfterProcessing asks: shut down, restart (in Windows PE through
+        /// wpeutil), sleep, hibernate or turn the monitor off.
+        /// </summary>
+        public static void ProcessWindowCloseEvent(object sender)
+        {
+            switch (WindowsPartitionManager.Settings.Default.PartitionManageAfterProcessing)
+            {
+                case PartitionManagerAfterProcess.CloseProgramCloseComputer:
+                    Process.Start("shutdown", "/s /t 0");
+                    break;
+                case PartitionManagerAfterProcess.CloseProgramRebootComputer:
+                    Process.Start("shutdown", "/r /t 0");
+                    break;
+                case PartitionManagerAfterProcess.CloseProgramRebootComputerPE:
+                    Process.Start("wpeutil", "reboot");
+                    break;
+                case PartitionManagerAfterProcess.CloseProgramDormant:
+                    SetSuspendState(false, false, false);
+                    break;
+                case PartitionManagerAfterProcess.CloseProgramHibernationComputer:
+                    SetSuspendState(true, false, false);
+                    break;
+                case PartitionManagerAfterProcess.CloseProgramCloseMonitor:
+                    // WM_SYSCOMMAND SC_MONITORPOWER 2 to every window: the monitor goes off.
+                    SendMessage(new IntPtr(0xFFFF), 0x0112, new IntPtr(0xF170), new IntPtr(2));
+                    break;
+            }
+            Current?.Shutdown();
         }
 
         /// <summary>

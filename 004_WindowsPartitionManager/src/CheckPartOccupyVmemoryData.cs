@@ -13,5 +13,10 @@ using System;using System.Runtime.Serialization;using System.Threading.Tasks;nam
             get;
             set;
         }
+
+        /// <summary>
+        /// The volume holds a page file, so the user is offered to move it.
+        /// </summary>
+        public bool IsUsedVmemoryBtn { get; set; }
     }
 }

@@ -173,5 +173,12 @@ namespace WindowsPartitionManager.Helper
         public void SendGAReport(int pid, string ga3id, string ga4id, string category, string action, string label = "", bool isAsync = true)
         {
         }
+
+        /// <summary>
+        /// An event of the entry it was started from, shared with the given cards.
+        /// </summary>
+        public void SendEvent(string category, string action, string label, string parentId, List<string> shareParents = null)
+        {
+        }
     }
 }

@@ -76,5 +76,27 @@ namespace WindowsPartitionManager.Helper
             // Returns an empty string for every key, so callers get no text rather than null.
             return string.Empty;
         }
+
+        /// <summary>
+        /// The text of the key; with no string table shipped, the fallback text filled with the
+        /// values.
+        /// </summary>
+        public static string GetString(string key, string fallback, params object[] args)
+        {
+            return args.Length == 0 ? fallback : string.Format(fallback, args);
+        }
+
+        public string GetStringFromResources(string key, string fallback)
+        {
+            return GetString(key, fallback);
+        }
+
+        /// <summary>
+        /// The translation of the key; the key itself, as no translation table ships.
+        /// </summary>
+        public string Translate(string key)
+        {
+            return key;
+        }
     }
 }

@@ -169,6 +169,7 @@ namespace WindowsPartitionManager.Helper
         private BaseLibCommunicationReceiveInfo ParseResult(string json, bool recovery = true)
         {
             var receiveInfo = JsonConvert.DeserializeObject<BaseLibCommunicationReceiveInfo>(json);
+            receiveInfo.ReceiveMessage = json;
 
             // Only Undefine starts recovery; any other non-success code is handed back to the
             // caller as is.

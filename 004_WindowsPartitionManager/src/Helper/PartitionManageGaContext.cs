@@ -23,5 +23,26 @@ namespace WindowsPartitionManager.Helper
         public DiskInfo Disk { get { return _Disk; } set { _Disk = value; } }
 
         public PartitionInfo Partition { get { return _Partition; } set { _Partition = value; } }
+
+        /// <summary>
+        /// The partition (or, for a disk action, the disk) the action is on.
+        /// </summary>
+        public string UniqueId => Partition?.Uuid ?? Disk?.Uuid;
+
+        /// <summary>
+        /// The id of the queued entry this action redoes; empty for a new action.
+        /// </summary>
+        public string OldOrderResultUniqueId { get; set; } = string.Empty;
+
+        public string DiskId => Disk?.Device_id;
+
+        public string DriveLetter => Partition?.Mount_point;
+
+        public bool IsPE => Dialogs.PartitionManageTaskDialogs.Global.IsPE;
+
+        /// <summary>
+        /// Whether the action puts back the file system of a recovery partition.
+        /// </summary>
+        public bool RecoveryPartitionFileSystem { get; set; }
     }
 }

@@ -73,6 +73,66 @@ namespace WindowsPartitionManager.Models
         [IgnoreDataMember]
         [JsonIgnore]
         public string Json => JsonConvert.SerializeObject(this);
+
+        public BaseLibCommunicationSendInfo()
+        {
+        }
+
+        /// <summary>
+        /// A message carrying the data.
+        /// </summary>
+        public BaseLibCommunicationSendInfo(T data)
+        {
+            Data = data;
+            Has_data = data != null;
+        }
+
+        /// <summary>
+        /// Who an in-process message is for, and its named values; neither is sent.
+        /// </summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string Id { get; private set; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public Dictionary<string, object> Paras { get; } = new Dictionary<string, object>();
+
+        public BaseLibCommunicationSendInfo<T> AddId(string id)
+        {
+            Id = id;
+            return this;
+        }
+
+        public BaseLibCommunicationSendInfo<T> AddPara(string name, object value)
+        {
+            Paras[name] = value;
+            return this;
+        }
+    }
+
+    /// <summary>
+    /// An in-process message that names a partition by its unique id and carries nothing else.
+    /// </summary>
+    public class BaseLibCommunicationNoInfo : BaseLibCommunicationSendInfo<string>
+    {
+        public BaseLibCommunicationNoInfo(string uniqueId) : base(uniqueId)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The receivers and value names of the task dialogs' in-process messages.
+    /// </summary>
+    public static class BaseLibCommunicationInfoIdConst
+    {
+        public const string DialogCallBack = "dialog_callback";
+        public const string TaskList = "task_list";
+        public const string PartitionManage = "partition_manage";
+        public const string IsCheck = "is_check";
+        public const string IsTipVmemory = "is_tip_vmemory";
+        public const string DiskId = "disk_id";
+        public const string CheckPartIds = "check_part_ids";
     }
 
     /// <summary>
@@ -103,6 +163,13 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [IgnoreDataMember]
         public string ExceptionMessage { get; set; }
+
+        /// <summary>
+        /// The reply as the base library sent it; never sent.
+        /// </summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string ReceiveMessage { get; set; }
     }
 
     public class PartitionRepairTargetSendInfo

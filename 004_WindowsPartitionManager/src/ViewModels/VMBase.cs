@@ -36,7 +36,7 @@ namespace WindowsPartitionManager.ViewModels
                         language = ResourceManager.GetObject("vmLanguage") as LanguageHelper;
                     }
                 }
-                return language;
+                return language ?? LanguageHelper.Instance;
             }
         }
 

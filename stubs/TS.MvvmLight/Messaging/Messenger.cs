@@ -1,5 +1,5 @@
 // Stand-in for the outside MVVM library TS.MvvmLight: in-process messages, delivered to the
-// receivers registered for the message's type.
+// receivers registered for the message's type or for its token.
 using System;
 using System.Collections.Generic;
 
@@ -8,6 +8,7 @@ namespace TS.MvvmLight.Messaging
     public class Messenger
     {
         private readonly List<KeyValuePair<Type, Action<object>>> receivers = new List<KeyValuePair<Type, Action<object>>>();
+        private readonly Dictionary<string, Func<object, object>> tokenReceivers = new Dictionary<string, Func<object, object>>();
 
         public static Messenger Default { get; } = new Messenger();
 
@@ -37,5 +38,44 @@ namespace TS.MvvmLight.Messaging
                 target(message);
             }
         }
+
+        /// <summary>
+        /// Registers the receiver of a token; a later registration of the same token replaces it.
+        /// What the receiver returns is the answer SendSync gives.
+        /// </summary>
+        public void Register(object recipient, string token, Func<object, object> receiver)
+        {
+            lock (tokenReceivers)
+            {
+                tokenReceivers[token] = receiver;
+            }
+        }
+
+        public void Send(string token, object message = null)
+        {
+            SendSync<object, object>(token, message);
+        }
+
+        /// <summary>
+        /// Delivers the message to the token's receiver and returns its answer; null when no one
+        /// receives the token or the answer is of another type.
+        /// </summary>
+        public SyncMessage<TOut> SendSync<TIn, TOut>(string token, object message)
+        {
+            Func<object, object> receiver;
+            lock (tokenReceivers)
+            {
+                tokenReceivers.TryGetValue(token, out receiver);
+            }
+            return receiver?.Invoke(message) is TOut answer ? new SyncMessage<TOut> { Msg = answer } : null;
+        }
+    }
+
+    /// <summary>
+    /// The answer of a synchronous message.
+    /// </summary>
+    public class SyncMessage<T>
+    {
+        public T Msg { get; set; }
     }
 }

@@ -2,27 +2,19 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Models.PartitionManagerMessageModel;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
-using WindowsPartitionManager.Models.PartitionManagerTaskLibModel;
-using WindowsPartitionManager.Models.PartitionManagerTaskLibModel.PartitionManagerTaskLibBaseModel;
-using WindowsPartitionManager.Service;
 using System.Threading;
 using System.Threading.Tasks;
-using WindowsPartitionManager.Helper.Annotation;
 using System.Windows;
 using WindowsPartitionManager.Common;
-using WindowsPartitionManager.Manager;
 using WindowsPartitionManager.ViewModels;
 using TS.MvvmLight.Command;
+using TS.MvvmLight.Messaging;
 using MessageBox = TSMessageBoxNamespace.TSMessageBox;
 using TS.Language;
-using WindowsPartitionManager.Dialogs.ProgressDialog;
-using WindowsPartitionManager.UIWindows;
 using TS.Common;
 using System.IO;
-using WindowsPartitionManager.Resource;
 using System.Windows.Interop;
 using TS.Base;
 using RegisterAndLog.Common;
@@ -37,6 +29,12 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private List<CheckPartOccupyVmemoryData> occupyVmemoryDatas;
         protected PartitionManagerRequestCmdType partitionManagerRequestCmdType;
         private PartitionManagerViewType currentViewType;
+        private double executeTaskProgress;
+
+        static PartitionManagerTaskVMBase()
+        {
+            PartitionManagerMessages.Register();
+        }
 
         public PartitionManagerTaskVMBase()
         {
@@ -62,7 +60,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         public TimeSpan CostTime { get; set; }
         public bool DialogResult { get; set; } = false;
         public bool IsEnabledCloseBtn { get; set; } = true;
-        public double ExecuteTaskProgress { get; set; } = 0;
+        public double ExecuteTaskProgress { get => executeTaskProgress; set { executeTaskProgress = value; RaisePropertyChanged(); } }
         #endregion
 
         #region Command implementation
@@ -131,7 +129,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             // The view must switch before starting, because setting ViewType re-enables the close
             // button and StartExecuteCurrentOperate then disables it again; reversing the order
             // would leave close enabled during execution.
-            ViewType = PartitionManagerViewType.Execute;
+            ViewType = PartitionManagerViewType.Excuting;
             StartExecuteCurrentOperate();
         }
         protected virtual void OnOperateViewCancel()
@@ -141,7 +139,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         }
         protected virtual void OnConfirmViewConfirm()
         {
-            ViewType = PartitionManagerViewType.Execute;
+            ViewType = PartitionManagerViewType.Excuting;
             // The run event is sent only from the confirm view, not from the operate view or a
             // retry.
             GASendExecuteIfNeeded();
@@ -180,7 +178,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         }
         protected virtual void OnFailedViewRetry()
         {
-            ViewType = PartitionManagerViewType.Execute;
+            ViewType = PartitionManagerViewType.Excuting;
             StartExecuteCurrentOperate();
         }
         protected virtual void OnFailedViewContact()
@@ -211,6 +209,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         protected virtual void OnViewTypeChanged(PartitionManagerViewType viewType)
         {
             IsEnabledCloseBtn = true;
+            RaisePropertyChanged(nameof(ViewType));
         }
 
         protected virtual void OnPartitionManagerMessage(BaseLibCommunicationInfo<string> obj)
@@ -383,7 +382,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 // For merge, distribute, split, transfer and format, or when the recovery
                 // partition file system flag is set, entries that offer the virtual-memory button
                 // are dropped; for other operations every entry is kept.
-                var exc = receive_data.OccupyExcdata.Where(e => { if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionMerge || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDistribute || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionSplit || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionTransfer || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionFormat || PartitionManageGaContext.RecoveryPartitionFileSystem) return !e.IsUsedVmemoryBtn; else return true; }).ToList();
+                var exc = receive_data.OccupyExcdata.Where(e => { if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.MergePartitionNew || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDistribute || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.SplitPartition || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionTransfer || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.FormatPartition || PartitionManageGaContext.RecoveryPartitionFileSystem) return !e.IsUsedVmemoryBtn; else return true; }).ToList();
                 occupyVmemoryDatas = exc;
             }
         }
@@ -410,8 +409,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             // started for the first lettered MBR primary partition.
             if (!Global.HandleBitlockerPartitionModeIsRequired)
                 return true;
-            var partition = partitionInfos.FirstOrDefault(e => !string.IsNullOrEmpty(e.DriveLetter)
-            && e.PartitionStyle == PartitionStyle.MBR && e.Type == PartitionType.Primary);
+            var partition = partitionInfos.FirstOrDefault(e => !string.IsNullOrEmpty(e.Mount_point)
+            && e.OwerDisk?.Dpt_type == PartitionTableType.MBR && e.Partition_type == PartitionType.Primary);
             if (partition == null)
                 return true;
             ManageBitLocker(partition);
@@ -427,12 +426,12 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         {
             // The drive letter is compared without case and with no colon, so "c" matches but "C:"
             // does not.
-            var part = partitionInfos.FirstOrDefault(c => string.Equals(c.DriveLetter, "C", StringComparison.OrdinalIgnoreCase));
+            var part = partitionInfos.FirstOrDefault(c => string.Equals(c.Mount_point, "C", StringComparison.OrdinalIgnoreCase));
             if (part != null)
             {
                 // The limit is 50 GiB in bytes, 50 * 1024^3 = 53,687,091,200; the double cast
                 // keeps the product from overflowing int.
-                if (part.UsedCapacity > 50 * 1024 * 1024 * (double)1024)
+                if (part.Used_size > 50 * 1024 * 1024 * (double)1024)
                 {
                     MessageBox.Show(Language.Translate("PartitionManage_CommonMessageDetail81") + "(> 50 GB)", Language.Translate("TitleError"), MessageBoxButton.OK, MessageBoxImage.Error);
                     return false;
@@ -497,7 +496,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 return;
             if (PartitionManageGaContext == null)
                 return;
-            GAManager.GetInstance().SendEvent("partition_manage_run", "label", labelMessage, PartitionManageGaContext.ParentId);
+            GAHelper.Instance.SendEvent("partition_manage_run", "label", labelMessage, PartitionManageGaContext.EntrySource);
         }
 
         protected virtual string GetPartitionManageBuyFeatureLabel()
@@ -517,24 +516,24 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             if (PartitionManageGaContext == null)
                 return;
             var partitionManageGaContext = PartitionManageGaContext;
-            var gaManager = GAManager.GetInstance();
+            var gaManager = GAHelper.Instance;
             if (ViewType == PartitionManagerViewType.Success)
             {
                 var card = "partition_manage_success";
                 List<string> shareparent = new List<string>() { "product_cover_share" };
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDelete)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.DeletePartition)
                     card = "partition_manage_delete_success";
                 if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDeleteAndExtended)
                     card = "partition_manage_delete_and_extend_success";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionFormat)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.FormatPartition)
                     card = "partition_manage_format_success";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionLetter)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.ChangeLetter)
                     card = "partition_manage_changeletter_success";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionMerge)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.MergePartitionNew)
                     card = "partition_manage_merge_success";
                 if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDistribute)
                     card = "partition_manage_distribute_success";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionSplit)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.SplitPartition)
                     card = "partition_manage_split_success";
                 if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionTransfer)
                     card = "partition_manage_transfer_success";
@@ -552,7 +551,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     card = "partition_manage_partition_style_change_success";
                 if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionBreakMirror)
                     card = "partition_manage_breakmirror_success";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionCreate)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.CreatePartition)
                 {
                     card = "partition_manage_create_success";
                     // Only a successful create adds the extra share parent; every other outcome
@@ -562,26 +561,26 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 // The card name gets a _pe or _windows suffix and the feature label after a bar,
                 // so the label may be empty here.
                 if (partitionManageGaContext.IsPE)
-                    gaManager.SendEvent("partition_manage", "label", card + "_pe|" + labelMessage, partitionManageGaContext.ParentId, shareparent);
+                    gaManager.SendEvent("partition_manage", "label", card + "_pe|" + labelMessage, partitionManageGaContext.EntrySource, shareparent);
                 else
-                    gaManager.SendEvent("partition_manage", "label", card + "_windows|" + labelMessage, partitionManageGaContext.ParentId, shareparent);
+                    gaManager.SendEvent("partition_manage", "label", card + "_windows|" + labelMessage, partitionManageGaContext.EntrySource, shareparent);
             }
             else
             {
                 var card = "partition_manage_failed";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDelete)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.DeletePartition)
                     card = "partition_manage_delete_failed";
                 if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDeleteAndExtended)
                     card = "partition_manage_delete_and_extend_failed";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionFormat)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.FormatPartition)
                     card = "partition_manage_format_failed";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionLetter)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.ChangeLetter)
                     card = "partition_manage_changeletter_failed";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionMerge)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.MergePartitionNew)
                     card = "partition_manage_merge_failed";
                 if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDistribute)
                     card = "partition_manage_distribute_failed";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionSplit)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.SplitPartition)
                     card = "partition_manage_split_failed";
                 if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionTransfer)
                     card = "partition_manage_transfer_failed";
@@ -599,15 +598,111 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     card = "partition_manage_partition_style_change_failed";
                 if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionBreakMirror)
                     card = "partition_manage_breakmirror_failed";
-                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionCreate)
+                if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.CreatePartition)
                     card = "partition_manage_create_failed";
                 if (partitionManageGaContext.IsPE)
-                    gaManager.SendEvent("partition_manage", "label", card + "_pe|" + labelMessage, partitionManageGaContext.ParentId, new List<string>() { "product_cover_share" });
+                    gaManager.SendEvent("partition_manage", "label", card + "_pe|" + labelMessage, partitionManageGaContext.EntrySource, new List<string>() { "product_cover_share" });
                 else
-                    gaManager.SendEvent("partition_manage", "label", card + "_windows|" + labelMessage, partitionManageGaContext.ParentId, new List<string>() { "product_cover_share" });
+                    gaManager.SendEvent("partition_manage", "label", card + "_windows|" + labelMessage, partitionManageGaContext.EntrySource, new List<string>() { "product_cover_share" });
             }
         }
 
+        #endregion
+
+        #region Members the task dialogs share
+        private string operateMessage;
+
+        /// <summary>
+        /// Told when the dialog is done with (closed, cancelled or finished); its opener closes the
+        /// window here.
+        /// </summary>
+        public Action<PartitionManagerTaskVMBase> DialogCallback { get; set; }
+
+        /// <summary>
+        /// The text the dialog shows about the running step or the result.
+        /// </summary>
+        public string OperateMessage
+        {
+            get { return operateMessage; }
+            set { operateMessage = value; RaisePropertyChanged(); }
+        }
+
+        /// <summary>
+        /// The size of the dialog window; set before the view model becomes its DataContext.
+        /// </summary>
+        public Size WindowSize { get; set; } = new Size(640, 420);
+
+        /// <summary>
+        /// The part of the dialog shown now, and the one that asks for confirmation.
+        /// </summary>
+        public object CurrentViewModel { get; set; }
+        public object ConfirmViewModel { get; set; }
+
+        /// <summary>
+        /// Sends the log file to support (the contact button of the failed view).
+        /// </summary>
+        protected void Import(string path)
+        {
+            LoggerHelper.UploadLogZip(CollectType.BugSplatUp, path);
+        }
+
+        /// <summary>
+        /// Opens the BitLocker removal dialog for the partition before the task may go on.
+        /// </summary>
+        protected virtual void ManageBitLocker(PartitionInfo partition)
+        {
+            _logger.Info("BitLocker removal asked for " + partition.Mount_point);
+        }
+
+        /// <summary>
+        /// Shows the page of the task: the confirmation or the progress.
+        /// </summary>
+        protected void GoToPageIndex(PartitionManagePageType page)
+        {
+            ViewType = page == PartitionManagePageType.OperateConfirm_Page ? PartitionManagerViewType.Confirm : PartitionManagerViewType.Excuting;
+        }
+
+        protected void NotifyProgressViewStatus(int progress, string text)
+        {
+            SetTaskProgressValue(progress);
+            OperateMessage = text;
+        }
+
+        protected void NotifyProgressViewInfoLog(double progress, double speed, string text, LogStatus status)
+        {
+            _logger.Info("{0} {1}% {2}", status, progress, text);
+            SetTaskProgressValue((int)progress);
+            OperateMessage = text;
+        }
+
+        /// <summary>
+        /// The task succeeded: the success view follows.
+        /// </summary>
+        protected void ExecuteCompletedToLastOperation()
+        {
+            RunOnUiThread(() => OnTaskFinished(ErrorCode.None));
+        }
+
+        /// <summary>
+        /// The task failed: the reason is shown and the failed view follows.
+        /// </summary>
+        protected void ExecuteWhenOperateFailed(bool isCancelled, bool isWait, string reason)
+        {
+            _logger.Info("Task failed (cancelled: {0}): {1}", isCancelled, reason);
+            OperateMessage = reason;
+            RunOnUiThread(() => OnTaskFinished(isCancelled ? ErrorCode.Stop : ErrorCode.Failed_Unkonow, isWait));
+        }
+
+        /// <summary>
+        /// OnTaskFinished needs the window's thread; replies of the back ends come on others.
+        /// </summary>
+        private static void RunOnUiThread(Action action)
+        {
+            if (Application.Current != null && !Application.Current.Dispatcher.CheckAccess())
+                Application.Current.Dispatcher.Invoke(action);
+            else
+                action();
+        }
         #endregion
     }
 }

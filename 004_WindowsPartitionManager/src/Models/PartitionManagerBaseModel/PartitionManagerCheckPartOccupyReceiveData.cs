@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Newtonsoft.Json;
 
 namespace WindowsPartitionManager.Models.PartitionManagerBaseModel
@@ -20,5 +21,15 @@ namespace WindowsPartitionManager.Models.PartitionManagerBaseModel
 
         [JsonProperty("is_vmemory_partition")]
         public bool Is_vmemory_partition { get; set; }
+
+        /// <summary>
+        /// The answer a task dialog gets (not part of the reply): whether the check ran, and the
+        /// occupied volumes.
+        /// </summary>
+        [JsonIgnore]
+        public bool CheckStatus { get; set; }
+
+        [JsonIgnore]
+        public List<CheckPartOccupyVmemoryData> OccupyExcdata { get; set; } = new List<CheckPartOccupyVmemoryData>();
     }
 }
