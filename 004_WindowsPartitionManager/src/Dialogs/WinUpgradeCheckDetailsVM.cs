@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using TS.MvvmLight.Command;
+using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.ViewModels;
 
@@ -63,7 +64,7 @@ public class WinUpgradeCheckDetailsVM : VMBase
             return;
         }
 
-        MessageDlg.Warn(Application.Current.FindResource("ShellOpenFailedMsg").ToString());
+        DialogHelper.ShowDialog(Application.Current.FindResource("ShellOpenFailedMsg").ToString(), "OK");
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -88,7 +89,7 @@ public class WinUpgradeCheckDetailsVM : VMBase
             catch
             {
                 // Reached only when both launches throw; the method then returns false.
-                MessageDlg.Warn(Application.Current.FindResource("OpenLinkFailedMsg").ToString());
+                DialogHelper.ShowDialog(Application.Current.FindResource("OpenLinkFailedMsg").ToString(), "OK");
             }
         }
 

@@ -135,6 +135,13 @@ namespace WindowsPartitionManager.Models
         [DataMember(Name="vendor_name"), ProtoMember(0x1b)]
         public string Vendor_name { get; set; }
 
+        /// <summary>
+        /// The partition table type a pending task gives the disk (a PartitionTableType name);
+        /// null when no task changes it.
+        /// </summary>
+        [IgnoreDataMember]
+        public string UpdatePartitionStyle { get; set; }
+
         [ProtoMember(14), DataMember(Name="partitions")]
         public ObservableCollection<PartitionInfo> Partitions { get; set; } = new ObservableCollection<PartitionInfo>();
 

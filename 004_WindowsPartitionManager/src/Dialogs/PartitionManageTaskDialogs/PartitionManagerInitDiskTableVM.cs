@@ -1,5 +1,4 @@
 using TS.Language;
-using TS.VirtualDisk;
 using WindowsPartitionManager.Base;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
@@ -33,6 +32,10 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 RaisePropertyChanged(nameof(InitDiskTypeIsMBR));
             }
         }
+        /// <summary>
+        /// Whether confirming runs the task now; otherwise only the chosen style is recorded.
+        /// </summary>
+        public bool IsExecute { get; set; }
         #endregion
 
         #region Implementation
@@ -50,39 +53,38 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         {
             if (InitDiskTypeIsMBR)
             {
-                SourceDisk.TableType = PartitionTableType.PartitionTableType_MBR;
+                SourceDisk.Dpt_type = PartitionTableType.PartitionTableType_MBR;
             }
             else
             {
-                SourceDisk.TableType = PartitionTableType.PartitionTableType_GPT;
+                SourceDisk.Dpt_type = PartitionTableType.PartitionTableType_GPT;
             }
             // UpdatePartitionStyle holds the enum name, for example "PartitionTableType_GPT".
-            SourceDisk.UpdatePartitionStyle = SourceDisk.TableType.ToString();
+            SourceDisk.UpdatePartitionStyle = SourceDisk.Dpt_type.ToString();
             GoToPageIndex(PartitionManagePageType.OperateConfirm_Page);
             if (IsExecute)
             {
                 BaseLibCommunicationSendInfo<PartitionManagerInitDiskModel> init_disk_send_info = new BaseLibCommunicationSendInfo<PartitionManagerInitDiskModel>()
                 {
-                    ProcessType = ControlCmdType.BaseLib_Partition_Manage_Task,
-                    ProcessEntryID = ModuleIdType.PartitionManager,
-                    ProcessIsAdmin = true,
-                    InputParam = new PartitionManagerInitDiskModel()
+                    Control_cmd = ControlCmdType.BaseLib_Partition_Manage_Task,
+                    Module_id = ModuleIdType.PartitionManager,
+                    Data = new PartitionManagerInitDiskModel()
                     {
-                        TaskMode = PartManageModle.Init_PartitionTable,
-                        DiskInfo = SourceDisk,
+                        Disk_path = SourceDisk.Device_id,
+                        Other_op_info = new InitDiskOtherOpenInfo { Is_mbr = InitDiskTypeIsMBR },
                     },
                 };
                 SourceDisk.InitDiskVariableInit(init_disk_send_info);
-                NotifyProgressViewStatus(0, StringResources.Localization.Translation("Progress.OperationHasBegin"));
+                NotifyProgressViewStatus(0, Language.Translate("Progress.OperationHasBegin"));
                 SourceDisk.InitDiskOperate((init_log, progress, speed, log_status) =>
                 {
                     // Every log line goes to NLog, including those filtered out of the view below.
-                    NLogManager.Logger.Info(init_log);
+                    _logger.Info(init_log);
                     if (log_status != null)
                     {
                         // The "initializing disk" message is kept out of the progress log view; an
                         // ordinal match on its described text is required.
-                        if(string.Compare(init_log, StatusCodePool.Instance.GetCodeDescString(StatusCode.BaseLib_OP_UI_Msg_InitializingDisk)) != 0)
+                        if(string.Compare(init_log, Language.Translate("BaseLib_OP_UI_Msg_InitializingDisk")) != 0)
                         {
                             NotifyProgressViewInfoLog(progress, speed, $"{init_log}", (LogStatus)log_status);
                         }
@@ -94,7 +96,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     if (exit_code == FormatErrCode.BaseLib_OP_Init_OK)
                     {
                         SourceDisk.AfterInitDiskRefreshCurrentDiskLayOutView();
-                        NotifyProgressViewStatus(100, StringResources.Localization.Translation("Progress.OperationHadCompleted"));
+                        NotifyProgressViewStatus(100, Language.Translate("Progress.OperationHadCompleted"));
                         ExecuteCompletedToLastOperation();
                         CommonHelper.FrogetTaskPartition(task_info);
                     }
