@@ -696,7 +696,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// <summary>
         /// OnTaskFinished needs the window's thread; replies of the back ends come on others.
         /// </summary>
-        private static void RunOnUiThread(Action action)
+        protected static void RunOnUiThread(Action action)
         {
             if (Application.Current != null && !Application.Current.Dispatcher.CheckAccess())
                 Application.Current.Dispatcher.Invoke(action);
