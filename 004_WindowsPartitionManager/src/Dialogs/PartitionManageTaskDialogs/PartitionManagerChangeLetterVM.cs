@@ -1,12 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using System.Windows;
 using NLog;
 using TS.MvvmLight;
 using WindowsPartitionManager.Common;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.StaticClass;
+using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.Models.PartitionManagerBaseModel;
+using PartitionManagerBaseModel = WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
@@ -21,6 +24,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private string _selectedDriveLetter;
         private DiskInfo _sourceDisk;
         private PartitionInfo _sourcePart;
+        private ControlCmdType _cmdType = ControlCmdType.Operate;
 
         public PartitionManagerChangeLetterVM(DiskInfo sourceDisk, PartitionInfo sourcePart)
         {
@@ -31,10 +35,10 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             var removeList = new List<string>();
             // The partition's own current letter is skipped, so it stays in the list and can be
             // chosen again.
-            foreach (var e in letters.Where(e => !StringComparer.OrdinalIgnoreCase.Equals(e, SourcePart.DriveLetter)))
+            foreach (var e in letters.Where(e => !StringComparer.OrdinalIgnoreCase.Equals(e, SourcePart.Mount_point)))
             {
                 // Matching ignores case, so "d:" and "D:" count as the same letter.
-                if (sourceDisk.DiskPartition1.Any(x => StringComparer.OrdinalIgnoreCase.Equals(x.DriveLetter, e)))
+                if (sourceDisk.Partitions.Any(x => StringComparer.OrdinalIgnoreCase.Equals(x.Mount_point, e)))
                 {
                     removeList.Add(e);
                 }
@@ -102,24 +106,24 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             base.OnOperateViewConfirm();
             // Logs the source disk before the request is built, so each change attempt shows up in
             // the log.
-            logger.Info(Language.GetStringFromResources("ParamsMessageChangeLetterText", "Src: {0}"), _sourceDisk);
+            _logger.Info(Language.GetStringFromResources("ParamsMessageChangeLetterText", "Src: {0}"), _sourceDisk);
             // The request names the partition by disk number, partition GUID and volume id, and
             // carries both the old and the new letter.
             var senData = new BaseLibCommunicationSendInfo<PartitionManagerBaseModel.PartitionManagerChangeLetterData>()
             {
-                CmdParam = 101,
-                ModuleId = ModuleIdType.PartitionManagerChangeLetter,
+                Request_cmd = (int)PartitionManagerRequestCmdType.ChangeLetter,
+                Module_id = ModuleIdType.PartitionManagerChangeLetter,
                 Data = new PartitionManagerBaseModel.PartitionManagerChangeLetterData()
                 {
-                    DiskSign = _sourceDisk.DiskNumber,
-                    PartGuid = _sourcePart.PartGuid,
-                    VolumrId = _sourcePart.VolumeId,
-                    DestDriveLetter = SelectedDriveLetter,
-                    SourceDriveLetter = _sourcePart.DriveLetter
+                    Disk_index = _sourceDisk.Index,
+                    Disk_path = _sourceDisk.Device_id,
+                    Dpt_type = _sourceDisk.Dpt_type,
+                    Other_op_info = new PartitionManagerChangeLetterOperationInfo { Target_letter = SelectedDriveLetter,
+                    Volume_path = _sourcePart.Device_id, Disk_offset = _sourcePart.Disk_offset }
                 }
             };
-            logger.Info(Language.GetStringFromResources("CommunicationContentMessageText", "Content: {0}"),
-                senData.Serialize());
+            _logger.Info(Language.GetStringFromResources("CommunicationContentMessageText", "Content: {0}"),
+                senData.Json);
             HRIw7YrVlWyuJ(senData);
         }
 
@@ -146,8 +150,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         {
             // Unallocated, Condition and Extended entries hold no letter, but the source partition
             // is always counted, whatever its type.
-            var logicalDrives = _sourceDisk.DiskPartition1?.Where(IsOccupiedPartition)
-                .Select(e => e.DriveLetter).ToList();
+            var logicalDrives = _sourceDisk.Partitions?.Where(IsOccupiedPartition)
+                .Select(e => e.Mount_point).ToList();
             UnallocatedLetters = DiskHelper.GetLogicalDrives();
             // With a null or empty list, every logical drive stays offered.
             if (logicalDrives is { Count: > 0 })
@@ -165,13 +169,61 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         {
             // Leading and trailing spaces and letter case are ignored, so padded paths still
             // match.
-            return StringComparer.OrdinalIgnoreCase.Equals(e.DiskPath?.Trim(), SourceDisk.DiskPath?.Trim());
+            return StringComparer.OrdinalIgnoreCase.Equals(e.Device_id?.Trim(), SourceDisk.Device_id?.Trim());
+        }
+
+        /// <summary>
+        /// The control command of the change: Operate while it runs; Destroy, once the result is
+        /// confirmed or a retry is asked for, ends the change-letter module's work in the base
+        /// library.
+        /// </summary>
+        public ControlCmdType CmdType
+        {
+            get => _cmdType;
+            set
+            {
+                _cmdType = value;
+                if (value == ControlCmdType.Destroy)
+                {
+                    Task.Run(() => NamePipeBaseLibrary.Instance.SendMsg(new BaseLibCommunicationSendInfo<string> { Control_cmd = value, Module_id = ModuleIdType.PartitionManagerChangeLetter }.Json, out _));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Starts the change: the close button is off and the time runs.
+        /// </summary>
+        private void HXsAJjkgHGm()
+        {
+            base.StartExecuteCurrentOperate();
+            _cmdType = ControlCmdType.Operate;
+            StartCostTimer();
+        }
+
+        /// <summary>
+        /// Sends the change to the base library; on success the partition has the new letter.
+        /// </summary>
+        private void HRIw7YrVlWyuJ(BaseLibCommunicationSendInfo<PartitionManagerBaseModel.PartitionManagerChangeLetterData> sendInfo)
+        {
+            sendInfo.Control_cmd = _cmdType;
+            CommunicateBaseLib.SendPartitionManagerRequest(PartitionManagerRequestCmdType.ChangeLetter, sendInfo, reply =>
+            {
+                if (CommunicateBaseLib.IsSuccess(reply))
+                {
+                    _sourcePart.Mount_point = sendInfo.Data.Other_op_info.Target_letter;
+                    ExecuteCompletedToLastOperation();
+                }
+                else
+                {
+                    ExecuteWhenOperateFailed(false, false, reply?.ExceptionMessage ?? $"{reply?.Status} {reply?.Error_code}");
+                }
+            });
         }
 
         private bool IsOccupiedPartition(PartitionInfo e)
         {
-            return e.Type is not (PartitionType.Unallocated or PartitionType.Condition or PartitionType.Extended) ||
-                   StringComparer.OrdinalIgnoreCase.Equals(e.PartGuid, SourcePart.PartGuid);
+            return e.Partition_type is not (PartitionType.Unallocated or PartitionType.Condition or PartitionType.Extended) ||
+                   StringComparer.OrdinalIgnoreCase.Equals(e.Uuid, SourcePart.Uuid);
         }
     }
 }
