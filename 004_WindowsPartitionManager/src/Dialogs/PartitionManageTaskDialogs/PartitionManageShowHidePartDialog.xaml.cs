@@ -1,5 +1,4 @@
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Models.WindowsDIY;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +6,8 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
-using Common;
+using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 using PartitionManagerChangeLetterData = WindowsPartitionManager.Models.PartitionManagerBaseModel.PartitionManagerChangeLetterData;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
@@ -67,13 +67,13 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 				PartitionManagerChangeLetterData changeLetterData;
 
 				BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData> baseLibCommunicationSendInfo = new BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData>();
-				baseLibCommunicationSendInfo.SendData = (changeLetterData = new PartitionManagerChangeLetterData());
+				baseLibCommunicationSendInfo.Data = (changeLetterData = new PartitionManagerChangeLetterData());
 				PartitionInfo sourcePart = this.SourcePart;
 				// With no source partition, Guid.Empty is sent instead of throwing, and the back
 				// end receives a request naming no partition.
-				changeLetterData.PartitionGuid = ((sourcePart != null) ? sourcePart.PartitionGuid : Guid.Empty);
+				changeLetterData.PartitionGuid = ((sourcePart != null) ? sourcePart.Id : Guid.Empty);
 				
-				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestType.EnablePartition, baseLibCommunicationSendInfo, delegate(BaseLibCommunicationReceiveInfo e)
+				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestCmdType.EnablePartition, baseLibCommunicationSendInfo, delegate(BaseLibCommunicationReceiveInfo e)
 				{
 					this.OperateMessage = e.ReceiveMessage;
 				});
@@ -83,14 +83,14 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 				PartitionManagerChangeLetterData changeLetterData2;
 
 				BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData> baseLibCommunicationSendInfo2 = new BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData>();
-				baseLibCommunicationSendInfo2.SendData = (changeLetterData2 = new PartitionManagerChangeLetterData());
+				baseLibCommunicationSendInfo2.Data = (changeLetterData2 = new PartitionManagerChangeLetterData());
 				PartitionInfo sourcePart2 = this.SourcePart;
-				changeLetterData2.PartitionGuid = ((sourcePart2 != null) ? sourcePart2.PartitionGuid : Guid.Empty);
+				changeLetterData2.PartitionGuid = ((sourcePart2 != null) ? sourcePart2.Id : Guid.Empty);
 				
 // Only the hide request sets IsAllVolumes; the show request leaves it at its default.
 changeLetterData2.IsAllVolumes = true;
 
-				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestType.DisablePartition, baseLibCommunicationSendInfo2, delegate(BaseLibCommunicationReceiveInfo e)
+				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestCmdType.DisablePartition, baseLibCommunicationSendInfo2, delegate(BaseLibCommunicationReceiveInfo e)
 				{
 					this.OperateMessage = e.ReceiveMessage;
 				});
@@ -106,8 +106,8 @@ changeLetterData2.IsAllVolumes = true;
 if (isShowPartitionOperate)
     {
         BaseLibCommunicationSendInfo<PartitionInfo> enableSendInfo = new BaseLibCommunicationSendInfo<PartitionInfo>();
-        enableSendInfo.SendData = this.SourcePart;
-        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestType.EnablePartition, enableSendInfo, delegate (BaseLibCommunicationReceiveInfo e)
+        enableSendInfo.Data = this.SourcePart;
+        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestCmdType.EnablePartition, enableSendInfo, delegate (BaseLibCommunicationReceiveInfo e)
         {
             OperateMessage = e.ReceiveMessage;
         });
@@ -115,8 +115,8 @@ if (isShowPartitionOperate)
     else
     {
         BaseLibCommunicationSendInfo<PartitionInfo> disableSendInfo = new BaseLibCommunicationSendInfo<PartitionInfo>();
-        disableSendInfo.SendData = this.SourcePart;
-        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestType.DisablePartition, disableSendInfo, delegate (BaseLibCommunicationReceiveInfo e)
+        disableSendInfo.Data = this.SourcePart;
+        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestCmdType.DisablePartition, disableSendInfo, delegate (BaseLibCommunicationReceiveInfo e)
         {
             OperateMessage = e.ReceiveMessage;
         });
@@ -130,6 +130,20 @@ if (isShowPartitionOperate)
 		{
 			this.RefreshWindowLayout();
 		}
+		/// <summary>
+		/// The type GUID of an EFI system partition.
+		/// </summary>
+		private const string EFI_FAT32_ID = "C12A7328-F81F-11D2-BA4B-00A0C93EC93B";
+
+		/// <summary>
+		/// The dialog goes back to its first view, the message cleared.
+		/// </summary>
+		private void RefreshWindowLayout()
+		{
+			OperateMessage = null;
+			ViewType = PartitionManagerViewType.Operate;
+		}
+
 		private void ShowConfirmView()
 		{
 			base.CurrentViewModel = base.ConfirmViewModel;
@@ -140,13 +154,13 @@ if (isShowPartitionOperate)
 		/// </summary>
 		private List<string> GetOtherDriveLetters()
 {
-    var devices = PartitionManagerFunctions.GetDiskInfos()
-        .Where(disk => disk.GetGPTClsID() != EFI_FAT32_ID)
-        .SelectMany(disk => disk.BasicPartitions)
-        .Where(part => part.PartitionGuid != SourcePart.PartitionGuid && part.PartitionStatus == 1)
-        .Select(part => part.DriveLetter.Contains(":") 
-            ? part.DriveLetter 
-            : part.DriveLetter + ":");
+    var devices = App.DiskInfoCollection.Disks
+        .Where(disk => disk.Guid != EFI_FAT32_ID)
+        .SelectMany(disk => disk.Partitions)
+        .Where(part => part.Id != SourcePart.Id && part.Can_read)
+        .Select(part => part.Mount_point.Contains(":") 
+            ? part.Mount_point 
+            : part.Mount_point + ":");
 
     return devices.ToList();
 }

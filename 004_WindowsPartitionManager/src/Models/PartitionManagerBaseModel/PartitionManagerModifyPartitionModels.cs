@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -13,6 +14,18 @@ namespace WindowsPartitionManager.Models.PartitionManagerBaseModel
         /// 修改盘符附属信息
         /// </summary>
         public PartitionManagerChangeLetterOperationInfo Other_op_info { get; set; }
+
+        /// <summary>
+        /// The partition to show or hide, by its GUID.
+        /// </summary>
+        [DataMember(Name = "partition_guid")]
+        public Guid PartitionGuid { get; set; }
+
+        /// <summary>
+        /// Whether every mount point of the volume is meant (hiding removes them all).
+        /// </summary>
+        [DataMember(Name = "is_all_volumes")]
+        public bool IsAllVolumes { get; set; }
     }
     /// <summary>
     /// Carries both the volume path and the partition offset, so the request names the partition in
