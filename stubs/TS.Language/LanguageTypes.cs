@@ -20,4 +20,14 @@ namespace TS.Language
     public enum FontFamilyType
     {
     }
+
+    /// <summary>
+    /// The languages the library has texts for.
+    /// </summary>
+    public enum LangType
+    {
+        English,
+        SimpleChinese,
+        TraditionalChinese
+    }
 }

@@ -11,9 +11,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         public PartitionManagerCreatePartitionDialog()
         {
 #pragma warning disable CS8602 // 解引用可能出现空引用。
-            // The view model is set before InitializeComponent, so bindings in the markup find it
-            // on first load.
-            DataContext = new PartitionManagerCreatePartitionVM();
+            // The opener sets the view model as DataContext.
 #pragma warning restore CS8602 // 解引用可能出现空引用。
             // Drag handling is hooked up before the visual tree is built.
             WindowHelper.EnableDragEvents(this);

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows;
 using TS.MvvmLight.Command;
+using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
-using WindowsPartitionManager.Tools.CommonTools;
-using WindowsPartitionManager.Tools.PartitionManageTools;
 using WindowsPartitionManager.ViewModels;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
@@ -176,6 +176,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         {
             SourceDisk = sourceDisk;
             SourcePart = sourcePart;
+            UnallocatedLetters = DiskHelper.GetLogicalDrives();
         }
 
         protected override void OnOperateViewConfirm()
@@ -223,7 +224,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         protected void OnSpaceAdjustCompleted()
         {
             //这里不能主动发执行指令到agent
-            SourcePart = SourceDisk?.Partitions?.FirstOrDefault(p => p.IsSelect) ?? SourcePart;
+            SourcePart = SourceDisk?.Partitions?.FirstOrDefault(p => p.IsSelected) ?? SourcePart;
         }
 
         /// <summary>
@@ -237,14 +238,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             {
                 Data = new PartitionManagerConvertPartitionTypeData()
                 {
-                    DiskHardwareId = 1,
-                    DiskNumber = 1,
-                    DiskPath = @"\\.\PhysicalDrive1",
-                    PartitionId = "8366894D-7FB9-4C68-9670-956A899BE4E3",
-                    PartitionIndex = 0,
-                    PartitionSerialNumber = 3307517312,
-                    OldType = PartitionType.Primary,
-                    NewType = PartitionType.Logical,
+                    Disk_index = 1,
+                    Disk_path = @"\\.\PhysicalDrive1",
+                    Other_op_info = new PartitionManagerConvertPartitionTypeOperationInfo { Convert_opt_info = new PartitionManagerConvertOptionInfo { Target_part_type = PartitionManagerConvertTargetPartType.Logical } },
                 }
             };
             ExecutePartitionManagerCommand(send, null, null, null);
@@ -268,7 +264,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
             // Only letters that are neither null nor empty count as used, so partitions without a
             // letter never remove anything from the free list.
-            var usedLetters = SourceDisk.Partitions.Select(p => p.Letter).Where(p => !string.IsNullOrEmpty(p)).ToList();
+            var usedLetters = SourceDisk.Partitions.Select(p => p.Mount_point).Where(p => !string.IsNullOrEmpty(p)).ToList();
             // If removing the used letters leaves no free letter, nothing is sent to the agent and
             // the method returns silently.
             if (RemoveUsedLetters(usedLetters)) return;
@@ -350,7 +346,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             // Any earlier entry with the same PartitionId and PartitionIndex is dropped first, so
             // each partition has at most one conversion and the latest call wins. A new list is
             // assigned so the binding sees the change.
-            var list = ConvertPartInfos?.Where(item => !(item.PartitionId == data.PartitionId && item.PartitionIndex == data.PartitionIndex)).ToList()
+            var list = ConvertPartInfos?.Where(item => !(item.Disk_index == data.Disk_index && item.Other_op_info?.Convert_opt_info?.Target_offset == data.Other_op_info?.Convert_opt_info?.Target_offset)).ToList()
                        ?? new List<PartitionManagerConvertPartitionTypeData>();
             list.Add(data);
             ConvertPartInfos = list;
@@ -361,14 +357,14 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// </summary>
         private void RefreshConvertLetters()
         {
-            var letters = SourceDisk?.Partitions?.Select(item => item.Letter).Where(item => !string.IsNullOrEmpty(item)).ToList();
+            var letters = SourceDisk?.Partitions?.Select(item => item.Mount_point).Where(item => !string.IsNullOrEmpty(item)).ToList();
             // With several lettered partitions the text reads, for example, "C:, D:". With none,
             // or with no disk, it is the empty string.
             ConvertLetters = letters == null || letters.Count == 0 ? string.Empty : string.Join(", ", letters);
             // Colon and backslash are allowed because a letter may be written as "C:" or "C:\";
             // any other character that is not a letter or digit sets the flag. A null letter gives
             // false.
-            HasSpecialCharacter = SourcePart?.Letter == null ? false : SourcePart.Letter.Any(c => !char.IsLetterOrDigit(c) && c != ':' && c != '\\');
+            HasSpecialCharacter = SourcePart?.Mount_point == null ? false : SourcePart.Mount_point.Any(c => !char.IsLetterOrDigit(c) && c != ':' && c != '\\');
         }
 
         /// <summary>
@@ -380,26 +376,93 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             // With no source partition selected, the command is built from the disk alone; the
             // outer copy then overwrites the disk identity, geometry and table fields from
             // SourceDisk, so those always come from the disk even when a partition is given.
-            PartitionManagerCreatePartitionData operateInfo = SourcePart != null ? new PartitionManagerCreatePartitionData(SourcePart, SourceDisk) : new PartitionManagerCreatePartitionData(SourceDisk);
-            return new PartitionManagerCreatePartitionData(operateInfo)
+            PartitionInfo operateInfo = SourcePart != null ? CreateTargetPartition(SourcePart.Disk_offset, (long)SourcePart.Total_size) : CreateTargetPartition(SourceDisk.Usable_start_offset, SourceDisk.Usable_end_offset - SourceDisk.Usable_start_offset);
+            return new PartitionManagerCreatePartitionData()
             {
-                DiskHardwareId = SourceDisk.HardwareId,
-                DiskPath = SourceDisk.DiskPath,
-                DiskNumber = SourceDisk.DiskNumber,
-                DiskGeometrySectors = (uint)SourceDisk.Geometry.Sectors,
-                DiskGeometryCylinders = SourceDisk.Geometry.Cylinders,
-                DiskGeometryTracksPerCylinder = (uint)SourceDisk.Geometry.TracksPerCylinder,
-                DiskGeometrySectorsPerTrack = (uint)SourceDisk.Geometry.SectorsPerTrack,
-                DiskGeometryBytesPerSector = (uint)SourceDisk.Geometry.BytesPerSector,
-
-                ConvertDataList = ConvertPartInfos,
-                ConvertNTFSDataList = new List<PartitionManagerConvertNTFSData>() { },
-
-                DiskPartitionTableType = SourceDisk.PartitionTableType,
-                PartitionStyle = SourceDisk.PartitionStyle,
-                BiosType = SourceDisk.BiosType,
+                Other_op_info = new PartitionManagerCreatePartitionOperationInfo { Target_part_info = operateInfo },
+                Disk_path = SourceDisk.Device_id,
+                Disk_index = SourceDisk.Index,
+                Dpt_type = SourceDisk.Dpt_type,
             };
         }
+
+        /// <summary>
+        /// The partition to create: the space from the offset, an NTFS volume with the chosen free
+        /// letter and the next automatic name.
+        /// </summary>
+        private PartitionInfo CreateTargetPartition(long offset, long size)
+        {
+            int index = SourceDisk.Partitions.Count(p => p.Partition_type != PartitionType.Unallocated) + 1;
+            TargetDisk = SourceDisk;
+            TargetPart = new PartitionInfo
+            {
+                Id = Guid.NewGuid(),
+                Disk_offset = offset,
+                Actual_size = size,
+                Total_size = size,
+                Free_size = size,
+                Index = index,
+                Name = GetAutoVolumeName(index),
+                Mount_point = UnallocatedLetters[SelectedIndex],
+                System_type = FileSystemType.NTFS,
+                Partition_type = SourceDisk.Dpt_type == PartitionTableType.GPT ? PartitionType.GPT : PartitionType.Primary,
+                OwerDisk = SourceDisk,
+                IsNewCreatePart = true
+            };
+            return TargetPart;
+        }
+
+        /// <summary>
+        /// Sends the command to the base library: a create, or the conversion of a partition's
+        /// type. The reply goes to onReply; a task that ended well to onCompleted, one that failed
+        /// to the failed view, and retry builds the view model a retry starts from.
+        /// </summary>
+        private void ExecutePartitionManagerCommand<T>(BaseLibCommunicationSendInfo<T> send, Action<BaseLibCommunicationReceiveInfo> onReply, Action onCompleted, Func<PartitionManagerCreatePartitionVM> retry)
+        {
+            retryFactory = retry;
+            StartExecuteCurrentOperateBase();
+            PartitionManagerRequestCmdType cmd = send.Data is PartitionManagerConvertPartitionTypeData ? PartitionManagerRequestCmdType.ConvertPartitionType : PartitionManagerRequestCmdType.CreatePartition;
+            CommunicateBaseLib.SendPartitionManagerRequest(cmd, send, reply =>
+            {
+                onReply?.Invoke(reply);
+                if (CommunicateBaseLib.IsSuccess(reply))
+                    onCompleted?.Invoke();
+                else
+                    ExecuteWhenOperateFailed(false, false, reply?.ExceptionMessage ?? $"{reply?.Status} {reply?.Error_code}");
+            });
+        }
+
+        private Func<PartitionManagerCreatePartitionVM> retryFactory;
+
+        private void StartExecuteCurrentOperateBase()
+        {
+            ViewType = PartitionManagerViewType.Excuting;
+            base.StartExecuteCurrentOperate();
+        }
+
+        /// <summary>
+        /// The view the dialog shows when a create has ended.
+        /// </summary>
+        private void ShowFullScreenAgreeView(PartitionManagerViewSource source)
+        {
+            if (source == PartitionManagerViewSource.OperateCompleted)
+                ExecuteCompletedToLastOperation();
+        }
+
+        /// <summary>
+        /// Retries from a new view model of the same disk and partition: the dialog shows it and
+        /// it runs the create.
+        /// </summary>
+        public DelegateCommand ExecuteRetryCurrent => new DelegateCommand(() =>
+        {
+            PartitionManagerCreatePartitionVM next = retryFactory?.Invoke() ?? this;
+            next.DialogCallback = DialogCallback;
+            next.PartitionManageGaContext = PartitionManageGaContext;
+            Window window = GetTaskbarFlashWindow();
+            if (window != null)
+                window.DataContext = next;
+            next.StartCreatePartition();
+        });
 
         /// <summary>
         /// 获取是否需要调整TrimEnable
@@ -412,9 +475,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             if (disk == null) return false;
 
             //未分配空间无法调整
-            if (TargetPart.Type == PartitionType.Unallocated) return false;
+            if (TargetPart.Partition_type == PartitionType.Unallocated) return false;
 
-            return TargetPart.CanCreate();
+            return disk.Is_support_trim;
         }
     }
 }
