@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 using GalaSoft.MvvmLight.Command;
@@ -6,12 +8,11 @@ using GalaSoft.MvvmLight.Command;
 using TaskCompleteAction = System.Action<bool, string>;
 
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Models.Dialog; 
 using WindowsPartitionManager.Tools; 
 using Visibility = System.Windows.Visibility;
-using WindowsPartitionManager.Models.RunTasksModel;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 using WindowsPartitionManager.Helpers;
+using WindowsPartitionManager.Helper;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
@@ -21,33 +22,36 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
         private bool _IsExtendToBehindOperate;
         //指示是否执行把分区扩展到其前的部分
-        public bool IsExtendToBehindOperate { get => true; set {  } }
+        public bool IsExtendToBehindOperate { get => _IsExtendToBehindOperate; set => _IsExtendToBehindOperate = value; }
 
         private DiskInfo? _SourceDisk;
-        public DiskInfo? SourceDisk { get => default;  set {} }
+        public DiskInfo? SourceDisk { get => _SourceDisk; set => _SourceDisk = value; }
 
         private PartitionInfo? _SourcePart;
-        public PartitionInfo? SourcePart { get => default;  set {} }
+        public PartitionInfo? SourcePart { get => _SourcePart; set => _SourcePart = value; }
 
         private PartitionInfo? _ExtendPart;
-        public PartitionInfo? ExtendPart { get => default;  set {} }
+        public PartitionInfo? ExtendPart { get => _ExtendPart; set => _ExtendPart = value; }
 
         private DiskInfo? _TargetDisk;
-        public DiskInfo? TargetDisk { get => default; set {} }
+        public DiskInfo? TargetDisk { get => _TargetDisk; set => _TargetDisk = value; }
 
         private PartitionInfo? _TargetPart;
-        public PartitionInfo? TargetPart { get => default;  set {}  }
+        public PartitionInfo? TargetPart { get => _TargetPart; set => _TargetPart = value; }
 
 
-        private bool _IsNativeTask;
+        private bool _IsNativeTask = true;
         /// <summary>
         /// 指示是否使用本地对象直接执行任务
         /// </summary>
-        public bool IsNativeTask { get => true; set {  } }
+        public bool IsNativeTask { get => _IsNativeTask; set => _IsNativeTask = value; }
 
-        public PartitionManagerUnllocatedExtendVM(DiskInfo source_disk, PartitionInfo source_part,bool isextendBehindpart =false) : base(source_a: source_disk, partition_a: source_part)
+        public PartitionManagerUnllocatedExtendVM(DiskInfo source_disk, PartitionInfo source_part,bool isextendBehindpart =false)
         {
-
+            SourceDisk = source_disk;
+            SourcePart = source_part;
+            IsExtendToBehindOperate = isextendBehindpart;
+            FindExtendParts();
 
         }
       
@@ -129,33 +133,33 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         {
             if (disk_a == null)
             {
-                ExceptionContent = "在 往后 方向扩大 目标分区时 需要传入目标磁盘";
+                OperateMessage = "在 往后 方向扩大 目标分区时 需要传入目标磁盘";
                 return false;
             }
 
 
             if (target_part_a == null)
             {
-                ExceptionContent = "在 往后 方向扩大 需要传入下一个分区或者是虚拟的未分配分区";
+                OperateMessage = "在 往后 方向扩大 需要传入下一个分区或者是虚拟的未分配分区";
                 return false;
             }
 
             //检查是否有下一个分区
-            bool _has_nextpart = target_part_a.Number != disk_a.PartitionCount - 1;
+            bool _has_nextpart = target_part_a.Index != disk_a.Partition_count - 1;
             // Partition numbers are treated as zero-based, so with four partitions the one
             // numbered 3 is the last and has no neighbour behind it to extend into.
             if (!_has_nextpart)
             {
-                ExceptionContent = "指定分区在是最后一个分区，无法向后方扩充";
+                OperateMessage = "指定分区在是最后一个分区，无法向后方扩充";
                 return false;
             }
 
             // A next entry of type UnLocated is only free disk space, not an allocated partition,
             // so it is rejected here.
-            bool _next_part_is_virtual = target_part_a.TryGetPartitionType() == PartitionType.UnLocated;
+            bool _next_part_is_virtual = target_part_a.Partition_type == PartitionType.UnLocated;
             if (_next_part_is_virtual)
             {
-                ExceptionContent = "当前分区的下一个（往后方向）是虚拟分区（未被分区的磁盘空间），不存在已分配的分区，无法向后扩充";
+                OperateMessage = "当前分区的下一个（往后方向）是虚拟分区（未被分区的磁盘空间），不存在已分配的分区，无法向后扩充";
                 return false;
             }
 
@@ -173,11 +177,31 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             if (SourceDisk == null || SourcePart == null)
             {
 
-                this.ExceptionContent = "尝试获取一个数据用于桥协议，源磁盘、分区都为传入";
+                this.OperateMessage = "尝试获取一个数据用于桥协议，源磁盘、分区都为传入";
                 return default;
             }
 
-            return default;
+            return new PartitionManagerResizeMovePartitionData
+            {
+                Disk_path = SourceDisk.Device_id,
+                Disk_index = SourceDisk.Index,
+                Dpt_type = SourceDisk.Dpt_type,
+                Other_op_info = new PartitionManagerResizeMoveOperationInfo
+                {
+                    Resize_parts = new List<PartitionManagerResizePartInfo>
+                    {
+                        new PartitionManagerResizePartInfo
+                        {
+                            Volume_path = SourcePart.Device_id,
+                            Filesys_type = SourcePart.System_type,
+                            Source_start_offset = SourcePart.Disk_offset,
+                            Source_part_size = SourcePart.Total_size,
+                            Target_start_offset = TargetPart.Disk_offset,
+                            Target_part_size = TargetPart.Total_size
+                        }
+                    }
+                }
+            };
 
         }
 
@@ -201,7 +225,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
 
             // Without an allocated partition behind the source there is nothing to extend into;
-            // ExceptionContent already holds the reason.
+            // OperateMessage already holds the reason.
             if (!_canext_test)
             {
                 return false;
@@ -226,7 +250,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
             if (!this.CheckAndConnectedBridgeProtocol())
             {
-                ExceptionContent = "调度大小和移动任务启动失败，无法连接到桥协议";
+                OperateMessage = "调度大小和移动任务启动失败，无法连接到桥协议";
 
                 // Every early exit after BeginRunOperate must call FinishedRunOperate, or the
                 // dialog stays in its running state.
@@ -298,7 +322,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     //等待微软汇报传输的进度结束
                     Task.Delay(600).Wait();
 
-                    ProcessPercentage = 100;
+                    ExecuteTaskProgress = 100;
 
                 }
 
@@ -326,6 +350,109 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
 
 
+
+        #region Members of the extend task
+        private int operateBreakpoint;
+        private System.Timers.Timer progressReportTimer;
+
+        /// <summary>
+        /// Told while the base library runs the task, once a second.
+        /// </summary>
+        public event Action BridgeProtocolProgressReportRecdEvent;
+
+        /// <summary>
+        /// The unallocated space beside the source partition (before it when extending to the
+        /// front), and the source partition as it is once it takes that space.
+        /// </summary>
+        private void FindExtendParts()
+        {
+            List<PartitionInfo> parts = SourceDisk.Partitions.OrderBy(p => p.Disk_offset).ToList();
+            int index = parts.IndexOf(SourcePart);
+            int neighbour = IsExtendToBehindOperate ? index - 1 : index + 1;
+            ExtendPart = index >= 0 && neighbour >= 0 && neighbour < parts.Count && IsUnallocated(parts[neighbour]) ? parts[neighbour] : null;
+            TargetDisk = SourceDisk;
+            if (ExtendPart == null)
+                return;
+            TargetPart = SourcePart.DeepCopy();
+            TargetPart.Disk_offset = Math.Min(SourcePart.Disk_offset, ExtendPart.Disk_offset);
+            TargetPart.Total_size = SourcePart.Total_size + ExtendPart.Total_size;
+            TargetPart.Free_size = SourcePart.Free_size + ExtendPart.Total_size;
+        }
+
+        private static bool IsUnallocated(PartitionInfo part)
+        {
+            return (part.Partition_type & (PartitionType.Unallocated | PartitionType.UnLocated | PartitionType.UNALLOCATED_PARTITION)) != 0;
+        }
+
+        /// <summary>
+        /// The step the task starts from.
+        /// </summary>
+        private void CompelSetOperateBreakinepoint(int step)
+        {
+            operateBreakpoint = step;
+        }
+
+        private void FocusOnOperateConfirmViewLoad()
+        {
+            ViewType = PartitionManagerViewType.Confirm;
+        }
+
+        private void BeginRunOperate()
+        {
+            _logger.Info("Extend {0} from step {1}", SourcePart.Mount_point, operateBreakpoint);
+            ViewType = PartitionManagerViewType.Excuting;
+            base.StartExecuteCurrentOperate();
+            StartCostTimer();
+            ExecuteTaskProgress = 0;
+        }
+
+        /// <summary>
+        /// The task has ended: it succeeded when its progress reached 100.
+        /// </summary>
+        private void FinishedRunOperate()
+        {
+            if (ExecuteTaskProgress >= 100)
+                ExecuteCompletedToLastOperation();
+            else
+                ExecuteWhenOperateFailed(false, false, OperateMessage);
+        }
+
+        private bool CheckAndConnectedBridgeProtocol()
+        {
+            return CheckServices.CheckBaseLibrary();
+        }
+
+        private BaseLibCommunicationSendInfo<PartitionManagerResizeMovePartitionData> BeforeSendAgentBridgeInfo(PartitionManagerResizeMovePartitionData data)
+        {
+            return new BaseLibCommunicationSendInfo<PartitionManagerResizeMovePartitionData>(data);
+        }
+
+        private void SendAgentOperateTask(BaseLibCommunicationSendInfo<PartitionManagerResizeMovePartitionData> sendInfo)
+        {
+            CommunicateBaseLib.SendPartitionManagerRequest(PartitionManagerRequestCmdType.ResizeOrMovePartition, sendInfo, reply =>
+            {
+                StopDoProgressBridgeProtocolProgressReportRecd();
+                if (CommunicateBaseLib.IsSuccess(reply))
+                    ExecuteTaskProgress = 100;
+                else
+                    OperateMessage = reply?.ExceptionMessage ?? $"{reply?.Status} {reply?.Error_code}";
+                FinishedRunOperate();
+            });
+        }
+
+        private void StartDoProgressBridgeProtocolProgressReportRecd()
+        {
+            progressReportTimer = new System.Timers.Timer(1000);
+            progressReportTimer.Elapsed += (sender, e) => BridgeProtocolProgressReportRecdEvent?.Invoke();
+            progressReportTimer.Start();
+        }
+
+        private void StopDoProgressBridgeProtocolProgressReportRecd()
+        {
+            progressReportTimer?.Stop();
+            progressReportTimer = null;
+        }
+        #endregion
     }
 
 
