@@ -37,6 +37,12 @@ namespace WindowsPartitionManager.Models
 
         [DataMember(Name = "data")]
         public T Data { get; set; }
+
+        /// <summary>
+        /// The control command the reply answers.
+        /// </summary>
+        [DataMember(Name = "control_cmd")]
+        public ControlCmdType Control_cmd { get; set; }
     }
 
     /// <summary>
@@ -66,6 +72,12 @@ namespace WindowsPartitionManager.Models
 
         [DataMember(Name = "data")]
         public T Data { get; set; }
+
+        /// <summary>
+        /// A text the request carries besides its data (the commands a cancelled task had left).
+        /// </summary>
+        [DataMember(Name = "msg")]
+        public string Msg { get; set; }
 
         /// <summary>
         /// The request as the base library receives it.

@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Models.WindowsDIY;
-using WindowsPartitionManager.CommonWindows;
 using WindowsPartitionManager.Dialogs;
-using WindowsDIY;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {

@@ -2,18 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using Newtonsoft.Json;
+using WindowsPartitionManager.Helper;
 using TS.MvvmLight.Command;
-using TSGetTransitionProcessSoftware.Core.Common;
-using WindowsPartitionManager.Communications;
-using WindowsPartitionManager.Controls.TipMessageBox;
-using WindowsPartitionManager.Language;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Extensions;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
-    public class PartitionManagerSplitPartitionVM : PartitionManagerTaskVMBase
+    public partial class PartitionManagerSplitPartitionVM : PartitionManagerTaskVMBase
     {
         //任务Id，用户界面显示使用
         public int TaskId { get; set; }
@@ -49,16 +46,14 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         {
             SourceDisk = sourceDisk;
             Source = sourcePart;
-            // Target and NewTarget are copies made with CopyPartitionInfo, so the split values can
+            // Target and NewTarget are copies made with DeepCopy, so the split values can
             // be computed on Target. The log call afterwards reads Target's values as they stand
             // at construction.
-            Target = Source.CopyPartitionInfo();
-            NewTarget = Target.CopyPartitionInfo();
-            // Logs disk geometry, the source partition and Target's computed split values as
-            // HTML-like dt/dd fragments. The dynamic state is included only for dynamic disks, and
-            // the partition type only for non-dynamic ones. Error fields are written only when
-            // non-empty.
-            AppLogRecord.Log(new AppLogModuleAnonymous("分割操作", $"分割磁盘{SourceDisk.Number}的分区{Source.Number}", "\r\n<dt><dd>磁盘路径:" + SourceDisk.DeviceID + ";</dd><dd>磁盘总容量:" + StringConverter.ToSizeString(SourceDisk.TotalSize) + ";</dd><dd>磁盘总柱面数:" + SourceDisk.NumberOfCylinders + ";</dd><dd>每道扇区数:" + SourceDisk.NumberOfSectorsPerTrack + ";</dd><dd>每磁道字节数:" + SourceDisk.NumberOfBytesPerSector + ";</dd><dd>磁盘是否是动态磁盘:" + SourceDisk.IsDynamicPType + ";</dd>" + "<dd>磁盘类型:" + SourceDisk.PartitionTableString + ";</dd>" + (SourceDisk.IsDynamicPType ? "<dd>动态磁盘状态:" + SourceDisk.DynamicPTypeString + ";</dd>" : "") + "</dt>" + "<hr/>" + "<dt><dd>分区路径:" + Source.VolumeName + ";</dd><dd>卷标:" + Source.VolumeLabel + ";</dd><dd>盘符:" + String.Join(",", Source.VirtualMemoryLetter.Select(i => i)) + ";</dd><dd>分区大小:" + StringConverter.ToSizeString(Source.FillPartitionSize) + ";</dd>" + "<dd>分区起始扇区:" + Source.CurrentInfo.SectorPosition + ";</dd>" + "<dd>分区起始柱面:" + Source.CurrentInfo.CylinderPosition + ";</dd>" + "<dd>文件系统类型:" + Source.FileSystemType + ";</dd>" + (SourceDisk.IsDynamicPType ? "" : "<dd>分区类型:" + Source.PartitionTypeString + ";</dd>") + "<dd>是否是EFI:" + Source.Winre.IsEfi + ";</dd>" + "<dd>是否是恢复分区:" + Source.Winre.IsRecover + ";</dd>" + "<dd>是否是GPT保留分区:" + Source.Winre.IsGptReserved + ";</dd></dt>" + "\r\n<dt><dd>压缩比率:" + Target.CompressRatio + ";</dd>" + "<dd>压缩后可用大小:" + StringConverter.ToSizeString(Target.CompressSize) + ";</dd>" + "<dd>清除空闲空间比率:" + Target.FreeSpaceRate + ";</dd>" + "<dd>最小可清除空闲大小:" + StringConverter.ToSizeString(Target.MinFreeSpace) + ";</dd>" + "<dd>整理碎片比率:" + Target.SortRate + ";</dd>" + "<dd>最小整理大小:" + StringConverter.ToSizeString(Target.AllowSortSize) + ";</dd>" + "<dd>自定义每1%值对应大小:" + StringConverter.ToSizeString(Target.CustomSizeValue) + ";</dd>" + "<dd>最小可压缩率:" + Target.MinCompressRatio + ";</dd>" + "<dd>占用磁盘空间比例:" + Target.OccupyDiskRatio + ";</dd>" + "<dd>占用磁盘空间大小:" + StringConverter.ToSizeString(Target.OccupyDiskSize) + ";</dd>" + "<dd>磁盘总大小:" + StringConverter.ToSizeString(Target.TotalSpace) + ";</dd>" + "<dd>磁盘可用大小:" + StringConverter.ToSizeString(Target.AvailableFreeSpace) + ";</dd>" + "<dd>理论上分割后大分区至少剩余空间大小:" + StringConverter.ToSizeString(Target.MinExistSpace) + ";</dd>" + "<dd>理论分割前可用空间大小:" + StringConverter.ToSizeString(Target.CanSplitSpace) + ";</dd>" + "<dd>实际分割前磁盘可用空间大小:" + StringConverter.ToSizeString(Target.ActualCanSplitSpace) + ";</dd>" + "<dd>能够分割出的新分区大小:" + StringConverter.ToSizeString(Target.MaxCanSplitSize) + ";</dd>" + "<dd>本次要分割出的新分区大小:" + StringConverter.ToSizeString(Target.CanSplitSize) + ";</dd>" + "<dd>分割情况:" + Target.SplitPartitionCase + ";</dd>" + (String.IsNullOrEmpty(Target.ServerCalculateErrorInfo) ? "" : ("<dd>服务端计算错误信息:" + Target.ServerCalculateErrorInfo + ";</dd>")) + (String.IsNullOrEmpty(Target.CalculateErrorInfo) ? "" : ("<dd>客户端计算错误信息:" + Target.CalculateErrorInfo + ";</dd>")) + "</dt>"));
+            Target = Source.DeepCopy();
+            NewTarget = Target.DeepCopy();
+            // Logs the disk and the source partition as HTML-like dt/dd fragments. The dynamic state
+            // is included only for dynamic disks, and the partition type only for non-dynamic ones.
+            _logger.Info("分割操作: " + $"分割磁盘{SourceDisk.Index}的分区{Source.Index}" + "\r\n<dt><dd>磁盘路径:" + SourceDisk.Device_id + ";</dd><dd>磁盘总容量:" + SizeStringHelper.ByteToString(SourceDisk.Total_size, showUnit: true) + ";</dd><dd>每扇区字节数:" + SourceDisk.Sector_size + ";</dd><dd>磁盘是否是动态磁盘:" + SourceDisk.Is_dynamic + ";</dd>" + "<dd>磁盘类型:" + SourceDisk.Dpt_type + ";</dd>" + "</dt>" + "<hr/>" + "<dt><dd>分区路径:" + Source.Device_id + ";</dd><dd>卷标:" + Source.Name + ";</dd><dd>盘符:" + Source.Mount_point + ";</dd><dd>分区大小:" + SizeStringHelper.ByteToString(Source.Total_size, showUnit: true) + ";</dd>" + "<dd>分区起始位置:" + Source.Disk_offset + ";</dd>" + "<dd>文件系统类型:" + Source.System_type + ";</dd>" + (SourceDisk.Is_dynamic ? "" : "<dd>分区类型:" + Source.Partition_type + ";</dd>") + "<dd>可用大小:" + SizeStringHelper.ByteToString(Source.Free_size, showUnit: true) + ";</dd></dt>");
         }
 
 
@@ -124,15 +119,15 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         //接受到操作消息回调函数
         protected override void OnPartitionManagerMessage(BaseLibCommunicationInfo<string> obj)
         {
-            switch (obj.ControlType)
+            switch (obj.Control_cmd)
             {
                 case ControlCmdType.ContextMenu:
-                    switch (obj.ModuleId)
+                    switch (obj.Module_id)
                     {
                         case ModuleIdType.Return:
                             // A false or unparsable Return payload runs the split directly. A true
                             // payload queues it as a task instead.
-                            if (!obj.Data.AsBoolean())
+                            if (!(bool.TryParse(obj.Data, out bool queued) && queued))
                                 SendControlMessage(PartitionManagerWinMessengerType.ExecuteSplitPartition);
                             else
                                 SendControlMessage(PartitionManagerWinMessengerType.AddTask);
@@ -148,16 +143,16 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             //向客户端发送检查分区占用情况操作消息
             var data = new BaseLibCommunicationSendInfo<PartitionManagerCheckPartOccupyVmemoryData>
             {
-                ControlType = ControlCmdType.Operate,
-                ModuleId = ModuleIdType.CheckPartOccupyVmemory,
-                Code = 0,
+                Control_cmd = ControlCmdType.Operate,
+                Module_id = ModuleIdType.CheckPartOccupyVmemory,
+                Request_cmd = (int)PartitionManagerRequestCmdType.CheckDiskPartOccupy,
                 Data = new PartitionManagerCheckPartOccupyVmemoryData
                 {
-                    TargetVolumeName = Target.VolumeName,
+                    TargetVolumeName = Target.Device_id,
                     Type = 4
                 }
             };
-            AppHelper.SendPartitionManagerMessage(data.ToJsonString(), (msg) =>
+            AppHelper.SendPartitionManagerMessage(data.Json, (msg) =>
             {
                 SetExecuteState(false);
                 // A null reply is marked as a failed result, and the retry prompt below still
@@ -168,16 +163,16 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 }
                 else
                 {
-                    var info = msg.JsonStringToObject<BaseLibCommunicationInfo<DateTime>>();
-                    switch (info.ControlType)
+                    var info = JsonConvert.DeserializeObject<BaseLibCommunicationInfo<DateTime>>(msg);
+                    switch (info.Control_cmd)
                     {
                         case ControlCmdType.OperateResult:
-                            switch (info.ModuleId)
+                            switch (info.Module_id)
                             {
                                 case ModuleIdType.CheckPartOccupyVmemory:
                                     // Code 0 here is treated as an abnormal check result and ends
                                     // on the result screen with failure.
-                                    if (info.Code == 0)
+                                    if (info.Error_code == ErrorCode.None)
                                     {
                                         AppHelper.PartitionManagerView.Dispatcher.Invoke(delegate
                                         {
@@ -212,21 +207,21 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private List<CheckPartOccupyVmemoryData> GetCanOccupyDiskSpacePartitions()
         {
             var list = new List<CheckPartOccupyVmemoryData>();
-            foreach (var det in SourceDisk.DiskPartitions)
+            foreach (var det in SourceDisk.Partitions)
             {
                 var pi = new CheckPartOccupyVmemoryData();
                 //跳过当前分区
-                if (det.VolumeName == Source.VolumeName) continue;
+                if (det.Device_id == Source.Device_id) continue;
 
                 //可以分配剩余空间的分区必须有剩余空间
-                if (det.LeftSpace <= 0) continue;
+                if (det.Free_size <= 0) continue;
 
                 //可以分配剩余空间的分区必须是NTFS分区
-                if (det.FileSystemType != FileSystemType.NTFS) continue;
+                if (det.System_type != FileSystemType.NTFS) continue;
 
-                pi.VolumeName = det.VolumeName;
-                pi.VolumeDescription = $"{det.VolumeLabel} {"分区路径:" + det.VolumeName}";
-                pi.VolumeFreeSpace = det.LeftSpace;
+                pi.Part_Path = det.Device_id;
+                pi.VolumeDescription = $"{det.Name} {"分区路径:" + det.Device_id}";
+                pi.VolumeFreeSpace = det.Free_size;
                 list.Add(pi);
             }
             return list;
@@ -258,9 +253,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 {
                     dtts.Add(new PartitionManagerConvertPartitionTypeData
                     {
-                        PartitionId = info.PartitionId,
-                        TargetPartType = info.TargetPartType,
-                        VolumeName = info.VolumeName
+                        Disk_index = info.NativeDiskIndex,
+                        Disk_path = SourceDisk.Device_id,
+                        Other_op_info = new PartitionManagerConvertPartitionTypeOperationInfo { Convert_opt_info = new PartitionManagerConvertOptionInfo { Target_offset = info.New_offset, Target_part_type = (PartitionManagerConvertTargetPartType)info.NewType } }
 
                     });
                 }
@@ -268,26 +263,12 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             //发送分割分区信息
             var data = new BaseLibCommunicationSendInfo<PartitionManagerSplitPartitionData>
             {
-                ControlType = ControlCmdType.Operate,
-                ModuleId = ModuleIdType.SplitPartition,
-                Code = 0,
-                Data = new PartitionManagerSplitPartitionData
-                {
-                    DiskPartitionType = SourceDisk.DiskPartitionType,
-                    SourVolumeName = Source.VolumeName,
-                    SplitCase = Target.SplitPartitionCase,
-                    SplittedSpace = Target.MaxCanSplitSize,
-                    FileSystemType = Target.FileSystemType,
-                    SplitVolumeLabel = Target.PartitionType == PartitionType.GPT
-                        ? Target.VolumeLabel
-                        : Source.VolumeLabel
-                            .Replace("保留分区", "分区")
-                            .Replace("保", "分"),
-                    PartitionType = Source.PartitionType,
-                    ConvertInfos = dtts
-                }
+                Control_cmd = ControlCmdType.Operate,
+                Module_id = ModuleIdType.SplitPartition,
+                Request_cmd = (int)PartitionManagerRequestCmdType.SplitPartition,
+                Data = GetSplitPartitionData()
             };
-            AppHelper.SendPartitionManagerMessage(data.ToJsonString(), (msg) =>
+            AppHelper.SendPartitionManagerMessage(data.Json, (msg) =>
             {
                 //停止执行
                 SetExecuteState(false);
@@ -298,18 +279,18 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 else
                 {
                     //是否执行成功
-                    var info = msg.JsonStringToObject<BaseLibCommunicationInfo<PartitionManagerSplitPartitionData>>();
-                    switch (info.ControlType)
+                    var info = JsonConvert.DeserializeObject<BaseLibCommunicationInfo<PartitionManagerSplitPartitionData>>(msg);
+                    switch (info.Control_cmd)
                     {
                         case ControlCmdType.CheckCommand:
-                            switch (info.ModuleId)
+                            switch (info.Module_id)
                             {
                                 case ModuleIdType.CheckCommand:
                                     // Code 2 in a CheckCommand reply means the request needs a
                                     // partition-type conversion first. Continue runs SetNext.
                                     // builder stays empty, so no partition list is added to the
                                     // prompt.
-                                    if (info.Code == 2)
+                                    if ((int)info.Error_code == 2)
                                     {
                                         //列出所有转换的分区
                                         var builder = "";
@@ -328,12 +309,12 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                             }
                             break;
                         case ControlCmdType.OperateResult:
-                            switch (info.ModuleId)
+                            switch (info.Module_id)
                             {
                                 case ModuleIdType.SplitPartition:
                                     // On success, native tasks end on the result screen marked
                                     // successful. Other tasks go to the retry screen.
-                                    if (info.Code == 0)
+                                    if (info.Error_code == ErrorCode.None)
                                     {
                                         //是原生任务，分割后直接退出流程
                                         if (IsNativeTask)
@@ -420,24 +401,19 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 {
                     dtts.Add(new PartitionManagerConvertPartitionTypeData
                     {
-                        PartitionId = info.PartitionId,
-                        TargetPartType = info.TargetPartType,
-                        VolumeName = info.VolumeName
+                        Disk_index = info.NativeDiskIndex,
+                        Disk_path = SourceDisk.Device_id,
+                        Other_op_info = new PartitionManagerConvertPartitionTypeOperationInfo { Convert_opt_info = new PartitionManagerConvertOptionInfo { Target_offset = info.New_offset, Target_part_type = (PartitionManagerConvertTargetPartType)info.NewType } }
 
                     });
                 }
             }
-            // The conversion entries go into ConvertDatas, and the other fields of the wrapper are
-            // left at their defaults.
+            // The conversion entries are the task's data.
             var taskInfo = new TaskInfo
             {
                 Type = TaskType.ConvertPartitionType,
                 ProgressText = "正在转换分区类型,请稍后...",
-                Data = new PartitionManagerConvertPartitionTypeData
-                {
-                    
-                    ConvertDatas = dtts
-                }
+                Data = dtts
             };
             return taskInfo;
         }
@@ -445,20 +421,19 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         //获取分割数据
         private PartitionManagerSplitPartitionData GetSplitPartitionData()
         {
-            // Mirrors the payload built in StartSplitPartition without PartitionType and
-            // ConvertInfos. A change to the label or size rules has to be made in both places.
+            // The payload of StartSplitPartition and of the split task: the source as it is after
+            // the split and the new partition, named after the source.
+            NewTarget.Name = Target.Partition_type.HasFlag(PartitionType.GPT)
+                    ? Target.Name
+                    : Source.Name
+                        .Replace("保留分区", "分区")
+                        .Replace("保", "分");
             var data = new PartitionManagerSplitPartitionData
             {
-                DiskPartitionType = SourceDisk.DiskPartitionType,
-                SourVolumeName = Source.VolumeName,
-                SplitCase = Target.SplitPartitionCase,
-                SplittedSpace = Target.MaxCanSplitSize,
-                FileSystemType = Target.FileSystemType,
-                SplitVolumeLabel = Target.PartitionType == PartitionType.GPT
-                    ? Target.VolumeLabel
-                    : Source.VolumeLabel
-                        .Replace("保留分区", "分区")
-                        .Replace("保", "分")
+                Dpt_type = SourceDisk.Dpt_type,
+                Disk_path = SourceDisk.Device_id,
+                Disk_index = SourceDisk.Index,
+                Other_op_info = new PartitionManagerSplitPartitionOperationInfo { Split_part_info = Target, Interval_size = (long)NewTarget.Total_size, Create_part_info = NewTarget }
             };
             return data;
         }
@@ -480,7 +455,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     AppHelper.PartitionManagerView.Show();
                 });
                 //设置提示文本
-                PartitionProgressTextInfo = task.AnalyzerProgressText;
+                OperateMessage = task.AnalyzerProgressText;
             }, delegate (bool success, int failedCount)
             {
                 AppHelper.PartitionManagerView.Dispatcher.Invoke(delegate
@@ -513,7 +488,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 else
                 {
                     //设置进度信息
-                    PartitionProgressTextInfo = task.ProgressText;
+                    OperateMessage = task.ProgressText;
                     AppHelper.PartitionManagerView.Dispatcher.Invoke(delegate
                     {
                         //尝试切换到顶层窗负责的界面
@@ -537,27 +512,25 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 // CheckTaskCompleted returns false when the task data is not split data, for
                 // example a conversion task.
                 List<PartitionInfo> vmPartitions;
-                if (SourceDisk.DiskPartitionType == DiskPartitionType.DynamicGuidPartitionTable)
+                if (SourceDisk.Is_dynamic && SourceDisk.Dpt_type == PartitionTableType.GPT)
                 {
                     // On dynamic GPT disks the split piece is matched by its offset in file, not
                     // by volume name. The non-dynamic branch compares names with ToLower so that
                     // case differences still match.
-                    vmPartitions = SourceDisk.DiskPartitions
-                        .Where(i => i.CurrentInfo.OffsetInFile == data.OffsetInFile).OrderByDescending(i => i.CurrentInfo.SectorPosition)
+                    vmPartitions = SourceDisk.Partitions
+                        .Where(i => i.Disk_offset == data.Other_op_info.Split_part_info.Disk_offset).OrderByDescending(i => i.Disk_offset)
                         .ToList();
                 }
                 else
                 {
-                    vmPartitions = SourceDisk.DiskPartitions
-                        .Where(i => i.VolumeName.ToLower() == data.SourVolumeName.ToLower()).OrderByDescending(i => i.CurrentInfo.SectorPosition)
+                    vmPartitions = SourceDisk.Partitions
+                        .Where(i => i.Device_id?.ToLower() == data.Other_op_info.Split_part_info.Device_id?.ToLower()).OrderByDescending(i => i.Disk_offset)
                         .ToList();
                 }
-                // Takes the partition with the highest start sector among the matches, so a split
-                // leaving two pieces with the same name or offset is judged by the later piece.
-                // The task counts as completed only if that piece changed within the last 5
-                // seconds; a piece written 6 seconds before the callback fails the check. An empty
-                // match list throws instead of returning false.
-                return (DateTime.Now - TimeExtend.FromDateTimeTicks(vmPartitions[0].ModificationTimeTicks)).TotalSeconds < 5;
+                // The task counts as completed only if it finished within the last 5 seconds and
+                // the split piece is on the disk; an empty match list throws instead of returning
+                // false.
+                return (DateTime.Now - task.FinishedTime).TotalSeconds < 5 && vmPartitions[0] != null;
             }
             return false;
         }
@@ -566,11 +539,11 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private bool CheckTaskResult(TaskInfo task, List<string> errorMessages)
         {
             //重新读取磁盘检查分割完成结果
-            var disk = new DiskInfo(SourceDisk.DiskNumber, SourceDisk.PhysicsPath);
-            if (SourceDisk.DiskPartitionType == DiskPartitionType.DynamicGuidPartitionTable)
+            var disk = HardwareHelper.RefreshHardware() ? App.DiskInfoCollection.Disks.FirstOrDefault(d => d.Index == SourceDisk.Index) ?? SourceDisk : SourceDisk;
+            if (SourceDisk.Is_dynamic && SourceDisk.Dpt_type == PartitionTableType.GPT)
             {
                 //在动态GPT磁盘中
-                var newTarget = disk.DiskPartitions.Where(i => i.Unallocated).ToList();
+                var newTarget = disk.Partitions.Where(i => i.Partition_type.HasFlag(PartitionType.Unallocated)).ToList();
                 if (newTarget.Count < 1)
                 {
                     //没有未分配空间分区
@@ -612,15 +585,15 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             {
                 //在非动态GPT磁盘中
                 //分割完成，必须存在两个文件系统类型为NTFS的分区，分别为大分区和待分割分区
-                var newSource = disk.DiskPartitions.FirstOrDefault(i => i.VolumeName.ToLower() == Target.VolumeName.ToLower());
+                var newSource = disk.Partitions.FirstOrDefault(i => i.Device_id?.ToLower() == Target.Device_id?.ToLower());
                 //分割前的分区扇区位置和扇区总数与被分区相等时
                 if (newSource is null ||
-                    (newSource.CurrentInfo.SectorPosition == Target.CurrentInfo.SectorPosition &&
-                     newSource.CurrentInfo.SectorNum == Target.CurrentInfo.SectorNum ||
+                    (newSource.Disk_offset == Source.Disk_offset &&
+                     newSource.Total_size == Source.Total_size ||
                      //或者大分区还是没变
-                     newSource.FileSystemTypeString.ToUpper() != "NTFS" ||
+                     newSource.System_type != FileSystemType.NTFS ||
                      //或者分割前的分区不是NTFS
-                     Target.FileSystemTypeString.ToUpper() != "NTFS")
+                     Target.System_type != FileSystemType.NTFS)
                 )
                 {
                     //结果异常，内容有误
@@ -701,11 +674,11 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                         //发送取消任务消息
                         AppHelper.SendPartitionManagerMessage(new BaseLibCommunicationSendInfo<string>
                         {
-                            ControlType = ControlCmdType.ContextMenu,
-                            ModuleId = ModuleIdType.Return,
+                            Control_cmd = ControlCmdType.ContextMenu,
+                            Module_id = ModuleIdType.Return,
                             Data = true.ToString(),
                             Msg = cmd
-                        }.ToJsonString(), msg =>
+                        }.Json, msg =>
                         {
                             //任务取消
                             AppHelper.PartitionManagerView.Dispatcher.Invoke(delegate
@@ -755,11 +728,11 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                         //发送取消任务消息
                         AppHelper.SendPartitionManagerMessage(new BaseLibCommunicationSendInfo<string>
                         {
-                            ControlType = ControlCmdType.ContextMenu,
-                            ModuleId = ModuleIdType.Return,
+                            Control_cmd = ControlCmdType.ContextMenu,
+                            Module_id = ModuleIdType.Return,
                             Data = true.ToString(),
-                            Msg = cmds.ObjectToJsonString()
-                        }.ToJsonString(), msg =>
+                            Msg = JsonConvert.SerializeObject(cmds)
+                        }.Json, msg =>
                         {
                             //任务取消
                             AppHelper.PartitionManagerView.Dispatcher.Invoke(delegate
@@ -802,7 +775,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private bool CheckDiskCanConvert(DiskInfo disk)
         {
             //分区是否可以执行转换
-            if (!disk.CanConvert || !disk.Convertible)
+            if (!IsDiskConvertible(disk, out string convertibleTypeString))
             {
                 //如果原生任务检查出不可转换就分割分区
                 if (IsNativeTask)
@@ -818,7 +791,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     return true;
                 }
                 PartitionManagerTipView.ShowPartitionManagerLocalMessage(
-                ("磁盘" + SourceDisk.Number + ((disk.ConvertibleTypeString == null) ? "" : ("," + disk.ConvertibleTypeString))), "继续操作", SetNext,
+                ("磁盘" + SourceDisk.Index + ((convertibleTypeString == null) ? "" : ("," + convertibleTypeString))), "继续操作", SetNext,
                 "取消操作", AppHelper.PartitionManagerView);
                 return false;
             }
