@@ -76,5 +76,15 @@ namespace WindowsPartitionManager.Helper
             // Returns an empty string for every key, so callers get no text rather than null.
             return string.Empty;
         }
+
+        /// <summary>
+        /// The text shown when a backup folder can't be made.
+        /// </summary>
+        public string CreateDirError => GetString(nameof(CreateDirError));
+
+        /// <summary>
+        /// The text shown when an old backup file can't be deleted.
+        /// </summary>
+        public string UnableToDeleteDir => GetString(nameof(UnableToDeleteDir));
     }
 }

@@ -404,8 +404,23 @@ namespace WindowsPartitionManager.Managers
             SaveBackupLogsToFile();
         }
 
+        /// <summary>
+        /// Adds an entry of the operation to the group holding the task's record; a task with no
+        /// record yet gets a new group, opened by this operation. The log is saved.
+        /// </summary>
         public void AddBackupLog(string task_Guid, OperateLogType operateLogType, OperateDetailInfo operateDetailInfo)
         {
+            var operateTypeInfo = new OperateTypeInfo { OperateLog_Type = operateLogType, OperateDetailInfo = operateDetailInfo, Content = operateLogType.ToString() };
+            BackupTaskOperateDocuments backupTaskOperate = BackupLogs.FirstOrDefault(t => t.BackupTaskDatas.Any(i => i.BackupTask_Guid == task_Guid));
+            if (backupTaskOperate == null)
+            {
+                string path = operateDetailInfo.BackUpFile_Path;
+                backupTaskOperate = new BackupTaskOperateDocuments(Guid.NewGuid().ToString("N"), operateLogType, path) { OperateTypeInfos = new List<OperateTypeInfo>() };
+                backupTaskOperate.BackupTaskDatas.Add(new BackupTaskData(task_Guid, operateDetailInfo.BackupTask_Type, operateDetailInfo.BackupTask_Name, path, operateDetailInfo.BackUpFile_Size, Utils.GetFileCreationTime(path), DateTime.Now, new List<BackupTaskDataDetail>()));
+                BackupLogs.Add(backupTaskOperate);
+            }
+            backupTaskOperate.OperateTypeInfos.Add(operateTypeInfo);
+            SaveBackupLogsToFile();
         }
         public bool DeleteBackupLog(string task_Guid)
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using TS.MvvmLight;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace WindowsPartitionManager.Models
 {
@@ -396,6 +397,18 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [Newtonsoft.Json.JsonIgnore]
         public System.Windows.Input.ICommand CompleteEnablementCommand { get; }
+
+        /// <summary>
+        /// The folder the task's last backup was written to.
+        /// </summary>
+        [Newtonsoft.Json.JsonProperty("BackupFolder")]
+        public string BackupFolder { get; set; }
+
+        /// <summary>
+        /// The groups of the backup log that hold records of this task.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public IEnumerable<BackupTaskOperateDocuments> OperateDocument => Managers.BackUpLogManager.Instance.BackupLogs.Where(e => e.BackupTaskDatas.Any(t => t.BackupTask_Guid == BackupTask_Guid));
     }
     #endregion
 }

@@ -1,0 +1,9 @@
+namespace WindowsPartitionManager.ViewModels
+{
+    /// <summary>
+    /// The screen that makes bootable PE media.
+    /// </summary>
+    public class PEBurnPageVM : PageVMBase
+    {
+    }
+}
