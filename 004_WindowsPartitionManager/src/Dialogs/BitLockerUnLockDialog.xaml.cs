@@ -68,11 +68,11 @@ namespace WindowsPartitionManager.Dialogs
             // DialogResult.
             Task.Run(() =>
             {
-                BitLockerUnlockResult result = BitLockerProtection.UnlockBitLocker(_partitionInfo.DriveNumber, secretKey);
+                BitLockerUnlockResult result = BitLocker.Instance.UnlockBitLocker(_partitionInfo.Mount_point, secretKey);
 
                 Dispatcher.Invoke(() =>
                 {
-                    if (result.IsSuccess)
+                    if (result.Success)
                     {
                         onSuccess();
                     }

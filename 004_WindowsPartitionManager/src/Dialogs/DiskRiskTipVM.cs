@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using System.Windows.Input;
 using WindowsPartitionManager.ViewModels;
 using TS.MvvmLight.Command;
@@ -29,6 +30,8 @@ namespace WindowsPartitionManager.Dialogs
 
         public ICommand CloseCommand { get; }
 
+        public ICommand ExitCommand { get; }
+
         public ErrorCode FailResult { get; set; } = ErrorCode.None;
 
         public WindowsVersionType WindowsVersion { get; set; } = WindowsVersionType.Win10;
@@ -55,9 +58,9 @@ namespace WindowsPartitionManager.Dialogs
 
         public string Title { get; } = string.Empty;
         /// <summary>
-        /// The device number is shown one-based, so a SortId of 0 displays as 1.
+        /// The device number is shown one-based, so an Index of 0 displays as 1.
         /// </summary>
-        public string DeviceTitle => SourceDisk == null ? string.Empty : $"({LangResource.DeviceMain}:{SourceDisk.SortId + 1})";
+        public string DeviceTitle => SourceDisk == null ? string.Empty : $"({LangResource.DeviceMain}:{SourceDisk.Index + 1})";
         public DiskRiskTipVM()
         {
             Title = LangResource.DlgTitleMigrateSystem;
@@ -162,12 +165,12 @@ namespace WindowsPartitionManager.Dialogs
             // Trial limit check: adding one partition that reaches 4, 4 or more MBR partitions, or
             // a one-based disk number of 31 or more all count as over the limit. For example, a
             // disk with 3 partitions gives 3 + 1 = 4, so it is blocked.
-            if ((SourceDisk.Partitions.Count + 1) >= 4 || SourceDisk.PartitionMbrCount >= 4 || SourceDisk.SortId + 1 >= 31)
+            if ((SourceDisk.Partitions.Count + 1) >= 4 || SourceDisk.PartitionMbrCount >= 4 || SourceDisk.Index + 1 >= 31)
             {
                 // The target size picks which limit view follows. Targets up to the 2TB MBR
                 // constant get IsOk, and larger ones get MoreNumberIsOk. TargetDisk must be set
                 // before this runs, because the constructor leaves it null.
-                if (TargetDisk.Size <= GlobalConst.MAX_MBR_DISK_SIZE_2TB)
+                if (TargetDisk.Total_size <= GlobalConst.MAX_MBR_DISK_SIZE_2TB)
                     CloseWithArg(DiskRiskTipViewType.IsOk);
                 else
                     CloseWithArg(DiskRiskTipViewType.MoreNumberIsOk);
@@ -187,9 +190,42 @@ namespace WindowsPartitionManager.Dialogs
         /// </summary>
         private void CloseWithArg(DiskRiskTipViewType viewType)
         {
+            _closeRequested = true;
             DialogResult = false;
             ViewType = viewType;
             CloseRequested?.Invoke(this, EventArgs.Empty);
+        }
+
+        private bool _closeRequested;
+
+        /// <summary>
+        /// Migrating or cloning needs the disk the tip is about.
+        /// </summary>
+        private bool CanExecuteAction()
+        {
+            return SourceDisk != null;
+        }
+
+        /// <summary>
+        /// A close by the window frame counts as the close button.
+        /// </summary>
+        public Task OnClosingAsync()
+        {
+            if (!_closeRequested)
+            {
+                DialogResult = false;
+                ViewType = DiskRiskTipViewType.None;
+            }
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The closed window no longer listens for close requests.
+        /// </summary>
+        public Task OnClosedAsync()
+        {
+            CloseRequested = null;
+            return Task.CompletedTask;
         }
     }
 }

@@ -10,6 +10,15 @@ namespace WindowsPartitionManager.Dialogs
 		DiskHealthyTip,
 		DiskHealthyDetail,
 		OverLimitDiskTip,
-		OverLimitDiskDetail
+		OverLimitDiskDetail,
+		None,
+		OverLimitNext,
+		OverLimitDiskOk,
+		OverLimitDisk,
+		DiskHealthy,
+		DiskToClone,
+		MigrateOS,
+		IsOk,
+		MoreNumberIsOk
 	}
 }

@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using TS.MvvmLight;
+using WindowsPartitionManager.Helper;
 
 namespace WindowsPartitionManager.Dialogs
 {
@@ -40,7 +41,7 @@ namespace WindowsPartitionManager.Dialogs
 			// line
 			TextBlock stack = DialogHelper.FormatStringText(text);
 			dialog.text.Inlines.Add(stack);
-			dialog.text.Size = size;
+			dialog.text.FontSize = size;
 			dialog.ok.Content = okText;
 			dialog.icon.Source = icon;
 			if (canceText == null)
@@ -53,12 +54,16 @@ namespace WindowsPartitionManager.Dialogs
 				dialog.cancel.Visibility = System.Windows.Visibility.Visible;
 			}
 			// The close is cancelled unless a button set flag first. In every case the dialog is
-			// dropped from DialogRegistry.OpenWindows and result is copied into DialogResult.
+			// dropped from DialogRegistry.OpenWindows (from openDialogs once a button closed it) and result
+			// is copied into DialogResult.
 			dialog.Closing += delegate (object e, CancelEventArgs o)
 			{
 				if (!flag) o.Cancel = true;
 				lock (DialogRegistry.SyncRoot)
+				{
 					DialogRegistry.OpenWindows.Remove(dialog);
+					if (flag) openDialogs.Remove(dialog);
+				}
 				bool dialogResult = dialog.result;
 				dialog.DialogResult = dialogResult;
 			};

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Media;
 using TS.MvvmLight;
+using WindowsPartitionManager.Helper;
 using System.Runtime.CompilerServices;
 using System.Windows.Controls;
 

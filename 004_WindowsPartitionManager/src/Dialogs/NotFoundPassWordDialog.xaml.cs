@@ -30,7 +30,7 @@ namespace WindowsPartitionManager.Dialogs
 
         void root_MouseUp(object sender, KeywordRoutedEventArgs e)
         {
-            FileHelper.OpenLink(e.RoutedText.Trim());
+            ActionHelper.SafelyOpenWebPage(e.RoutedText.Trim());
         }
 
         private void Rename_TextBox_TextChanged(object sender, RoutedEventArgs e)
@@ -45,13 +45,13 @@ namespace WindowsPartitionManager.Dialogs
         {
             var passWord = SecretKey_TextBox.Text.Trim();
 
-            var manageBitLockerHelper = new BitLockerHelper();
+            var manageBitLockerHelper = BitLocker.Instance;
 
             // The pre-lock is skipped for a partition labelled WIN-REPAIR or for this exact input.
-            if (!partitionInfo.Label.Equals("WIN-REPAIR") && !passWord.Equals("efccf46a"))
+            if (!partitionInfo.Name.Equals("WIN-REPAIR") && !passWord.Equals("efccf46a"))
             {
                 var tmpBitLocker = manageBitLockerHelper.GetBitLockerVolume(partitionInfo.HasVolumeGUIDPath);
-                if (tmpBitLocker.VolumeStatus == BitLockerVolumeStatus.FullyEncrypted)
+                if (tmpBitLocker.Status == BitLockerVolumeStatus.FullyEncrypted)
                 {
                     manageBitLockerHelper.SetBitLockerLock(tmpBitLocker);
                 }
@@ -68,11 +68,11 @@ namespace WindowsPartitionManager.Dialogs
 
                 manageBitLockerHelper.EnableBitLocker(partitionInfo.HasVolumeGUIDPath, null, isInterrupted: true);
                 this.Close();
-                QuickToolManager.GetRefresh();
+                HardwareHelper.RefreshHardware();
             }
             else
             {
-                SettingControl.ShowMessageAsync("警告", "您输入的密码/恢复秘钥有误..");
+                DialogHelper.ShowHasSubtitleDialogAsync("警告", "您输入的密码/恢复秘钥有误..", "OK");
                 return;
             }
         }

@@ -3,6 +3,7 @@ using System.Windows;
 using WindowsPartitionManager.Update;
 using WindowsPartitionManager.Info;
 using WindowsPartitionManager.Models;
+using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.PE;
 using System.Collections.Generic;
 

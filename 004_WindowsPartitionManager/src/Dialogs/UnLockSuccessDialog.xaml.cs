@@ -5,6 +5,7 @@ using WindowsPartitionManager.Update;
 using WindowsPartitionManager.Info;
 using WindowsPartitionManager.PE;
 using WindowsPartitionManager.Models;
+using WindowsPartitionManager.Helper;
 
 namespace WindowsPartitionManager.Dialogs
 {
@@ -50,7 +51,7 @@ namespace WindowsPartitionManager.Dialogs
         {
             // Compares the stored partition's mount point, not the parameter's, so the name shows
             // only for that one path.
-            if (m_PartitionInfo.MountPoint.Equals(PubToKen.MonoPartPath))
+            if (m_PartitionInfo.Mount_point.Equals(PubToKen.MonoPartPath))
                 PART_NAME.Visibility = Visibility.Visible;
         }
 

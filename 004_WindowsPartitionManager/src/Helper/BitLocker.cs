@@ -1,3 +1,8 @@
+using System;
+using System.Collections.Generic;
+using System.Management;
+using WindowsPartitionManager.Models;
+
 namespace WindowsPartitionManager.Helper
 {
     public class BitLocker
@@ -35,5 +40,162 @@ namespace WindowsPartitionManager.Helper
         }
 
         #endregion singleton stuff
+
+        /// <summary>
+        /// Windows answers BitLocker calls through the Win32_EncryptableVolume class of this scope.
+        /// </summary>
+        private const string Scope = @"root\CIMV2\Security\MicrosoftVolumeEncryption";
+
+        /// <summary>
+        /// FVE_E_FAILED_AUTHENTICATION and FVE_E_INVALID_PASSWORD_FORMAT: the key did not fit.
+        /// </summary>
+        private const uint WrongKey = 0x80310027, WrongKeyFormat = 0x80310033;
+
+        /// <summary>
+        /// The volume of each started removal, by task id.
+        /// </summary>
+        private readonly Dictionary<int, string> _tasks = new Dictionary<int, string>();
+
+        private static ManagementObject FindVolume(string where)
+        {
+            using (var searcher = new ManagementObjectSearcher(Scope, "SELECT * FROM Win32_EncryptableVolume WHERE " + where))
+            {
+                foreach (ManagementObject volume in searcher.Get())
+                    return volume;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A drive such as "D", "D:" or "D:\" as the volume class writes it, "D:".
+        /// </summary>
+        private static ManagementObject FindByDrive(string drive)
+        {
+            return FindVolume("DriveLetter='" + drive.TrimEnd('\\').TrimEnd(':') + ":'");
+        }
+
+        private static ManagementObject FindByPath(string volumeGUIDPath)
+        {
+            return FindVolume("DeviceID='" + volumeGUIDPath.Replace("\\", "\\\\") + "'");
+        }
+
+        private static uint Call(ManagementObject volume, string method, params object[] args)
+        {
+            if (volume == null)
+                return uint.MaxValue;
+            return Convert.ToUInt32(volume.InvokeMethod(method, args));
+        }
+
+        /// <summary>
+        /// A recovery key is 48 digits in groups of six; anything else is read as a password.
+        /// </summary>
+        private static uint Unlock(ManagementObject volume, string key)
+        {
+            bool isRecoveryKey = key.Length == 55 && key.Replace("-", "").Length == 48;
+            return Call(volume, isRecoveryKey ? "UnlockWithNumericalPassword" : "UnlockWithPassphrase", key);
+        }
+
+        public BitLockerUnlockResult UnlockBitLocker(string drive, string key)
+        {
+            uint code = Unlock(FindByDrive(drive), key);
+            return new BitLockerUnlockResult
+            {
+                Success = code == 0,
+                ErrorCode = code,
+                ErrorMessage = code == 0 ? null : "Win32_EncryptableVolume unlock returned 0x" + code.ToString("X8"),
+                Status = code == WrongKey || code == WrongKeyFormat ? BitLockerVolumeStatus.WrongPassword
+                    : code == 0 ? BitLockerVolumeStatus.Unlocked : BitLockerVolumeStatus.Unknown
+            };
+        }
+
+        public bool UnLockBitLocker(string volumeGUIDPath, string passWord)
+        {
+            return Unlock(FindByPath(volumeGUIDPath), passWord) == 0;
+        }
+
+        /// <summary>
+        /// The volume's state: Locked while locked, otherwise its conversion state.
+        /// </summary>
+        public BitLockerVolumeInfo GetBitLockerVolume(string volumeGUIDPath)
+        {
+            var volume = FindByPath(volumeGUIDPath);
+            var info = new BitLockerVolumeInfo { VolumePath = volumeGUIDPath, DeviceID = volumeGUIDPath, Status = BitLockerVolumeStatus.Unknown };
+            if (volume == null)
+                return info;
+            info.DriveLetter = volume["DriveLetter"] as string;
+            info.ProtectionStatus = Convert.ToString(volume["ProtectionStatus"]);
+            var conversion = volume.InvokeMethod("GetConversionStatus", null, null);
+            var lockStatus = volume.InvokeMethod("GetLockStatus", null, null);
+            info.EncryptionPercentage = Convert.ToDouble(conversion["EncryptionPercentage"]);
+            var states = new[] { BitLockerVolumeStatus.NotProtected, BitLockerVolumeStatus.FullyEncrypted, BitLockerVolumeStatus.EncryptionInProgress,
+                BitLockerVolumeStatus.DecryptionInProgress, BitLockerVolumeStatus.EncryptionPaused, BitLockerVolumeStatus.DecryptionPaused };
+            uint state = Convert.ToUInt32(conversion["ConversionStatus"]);
+            info.Status = Convert.ToUInt32(lockStatus["LockStatus"]) == 1 ? BitLockerVolumeStatus.Locked
+                : state < states.Length ? states[state] : BitLockerVolumeStatus.Unknown;
+            info.IsBitLockerEnabled = info.Status != BitLockerVolumeStatus.NotProtected && info.Status != BitLockerVolumeStatus.Unknown;
+            return info;
+        }
+
+        public void SetBitLockerLock(BitLockerVolumeInfo volume)
+        {
+            Call(FindByPath(volume.DeviceID), "Lock", false);
+        }
+
+        public void RemoveBitLockerKeyProtectors(string volumeGUIDPath)
+        {
+            Call(FindByPath(volumeGUIDPath), "DeleteKeyProtectors");
+        }
+
+        /// <summary>
+        /// Protects the volume with the password when one is given, then resumes an interrupted
+        /// protection or starts encrypting.
+        /// </summary>
+        public void EnableBitLocker(string volumeGUIDPath, string passWord, bool isInterrupted)
+        {
+            var volume = FindByPath(volumeGUIDPath);
+            if (passWord != null)
+                Call(volume, "ProtectKeyWithPassphrase", null, passWord, null);
+            Call(volume, isInterrupted ? "ResumeProtection" : "Encrypt");
+        }
+
+        /// <summary>
+        /// Starts removing BitLocker (manageBl false: decrypting) or turning it back on for each
+        /// partition; gives a task id for each, 0 where Windows refused.
+        /// </summary>
+        public List<int> ManageBitlocker(List<PartitionInfo> partitions, bool manageBl)
+        {
+            var ids = new List<int>();
+            foreach (var partition in partitions)
+            {
+                var volume = FindByDrive(partition.Mount_point);
+                if (Call(volume, manageBl ? "Encrypt" : "Decrypt") != 0)
+                {
+                    ids.Add(0);
+                    continue;
+                }
+                lock (_tasks)
+                {
+                    int id = _tasks.Count + 1;
+                    _tasks.Add(id, (string)volume["DeviceID"]);
+                    ids.Add(id);
+                }
+            }
+            return ids;
+        }
+
+        /// <summary>
+        /// True once the volume of the task is fully decrypted or fully encrypted.
+        /// </summary>
+        public bool IsBitlockerTaskFinished(int taskId)
+        {
+            string path;
+            lock (_tasks)
+            {
+                if (!_tasks.TryGetValue(taskId, out path))
+                    return false;
+            }
+            var status = GetBitLockerVolume(path).Status;
+            return status == BitLockerVolumeStatus.NotProtected || status == BitLockerVolumeStatus.FullyEncrypted;
+        }
     }
 }

@@ -8,6 +8,7 @@ namespace WindowsPartitionManager.Helper
         public bool Success { get; set; }
         public string ErrorMessage { get; set; }
         public uint ErrorCode { get; set; }
+        public BitLockerVolumeStatus Status { get; set; }
         
         public override string ToString()
         {

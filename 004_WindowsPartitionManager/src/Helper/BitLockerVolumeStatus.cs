@@ -12,6 +12,8 @@ namespace WindowsPartitionManager.Helper
 		EncryptionInProgress,
 		DecryptionInProgress,
 		EncryptionPaused,
-		DecryptionPaused
+		DecryptionPaused,
+		FullyEncrypted,
+		WrongPassword
 	}
 }

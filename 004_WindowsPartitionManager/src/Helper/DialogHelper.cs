@@ -1,12 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Threading;
 using WindowsPartitionManager.Configs;
 using WindowsPartitionManager.Dialogs;
 using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.WinowsCleanModels;
-using static WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
+using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -20,7 +25,7 @@ namespace WindowsPartitionManager.Helper
         /// <summary>
         /// 记录打开的危险提示窗口
         /// </summary>
-        static readonly Dictionary<DiskRiskTipDialog, string> dict = new Dictionary<DiskRiskTipDialog, string>();
+        static readonly Dictionary<DisRiskToolTipDialog, string> dict = new Dictionary<DisRiskToolTipDialog, string>();
         /// <summary>
         /// Single shared bubble window. Null means none is currently held.
         /// </summary>
@@ -71,7 +76,11 @@ namespace WindowsPartitionManager.Helper
             bool highlightedTextClickable = false,
             Action onSecondaryClick = null)
         {
-            return true;
+            string shownText = highlightedText == null ? text : text + Environment.NewLine + highlightedText;
+            bool result = MessageHasHighlightDialog.ShowDialog(shownText, SystemFonts.MessageFontSize, okText, canceText, GetIcon(icon));
+            if (!result && canceText != null)
+                onSecondaryClick?.Invoke();
+            return result;
         }
 
         /// <summary>
@@ -88,7 +97,7 @@ namespace WindowsPartitionManager.Helper
             string canceText = null,
             MessageIcon icon = MessageIcon.Warn, bool isoffest = true)
         {
-            return true;
+            return ShowDialog(text, okText, canceText, icon, isoffest);
         }
 
         /// <summary>
@@ -103,8 +112,7 @@ namespace WindowsPartitionManager.Helper
             int second = 0,
             bool primaryRight = false)
         {
-
-            return true;
+            return ShowCountDownMessageDialog(text, okText, canceText, icon, second);
         }
 
         /// <summary>
@@ -115,13 +123,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowDialog(string title, string text, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
         {
-
-            return true;
+            return MessageHasSubtitleDialog.ShowDialog(title, text, okText, canceText, GetIcon(icon));
         }
 
         public static void ShowDialogAsync(string text, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn)
         {
-
+            Application.Current.Dispatcher.BeginInvoke(new Action(() => ShowDialog(text, okText, canceText, icon)));
         }
 
         /// <summary>
@@ -133,25 +140,61 @@ namespace WindowsPartitionManager.Helper
         /// <param name="icon">提示图标</param>
         public static bool ShowHasSubtitleDialog(string text, string subtitleText, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
         {
-
-            return true;
+            return MessageHasSubtitleDialog.ShowDialog(text, subtitleText, okText, canceText, GetIcon(icon));
         }
 
         public static bool ShowHasSubtitleNotBackGrayDialog(string text, string subtitleText, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
         {
-
-            return true;
+            return ShowHasSubtitleDialog(text, subtitleText, okText, canceText, icon);
         }
 
         public static void ShowHasSubtitleDialogAsync(string text, string subtitleText, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn)
         {
-  
+            Application.Current.Dispatcher.BeginInvoke(new Action(() => ShowHasSubtitleDialog(text, subtitleText, okText, canceText, icon)));
         }
 
+        /// <summary>
+        /// The OK button counts the seconds down and can be pressed once they have passed.
+        /// </summary>
         public static bool ShowCountDownMessageDialog(string text, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn, int second = 0)
         {
+            if (second > 0)
+                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    CountDown(Application.Current.Windows.OfType<MessageHasHighlightDialog>().Last(), okText, second)));
+            return ShowDialog(text, okText, canceText, icon);
+        }
 
-            return true;
+        private static void CountDown(MessageHasHighlightDialog dialog, string okText, int second)
+        {
+            var timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            dialog.ok.IsEnabled = false;
+            dialog.ok.Content = okText + " (" + second + ")";
+            timer.Tick += (s, e) =>
+            {
+                second--;
+                dialog.ok.IsEnabled = second <= 0;
+                dialog.ok.Content = second > 0 ? okText + " (" + second + ")" : okText;
+                if (second <= 0)
+                    timer.Stop();
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// The message text as the message dialogs show it: wrapped, line breaks kept.
+        /// </summary>
+        public static TextBlock FormatStringText(string text)
+        {
+            return new TextBlock { Text = text, TextWrapping = TextWrapping.Wrap };
+        }
+
+        /// <summary>
+        /// The picture of a message icon: a round mark in the colour of its kind.
+        /// </summary>
+        private static ImageSource GetIcon(MessageIcon icon)
+        {
+            Brush brush = icon == MessageIcon.Error ? Brushes.Red : icon == MessageIcon.Ok ? Brushes.Green : Brushes.Orange;
+            return new DrawingImage(new GeometryDrawing(brush, null, new EllipseGeometry(new Point(12, 12), 12, 12)));
         }
 
 
@@ -161,7 +204,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool? ShowMessageHasNullDialog(string text, string subtitleText, string okText, string canceText, bool isoffest = false, MessageIcon icon = MessageIcon.Error)
         {
-            return null;
+            return MessageHasNullDialog.ShowDialog(text, subtitleText, okText, canceText, isoffest, GetIcon(icon));
         }
 
         public static void ShowBuyDialog(string label)
@@ -184,6 +227,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void CloseAllDialog()
         {
+            MessageHasHighlightDialog.CloseAllDialog();
+            bubbleTipDialog?.Close();
+            bubbleTipDialog = null;
+            unLockSuccessDialog?.Close();
+            notFoundPassWordDialog?.Close();
+            bitLockerUnLockDialog?.Close();
         }
 
 
@@ -194,6 +243,22 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskInfo targetDisk, DiskRiskTipViewType tipViewType)
         {
+            var dialog = new DisRiskToolTipDialog(sourceDisk, tipViewType, ErrorCode.None);
+            ((DiskRiskTipVM)dialog.DataContext).TargetDisk = targetDisk;
+            ShowDiskRiskTip(dialog, sourceDisk, tipViewType);
+        }
+
+        /// <summary>
+        /// One tip a disk and kind at a time; it is kept in dict while open.
+        /// </summary>
+        private static void ShowDiskRiskTip(DisRiskToolTipDialog dialog, DiskInfo sourceDisk, DiskRiskTipViewType tipViewType)
+        {
+            string key = sourceDisk?.Device_id + "|" + tipViewType;
+            if (dict.ContainsValue(key))
+                return;
+            dict.Add(dialog, key);
+            dialog.Closed += (s, e) => dict.Remove(dialog);
+            dialog.ShowDialog();
         }
 
 
@@ -203,6 +268,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowHealthyDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
         {
+            ShowDiskRiskTipDialog(sourceDisk, tipViewType, errorCode);
         }
 
         /// <summary>
@@ -210,12 +276,16 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
         {
+            ShowDiskRiskTip(new DisRiskToolTipDialog(sourceDisk, tipViewType, errorCode), sourceDisk, tipViewType);
         }
         /// <summary>
         /// 关闭磁盘风险提示
         /// </summary>
         public static void CloseAllDiskRiskTipDialog()
         {
+            foreach (var dialog in dict.Keys.ToList())
+                dialog.Close();
+            dict.Clear();
         }
 
         #endregion
@@ -323,7 +393,9 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowBubbleDialog(string text)
         {
-
+            if (bubbleTipDialog == null)
+                bubbleTipDialog = new BubbleTipDialog();
+            bubbleTipDialog.ShowTxt(text);
         }
 
         /// <summary>
@@ -348,17 +420,23 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowUnLockSuccessDialog(string secretKey, PartitionInfo partitionInfo)
         {
-
+            unLockSuccessDialog = new UnLockSuccessDialog(secretKey, partitionInfo);
+            unLockSuccessDialog.ShowDialog();
+            unLockSuccessDialog = null;
         }
 
         public static void ShowNotFoundPassWordDialog(PartitionInfo part)
         {
-
+            notFoundPassWordDialog = new NotFoundPassWordDialog(part);
+            notFoundPassWordDialog.ShowDialog();
+            notFoundPassWordDialog = null;
         }
 
         public static void ShowBitLockerUnLockDialog(PartitionInfo part)
         {
-
+            bitLockerUnLockDialog = new BitLockerUnLockDialog(part);
+            bitLockerUnLockDialog.ShowDialog();
+            bitLockerUnLockDialog = null;
         }
         #endregion
 
@@ -382,8 +460,7 @@ namespace WindowsPartitionManager.Helper
             string canceText = null,
             MessageIcon icon = MessageIcon.Warn)
         {
-   
-            return true;
+            return MessageHasHighlightDialog.ShowDialog(text, size, okText, canceText, GetIcon(icon));
         }
 
         /// <summary>
@@ -556,11 +633,17 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static BitlockerRemoveVM ShowBitlockerRemoveDialog(List<PartitionInfo> partitionInfos)
         {
-   
-
-            // The result is a view model. Callers must expect null and check for it before using
-            // the removal state.
-            return null;
+            var vm = new BitlockerRemoveVM(partitionInfos);
+            var dialog = new BitlockerRemoveDialog { DataContext = vm };
+            vm.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(BitlockerRemoveVM.DialogResult) && vm.DialogResult)
+                    dialog.Close();
+            };
+            vm.RemoveBitlockers(partitionInfos);
+            dialog.ShowDialog();
+            // The view model carries the removal state: IsDecyptSuccess and ClosedByUser.
+            return vm;
         }
 
 

@@ -162,6 +162,12 @@ namespace WindowsPartitionManager.Models
             set => this.isAllBitLocker = value;
         }
 
+        /// <summary>
+        /// The partitions that take a slot of an MBR table: the primary ones and the extended one.
+        /// </summary>
+        [IgnoreDataMember]
+        public int PartitionMbrCount => Partitions.Count(e => e.Partition_type.HasFlag(PartitionType.Primary) || e.Partition_type.HasFlag(PartitionType.Extended));
+
         [IgnoreDataMember]
         public bool IsSource
         {

@@ -378,6 +378,12 @@ namespace WindowsPartitionManager.Models
         public bool HasBitLocker => Bitlocker_status != BitLockerStatus.NotEncrypted;
 
         /// <summary>
+        /// The volume's GUID path, e.g. "\\?\Volume{...}\", taken from the device path; null when it has none.
+        /// </summary>
+        [IgnoreDataMember]
+        public string HasVolumeGUIDPath => GetDiskPartitionInfo(out string volumeName, "Volume{", "}") ? @"\\?\" + volumeName + @"\" : null;
+
+        /// <summary>
         /// The volume is still locked by BitLocker.
         /// </summary>
         [IgnoreDataMember]

@@ -2,15 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
 using TS.MvvmLight.Command;
+using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.ViewModels;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 
 /// <summary>
-/// Removes BitLocker from partitions one at a time on a background task. The properties raise no
-/// change notifications, so bound controls do not refresh on their own.
+/// Removes BitLocker from partitions one at a time on a background task; the dialog follows the
+/// letter, the progress and the close request through change notifications.
 /// </summary>
 public class BitlockerRemoveVM : VMBase
 {
@@ -33,7 +36,7 @@ public class BitlockerRemoveVM : VMBase
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => currProgress;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        set => currProgress = value;
+        set { currProgress = value; RaisePropertyChanged(); }
     }
 
     public bool DialogResult
@@ -41,7 +44,7 @@ public class BitlockerRemoveVM : VMBase
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => dialogResult;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        set => dialogResult = value;
+        set { dialogResult = value; RaisePropertyChanged(); }
     }
 
     public bool IsDecyptSuccess
@@ -65,7 +68,7 @@ public class BitlockerRemoveVM : VMBase
         [MethodImpl(MethodImplOptions.NoInlining)]
         get => currPartLetter;
         [MethodImpl(MethodImplOptions.NoInlining)]
-        set => currPartLetter = value;
+        set { currPartLetter = value; RaisePropertyChanged(); }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -77,7 +80,7 @@ public class BitlockerRemoveVM : VMBase
     /// <summary>
     /// Marks the close as user-initiated before requesting the dialog result.
     /// </summary>
-    public DelegateCommand ExecuteCloseCommand => new(delegate
+    public DelegateCommand ExecuteCloseCommand => new(() =>
     {
         ClosedByUser = true;
         OnClose();
@@ -87,24 +90,22 @@ public class BitlockerRemoveVM : VMBase
     public void RemoveBitlockers(List<PartitionInfo> parts)
     {
         // Runs off the UI thread; the loop polls each task every 500 ms until it finishes.
-        MyTask.Run(delegate
+        Task.Run(delegate
         {
             var succeeded = false;
             foreach (var partitionInfo in parts)
             {
                 // Keeps only the drive letter for display, for example "D:" becomes "D".
-                CurrPartLetter = partitionInfo.Letter.TrimEnd(':');
-                LogProvider.RecordLocalLogFmt("Bitlocker Decyption Started -partition X:{0}", new object[1]
+                CurrPartLetter = partitionInfo.Mount_point.TrimEnd(':');
+                LogHelper.Instance.Info("Bitlocker Decyption Started -partition X:{0}", new object[1]
                 {
-                    partitionInfo.Letter
+                    partitionInfo.Mount_point
                 });
                 CurrProgress = 0.0;
                 // Starts decryption for one partition and takes the first returned task id; a
                 // value of zero or less means the task did not start.
                 var taskId = Convert.ToInt32(
-                    OperatorHelper.DiskOperatorFactory(DualDiskUI.CurrentDisk.DiskID,
-                            excludeDx: DualDiskUI.CurrentDisk.Property
-                                                 .ExcludeDx)
+                    BitLocker.Instance
                         .ManageBitlocker(new List<PartitionInfo> { partitionInfo }, manageBl: false)[0]);
                 var isFinished = false;
                 while (true)
@@ -117,10 +118,9 @@ public class BitlockerRemoveVM : VMBase
                     }
                     else
                     {
-                        LogProvider.RecordLocalLogFmt("Bitlocker decyption will check after 0.5 sec",
+                        LogHelper.Instance.Info("Bitlocker decyption will check after 0.5 sec",
                             new object[0]);
-                        isFinished = OperatorHelper.DiskOperatorFactory(DualDiskUI.CurrentDisk.DiskID)
-                                                   .IsBitlockerTaskFinished(taskId);
+                        isFinished = BitLocker.Instance.IsBitlockerTaskFinished(taskId);
                     }
 
                     if (isFinished)
@@ -131,7 +131,7 @@ public class BitlockerRemoveVM : VMBase
                     else
                     {
                         // Sets the bar full on the UI thread even when the step is not finished.
-                        RegCompRunner.MyDispatcherInvoke(delegate { CurrProgress = 1.0; });
+                        Application.Current.Dispatcher.Invoke(delegate { CurrProgress = 1.0; });
                         if (taskId <= 0)
                         {
                             // The background thread waits on this event until the error box has
@@ -139,12 +139,12 @@ public class BitlockerRemoveVM : VMBase
                             // skipped.
                             var errorShown = new ManualResetEvent(false);
                             var message =
-                                "Decyption volume failed:" + partitionInfo.Letter +
+                                "Decyption volume failed:" + partitionInfo.Mount_point +
                                 "\nIf this problem persists after restart win10, please send log to our e-mail";
-                            LogProvider.RecordLocalLogFmt(message, new object[0]);
-                            RegCompRunner.MyDispatcherInvoke(delegate
+                            LogHelper.Instance.Info(message, new object[0]);
+                            Application.Current.Dispatcher.Invoke(delegate
                             {
-                                MessageDlg.Error(message, null, MessageButton.OKCancel);
+                                DialogHelper.ShowDialog(message, "OK", "Cancel", MessageIcon.Error);
                                 errorShown.Set();
                             });
                             errorShown.WaitOne();
@@ -152,7 +152,7 @@ public class BitlockerRemoveVM : VMBase
                         }
                     }
 
-                    LogProvider.RecordLocalLogFmt("Bitlocker {3} Status,IsFinished:{0};BitlockerRatio:{1};ID:{2}",
+                    LogHelper.Instance.Info("Bitlocker {3} Status,IsFinished:{0};BitlockerRatio:{1};ID:{2}",
                         new object[4]
                         {
                             isFinished,
@@ -170,7 +170,7 @@ public class BitlockerRemoveVM : VMBase
                         break;
                     }
 
-                    MyTask.Delay(500);
+                    Thread.Sleep(500);
                 }
             }
         });
@@ -180,6 +180,6 @@ public class BitlockerRemoveVM : VMBase
     public void OnClose()
     {
         // Sets DialogResult on the UI thread.
-        RegCompRunner.MyDispatcherInvoke(delegate { DialogResult = true; });
+        Application.Current.Dispatcher.Invoke(delegate { DialogResult = true; });
     }
 }
