@@ -1,6 +1,8 @@
+using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using System.Windows;
+using System.Windows.Media.Imaging;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 
@@ -59,6 +61,44 @@ namespace WindowsPartitionManager
         public class AppSettings
         {
             public AppTheme Theme { get; set; }
+
+            /// <summary>
+            /// Where the pictures of the guides are fetched from: this machine unless the
+            /// WPM_IMAGE_HOST environment variable names another address.
+            /// </summary>
+            public Uri ImageHost { get; set; } = new Uri(Environment.GetEnvironmentVariable("WPM_IMAGE_HOST") ?? "http://127.0.0.1/");
+        }
+
+        /// <summary>
+        /// Opens the windows the backup screens ask for.
+        /// </summary>
+        public static BackupWindows DriverForm { get; } = new BackupWindows();
+
+        public class BackupWindows
+        {
+            /// <summary>
+            /// The log of the backups kept in the folder.
+            /// </summary>
+            public void BackupLog(string path)
+            {
+                Managers.AutomateManager.Current.RestoreOperateArgsModel.BackupPath = path;
+                DialogHelper.ShowBackupLogManagerDialog();
+            }
+
+            /// <summary>
+            /// The guide's pictures, large, one step after the other.
+            /// </summary>
+            public void OpenImageWindow(BitmapImage first, BitmapImage second, BitmapImage third, BitmapImage fourth)
+            {
+                BitmapImage[] images = { first, second, third, fourth };
+                for (int i = 0; i < images.Length; i++)
+                {
+                    if (images[i] != null)
+                    {
+                        DialogHelper.ShowBackupGuideBigImageDialog(images[i], (i + 1).ToString(CultureInfo.InvariantCulture), null, false);
+                    }
+                }
+            }
         }
     }
 }

@@ -1,4 +1,4 @@
-using System;using System.Collections.Generic;using System.Collections.ObjectModel;using System.ComponentModel;using System.Data.SQLite;using System.IO;using System.Linq;using System.Text;using System.Threading.Tasks;using System.Windows;using TS.Language;using NLog;using System.Windows.Input;using WindowsPartitionManager.Models;using WindowsPartitionManager.CustomControl;using System.Windows.Media;
+using System;using System.Collections.Generic;using System.Collections.ObjectModel;using System.ComponentModel;using System.Data.SQLite;using System.IO;using System.Linq;using System.Text;using System.Threading.Tasks;using System.Windows;using TS.Language;using NLog;using System.Windows.Input;using WindowsPartitionManager.Models;using System.Windows.Media;
 using TS.Language;
 using TS.Downloader;
 using TS.Json;
@@ -25,6 +25,17 @@ namespace WindowsPartitionManager.Dialogs
             // stay null until it returns, so any setup that touches them must come after this
             // call.
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// A folder dropped on the dialog opens the log of the backups kept there.
+        /// </summary>
+        private void OnDrop(object sender, DragEventArgs e)
+        {
+            if (e.Data.GetData(DataFormats.FileDrop) is string[] paths && paths.Length > 0)
+            {
+                (DataContext as BackupLogManagerVM)?.ExcuteDropTargetPathCommand.Execute(paths[0]);
+            }
         }
 	}
 

@@ -37,7 +37,7 @@ namespace WindowsPartitionManager.Dialogs
         /// <summary>
         /// 备份数据;
         /// </summary>
-        public ObservableCollection<BackupTaskData> BackupTasks { get; set; } = new ObservableCollection<BackupTaskData>();
+        public ObservableCollection<BackupTaskData> BackupTasks { get; set; } = Managers.BackupTaskManager.Instance.BackupTasks;
         /// <summary>
         /// 自定义分区快捷按钮备份数据
         /// </summary>
@@ -59,15 +59,15 @@ namespace WindowsPartitionManager.Dialogs
         /// </summary>
         public BackupLogManagerVM() : base()
         {
-            // BackupTasks is still empty when the constructor runs, so all three log lists start
-            // empty; filling BackupTasks later does not rebuild them.
+            // The lists are built from the tasks' log entries as they stand now; later entries
+            // show the next time the dialog opens.
             this.ExcuteDropTargetPathCommand = new TS.MvvmLight.Command.DelegateCommand<string>(this.ExcuteDropTargetPath);
             //载入日志;
-            this.BackupLogs = this.BackupTasks.SelectMany(e => e.OperateDocument).SelectMany(e => e.OperateLogs).OrderBy(e => e.Time).ToObservableCollection();
+            this.BackupLogs = this.BackupTasks.SelectMany(e => e.OperateDocument).SelectMany(e => e.OperateTypeInfos).OrderBy(e => e.OperateDetailInfo?.Operate_Time).ToObservableCollection();
             // Only entries of type OpreateSuccess count as successes; every other log type falls
             // into the failure list, so a new log type is reported as a failure by default.
-            this.SuccBackupLogs = this.BackupLogs.Where(e => e.OperateLogType == OperateLogType.OpreateSuccess).OrderBy(e => e.Time).ToObservableCollection();
-            this.FailBackupLogs = this.BackupLogs.Where(e => e.OperateLogType != OperateLogType.OpreateSuccess).OrderBy(e => e.Time).ToObservableCollection();
+            this.SuccBackupLogs = this.BackupLogs.Where(e => e.OperateLog_Type == OperateLogType.OpreateSuccess).OrderBy(e => e.OperateDetailInfo?.Operate_Time).ToObservableCollection();
+            this.FailBackupLogs = this.BackupLogs.Where(e => e.OperateLog_Type != OperateLogType.OpreateSuccess).OrderBy(e => e.OperateDetailInfo?.Operate_Time).ToObservableCollection();
         }
 
         /// <summary>

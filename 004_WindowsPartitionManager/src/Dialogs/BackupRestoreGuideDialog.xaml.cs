@@ -176,7 +176,7 @@ namespace WindowsPartitionManager.Dialogs
 				{
 					// A timeout or network error ends here and returns false, leaving the property
 					// null so its Image shows nothing.
-					using (Stream input = await httpClient.GetStreamAsync(item.Url))
+					using (Stream input = await httpClient.GetStreamAsync(new Uri(App.Settings.ImageHost, new Uri(item.Url).PathAndQuery)))
 					using (var file = new MemoryStream())
 					{
 						input.CopyTo(file);
@@ -199,8 +199,6 @@ namespace WindowsPartitionManager.Dialogs
 					image.CreateOptions = BitmapCreateOptions.IgnoreImageCache;
 					image.StreamSource = ins;
 					image.EndInit();
-					// The properties raise no change notice, so an image that arrives after the
-					// binding has read the property may not appear.
 					this.SetImageValue(item.Name, image);
 				}
 			}
@@ -244,6 +242,8 @@ namespace WindowsPartitionManager.Dialogs
 				default:
 					break;
 			}
+			// The picture arrives after the window has read the property, so the window is told.
+			this.RaisePropertyChanged(name);
 		}
 	}
 }

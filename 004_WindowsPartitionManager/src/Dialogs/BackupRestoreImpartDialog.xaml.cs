@@ -1,17 +1,23 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using TS.Downloader.File;
-using TS.Downloader.Json;
 using WindowsPartitionManager.Base;
 using WindowsPartitionManager.Helpers;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Utils;
 
 namespace WindowsPartitionManager.Dialogs
 {
     public class ImageUrlInfo
     {
+        /// <summary>
+        /// The picture's name, which says where it is shown.
+        /// </summary>
+        public string Name
+        {
+            get;
+            set;
+        }
+
         public string Url
         {
             get;

@@ -1,9 +1,10 @@
 namespace WindowsPartitionManager.Dialogs
 {
     /// <summary>
-    /// Where the backup image import dialog was opened from; no caller names a member yet.
+    /// Where the backup image import dialog was opened from.
     /// </summary>
     public enum BackupRestoreInvokeType
     {
+        SystemRestore
     }
 }

@@ -297,6 +297,13 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowBackupTaskDeleteTipDialog(string backuptask_guid, string content_text = null, bool issuccess_guid = false)
         {
+            // A yes deletes the backup files of the task, or of the one backup when the id is a
+            // backup's own.
+            if (!ShowDialog(content_text, "OK", "Cancel", MessageIcon.Warn))
+            {
+                return false;
+            }
+            Managers.BackupTaskManager.Instance.DeleteBackupFile(backuptask_guid, issuccess_guid);
             return true;
         }
 
@@ -306,7 +313,7 @@ namespace WindowsPartitionManager.Helper
         public static void ShowBackupRestoreImpartDialog(
             BackupRestoreInvokeType restoreInvokeType, string parameter = null)
         {
-
+            new BackupRestoreImpartDialog(restoreInvokeType, parameter) { DataContext = new BackupRestoreImpartVM() }.ShowDialog();
         }
 
         /// <summary>
@@ -314,7 +321,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupTaskManageDialog(string backup_task_guid)
         {
-
+            // The task's backups are managed from its log.
+            var vm = new BackupLogManagerVM { BackupTask = Managers.BackupTaskManager.Instance.GetBackupTaskDataIsID(backup_task_guid) };
+            new BackupLogManagerDialog { DataContext = vm }.ShowDialog();
         }
 
         /// <summary>
@@ -322,7 +331,14 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowFilesBackupSourcePreviewDialog(string backup_task_guid)
         {
-
+            // The files and folders the task backs up, one a line.
+            var sendInfo = Managers.BackupTaskManager.Instance.GetBackupTaskDataIsID(backup_task_guid)?.FileBackUpTaskInfo?.FileBackUp_PipeMsg_SendInfo;
+            new Window
+            {
+                Width = 480,
+                Height = 360,
+                Content = new ListBox { ItemsSource = sendInfo?.Source_paths }
+            }.ShowDialog();
         }
 
         /// <summary>
@@ -332,7 +348,8 @@ namespace WindowsPartitionManager.Helper
         public static void ShowSystemBackupRestorePEDialog(
             DiskPartitionManagerItem diskPartitionManagerItem, DiskInfo TargetdiskInfo, BackupSuccessDocument successDocument)
         {
-
+            // Names what is restored where: the backup, the disk it was made of, the disk it goes to.
+            ShowDialog(successDocument.BackupFile_Path, diskPartitionManagerItem.DiskName + " → " + TargetdiskInfo.Name, "OK", null, MessageIcon.Warn);
         }
 
         /// <summary>
@@ -340,7 +357,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupLogManagerDialog()
         {
-
+            new BackupLogManagerDialog { DataContext = new BackupLogManagerVM() }.ShowDialog();
         }
 
         /// <summary>
@@ -348,7 +365,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupGuideDialog(bool isNotBackGray = false)
         {
-
+            new BackupRestoreGuideDialog().ShowDialog();
         }
 
         /// <summary>
@@ -356,7 +373,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupGuideBigImageDialog(BitmapImage showImage, string number, string step_Detail, bool isSpecial)
         {
-
+            new Window
+            {
+                Title = number + " " + step_Detail,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                Content = new Image { Source = showImage, Stretch = Stretch.None }
+            }.ShowDialog();
         }
 
         /// <summary>
@@ -377,6 +399,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupVerifyDialog()
         {
+            // The chosen image is opened by Windows, which mounts disk and disc images.
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Images (*.vhd;*.vhdx;*.iso)|*.vhd;*.vhdx;*.iso|All files (*.*)|*.*" };
+            if (dialog.ShowDialog() == true)
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(dialog.FileName) { UseShellExecute = true })?.Dispose();
+            }
         }
 
         #endregion

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using NLog;
 using System.Windows;
 using System.Runtime.Serialization.Json;
-using WPMService;
 
 namespace WindowsPartitionManager.Helper
 {

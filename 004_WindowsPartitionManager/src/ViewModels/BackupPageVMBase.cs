@@ -3,7 +3,6 @@ using System;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Windows;
 using System.IO;
 
 namespace WindowsPartitionManager.ViewModels
@@ -55,12 +54,19 @@ namespace WindowsPartitionManager.ViewModels
         public DelegateCommand ExecuteSaveBackupSettings { get; }
         public DelegateCommand ExecuteBackupVerifysCommand { get; }
 
+        /// <summary>
+        /// Keeps the chosen compression and shutdown, so ResetBackupSetting can return to them.
+        /// </summary>
         protected virtual void SaveBackupSettings()
         {
+            SavedCompressionLevel = CompressionLevel;
+            SavedIsShutDown = IsShutDown;
+            WhetherSaveSetting = true;
         }
 
         protected virtual void BackupVerifys()
         {
+            DialogHelper.ShowBackupVerifyDialog();
         }
 
         protected virtual void BackupSettingsToBackupWorkFlow()
@@ -69,6 +75,8 @@ namespace WindowsPartitionManager.ViewModels
 
         public void ResetBackupSetting()
         {
+            CompressionLevel = SavedCompressionLevel;
+            IsShutDown = SavedIsShutDown;
         }
 
         public bool CreateDirectory(string path)
@@ -86,7 +94,7 @@ namespace WindowsPartitionManager.ViewModels
                 catch (Exception e)
                 {
                     _logger.Error(e);
-                    MessageBoxWindow.ShowError(Language.CreateDirError);
+                    DialogHelper.ShowDialog(Language.CreateDirError, "OK", null, MessageIcon.Error);
                     return false;
                 }
             }
@@ -109,7 +117,7 @@ namespace WindowsPartitionManager.ViewModels
                 catch (Exception e)
                 {
                     _logger.Error(e);
-                    MessageBoxWindow.ShowError(Language.UnableToDeleteDir);
+                    DialogHelper.ShowDialog(Language.UnableToDeleteDir, "OK", null, MessageIcon.Error);
                 }
             }
         }

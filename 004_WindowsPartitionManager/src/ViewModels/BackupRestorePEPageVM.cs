@@ -4,26 +4,16 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.FunctionalDependent;
 using System.Collections.ObjectModel;
 using NLog;
 using TS.Language;
 using System.IO;
-using WindowsPartitionManager.Services.IOService;
 using WindowsPartitionManager.Views;
-using WindowsPartitionManager.EnumsData;
 using System.Threading;
 using System.Threading.Tasks;
-using WindowsPartitionManager.Communicate;
 using System.Diagnostics;
-using WindowsPartitionManager.Services.PortService;
-using WindowsPartitionManager.Properties;
-using WindowsPartitionManager.Services.FSService;
 using TS.MvvmLight.Command;
-using ConvertCLR;
-using WindowsPartitionManager.ViewModels.FilesSelectVMDir;
 using System.IO.Pipes;
-using TSDownloader.Module;
 
 namespace WindowsPartitionManager.ViewModels
 {

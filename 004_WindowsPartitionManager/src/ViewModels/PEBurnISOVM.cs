@@ -8,25 +8,17 @@ using System.Diagnostics;
 using System.Data;
 using System.Timers;
 using Microsoft.Win32;
-using WindowsPartitionManager.Helper.LibCommunication;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Properties;
-using WindowsPartitionManager.Windows;
-using WindowsPartitionManager.Service;
 using System.Windows;
 using WindowsPartitionManager.Helper;
 using System.Threading;
 using System.Windows.Controls.Primitives;
 using System.Data.SQLite;
 using System.Windows.Controls;
-using CommonRegister;
-using TS.Base.Downloaders;
 using TS.Downloader;
 using TS.Language;
 using TS.MvvmLight.Command;
 using ObteRex;
-using UpdaterCLR;
-using CyviFen;
 
 namespace WindowsPartitionManager.ViewModels
 {

@@ -1,0 +1,9 @@
+namespace WindowsPartitionManager.ViewModels
+{
+    /// <summary>
+    /// The screen that backs up files and folders.
+    /// </summary>
+    public class BackupFilesPageVM : BackupPageVMBase
+    {
+    }
+}
