@@ -21,5 +21,13 @@ namespace TS.Language
         {
             return key.Translate();
         }
+
+        /// <summary>
+        /// The text of the key in the current language.
+        /// </summary>
+        public static string GetValueByKey(string key)
+        {
+            return Instance.GetString(key);
+        }
     }
 }

@@ -73,5 +73,25 @@ namespace WindowsPartitionManager.Models
             get;
             set;
         }
+
+        /// <summary>
+        /// The version of the backup this document describes.
+        /// </summary>
+        [JsonProperty("Document")]
+        public BackupVersionDocument Document
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// The folder of this version inside the backup folder.
+        /// </summary>
+        [JsonProperty("PathDir")]
+        public string PathDir
+        {
+            get;
+            set;
+        }
     }
 }

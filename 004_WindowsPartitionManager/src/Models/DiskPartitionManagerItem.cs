@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using TS.MvvmLight;
 
 namespace WindowsPartitionManager.Models
@@ -165,6 +167,18 @@ namespace WindowsPartitionManager.Models
                 partitionManagerItems = value;
                 RaisePropertyChanged();
             }
+        }
+
+        /// <summary>
+        /// A disk as a backup stored it, with its partitions in their stored order.
+        /// </summary>
+        public DiskPartitionManagerItem(PreviewDiskInfo disk)
+        {
+            dptType = disk.Dpt_type;
+            diskSize = disk.Disk_size;
+            diskName = disk.Disk_name;
+            diskMD5 = disk.Disk_md5;
+            partitionManagerItems = new ObservableCollection<PartitionManagerItem>((disk.Parts ?? new List<PreviewPartitionInfo>()).Select((e, i) => new PartitionManagerItem(e, i + 1)));
         }
     }
 }

@@ -390,6 +390,11 @@ namespace WindowsPartitionManager.Models
         public bool IsBitLocker => Bitlocker_status == BitLockerStatus.Locked;
 
         /// <summary>
+        /// The volume serial number the partition is to carry, as a restore sets it.
+        /// </summary>
+        public string PartitionSerialNumber { get; set; }
+
+        /// <summary>
         /// Takes from the device path the part that starts with begin and ends with end, both
         /// included, e.g. "Volume{...}"; says whether it was found, and gives "" when not.
         /// </summary>

@@ -224,5 +224,58 @@ namespace WindowsPartitionManager.Models
                 RaisePropertyChanged();
             }
         }
+
+        /// <summary>
+        /// The partition's place on its disk, counted from 1.
+        /// </summary>
+        public int PartitionNumber { get; set; }
+
+        /// <summary>
+        /// The partition's description as the backup stored it (JSON text).
+        /// </summary>
+        public byte[] CfgData { get; set; }
+
+        /// <summary>
+        /// The file system the partition has now, where it is mounted.
+        /// </summary>
+        public FileSystemType FileSystem { get; set; }
+
+        /// <summary>
+        /// The size the mounted partition has now, in bytes.
+        /// </summary>
+        public long TotalSpace { get; set; }
+
+        /// <summary>
+        /// The bytes free on the mounted partition now.
+        /// </summary>
+        public ulong Freespace { get; set; }
+
+        /// <summary>
+        /// The volume serial number the backup stored for the partition.
+        /// </summary>
+        public string BackupPartitionSerialNumber { get; set; }
+
+        public PartitionManagerItem()
+        {
+        }
+
+        /// <summary>
+        /// A partition as a backup stored it.
+        /// </summary>
+        public PartitionManagerItem(PreviewPartitionInfo partition, int partitionNumber)
+        {
+            driveLetter = partition.Drive_letter;
+            partOffset = partition.Part_offset;
+            usedSize = partition.Used_size;
+            partSize = partition.Part_size;
+            partName = partition.Part_name;
+            windowsVersion = partition.Windows_version;
+            filesysType = partition.filesys_type;
+            partType = partition.Partition_type;
+            originType = partition.Origin_partition_type;
+            bitlockerStatus = partition.Bitlocker_status;
+            PartitionNumber = partitionNumber;
+            CfgData = System.Text.Encoding.Default.GetBytes(Newtonsoft.Json.JsonConvert.SerializeObject(partition));
+        }
     }
 }

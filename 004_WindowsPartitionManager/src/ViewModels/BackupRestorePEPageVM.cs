@@ -13,6 +13,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Diagnostics;
 using TS.MvvmLight.Command;
+using TSMessageBoxNamespace;
+using WindowsPartitionManager.Helper;
 using System.IO.Pipes;
 
 namespace WindowsPartitionManager.ViewModels
@@ -34,12 +36,56 @@ namespace WindowsPartitionManager.ViewModels
         public DelegateCommand ExecuteBackupImpart { get; }
         public DelegateCommand ExcuteStartRestoreSystemBackup { get; }
 
+        /// <summary>
+        /// The link to the backup agent, which does the restore.
+        /// </summary>
+        private readonly BackupProxySendingHelper _sendingHelper = BackupProxySendingHelper.Instance;
+
+        private CancellationTokenSource _cancellationTokenSource = new CancellationTokenSource();
+
+        /// <summary>
+        /// Cancelled with the page's work; nothing else ends it.
+        /// </summary>
+        private CancellationToken _cancellationToken;
+
+        private readonly PEWorkHelper _jalnorioPE = new PEWorkHelper();
+
+        /// <summary>
+        /// Shows the agent's progress messages.
+        /// </summary>
+        private readonly UtilityHelper _utilityHelper = new UtilityHelper();
+
+        public double CurrentProgessValue { get; set; }
+        public bool IsShowProgressPopupBox { get; set; }
+        public bool IsEnableComponent { get; set; }
+        public BackupTaskType CurrentBackupTask { get; set; }
+
+        /// <summary>
+        /// The version of the backup to restore; 0 until one is chosen.
+        /// </summary>
+        public int SelectedBackupVersionNumber { get; set; }
+
+        /// <summary>
+        /// Continues an import once the agent has named the Windows of the running system.
+        /// </summary>
+        public Action OnPreImpart { get; set; }
+
         #region 页面初始化时调用
 
         public BackupRestorePEPageVM()
         {
             ExecuteBackupImpart = new DelegateCommand(BackupImpart);
             ExcuteStartRestoreSystemBackup = new DelegateCommand(StartRestoreSystemBackup);
+            OnPreImpart = BackBackupImpart;
+            // The agent's answer to the Windows request goes to GetWindowsVersion, every other
+            // message to the progress display.
+            _sendingHelper.Received += info =>
+            {
+                if (info.Request_cmd == (int)EventType.EventType_BackupProxy_GetWindowsInfo)
+                    GetWindowsVersion(info);
+                else
+                    OnReceiveDataHandler(info);
+            };
         }
 
         /// <summary>
@@ -76,13 +122,13 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     var err_msg = $"{nameof(BackupRestorePEPageVM)} {nameof(_cancellationTokenSource)} 非法为null!";
                     TSMessageBox.Show(err_msg, MessageBoxButton.OK, MessageBoxImage.Warning);
-                    WorkLoger.Error(err_msg);
+                    _logger.Error(err_msg);
                 }
                 else if (_cancellationTokenSource.Token.IsCancellationRequested)
                 {
                     var err_msg = $"{nameof(BackupRestorePEPageVM)} {nameof(_cancellationTokenSource)} 取消状态非法为true!";
                     TSMessageBox.Show(err_msg, MessageBoxButton.OK, MessageBoxImage.Warning);
-                    WorkLoger.Error(err_msg);
+                    _logger.Error(err_msg);
                 }
                 CurrentProgessValue = 0;
                 IsShowProgressPopupBox = true;
@@ -91,6 +137,8 @@ namespace WindowsPartitionManager.ViewModels
             else
             {
                 ComponentInit();
+                // A PE made to restore a backup names it in its description.
+                SelectBackupFile(PEConfigHelper.PEConfig?.BackupFilePath);
             }
         }
 
@@ -197,6 +245,14 @@ namespace WindowsPartitionManager.ViewModels
                             WorkName = BackupTaskType.AnalyzeBackup.ToString()
                         }, new WorkMainProperty() { WorkDataNumValue = 1 });
                         BackupSuccessDocuments = GetBackupVersionInfo(filePath);
+                        // The newest version is offered for the restore, onto the first disk it holds.
+                        var latest = BackupSuccessDocuments.LastOrDefault();
+                        if (latest != null)
+                        {
+                            SelectedBackupVersionNumber = latest.Document.Version;
+                            SetBackupDataSources(StreamingHelper.GetStreamingGlobalInfo<PreviewDiskInfo>(latest.PathDir) ?? new List<PreviewDiskInfo>());
+                            SelectSystemRestoreTargetDiskItem = DiskPartInfoItemCollection.FirstOrDefault();
+                        }
                         CurrentBackupTask = BackupTaskType.None;
                         _jalnorioPE.EndTimer(new WorkInfoStaging()
                         {
@@ -207,11 +263,29 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 catch (Exception ex)
                 {
-                    WorkLoger.Error($"选择已备份文件解析时出错{ex}");
+                    _logger.Error($"选择已备份文件解析时出错{ex}");
                 }
                 IsNotBackupParsing = true;
             });
         }
+        /// <summary>
+        /// The versions kept in a backup folder, oldest first: the documents the backup agent
+        /// writes into the folder's BackupSuccessDocument folder, one file each.
+        /// </summary>
+        private List<BackupSuccessDocument> GetBackupVersionInfo(string filePath)
+        {
+            string folder = Path.Combine(filePath, nameof(BackupSuccessDocument));
+            if (!Directory.Exists(folder))
+            {
+                return new List<BackupSuccessDocument>();
+            }
+            return Directory.GetFiles(folder)
+                .Select(e => Newtonsoft.Json.JsonConvert.DeserializeObject<BackupSuccessDocument>(File.ReadAllText(e)))
+                .Where(e => e?.Document != null)
+                .OrderBy(e => e.Document.Version)
+                .ToList();
+        }
+
         /// <summary>
         /// 将备份文件信息加载到 "系统教授和还原" 备份列表中
         /// </summary>
@@ -225,7 +299,7 @@ namespace WindowsPartitionManager.ViewModels
             DiskPartInfoItemCollection = new ObservableCollection<DiskInfo>(CopyHelper<PreviewDiskInfo>.Copy(datas));
             // OrderByDescending on a bool puts Base partitions first, because true sorts above
             // false.
-            var diskPartManagerItem = DiskPartManagerItemCollection.Select(x => x.Items.OrderByDescending(p => p.BackupPartitionType == PartitionType.Base)).ToList();
+            var diskPartManagerItem = DiskPartManagerItemCollection.Select(x => x.PartitionManagerItems.OrderByDescending(p => p.PartType == PartitionType.Base)).ToList();
             foreach (var disk in diskPartManagerItem)
             {
                 // ToList starts one task per partition, and the tasks are not awaited. This method
@@ -234,40 +308,40 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     // Only FAT and FAT32 partitions get their mountpoint associated with a disk
                     // before the checks below.
-                    if (x.BackupFileSystem == FileSystemType.Fat32 || x.BackupFileSystem == FileSystemType.FAT)
+                    if (x.FilesysType == FileSystemType.Fat32 || x.FilesysType == FileSystemType.FAT)
                     {
-                        var mountpoint = x.Mountpoint;
+                        var mountpoint = x.DriveLetter;
                         WindowsAPI.AssociatingDisks(ref mountpoint, x.PartitionNumber);
-                        x.Mountpoint = mountpoint;
+                        x.DriveLetter = mountpoint;
                     }
                     _jalnorioPE.GetPartitionFreeSpaceSize(System.Text.Encoding.Default.GetString(x.CfgData));
                     // These steps normalise the mountpoint to the "X:\" form that DriveInfo
                     // accepts. For example, "D" becomes "D:" and then "D:\". A null mountpoint
                     // becomes ":\".
-                    if (x.Mountpoint == null)
+                    if (x.DriveLetter == null)
                     {
-                        x.Mountpoint = ":\\";
+                        x.DriveLetter = ":\\";
                     }
-                    if (!x.Mountpoint.Contains(":"))
+                    if (!x.DriveLetter.Contains(":"))
                     {
-                        x.Mountpoint = x.Mountpoint + ':';
+                        x.DriveLetter = x.DriveLetter + ':';
                     }
-                    if (!x.Mountpoint.Contains(":\\"))
+                    if (!x.DriveLetter.Contains(":\\"))
                     {
-                        x.Mountpoint = x.Mountpoint + '\\';
+                        x.DriveLetter = x.DriveLetter + '\\';
                     }
-                    DriveInfo di = new DriveInfo(x.Mountpoint);
+                    DriveInfo di = new DriveInfo(x.DriveLetter);
                     if (di.IsReady)
                     {
                         string type = FileSystemType.UNKNOWN.ToString();
-                        WindowsAPI.GetDiskFreeSpaceEx(x.Mountpoint, out ulong availableFreeSpace, out ulong lpTotalNumberOfBytes, out ulong freespace);
+                        WindowsAPI.GetDiskFreeSpaceEx(x.DriveLetter, out ulong availableFreeSpace, out ulong lpTotalNumberOfBytes, out ulong freespace);
                         var fileSystem = new StringBuilder(52);
                         var cluster = new StringBuilder(52);
                         var sector = new StringBuilder(52);
                         var total = new StringBuilder(52);
                         var free = new StringBuilder(52);
                         WindowsAPI.GetDiskFreeSpace(
-                            x.Mountpoint,
+                            x.DriveLetter,
                             cluster,
                             sector,
                             free,
@@ -281,7 +355,7 @@ namespace WindowsPartitionManager.ViewModels
                         var free_num = Convert.ToInt64(free.ToString());
 
                         WindowsAPI.GetVolumeInformation(
-                            x.Mountpoint,
+                            x.DriveLetter,
                             null,
                             0,
                             out uint sn,
@@ -306,23 +380,23 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         // If the volume is not mounted or not ready, the size recorded in the
                         // backup is used instead.
-                        x.TotalSpace = x.BackupPartitionTotalSize;
+                        x.TotalSpace = x.PartSize;
                     }
                 })).ToList();
             }
-            var temp1 = DiskPartInfoItemCollection.Select(x => x.Items.Where(p => p.OriginPartitionType != OriginPartitionType.SYSTEM_SHIELD).ToList()).ToList();
+            var temp1 = DiskPartInfoItemCollection.Select(x => x.Partitions.Where(p => p.Origin_partition_type != OriginPartitionType.SYSTEM_SHIELD).ToList()).ToList();
             var temp2 = temp1.SelectMany(p => p.ToList()).ToList();
             // Length == 3 keeps only full "X:\" mountpoints, so ":\" and longer paths are dropped.
             // Only Base and Windows partitions are counted. Their backed-up free space is summed
             // per mountpoint.
             var SourceItemMountpointGroup = temp2
-                .Where(PartitionInfo => PartitionInfo.Mountpoint.Length == 3)
-                .Where(e => e.PartitionType == PartitionType.Base | e.PartitionType == PartitionType.Windows)
-                .GroupBy(PartitionInfo => PartitionInfo.Mountpoint)
+                .Where(PartitionInfo => PartitionInfo.Mount_point.Length == 3)
+                .Where(e => e.Partition_type == PartitionType.Base | e.Partition_type == PartitionType.Windows)
+                .GroupBy(PartitionInfo => PartitionInfo.Mount_point)
                 .Select(e => new
                 {
                     Key = e.Key,
-                    TotalFreeSpace = e.Sum(k => k.BackupPartitionFreeSpace)
+                    TotalFreeSpace = e.Sum(k => (long)k.Free_size)
                 });
             Debug.WriteLine("PartitionInfo.Mountpoint：==>" + SourceItemMountpointGroup);
             // This total is the space the target must exceed in FileSelector. With no matching
@@ -385,13 +459,13 @@ namespace WindowsPartitionManager.ViewModels
                     if (diskPartInfoSourceItem != null)
                     {
                         var getDiskPartInfoBasePartitionInfoItem = diskPartInfoSourceItem
-                            .Items
-                            .FirstOrDefault(p => p.PartitionType.FindValueAttribute<PartitionType>() == PartitionType.Base);
+                            .PartitionManagerItems
+                            .FirstOrDefault(p => p.PartType.FindValueAttribute<PartitionType>() == PartitionType.Base);
 
                         if (getDiskPartInfoBasePartitionInfoItem != null)
                         {
                             //将备份文件中的白底板分区序列号赋值给目标分区(可理解为强制使用备份分区序列号)
-                            diskPartInfoTargetItem.Items.FirstOrDefault(p => p.PartitionType.FindValueAttribute<PartitionType>() == PartitionType.Base).PartitionSerialNumber = getDiskPartInfoBasePartitionInfoItem.BackupPartitionSerialNumber;
+                            diskPartInfoTargetItem.Partitions.FirstOrDefault(p => p.Partition_type.FindValueAttribute<PartitionType>() == PartitionType.Base).PartitionSerialNumber = getDiskPartInfoBasePartitionInfoItem.BackupPartitionSerialNumber;
                         }
 
                         // The messages are sent in this order: backup path, target directory,
@@ -453,9 +527,9 @@ namespace WindowsPartitionManager.ViewModels
         private void OnReceiveDataHandler(BaseLibCommunicationInfo<string> info)
         {
             //进度展示区
-            if (!string.IsNullOrWhiteSpace(info.CommunicateValue))
+            if (!string.IsNullOrWhiteSpace(info.Data))
             {
-                _utilityHelper.ShowMessage = info.CommunicateValue;
+                _utilityHelper.ShowMessage = info.Data;
             }
 
 
@@ -499,7 +573,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void GetWindowsVersion(BaseLibCommunicationInfo<string> info)
         {
-            SystemWindowsVersion = info.CommunicateValue;
+            SystemWindowsVersion = info.Data;
             // In Edit view the reply continues the import. In Display view it clears the loaded
             // documents and the target disk, and ends the task.
             if (PEPreviewViewType == PEBackupRestorePreviewViewType.Edit)
@@ -518,9 +592,9 @@ namespace WindowsPartitionManager.ViewModels
         {
             return new DiskInfo()
             {
-                PartitionStyle = disk.PartitionStyle,
-                DiskNumber = disk.DiskNumber,
-                Items = disk.Items.Where(p => p.OriginPartitionType != OriginPartitionType.SYSTEM_SHIELD).ToList()
+                Dpt_type = disk.Dpt_type,
+                Index = disk.Index,
+                Partitions = new ObservableCollection<PartitionInfo>(disk.Partitions.Where(p => p.Origin_partition_type != OriginPartitionType.SYSTEM_SHIELD))
             };
         }
 

@@ -1,0 +1,11 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// What the program was started for.
+    /// </summary>
+    public enum WizardMode
+    {
+        Normal,
+        BackupRestore
+    }
+}
