@@ -197,5 +197,31 @@ namespace WindowsPartitionManager.Helper
             var status = GetBitLockerVolume(path).Status;
             return status == BitLockerVolumeStatus.NotProtected || status == BitLockerVolumeStatus.FullyEncrypted;
         }
+
+        /// <summary>
+        /// The volume GUID path of the volume whose BitLocker stopped a PE from being written;
+        /// null while none did.
+        /// </summary>
+        public string PPNGuid { get; set; }
+
+        /// <summary>
+        /// A task, not yet started, that removes the key protectors of that volume.
+        /// </summary>
+        public System.Threading.Tasks.Task RemoveBitLockerInPE
+        {
+            get { return new System.Threading.Tasks.Task(() => RemoveBitLockerKeyProtectors(PPNGuid)); }
+        }
+
+        /// <summary>
+        /// A task, not yet started, that asks for the key of that volume in the unlock window.
+        /// </summary>
+        public System.Threading.Tasks.Task PopBitLockerWinForm
+        {
+            get
+            {
+                return new System.Threading.Tasks.Task(() => System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                    DialogHelper.ShowBitLockerUnLockDialog(new PartitionInfo { Device_id = PPNGuid })));
+            }
+        }
     }
 }

@@ -5,6 +5,14 @@ namespace WindowsPartitionManager.Helper
     public static class EnumerableExtensions
     {
         /// <summary>
+        /// True for a null or empty sequence.
+        /// </summary>
+        public static bool IsNullOrEmpty<T>(this IEnumerable<T> source)
+        {
+            return source == null || !System.Linq.Enumerable.Any(source);
+        }
+
+        /// <summary>
         /// 对列表进行分批处理，
         /// </summary>
         /// <typeparam name="T"></typeparam>

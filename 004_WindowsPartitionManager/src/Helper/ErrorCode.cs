@@ -580,5 +580,13 @@ namespace WindowsPartitionManager.Helper
         CheckBaseLibraryFailed = 13003, // 基础库检查失败
         SendMsgFailed = 13004,      // 发送消息失败
         #endregion
+
+        /// <summary>
+        /// Writing a PE image: BitLocker can't be removed here, this PE is not supported now, and
+        /// the writing work gave no answer.
+        /// </summary>
+        UnSupportRemove,
+        NotSuportNowPE,
+        HaveNoInfoFromPE,
     }
 }

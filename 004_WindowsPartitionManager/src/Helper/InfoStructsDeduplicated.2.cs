@@ -167,6 +167,16 @@ namespace WindowsPartitionManager.Helper
         FSCS_CREATE_ROOT,
         FSCS_CREATE_DIR,
         FSCS_WRITEBOOT,
+
+        /// <summary>
+        /// The steps of writing a PE image: not started, writing, being stopped, written, and
+        /// ended by a download.
+        /// </summary>
+        Initial,
+        Doing,
+        Cancelling,
+        Done,
+        Finish,
     }
 
     /// <summary>

@@ -11,6 +11,15 @@ namespace WindowsPartitionManager.Helper
         private static readonly object syncRoot = new object();
         private static LogHelper instance;
 
+        /// <summary>
+        /// "Type.Method" of the method that calls this, for log lines.
+        /// </summary>
+        public static string GetMethodFullName()
+        {
+            var method = new System.Diagnostics.StackTrace(1).GetFrame(0)?.GetMethod();
+            return method == null ? string.Empty : method.ReflectedType?.FullName + "." + method.Name;
+        }
+
         public static LogHelper Instance
         {
             get

@@ -321,11 +321,27 @@ namespace WindowsPartitionManager.Helper
             return result;
         }
 
+        /// <summary>
+        /// The partition helper writes the image onto the device; 0 on success, -1 with errorCode
+        /// set on failure.
+        /// </summary>
         [SecurityCritical]
         [HandleProcessCorruptedStateExceptions]
         public static int BurnUSB(DeviceInfo deviceInfo, string isoPath, out BurnErrorCode errorCode)
         {
             errorCode = 0;
+            if (!File.Exists(isoPath))
+            {
+                errorCode = BurnErrorCode.ISO_FILE_NOT_FOUND;
+                return -1;
+            }
+            PipeReturnResult<bool> result = NamedPipeClient.Instance.StartPEBurn(new StartBurnMsg { Device_num = deviceInfo.DeviceIndex, Image_path = isoPath }).Result;
+            if (result.Error_code != ErrorCode.None || !result.Data)
+            {
+                errorCode = BurnErrorCode.USB_FILE_COPY_FAILED;
+                logger.Error($"BurnUSB {deviceInfo.DevicePath} {isoPath}: {result.Error_code} {result.Message}");
+                return -1;
+            }
             return 0;
         }
 

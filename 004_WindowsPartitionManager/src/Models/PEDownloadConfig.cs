@@ -27,5 +27,26 @@ namespace WindowsPartitionManager.Models {
         /// MD5校验码
         /// </summary>
         public string FileMD5 { get; set; }
+
+        /// <summary>
+        /// The PE's name, and the short one shown.
+        /// </summary>
+        public string Name { get; set; }
+
+        public string ShortName { get; set; }
+
+        public System.DateTime DateTime { get; set; }
+
+        /// <summary>
+        /// The places the image can be had from, and which of them (counted from 1) is used.
+        /// </summary>
+        public System.Collections.Generic.List<PEURLConfig> URLs { get; set; } = new System.Collections.Generic.List<PEURLConfig>();
+
+        public int Current { get; set; }
+
+        /// <summary>
+        /// How many images the configuration stands for.
+        /// </summary>
+        public int Count { get; set; }
     }
 }

@@ -33,5 +33,18 @@ namespace WindowsPartitionManager.Models {
         /// PPCBing
         /// </summary>
         public PEDownLoadConfig PPCBing { get; set; }
+
+        /// <summary>
+        /// The site's PE entry: its name, short name, image file, size and date.
+        /// </summary>
+        public string Name { get; set; }
+
+        public string ShortName { get; set; }
+
+        public string FileName { get; set; }
+
+        public ulong Size { get; set; }
+
+        public System.DateTime DateTime { get; set; }
     }
 }

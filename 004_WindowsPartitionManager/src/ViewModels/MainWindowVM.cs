@@ -90,5 +90,10 @@ namespace WindowsPartitionManager.ViewModels
         {
             CurrentPage = null;
         }
+
+        /// <summary>
+        /// The PE images on this computer, as the PE screens last listed them.
+        /// </summary>
+        public ObservableCollection<ISOInfo> PEProgramInfos { get; set; } = new ObservableCollection<ISOInfo>();
     }
 }

@@ -9,6 +9,7 @@ using System.Data;
 using System.Timers;
 using Microsoft.Win32;
 using WindowsPartitionManager.Models;
+using WindowsPartitionManager.Properties;
 using System.Windows;
 using WindowsPartitionManager.Helper;
 using System.Threading;
@@ -27,7 +28,7 @@ namespace WindowsPartitionManager.ViewModels
     /// usable images, deletes them, starts the write on a background thread, and drives progress,
     /// cancel and the BitLocker and download outcomes.
     /// </summary>
-    public class PEBurnISOVM : PageVMBase
+    public class PEBurnISOVM : PageVMBase, IPEPageVM
     {
 
         #region private member
@@ -128,6 +129,16 @@ namespace WindowsPartitionManager.ViewModels
         }
 
 
+        /// <summary>
+        /// Which PE writing screen this is.
+        /// </summary>
+        public PageType CurrPageType { get; set; }
+
+        /// <summary>
+        /// Cancels the running image download; null while none runs.
+        /// </summary>
+        public CancellationTokenSource CancelSource { get; set; }
+
         public PEBurnISOVM()
         {
         }
@@ -157,6 +168,18 @@ namespace WindowsPartitionManager.ViewModels
         }
 
 
+
+        /// <summary>
+        /// A page that is not shown is told about the other PE screens' work.
+        /// </summary>
+        protected override void OnPageUnLoaded()
+        {
+            base.OnPageUnLoaded();
+            if (!GlobalData.OtherPageVMs.Contains(this))
+            {
+                GlobalData.OtherPageVMs.Add(this);
+            }
+        }
 
         protected override void OnUpdateDiskInfo()
         {
@@ -368,33 +391,137 @@ namespace WindowsPartitionManager.ViewModels
 
         #region unit function
 
+        /// <summary>
+        /// No writing runs on a page being shown; the page is no longer one of the others.
+        /// </summary>
         private void InitBurnState()
         {
+            bBurnring = false;
+            Progress = 0;
+            FailReslut = ErrorCode.NoError;
+            GlobalData.OtherPageVMs.Remove(this);
         }
 
         private void LoadPageData()
         {
+            UpdateDiskInfos();
         }
 
         private void RefreshISOView()
         {
+            RaisePropertyChanged(nameof(ISOInfoCollection));
+            RaisePropertyChanged(nameof(SelectISOInfo));
         }
 
+        /// <summary>
+        /// The disks a PE image can be written to.
+        /// </summary>
         private void UpdateDiskInfos()
         {
+            DiskInfoCollection = new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks.Where(IsBurnDisk));
         }
 
+        /// <summary>
+        /// The chosen image; a choice without an image takes the first listed.
+        /// </summary>
         private void SelectPartition(object obj)
         {
+            SelectISOInfo = obj as ISOInfo ?? ISOInfoCollection?.FirstOrDefault();
         }
 
         private void ResetToMain()
         {
+            Reset();
+            GlobalData.MainVM.GoHome();
         }
 
+        /// <summary>
+        /// Stops the writing in the partition helper; true when it stopped.
+        /// </summary>
         private bool CancelBurn()
         {
-            return true;
+            return GlobalData.Communicator.InternalCmd.RespondInteralCmd(InternalCmdType.Stop);
+        }
+
+        /// <summary>
+        /// Tells the main frame and the loaded pages how the writing stands.
+        /// </summary>
+        private void NoticeMainFrame(OperateType operateType)
+        {
+            GlobalManager.OperateMessageCast(operateType);
+        }
+
+        /// <summary>
+        /// The cancel has ended, which sends the pages back to main.
+        /// </summary>
+        private void NoticeCancelOperationComplete()
+        {
+            NoticeMainFrame(OperateType.取消 | OperateType.Completed);
+        }
+
+        private void NoticeBurnProgress(int progress)
+        {
+            Progress = progress;
+            GlobalData.BarDisInfo.BarPercentStr = progress;
+            GlobalData.BarDisInfo.Update(progress);
+        }
+
+        /// <summary>
+        /// The page as before a writing: no progress, no earlier outcome, the image list shown.
+        /// </summary>
+        private void Reset()
+        {
+            Progress = 0;
+            ProgressUIUnit.Instance.PrgValue = 0;
+            GlobalData.OperateResult.Result = default(OperateType);
+            ViewType = PEBurnISOViewType.PEBurnISO_ViewWaitISO;
+        }
+
+        /// <summary>
+        /// The images changed: the list is read again, and the main window gets it.
+        /// </summary>
+        private void UpdateInstalledInstallPEs(ISOType isoType)
+        {
+            GetAllISOInfos();
+            GlobalData.MainVM.PEProgramInfos = new ObservableCollection<ISOInfo>(ISOInfoCollection);
+        }
+
+        /// <summary>
+        /// A message box closed while the image was written; a cancelled one marks the writing as
+        /// cancelled by the user.
+        /// </summary>
+        private void LicenseMsgWaiting(MsgType msgType)
+        {
+            DebugLog.Instance.WriteLogLine("LicenseMsgWaiting " + msgType);
+            if (msgType == MsgType.CANCEL_MSG)
+            {
+                GlobalData.OperateResult.Result = OperateType.SetHidePanelWithCancel;
+            }
+        }
+
+        /// <summary>
+        /// Writing needs the disk's BitLocker volumes unlocked: select says whether none is
+        /// locked. Without a disk to write to, the writing is reported as not ready.
+        /// </summary>
+        private void CheckPasswordRemovedAsync(DiskInfo diskInfo, Action<bool> select)
+        {
+            if (diskInfo == null)
+            {
+                FailInformation.Instance.BurnNoReadyFinish(ErrorCode.Failed_BURNING_PARAMETER, FailCommLevelType.UserCancel);
+                NoticeMainFrame(OperateType.SetHidePanelForceNoNetwork);
+                return;
+            }
+            select(!diskInfo.Partitions.Any(e => e.IsBitLocker));
+        }
+
+        public void NoticeLocalPETableChanged()
+        {
+            GetAllISOInfos();
+        }
+
+        public void StopCurrOperation()
+        {
+            CancelCurrOperate();
         }
 
         /// <summary>
@@ -556,7 +683,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 CheckPasswordRemovedAsync(info, select =>
                 {
-                    info.IsSelect = select;
+                    info.IsSelected = select;
                     var watcher = GlobalData.Communicator.InternalCmd.Watch<BaseLibCommunicationInfo<string>>(evt =>
                     {
                         this.OnBurnCmdNotify(evt);
@@ -674,7 +801,7 @@ namespace WindowsPartitionManager.ViewModels
         void OnBurnCmdNotify(BaseLibCommunicationInfo<string> e)
         {
             // The switch reads the shared MACHINESYSTEMSTEP.InternalCmdString, not the event
-            // value. WaitInstallInfo and OnInternalCmdNotify switch on e.Value instead.
+            // value. WaitInstallInfo and OnInternalCmdNotify switch on e.Data instead.
             switch (MACHINESYSTEMSTEP.InternalCmdString)
             {
                 case ConstLabel.SetPEConfig:
@@ -953,7 +1080,7 @@ namespace WindowsPartitionManager.ViewModels
                 Current = 0,
                 Name = e.Name,
                 ShortName = e.ShortName,
-                Size = e.Size,
+                FileSize = e.Size,
                 DateTime = e.DateTime,
                 Count = 1
             };
@@ -1108,8 +1235,8 @@ namespace WindowsPartitionManager.ViewModels
             {
                 var watcher = GlobalData.Communicator.InternalCmd.Watch<BaseLibCommunicationInfo<string>>(e =>
                 {
-                    DebugLog.Instance.WriteLogLine("OnInternalCmdNotifyEvent   " + e.Value, LogType.Debug);
-                    string cmd = e.Value;
+                    DebugLog.Instance.WriteLogLine("OnInternalCmdNotifyEvent   " + e.Data, LogType.Debug);
+                    string cmd = e.Data;
                     DebugLog.Instance.WriteLogLine("cmd" + cmd, LogType.Debug);
                     switch (cmd)
                     {
@@ -1173,8 +1300,8 @@ namespace WindowsPartitionManager.ViewModels
 
         void OnInternalCmdNotify(BaseLibCommunicationInfo<string> e)
         {
-            DebugLog.Instance.WriteLogLine("OnInternalCmdNotifyEvent   " + e.Value, LogType.Debug);
-            string cmd = e.Value;
+            DebugLog.Instance.WriteLogLine("OnInternalCmdNotifyEvent   " + e.Data, LogType.Debug);
+            string cmd = e.Data;
             DebugLog.Instance.WriteLogLine("cmd" + cmd, LogType.Debug);
             switch (cmd)
             {
@@ -1236,9 +1363,12 @@ namespace WindowsPartitionManager.ViewModels
             return e.DeleteMode == DeleteModeType.None;
         }
 
+        /// <summary>
+        /// An external disk other than the system disk.
+        /// </summary>
         bool IsBurnDisk(DiskInfo e)
         {
-            return true;
+            return e.Is_external && !e.Is_system_disk;
         }
 
         /// <summary>

@@ -1,0 +1,10 @@
+namespace WindowsPartitionManager.Helper
+{
+    public static class TrackNodeProgress
+    {
+        /// <summary>
+        /// The progress value of a finished track.
+        /// </summary>
+        public const int TotalProgressValue = 100;
+    }
+}

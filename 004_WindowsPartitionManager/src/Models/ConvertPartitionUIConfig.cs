@@ -1,0 +1,11 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// The layout of the writing screens.
+    /// </summary>
+    public enum ConvertPartitionUIConfig
+    {
+        Default,
+        NewBatch8
+    }
+}

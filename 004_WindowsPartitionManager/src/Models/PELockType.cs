@@ -1,0 +1,11 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// Whether a PE image may be used.
+    /// </summary>
+    public enum PELockType
+    {
+        UnLock,
+        Lock
+    }
+}
