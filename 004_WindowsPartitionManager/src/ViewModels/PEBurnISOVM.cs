@@ -270,7 +270,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return new DelegateCommand(() =>
                 {
-
+                    RefreshISOView();
                 });
             }
         }
