@@ -447,9 +447,9 @@ namespace WindowsPartitionManager.Dialogs
             // WeekAgreementLink is only used when isMonth is false. Process.Start hands the link
             // to the shell, so a null or empty link throws here.
             if (isMonth)
-                Process.Start(ProductHelper.ProductInfo.MonthAgreementLink);
+                Process.Start(new ProcessStartInfo(ProductHelper.ProductInfo.MonthAgreementLink) { UseShellExecute = true });
             else
-                Process.Start(ProductHelper.ProductInfo.WeekAgreementLink);
+                Process.Start(new ProcessStartInfo(ProductHelper.ProductInfo.WeekAgreementLink) { UseShellExecute = true });
         }
         /// <summary>
         /// 构造函数

@@ -53,7 +53,7 @@ public partial class WindowsInstallBuyDialog : Window
 
     private void CloseButton_Click(object sender, RoutedEventArgs e)
     {
-        RegCompRunner.MyDispatcherInvoke(delegate { Close(); });
+        Dispatcher.Invoke(delegate { Close(); });
     }
 
     protected override void OnClosed(EventArgs e)
@@ -74,9 +74,14 @@ public partial class WindowsInstallBuyDialog : Window
         base.OnClosed(e);
     }
     
+    private void OnBuyClick(object sender, RoutedEventArgs e)
+    {
+        BuyDialog.ShowBuyDialog(dialogLabel);
+    }
+
     public void OnRegsiterClick(object sender, RoutedEventArgs e)
     {
-        Helper.GotoRegister();
+        Helper.DialogHelper.ShowUnLockRegisterDialog(dialogLabel);
     }
     
 }

@@ -8,9 +8,11 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using WindowsPartitionManager.Configs;
 using WindowsPartitionManager.Dialogs;
+using WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs;
 using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.WinowsCleanModels;
+using WindowsPartitionManager.Views;
 using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
 
 namespace WindowsPartitionManager.Helper
@@ -209,17 +211,17 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowBuyDialog(string label)
         {
-            
+            BuyDialog.ShowBuyDialog(label);
         }
         
         public static void ShowWinInstallBuyDialog(string label)
         {
-            
+            WindowsInstallBuyDialog.ShowBuyDialog(label);
         }
 
         public static void ShowUnLockRegisterDialog(string label)
         {
-
+            UnLockRegisterDialog.ShowBuyDialog(label);
         }
         /// <summary>
         /// Counterpart to the tracked windows above. It is the bulk close path, next to
@@ -387,8 +389,16 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowAppLicenseDialog(bool isShowWeek)
         {
-
-            return true;
+            var window = new Window
+            {
+                DataContext = new AppLicenseVM(isShowWeek),
+                Content = new PageView { Margin = new Thickness(20) },
+                SizeToContent = SizeToContent.WidthAndHeight,
+                ResizeMode = ResizeMode.CanMinimize,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen
+            };
+            // True only when the window reports an accepted licence; nothing here grants one.
+            return window.ShowDialog() == true;
         }
 
         public static void ShowBubbleDialog(string text)
@@ -692,8 +702,7 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowDiskHealthRegisterDialog(string label)
         {
-
-
+            DiskHealthRegisterDialog.ShowDialog(Application.Current.MainWindow, label);
         }
         /// <summary>
         /// 修改资源管理器右键菜单文件
@@ -701,6 +710,7 @@ namespace WindowsPartitionManager.Helper
         /// <param name="first_start">在注册触发窗口的时候需要在注册成功后自动启动，之后在后续中使用正常使用</param>
         public static void ShowUseThemeChangeDialog(bool first_start = false)
         {
+            new UseThemeChangeDialog(first_start).ShowDialog();
         }
     }
 }

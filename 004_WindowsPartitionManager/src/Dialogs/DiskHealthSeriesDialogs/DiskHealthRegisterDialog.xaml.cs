@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.Windows;
 using AgentSupportDotNET.Product;
-using AgentSupportCLR;
-using RegisterAndLog;
 using static WindowsPartitionManager.Register.PPMLogger;
 
 namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
@@ -74,7 +72,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             // the process fails.
             this.Close();
             string url = ProductActive.GetUserLicenseTypeDialyeAction(_PLATFORM);
-            Process.Start(url);
+            Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
         }
     }
 }
