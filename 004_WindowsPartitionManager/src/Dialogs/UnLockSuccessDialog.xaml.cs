@@ -57,8 +57,9 @@ namespace WindowsPartitionManager.Dialogs
 
         private void ReturnHomePage_Click(object sender, RoutedEventArgs e)
         {
-            // Brings the main window back before this dialog closes.
+            // Brings the main window back on its home view before this dialog closes.
             Application.Current.MainWindow.Show();
+            ViewModels.MainWindowVM.Instance.GoHome();
             this.Close();
         }
     }
