@@ -31,5 +31,14 @@ using System;using System.Threading.Tasks;namespace WindowsPartitionManager.Mode
             get;
             set;
         }
+
+        /// <summary>
+        /// The locked partition as the log names it: mount point, offset, number, the disk's
+        /// partition table and volume label.
+        /// </summary>
+        public Tuple<string, long, string, string, string> a8rSDSmy3s()
+        {
+            return Tuple.Create(LockPartition?.Mount_point, LockPartition?.Disk_offset ?? 0, LockPartition?.Index.ToString(), LockOwerDisk?.Dpt_type.ToString(), LockPartition?.Name);
+        }
     }
 }

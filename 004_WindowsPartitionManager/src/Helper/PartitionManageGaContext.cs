@@ -23,5 +23,25 @@ namespace WindowsPartitionManager.Helper
         public DiskInfo Disk { get { return _Disk; } set { _Disk = value; } }
 
         public PartitionInfo Partition { get { return _Partition; } set { _Partition = value; } }
+
+        public int IndexID { get; set; }
+
+        public string OperationDisplayDetailInfo { get; set; }
+
+        /// <summary>
+        /// The id of the partition the action is on.
+        /// </summary>
+        public string PartitionIndex { get; set; }
+
+        public FileSystemType FileSystemType { get; set; }
+
+        public PartitionType PartitionType { get; set; }
+
+        public string RelatedGuid { get; set; }
+
+        /// <summary>
+        /// The first 64 bytes of the partition's boot sector, as hex pairs.
+        /// </summary>
+        public string VBR0_64Byte { get; set; }
     }
 }

@@ -282,6 +282,21 @@ namespace WindowsPartitionManager.Models
         [DataMember(Name="usable_start_offset"), ProtoMember(0x19)]
         public long Usable_start_offset { get; set; }
 
+        /// <summary>
+        /// An operation on this disk may only use its free space.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool UseOnlyFreeSpace { get; set; }
+
+        /// <summary>
+        /// The unallocated space is listed before the partitions.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool UnAllocSpaceShowFirst { get; set; }
+
+        [IgnoreDataMember]
+        public DiskExtraInfo DiskExtraInfo { get; } = new DiskExtraInfo();
+
         public DiskInfo DeepCopy()
         {
             DiskInfo copy = new DiskInfo();

@@ -26,6 +26,48 @@ namespace WindowsPartitionManager.Models
 
         string _gaEntrySource;
         public string GaEntrySource { get { return _gaEntrySource; } set { SetProperty(ref _gaEntrySource, value); } }
+
+        /// <summary>
+        /// The partition a queued operation works on.
+        /// </summary>
+        public PartitionInfo Partition { get; set; }
+
+        public string PartitionID => Partition?.Uuid;
+
+        /// <summary>
+        /// The number of the disk the operation works on.
+        /// </summary>
+        public int IndexID { get; set; }
+
+        /// <summary>
+        /// The size in bytes the partition is to have; null where the operation does not size it.
+        /// </summary>
+        public double? TotalSize { get; set; }
+
+        /// <summary>
+        /// Why the operation was queued, as the log shows it.
+        /// </summary>
+        public string OperationDisplayDetailInfo { get; set; }
+
+        /// <summary>
+        /// Ties the steps of one operation together.
+        /// </summary>
+        public string RelatedGuid { get; set; }
+
+        /// <summary>
+        /// The operation takes the partition under the cursor as its target.
+        /// </summary>
+        public bool CursorTargetArgument { get; set; }
+
+        /// <summary>
+        /// The operation deletes the partition under the cursor.
+        /// </summary>
+        public bool CursorDeleteTargetPartitionObject { get; set; }
+
+        /// <summary>
+        /// The operation keeps the partition's size, so the size limits do not apply to it.
+        /// </summary>
+        public bool n9erZqqFGQ { get; set; }
     }
 
     #region part recovery

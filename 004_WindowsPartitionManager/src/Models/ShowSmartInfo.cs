@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Newtonsoft.Json;
 
 namespace WindowsPartitionManager.Models
 {
@@ -101,6 +102,56 @@ namespace WindowsPartitionManager.Models
         {
             get { return showAttributeCollection; }
             set { Set(ref showAttributeCollection, value); }
+        }
+
+        int diskIndex;
+        public int DiskIndex
+        {
+            get { return diskIndex; }
+            set { Set(ref diskIndex, value); }
+        }
+
+        string diskType;
+        public string DiskType
+        {
+            get { return diskType; }
+            set { Set(ref diskType, value); }
+        }
+
+        string diskName;
+        public string DiskName
+        {
+            get { return diskName; }
+            set { Set(ref diskName, value); }
+        }
+
+        string diskFreeSpace;
+        public string DiskFreeSpace
+        {
+            get { return diskFreeSpace; }
+            set { Set(ref diskFreeSpace, value); }
+        }
+
+        string diskSize;
+        public string DiskSize
+        {
+            get { return diskSize; }
+            set { Set(ref diskSize, value); }
+        }
+
+        string allowMaximumLBA;
+        public string AllowMaximumLBA
+        {
+            get { return allowMaximumLBA; }
+            set { Set(ref allowMaximumLBA, value); }
+        }
+
+        /// <summary>
+        /// The summary as text, for the log.
+        /// </summary>
+        public string BuildToString()
+        {
+            return JsonConvert.SerializeObject(this);
         }
     }
 }

@@ -1,4 +1,3 @@
-using RegisterAndLog;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -7,10 +6,12 @@ using System.Timers;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
+using DiskManagerBaseModel = WindowsPartitionManager.Models.DiskManagerBaseModel;
+using PartitionManagerBaseModel = WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.ViewModels
 {
-    public class PartitionManagerSingleTaskVM : PageVMBase
+    public partial class PartitionManagerSingleTaskVM : PageVMBase
     {
         private Timer refreshTimer;
         private bool isFirstLoad;
@@ -51,6 +52,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.diskInfoDatas = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -67,6 +69,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskName = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -83,6 +86,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskUseSize = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -99,6 +103,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskTotalSize = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -115,6 +120,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskIndex = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -131,6 +137,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentPartMountpoint = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -147,6 +154,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentPartitionName = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -163,6 +171,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskIsSystem = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -179,6 +188,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskIsDynamic = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -195,6 +205,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskIsMBRType = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -211,6 +222,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskIsUnType = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -227,6 +239,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.initDiskTypeIsMBR = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -243,6 +256,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskCanDeleteAllPart = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -259,6 +273,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskCanInitDisk = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -275,6 +290,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskCanCloneDisk = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -291,6 +307,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.currentDiskSmartInfo = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -307,6 +324,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 this.isShowDiskSmartInfo = value;
+                this.RaisePropertyChanged();
             }
         }
 
@@ -330,7 +348,7 @@ namespace WindowsPartitionManager.ViewModels
             this.z3SKIK8YqH(!GlobalVariable.IsCopyPartitionError);
             // Dynamic disks, or a pending operation when changes are not applied right away, skip
             // rebuilding the merged partition info and only refresh the selection.
-            if (!this.z3SKIK8YqH(!GlobalVariable.CurrentDisk.IsDynamic) || !GlobalVariable.ApplyChangesFromTaskOnTime && GlobalVariable.OperationInProgress != PartitionOperationType.None)
+            if (!this.z3SKIK8YqH(!GlobalVariable.CurrentDisk.Is_dynamic) || !GlobalVariable.ApplyChangesFromTaskOnTime && GlobalVariable.OperationInProgress != PartitionOperationType.None)
             {
                 this.Te2vNc45NW(null, null);
             }
@@ -401,7 +419,7 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             operationLog.DescribeEN += string.Format(" ({0}) ", this.bR8KkoNZSb);
                         }
-                        WindowsPartitionManager.Models.SmartInfo smartInfo = this.GBZKFEfLQf();
+                        ShowSmartInfo smartInfo = this.GBZKFEfLQf();
                         if (smartInfo != null)
                         {
                             Log.LogInfo(string.Concat("\r\n    output the disk SMART info when exiting the task page.\r\n    \r\n    ", new
@@ -424,7 +442,7 @@ namespace WindowsPartitionManager.ViewModels
                         GlobalVariable.IsPartitionRestore,
                         GlobalVariable.OperationInProgress
                     }, "}\r\n"), "PartManagerSinglePageUnloaded", "PartManagerInnerError");
-                    if (SortApi.CompleteStoreCurrentApplyPartitionOperateDate((PartitionOperation op) => op.PartitionID == GlobalVariable.CurrentSelectedPartition.UserSettingID))
+                    if (SortApi.CompleteStoreCurrentApplyPartitionOperateDate((PartitionOperation op) => op.PartitionID == GlobalVariable.CurrentSelectedPartition.Uuid))
                     {
                         LogFileUtils.OutputOperationLog("The current operation process will wait for the program to finish during the next startup", TsLocalization.FindStringByLocal("OperateSucess"));
                     }
@@ -464,11 +482,11 @@ namespace WindowsPartitionManager.ViewModels
             {
                 OperateType = this.pK3vN56Q06,
                 EverNewCreatedInfo = this.newCreatedInfo,
-                DiskID = GlobalVariable.CurrentDisk?.HardwareID,
-                FileSysType = GlobalVariable.CurrentSelectedPartition?.FileSystemType,
+                DiskID = GlobalVariable.CurrentDisk?.Device_id,
+                FileSysType = GlobalVariable.CurrentSelectedPartition?.System_type,
                 InfoData = new PartitionManagerBaseModel.PartitionInfoArgs()
                 {
-                    DiskHardwareID = GlobalVariable.CurrentDisk?.HardwareID,
+                    DiskHardwareID = GlobalVariable.CurrentDisk?.Device_id,
                     Offset = this.selectedPartitionSnapshot.Offset,
                     NewCreatedInfo = this.newCreatedInfo
                 },
@@ -485,7 +503,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (GlobalVariable.CurrentDisk != null && this.newCreatedInfo != null && this.IsNewCreatedDisk(GlobalVariable.CurrentDisk))
             {
-                PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.ID == this.newCreatedInfo.Item2);
+                PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
                     this.Te2vNc45NW(partitionInfo, null);
@@ -497,7 +515,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (GlobalVariable.CurrentDisk != null && this.newCreatedInfo != null && this.IsNewCreatedDisk(GlobalVariable.CurrentDisk))
             {
-                PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.ID == this.newCreatedInfo.Item2);
+                PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
                     this.Te2vNc45NW(partitionInfo, null);
@@ -509,7 +527,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (GlobalVariable.CurrentDisk != null && this.newCreatedInfo != null && this.IsNewCreatedDisk(GlobalVariable.CurrentDisk))
             {
-                PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.ID == this.newCreatedInfo.Item2);
+                PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
                     this.Te2vNc45NW(partitionInfo, null);
@@ -517,8 +535,8 @@ namespace WindowsPartitionManager.ViewModels
             }
             if (GlobalVariable.CurrentDisk != null && this.diskInfoDatas != null && this.diskInfoDatas.Any<DiskInfo>())
             {
-                string hardwareID = GlobalVariable.CurrentDisk.HardwareID?.Item1;
-                DiskInfo diskInfo = this.diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.HardwareID?.Item1 == hardwareID);
+                string hardwareID = GlobalVariable.CurrentDisk.Device_id;
+                DiskInfo diskInfo = this.diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Device_id == hardwareID);
                 if (diskInfo != null)
                 {
                     this.yMK2vrdpD9(diskInfo);
@@ -533,7 +551,7 @@ namespace WindowsPartitionManager.ViewModels
                 return;
             }
             this.Te2vNc45NW(null, null);
-            if (GlobalVariable.CurrentDisk.IsDynamic)
+            if (GlobalVariable.CurrentDisk.Is_dynamic)
             {
                 return;
             }
@@ -547,11 +565,11 @@ namespace WindowsPartitionManager.ViewModels
             if (this.OnWhtdj1jZWQ<PartitionOperationType>() && !this.tw2TuhnvP(operationType) && GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk))
             {
                 // A disk that is not in the list counts as not being a data disk.
-                bool? isDataDisk = diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.IndexID.ToString() == diskIndex)?.IsDataDisk;
+                bool? isDataDisk = diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Index.ToString() == diskIndex)?.IsDataDisk;
                 if (this.z3SKIK8YqH(!isDataDisk.GetValueOrDefault()))
                 {
-                    PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.DiskPartitions.OrderByDescending<PartitionInfo, long>((PartitionInfo e) => e.Size).FirstOrDefault<PartitionInfo>((PartitionInfo e) => !GlobalVariable.IsNormalPartForUser(e));
-                    if (partitionInfo == null || partitionInfo.PartitionType == PartitionType.ESP || partitionInfo.PartitionType == PartitionType.MSR)
+                    PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.OrderByDescending<PartitionInfo, double>((PartitionInfo e) => e.Total_size).FirstOrDefault<PartitionInfo>((PartitionInfo e) => !GlobalVariable.IsNormalPartForUser(e));
+                    if (partitionInfo == null || partitionInfo.Partition_type == PartitionType.ESP || partitionInfo.Partition_type == PartitionType.MSR)
                     {
                         this.TBNvARndoI.DisplayGotoMainPage();
                         this.M3SvryARF7();
@@ -560,8 +578,8 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         this.Te2vNc45NW(partitionInfo, null);
                         operationType = PartitionOperationType.PartEdit;
-                        this.tTrKAaqfZi = partitionInfo.FileSystemType.ToString();
-                        this.bR8KkoNZSb = (partitionInfo.IsGPTPartition ? "GPT" : "MBR");
+                        this.tTrKAaqfZi = partitionInfo.System_type.ToString();
+                        this.bR8KkoNZSb = (partitionInfo.Partition_type.HasFlag(PartitionType.GPT) ? "GPT" : "MBR");
                         Log.LogInfo(string.Concat("change to current operation: EnableNoDataAlignmentfordataCollection = false\r\nPartitionOperationType = ", new
                         {
                             GlobalVariable.CurrentDisk.DiskExtraInfo.EnableNoDataAlignmentfordataCollection,
@@ -585,10 +603,10 @@ namespace WindowsPartitionManager.ViewModels
             // The offset -1 never matches a real partition, so in practice the lookup goes by ID.
             Tuple<string, long> tuple1 = new Tuple<string, long>(obj.ToString(), -1L);
             this.Te2vNc45NW(null, null);
-            PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Offset == tuple1.Item2);
+            PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Disk_offset == tuple1.Item2);
             if (partitionInfo == null)
             {
-                partitionInfo = GlobalVariable.CurrentDisk.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.ID == tuple1.Item1);
+                partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == tuple1.Item1);
             }
             this.Te2vNc45NW(partitionInfo, null);
             this.CheckConvertToMbr();
@@ -764,13 +782,13 @@ namespace WindowsPartitionManager.ViewModels
 
         private void DeleteAllPartitions()
         {
-            IEnumerable<PartitionInfo> diskPartitions = GlobalVariable.CurrentDisk.DiskPartitions;
+            IEnumerable<PartitionInfo> diskPartitions = GlobalVariable.CurrentDisk.Partitions;
             if (diskPartitions != null)
             {
                 // If any partition is a system or boot partition, the confirmation message is
                 // shown and the method returns. The delete steps run only when that message cannot
                 // be found or when no such partition exists.
-                if (diskPartitions.Any<PartitionInfo>((PartitionInfo p) => p.IsSystem || p.IsBoot))
+                if (diskPartitions.Any<PartitionInfo>((PartitionInfo p) => p.Is_system_partition || p.Boot_indicator))
                 {
                     TranslatedMsgInfo endData = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteAllPartition).FirstOrDefault<TranslatedMsgInfo>();
                     if (endData != null)
@@ -782,9 +800,9 @@ namespace WindowsPartitionManager.ViewModels
                     }
                 }
             }
-            string currentHardwareID = GlobalVariable.CurrentDisk.HardwareID?.Item1;
-            DiskInfo diskInfo = this.DiskInfoDatas?.FirstOrDefault<DiskInfo>((DiskInfo d) => d.HardwareID?.Item1 == currentHardwareID);
-            if (diskInfo == null || diskInfo.DiskPartitions == null || GlobalVariable.CurrentDisk.DiskPartitions == null)
+            string currentHardwareID = GlobalVariable.CurrentDisk.Device_id;
+            DiskInfo diskInfo = this.DiskInfoDatas?.FirstOrDefault<DiskInfo>((DiskInfo d) => d.Device_id == currentHardwareID);
+            if (diskInfo == null || diskInfo.Partitions == null || GlobalVariable.CurrentDisk.Partitions == null)
             {
                 Log.LogInfo(string.Concat("The partition information in the current disk or task page is not read correctly, and the current operation may fail\r\n", new
                 {
@@ -797,10 +815,10 @@ namespace WindowsPartitionManager.ViewModels
                 List<DiskInfo> confirmDisks = new List<DiskInfo>() { diskInfo };
                 // Only partitions that still exist in the page's own disk list are queued for
                 // deletion. Unallocated entries are skipped because there is nothing to delete.
-                List<string> strs = GlobalVariable.CurrentDisk.DiskPartitions
-                    .Where<PartitionInfo>((PartitionInfo p) => p.FileSystemType != FileSystemType.Unallocated)
+                List<string> strs = GlobalVariable.CurrentDisk.Partitions
+                    .Where<PartitionInfo>((PartitionInfo p) => p.System_type != FileSystemType.Unallocated)
                     .Where<PartitionInfo>((PartitionInfo p) => PartitionManagerSingleTaskVM.FindMatchingPartition(confirmDisks, PartitionManagerSingleTaskVM.PartitionSnapshot.Create(p, false)) != null)
-                    .Select<PartitionInfo, string>((PartitionInfo p) => p.ID)
+                    .Select<PartitionInfo, string>((PartitionInfo p) => p.Uuid)
                     .ToList<string>();
                 // Pending operations are copied to a list before filtering. RemovePondingOperate
                 // below changes the global collection and must not run while it is being
@@ -816,7 +834,7 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 // Pending CreatePartition operations on any disk are dropped as well, not only
                 // those tied to the partitions collected above.
-                List<PartitionOperation> list = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.PartitionOperateTypeData == PartitionOperationType.CreatePartition).ToList<PartitionOperation>();
+                List<PartitionOperation> list = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.Type == PartitionOperationType.CreatePartition).ToList<PartitionOperation>();
                 if (list.Any<PartitionOperation>())
                 {
                     Log.LogInfo("Found a CreatePart operation that has not yet been triggered, it can be deleted directly.", "RemovePendingOperation", "PartManagerInnerError");
@@ -833,6 +851,7 @@ namespace WindowsPartitionManager.ViewModels
                     }
                     this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
                     GlobalVariable.FocusPendingOperationRed = true;
+                    this.TBNvARndoI.ApplyDeleteAllPart(GlobalVariable.CurrentDisk);
                 }
             }
         }
@@ -853,7 +872,7 @@ namespace WindowsPartitionManager.ViewModels
             Log.LogInfo("The disk selection button is clicked to go to the initialization or conversion type page.", "GotoInit", "PartManagerInnerError");
             this.Te2vNc45NW(null, null);
             this.TBNvARndoI.DisplayGotoMainPage();
-            this.TBNvARndoI.ExecuteDiskToSelectOperateType = Tuple.Create<string, PartitionOperationType, int>(GlobalVariable.CurrentDisk.HardwareID?.Item1, PartitionOperationType.InitializationDisk, (int)PagejumpPathType.SinglePartTask);
+            this.TBNvARndoI.ExecuteDiskToSelectOperateType = Tuple.Create<string, PartitionOperationType, int>(GlobalVariable.CurrentDisk.Device_id, PartitionOperationType.InitializationDisk, (int)PagejumpPathType.SinglePartTask);
         }
 
         private void ConvertDiskToGpt()
@@ -962,30 +981,29 @@ namespace WindowsPartitionManager.ViewModels
         private void ShowDiskSmartDialog()
         {
             PartitionInfo partitionInfo;
-            RefreshPartitionInfoData refreshPartitionInfoDatum;
             this.qWxKaFQPpA(false);
             this.IsShowDiskSmartInfo = true;
-            if (this.currentDiskSmartInfo == null && (partitionInfo = GlobalVariable.CurrentDisk.FirstPartInfo()) != null && partitionInfo.PartitionInfoDic != null && partitionInfo.PartitionInfoDic.TryGetValue(PartitionInfoSourceFrom.DeviceIOControl, out refreshPartitionInfoDatum))
+            if (this.currentDiskSmartInfo == null && (partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault()) != null)
             {
                 ShowSmartInfo items1 = new ShowSmartInfo()
                 {
-                    DiskIndex = GlobalVariable.CurrentDisk.IndexID,
-                    DiskType = GlobalVariable.CurrentDisk.DiskType.GetDescription<DiskType>(),
-                    DiskName = GlobalVariable.CurrentDisk.ToOriginName(),
-                    Interface = GlobalVariable.CurrentDisk.InterfaceType.GetDescription<DiskInterfaceType>()
+                    DiskIndex = GlobalVariable.CurrentDisk.Index,
+                    DiskType = GlobalVariable.CurrentDisk.Dpt_type.GetDescription<PartitionTableType>(),
+                    DiskName = GlobalVariable.CurrentDisk.Name,
+                    InterfaceType = GlobalVariable.CurrentDisk.Bus_type.GetDescription<InterfaceType>()
                 };
-                double? nullable = refreshPartitionInfoDatum.PartitonDataInfo.AvailableSpace;
-                items1.DiskFreeSpace = FormatUtil.FormatFileSize(nullable.GetValueOrDefault(), 2, true);
-                nullable = refreshPartitionInfoDatum.PartitonDataInfo.TotalSize;
-                items1.DiskSize = FormatUtil.FormatFileSize(nullable.GetValueOrDefault(), 2, true);
+                double? nullable = partitionInfo.Free_size;
+                items1.DiskFreeSpace = SizeStringHelper.ByteToString(nullable.GetValueOrDefault(), 2, SizeUnit.Auto, true);
+                nullable = partitionInfo.Total_size;
+                items1.DiskSize = SizeStringHelper.ByteToString(nullable.GetValueOrDefault(), 2, SizeUnit.Auto, true);
                 // AllowMaximumLBA times 512 gives the size in bytes, assuming 512-byte sectors.
                 // For example, 1000 sectors give 512000 bytes.
-                items1.AllowMaximumLBA = FormatUtil.FormatFileSize((long)GlobalVariable.CurrentDisk.AllowMaximumLBA * 512L, 2, true);
+                items1.AllowMaximumLBA = SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AllowMaximumLBA * 512L, 2, SizeUnit.Auto, true);
                 this.currentDiskSmartInfo = items1;
                 Log.LogError(string.Concat("Error in obtain disk smart information: ", new
                 {
                     gPartition = partitionInfo,
-                    PartitionData = refreshPartitionInfoDatum
+                    PartitionData = partitionInfo
                 }), null, null, "PartManagerInnerError");
             }
         }
@@ -1010,14 +1028,14 @@ namespace WindowsPartitionManager.ViewModels
             }
             DiskGaContext diskGaContext = new DiskGaContext()
             {
-                IndexID = GlobalVariable.CurrentDisk.IndexID,
-                Index = GlobalVariable.CurrentDisk.DiskType.GetDescription<DiskType>(),
-                DiskType = GlobalVariable.CurrentDisk.DiskType
+                IndexID = GlobalVariable.CurrentDisk.Index,
+                Index = GlobalVariable.CurrentDisk.Dpt_type.GetDescription<PartitionTableType>(),
+                DiskType = GlobalVariable.CurrentDisk.Dpt_type
             };
             PageParamInfo pageParamInfo = new PageParamInfo()
             {
                 OperateType = this.pK3vN56Q06,
-                DiskID = GlobalVariable.CurrentDisk?.HardwareID,
+                DiskID = GlobalVariable.CurrentDisk?.Device_id,
                 InfoData = new DiskManagerBaseModel.DiskFunctionModule()
                 {
                     DiskData = diskGaContext
@@ -1034,14 +1052,14 @@ namespace WindowsPartitionManager.ViewModels
             }
             DiskGaContext diskGaContext = new DiskGaContext()
             {
-                IndexID = GlobalVariable.CurrentDisk.IndexID,
-                Index = GlobalVariable.CurrentDisk.DiskType.GetDescription<DiskType>(),
-                DiskType = GlobalVariable.CurrentDisk.DiskType
+                IndexID = GlobalVariable.CurrentDisk.Index,
+                Index = GlobalVariable.CurrentDisk.Dpt_type.GetDescription<PartitionTableType>(),
+                DiskType = GlobalVariable.CurrentDisk.Dpt_type
             };
             PageParamInfo pageParamInfo = new PageParamInfo()
             {
                 OperateType = this.pK3vN56Q06,
-                DiskID = GlobalVariable.CurrentDisk?.HardwareID,
+                DiskID = GlobalVariable.CurrentDisk?.Device_id,
                 InfoData = new DiskManagerBaseModel.DiskFunctionModule()
                 {
                     DiskData = diskGaContext
@@ -1064,8 +1082,8 @@ namespace WindowsPartitionManager.ViewModels
             }
             // A snapshot with no disk hardware ID matches the first disk in the list. Without the
             // null check, such a snapshot could never match any disk.
-            DiskInfo diskInfo = e.FirstOrDefault<DiskInfo>((DiskInfo d) => o.DiskHardwareId == null || d.HardwareID?.Item1 == o.DiskHardwareId);
-            if (diskInfo == null || diskInfo.DiskPartitions == null || diskInfo.DiskPartitions.Count == 0)
+            DiskInfo diskInfo = e.FirstOrDefault<DiskInfo>((DiskInfo d) => o.DiskHardwareId == null || d.Device_id == o.DiskHardwareId);
+            if (diskInfo == null || diskInfo.Partitions == null || diskInfo.Partitions.Count == 0)
             {
                 Log.LogInfo(string.Concat("Error in obtain disk smart information: ", new
                 {
@@ -1074,16 +1092,16 @@ namespace WindowsPartitionManager.ViewModels
                 }), "CurDiskOrNewDiskPartitonsIsNull", "PartManagerInnerError");
                 return null;
             }
-            PartitionInfo partitionInfo = diskInfo.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.Offset == o.Offset);
+            PartitionInfo partitionInfo = diskInfo.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.Disk_offset == o.Offset);
             // An empty mount point would match every partition without a drive letter, so the
             // mount-point lookup runs only when the snapshot has one.
             if (partitionInfo == null && !string.IsNullOrEmpty(o.MountPoint))
             {
-                partitionInfo = diskInfo.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.MountPoint == o.MountPoint);
+                partitionInfo = diskInfo.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.Mount_point == o.MountPoint);
             }
             if (partitionInfo == null)
             {
-                partitionInfo = diskInfo.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.ID == o.PartitionId);
+                partitionInfo = diskInfo.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.Uuid == o.PartitionId);
             }
             return partitionInfo;
         }
@@ -1094,9 +1112,9 @@ namespace WindowsPartitionManager.ViewModels
             // other pending operation.
             if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition || this.pK3vN56Q06 == PartitionOperationType.ChangePartitionSID)
             {
-                string currentHardwareID = GlobalVariable.CurrentDisk?.HardwareID?.Item1;
-                DiskInfo diskInfo = this.DiskInfoDatas?.FirstOrDefault<DiskInfo>((DiskInfo d) => d.HardwareID?.Item1 == currentHardwareID);
-                if (diskInfo == null || diskInfo.DiskPartitions == null || diskInfo.DiskPartitions.Count == 0)
+                string currentHardwareID = GlobalVariable.CurrentDisk?.Device_id;
+                DiskInfo diskInfo = this.DiskInfoDatas?.FirstOrDefault<DiskInfo>((DiskInfo d) => d.Device_id == currentHardwareID);
+                if (diskInfo == null || diskInfo.Partitions == null || diskInfo.Partitions.Count == 0)
                 {
                     Log.LogInfo(string.Concat("The partition information in the current disk or task page is not read correctly, and the current operation may fail\r\n", new
                     {
@@ -1104,13 +1122,13 @@ namespace WindowsPartitionManager.ViewModels
                     }), "PageDistributionPartOEDSErr", "PartManagerInnerError");
                     return;
                 }
-                List<PartitionInfo> list = diskInfo.DiskPartitions.ToList<PartitionInfo>();
+                List<PartitionInfo> list = diskInfo.Partitions.ToList<PartitionInfo>();
                 PartitionOperationType partitionOperationType = this.pK3vN56Q06;
                 List<string> strs = GlobalVariable.ApplyPartitionOperateData.ToList<PartitionOperation>()
-                    .Where<PartitionOperation>((PartitionOperation op) => op.PartitionOperateTypeData != partitionOperationType)
+                    .Where<PartitionOperation>((PartitionOperation op) => op.Type != partitionOperationType)
                     .Select<PartitionOperation, string>((PartitionOperation op) => op.PartitionID)
                     .ToList<string>();
-                PartitionInfo partitionInfo = list.FirstOrDefault<PartitionInfo>((PartitionInfo p) => !string.IsNullOrEmpty(p.MountPoint) && strs.Contains(p.ID));
+                PartitionInfo partitionInfo = list.FirstOrDefault<PartitionInfo>((PartitionInfo p) => !string.IsNullOrEmpty(p.Mount_point) && strs.Contains(p.Uuid));
                 if (partitionInfo != null)
                 {
                     this.Te2vNc45NW(partitionInfo, null);
@@ -1198,15 +1216,15 @@ namespace WindowsPartitionManager.ViewModels
                 IndexID = e.IndexID,
                 OperationDisplayDetailInfo = e.OperationDisplayDetailInfo
             };
-            PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => e.PartitionInfoID != null && p.ID == e.PartitionInfoID.Item1);
+            PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => e.PartitionID != null && p.Uuid == e.PartitionID);
             byte[] firstSectorByte = null;
             if (partitionInfo != null)
             {
-                partitionManageGaContext.PartitionIndex = partitionInfo.ID;
-                partitionManageGaContext.FileSystemType = partitionInfo.FileSystemType;
-                partitionManageGaContext.PartitionType = partitionInfo.PartitionType;
+                partitionManageGaContext.PartitionIndex = partitionInfo.Uuid;
+                partitionManageGaContext.FileSystemType = partitionInfo.System_type;
+                partitionManageGaContext.PartitionType = partitionInfo.Partition_type;
                 double? totalSize = e.TotalSize;
-                double num = partitionInfo.TotalSize;
+                double num = partitionInfo.Total_size;
                 // The partition's first sector is attached only when the pending operation grows
                 // the partition, that is when the requested total size is larger than the current
                 // one. A null requested size never counts as larger.
@@ -1270,7 +1288,7 @@ namespace WindowsPartitionManager.ViewModels
                     this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("ChooseOperation"), MsgType.Error, true);
                     Log.LogInfo(string.Concat("HaveDeleteIcon or no need selected operations on: ", new
                     {
-                        GlobalVariable.CurrentDisk.IndexID,
+                        GlobalVariable.CurrentDisk.Index,
                         PartHaveDeleteIcon = this.pK3vN56Q06,
                         CurPart = this.currentPartitionName
                     }), "Err", "PartManagerInnerError");
@@ -1285,7 +1303,7 @@ namespace WindowsPartitionManager.ViewModels
             if (this.IsSelectedCurrentPartInfo())
             {
                 string currentPartitionName = this.currentPartitionName;
-                PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.ID == currentPartitionName);
+                PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.Uuid == currentPartitionName);
                 // This is captured before the operation is changed below, so the log text still
                 // shows whether the user picked an operation before unlocking.
                 bool flag = this.pK3vN56Q06 == PartitionOperationType.None;
@@ -1318,7 +1336,7 @@ namespace WindowsPartitionManager.ViewModels
                 Tuple<string, long, string, string, string> tuple = e.a8rSDSmy3s();
                 string str = string.Concat("Decrypt the partition: ", new
                 {
-                    e.MountPoint,
+                    MountPoint = tuple.Item1,
                     Offset = tuple.Item2,
                     PartitionName = tuple.Item3,
                     RealPartitioning = tuple.Item4,
@@ -1344,7 +1362,7 @@ namespace WindowsPartitionManager.ViewModels
             if (this.IsSelectedCurrentPartInfo())
             {
                 string currentPartitionName = this.currentPartitionName;
-                if (GlobalVariable.CurrentDisk.DiskPartitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.ID == currentPartitionName) == null)
+                if (GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.Uuid == currentPartitionName) == null)
                 {
                     string str = string.Concat("cur = ", new
                     {
@@ -1365,7 +1383,7 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 List<PartitionOperation> partitionOperations = (
                     from op in GlobalVariable.ApplyPartitionOperateData
-                    where op.PartitionID == currentPartitionName && op.PartitionOperateTypeData == PartitionOperationType.BitLocker
+                    where op.PartitionID == currentPartitionName && op.Type == PartitionOperationType.BitLocker
                     select op).ToList<PartitionOperation>();
                 SortApi.RemovePondingOperate(partitionOperations, null);
                 if (this.pK3vN56Q06 == PartitionOperationType.None)
@@ -1389,7 +1407,7 @@ namespace WindowsPartitionManager.ViewModels
                 string currentPartitionName = this.currentPartitionName;
                 List<PartitionOperation> partitionOperations = (
                     from op in GlobalVariable.ApplyPartitionOperateData
-                    where op.PartitionID == currentPartitionName && op.PartitionOperateTypeData == PartitionOperationType.BitLocker
+                    where op.PartitionID == currentPartitionName && op.Type == PartitionOperationType.BitLocker
                     select op).ToList<PartitionOperation>();
                 SortApi.RemovePondingOperate(partitionOperations, null);
                 if (this.pK3vN56Q06 == PartitionOperationType.None)
@@ -1406,7 +1424,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void OnRefreshTimerElapsed(object e, ElapsedEventArgs o)
         {
-            if (GlobalVariable.CurrentDisk != null && !GlobalVariable.CurrentDisk.IsDynamic)
+            if (GlobalVariable.CurrentDisk != null && !GlobalVariable.CurrentDisk.Is_dynamic)
             {
                 this.Te2vNc45NW(null, null);
             }
@@ -1420,7 +1438,7 @@ namespace WindowsPartitionManager.ViewModels
             // Formatting is allowed only when no move, merge, keep-size, layout-only or
             // dedicated-interface mode is active, and the per-disk table has an entry set to true
             // for this disk index. A missing entry counts as false.
-            bool flag = (GlobalVariable.IsMoveVolume || GlobalVariable.IsMerageUnallocateSpace || GlobalVariable.IsKeepOriginPartBySettingSize || GlobalVariable.LayoutOnly || GlobalVariable.DedicatedInterface || !GlobalVariable.CanFormatToDisk.TryGetValue(GlobalVariable.CurrentDisk.IndexID, out var flag1) ? false : flag1);
+            bool flag = (GlobalVariable.IsMoveVolume || GlobalVariable.IsMerageUnallocateSpace || GlobalVariable.IsKeepOriginPartBySettingSize || GlobalVariable.LayoutOnly || GlobalVariable.DedicatedInterface || !GlobalVariable.CanFormatToDisk.TryGetValue(GlobalVariable.CurrentDisk.Index, out var flag1) ? false : flag1);
             bool flag2 = (GlobalVariable.IsMoveVolume || GlobalVariable.LayoutOnly ? false : !GlobalVariable.IsMerageUnallocateSpace);
             this.CurrentDiskSmartInfo = this.GBZKFEfLQf(currentDisk);
             bool flag3 = (!this.CurrentDiskIsDynamic ? true : !GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk));
@@ -1444,7 +1462,7 @@ namespace WindowsPartitionManager.ViewModels
             this.PQ0Tuov8hM = GlobalVariable.CurrentDisk.BitLockerLockStatus;
             // A single partition with ProtectionStatus above 0 marks the whole disk as locked,
             // even when the disk-level status says otherwise.
-            if (GlobalVariable.CurrentDisk.DiskPartitions.Any<PartitionInfo>((PartitionInfo p) => p.ProtectionStatus > 0))
+            if (GlobalVariable.CurrentDisk.Partitions.Any<PartitionInfo>((PartitionInfo p) => p.HasBitLocker))
             {
                 this.PQ0Tuov8hM = BitLockerStatus.Locked;
             }
@@ -1546,14 +1564,14 @@ namespace WindowsPartitionManager.ViewModels
                 if (!partitionOperation.n9erZqqFGQ)
                 {
                     double totalSize = Convert.ToDouble(partitionOperation.TotalSize);
-                    double num = Convert.ToDouble(partitionOperation.Partition.TotalSize);
+                    double num = Convert.ToDouble(partitionOperation.Partition.Total_size);
                     // 2147483648 bytes is 2 GiB. A requested size below that shows the 2 GB
                     // prompt.
                     if (totalSize < 2147483648)
                     {
                         this.currentDiskName = TsLocalization.FindStringByLocal("Partition2g");
                     }
-                    else if (totalSize >= num && totalSize < (double)(partitionOperation.Partition.TotalSize + 5368709120L))
+                    else if (totalSize >= num && totalSize < (double)(partitionOperation.Partition.Total_size + 5368709120L))
                     {
                         this.currentDiskName = TsLocalization.FindStringByLocal("Partition5g");
                     }
@@ -1565,7 +1583,7 @@ namespace WindowsPartitionManager.ViewModels
                     // one of the two suffixes is ever appended.
                     if (GlobalVariable.CurrentDisk.AlignmentSize > 0)
                     {
-                        this.currentDiskName = string.Concat(this.currentDiskName, string.Format(TsLocalization.FindStringByLocal("AlignError"), FormatUtil.FormatFileSize((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, -1, true)));
+                        this.currentDiskName = string.Concat(this.currentDiskName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                     }
                     else if (GlobalVariable.CurrentDisk.F02kAUKaQK())
                     {
@@ -1628,14 +1646,14 @@ namespace WindowsPartitionManager.ViewModels
                     break;
                 }
             }
-            double totalSize = Convert.ToDouble(GlobalVariable.CurrentDisk.TotalSize);
+            double totalSize = Convert.ToDouble(GlobalVariable.CurrentDisk.Total_size);
             // 17592186044416 bytes is 16 TiB. Only disks larger than that get the alignment or
             // storage-space suffix appended to the version prompt.
             if (totalSize > 17592186044416)
             {
                 if (GlobalVariable.CurrentDisk.AlignmentSize > 0)
                 {
-                    this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), FormatUtil.FormatFileSize((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, -1, true)));
+                    this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                 }
                 else if (GlobalVariable.CurrentDisk.F02kAUKaQK() && !this.currentDiskCanInitDisk)
                 {
@@ -1667,8 +1685,8 @@ namespace WindowsPartitionManager.ViewModels
             this.nLggVHKemQ(this.DiskInfoDatas);
             if (GlobalVariable.CurrentDisk != null && this.DiskInfoDatas != null)
             {
-                string hardwareID = GlobalVariable.CurrentDisk.HardwareID?.Item1;
-                DiskInfo diskInfo = this.DiskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.HardwareID?.Item1 == hardwareID);
+                string hardwareID = GlobalVariable.CurrentDisk.Device_id;
+                DiskInfo diskInfo = this.DiskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Device_id == hardwareID);
                 if (diskInfo != null)
                 {
                     this.yMK2vrdpD9(diskInfo);
@@ -1721,7 +1739,7 @@ namespace WindowsPartitionManager.ViewModels
             // a refresh.
             if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition && GlobalVariable.CurrentSelectedPartition != null)
             {
-                this.newCreatedInfo = new Tuple<string, string>(GlobalVariable.CurrentDisk.HardwareID?.Item1, GlobalVariable.CurrentSelectedPartition.ID);
+                this.newCreatedInfo = new Tuple<string, string>(GlobalVariable.CurrentDisk.Device_id, GlobalVariable.CurrentSelectedPartition.Uuid);
             }
         }
 
@@ -1764,7 +1782,7 @@ namespace WindowsPartitionManager.ViewModels
             if (this.pK3vN56Q06.BKExtJBFVZ())
             {
                 PartitionInfo currentPartition = GlobalVariable.CurrentSelectedPartition;
-                if (currentPartition.PartitionType == PartitionType.GPT_Reserved)
+                if (currentPartition.Partition_type == PartitionType.GPT_Reserved)
                 {
                     Log.LogInfo(string.Concat("MSR priority freespace : ", new
                     {
@@ -1775,7 +1793,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     // The used size is the partition size minus its free space. Any positive value
                     // means the free-space-only mode is turned off for the disk.
-                    double usedSize = (double)currentPartition.Size - (double)currentPartition.AvailableSpace;
+                    double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
                     if (usedSize > 0)
                     {
                         Log.LogInfo(string.Concat(new
@@ -1809,7 +1827,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     // The style name carries a width of the file system name's length plus 8. For
                     // example, "NTFS" gives "item6width12".
-                    styles.Add("item6width" + (GlobalVariable.CurrentSelectedPartition.FileSystemType.ToString().Length + 8));
+                    styles.Add("item6width" + (GlobalVariable.CurrentSelectedPartition.System_type.ToString().Length + 8));
                 }
                 else
                 {
@@ -1968,7 +1986,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowCreatePartitionNotice()
         {
-            if (this.pK3vN56Q06.en1sthtFhe() && GlobalVariable.CurrentSelectedPartition.IsGPTPartition && !this.TBNvARndoI.PtEusevKTd())
+            if (this.pK3vN56Q06.en1sthtFhe() && GlobalVariable.CurrentSelectedPartition.Partition_type.HasFlag(PartitionType.GPT) && !this.TBNvARndoI.PtEusevKTd())
             {
                 if (!GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault() || PartitionManageVM.CallHandle)
                 {
@@ -1976,8 +1994,8 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         this.currentDiskCanCloneDisk = false;
                         PartitionInfo currentPartition = GlobalVariable.CurrentSelectedPartition;
-                        double usedSize = (double)currentPartition.Size - (double)currentPartition.AvailableSpace;
-                        string usedSizeStr = (usedSize > 0 ? FormatUtil.FormatFileSize(usedSize, 2, true) : TsLocalization.FindStringByLocal("Unknown"));
+                        double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
+                        string usedSizeStr = (usedSize > 0 ? SizeStringHelper.ByteToString(usedSize, 2, SizeUnit.Auto, true) : TsLocalization.FindStringByLocal("Unknown"));
                         // This loop searches every message but keeps only the first match. If none
                         // is found, W2TqNrJ6Cf keeps any earlier value rather than becoming null.
                         foreach (TranslatedMsgInfo info in ConfirmInfo.BaseInfo)
@@ -2033,8 +2051,8 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     this.currentDiskCanCloneDisk = false;
                     PartitionInfo currentPartition = GlobalVariable.CurrentSelectedPartition;
-                    double usedSize = (double)currentPartition.Size - (double)currentPartition.AvailableSpace;
-                    string usedSizeStr = (usedSize > 0 ? FormatUtil.FormatFileSize(usedSize, 2, true) : TsLocalization.FindStringByLocal("Unknown"));
+                    double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
+                    string usedSizeStr = (usedSize > 0 ? SizeStringHelper.ByteToString(usedSize, 2, SizeUnit.Auto, true) : TsLocalization.FindStringByLocal("Unknown"));
                     foreach (TranslatedMsgInfo info in ConfirmInfo.BaseInfo)
                     {
                         if (info.Conditions != GlobalTranslatedMsg.DataLostInspectPartCloneImpact)
@@ -2098,7 +2116,7 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 if (GlobalVariable.CurrentDisk.AlignmentSize > 0)
                 {
-                    this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), FormatUtil.FormatFileSize((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, -1, true)));
+                    this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                 }
                 else if (GlobalVariable.CurrentDisk.F02kAUKaQK() && !this.currentDiskCanInitDisk)
                 {
@@ -2132,7 +2150,7 @@ namespace WindowsPartitionManager.ViewModels
                 this.jE2wnUtLUJ = string.Concat(new
                 {
                     tagpartname = this.currentPartitionName,
-                    GlobalVariable.CurrentDisk.IndexID,
+                    GlobalVariable.CurrentDisk.Index,
                     Limit6T = this.fgPqr0bI3V,
                     LimitAlign = this.currentDiskCanInitDisk,
                     LimitSame = this.currentDiskIsMBRType,
@@ -2218,7 +2236,7 @@ namespace WindowsPartitionManager.ViewModels
             this.jE2wnUtLUJ = string.Concat(new
             {
                 tagpartname = this.currentPartitionName,
-                GlobalVariable.CurrentDisk.IndexID,
+                GlobalVariable.CurrentDisk.Index,
                 Limit6T = this.fgPqr0bI3V,
                 LimitAlign = this.currentDiskCanInitDisk,
                 LimitSame = this.currentDiskIsMBRType,
@@ -2284,7 +2302,7 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 else if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition)
                 {
-                    addOperate = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.OperationDisplayDetailInfo.hasContainCreatePartitionType()).ToList<PartitionOperation>();
+                    addOperate = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.Type == PartitionOperationType.CreatePartition).ToList<PartitionOperation>();
                 }
                 else
                 {
@@ -2300,7 +2318,7 @@ namespace WindowsPartitionManager.ViewModels
                 this.jE2wnUtLUJ = string.Concat(new
                 {
                     tagpartname = this.currentPartitionName,
-                    GlobalVariable.CurrentDisk.IndexID,
+                    GlobalVariable.CurrentDisk.Index,
                     Limit6T = this.fgPqr0bI3V,
                     LimitAlign = this.currentDiskCanInitDisk,
                     LimitSame = this.currentDiskIsMBRType,
@@ -2312,7 +2330,7 @@ namespace WindowsPartitionManager.ViewModels
         private bool IsNewCreatedDisk(DiskInfo e)
         {
             // Matches on the hardware ID that was recorded when the partition creation started.
-            return this.newCreatedInfo != null && e.HardwareID?.Item1 == this.newCreatedInfo.Item1;
+            return this.newCreatedInfo != null && e.Device_id == this.newCreatedInfo.Item1;
         }
 
         private sealed class PartitionSnapshot
@@ -2343,12 +2361,12 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     return snapshot;
                 }
-                snapshot.PartitionId = partition.ID;
-                snapshot.DiskHardwareId = partition.DiskInfo?.HardwareID?.Item1;
-                snapshot.PartitionName = partition.PartitionName;
-                snapshot.MountPoint = partition.MountPoint;
-                snapshot.Offset = partition.Offset;
-                snapshot.Size = partition.Size;
+                snapshot.PartitionId = partition.Uuid;
+                snapshot.DiskHardwareId = partition.OwerDisk?.Device_id;
+                snapshot.PartitionName = partition.Name;
+                snapshot.MountPoint = partition.Mount_point;
+                snapshot.Offset = partition.Disk_offset;
+                snapshot.Size = partition.Total_size;
                 snapshot.IsNewCreated = preferCreatedPartition;
                 return snapshot;
             }

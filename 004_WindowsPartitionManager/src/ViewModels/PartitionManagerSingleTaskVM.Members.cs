@@ -1,0 +1,348 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.Models;
+
+namespace WindowsPartitionManager.ViewModels
+{
+    /// <summary>
+    /// The partition manager's task page: its selection, the operation chosen on it and the notices
+    /// about the disk's limits.
+    /// </summary>
+    public partial class PartitionManagerSingleTaskVM
+    {
+        private readonly PartitionManagerSingleTaskHost TBNvARndoI = new PartitionManagerSingleTaskHost();
+
+        /// <summary>
+        /// File systems the file recovery reads without formatting the partition first.
+        /// </summary>
+        private readonly HashSet<string> VVbvY62QJ = new HashSet<string> { "NTFS", "FAT", "FAT12", "FAT16", "FAT32", "EXFAT" };
+
+        private PartitionOperationType operationType;
+
+        /// <summary>
+        /// The confirmation the page waits on.
+        /// </summary>
+        private TranslatedMsgInfo W2TqNrJ6Cf;
+
+        /// <summary>
+        /// The notice about the operation; oXZPMmWdZt is set when it blocks the operation.
+        /// </summary>
+        private string ma4Pv3180E;
+        private bool oXZPMmWdZt;
+
+        /// <summary>
+        /// The size limit of the disk applies (or the answer to the last confirmation).
+        /// </summary>
+        private bool fgPqr0bI3V;
+
+        /// <summary>
+        /// The title of the confirmation.
+        /// </summary>
+        private string FArqG7UYWF;
+
+        /// <summary>
+        /// The file system and the partition table of the selected partition.
+        /// </summary>
+        private string tTrKAaqfZi;
+        private string bR8KkoNZSb;
+
+        /// <summary>
+        /// The styles the notice is laid out with.
+        /// </summary>
+        private List<string> yjnP8UOHxn;
+
+        /// <summary>
+        /// The summary of the limits passed on with the notice.
+        /// </summary>
+        private string jE2wnUtLUJ;
+
+        private BitLockerStatus PQ0Tuov8hM;
+
+        /// <summary>
+        /// A remark that lets a limit notice pass on a locked disk.
+        /// </summary>
+        private string nUxeUzj47T;
+
+        /// <summary>
+        /// Tells the view which of its parts a notice changes.
+        /// </summary>
+        private Action<PartitionManageVM.UIElementType, bool> XeDQaseNSI;
+
+        /// <summary>
+        /// The operation chosen on the page. Choosing one while none is in progress starts it.
+        /// </summary>
+        private PartitionOperationType pK3vN56Q06
+        {
+            get
+            {
+                return this.operationType;
+            }
+            set
+            {
+                bool chosen = value != this.operationType && value.hzJvjtOACw() && !this.OnWhtdj1jZWQ<PartitionOperationType>();
+                this.operationType = value;
+                if (chosen)
+                {
+                    this.cgrp0Lneup();
+                }
+            }
+        }
+
+        /// <summary>
+        /// An operation has been started and not ended yet.
+        /// </summary>
+        private bool OnWhtdj1jZWQ<T>() where T : struct, Enum
+        {
+            return GlobalVariable.OperationInProgress is T operation && !operation.Equals(default(T));
+        }
+
+        /// <summary>
+        /// The operation is not a partition edit already.
+        /// </summary>
+        private bool tw2TuhnvP(PartitionOperationType e)
+        {
+            return e.tw2TuhnvP(PartitionOperationType.PartEdit);
+        }
+
+        /// <summary>
+        /// The result of one of the page's checks, as it decides.
+        /// </summary>
+        private bool z3SKIK8YqH(bool e)
+        {
+            return e;
+        }
+
+        /// <summary>
+        /// Takes the selection into the partition manager: the disk o (else e's disk, else the one
+        /// picked in the view, else the current one) and on it the partition e (else the one picked
+        /// in the view, else the one selected before, else its first). The page then shows them.
+        /// </summary>
+        private void Te2vNc45NW(PartitionInfo e, DiskInfo o)
+        {
+            DiskInfo disk = o ?? this.DiskInfoDatas?.FirstOrDefault(d => e != null && d.Partitions.Contains(e)) ?? this.CurrentDisk ?? GlobalVariable.CurrentDisk;
+            if (disk == null)
+            {
+                return;
+            }
+            PartitionInfo partition = e ?? new[] { this.CurrentPartition, GlobalVariable.CurrentSelectedPartition }.FirstOrDefault(p => p != null && disk.Partitions.Contains(p)) ?? disk.Partitions.FirstOrDefault();
+            if (disk != GlobalVariable.CurrentDisk)
+            {
+                this.CurrentDiskSmartInfo = disk.DiskSmartInfo;
+            }
+            GlobalVariable.CurrentDisk = disk;
+            GlobalVariable.CurrentSelectedPartition = partition;
+            this.CurrentDisk = disk;
+            this.CurrentPartition = partition;
+            this.CurrentDiskIndex = disk.Index;
+            this.CurrentDiskTotalSize = disk.Total_size;
+            this.CurrentDiskUseSize = disk.Total_Used_Size;
+            this.CurrentDiskCanDeleteAllPart = disk.Partitions.Any(p => p.System_type != FileSystemType.Unallocated);
+            this.CurrentPartitionName = partition?.Uuid;
+            this.CurrentPartMountpoint = partition?.Mount_point;
+            this.tTrKAaqfZi = partition?.System_type.ToString();
+            this.bR8KkoNZSb = disk.Dpt_type.ToString();
+            this.RestoreOperationInProgress();
+            this.RefreshDiskSmartInfo();
+        }
+
+        /// <summary>
+        /// The page's disk list follows the disks the enumeration published; e is the list shown.
+        /// </summary>
+        private void nLggVHKemQ(IEnumerable<DiskInfo> e)
+        {
+            List<DiskInfo> disks = App.DiskInfoCollection.Disks.ToList();
+            if (e == null || !e.SequenceEqual(disks))
+            {
+                this.DiskInfoDatas = new ObservableCollection<DiskInfo>(disks);
+            }
+        }
+
+        /// <summary>
+        /// Selects the disk as read anew, keeping the partition that was selected on it.
+        /// </summary>
+        private void yMK2vrdpD9(DiskInfo e)
+        {
+            this.Te2vNc45NW(PartitionManagerSingleTaskVM.FindMatchingPartition(new[] { e }, PartitionManagerSingleTaskVM.PartitionSnapshot.Create(GlobalVariable.CurrentSelectedPartition, false)), e);
+        }
+
+        /// <summary>
+        /// Clears what the page showed for the last action before the next one: the notice, the
+        /// SMART summary and, with e, the limit prompts.
+        /// </summary>
+        private void qWxKaFQPpA(bool e)
+        {
+            this.ma4Pv3180E = null;
+            this.oXZPMmWdZt = false;
+            this.HideDiskSmartInfo();
+            if (e)
+            {
+                this.ResetLimitFlags();
+            }
+        }
+
+        /// <summary>
+        /// Takes the partition the next operation works on: it is selected, and the last notice and
+        /// limit flags are cleared so the operation is checked anew.
+        /// </summary>
+        private void qC4K4zBBBS(PartitionInfo e, DiskInfo o)
+        {
+            this.Te2vNc45NW(e, o);
+            this.ma4Pv3180E = null;
+            this.oXZPMmWdZt = false;
+            this.currentDiskIsSystem = false;
+            this.initDiskTypeIsMBR = false;
+            this.currentDiskIsDynamic = false;
+            this.currentDiskIsMBRType = false;
+            this.currentDiskIsUnType = false;
+        }
+
+        /// <summary>
+        /// Checks the page's operation (e, when given, must be it) against the disk's limits and shows
+        /// the notice that gives. When nothing blocks it and o, the operation starts: it is published
+        /// as in progress and the page is left, whose unload hands it to its dialog. True when it may
+        /// start.
+        /// </summary>
+        private bool cgrp0Lneup(PartitionOperationType e = PartitionOperationType.None, bool o = true)
+        {
+            PartitionOperationType operation = this.pK3vN56Q06;
+            if ((e != PartitionOperationType.None && e != operation) || !operation.hzJvjtOACw() || this.OnWhtdj1jZWQ<PartitionOperationType>() || GlobalVariable.CurrentDisk == null)
+            {
+                return false;
+            }
+            this.PrepareOperation();
+            if (this.ma4Pv3180E != null && o)
+            {
+                this.TBNvARndoI.MessageDisplay(this.ma4Pv3180E, this.oXZPMmWdZt ? MsgType.Error : MsgType.Warn, false);
+            }
+            if (this.oXZPMmWdZt || this.pK3vN56Q06 != operation)
+            {
+                Log.LogInfo(string.Concat("The ", operation, " operation is not started: ", this.ma4Pv3180E), "OperationInProgress", "PartManagerInnerError");
+                return false;
+            }
+            if (o)
+            {
+                this.StartOperation();
+                this.TBNvARndoI.DisplayGotoMainPage();
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// The page is back on no operation and no disk values, as after leaving it for an error.
+        /// </summary>
+        private void M3SvryARF7()
+        {
+            this.pK3vN56Q06 = PartitionOperationType.None;
+            this.qWxKaFQPpA(true);
+            this.ResetDiskInfo();
+        }
+
+        /// <summary>
+        /// The hidden test mode ends: one scan at a time, no clone trigger.
+        /// </summary>
+        private void NXOlh54Bim()
+        {
+            GlobalVariable.ParallelScanLength = 1;
+            this.currentDiskCanCloneDisk = false;
+        }
+
+        /// <summary>
+        /// Checks the disk's limits before a clone: what the free edition keeps, and the largest
+        /// disk it supports.
+        /// </summary>
+        private void BiLKbItkkq()
+        {
+            this.CheckKeepPartitionLimit();
+            this.CheckMaxSupportedDiskSize();
+        }
+
+        /// <summary>
+        /// A disk is chosen to run a disk function on.
+        /// </summary>
+        private bool IdFvaaxd6()
+        {
+            if (GlobalVariable.CurrentDisk == null)
+            {
+                this.H8UvwV7oIY("No disk is chosen for the disk function.");
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A partition of a disk is selected, so its limits can be checked.
+        /// </summary>
+        private bool hLVKhPNxzw()
+        {
+            return GlobalVariable.CurrentDisk != null && GlobalVariable.CurrentSelectedPartition != null;
+        }
+
+        /// <summary>
+        /// The disk has partitions off the 4 KiB alignment or is a Storage Spaces disk.
+        /// </summary>
+        private bool R9DqbCqseQ()
+        {
+            return GlobalVariable.CurrentDisk != null && (GlobalVariable.CurrentDisk.AlignmentSize > 0 || GlobalVariable.CurrentDisk.F02kAUKaQK());
+        }
+
+        /// <summary>
+        /// The user agreed to unlock the locked disks, so the partitioning can unlock them.
+        /// </summary>
+        private bool BAvP0j83CG()
+        {
+            return GlobalVariable.UnlockAllBitlockDisk;
+        }
+
+        /// <summary>
+        /// The disk as the log shows it.
+        /// </summary>
+        private string BkHSExEB9H(DiskInfo e)
+        {
+            return e == null ? "no disk" : string.Concat(new { e.Index, e.Name, e.Device_id, e.Dpt_type, e.Is_dynamic, e.Is_system_disk, e.Total_size, Partitions = e.Partitions.Count });
+        }
+
+        private void H8UvwV7oIY(string e)
+        {
+            this._logger.Error(e);
+        }
+
+        /// <summary>
+        /// The SMART summary of the disk (the current one when null), read through the SMART tool;
+        /// the disk keeps it.
+        /// </summary>
+        private ShowSmartInfo GBZKFEfLQf(DiskInfo e = null)
+        {
+            DiskInfo disk = e ?? GlobalVariable.CurrentDisk;
+            if (disk == null)
+            {
+                return null;
+            }
+            MainWindow.DiskInfo = new SmartInfoHelper.DiskInfo
+            {
+                DiskIndex = disk.Index,
+                DiskId = disk.Index.ToString(),
+                BusType = disk.Bus_type.GetDescription<InterfaceType>(),
+                StripSize = "N/A",
+                VendorId = disk.Vendor_name,
+                CleanModel = (disk.Product_name ?? disk.Name ?? string.Empty).Trim(),
+                MediaType = disk.Disk_type
+            };
+            SmartInfoHelper.Instance.SmartToolToJson(MainWindow.DiskInfo);
+            SmartInfoHelper.Instance.RefreshSmartInfo();
+            disk.DiskSmartInfo = new ShowSmartInfo
+            {
+                DiskIndex = disk.Index,
+                DiskName = disk.Name,
+                DiskType = disk.Dpt_type.GetDescription<PartitionTableType>(),
+                InterfaceType = MainWindow.DiskInfo.BusType,
+                DiskSize = SizeStringHelper.ByteToString(disk.Total_size, 2, SizeUnit.Auto, true),
+                AllowMaximumLBA = SizeStringHelper.ByteToString(disk.AllowMaximumLBA * disk.Sector_size, 2, SizeUnit.Auto, true),
+                ShowAttributeCollection = SmartInfoHelper.Instance.SmartInfos.Select(s => new ShowAttribute { AttributesName = s.AttributeName ?? s.Id.ToString(), OriginValue = s.Current, WorstValue = s.Worst }).ToList()
+            };
+            return disk.DiskSmartInfo;
+        }
+    }
+}
