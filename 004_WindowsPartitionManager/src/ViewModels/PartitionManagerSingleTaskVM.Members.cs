@@ -149,14 +149,23 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// The page's disk list follows the disks the enumeration published; e is the list shown.
+        /// The page's disk list follows the disks the enumeration published (they are read when
+        /// none was yet); e is the list shown. With no disk chosen yet, the first is.
         /// </summary>
         private void nLggVHKemQ(IEnumerable<DiskInfo> e)
         {
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
             List<DiskInfo> disks = App.DiskInfoCollection.Disks.ToList();
             if (e == null || !e.SequenceEqual(disks))
             {
                 this.DiskInfoDatas = new ObservableCollection<DiskInfo>(disks);
+            }
+            if (GlobalVariable.CurrentDisk == null)
+            {
+                this.Te2vNc45NW(null, this.DiskInfoDatas.FirstOrDefault());
             }
         }
 
@@ -202,8 +211,8 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// Checks the page's operation (e, when given, must be it) against the disk's limits and shows
         /// the notice that gives. When nothing blocks it and o, the operation starts: it is published
-        /// as in progress and the page is left, whose unload hands it to its dialog. True when it may
-        /// start.
+        /// as in progress and the page is left, whose unload hands it to its dialog. A blocked operation
+        /// is dropped, so it can be chosen again. True when it may start.
         /// </summary>
         private bool cgrp0Lneup(PartitionOperationType e = PartitionOperationType.None, bool o = true)
         {
@@ -220,6 +229,10 @@ namespace WindowsPartitionManager.ViewModels
             if (this.oXZPMmWdZt || this.pK3vN56Q06 != operation)
             {
                 Log.LogInfo(string.Concat("The ", operation, " operation is not started: ", this.ma4Pv3180E), "OperationInProgress", "PartManagerInnerError");
+                if (o)
+                {
+                    this.pK3vN56Q06 = PartitionOperationType.None;
+                }
                 return false;
             }
             if (o)

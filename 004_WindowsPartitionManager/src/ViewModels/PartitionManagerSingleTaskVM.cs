@@ -334,6 +334,7 @@ namespace WindowsPartitionManager.ViewModels
 
         protected override void OnPageLoaded()
         {
+            this.RefreshDiskList();
             if (GlobalVariable.CurrentDisk == null || GlobalVariable.CurrentSelectedPartition == null)
             {
                 this.H8UvwV7oIY(string.Concat("Error in the PartitionManagerSingleTaskVM constructor: ", new
@@ -525,6 +526,7 @@ namespace WindowsPartitionManager.ViewModels
 
         protected override void OnRefreshDisk()
         {
+            this.ReloadCurrentDisk();
             if (GlobalVariable.CurrentDisk != null && this.newCreatedInfo != null && this.IsNewCreatedDisk(GlobalVariable.CurrentDisk))
             {
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
@@ -852,6 +854,7 @@ namespace WindowsPartitionManager.ViewModels
                     this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
                     GlobalVariable.FocusPendingOperationRed = true;
                     this.TBNvARndoI.ApplyDeleteAllPart(GlobalVariable.CurrentDisk);
+                    this.ReloadCurrentDisk();
                 }
             }
         }
@@ -999,7 +1002,7 @@ namespace WindowsPartitionManager.ViewModels
                 // AllowMaximumLBA times 512 gives the size in bytes, assuming 512-byte sectors.
                 // For example, 1000 sectors give 512000 bytes.
                 items1.AllowMaximumLBA = SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AllowMaximumLBA * 512L, 2, SizeUnit.Auto, true);
-                this.currentDiskSmartInfo = items1;
+                this.CurrentDiskSmartInfo = items1;
                 Log.LogError(string.Concat("Error in obtain disk smart information: ", new
                 {
                     gPartition = partitionInfo,
