@@ -12,6 +12,7 @@ using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.WinowsCleanModels;
 using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
+using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -533,7 +534,31 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerDeleteAllPartDialog(DiskInfo disk, PartitionManageGaContext gaContext = null)
         {
-
+            // No window of its own: the user confirms, then the base library deletes the
+            // partitions one request at a time and stops at the first that fails.
+            if (!ShowDialog(TsLocalization.FindStringByLocal("DelAllPart"), TsLocalization.FindStringByLocal("OK"), TsLocalization.FindStringByLocal("Cancel")))
+                return;
+            foreach (PartitionInfo part in disk.Partitions.Where(e => e.System_type != FileSystemType.Unallocated).ToList())
+            {
+                NamePipeBaseLibrary.Instance.SendMsg(new BaseLibCommunicationSendInfo<PartitionManagerDeletePartitionData>
+                {
+                    Request_cmd = (int)PartitionManagerRequestCmdType.DeletePartition,
+                    Module_id = ModuleIdType.DeletePartition,
+                    Has_data = true,
+                    Data = new PartitionManagerDeletePartitionData
+                    {
+                        Disk_path = disk.Device_id,
+                        Disk_index = disk.Index,
+                        Dpt_type = disk.Dpt_type,
+                        Other_op_info = new PartitionManagerDeletePartitionOperationInfo { Offset = part.Disk_offset }
+                    }
+                }.Json, out BaseLibCommunicationReceiveInfo result);
+                if (result == null || result.Status == StatusType.Fault)
+                {
+                    ShowDialog(TsLocalization.FindStringByLocal("DelPartFailed") + " " + part.Mount_point + " " + result?.Error_code, TsLocalization.FindStringByLocal("OK"), null, MessageIcon.Error);
+                    return;
+                }
+            }
         }
 
 
