@@ -323,8 +323,8 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// The SMART summary of the disk (the current one when null), read through the SMART tool;
-        /// the disk keeps it.
+        /// The SMART summary of the disk (the current one when null) with the attribute rows the
+        /// SMART tool reads; the disk keeps it.
         /// </summary>
         private ShowSmartInfo GBZKFEfLQf(DiskInfo e = null)
         {
@@ -343,8 +343,19 @@ namespace WindowsPartitionManager.ViewModels
                 CleanModel = (disk.Product_name ?? disk.Name ?? string.Empty).Trim(),
                 MediaType = disk.Disk_type
             };
-            SmartInfoHelper.Instance.SmartToolToJson(MainWindow.DiskInfo);
-            SmartInfoHelper.Instance.RefreshSmartInfo();
+            List<SmartInfoHelper.SmartInfo> rows;
+            try
+            {
+                SmartInfoHelper.Instance.SmartToolToJson(MainWindow.DiskInfo);
+                SmartInfoHelper.Instance.RefreshSmartInfo();
+                rows = SmartInfoHelper.Instance.SmartInfos;
+            }
+            catch (Exception exception)
+            {
+                // Without the SMART table or the tool the summary has no attribute rows.
+                this.H8UvwV7oIY(exception.ToString());
+                rows = new List<SmartInfoHelper.SmartInfo>();
+            }
             disk.DiskSmartInfo = new ShowSmartInfo
             {
                 DiskIndex = disk.Index,
@@ -353,7 +364,7 @@ namespace WindowsPartitionManager.ViewModels
                 InterfaceType = MainWindow.DiskInfo.BusType,
                 DiskSize = SizeStringHelper.ByteToString(disk.Total_size, 2, SizeUnit.Auto, true),
                 AllowMaximumLBA = SizeStringHelper.ByteToString(disk.AllowMaximumLBA * disk.Sector_size, 2, SizeUnit.Auto, true),
-                ShowAttributeCollection = SmartInfoHelper.Instance.SmartInfos.Select(s => new ShowAttribute { AttributesName = s.AttributeName ?? s.Id.ToString(), OriginValue = s.Current, WorstValue = s.Worst }).ToList()
+                ShowAttributeCollection = rows.Select(s => new ShowAttribute { AttributesName = s.AttributeName ?? s.Id.ToString(), OriginValue = s.Current, WorstValue = s.Worst }).ToList()
             };
             return disk.DiskSmartInfo;
         }
