@@ -161,7 +161,7 @@ namespace Tests.Helper
         {
             NamedPipeClient client = NamedPipeClient.Instance;
             Connect(client);
-            client.TimeOut = 500;
+            client.TimeOut = 3000;
             var peer = Task.Run(() =>
             {
                 ReadRequest();

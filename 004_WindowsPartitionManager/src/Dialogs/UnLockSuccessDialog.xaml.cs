@@ -5,6 +5,7 @@ using WindowsPartitionManager.Update;
 using WindowsPartitionManager.Info;
 using WindowsPartitionManager.PE;
 using WindowsPartitionManager.Models;
+using WindowsPartitionManager.Helper;
 
 namespace WindowsPartitionManager.Dialogs
 {
@@ -50,14 +51,15 @@ namespace WindowsPartitionManager.Dialogs
         {
             // Compares the stored partition's mount point, not the parameter's, so the name shows
             // only for that one path.
-            if (m_PartitionInfo.MountPoint.Equals(PubToKen.MonoPartPath))
+            if (m_PartitionInfo.Mount_point.Equals(PubToKen.MonoPartPath))
                 PART_NAME.Visibility = Visibility.Visible;
         }
 
         private void ReturnHomePage_Click(object sender, RoutedEventArgs e)
         {
-            // Brings the main window back before this dialog closes.
+            // Brings the main window back on its home view before this dialog closes.
             Application.Current.MainWindow.Show();
+            ViewModels.MainWindowVM.Instance.GoHome();
             this.Close();
         }
     }

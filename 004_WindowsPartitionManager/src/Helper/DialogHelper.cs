@@ -1,12 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
+using System.Windows.Threading;
 using WindowsPartitionManager.Configs;
 using WindowsPartitionManager.Dialogs;
+using WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs;
 using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.WinowsCleanModels;
-using static WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
+using WindowsPartitionManager.Views;
+using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
+using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -20,7 +28,7 @@ namespace WindowsPartitionManager.Helper
         /// <summary>
         /// 记录打开的危险提示窗口
         /// </summary>
-        static readonly Dictionary<DiskRiskTipDialog, string> dict = new Dictionary<DiskRiskTipDialog, string>();
+        static readonly Dictionary<DisRiskToolTipDialog, string> dict = new Dictionary<DisRiskToolTipDialog, string>();
         /// <summary>
         /// Single shared bubble window. Null means none is currently held.
         /// </summary>
@@ -71,7 +79,11 @@ namespace WindowsPartitionManager.Helper
             bool highlightedTextClickable = false,
             Action onSecondaryClick = null)
         {
-            return true;
+            string shownText = highlightedText == null ? text : text + Environment.NewLine + highlightedText;
+            bool result = MessageHasHighlightDialog.ShowDialog(shownText, SystemFonts.MessageFontSize, okText, canceText, GetIcon(icon));
+            if (!result && canceText != null)
+                onSecondaryClick?.Invoke();
+            return result;
         }
 
         /// <summary>
@@ -88,7 +100,7 @@ namespace WindowsPartitionManager.Helper
             string canceText = null,
             MessageIcon icon = MessageIcon.Warn, bool isoffest = true)
         {
-            return true;
+            return ShowDialog(text, okText, canceText, icon, isoffest);
         }
 
         /// <summary>
@@ -103,8 +115,7 @@ namespace WindowsPartitionManager.Helper
             int second = 0,
             bool primaryRight = false)
         {
-
-            return true;
+            return ShowCountDownMessageDialog(text, okText, canceText, icon, second);
         }
 
         /// <summary>
@@ -115,13 +126,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowDialog(string title, string text, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
         {
-
-            return true;
+            return MessageHasSubtitleDialog.ShowDialog(title, text, okText, canceText, GetIcon(icon));
         }
 
         public static void ShowDialogAsync(string text, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn)
         {
-
+            Application.Current.Dispatcher.BeginInvoke(new Action(() => ShowDialog(text, okText, canceText, icon)));
         }
 
         /// <summary>
@@ -133,25 +143,61 @@ namespace WindowsPartitionManager.Helper
         /// <param name="icon">提示图标</param>
         public static bool ShowHasSubtitleDialog(string text, string subtitleText, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
         {
-
-            return true;
+            return MessageHasSubtitleDialog.ShowDialog(text, subtitleText, okText, canceText, GetIcon(icon));
         }
 
         public static bool ShowHasSubtitleNotBackGrayDialog(string text, string subtitleText, string okText, string canceText, MessageIcon icon = MessageIcon.Error)
         {
-
-            return true;
+            return ShowHasSubtitleDialog(text, subtitleText, okText, canceText, icon);
         }
 
         public static void ShowHasSubtitleDialogAsync(string text, string subtitleText, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn)
         {
-  
+            Application.Current.Dispatcher.BeginInvoke(new Action(() => ShowHasSubtitleDialog(text, subtitleText, okText, canceText, icon)));
         }
 
+        /// <summary>
+        /// The OK button counts the seconds down and can be pressed once they have passed.
+        /// </summary>
         public static bool ShowCountDownMessageDialog(string text, string okText, string canceText = null, MessageIcon icon = MessageIcon.Warn, int second = 0)
         {
+            if (second > 0)
+                Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    CountDown(Application.Current.Windows.OfType<MessageHasHighlightDialog>().Last(), okText, second)));
+            return ShowDialog(text, okText, canceText, icon);
+        }
 
-            return true;
+        private static void CountDown(MessageHasHighlightDialog dialog, string okText, int second)
+        {
+            var timer = new DispatcherTimer { Interval = TimeSpan.FromSeconds(1) };
+            dialog.ok.IsEnabled = false;
+            dialog.ok.Content = okText + " (" + second + ")";
+            timer.Tick += (s, e) =>
+            {
+                second--;
+                dialog.ok.IsEnabled = second <= 0;
+                dialog.ok.Content = second > 0 ? okText + " (" + second + ")" : okText;
+                if (second <= 0)
+                    timer.Stop();
+            };
+            timer.Start();
+        }
+
+        /// <summary>
+        /// The message text as the message dialogs show it: wrapped, line breaks kept.
+        /// </summary>
+        public static TextBlock FormatStringText(string text)
+        {
+            return new TextBlock { Text = text, TextWrapping = TextWrapping.Wrap };
+        }
+
+        /// <summary>
+        /// The picture of a message icon: a round mark in the colour of its kind.
+        /// </summary>
+        private static ImageSource GetIcon(MessageIcon icon)
+        {
+            Brush brush = icon == MessageIcon.Error ? Brushes.Red : icon == MessageIcon.Ok ? Brushes.Green : Brushes.Orange;
+            return new DrawingImage(new GeometryDrawing(brush, null, new EllipseGeometry(new Point(12, 12), 12, 12)));
         }
 
 
@@ -161,22 +207,22 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool? ShowMessageHasNullDialog(string text, string subtitleText, string okText, string canceText, bool isoffest = false, MessageIcon icon = MessageIcon.Error)
         {
-            return null;
+            return MessageHasNullDialog.ShowDialog(text, subtitleText, okText, canceText, isoffest, GetIcon(icon));
         }
 
         public static void ShowBuyDialog(string label)
         {
-            
+            BuyDialog.ShowBuyDialog(label);
         }
         
         public static void ShowWinInstallBuyDialog(string label)
         {
-            
+            WindowsInstallBuyDialog.ShowBuyDialog(label);
         }
 
         public static void ShowUnLockRegisterDialog(string label)
         {
-
+            UnLockRegisterDialog.ShowBuyDialog(label);
         }
         /// <summary>
         /// Counterpart to the tracked windows above. It is the bulk close path, next to
@@ -184,6 +230,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void CloseAllDialog()
         {
+            MessageHasHighlightDialog.CloseAllDialog();
+            bubbleTipDialog?.Close();
+            bubbleTipDialog = null;
+            unLockSuccessDialog?.Close();
+            notFoundPassWordDialog?.Close();
+            bitLockerUnLockDialog?.Close();
         }
 
 
@@ -194,6 +246,22 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskInfo targetDisk, DiskRiskTipViewType tipViewType)
         {
+            var dialog = new DisRiskToolTipDialog(sourceDisk, tipViewType, ErrorCode.None);
+            ((DiskRiskTipVM)dialog.DataContext).TargetDisk = targetDisk;
+            ShowDiskRiskTip(dialog, sourceDisk, tipViewType);
+        }
+
+        /// <summary>
+        /// One tip a disk and kind at a time; it is kept in dict while open.
+        /// </summary>
+        private static void ShowDiskRiskTip(DisRiskToolTipDialog dialog, DiskInfo sourceDisk, DiskRiskTipViewType tipViewType)
+        {
+            string key = sourceDisk?.Device_id + "|" + tipViewType;
+            if (dict.ContainsValue(key))
+                return;
+            dict.Add(dialog, key);
+            dialog.Closed += (s, e) => dict.Remove(dialog);
+            dialog.ShowDialog();
         }
 
 
@@ -203,6 +271,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowHealthyDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
         {
+            ShowDiskRiskTipDialog(sourceDisk, tipViewType, errorCode);
         }
 
         /// <summary>
@@ -210,12 +279,16 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
         {
+            ShowDiskRiskTip(new DisRiskToolTipDialog(sourceDisk, tipViewType, errorCode), sourceDisk, tipViewType);
         }
         /// <summary>
         /// 关闭磁盘风险提示
         /// </summary>
         public static void CloseAllDiskRiskTipDialog()
         {
+            foreach (var dialog in dict.Keys.ToList())
+                dialog.Close();
+            dict.Clear();
         }
 
         #endregion
@@ -227,6 +300,13 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowBackupTaskDeleteTipDialog(string backuptask_guid, string content_text = null, bool issuccess_guid = false)
         {
+            // A yes deletes the backup files of the task, or of the one backup when the id is a
+            // backup's own.
+            if (!ShowDialog(content_text, "OK", "Cancel", MessageIcon.Warn))
+            {
+                return false;
+            }
+            Managers.BackupTaskManager.Instance.DeleteBackupFile(backuptask_guid, issuccess_guid);
             return true;
         }
 
@@ -236,7 +316,7 @@ namespace WindowsPartitionManager.Helper
         public static void ShowBackupRestoreImpartDialog(
             BackupRestoreInvokeType restoreInvokeType, string parameter = null)
         {
-
+            new BackupRestoreImpartDialog(restoreInvokeType, parameter) { DataContext = new BackupRestoreImpartVM() }.ShowDialog();
         }
 
         /// <summary>
@@ -244,7 +324,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupTaskManageDialog(string backup_task_guid)
         {
-
+            // The task's backups are managed from its log.
+            var vm = new BackupLogManagerVM { BackupTask = Managers.BackupTaskManager.Instance.GetBackupTaskDataIsID(backup_task_guid) };
+            new BackupLogManagerDialog { DataContext = vm }.ShowDialog();
         }
 
         /// <summary>
@@ -252,7 +334,14 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowFilesBackupSourcePreviewDialog(string backup_task_guid)
         {
-
+            // The files and folders the task backs up, one a line.
+            var sendInfo = Managers.BackupTaskManager.Instance.GetBackupTaskDataIsID(backup_task_guid)?.FileBackUpTaskInfo?.FileBackUp_PipeMsg_SendInfo;
+            new Window
+            {
+                Width = 480,
+                Height = 360,
+                Content = new ListBox { ItemsSource = sendInfo?.Source_paths }
+            }.ShowDialog();
         }
 
         /// <summary>
@@ -262,7 +351,8 @@ namespace WindowsPartitionManager.Helper
         public static void ShowSystemBackupRestorePEDialog(
             DiskPartitionManagerItem diskPartitionManagerItem, DiskInfo TargetdiskInfo, BackupSuccessDocument successDocument)
         {
-
+            // Names what is restored where: the backup, the disk it was made of, the disk it goes to.
+            ShowDialog(successDocument.BackupFile_Path, diskPartitionManagerItem.DiskName + " → " + TargetdiskInfo.Name, "OK", null, MessageIcon.Warn);
         }
 
         /// <summary>
@@ -270,7 +360,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupLogManagerDialog()
         {
-
+            new BackupLogManagerDialog { DataContext = new BackupLogManagerVM() }.ShowDialog();
         }
 
         /// <summary>
@@ -278,7 +368,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupGuideDialog(bool isNotBackGray = false)
         {
-
+            new BackupRestoreGuideDialog().ShowDialog();
         }
 
         /// <summary>
@@ -286,7 +376,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupGuideBigImageDialog(BitmapImage showImage, string number, string step_Detail, bool isSpecial)
         {
-
+            new Window
+            {
+                Title = number + " " + step_Detail,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                Content = new Image { Source = showImage, Stretch = Stretch.None }
+            }.ShowDialog();
         }
 
         /// <summary>
@@ -307,6 +402,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupVerifyDialog()
         {
+            // The chosen image is opened by Windows, which mounts disk and disc images.
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Images (*.vhd;*.vhdx;*.iso)|*.vhd;*.vhdx;*.iso|All files (*.*)|*.*" };
+            if (dialog.ShowDialog() == true)
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(dialog.FileName) { UseShellExecute = true })?.Dispose();
+            }
         }
 
         #endregion
@@ -317,13 +418,23 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowAppLicenseDialog(bool isShowWeek)
         {
-
-            return true;
+            var window = new Window
+            {
+                DataContext = new AppLicenseVM(isShowWeek),
+                Content = new PageView { Margin = new Thickness(20) },
+                SizeToContent = SizeToContent.WidthAndHeight,
+                ResizeMode = ResizeMode.CanMinimize,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen
+            };
+            // True only when the window reports an accepted licence; nothing here grants one.
+            return window.ShowDialog() == true;
         }
 
         public static void ShowBubbleDialog(string text)
         {
-
+            if (bubbleTipDialog == null)
+                bubbleTipDialog = new BubbleTipDialog();
+            bubbleTipDialog.ShowTxt(text);
         }
 
         /// <summary>
@@ -348,17 +459,23 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowUnLockSuccessDialog(string secretKey, PartitionInfo partitionInfo)
         {
-
+            unLockSuccessDialog = new UnLockSuccessDialog(secretKey, partitionInfo);
+            unLockSuccessDialog.ShowDialog();
+            unLockSuccessDialog = null;
         }
 
         public static void ShowNotFoundPassWordDialog(PartitionInfo part)
         {
-
+            notFoundPassWordDialog = new NotFoundPassWordDialog(part);
+            notFoundPassWordDialog.ShowDialog();
+            notFoundPassWordDialog = null;
         }
 
         public static void ShowBitLockerUnLockDialog(PartitionInfo part)
         {
-
+            bitLockerUnLockDialog = new BitLockerUnLockDialog(part);
+            bitLockerUnLockDialog.ShowDialog();
+            bitLockerUnLockDialog = null;
         }
         #endregion
 
@@ -382,8 +499,7 @@ namespace WindowsPartitionManager.Helper
             string canceText = null,
             MessageIcon icon = MessageIcon.Warn)
         {
-   
-            return true;
+            return MessageHasHighlightDialog.ShowDialog(text, size, okText, canceText, GetIcon(icon));
         }
 
         /// <summary>
@@ -456,7 +572,31 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerDeleteAllPartDialog(DiskInfo disk, PartitionManageGaContext gaContext = null)
         {
-
+            // No window of its own: the user confirms, then the base library deletes the
+            // partitions one request at a time and stops at the first that fails.
+            if (!ShowDialog(TsLocalization.FindStringByLocal("DelAllPart"), TsLocalization.FindStringByLocal("OK"), TsLocalization.FindStringByLocal("Cancel")))
+                return;
+            foreach (PartitionInfo part in disk.Partitions.Where(e => e.System_type != FileSystemType.Unallocated).ToList())
+            {
+                NamePipeBaseLibrary.Instance.SendMsg(new BaseLibCommunicationSendInfo<PartitionManagerDeletePartitionData>
+                {
+                    Request_cmd = (int)PartitionManagerRequestCmdType.DeletePartition,
+                    Module_id = ModuleIdType.DeletePartition,
+                    Has_data = true,
+                    Data = new PartitionManagerDeletePartitionData
+                    {
+                        Disk_path = disk.Device_id,
+                        Disk_index = disk.Index,
+                        Dpt_type = disk.Dpt_type,
+                        Other_op_info = new PartitionManagerDeletePartitionOperationInfo { Offset = part.Disk_offset }
+                    }
+                }.Json, out BaseLibCommunicationReceiveInfo result);
+                if (result == null || result.Status == StatusType.Fault)
+                {
+                    ShowDialog(TsLocalization.FindStringByLocal("DelPartFailed") + " " + part.Mount_point + " " + result?.Error_code, TsLocalization.FindStringByLocal("OK"), null, MessageIcon.Error);
+                    return;
+                }
+            }
         }
 
 
@@ -556,11 +696,17 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static BitlockerRemoveVM ShowBitlockerRemoveDialog(List<PartitionInfo> partitionInfos)
         {
-   
-
-            // The result is a view model. Callers must expect null and check for it before using
-            // the removal state.
-            return null;
+            var vm = new BitlockerRemoveVM(partitionInfos);
+            var dialog = new BitlockerRemoveDialog { DataContext = vm };
+            vm.PropertyChanged += (s, e) =>
+            {
+                if (e.PropertyName == nameof(BitlockerRemoveVM.DialogResult) && vm.DialogResult)
+                    dialog.Close();
+            };
+            vm.RemoveBitlockers(partitionInfos);
+            dialog.ShowDialog();
+            // The view model carries the removal state: IsDecyptSuccess and ClosedByUser.
+            return vm;
         }
 
 
@@ -609,8 +755,7 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowDiskHealthRegisterDialog(string label)
         {
-
-
+            DiskHealthRegisterDialog.ShowDialog(Application.Current.MainWindow, label);
         }
         /// <summary>
         /// 修改资源管理器右键菜单文件
@@ -618,6 +763,7 @@ namespace WindowsPartitionManager.Helper
         /// <param name="first_start">在注册触发窗口的时候需要在注册成功后自动启动，之后在后续中使用正常使用</param>
         public static void ShowUseThemeChangeDialog(bool first_start = false)
         {
+            new UseThemeChangeDialog(first_start).ShowDialog();
         }
     }
 }

@@ -44,5 +44,25 @@ namespace WindowsPartitionManager.Helper
         /// Whether the action puts back the file system of a recovery partition.
         /// </summary>
         public bool RecoveryPartitionFileSystem { get; set; }
+
+        public int IndexID { get; set; }
+
+        public string OperationDisplayDetailInfo { get; set; }
+
+        /// <summary>
+        /// The id of the partition the action is on.
+        /// </summary>
+        public string PartitionIndex { get; set; }
+
+        public FileSystemType FileSystemType { get; set; }
+
+        public PartitionType PartitionType { get; set; }
+
+        public string RelatedGuid { get; set; }
+
+        /// <summary>
+        /// The first 64 bytes of the partition's boot sector, as hex pairs.
+        /// </summary>
+        public string VBR0_64Byte { get; set; }
     }
 }
