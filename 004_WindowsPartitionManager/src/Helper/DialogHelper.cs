@@ -445,10 +445,10 @@ namespace WindowsPartitionManager.Helper
         /// <returns>True ：覆盖安装   False: 详情安装</returns>
         public static bool ShowWinUpgradeCheckDetailsDialog(List<NewShowSingleCheckInfo> singleCheckInfos, WinUpgradeCheckResultType checkPassType)
         {
-
+            new WinUpgradeCheckDetailsDialog(singleCheckInfos, checkPassType) { Owner = Application.Current?.MainWindow }.ShowDialog();
             // Per the documented contract, true chooses overlay installation and false chooses the
-            // detailed installation path.
-            return true;
+            // detailed installation path: overlay is possible when the checks pass.
+            return checkPassType == WinUpgradeCheckResultType.Support || checkPassType == WinUpgradeCheckResultType.ByPassedSupport;
         }
 
         #region 硬盘自解锁 硬盘解锁成功 未找到密码
@@ -539,7 +539,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerChangeLetterDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
         {
-
+            ShowPartitionManagerTaskDialog(new PartitionManagerChangeLetterDialog(), new PartitionManagerChangeLetterVM(disk, part), gaContext);
         }
 
         /// <summary>
@@ -555,7 +555,8 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerSplitPartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
         {
-
+            // Modeless: the split hides and shows its window while its task runs.
+            ShowPartitionManagerTaskDialog(new PartitionManagerSplitPartitionDialog(), new PartitionManagerSplitPartitionVM(disk, part) { IsNativeTask = true }, gaContext, false);
         }
 
 
@@ -564,7 +565,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerMergePartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
         {
-
+            ShowPartitionManagerTaskDialog(new PartitionManagerMergePartitionDialog(), new PartitionManagerMergePartitionVM(disk, part), gaContext);
         }
 
         /// <summary>
@@ -605,7 +606,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerInitDiskTableDialog(DiskInfo disk, bool is_execute = false, bool is_mbr = false, PartitionManageGaContext gaContext = null)
         {
-
+            ShowPartitionManagerTaskDialog(new PartitionManagerInitDiskTableDialog(), new PartitionManagerInitDiskTableVM(disk, is_execute, is_mbr), gaContext);
         }
 
         /// <summary>
@@ -622,7 +623,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerFormatPartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
         {
-
+            ShowPartitionManagerTaskDialog(new PartitionManagerFormatPartitionDialog(), new PartitionManagerFormatPartitionVM(disk, part), gaContext);
         }
 
         /// <summary>
@@ -638,7 +639,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerShowHidePartDialog(DiskInfo disk, PartitionInfo part, bool is_showpart = true, PartitionManageGaContext gaContext = null)
         {
-
+            ShowPartitionManagerTaskDialog(new PartitionManagerShowHidePartDialog(), new PartitionManagerShowHidePartVM(disk, part, is_showpart), gaContext);
         }
 
         /// <summary>
@@ -655,7 +656,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerExFATToFAT32Dialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
         {
-
+            ShowPartitionManagerTaskDialog(new PartitionManagerExFATToFAT32Dialog(), new PartitionManagerExFATToFAT32VM(disk, part), gaContext);
         }
 
 
@@ -680,13 +681,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerCreatePartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
         {
-
+            ShowPartitionManagerTaskDialog(new PartitionManagerCreatePartitionDialog(), new PartitionManagerCreatePartitionVM(disk, part), gaContext);
         }
 
         /// <param name="isExtendToBehind">是否是向前</param>
         public static void ShowPartitionManagerUnllocatedExtendDialog(DiskInfo disk, PartitionInfo part, bool isExtendToBehind, PartitionManageGaContext gaContext = null)
         {
+            ShowPartitionManagerTaskDialog(new PartitionManagerUnllocatedExtendDialog(), new PartitionManagerUnllocatedExtendVM(disk, part, isExtendToBehind), gaContext);
+        }
 
+        /// <summary>
+        /// Shows a partition task dialog over the main window with its view model; the dialog
+        /// closes when the view model is done with.
+        /// </summary>
+        private static void ShowPartitionManagerTaskDialog(Window dialog, PartitionManagerTaskVMBase vm, PartitionManageGaContext gaContext, bool isModal = true)
+        {
+            vm.PartitionManageGaContext = gaContext;
+            vm.DialogCallback = e => dialog.Close();
+            dialog.DataContext = vm;
+            if (Application.Current?.MainWindow != dialog)
+                dialog.Owner = Application.Current?.MainWindow;
+            if (isModal)
+                dialog.ShowDialog();
+            else
+                dialog.Show();
         }
 
 

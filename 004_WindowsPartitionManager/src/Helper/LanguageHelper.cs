@@ -86,6 +86,11 @@ namespace WindowsPartitionManager.Helper
             return args.Length == 0 ? fallback : string.Format(fallback, args);
         }
 
+        /// <summary>
+        /// The text shown when an action failed.
+        /// </summary>
+        public static string FailedTip => GetString(nameof(FailedTip), "Failed");
+
         public string GetStringFromResources(string key, string fallback)
         {
             return GetString(key, fallback);

@@ -43,6 +43,33 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [DataMember(Name = "control_cmd")]
         public ControlCmdType Control_cmd { get; set; }
+
+        /// <summary>
+        /// What the reply tells a task dialog (not sent): how far the task is, its value (the
+        /// percentage), a warning and the engine's text.
+        /// </summary>
+        [JsonIgnore]
+        public ParamEventType ParamEventType { get; set; }
+
+        [JsonIgnore]
+        public string ParamValue { get; set; }
+
+        [JsonIgnore]
+        public string Warning { get; set; }
+
+        [JsonIgnore]
+        public string ParamInfoString { get; set; }
+    }
+
+    /// <summary>
+    /// How far the task a reply tells of is.
+    /// </summary>
+    public enum ParamEventType
+    {
+        Run,
+        Failed,
+        Cancel,
+        Complete
     }
 
     /// <summary>
@@ -78,6 +105,15 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [DataMember(Name = "msg")]
         public string Msg { get; set; }
+
+        /// <summary>
+        /// The task runs even when the partition is in use; the key names the request.
+        /// </summary>
+        [DataMember(Name = "force_work")]
+        public bool ForceWork { get; set; }
+
+        [DataMember(Name = "key")]
+        public string Key { get; set; }
 
         /// <summary>
         /// The request as the base library receives it.

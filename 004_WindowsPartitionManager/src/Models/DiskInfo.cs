@@ -142,6 +142,15 @@ namespace WindowsPartitionManager.Models
         [IgnoreDataMember]
         public string UpdatePartitionStyle { get; set; }
 
+        /// <summary>
+        /// The master boot record as read from the disk, and as a task will write it.
+        /// </summary>
+        [IgnoreDataMember]
+        public object RawMbrInfo { get; set; }
+
+        [IgnoreDataMember]
+        public MbrDiskHeadInfo CurrMbrInfo { get; set; }
+
         [ProtoMember(14), DataMember(Name="partitions")]
         public ObservableCollection<PartitionInfo> Partitions { get; set; } = new ObservableCollection<PartitionInfo>();
 

@@ -23,5 +23,24 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [IgnoreDataMember]
         public bool IsSaved { get => _IsSaved; set => _IsSaved = value; }
+
+        /// <summary>
+        /// What the conversion dialog shows of the file: its name, its size on the disk, how its
+        /// move went and how far it is (percent), and whether it lies in the partition converted.
+        /// </summary>
+        [IgnoreDataMember]
+        public string FileName { get; set; }
+
+        [IgnoreDataMember]
+        public double SizeOnDisk { get; set; }
+
+        [IgnoreDataMember]
+        public string MoveState { get; set; }
+
+        [IgnoreDataMember]
+        public double PERCENT { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsInSourcePartition { get; set; }
     }
 }

@@ -1,5 +1,7 @@
 using ProtoBuf;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 
 namespace WindowsPartitionManager.Models
@@ -512,6 +514,33 @@ namespace WindowsPartitionManager.Models
         public bool IsExistCurrentProcess()
         {
             return true;
+        }
+
+        /// <summary>
+        /// The partition right after this one on its disk (empty for the last one).
+        /// </summary>
+        [IgnoreDataMember]
+        [Newtonsoft.Json.JsonIgnore]
+        public List<PartitionInfo> After => OwerDisk?.Partitions.Where(p => p.Disk_offset > Disk_offset).OrderBy(p => p.Disk_offset).Take(1).ToList() ?? new List<PartitionInfo>();
+
+        /// <summary>
+        /// Whether the other partition holds the same exchanged data.
+        /// </summary>
+        public bool DeepEqual(PartitionInfo other)
+        {
+            return other != null && Newtonsoft.Json.JsonConvert.SerializeObject(this) == Newtonsoft.Json.JsonConvert.SerializeObject(other);
+        }
+
+        /// <summary>
+        /// Drops what names the partition on the system (its ids, path and letter), so what is left
+        /// describes only its place, size and file system.
+        /// </summary>
+        public void ClearPartitionRelevantInfo()
+        {
+            Id = Guid.Empty;
+            Uuid = null;
+            Device_id = null;
+            Mount_point = null;
         }
 
         /// <summary>

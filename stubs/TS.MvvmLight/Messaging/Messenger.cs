@@ -8,7 +8,7 @@ namespace TS.MvvmLight.Messaging
     public class Messenger
     {
         private readonly List<KeyValuePair<Type, Action<object>>> receivers = new List<KeyValuePair<Type, Action<object>>>();
-        private readonly Dictionary<string, Func<object, object>> tokenReceivers = new Dictionary<string, Func<object, object>>();
+        private readonly Dictionary<string, KeyValuePair<object, Func<object, object>>> tokenReceivers = new Dictionary<string, KeyValuePair<object, Func<object, object>>>();
 
         public static Messenger Default { get; } = new Messenger();
 
@@ -47,7 +47,21 @@ namespace TS.MvvmLight.Messaging
         {
             lock (tokenReceivers)
             {
-                tokenReceivers[token] = receiver;
+                tokenReceivers[token] = new KeyValuePair<object, Func<object, object>>(recipient, receiver);
+            }
+        }
+
+        /// <summary>
+        /// The recipient no longer receives the token (if it is still the one registered for it).
+        /// </summary>
+        public void Unregister(object recipient, string token)
+        {
+            lock (tokenReceivers)
+            {
+                if (tokenReceivers.TryGetValue(token, out var entry) && entry.Key == recipient)
+                {
+                    tokenReceivers.Remove(token);
+                }
             }
         }
 
@@ -62,10 +76,13 @@ namespace TS.MvvmLight.Messaging
         /// </summary>
         public SyncMessage<TOut> SendSync<TIn, TOut>(string token, object message)
         {
-            Func<object, object> receiver;
+            Func<object, object> receiver = null;
             lock (tokenReceivers)
             {
-                tokenReceivers.TryGetValue(token, out receiver);
+                if (tokenReceivers.TryGetValue(token, out var entry))
+                {
+                    receiver = entry.Value;
+                }
             }
             return receiver?.Invoke(message) is TOut answer ? new SyncMessage<TOut> { Msg = answer } : null;
         }

@@ -14,10 +14,8 @@ using System.Windows.Threading;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Helpers;
-using WindowsPartitionManager.Messages;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.StatisticsData;
-using static WindowsPartitionManager.Models.PartitionManagerBaseModel;
+using PartitionManagerBaseModel = WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
@@ -54,7 +52,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private bool isMoving;
         private bool isMovingSuccess;
         private double movingProgress;
-        private ObservableCollection<NTFSLargeFileInfo> ntfsLargeFileInfos;
+        private ObservableCollection<NTFSLargeFileInfo> ntfsLargeFileInfos = new ObservableCollection<NTFSLargeFileInfo>();
         private bool isHaveFileList;
         #endregion
 
@@ -69,21 +67,20 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             try
             {
                 #region 设置通知文本
-                UnNormalShowInfoStr = Language.TranslationSource.Instance["ExFATToFat32Notice"];
+                UnNormalShowInfoStr = Language.Translate("ExFATToFat32Notice");
                 #endregion
 
                 #region 设置代码显示
                 ShowTranSlationStr = UnNormalShowInfoStr + "\r\n";
-                // Both awaits are blocked on with .Result, so the constructor waits on the calling
-                // thread until the partition style and command script are available.
-                var (partition_style, command_script) = PartitionStyleHelper.GetPartitionTableAsync(source_part.IndexOfDisk).Result.ParseFirstOrDefaultAsync().Result;
+                // The disk's partition table style, and the conversion the dialog shows.
+                var (partition_style, command_script) = (source_disk.Dpt_type, $"{source_disk.Name} {source_part.Mount_point}: {source_part.System_type} -> {FileSystemType.FAT32}");
                 // The first argument is true only when the disk has an initialized, non-raw
                 // partition table.
-                ShowTranSlationStr += Funcs.GenScriptServerCode((PartitionStyle.UnInit != partition_style && PartitionStyle.Raw != partition_style), command_script);
+                ShowTranSlationStr += Funcs.GenScriptServerCode(PartitionTableType.RAW != partition_style, command_script);
                 #endregion
 
                 #region 设置文件系统
-                SourceFileSystemType = Funcs.ToFileSystemType(source_part.FileSystemType);
+                SourceFileSystemType = source_part.System_type;
                 SourceFileSystemName = SourceFileSystemType.ToString();
                 #endregion
 
@@ -574,7 +571,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private void DropToFile(object e)
         {
             // The command parameter is taken as the path of the dropped list file.
-            var notice_info_str = LanguageHelper.GetString(NotifierHelper.Instance.ProgressNotifier, "ReadingFileTip", "正在读取 {0} 文件", (string)e);
+            var notice_info_str = LanguageHelper.GetString("ReadingFileTip", "正在读取 {0} 文件", (string)e);
             NotifierHelper.Instance.ProgressNotifier.Show(notice_info_str, 0, false);
             try
             {
@@ -698,13 +695,11 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             try
             {
                 var data_request = new PartitionManagerBaseModel.TSFilesystemConvertFAT32ExFATStartRequestData();
-                data_request.cmdType = PartitionManagerBaseModel.TSFilesystemConvertRequestCmdType.CONVERT_START_REQUEST;
-                // Each request gets a fresh random tag from GetRandomSize(128).
-                data_request.cmdTag = FastestHelper.CryptographyHelper.GetRandomSize(128);
-                data_request.data_type = PartitionManagerBaseModel.TSFilesystemConvertRequestType.TSFilesystemConvertRequestTypeFAT32;
-                data_request.originalPhysicalID = source_disk.PhysicalDeviceID;
-                data_request.originalDriveLayoutInfo = source_disk.DriveLayoutInfo;
-                data_request.originalPartInfo = source_part;
+                data_request.Source_type = (int)source_part.System_type;
+                data_request.Target_type = (int)FileSystemType.FAT32;
+                data_request.Device_id = source_disk.Device_id;
+                data_request.Partition_offset = source_part.Disk_offset;
+                data_request.Partition_size = (long)source_part.Total_size;
                 return (data_request);
             }
             catch (Exception)
@@ -727,12 +722,12 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 {
                     // Compares the file's directory with the partition drive, ignoring case. Only
                     // files placed directly in the drive root count as in the source partition.
-                    fi.IsInSourcePartition = 0 == string.Compare(Path.GetDirectoryName(fi.FilePath), partition_info.drive, StringComparison.CurrentCultureIgnoreCase);
+                    fi.IsInSourcePartition = 0 == string.Compare(Path.GetDirectoryName(fi.Source_path), partition_info.Mount_point, StringComparison.CurrentCultureIgnoreCase);
                     // ~0 is -1, the "not found" result of FindIndex. Files in the source partition
                     // that appear in the loaded list are deselected. All other files, including
                     // those outside the partition, are selected. Paths are normalized with
                     // GetFullPath before comparing, ignoring case.
-                    if (fi.IsInSourcePartition && (~0 != large_files.FindIndex(0, large_file => 0 == string.Compare(Path.GetFullPath(large_file.FilePath), Path.GetFullPath(fi.FilePath), StringComparison.CurrentCultureIgnoreCase))))
+                    if (fi.IsInSourcePartition && (~0 != large_files.FindIndex(0, large_file => 0 == string.Compare(Path.GetFullPath(large_file.Source_path), Path.GetFullPath(fi.Source_path), StringComparison.CurrentCultureIgnoreCase))))
                         fi.IsSelected = false;
                     else
                         fi.IsSelected = true;
@@ -760,12 +755,12 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
                 // Uses a plain ==, which is ordinal and case-sensitive, unlike the
                 // case-insensitive comparisons in ApplyLargeFileList.
-                foreach (var info in NTFSLargeFileInfos.Where(e => SourcePart.drive == Path.GetPathRoot(e.FilePath)))
+                foreach (var info in NTFSLargeFileInfos.Where(e => SourcePart.Mount_point == Path.GetPathRoot(e.Source_path)))
                 {
                     var file_info = new NTFSLargeFileInfo();
-                    file_info.FilePath = info.FilePath;
+                    file_info.Source_path = info.Source_path;
                     file_info.FileName = info.FileName;
-                    file_info.FileSize = info.FileSize;
+                    file_info.Size = info.Size;
                     file_info.SizeOnDisk = info.SizeOnDisk;
                     file_info.MoveState = info.MoveState;
                     file_info.IsInSourcePartition = info.IsInSourcePartition;
@@ -820,9 +815,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     catch (Exception)
                     { }
                 }
-                // Only FilePath and FileSize are filled in. Other fields keep their defaults, and
+                // Only the path and the size are filled in. Other fields keep their defaults, and
                 // FileName is not set.
-                return (large_files.Select(e => new NTFSLargeFileInfo { FilePath = e.Key, FileSize = e.Value, }).ToList());
+                return (large_files.Select(e => new NTFSLargeFileInfo { Source_path = e.Key, Size = e.Value, }).ToList());
             }
             catch (Exception)
             {

@@ -4,22 +4,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using TS.Common.Controls.Message;
-using TS.Common.Helpers;
-using WindowsPartitionManager.Dialogs.CommonDialogs;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Model;
 using TS.Language;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
-using TS.Common.Enums;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
     /// <summary>
     /// 合并扩展分区页面
     /// </summary>
-    public class PartitionManagerMergePartitionVM : PartitionManagerTaskVMBase
+    public partial class PartitionManagerMergePartitionVM : PartitionManagerTaskVMBase
     {
         /// <summary>
         /// 源磁盘信息
@@ -87,6 +82,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             SourceDisk = sourceDisk;
             Source = sourcePart;
 
+            WindowCommand = new WindowCommandState(this);
             ExecutePartitionSelected = new DelegateCommand<object>(CbMergePartition_Selected);
             ExecuteMergePartitionChanged = new DelegateCommand<object>(AutoMergePartitionStateChanged);
         }
@@ -102,24 +98,24 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             {
                 BaseLibCommunicationSendInfo<PartitionManagerMergePartitionData> tRemovePartition = new BaseLibCommunicationSendInfo<PartitionManagerMergePartitionData>()
                 {
-                    ModuleId = ModuleIdType.PartitionManager,
+                    Module_id = ModuleIdType.PartitionManager,
                     ForceWork = true,
                     Key = PartitionManagerCommonMethod.GetToken(),
-                    ControlCmdType = ControlCmdType.CmdRecoverDrive,
+                    Control_cmd = ControlCmdType.CmdRecoverDrive,
                     Data = new PartitionManagerMergePartitionData
                     {
-                        Source = t
+                        Other_op_info = new PartitionManagerMergePartitionOperationInfo { Merged_part_info = t }
                     }
                 };
 
                 PartitionMessageCommon.SendMessage(tRemovePartition);
             });
             // A Ceph file system is switched to its background variant on NewTarget itself.
-            // BuildMergePartitionData reads NewTarget.PartFS, so the merge request carries
+            // BuildMergePartitionData sends NewTarget, so the merge request carries
             // CephBackground instead of Ceph.
-            if (NewTarget?.PartFS == FileSystemType.Ceph)
+            if (NewTarget?.System_type == FileSystemType.Ceph)
             {
-                NewTarget.PartFS = FileSystemType.CephBackground;
+                NewTarget.System_type = FileSystemType.CephBackground;
             }
 
             StartMergePartition();
@@ -171,20 +167,21 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// <param name="obj"></param>
         protected override void OnPartitionManagerMessage(BaseLibCommunicationInfo<string> obj)
         {
-            if (obj.ControlCmd == ControlCmdType.CmdMergeDrive)
+            KeepReplyState(obj);
+            if (obj.Control_cmd == ControlCmdType.CmdMergeDrive)
             {
                 if (obj.ParamEventType == ParamEventType.Run)
                 {
                     try
                     {
                         // ParamValue is a string. A non-numeric value throws and is only logged,
-                        // so ProgressPercent keeps its last value and the progress grid is still
+                        // so the progress keeps its last value and the progress grid is still
                         // shown.
-                        ProgressPercent = Convert.ToInt32(obj.ParamValue);
+                        ExecuteTaskProgress = Convert.ToInt32(obj.ParamValue);
                     }
                     catch (Exception e)
                     {
-                        LogProvider.WriteLog("PartitionManagerMergePartitionVM -> OnPartitionManagerMessage -> CmdMergeDrive -> ParamEventType -> Run -> ProgressPercent  Exception ", e.Message);
+                        _logger.Info("PartitionManagerMergePartitionVM -> OnPartitionManagerMessage -> CmdMergeDrive -> ParamEventType -> Run -> ProgressPercent  Exception " + e.Message);
                     }
 
                     ProgressGrid.SetValue(Grid.VisibilityProperty, Visibility.Visible);
@@ -214,9 +211,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                         {
                             // Format arguments: {0} is the source partition label, {1} is the
                             // engine's ParamInfoString or the localized Unknown when it is blank,
-                            // and {2} is the target percentage with two decimals, e.g. 12.345
-                            // becomes "12.35".
-                            failed.FailedItemHelp = string.Format(PartitionLanguageRes.KnowledgeBase.PartyMergeErrorNoEnoughContinuousSpace, Source?.PartNameLabel, (!string.IsNullOrWhiteSpace(obj.ParamInfoString) ? obj.ParamInfoString : PartitionLanguageRes.ProRes.Unknown), $"{Target?.TotalSpaceHoldSystemReservePartitionPercentage:F2}");
+                            // and {2} is the target's share of the disk in percent with two
+                            // decimals, e.g. 12.345 becomes "12.35".
+                            failed.FailedItemHelp = string.Format(PartitionLanguageRes.KnowledgeBase.PartyMergeErrorNoEnoughContinuousSpace, Source?.Name, (!string.IsNullOrWhiteSpace(obj.ParamInfoString) ? obj.ParamInfoString : PartitionLanguageRes.ProRes.Unknown), $"{(Target == null || SourceDisk.Total_size == 0 ? 0 : Target.Total_size * 100 / SourceDisk.Total_size):F2}");
                         }
                     }
 
@@ -238,13 +235,13 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     OnSuccessViewLoad(PartitionLanguageRes.ProRes.MergeCoverSuccess, PartitionLanguageRes.ProRes.MergePartitionSuccessMessage);
                 }
             }
-            else if (obj.ControlCmd == ControlCmdType.CmdRecoverDrive)
+            else if (obj.Control_cmd == ControlCmdType.CmdRecoverDrive)
             {
 
             }
             else
             {
-                LogProvider.WriteLog("PartitionManagerMergePartitionVM -> OnPartitionManagerMessage NoCommand " + obj.ControlCmd);
+                _logger.Info("PartitionManagerMergePartitionVM -> OnPartitionManagerMessage NoCommand " + obj.Control_cmd);
             }
         }
 
@@ -347,10 +344,10 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
             BaseLibCommunicationSendInfo<PartitionManagerMergePartitionData> t = new BaseLibCommunicationSendInfo<PartitionManagerMergePartitionData>()
             {
-                ModuleId = ModuleIdType.PartitionManager,
+                Module_id = ModuleIdType.PartitionManager,
                 ForceWork = true,
                 Key = PartitionManagerCommonMethod.GetToken(),
-                ControlCmdType = ControlCmdType.CmdMergeDrive,
+                Control_cmd = ControlCmdType.CmdMergeDrive,
                 Data = BuildMergePartitionData()
             };
 
@@ -369,8 +366,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             PartitionInfo info = null;
 
             // Info is filled only when EnableMergeChanged is false: it is a copy of the target
-            // with its partition-relevant data cleared. Otherwise Info is sent as null. The engine
-            // always gets the live Target as Source.
+            // with its partition-relevant data cleared, and it is sent as the receiving partition.
+            // Otherwise the planned NewTarget (or the live Target) is sent.
             if (!EnableMergeChanged)
             {
                 info = Target?.DeepCopy();
@@ -379,11 +376,10 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
             return new PartitionManagerMergePartitionData
             {
-                Info = info,
-                Source = Target,
-                MergePartitions = MergePartitions,
-                MergeFileSystem = NewTarget?.PartFS,
-                MergeLabel = NewTarget?.PartNameDrive
+                Disk_path = SourceDisk.Device_id,
+                Disk_index = SourceDisk.Index,
+                Dpt_type = SourceDisk.Dpt_type,
+                Other_op_info = new PartitionManagerMergePartitionOperationInfo { Receiving_part_info = info ?? NewTarget ?? Target, Merged_part_info = MergePartitions?.FirstOrDefault() }
             };
         }
 
@@ -395,7 +391,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private bool CbMergePartition_Intercept(PartitionInfo e)
         {
             // A null partition gives false, because a null comparison with zero is false.
-            return e?.ContainFreeSpaceByte > 0;
+            return e?.Free_size > 0;
         }
 
         /// <summary>
@@ -406,15 +402,15 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
             // Comparing with true and false makes a null Target, or null flags, fall to the else
             // branch, so merging is disabled.
-            if (Target?.IsOriginPartTypeMbr == true &&
-                Target?.IsLinuxFileSystem == false &&
-                    Target?.IsFileAllocationTable == false)
+            if (Target?.OwerDisk?.Dpt_type == PartitionTableType.MBR &&
+                Target?.System_type != FileSystemType.Ceph &&
+                    Target?.System_type.ToString().Contains("FAT") == false)
             {
                 // A missing parent disk counts as zero primary partitions.
-                int mbrpartcnt = Target.ParentDisk?.GetMbrPrimaryPartCnt() ?? 0;
+                int mbrpartcnt = Target.OwerDisk?.Partitions.Count(e => e.Partition_type.HasFlag(PartitionType.Primary)) ?? 0;
                 // Allowed only when the disk has at most four MBR primary partitions and the
                 // target is not partition number 4.
-                if (mbrpartcnt <= 4 && Target?.PartNo != 4)
+                if (mbrpartcnt <= 4 && Target?.Index != 4)
                 {
                     EnableMergeChanged = true;
                 }
@@ -439,47 +435,47 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         {
             bool result = false;
 
-            // First rule: target and candidate are both non-logical, hot-movable, not LVM, on the
+            // First rule: target and candidate are both non-logical, mergeable, not Ceph, on the
             // same disk, of a defined format, and not a Ceph metadata layout. A null Target makes
             // the first term false.
             result =
-                !Target?.IsLogic == true &&
-                    !p?.IsLogic == true &&
-                        p?.RecommendedHotMove == true &&
-                            p?.IsLinuxLvm == false &&                                           // FS 为 5 时需要特殊处理
-                                p?.ParentDisk == Target?.ParentDisk &&
-                                    p?.IsUndefinedFormatFile == false &&                        // 确保 p Target 不变成 UnAllocated
-                                        !CephCommon.IsCephPartitionByMetaDataPartition(p, p?.After);
+                Target?.Partition_type.HasFlag(PartitionType.Logical) == false &&
+                    p?.Partition_type.HasFlag(PartitionType.Logical) == false &&
+                        PartitionInfo.IsSupportMerge(p) &&
+                            p.System_type != FileSystemType.Ceph &&                             // FS 为 5 时需要特殊处理
+                                p.OwerDisk == Target.OwerDisk &&
+                                    p.System_type != FileSystemType.UnKnown &&                  // 确保 p Target 不变成 UnAllocated
+                                        !CephCommon.IsCephPartitionByMetaDataPartition(p, p.After);
 
             // 后置检测看下后面有无 ceph 如果有那么目标分区可以往后移
             if (!result)
             {
-                // Second rule, for an LVM candidate that is not a Windows system partition and is
+                // Second rule, for a Ceph candidate that is not a Windows system partition and is
                 // followed by a Ceph metadata layout.
                 result =
-                    p?.RecommendedHotMove == true &&
-                        p?.IsLinuxLvm == true &&
-                            p?.IsWindSys == false &&
-                                CephCommon.IsCephPartitionByMetaDataPartition(p, p?.After);
+                    p != null && PartitionInfo.IsSupportMerge(p) &&
+                        p.System_type == FileSystemType.Ceph &&
+                            !p.Is_system_partition &&
+                                CephCommon.IsCephPartitionByMetaDataPartition(p, p.After);
 
                 if (result)
                 {
-                    // For a swap target, the candidate must share the target's parent partition.
-                    // Otherwise the candidate's parent must be the target itself.
-                    if (Target?.IsLinuxSwap == true)
+                    // For a Ceph metadata target, the candidate must share the target's parent
+                    // (extended) partition. Otherwise the candidate's parent must be the target.
+                    if (Target?.System_type == FileSystemType.CephBackground)
                     {
-                        result = p?.ParentPartition?.Guid == Target?.ParentPartition?.Guid;
+                        result = CephCommon.ParentPartition(p)?.Id == CephCommon.ParentPartition(Target)?.Id;
                     }
                     else
                     {
-                        result = p?.ParentPartition?.Guid == Target?.Guid;
+                        result = CephCommon.ParentPartition(p)?.Id == Target?.Id;
                     }
 
                     // If the parent check fails, the candidate still qualifies when it is the
-                    // target itself, matched by Guid.
+                    // target itself, matched by Id.
                     result = result ?
                         result :
-                        Target?.Guid == p?.Guid;
+                        Target?.Id == p?.Id;
                 }
             }
 
@@ -528,8 +524,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             if (mbrInfo.partition[4].ActiveFlag == 0xEE)
             {
                 // The size is written in MB, truncated to uint.
-                mbrInfo.partition[4].LBASize = (uint)Target.SectorsInUse.ByteToMbUInt32;
-                mbrInfo.partition[4].PartitionType = (byte)Target.PartOriginType;
+                mbrInfo.partition[4].LBASize = (uint)(Target.Used_size / 1048576);
+                mbrInfo.partition[4].PartitionType = (byte)Target.Origin_partition_type;
                 p.CurrMbrInfo = mbrInfo;
             }
 
@@ -538,27 +534,27 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
         private bool IsTargetPartition(PartitionInfo e)
         {
-            if (e.PartRelationship == PartitionRelationship.Self)
+            if (CephCommon.ParentPartition(e) == null)
             {
-                // A partition with a Self relationship matches the target by ID alone.
-                return e.PartitionID == Target.Guid;
+                // A partition with no parent partition matches the target by ID alone.
+                return e.Id == Target.Id;
             }
             else
             {
                 PartitionInfo targetLvm = Target;
-                if (Target.IsLinuxSwap)
+                if (Target.System_type == FileSystemType.CephBackground)
                 {
-                    // For a swap target, the planned NewTarget is compared instead of Target.
+                    // For a Ceph metadata target, the planned NewTarget is compared instead.
                     targetLvm = NewTarget;
                 }
                 // Any missing ID or parent means no match, rather than a null dereference.
-                if (e.ParentPartition == null || targetLvm == null || targetLvm.ParentPartition == null || e.PartitionID == null || targetLvm.PartitionID == null)
+                if (targetLvm == null || CephCommon.ParentPartition(targetLvm) == null)
                 {
                     return false;
                 }
                 else
                 {
-                    return e.PartitionID == targetLvm.PartitionID && e.ParentPartition.PartitionID == targetLvm.ParentPartition.PartitionID;
+                    return e.Id == targetLvm.Id && CephCommon.ParentPartition(e).Id == CephCommon.ParentPartition(targetLvm).Id;
                 }
             }
         }

@@ -15,6 +15,11 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
     /// </summary>
     public static class PartitionManagerMessages
     {
+        /// <summary>
+        /// The token of the messages the back end sends to the task dialog that is open.
+        /// </summary>
+        public const string PartitionManagerMessageToken = "partition_manager_message";
+
         public static void Register()
         {
             Messenger.Default.Register(typeof(PartitionManagerMessages), "set_main_task_selected_partition_info", m => ChangePartition(m, p => p.IsSelected = false));

@@ -42,6 +42,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             // StopCostTimer sets the final value.
             costTimer = new System.Timers.Timer(1000);
             costTimer.Elapsed += OnCostTimerElapsed;
+            RegisterPartitionManagerMessage();
         }
 
         #region Properties
@@ -194,9 +195,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
         #endregion
         #region Methods
-        protected virtual void RegisterPartitionManagerMessage() { }
+        protected virtual void RegisterPartitionManagerMessage() { Messenger.Default.Register(this, PartitionManagerMessages.PartitionManagerMessageToken, m => { OnPartitionManagerMessage((BaseLibCommunicationInfo<string>)m); return null; }); }
 
-        protected virtual void UnregisterPartitionManagerMessage() { }
+        protected virtual void UnregisterPartitionManagerMessage() { Messenger.Default.Unregister(this, PartitionManagerMessages.PartitionManagerMessageToken); }
 
         protected virtual void StartExecuteCurrentOperate()
         {
@@ -651,7 +652,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// </summary>
         protected virtual void ManageBitLocker(PartitionInfo partition)
         {
-            _logger.Info("BitLocker removal asked for " + partition.Mount_point);
+            BitlockerRemoveVM removal = DialogHelper.ShowBitlockerRemoveDialog(new List<PartitionInfo> { partition });
+            _logger.Info("BitLocker removal of {0}: removed {1}, closed by the user {2}", partition.Mount_point, removal.IsDecyptSuccess, removal.ClosedByUser);
         }
 
         /// <summary>
