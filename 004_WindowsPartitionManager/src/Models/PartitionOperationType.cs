@@ -27,6 +27,13 @@ namespace WindowsPartitionManager.Models
         Open_VHDAssistant,
         TrimFreeSpace,
         HyperPartition,
-        PartitionProperties
+        PartitionProperties,
+        /// <summary>
+        /// The operations of the task dialogs the operation menu opens besides the ones above.
+        /// </summary>
+        SplitPartition,
+        MergePartition,
+        ShowHidePartition,
+        ExFATToFAT32
     }
 }

@@ -147,6 +147,23 @@ namespace WindowsPartitionManager.ViewModels
                 case PartitionOperationType.InitializationDisk:
                     DialogHelper.ShowPartitionManagerInitDiskTableDialog(disk);
                     break;
+                case PartitionOperationType.ConvertingDiskTypeToGPT:
+                case PartitionOperationType.ConvertingDiskTypeToMBR:
+                    DialogHelper.ShowPartitionManagerInitDiskTableDialog(disk, true, param.OperateType == PartitionOperationType.ConvertingDiskTypeToMBR);
+                    break;
+                case PartitionOperationType.SplitPartition:
+                    DialogHelper.ShowPartitionManagerSplitPartitionDialog(disk, part);
+                    break;
+                case PartitionOperationType.MergePartition:
+                    DialogHelper.ShowPartitionManagerMergePartitionDialog(disk, part);
+                    break;
+                case PartitionOperationType.ShowHidePartition:
+                    // A partition without a letter is shown; one with a letter is hidden.
+                    DialogHelper.ShowPartitionManagerShowHidePartDialog(disk, part, string.IsNullOrEmpty(part?.Mount_point));
+                    break;
+                case PartitionOperationType.ExFATToFAT32:
+                    DialogHelper.ShowPartitionManagerExFATToFAT32Dialog(disk, part);
+                    break;
                 case PartitionOperationType.PartitionClone:
                     MainWindowVM.Instance?.Navigate("ClonePartition");
                     break;

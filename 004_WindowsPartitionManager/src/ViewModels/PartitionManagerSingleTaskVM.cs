@@ -754,7 +754,12 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionOperationType.PartEdit,
                 PartitionOperationType.ChangePartitionSID,
                 PartitionOperationType.CreatePartition,
-                PartitionOperationType.TrimFreeSpace
+                PartitionOperationType.TrimFreeSpace,
+                PartitionOperationType.ChangeDriveLetter,
+                PartitionOperationType.SplitPartition,
+                PartitionOperationType.MergePartition,
+                PartitionOperationType.ShowHidePartition,
+                PartitionOperationType.ExFATToFAT32
             };
             if (resizeOperations.Any<PartitionOperationType>((PartitionOperationType op) => op.ToString() == operation))
             {

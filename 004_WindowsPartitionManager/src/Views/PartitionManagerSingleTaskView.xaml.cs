@@ -38,7 +38,12 @@ namespace WindowsPartitionManager.Views
             nameof(PartitionOperationType.PartitionClone),
             nameof(PartitionOperationType.PartitionCloneWithoutCreatePartition),
             nameof(PartitionOperationType.PartInspection),
-            nameof(PartitionOperationType.FileRecovery)
+            nameof(PartitionOperationType.FileRecovery),
+            nameof(PartitionOperationType.ChangeDriveLetter),
+            nameof(PartitionOperationType.SplitPartition),
+            nameof(PartitionOperationType.MergePartition),
+            nameof(PartitionOperationType.ShowHidePartition),
+            nameof(PartitionOperationType.ExFATToFAT32)
         };
 
         private PartitionManagerSingleTaskVM PageVM => DataContext as PartitionManagerSingleTaskVM;
