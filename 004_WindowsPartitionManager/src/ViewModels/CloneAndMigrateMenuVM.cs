@@ -1,9 +1,7 @@
 using System.Windows;
 using TS.Windows.Command;
-using WindowsPartitionManager.Commands;
-using WindowsPartitionManager.Enums;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Utils;
+using WindowsPartitionManager.Helper;
 
 namespace WindowsPartitionManager.ViewModels
 {
@@ -22,6 +20,41 @@ namespace WindowsPartitionManager.ViewModels
             {
                 this.cloneOperateType = value;
                 base.RaisePropertyChanged("CloneOperateType");
+            }
+        }
+
+        private bool currentIsCloneMenuPage;
+        private bool currentIsCloneDetailPage;
+
+        /// <summary>
+        /// Whether the clone menu is the page shown.
+        /// </summary>
+        public bool CurrentIsCloneMenuPage
+        {
+            get
+            {
+                return this.currentIsCloneMenuPage;
+            }
+            set
+            {
+                this.currentIsCloneMenuPage = value;
+                base.RaisePropertyChanged("CurrentIsCloneMenuPage");
+            }
+        }
+
+        /// <summary>
+        /// Whether a clone page opened from the menu is shown.
+        /// </summary>
+        public bool CurrentIsCloneDetailPage
+        {
+            get
+            {
+                return this.currentIsCloneDetailPage;
+            }
+            set
+            {
+                this.currentIsCloneDetailPage = value;
+                base.RaisePropertyChanged("CurrentIsCloneDetailPage");
             }
         }
 

@@ -3,33 +3,20 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ServiceProcess;
-using WindowsPartitionManager.Dialogs;
 using WindowsPartitionManager.Helper;
-using WindowsPartitionManager.Libraries;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.UserControls;
-using WindowsPartitionManager.Utils;
-using WindowsPartitionManager.Windows;
 using System.Linq;
 using Clipboard = System.Windows.Clipboard;
 using Application = System.Windows.Application;
 using System.Windows;
-using WindowsPartitionManager.Feature;
 using System.Windows.Controls;
-using TS.Common.Utils;
 using Microsoft.VisualBasic.FileIO;
 using System.Windows.Forms;
-using WPMDownInfo;
-using WindowsPartitionManager.lib;
-using TS.Feedback.Info;
-using TS.BITLocker.Utils;
 using Key = System.Windows.Input.Key;
 using DriveInfo = System.IO.DriveInfo;
-using UpdaterCLR;
 using Panuon.WPF.UI;
 using TS.MvvmLight.Command;
 using System.Text.RegularExpressions;
-using WPMToolNotice;
 
 namespace WindowsPartitionManager.ViewModels
 {

@@ -1,7 +1,6 @@
 namespace WindowsPartitionManager.ViewModels
 {
     using Helper;
-    using Language;
     using Models;
     using System;
     using System.Collections.Generic;
@@ -15,8 +14,6 @@ namespace WindowsPartitionManager.ViewModels
     using System.Windows;
     using TS.Language;
     using ObteRex;
-    using ObteRex.CmpPublic;
-    using ObteRex.Helper;
     using Window = System.Windows.Window;
 
     /// <summary>

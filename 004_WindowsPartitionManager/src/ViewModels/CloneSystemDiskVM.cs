@@ -11,10 +11,7 @@ using System.Windows.Media.Animation;
 using WindowsPartitionManager.Controls;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Helper;
-using WindowsPartitionManager.Language;
-using WindowsPartitionManager.MessageBoxs;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Windows;
 using System.Threading.Tasks;
 
 namespace WindowsPartitionManager.ViewModels

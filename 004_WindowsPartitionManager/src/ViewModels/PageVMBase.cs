@@ -68,6 +68,7 @@ namespace WindowsPartitionManager.ViewModels
 
         protected virtual void OnBackToMain(OperateType operateType)
         {
+            MainWindowVM.Instance?.GoHome();
         }
 
         protected virtual void OnPageUnLoaded()
@@ -135,6 +136,37 @@ namespace WindowsPartitionManager.ViewModels
             _timerListenProcess.Elapsed += TimerListenProcess_Elapsed;
             _timerShowToast = new System.Timers.Timer(15000);
             _timerShowToast.Elapsed += TimerShowToast_Elapsed;
+        }
+
+        private Visibility _backButtonVisibility = Visibility.Visible;
+
+        /// <summary>
+        /// Whether the page offers its way back to the main page.
+        /// </summary>
+        public Visibility BackButtonVisibility
+        {
+            get { return _backButtonVisibility; }
+            set
+            {
+                _backButtonVisibility = value;
+                UpdateProperty(() => BackButtonVisibility);
+            }
+        }
+
+        /// <summary>
+        /// The interface text of the key in the current language.
+        /// </summary>
+        protected string GetLocalization(string key)
+        {
+            return TS.Language.LanguageManager.Instance.GetString(key);
+        }
+
+        /// <summary>
+        /// Leaves the page for the main page.
+        /// </summary>
+        protected virtual void OnBack()
+        {
+            MainWindowVM.Instance?.GoHome();
         }
 
         private void DiskManageMessageCastRecive(MsgType e)

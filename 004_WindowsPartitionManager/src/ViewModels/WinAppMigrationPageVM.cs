@@ -1,0 +1,9 @@
+namespace WindowsPartitionManager.ViewModels
+{
+    /// <summary>
+    /// Migrates installed Windows applications to another partition.
+    /// </summary>
+    public class WinAppMigrationPageVM : PageVMBase
+    {
+    }
+}
