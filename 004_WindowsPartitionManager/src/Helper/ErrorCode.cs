@@ -580,5 +580,27 @@ namespace WindowsPartitionManager.Helper
         CheckBaseLibraryFailed = 13003, // 基础库检查失败
         SendMsgFailed = 13004,      // 发送消息失败
         #endregion
+
+        #region 克隆页面
+        /// <summary>
+        /// Set by the clone pages: no disk was listed, or the partition being cloned is gone.
+        /// </summary>
+        NotFoundDiskInfo = 13100,
+        PartInfoChanged,
+        /// <summary>
+        /// The system clone's file records wait for the system to schedule them (data or system disk).
+        /// </summary>
+        MSFSCloneChangeMFTRecordWaitTheSsytemSchelduleMessage,
+        MSFSCloneOsDiskChangeMFTRecordWaitTheSsytemSchelduleMessage,
+        /// <summary>
+        /// The system could not be cloned to the disk; its master boot record needs attention.
+        /// </summary>
+        HD_S_FAILED_TO_CLONE_OS_TO_THE_DISK_OTHER_TIPS_MASTERBOOT,
+        /// <summary>
+        /// Other names the clone pages use for the codes above.
+        /// </summary>
+        CloneDiskStop = USER_STOP,
+        MinMovableSizeError = DISK_SIZE_NOTENOUGH,
+        #endregion
     }
 }

@@ -427,5 +427,48 @@ namespace WindowsPartitionManager.Models
             }
             return result;
         }
+
+        /// <summary>
+        /// The disk's device path, as the clone pages name a physical disk.
+        /// </summary>
+        [IgnoreDataMember]
+        public string PhysicalDiskIndex => @"\\.\PhysicalDrive" + Index;
+
+        private DiskInfo preDiskInfo;
+
+        /// <summary>
+        /// The disk as it was before the planned changes; the disk itself until another is set.
+        /// </summary>
+        [IgnoreDataMember]
+        public DiskInfo PreDiskInfo => preDiskInfo ?? this;
+
+        public void ChangePreDiskInfo(DiskInfo disk)
+        {
+            preDiskInfo = disk;
+        }
+
+        /// <summary>
+        /// The partitions the disk will have after the planned changes.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<PartitionInfo> ModifiedPartitions { get; } = new System.Collections.Generic.List<PartitionInfo>();
+
+        /// <summary>
+        /// True when nothing on the disk is allocated.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsDiskUnlocate => Partitions.All(e => e.Origin_partition_type == OriginPartitionType.Unallocated);
+
+        /// <summary>
+        /// Set for a virtual disk file the program has opened.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsOpenVirtualDisk { get; set; }
+
+        /// <summary>
+        /// Set for a disk that a cloud drive provides.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsCloudDrive { get; set; }
     }
 }

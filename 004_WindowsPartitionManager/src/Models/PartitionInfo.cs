@@ -542,5 +542,11 @@ namespace WindowsPartitionManager.Models
             return default(NativePartitionExType);
         }
 
+        /// <summary>
+        /// A partition without a drive letter or mount point is hidden from Explorer.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsHidden => string.IsNullOrEmpty(Mount_point);
+
     }
 }

@@ -47,6 +47,16 @@ namespace WindowsPartitionManager.Models
             set => attachedValue = value;
         }
 
+        /// <summary>
+        /// The view switched to, as the value of the page's view enum.
+        /// </summary>
+        public int Val { get; set; }
+
+        /// <summary>
+        /// The message that asked for the switch.
+        /// </summary>
+        public MsgType MsgType { get; set; }
+
         #endregion 公共属性
     }
 }

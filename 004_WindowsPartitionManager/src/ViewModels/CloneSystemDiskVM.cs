@@ -11,6 +11,7 @@ using System.Windows.Media.Animation;
 using WindowsPartitionManager.Controls;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Helper;
+using TS.Language;
 using WindowsPartitionManager.Models;
 using System.Threading.Tasks;
 
@@ -218,8 +219,8 @@ namespace WindowsPartitionManager.ViewModels
             DiskInfoCollection = CommonService.Instance.CloneAllDiskInfo;
             // Clone disks and RAW disks are left out. The target list also leaves out the first
             // source disk, so that source list must not be empty.
-            m_SourceDiskInfos = new ObservableCollection<DiskInfo>(DiskInfoCollection.Where(e => e.IsClone == false && e.DiskInfo.Style != PartitionTableType.RAW));
-            m_TargetDiskInfos = new ObservableCollection<DiskInfo>(DiskInfoCollection.Where(e => e.IsClone == false && e.DiskInfo.Style != PartitionTableType.RAW && e.PhysicalDiskIndex != m_SourceDiskInfos[0].PhysicalDiskIndex));
+            m_SourceDiskInfos = new ObservableCollection<DiskInfo>(DiskInfoCollection.Where(e => e.Is_migrate == false && e.Dpt_type != PartitionTableType.RAW));
+            m_TargetDiskInfos = new ObservableCollection<DiskInfo>(DiskInfoCollection.Where(e => e.Is_migrate == false && e.Dpt_type != PartitionTableType.RAW && e.PhysicalDiskIndex != m_SourceDiskInfos[0].PhysicalDiskIndex));
 
         }
         #endregion
@@ -266,7 +267,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     foreach (var pi in item.Partitions)
                     {
-                        if (pi.Letter == CurrCloneLetter)
+                        if (pi.Mount_point == CurrCloneLetter)
                         {
                             return;
                         }
@@ -285,7 +286,7 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 // The first full disk decides the result. With showTip set, a tip is shown and
                 // true is returned; without it, false is returned.
-                if (item.Partitions.Count >= PartitionManageAPI.GetPartitionMaxCountEachDisk(item.DiskInfo))
+                if (item.Partitions.Count >= PartitionManageAPI.GetPartitionMaxCountEachDisk(item))
                 {
                     if (showTip)
                     {
@@ -322,17 +323,17 @@ namespace WindowsPartitionManager.ViewModels
         private PartitionInfo GetDefaultPartition(DiskInfo disk)
         {
             var p = from p0 in disk.Partitions
-                    where p0.IsBoot
+                    where p0.Boot_indicator
                     select p0;
             if (p.Count() > 0) return p.ElementAt(0);
             p = from p0 in disk.Partitions
-                where p0.Type == PartitionType.Normal && p0.IsHidden == false
+                where p0.Partition_type == PartitionType.Normal && p0.IsHidden == false
                 select p0;
-            if (p.Count() > 0) return p.OrderBy(e => e.Offset).ElementAt(0);
+            if (p.Count() > 0) return p.OrderBy(e => e.Disk_offset).ElementAt(0);
             p = from p0 in disk.Partitions
-                where p0.Type == PartitionType.Normal
+                where p0.Partition_type == PartitionType.Normal
                 select p0;
-            if (p.Count() > 0) return p.OrderBy(e => e.Offset).ElementAt(0);
+            if (p.Count() > 0) return p.OrderBy(e => e.Disk_offset).ElementAt(0);
             return null;
         }
         private bool IsInvalidTarget(DiskInfo disk, DiskInfo other)
@@ -340,7 +341,7 @@ namespace WindowsPartitionManager.ViewModels
             // A target is invalid if the other disk is fully unallocated, if no source is set, if
             // its style differs from the source, if the source is an OS disk and the target is
             // not, or if it is the source disk itself.
-            return (other != null && other.Partitions.Count == 1 && other.Partitions[0].RealType == OriginPartitionType.Unallocated) || m_SourceDiskInfo == null || (m_SourceDiskInfos.Count > 0 && disk.DiskInfo.Style != m_SourceDiskInfos[0].DiskInfo.Style) || ((m_SourceDiskInfos.Count > 0 && m_SourceDiskInfos[0].IsOSDisk) && !disk.IsOSDisk) || disk.PhysicalDiskIndex == (m_SourceDiskInfos.Count > 0 ? m_SourceDiskInfos[0].PhysicalDiskIndex : 0);
+            return (other != null && other.Partitions.Count == 1 && other.Partitions[0].Origin_partition_type == OriginPartitionType.Unallocated) || m_SourceDiskInfo == null || (m_SourceDiskInfos.Count > 0 && disk.Dpt_type != m_SourceDiskInfos[0].Dpt_type) || ((m_SourceDiskInfos.Count > 0 && m_SourceDiskInfos[0].Is_system_disk) && !disk.Is_system_disk) || disk.PhysicalDiskIndex == (m_SourceDiskInfos.Count > 0 ? m_SourceDiskInfos[0].PhysicalDiskIndex : null);
         }
         public async void StartCloneDisk()
         {
@@ -348,9 +349,8 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return;
             }
-            // The clone only starts while IsShowSpaceUnenoughTip is true. When it is false the
-            // command does nothing and shows nothing.
-            if (!IsShowSpaceUnenoughTip)
+            // The clone does not start while the target is shown to be too small for the source.
+            if (IsShowSpaceUnenoughTip)
             {
                 return;
             }
@@ -360,7 +360,7 @@ namespace WindowsPartitionManager.ViewModels
             // Temporary partitions are set up before the target table is rebuilt.
             // RemoveTempPartition undoes them on the back and restart paths.
             SetTempPartition();
-            if (m_TargetDiskInfo.PreDiskInfo.Partitions.Count == 1 && m_TargetDiskInfo.PreDiskInfo.Partitions[0].RealType == OriginPartitionType.Unallocated)
+            if (m_TargetDiskInfo.PreDiskInfo.Partitions.Count == 1 && m_TargetDiskInfo.PreDiskInfo.Partitions[0].Origin_partition_type == OriginPartitionType.Unallocated)
             {
                 // The target index is parsed by stripping the "\\.\PhysicalDrive" prefix from
                 // PhysicalDiskIndex, so a path in any other form makes Convert.ToInt32 throw, and
@@ -370,7 +370,7 @@ namespace WindowsPartitionManager.ViewModels
                 int subdiskcout = PartitionManageAPI.GetCountSubPartitions(m_TargetDiskInfo.PreDiskInfo);
 
                 Log.LogInstance.Info("sizehelper --繁荣板测试 StartCloneDisk phyDiskId:{0} subdiskcout:{1}", phyDiskId, subdiskcout);
-                if (PartitionManageAPI.CreatePartitionTable(phyDiskId, m_TargetDiskInfo.PreDiskInfo.Style, subdiskcout, false) != 0)
+                if (PartitionManageAPI.CreatePartitionTable(phyDiskId, m_TargetDiskInfo.PreDiskInfo.Dpt_type, subdiskcout, false) != 0)
                 {
                     Log.LogInstance.Info("CreatePartitionTable fail.");
                     // This early return leaves IsLoad true, unlike the retry-failure path below.
@@ -388,7 +388,7 @@ namespace WindowsPartitionManager.ViewModels
                         // The await gives control back to the UI thread between attempts. IsLoad
                         // stays true the whole time, so ExecuteGoTo ignores repeat clicks.
                         await Task.Delay(1000);
-                        if (PartitionManageAPI.CreatePartitionTable(phyDiskId, m_TargetDiskInfo.PreDiskInfo.Style, subdiskcout, false) == 0)
+                        if (PartitionManageAPI.CreatePartitionTable(phyDiskId, m_TargetDiskInfo.PreDiskInfo.Dpt_type, subdiskcout, false) == 0)
                         {
                             if (PartitionManageAPI.GetPartitionOperationResult(out errCode, out retrytime) == 0)
                             {
@@ -511,6 +511,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     m_IsStartClone = true;
                 });
+                WatchCloneProgress();
 
             }
 
@@ -572,7 +573,7 @@ namespace WindowsPartitionManager.ViewModels
             // Messages carry the numeric code, for example "...(ErrCode:3001)" for code 3001.
             var strMsg = ErrorService.Instance.GetMsg((uint)errorCode) + "(ErrCode:" + ((uint)errorCode).ToString() + ")";
 
-            if (isclone && !m_TargetDiskInfo.DiskInfo.SizeType.IsGPT())
+            if (isclone && m_TargetDiskInfo.Dpt_type != PartitionTableType.GPT)
             {
                 var filepath = Path.Combine(Directory.GetCurrentDirectory(), "DiskPart.log");
                 if (File.Exists(filepath))
@@ -628,11 +629,11 @@ namespace WindowsPartitionManager.ViewModels
 
         private void UpdateTargetDisks(DiskInfo disk, PartitionInfo partition)
         {
-            var diskItems = DiskInfoCollection.Where(diskinfo => diskinfo.IsClone == false).ToList();
+            var diskItems = DiskInfoCollection.Where(diskinfo => diskinfo.Is_migrate == false).ToList();
 
             if (m_IsLargeToSmall)
             {
-                m_SelectPartSize = PartitionSizeOfMigrate(m_TargetDiskInfo.Partitions.Where(item => item.RealType != OriginPartitionType.Unallocated).ToList());
+                m_SelectPartSize = PartitionSizeOfMigrate(m_TargetDiskInfo.Partitions.Where(item => item.Origin_partition_type != OriginPartitionType.Unallocated).ToList());
             }
             if (SmoothManager.GetInstance().StartToSSDStatus == MigrateDiskToSsd.Processing && disk.PhysicalDiskIndex != m_TargetDiskInfos.ToList()[0].PhysicalDiskIndex)
             {
@@ -644,7 +645,7 @@ namespace WindowsPartitionManager.ViewModels
                 // 1 GB is 1,073,741,824 bytes. Both sizes are cast to ulong before comparing, so a
                 // partition smaller than the disk wraps around to a huge value and gives false.
                 const ulong _1GB = 1024 * 1024 * 1024;
-                IsLargeToSmall = (ulong)(partition.Size - disk.Size) <= _1GB;
+                IsLargeToSmall = (ulong)(partition.Total_size - disk.Total_size) <= _1GB;
             }
             // The target list is rebuilt to leave out whichever disk is the source, whether that
             // is the chosen source or the first listed one.
@@ -689,13 +690,11 @@ namespace WindowsPartitionManager.ViewModels
                 // A target smaller than the source total is marked as large-to-small when the
                 // source's used bytes exceed the target size, and as compress otherwise. For
                 // example, 300 GB used against a 256 GB target gives large-to-small.
-                if (m_TargetDiskInfo.DiskInfo.Size < m_SourceDiskInfos[0].DiskInfo.Total)
+                if (m_TargetDiskInfo.Total_size < m_SourceDiskInfos[0].Total_size)
                 {
                     m_IsLargeToSmall = false;
                     m_IsCompress = false;
-                    // DiskUsedBytes is a string. ulong.Parse throws if it is empty or not a
-                    // number.
-                    if (ulong.Parse(m_SourceDiskInfos[0].DiskUsedBytes) > m_TargetDiskInfo.DiskInfo.Size)
+                    if (m_SourceDiskInfos[0].Total_Used_Size > m_TargetDiskInfo.Total_size)
                     {
                         m_IsLargeToSmall = true;
                     }
@@ -722,7 +721,7 @@ namespace WindowsPartitionManager.ViewModels
         private void SelectDefaultModifiedPartition()
         {
             var p = from p0 in m_TargetDiskInfo.ModifiedPartitions
-                    where p0.IsBoot
+                    where p0.Boot_indicator
                     select p0;
             if (p.Count() > 0)
             {
@@ -730,26 +729,26 @@ namespace WindowsPartitionManager.ViewModels
                 return;
             }
             p = from p0 in m_TargetDiskInfo.ModifiedPartitions
-                where p0.Type == PartitionType.Normal && p0.IsHidden == false
+                where p0.Partition_type == PartitionType.Normal && p0.IsHidden == false
                 select p0;
             if (p.Count() > 0)
             {
-                ExceptSelectPartition = p.OrderBy(e => e.Offset).ElementAt(0);
+                ExceptSelectPartition = p.OrderBy(e => e.Disk_offset).ElementAt(0);
                 return;
             }
             p = from p0 in m_TargetDiskInfo.ModifiedPartitions
-                where p0.Type == PartitionType.Normal
+                where p0.Partition_type == PartitionType.Normal
                 select p0;
             if (p.Count() > 0)
             {
-                ExceptSelectPartition = p.OrderBy(e => e.Offset).ElementAt(0);
+                ExceptSelectPartition = p.OrderBy(e => e.Disk_offset).ElementAt(0);
                 return;
             }
         }
         private void SelectDefaultPartition()
         {
             var p = from p0 in m_TargetDiskInfo.Partitions
-                    where p0.IsBoot
+                    where p0.Boot_indicator
                     select p0;
             if (p.Count() > 0)
             {
@@ -757,19 +756,19 @@ namespace WindowsPartitionManager.ViewModels
                 return;
             }
             p = from p0 in m_TargetDiskInfo.Partitions
-                where p0.Type == PartitionType.Normal && p0.IsHidden == false
+                where p0.Partition_type == PartitionType.Normal && p0.IsHidden == false
                 select p0;
             if (p.Count() > 0)
             {
-                ExceptSelectPartition = p.OrderBy(e => e.Offset).ElementAt(0);
+                ExceptSelectPartition = p.OrderBy(e => e.Disk_offset).ElementAt(0);
                 return;
             }
             p = from p0 in m_TargetDiskInfo.Partitions
-                where p0.Type == PartitionType.Normal
+                where p0.Partition_type == PartitionType.Normal
                 select p0;
             if (p.Count() > 0)
             {
-                ExceptSelectPartition = p.OrderBy(e => e.Offset).ElementAt(0);
+                ExceptSelectPartition = p.OrderBy(e => e.Disk_offset).ElementAt(0);
                 return;
             }
         }
@@ -796,8 +795,8 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
 
-                var stype1 = m_SourceDiskInfos[0].DiskInfo.Style.IsMBR();
-                var stype2 = dis.DiskInfo.Style.IsMBR();
+                var stype1 = m_SourceDiskInfos[0].Dpt_type == PartitionTableType.MBR;
+                var stype2 = dis.Dpt_type == PartitionTableType.MBR;
                 // A GPT source going to an MBR target always gets the style warning. When the
                 // source is at or above the fixed byte limit, the method stops here and the
                 // partition size is not updated.
@@ -805,7 +804,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
 
                     long serversize = 8796093022208;
-                    if (serversize <= m_SourceDiskInfos[0].DiskInfo.Size)
+                    if (serversize <= m_SourceDiskInfos[0].Total_size)
                     {
                         AppMessageBox.Instance.ShowMsgBox(LanguageInfo.tid_top_tip,
                                     CommonService.Instance.IsServerSystem
@@ -829,7 +828,7 @@ namespace WindowsPartitionManager.ViewModels
                                                                 LanguageInfo.tid_clone_mbr_to_gpt_disk_tip,
                                                                 MsgType.MT_WARN_OK);
                 }
-                else if (dis.Size >= m_SourceDiskInfos[0].DiskInfo.Size && m_SourceDiskInfos[0].IsOSDisk)
+                else if (dis.Total_size >= m_SourceDiskInfos[0].Total_size && m_SourceDiskInfos[0].Is_system_disk)
                 {
                     AppMessageBox.Instance.ShowMsgBox(TS.Language.LanguageInfo.tid_top_tip,
                                                                         LanguageInfo.tid_clone_msg1,
@@ -838,7 +837,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 if (m_CloneViewType == DiskCloneViewType.ProSourceList)
                 {
-                    m_SelectPartSize = PartitionSizeOfMigrate(dis.Partitions.Where(item => item.RealType != OriginPartitionType.Unallocated).ToList());
+                    m_SelectPartSize = PartitionSizeOfMigrate(dis.Partitions.Where(item => item.Origin_partition_type != OriginPartitionType.Unallocated).ToList());
                 }
 
                 return;
@@ -883,7 +882,7 @@ namespace WindowsPartitionManager.ViewModels
                 // Smooth statistics.
                 if (Convert.ToInt32(item.PhysicalDiskIndex.Replace("\\\\.\\PhysicalDrive", "")) == srcDiskNum)
                 {
-                    srcDiskSpace = item.DiskInfo.Total;
+                    srcDiskSpace = item.Total_size;
                     break;
                 }
             }
@@ -1000,7 +999,7 @@ namespace WindowsPartitionManager.ViewModels
             m_IsOSCloneDisk = false;
             foreach (DiskInfo di in DiskInfoCollection)
             {
-                if (!di.IsOSDisk)
+                if (!di.Is_system_disk)
                 {
                     continue;
                 }
@@ -1020,7 +1019,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // The divisor is a double literal, so the division is done in floating point:
             // 536,870,912 bytes gives 0.5.
-            return partition.Size / (1024 * 1024 * 1024.0);
+            return partition.Total_size / (1024 * 1024 * 1024.0);
         }
         private void OnCloneMessage(BaseLibCommunicationInfo<string> info)
         {
@@ -1031,17 +1030,17 @@ namespace WindowsPartitionManager.ViewModels
         }
         private bool IsOSPartitionRemoved(DiskInfo disk)
         {
-            if (!disk.IsOSDisk)
+            if (!disk.Is_system_disk)
             {
                 return false;
             }
             // The OS partition counts as removed when its partition count dropped since
             // PreDiskInfo, as long as either snapshot lists partitions.
-            return (disk.Partitions.Count > 0 || disk.PreDiskInfo.Partitions.Count > 0) && disk.DiskInfo.PartitionsCount < disk.PreDiskInfo.DiskInfo.PartitionsCount;
+            return (disk.Partitions.Count > 0 || disk.PreDiskInfo.Partitions.Count > 0) && disk.Partition_count < disk.PreDiskInfo.Partition_count;
         }
         private bool IsOSDiskChanged(DiskInfo disk)
         {
-            if (!disk.IsOSDisk)
+            if (!disk.Is_system_disk)
             {
                 return false;
             }
@@ -1049,7 +1048,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return false;
             }
-            return (disk.Partitions.Count > 0 && disk.DiskInfo.PartitionsCount < disk.PreDiskInfo.DiskInfo.PartitionsCount) || disk.PreDiskInfo.Partitions.Count == 0;
+            return (disk.Partitions.Count > 0 && disk.Partition_count < disk.PreDiskInfo.Partition_count) || disk.PreDiskInfo.Partitions.Count == 0;
         }
         #endregion
 
@@ -1064,7 +1063,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         // A positive m_SelectPartSize in GB overrides the target size. For
                         // example, 100 gives 100 × GB bytes.
-                        ulong size = m_SelectPartSize > 0 ? (ulong)(m_SelectPartSize * GB) : m_TargetDiskInfos[0].DiskInfo.Size;
+                        ulong size = m_SelectPartSize > 0 ? (ulong)(m_SelectPartSize * GB) : (ulong)m_TargetDiskInfos[0].Total_size;
 
                         // ExceptDiskInfo is a copy that points its PreDiskInfo at itself, so edits
                         // to ModifiedPartitions leave the real target untouched.
@@ -1077,10 +1076,10 @@ namespace WindowsPartitionManager.ViewModels
 
                         Log.LogInstance.Debug("TargetDiskInfos count == 1.");
                         ExceptDiskInfo.ChangePreDiskInfo(ExceptDiskInfo);
-                        ExceptDiskInfo.ModifiedPartitions.AddRange(ExceptDiskInfo.Partitions.Select(item => item.Clone()));
-                        m_IsLargeToSmall = ulong.Parse(ExceptDiskInfo.DiskUsedBytes) > m_TargetDiskInfos[0].DiskInfo.Size;
+                        ExceptDiskInfo.ModifiedPartitions.AddRange(ExceptDiskInfo.Partitions.Select(item => item.DeepCopy()));
+                        m_IsLargeToSmall = ExceptDiskInfo.Total_Used_Size > m_TargetDiskInfos[0].Total_size;
                         SelectDefaultModifiedPartition();
-                        m_IsCompress = ulong.Parse(ExceptDiskInfo.DiskUsedBytes) > size || IsLargeToSmall;
+                        m_IsCompress = ExceptDiskInfo.Total_Used_Size > size || IsLargeToSmall;
                         IsPartitionExing = false;
                         return;
                     }
@@ -1094,9 +1093,9 @@ namespace WindowsPartitionManager.ViewModels
                     ExceptDiskInfo = DiskInfoCloneUtilityHelper.DiskInfoClone(ExceptDiskInfo);
 
                     ExceptDiskInfo.ChangePreDiskInfo(ExceptDiskInfo);
-                    ExceptDiskInfo.Partitions = TargetDiskInfo.ModifiedPartitions.Select(item => item.Clone()).ToList();
+                    ExceptDiskInfo.Partitions = new ObservableCollection<PartitionInfo>(TargetDiskInfo.ModifiedPartitions.Select(item => item.DeepCopy()));
                     ExceptDiskInfo.ModifiedPartitions.Clear();
-                    ExceptDiskInfo.ModifiedPartitions.AddRange(ExceptDiskInfo.Partitions.Select(item => item.Clone()));
+                    ExceptDiskInfo.ModifiedPartitions.AddRange(ExceptDiskInfo.Partitions.Select(item => item.DeepCopy()));
 
 
                     // During a refresh only the partition copy is rebuilt. The size flags and the
@@ -1108,16 +1107,16 @@ namespace WindowsPartitionManager.ViewModels
 
                     // For the size comparison, the selected partition size takes priority over the
                     // clone target's disk size.
-                    ulong size1 = m_SelectPartSize > 0 ? (ulong)(m_SelectPartSize * GB) : CloneTargetDisk.DiskInfo.Size;
+                    ulong size1 = m_SelectPartSize > 0 ? (ulong)(m_SelectPartSize * GB) : (ulong)CloneTargetDisk.Total_size;
 
-                    m_IsLargeToSmall = ulong.Parse(ExceptDiskInfo.DiskUsedBytes) > size1;
+                    m_IsLargeToSmall = ExceptDiskInfo.Total_Used_Size > size1;
 
                     SelectDefaultModifiedPartition();
-                    m_IsCompress = ulong.Parse(ExceptDiskInfo.DiskUsedBytes) > size1 || IsLargeToSmall;
+                    m_IsCompress = ExceptDiskInfo.Total_Used_Size > size1 || IsLargeToSmall;
                     IsPartitionExing = false;
-                    if (ExceptDiskInfo.PreDiskInfo.Partitions.Where(item => item.RealType != OriginPartitionType.Unallocated).ToList().Count == 0)
+                    if (ExceptDiskInfo.PreDiskInfo.Partitions.Where(item => item.Origin_partition_type != OriginPartitionType.Unallocated).ToList().Count == 0)
                     {
-                        SelectPartSize = PartitionSizeOfMigrate(ExceptDiskInfo.Partitions.Where(item => item.RealType != OriginPartitionType.Unallocated).ToList());
+                        SelectPartSize = PartitionSizeOfMigrate(ExceptDiskInfo.Partitions.Where(item => item.Origin_partition_type != OriginPartitionType.Unallocated).ToList());
                     }
 
                     return;
@@ -1125,10 +1124,10 @@ namespace WindowsPartitionManager.ViewModels
                 ExceptDiskInfo = DiskInfoCloneUtilityHelper.DiskInfoClone<DiskInfo>(TargetDiskInfo);
                 ExceptDiskInfo.ChangePreDiskInfo(ExceptDiskInfo);
 
-                ExceptDiskInfo.ModifiedPartitions.AddRange(ExceptDiskInfo.Partitions.Select(item => item.Clone()));
-                m_IsLargeToSmall = ulong.Parse(ExceptDiskInfo.DiskUsedBytes) > m_SourceDiskInfos[0].DiskInfo.Size;
+                ExceptDiskInfo.ModifiedPartitions.AddRange(ExceptDiskInfo.Partitions.Select(item => item.DeepCopy()));
+                m_IsLargeToSmall = ExceptDiskInfo.Total_Used_Size > m_SourceDiskInfos[0].Total_size;
                 SelectDefaultPartition();
-                m_IsCompress = ulong.Parse(ExceptDiskInfo.DiskUsedBytes) > m_SourceDiskInfos[0].DiskInfo.Size ||
+                m_IsCompress = ExceptDiskInfo.Total_Used_Size > m_SourceDiskInfos[0].Total_size ||
                                IsLargeToSmall;
                 IsPartitionExing = false;
                 return;
@@ -1147,13 +1146,13 @@ namespace WindowsPartitionManager.ViewModels
             {
                 if (m_CloneViewType == DiskCloneViewType.ProSourceList)
                 {
-                    if (Convert.ToInt64(ExceptDiskInfo.DiskInfo.Total) > PartitionSizeOfMigrate(m_TargetDiskInfos[0].Partitions.Where(e => e.RealType != OriginPartitionType.Unallocated)))
+                    if (Convert.ToInt64(ExceptDiskInfo.Total_size) > PartitionSizeOfMigrate(m_TargetDiskInfos[0].Partitions.Where(e => e.Origin_partition_type != OriginPartitionType.Unallocated)))
                     {
-                        m_SelectPartSize = PartitionSizeOfMigrate(m_TargetDiskInfos[0].Partitions.Where(e => e.RealType != OriginPartitionType.Unallocated));
+                        m_SelectPartSize = PartitionSizeOfMigrate(m_TargetDiskInfos[0].Partitions.Where(e => e.Origin_partition_type != OriginPartitionType.Unallocated));
                     }
                     else
                     {
-                        m_SelectPartSize = PartitionSizeOfMigrate(m_SourceDiskInfo.Partitions.Where(e => e.RealType != OriginPartitionType.Unallocated));
+                        m_SelectPartSize = PartitionSizeOfMigrate(m_SourceDiskInfo.Partitions.Where(e => e.Origin_partition_type != OriginPartitionType.Unallocated));
                     }
                 }
             }
@@ -1176,7 +1175,7 @@ namespace WindowsPartitionManager.ViewModels
         }
         private bool HasNewOSPartition(DiskInfo disk)
         {
-            if ((disk.Partitions.Count > 0 && disk.DiskInfo.PartitionsCount > disk.PreDiskInfo.DiskInfo.PartitionsCount) || disk.PreDiskInfo.Partitions.Count == 0)
+            if ((disk.Partitions.Count > 0 && disk.Partition_count > disk.PreDiskInfo.Partition_count) || disk.PreDiskInfo.Partitions.Count == 0)
             {
                 return Common.IsOSinPartition(disk.Partitions);
             }
@@ -1185,7 +1184,7 @@ namespace WindowsPartitionManager.ViewModels
         }
         private bool IsSourceChanged(DiskInfo disk)
         {
-            if (disk.PreDiskInfo.Partitions.Count == 0 && disk.IsOSDisk)
+            if (disk.PreDiskInfo.Partitions.Count == 0 && disk.Is_system_disk)
             {
                 return true;
             }
@@ -1195,7 +1194,7 @@ namespace WindowsPartitionManager.ViewModels
         }
         private bool IsEmptyOrOSDisk(DiskInfo disk)
         {
-            return disk.Partitions.Count <= 0 || disk.IsOSDisk;
+            return disk.Partitions.Count <= 0 || disk.Is_system_disk;
         }
     }
 }
