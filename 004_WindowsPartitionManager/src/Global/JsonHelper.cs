@@ -15,6 +15,11 @@ namespace WindowsPartitionManager.Global
             return JsonConvert.DeserializeObject<T>(json);
         }
 
+        public static string SerializeObjectToString(object obj)
+        {
+            return JsonConvert.SerializeObject(obj);
+        }
+
         /// <summary>
         /// Writes the object as JSON to createPath\filename, making the folder when missing.
         /// </summary>

@@ -20,6 +20,22 @@ namespace WindowsPartitionManager.Helper
                     yield return YieldBatchElements(enumerator, batchSize - 1);
         }
 
+        public static void ForEach<T>(this IEnumerable<T> source, System.Action<T> action)
+        {
+            foreach (T item in source)
+            {
+                action(item);
+            }
+        }
+
+        /// <summary>
+        /// Empties the list of entities.
+        /// </summary>
+        public static void ClearEitityList<T>(this ICollection<T> list)
+        {
+            list.Clear();
+        }
+
         /// <summary>
         /// Yields the current element and then up to batchSize more; with 3 passed in, a batch
         /// holds at most 4 items.

@@ -597,10 +597,18 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         HD_S_FAILED_TO_CLONE_OS_TO_THE_DISK_OTHER_TIPS_MASTERBOOT,
         /// <summary>
+        /// A partition clone ended because the user logged out, or the device library reported it
+        /// done.
+        /// </summary>
+        LogOutSuccess,
+        EquipmentLibSuccess,
+        /// <summary>
         /// Other names the clone pages use for the codes above.
         /// </summary>
         CloneDiskStop = USER_STOP,
         MinMovableSizeError = DISK_SIZE_NOTENOUGH,
+        Fail = Failed_Unkonow,
+        Migrate_Fail = CLONE_PARTITION,
         #endregion
     }
 }

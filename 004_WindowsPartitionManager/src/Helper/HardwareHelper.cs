@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Threading;
 using WindowsPartitionManager.Common;
 
 namespace WindowsPartitionManager.Helper
@@ -23,6 +25,16 @@ namespace WindowsPartitionManager.Helper
                 LogManager.CommonLogger.Error(e, "RefreshHardware");
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Gives Windows the seconds to find changed disks, then reads the disks.
+        /// </summary>
+        public static ReadDiskLibProto ReadDisk(int waitSeconds)
+        {
+            Thread.Sleep(TimeSpan.FromSeconds(waitSeconds));
+            RefreshHardware();
+            return new ReadDiskLibProto { Disks = App.DiskInfoCollection.Disks.ToList() };
         }
     }
 }

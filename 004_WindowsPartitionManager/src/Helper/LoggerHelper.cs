@@ -7,6 +7,7 @@ using TS.Common;
 using TS.Language;
 using System.IO;
 using System.Threading.Tasks;
+using WindowsPartitionManager.Models;
 namespace WindowsPartitionManager.Helper
 {
     public static class LoggerHelper
@@ -219,5 +220,28 @@ namespace WindowsPartitionManager.Helper
         public string FilePath { get; set; }
 
         public string Version { get; set; }
+
+        private static readonly NLog.ILogger uiLogger = NLog.LogManager.GetLogger("UI");
+
+        /// <summary>
+        /// Writes a line of the interface log, naming the code it comes from.
+        /// </summary>
+        public static void UILog(LogType type, string message, string source = "")
+        {
+            uiLogger.Log(type == LogType.Debug ? NLog.LogLevel.Debug : type == LogType.Error ? NLog.LogLevel.Error : NLog.LogLevel.Info, "{0} {1}", source, message);
+        }
+
+        public static void DebugUILog(LogType type, string message, string source)
+        {
+            uiLogger.Debug("{0} {1} {2}", type, source, message);
+        }
+
+        /// <summary>
+        /// Writes the file systems an operation went between.
+        /// </summary>
+        public static void FileSystemFormatLog(LogType type, string message, string source)
+        {
+            UILog(type, "file system: " + message, source);
+        }
     }
 }

@@ -256,6 +256,11 @@ namespace WindowsPartitionManager.Helper
             set; 
         }
 
+        /// <summary>
+        /// The part of the clone done, from 0 to 1; the client works it out from ClonedSize.
+        /// </summary>
+        public double Progress { get; set; }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CloneProgressInfo()
         {

@@ -68,6 +68,34 @@ namespace WindowsPartitionManager.Models
         public T Data { get; set; }
 
         /// <summary>
+        /// How the clone page sends a request: whether it is logged, between which ends, for
+        /// which operation, how long it may run (ms) and a note for the log.
+        /// </summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public bool IsLog { get; set; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public int MsgFrom { get; set; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public int MsgSendTo { get; set; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public LibOperType OperType { get; set; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public int TimeOut { get; set; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string StringParam { get; set; }
+
+        /// <summary>
         /// The request as the base library receives it.
         /// </summary>
         [IgnoreDataMember]

@@ -19,7 +19,39 @@ namespace WindowsPartitionManager.Models
         [DataMember(Name = "part_infos")]
         public List<ClonePartitionInfo> Part_infos { get; set; }
 
+        /// <summary>
+        /// The settings of a partition clone as the clone page gathers them; the clone itself is
+        /// described by ProcessEntity.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsAllocatableSpaceToPartition { get; set; }
 
+        [IgnoreDataMember]
+        public bool IsAllocatableOrTotalSpaceConverToG { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsMbrtoGpt { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsAllowCancelCloneProcess { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsUEFIBootMode { get; set; }
+
+        [IgnoreDataMember]
+        public ProcessInfo ProcessEntity { get; set; }
+
+        [IgnoreDataMember]
+        public int PartitionStyle { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsGPTToMBRCanClone { get; set; }
+
+        /// <summary>
+        /// The source volume.
+        /// </summary>
+        [IgnoreDataMember]
+        public string FilePath { get; set; }
     }
 
 

@@ -470,5 +470,14 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [IgnoreDataMember]
         public bool IsCloudDrive { get; set; }
+
+        /// <summary>
+        /// The primary and extended partitions the disk shows (at most four on MBR).
+        /// </summary>
+        [IgnoreDataMember]
+        public int DisplayPrimaryCount => Partitions.Count(e => e.IsDisplayPartition && e.DrivePartitionShortType != ShortPartitionType.Logical);
+
+        [IgnoreDataMember]
+        public bool IsHaveAllocatable => Partitions.Any(e => e.IsAllocatableSpace);
     }
 }

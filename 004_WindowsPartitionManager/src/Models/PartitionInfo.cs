@@ -548,5 +548,96 @@ namespace WindowsPartitionManager.Models
         [IgnoreDataMember]
         public bool IsHidden => string.IsNullOrEmpty(Mount_point);
 
+        /// <summary>
+        /// The size in MB.
+        /// </summary>
+        [IgnoreDataMember]
+        public double TotalSpace => Total_size / (1024 * 1024);
+
+        /// <summary>
+        /// The start on the disk in 512-byte sectors.
+        /// </summary>
+        [IgnoreDataMember]
+        public long PartitionOffset => Disk_offset / 512;
+
+        /// <summary>
+        /// Free space a partition can be created in.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsAllocatableSpace => Partition_type.HasFlag(PartitionType.Unallocated) || Origin_partition_type == OriginPartitionType.Unallocated;
+
+        [IgnoreDataMember]
+        public bool IsMbrPartition => Partition_type.HasFlag(PartitionType.MBR);
+
+        [IgnoreDataMember]
+        public bool IsRemovable => OwerDisk != null && OwerDisk.Is_external;
+
+        /// <summary>
+        /// A partition the disk views show: anything but free space.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsDisplayPartition => !IsAllocatableSpace;
+
+        /// <summary>
+        /// Primary, logical or extended, as the partition type says; setting it changes only that
+        /// part of the type.
+        /// </summary>
+        [IgnoreDataMember]
+        public ShortPartitionType DrivePartitionShortType
+        {
+            get
+            {
+                return Partition_type.HasFlag(PartitionType.Logical) ? ShortPartitionType.Logical
+                    : Partition_type.HasFlag(PartitionType.Extended) ? ShortPartitionType.Extend : ShortPartitionType.Primary;
+            }
+            set
+            {
+                PartitionType kind = value == ShortPartitionType.Logical ? PartitionType.Logical
+                    : value == ShortPartitionType.Extend ? PartitionType.Extended : PartitionType.Primary;
+                Partition_type = (Partition_type & ~(PartitionType.Primary | PartitionType.Logical | PartitionType.Extended)) | kind;
+            }
+        }
+
+        /// <summary>
+        /// Dynamic space when the partition lies on a dynamic disk.
+        /// </summary>
+        [IgnoreDataMember]
+        public ResultPartitionType PartitionUsageType => OwerDisk != null && OwerDisk.Is_dynamic ? ResultPartitionType.DynamicSpace : ResultPartitionType.Normal;
+
+        /// <summary>
+        /// The files a clone of the partition keeps its progress in.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<string> PartDoc { get; set; }
+
+        /// <summary>
+        /// Bytes copied from or to the partition by the last clone.
+        /// </summary>
+        [IgnoreDataMember]
+        public long CopyedBytes { get; set; }
+
+        /// <summary>
+        /// When (in ms) the copy of the partition's data was measured.
+        /// </summary>
+        [IgnoreDataMember]
+        public long ParseCopyByte { get; set; }
+
+        /// <summary>
+        /// The highest clone progress, in percent, the partition has reached.
+        /// </summary>
+        [IgnoreDataMember]
+        public double ProcessValue { get; set; }
+
+        /// <summary>
+        /// The module that works on the partition.
+        /// </summary>
+        [IgnoreDataMember]
+        public ModuleIdType ModuleID { get; set; }
+
+        public string Jsonstring()
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(this);
+        }
+
     }
 }

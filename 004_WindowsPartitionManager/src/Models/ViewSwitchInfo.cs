@@ -57,6 +57,28 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         public MsgType MsgType { get; set; }
 
+        /// <summary>
+        /// Whether the step is shown in the step bar.
+        /// </summary>
+        public bool IsShow { get; set; }
+
+        /// <summary>
+        /// Whether the step is the one the page is on.
+        /// </summary>
+        public bool IsActivity { get; set; }
+
+        /// <summary>
+        /// The icon of the step's tip; null for none.
+        /// </summary>
+        public Helper.MessageIcon? TipMsg { get; set; }
+
+        /// <summary>
+        /// Where the step stands from the page's point of view.
+        /// </summary>
+        public PageState PageState { get; set; }
+
+        public string ViewTitle { get; set; }
+
         #endregion 公共属性
     }
 }

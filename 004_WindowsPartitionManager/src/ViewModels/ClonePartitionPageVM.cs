@@ -1,5 +1,6 @@
 namespace WindowsPartitionManager.ViewModels
 {
+    using Global;
     using Helper;
     using Models;
     using System;
@@ -19,7 +20,7 @@ namespace WindowsPartitionManager.ViewModels
     /// <summary>
     /// 将分区克隆功能类
     /// </summary>
-    public class ClonePartitionPageVM : PageVMBase
+    public partial class ClonePartitionPageVM : PageVMBase
     {
         #region private member
 
@@ -512,7 +513,7 @@ namespace WindowsPartitionManager.ViewModels
             this.TaskBarHintString = GetLanguageValue("Clone PartitionHint");
             this.HintBottomString = GetLanguageValue("Clone PartitionHintBottom");
             // The list holds every MBR disk. Its count is checked right below.
-            NotContainMbrSystemDiskInfos = DataBaseHelper.GetInfos<DiskInfo>(i => i.PartitionType == PartitionType.MBR);
+            NotContainMbrSystemDiskInfos = DataBaseHelper.GetInfos<DiskInfo>(i => i.Dpt_type == PartitionTableType.MBR);
 
             // Under legacy boot, a single MBR disk leaves nowhere to clone to, so the page closes.
             if (!IsOsGPT && NotContainMbrSystemDiskInfos.Count == 1)
@@ -576,7 +577,7 @@ namespace WindowsPartitionManager.ViewModels
             // Only disks with at least one non-dynamic partition can be targets.
             TargetDiskInfos = new ObservableCollection<DiskInfo>(TargetDiskInfos.Where
                 (
-                p => p.partitionInfos.Any(a => a.PartitionUsageType != ResultPartitionType.DynamicSpace)
+                p => p.Partitions.Any(a => a.PartitionUsageType != ResultPartitionType.DynamicSpace)
                 ));
 
             if (TargetDiskInfos != null)
@@ -586,14 +587,14 @@ namespace WindowsPartitionManager.ViewModels
                 p =>
                 {
                     // Dynamic partitions are removed from each target disk's list.
-                    p.partitionInfos = new ObservableCollection<PartitionInfo>(p.partitionInfos.Where
+                    p.Partitions = new ObservableCollection<PartitionInfo>(p.Partitions.Where
                     (
                      a => a.PartitionUsageType != ResultPartitionType.DynamicSpace
                     ));
                 }
                 );
                 // Disks whose partitionCount is 0 are dropped from the targets.
-                TargetDiskInfos = new ObservableCollection<DiskInfo>(TargetDiskInfos.Where(i => i.partitionCount > 0));
+                TargetDiskInfos = new ObservableCollection<DiskInfo>(TargetDiskInfos.Where(i => i.Partitions.Count > 0));
             }
             
             if (GlobalDataHelper.IsWinPE)
@@ -602,10 +603,10 @@ namespace WindowsPartitionManager.ViewModels
                 // page moves to the target step. First throws if no disk matches.
                 if (SourceDiskInfos.Count > 0 && TargetDiskInfos.Count > 0)
                 {
-                    SourceDiskInfos.First(p => p.disk_index == GlobalDataHelper.WinPEDiskIndex).IsSelected = true;
-                    TargetDiskInfos.First(p => p.disk_index == GlobalDataHelper.WinPEDiskIndex).IsSelected = true;
-                    ExceptSourceDiskInfo = SourceDiskInfos.First(p => p.disk_index != GlobalDataHelper.WinPEDiskIndex);
-                    ExceptTargetDiskInfo = TargetDiskInfos.First(p => p.disk_index != GlobalDataHelper.WinPEDiskIndex);
+                    SourceDiskInfos.First(p => p.Index == GlobalDataHelper.WinPEDiskIndex).IsSelected = true;
+                    TargetDiskInfos.First(p => p.Index == GlobalDataHelper.WinPEDiskIndex).IsSelected = true;
+                    ExceptSourceDiskInfo = SourceDiskInfos.First(p => p.Index != GlobalDataHelper.WinPEDiskIndex);
+                    ExceptTargetDiskInfo = TargetDiskInfos.First(p => p.Index != GlobalDataHelper.WinPEDiskIndex);
                     ViewType = PartitionCloneViewType.TargetDiskSelectView;
                     RefreshSetDiskOrPartition();
                 }
@@ -631,7 +632,7 @@ namespace WindowsPartitionManager.ViewModels
                 ObservableCollection<DiskInfo> diskInfoCollection = DataBaseHelper.GetDiskInfoCollection(IsOsGPT, UpdatePartInfoMode);
                 // The flag is cleared unless the target is a GPT partition that did not come from
                 // free space and no Apple partition exists.
-                if (TargetPartitionInfo?.PartitionType != PartitionType.GPT || TargetPartitionInfo?.OriginPartitionType == OriginPartitionType.Allocatable
+                if (TargetPartitionInfo?.Partition_type != PartitionType.GPT || TargetPartitionInfo?.Origin_partition_type == OriginPartitionType.Allocatable
                     || IsContainedApplePar(diskInfoCollection))
                 {
                     IsGptTargetHasEndPartPS = false;
@@ -640,7 +641,7 @@ namespace WindowsPartitionManager.ViewModels
                 bool restState = SourceTargetDiskInfo();
 
                 //allot到没有分配的分区添加重试信息
-                if ((TargetPartitionInfo != null && TargetPartitionInfo.IsAllocatableSpace || TargetPartitionInfo != null && TargetPartitionInfo.OriginPartitionType == OriginPartitionType.Allocatable))
+                if ((TargetPartitionInfo != null && TargetPartitionInfo.IsAllocatableSpace || TargetPartitionInfo != null && TargetPartitionInfo.Origin_partition_type == OriginPartitionType.Allocatable))
                 {
                     if (restState && GlobalDataHelper.TempInfoEntity.PartitionInfo != null)
                     {
@@ -677,7 +678,7 @@ namespace WindowsPartitionManager.ViewModels
 
 
                     //克隆成功后至于非完整克隆时隐藏路径选择
-                    if (!CloneTargetPartition.IsAllocatableSpace && CloneTargetPartition.OriginPartitionType != OriginPartitionType.Allocatable)
+                    if (!CloneTargetPartition.IsAllocatableSpace && CloneTargetPartition.Origin_partition_type != OriginPartitionType.Allocatable)
                     {
                         IsCloneLetterShow = false;
                     }
@@ -693,13 +694,13 @@ namespace WindowsPartitionManager.ViewModels
 
                     foreach (DiskInfo item in sourceDiskInfos)
                     {
-                        if (SourcePartitionInfo.DiskIndex != item.disk_index)
+                        if (SourcePartitionInfo.OwerDisk.Index != item.Index)
                         {
                             continue;
                         }
                         // Under UEFI boot, an MBR-style partition on a GPT disk is marked as
                         // inconsistent.
-                        if (SourcePartitionInfo.IsMbrPartition && item.PartitionType == PartitionType.GPT)
+                        if (SourcePartitionInfo.IsMbrPartition && item.Dpt_type == PartitionTableType.GPT)
                         {
                             IsConsistentSources = false;
                         }
@@ -709,8 +710,8 @@ namespace WindowsPartitionManager.ViewModels
 
                 if (CloneTargetPartition != null)
                 {
-                    HintString = GetLanguageValue("Clone PartitionHint_2", CloneTargetPartition.DriveLetter + ":");
-                    TaskBarHintString = GetLanguageValue("Clone PartitionHint_2", CloneTargetPartition.DriveLetter + ":");
+                    HintString = GetLanguageValue("Clone PartitionHint_2", CloneTargetPartition.Mount_point + ":");
+                    TaskBarHintString = GetLanguageValue("Clone PartitionHint_2", CloneTargetPartition.Mount_point + ":");
                 }
 
                 RefreshSetDiskOrPartition();
@@ -791,6 +792,10 @@ namespace WindowsPartitionManager.ViewModels
         /// <param name="sender">形参</param>
         public void OnSelectSourcePartition(object sender)
         {
+            if (sender is PartitionInfo partition)
+            {
+                OnSelectSourceDisk(new object[] { partition.OwerDisk, partition });
+            }
         }
 
         /// <summary>
@@ -799,6 +804,10 @@ namespace WindowsPartitionManager.ViewModels
         /// <param name="sender">形参</param>
         public void OnSelectTargetPartition(object sender)
         {
+            if (sender is PartitionInfo partition)
+            {
+                OnSelectTargetDisk(new object[] { partition.OwerDisk, partition });
+            }
         }
 
         /// <summary>
@@ -821,21 +830,21 @@ namespace WindowsPartitionManager.ViewModels
                 + $"targetPartitionInfo={JsonHelper.SerializeObjectToString(targetPartitionInfo)}，PE环境：" + GlobalDataHelper.IsWinPE, "ClonePartitionPageVM");
             IsWriteFiveSecondLog = true;
             LogInfo.UILog(LogType.Info, "建议手动切换：" + GlobalDataHelper.TempInfoEntity.FileSystemName, "ClonePartitionPageVM");
-            DataBaseHelper.GetInfos<PartitionInfo>(p => true).ForEach(p => LogInfo.DebugUILog(LogType.Info, p.JsonString(), ""));
+            DataBaseHelper.GetInfos<PartitionInfo>(p => true).ForEach(p => LogInfo.DebugUILog(LogType.Info, p.Jsonstring(), ""));
             // Source description used in the records: letter, disk, partition number, start sector
             // and size.
-            Backup_Src = $"{sourcePartitionInfo.DriveLetter}分区:" +
+            Backup_Src = $"{sourcePartitionInfo.Mount_point}分区:" +
             $"是否目的分区: 否;" +
-            $"磁盘序号：{sourcePartitionInfo.PartitionIndex}," +
-            $"分区序号：{sourcePartitionInfo.PartitionSerialNumber}," +
-            $"分区起始偏移：{ClientBaseHelper.CreateBlockRelativeSectorLoacte(sourcePartitionInfo.DiskIndex, sourcePartitionInfo.PartitionOffset)},," +
-            $"分区大小：{ClientBaseHelper.CreateBlockSvaeSize(sourcePartitionInfo.DiskIndex, sourcePartitionInfo.TotalSpace)}";
-            Backup_Dest = $"{targetPartitionInfo.DriveLetter}分区:" +
+            $"磁盘序号：{sourcePartitionInfo.Index}," +
+            $"分区序号：{sourcePartitionInfo.Index}," +
+            $"分区起始偏移：{ClientBaseHelper.CreateBlockRelativeSectorLoacte(sourcePartitionInfo.OwerDisk.Index, sourcePartitionInfo.PartitionOffset)},," +
+            $"分区大小：{ClientBaseHelper.CreateBlockSvaeSize(sourcePartitionInfo.OwerDisk.Index, sourcePartitionInfo.TotalSpace)}";
+            Backup_Dest = $"{targetPartitionInfo.Mount_point}分区:" +
             $"是否目的分区: 是;" +
-            $"磁盘序号：{targetPartitionInfo.PartitionIndex}," +
-            $"分区序号：{targetPartitionInfo.PartitionSerialNumber}," +
-            $"分区起始偏移：{ClientBaseHelper.CreateBlockRelativeSectorLoacte(targetPartitionInfo.DiskIndex, targetPartitionInfo.PartitionOffset)},," +
-            $"分区大小：{ClientBaseHelper.CreateBlockSvaeSize(targetPartitionInfo.DiskIndex, targetPartitionInfo.TotalSpace)}";
+            $"磁盘序号：{targetPartitionInfo.Index}," +
+            $"分区序号：{targetPartitionInfo.Index}," +
+            $"分区起始偏移：{ClientBaseHelper.CreateBlockRelativeSectorLoacte(targetPartitionInfo.OwerDisk.Index, targetPartitionInfo.PartitionOffset)},," +
+            $"分区大小：{ClientBaseHelper.CreateBlockSvaeSize(targetPartitionInfo.OwerDisk.Index, targetPartitionInfo.TotalSpace)}";
 
             #region 打点
             //打点迁移操作开始
@@ -855,7 +864,7 @@ namespace WindowsPartitionManager.ViewModels
                     //获取大小
                     LibHelper.LogInfoLib.ReadTask((BaseLibCommunicationInfo<string> e) =>
                     {
-                        CloneProgressInfo info = e.ResultEntity.JsonStringToEntity<CloneProgressInfo>();
+                        CloneProgressInfo info = e.Data.JsonStringToEntity<CloneProgressInfo>();
                         // The tool reports progress as a fraction from 0 to 1. It is scaled to a
                         // percentage here; for example, 0.375 becomes 37.5.
                         Progress = info.Progress * 100;
@@ -891,20 +900,20 @@ namespace WindowsPartitionManager.ViewModels
                 OperType = LibOperType.ClonePartition,
                 TimeOut = MaxRunTimeOut,
                 StringParam = $"进度是否从拔盘获取;{IsReadDiskRemoveProgress};进度大于0不允许取消",
-                EntryParam = new ClonePipeMsgInfo
+                Data = new ClonePipeMsgInfo
                 {
-                    IsAllocatableSpaceToPartition = targetPartitionInfo.IsAllocatableSpace || targetPartitionInfo.OriginPartitionType == OriginPartitionType.Allocatable,
+                    IsAllocatableSpaceToPartition = targetPartitionInfo.IsAllocatableSpace || targetPartitionInfo.Origin_partition_type == OriginPartitionType.Allocatable,
                     //1.是源磁盘不是IsTwoOptin
                     //2.4T硬盘是2个8T分区
                     //3.是源磁盘是移动硬盘
                     IsAllocatableOrTotalSpaceConverToG = IsTwoOptin || sourcePartitionInfo.TotalSpace == validateServiceInfo.MaxPanelSize || sourcePartitionInfo.IsRemovable,
-                    IsMbrtoGpt = IsOsGPT && DataBaseHelper.GetInfo<DiskInfo>(p => p.IsSelected)?.PartitionType == PartitionType.MBR,
+                    IsMbrtoGpt = IsOsGPT && DataBaseHelper.GetInfo<DiskInfo>(p => p.IsSelected)?.Dpt_type == PartitionTableType.MBR,
                     IsAllowCancelCloneProcess = (int)Progress <= 0,
                     IsUEFIBootMode = IsOsGPT,
                     ProcessEntity = processInfo,
-                    PartitionStyle = (int)GlobalDataHelper.TempInfoEntity.TargetDisk.PartitionType,
+                    PartitionStyle = (int)GlobalDataHelper.TempInfoEntity.TargetDisk.Dpt_type,
                     IsGPTToMBRCanClone = ClientBaseHelper.IsGPTToMBRCanClone(),
-                    FilePath = sourcePartitionInfo.RelativePath
+                    FilePath = sourcePartitionInfo.Device_id
                 }
             };
             #endregion
@@ -951,7 +960,7 @@ namespace WindowsPartitionManager.ViewModels
 
             // The source drive letter is stored so that leaving or going back can return it to the
             // candidate letter pool.
-            CurrCloneLetter = sourcePartitionInfo.DriveLetter;
+            CurrCloneLetter = sourcePartitionInfo.Mount_point;
 
             Task.Run(() =>
             {
@@ -995,7 +1004,7 @@ namespace WindowsPartitionManager.ViewModels
                     // Fires while the clone is unfinished, progress is below 100, and the message
                     // is not empty. An empty message falls through to the completion handling
                     // below.
-                    if (!IsCloneSuccess && Convert.ToInt32(Progress) < 100 && e.ResultEntity.Length != 0)
+                    if (!IsCloneSuccess && Convert.ToInt32(Progress) < 100 && e.Data.Length != 0)
                     {
                         // Every non-empty message refreshes the watchdog so the 6-second timeout
                         // does not fire while data is still flowing.
@@ -1105,7 +1114,7 @@ namespace WindowsPartitionManager.ViewModels
 
                     #region 信息打印克隆结束
                     #region 检查是否该隐藏克隆结束
-                    if (e.ResultEntity != "Operation_Succeeded" && Convert.ToInt32(Progress) < 100)
+                    if (e.Data != "Operation_Succeeded" && Convert.ToInt32(Progress) < 100)
                     {
                         FormatHelper.ClientHintLog("【克隆失败信息结束】", GuideHiddenInfo.Progress);
                     }
@@ -1171,7 +1180,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         //问题单029760
                         if (!targetPartitionInfo.IsAllocatableSpace
-                        && targetPartitionInfo.OriginPartitionType != OriginPartitionType.Allocatable && GlobalDataHelper.IsWinPE)
+                        && targetPartitionInfo.Origin_partition_type != OriginPartitionType.Allocatable && GlobalDataHelper.IsWinPE)
                         {
                             CmpHelper.ClientIOOper(LibIO.IOMsgType.BlockFullReCreate, "刷新磁盘");
                         }
@@ -1231,30 +1240,30 @@ namespace WindowsPartitionManager.ViewModels
                 return;
             }
 
-            DiskInfo diskInfo = DataBaseHelper.GetInfo<DiskInfo>(p => p.disk_index == targetPart.DiskIndex);
+            DiskInfo diskInfo = DataBaseHelper.GetInfo<DiskInfo>(p => p.Index == targetPart.OwerDisk.Index);
             // With fewer than four primaries and exactly one visible logical partition, the target
             // can become a primary.
             if (diskInfo.DisplayPrimaryCount < 4 && DataBaseHelper.GetExountByExpressInt<PartitionInfo>
-                (p => p.DiskIndex == diskInfo.disk_index && p.IsDisplayPartition && p.DrivePartitionShortType == ShortPartitionType.Logical) == 1)
+                (p => p.OwerDisk.Index == diskInfo.Index && p.IsDisplayPartition && p.DrivePartitionShortType == ShortPartitionType.Logical) == 1)
             {
-                targetPart.OriginPartitionType = OriginPartitionType.PrimarySpace;
+                targetPart.Origin_partition_type = OriginPartitionType.PrimarySpace;
                 targetPart.DrivePartitionShortType = ShortPartitionType.Primary;
             }
             else if (diskInfo.DisplayPrimaryCount < 4 && diskInfo.IsHaveAllocatable)
             {
-                targetPart.OriginPartitionType = OriginPartitionType.PrimarySpace;
+                targetPart.Origin_partition_type = OriginPartitionType.PrimarySpace;
                 targetPart.DrivePartitionShortType = ShortPartitionType.Primary;
             }
             else if (diskInfo.DisplayPrimaryCount < 4 && DataBaseHelper.GetExountByExpressInt<PartitionInfo>
-                (p => p.DiskIndex == diskInfo.disk_index && p.OriginPartitionType == OriginPartitionType.Allocatable) > 0)
+                (p => p.OwerDisk.Index == diskInfo.Index && p.Origin_partition_type == OriginPartitionType.Allocatable) > 0)
             {
-                targetPart.OriginPartitionType = OriginPartitionType.PrimarySpace;
+                targetPart.Origin_partition_type = OriginPartitionType.PrimarySpace;
                 targetPart.DrivePartitionShortType = ShortPartitionType.Primary;
             }
             else if (diskInfo.DisplayPrimaryCount == 4
-                && DataBaseHelper.GetExountByExpressInt<PartitionInfo>(p => p.DiskIndex == diskInfo.disk_index) == 4)
+                && DataBaseHelper.GetExountByExpressInt<PartitionInfo>(p => p.OwerDisk.Index == diskInfo.Index) == 4)
             {
-                targetPart.OriginPartitionType = OriginPartitionType.ExtendedSpace;
+                targetPart.Origin_partition_type = OriginPartitionType.ExtendedSpace;
                 targetPart.DrivePartitionShortType = ShortPartitionType.Extend;
             }
             else
@@ -1279,7 +1288,7 @@ namespace WindowsPartitionManager.ViewModels
             // Progress files stay in place unless the copied size of the selected logical
             // partition, shown in GB, reads exactly "1".
             if (DataBaseHelper.GetInfo<PartitionInfo>(p => p.DrivePartitionShortType == ShortPartitionType.Logical && p.IsSelected && p.PartDoc != null && p.PartDoc.Count != 0)
-            .CopyedBytes.AdjusteBlock().ParseByteToString('G', false) != "1")
+            ?.CopyedBytes.AdjusteBlock().ParseByteToString('G', false) != "1")
             {
                 GlobalDataHelper.IsCanDeleteProcessFile = false;
             }
@@ -1294,7 +1303,7 @@ namespace WindowsPartitionManager.ViewModels
         public void UpdateprogressInfo(CloneProgressInfo info)
         {
             // Copied bytes and percentage come from the same message.
-            CopyedBytes = info.TotalCopyedBytes;
+            CopyedBytes = info.ClonedSize;
             Progress = info.Progress * 100;
 
             // A NaN progress would break the display and the time estimate, so it is set to 0.
@@ -1328,7 +1337,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // Only a target made from free space goes through the check that waits for the new
             // partition to appear. Existing partitions are cloned at once.
-            if (TargetPartitionInfo.IsAllocatableSpace || TargetPartitionInfo.OriginPartitionType == OriginPartitionType.Allocatable)
+            if (TargetPartitionInfo.IsAllocatableSpace || TargetPartitionInfo.Origin_partition_type == OriginPartitionType.Allocatable)
             {
                 if (IsPartitionExing && GlobalDataHelper.TempInfoEntity.PartitionInfo != null)
                 {
@@ -1339,13 +1348,13 @@ namespace WindowsPartitionManager.ViewModels
                     RetryTimes = GlobalDataHelper.RetryTimes;
                     while (isVaild && RetryTimes > 0 && !GlobalDataHelper.IsCancelOperate())
                     {
-                        DiskInfo diskInfo = DataBaseHelper.GetInfo<DiskInfo>(p => p.disk_index == TargetPartitionInfo.DiskIndex);
+                        DiskInfo diskInfo = DataBaseHelper.GetInfo<DiskInfo>(p => p.Index == TargetPartitionInfo.OwerDisk.Index);
                         // When four primary or extended entries already exist, the loop waits 5
                         // seconds and checks again without using up an attempt.
                         if (diskInfo.DisplayPrimaryCount == 4
                         && DataBaseHelper.GetExountByExpressInt<PartitionInfo>
                         (
-                        p => p.DiskIndex == diskInfo.disk_index &&
+                        p => p.OwerDisk.Index == diskInfo.Index &&
                         (p.IsDisplayPartition && p.DrivePartitionShortType
                         == ShortPartitionType.Primary || p.DrivePartitionShortType == ShortPartitionType.Extend)
                         ) == 4)
@@ -1370,8 +1379,8 @@ namespace WindowsPartitionManager.ViewModels
 
                         // If the target disk is not among the logical drives read back, the page
                         // is reloaded in disk-select mode for a new choice.
-                        if (!ReadAdviceClient.ReadLogicalDriveNumber(diskInfo.disk_index, 0, readDiskLibProto)
-                            .Exists(p => p == TargetPartitionInfo.DiskIndex))
+                        if (!ReadAdviceClient.ReadLogicalDriveNumber(diskInfo.Index, 0, readDiskLibProto)
+                            .Exists(p => p == TargetPartitionInfo.OwerDisk.Index))
 
                         {
                             LogInfo.UILog(LogType.Info, "恢复后重新读取磁盘内容的有效性不存在需要的:重试总数" + RetryTimes, "ClonePartitionPageVM");
@@ -1407,12 +1416,12 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private void RetryCheckTargetPartition()
         {
-            DiskInfo diskInfo = DataBaseHelper.GetInfo<DiskInfo>(p => p.disk_index == TargetPartitionInfo.DiskIndex);
+            DiskInfo diskInfo = DataBaseHelper.GetInfo<DiskInfo>(p => p.Index == TargetPartitionInfo.OwerDisk.Index);
             // Same four-entry wait as in OnStartPartitionClone, done once per call. No attempt is
             // used up.
             if (diskInfo.DisplayPrimaryCount == 4
             && DataBaseHelper.GetExountByExpressInt<PartitionInfo>
-            (p => p.DiskIndex == diskInfo.disk_index
+            (p => p.OwerDisk.Index == diskInfo.Index
             && (p.IsDisplayPartition
             && p.DrivePartitionShortType == ShortPartitionType.Primary || p.DrivePartitionShortType == ShortPartitionType.Extend)) == 4)
             {
@@ -1422,8 +1431,8 @@ namespace WindowsPartitionManager.ViewModels
             }
 
             ReadDiskLibProto readDiskLibProto = HardwareHelper.ReadDisk(GlobalDataHelper.DeletePartSectorCount);
-            if (!ReadAdviceClient.ReadLogicalDriveNumber(diskInfo.disk_index, 0, readDiskLibProto)
-                .Exists(p => p == TargetPartitionInfo.DiskIndex))
+            if (!ReadAdviceClient.ReadLogicalDriveNumber(diskInfo.Index, 0, readDiskLibProto)
+                .Exists(p => p == TargetPartitionInfo.OwerDisk.Index))
             {
                 LogInfo.UILog(LogType.Info, "恢复后重新读取磁盘内容的有效性不存在需要的:重试总数" + RetryTimes, "ClonePartitionPageVM");
                 IsPartitionExing = false;
@@ -1669,18 +1678,18 @@ namespace WindowsPartitionManager.ViewModels
             {
                 new MacInof()
                 {
-                    MacName = SourcePartitionInfo.DriveLetter,
-                    LenName = ClientBaseHelper.GetDiskTotalSpace(SourcePartitionInfo.TotalSpace * 1024 * 1024) + "（"+ElToBLAdvice.Find(p=>p.LanguageContentKey == SourcePartitionInfo.DrivePartitionType.ToString()).CurrentLanguageContent+"）",
-                    SerialNumber = "磁盘序号：" + SourcePartitionInfo.DiskIndex + " 分区序号：" + SourcePartitionInfo.PartitionSerialNumber
+                    MacName = SourcePartitionInfo.Mount_point,
+                    LenName = ClientBaseHelper.GetDiskTotalSpace(SourcePartitionInfo.TotalSpace * 1024 * 1024) + "（"+ElToBLAdvice.Find(p=>p.LanguageContentKey == SourcePartitionInfo.Partition_type.ToString()).CurrentLanguageContent+"）",
+                    SerialNumber = "磁盘序号：" + SourcePartitionInfo.OwerDisk.Index + " 分区序号：" + SourcePartitionInfo.Index
                 },
                 new MacInof()
                 {
-                    MacName = TargetPartitionInfo.DriveLetter,
+                    MacName = TargetPartitionInfo.Mount_point,
                     LenName = ClientBaseHelper.GetDiskTotalSpace(TargetPartitionInfo.TotalSpace * 1024 * 1024)+
-                     "（"+ElToBLAdvice.Find(p=>p.LanguageContentKey == SourcePartitionInfo.DrivePartitionType.ToString()).CurrentLanguageContent+
+                     "（"+ElToBLAdvice.Find(p=>p.LanguageContentKey == SourcePartitionInfo.Partition_type.ToString()).CurrentLanguageContent+
                      (IsFullCloneInfo.FirstOrDefault().Value ? string.Empty : "，"+GetLanguageValue("AvailableLeftSpace"))+"）",
                     SerialNumber = "磁盘序号：" +
-                     TargetPartitionInfo.DiskIndex + " 分区序号：" + TargetPartitionInfo.PartitionSerialNumber
+                     TargetPartitionInfo.OwerDisk.Index + " 分区序号：" + TargetPartitionInfo.Index
                 }
             };
 
@@ -1720,7 +1729,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 // A target is cloned only when the source disk is not in
                 // NotContainMbrSystemDiskInfos.
-                if (!NotContainMbrSystemDiskInfos.Contains(DataBaseHelper.GetInfo<DiskInfo>(p => p.disk_index == SourcePartitionInfo.DiskIndex)))
+                if (!NotContainMbrSystemDiskInfos.Contains(DataBaseHelper.GetInfo<DiskInfo>(p => p.Index == SourcePartitionInfo.OwerDisk.Index)))
                 {
                     LogInfo.UILog(LogType.Info, "StartClonePartition Test：" + SourcePartitionInfo.Jsonstring(), "ClonePartitionPageVM");
                     StartClonePartition(SourcePartitionInfo, partitionInfo);

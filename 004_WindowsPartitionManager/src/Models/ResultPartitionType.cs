@@ -1,0 +1,11 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// What a partition's space is used as.
+    /// </summary>
+    public enum ResultPartitionType
+    {
+        Normal,
+        DynamicSpace
+    }
+}
