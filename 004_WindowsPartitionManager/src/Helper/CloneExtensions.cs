@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -13,6 +14,36 @@ namespace WindowsPartitionManager.Helper
         public static T JsonStringToEntity<T>(this string json)
         {
             return JsonConvert.DeserializeObject<T>(json ?? string.Empty);
+        }
+
+        /// <summary>
+        /// The object as JSON.
+        /// </summary>
+        public static string ToJsonString(this object value)
+        {
+            return JsonConvert.SerializeObject(value);
+        }
+
+        public static int ToInt32(this string text)
+        {
+            return int.Parse(text);
+        }
+
+        /// <summary>
+        /// The name of the file system as the clone records write it.
+        /// </summary>
+        public static string GetFileSystemText(this FileSystemType fileSystem)
+        {
+            return fileSystem.ToString();
+        }
+
+        /// <summary>
+        /// The state of a partition as the clone records write it: space and a system given to
+        /// the target count as new.
+        /// </summary>
+        public static string GetDataCloneToFileState(this PartState state)
+        {
+            return (state == PartState.GIFT_SPACE || state == PartState.GIFT_SYS ? PartState.NEW : state).ToString();
         }
 
         /// <summary>

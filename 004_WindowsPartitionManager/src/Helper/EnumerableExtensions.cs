@@ -29,6 +29,21 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
+        /// The first item that matches, or the default when none does.
+        /// </summary>
+        public static T Find<T>(this System.Collections.ObjectModel.Collection<T> items, System.Predicate<T> match)
+        {
+            foreach (T item in items)
+            {
+                if (match(item))
+                {
+                    return item;
+                }
+            }
+            return default(T);
+        }
+
+        /// <summary>
         /// Empties the list of entities.
         /// </summary>
         public static void ClearEitityList<T>(this ICollection<T> list)

@@ -603,12 +603,19 @@ namespace WindowsPartitionManager.Helper
         LogOutSuccess,
         EquipmentLibSuccess,
         /// <summary>
+        /// The clone was cut short by an emergency stop.
+        /// </summary>
+        EMERGENCY_PRESS,
+        /// <summary>
         /// Other names the clone pages use for the codes above.
         /// </summary>
         CloneDiskStop = USER_STOP,
         MinMovableSizeError = DISK_SIZE_NOTENOUGH,
         Fail = Failed_Unkonow,
         Migrate_Fail = CLONE_PARTITION,
+        REPARIR_BOOT_FAIL = ERROR_REPAIR_BOOT,
+        PARTITION_COPY_ERROR = COPY_DATA,
+        CLONE_UNDEFINED = ERROR_CLONE_DATA,
         #endregion
     }
 }

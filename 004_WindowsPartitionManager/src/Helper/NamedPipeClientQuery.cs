@@ -261,6 +261,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public double Progress { get; set; }
 
+        /// <summary>
+        /// The progress as the data-disk clone page reads it: the target disk's number (key and
+        /// diskNo), the volume being copied (pFile, the letter from its 12th character), the
+        /// percentage, the speed in bytes per second, the state, the result code, and the MB to
+        /// copy and copied.
+        /// </summary>
+        public string key { get; set; }
+
+        public string pFile { get; set; }
+
+        public double iPercent { get; set; }
+
+        public double speed { get; set; }
+
+        public CloneState code { get; set; }
+
+        public int uRetCode { get; set; }
+
+        public int TotalProcessSize { get; set; }
+
+        public int WholeCopySize { get; set; }
+
+        public int diskNo { get; set; }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public CloneProgressInfo()
         {

@@ -479,5 +479,112 @@ namespace WindowsPartitionManager.Models
 
         [IgnoreDataMember]
         public bool IsHaveAllocatable => Partitions.Any(e => e.IsAllocatableSpace);
+
+        public DiskInfo()
+        {
+        }
+
+        /// <summary>
+        /// A copy of the disk with copies of its partitions, which belong to the copy.
+        /// </summary>
+        public DiskInfo(DiskInfo disk)
+        {
+            foreach (var property in typeof(DiskInfo).GetProperties().Where(e => e.CanRead && e.CanWrite && e.GetIndexParameters().Length == 0))
+            {
+                property.SetValue(this, property.GetValue(disk));
+            }
+            Partitions = new ObservableCollection<PartitionInfo>(disk.Partitions.Select(e => new PartitionInfo(e, this)));
+        }
+
+        /// <summary>
+        /// The disk's number as the clone pages show it.
+        /// </summary>
+        [IgnoreDataMember]
+        public string Column1Text => Index.ToString();
+
+        public override string ToString()
+        {
+            return Column1Text;
+        }
+
+        /// <summary>
+        /// Whether the disk is the clone's source, its target or neither.
+        /// </summary>
+        [IgnoreDataMember]
+        public DiskStateType CurrentStateType
+        {
+            get => IsSource ? DiskStateType.source : IsTarget ? DiskStateType.target : DiskStateType.other;
+            set
+            {
+                IsSource = value == DiskStateType.source;
+                IsTarget = value == DiskStateType.target;
+            }
+        }
+
+        /// <summary>
+        /// Whether the disk can be chosen for a clone, and the icon its row shows for it.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool CanConvert { get; set; }
+
+        [IgnoreDataMember]
+        public string Column4Icon { get; set; }
+
+        /// <summary>
+        /// The drive letters the disk's new partitions can take.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<string> AllocPartitionLetter { get; set; } = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// The disk's place in the clone lists, and the size text shown for it.
+        /// </summary>
+        [IgnoreDataMember]
+        public int DiskOrderNum { get; set; }
+
+        [IgnoreDataMember]
+        public string DiskMemo { get; set; }
+
+        /// <summary>
+        /// The version of the Windows on the disk; null when none.
+        /// </summary>
+        [IgnoreDataMember]
+        public string OSVersion => Partitions.Select(e => e.WindowsVersion).FirstOrDefault(e => !string.IsNullOrEmpty(e));
+
+        [IgnoreDataMember]
+        public bool IsESPPart => Partitions.Any(e => e.Partition_type.HasFlag(PartitionType.EFI));
+
+        [IgnoreDataMember]
+        public bool IsSysPart => Partitions.Any(e => e.Is_system_partition);
+
+        [IgnoreDataMember]
+        public int BitlockerPartCount => Partitions.Count(e => e.HasBitLocker);
+
+        /// <summary>
+        /// Marks the disk as the clone's source when it is the given source disk.
+        /// </summary>
+        public void CmpDiskCMparts(DiskInfo source)
+        {
+            IsSource = source != null && source.Index == Index;
+        }
+
+        /// <summary>
+        /// True when the disk is the clone's source itself.
+        /// </summary>
+        public bool GetDirectSource()
+        {
+            return IsSource;
+        }
+
+        /// <summary>
+        /// After a clone: the temporary partitions it made on the disk become the disk's own.
+        /// </summary>
+        public void ExclusivePart(string mode)
+        {
+            foreach (PartitionInfo partition in Partitions.Where(e => e.CurrentState == PartState.TEMP))
+            {
+                partition.CurrentState = PartState.NEW;
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 using ProtoBuf;
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 
 namespace WindowsPartitionManager.Models
@@ -638,6 +639,64 @@ namespace WindowsPartitionManager.Models
         {
             return Newtonsoft.Json.JsonConvert.SerializeObject(this);
         }
+
+        public PartitionInfo()
+        {
+        }
+
+        /// <summary>
+        /// A copy of the partition that belongs to the given disk.
+        /// </summary>
+        public PartitionInfo(PartitionInfo partition, DiskInfo disk)
+        {
+            foreach (var property in typeof(PartitionInfo).GetProperties().Where(e => e.CanRead && e.CanWrite && e.GetIndexParameters().Length == 0))
+            {
+                property.SetValue(this, property.GetValue(partition));
+            }
+            OwerDisk = disk;
+        }
+
+        /// <summary>
+        /// The partition's state in a clone layout.
+        /// </summary>
+        [IgnoreDataMember]
+        public PartState CurrentState { get; set; }
+
+        /// <summary>
+        /// The BitLocker volumes on the partition; null for none.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<PartitionInfo> BitlockerParts { get; set; }
+
+        /// <summary>
+        /// The BitLocker lock state as the clone records write it.
+        /// </summary>
+        [IgnoreDataMember]
+        public string LockState => HasBitLocker ? "(" + Bitlocker_status + ")" : string.Empty;
+
+        /// <summary>
+        /// The size the partition had before the clone.
+        /// </summary>
+        [IgnoreDataMember]
+        public double OriginTotalSize { get; set; }
+
+        /// <summary>
+        /// The drive of the running preinstall system (X:).
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsWinPE => string.Equals(Mount_point, "X", StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// Whether the entry only holds a drive letter that can be given out.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsLetterAllocablePart { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsAllowDelete { get; set; } = true;
+
+        [IgnoreDataMember]
+        public bool IsSuppertRepairBoot { get; set; }
 
     }
 }

@@ -95,21 +95,21 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// 磁盘列表
         /// </summary>
-        public ObservableCollection<DiskInfo> DiskInfoCollection { get; set; }
+        public ObservableCollection<DiskInfo> DiskInfoCollection { get; set; } = new ObservableCollection<DiskInfo>(DiskDataService.Instance.DiskCollection);
         /// <summary>
         /// 选择的源磁盘
         /// </summary>
         public DiskInfo SourceDiskInfo { get; set; }
 
 
-        public ObservableCollection<DiskInfo> SourceDiskInfos { get; set; }
+        public ObservableCollection<DiskInfo> SourceDiskInfos { get; set; } = new ObservableCollection<DiskInfo>();
 
         /// <summary>
         /// 选择的目标磁盘
         /// </summary>
         public DiskInfo TargetDiskInfo { get; set; }
 
-        public ObservableCollection<DiskInfo> TargetDiskInfos { get; set; }
+        public ObservableCollection<DiskInfo> TargetDiskInfos { get; set; } = new ObservableCollection<DiskInfo>();
 
         public DiskInfo ExceptDiskInfo { get; set; }
         public PartitionInfo ExceptSelectPartition { get; set; }
@@ -207,8 +207,8 @@ namespace WindowsPartitionManager.ViewModels
             //停止刷新
             IsRefreshing = false;
 
-            foreach (var item in SourceDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).SelectMany(
-                            item => item.DiskPartitions.Where(item => item.PartType != PartitionType.EFI)))
+            foreach (var item in SourceDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).SelectMany(
+                            item => item.Partitions.Where(item => item.Partition_type != PartitionType.EFI)))
             {
                 item.IsSuppertRepairBoot = false;
             }
@@ -283,30 +283,30 @@ namespace WindowsPartitionManager.ViewModels
             string SystemDiskLettter = DiskPanelService.Instance.GetSystemDiskLetter();
             string SystemPartitionLetter = DiskPanelService.Instance.GetSystemPartitionLetter();
 
-            foreach (var part in item.DiskPartitions)
+            foreach (var part in item.Partitions)
             {
-                if (part.DriveLetter == DiskPadConst.DriverReserveCharacter)
+                if (part.Mount_point == DiskPadConst.DriverReserveCharacter)
                 {
                     continue;
                 }
-                if (0 == string.Compare(part.PartName, DiskPadConst.RecyclePartitionName, true))
+                if (0 == string.Compare(part.Name, DiskPadConst.RecyclePartitionName, true))
                 {
                     continue;
                 }
-                if (part.DriveLetter == SystemDiskLettter && 0 != string.Compare(part.DriveLetter, SystemPartitionLetter, true))
+                if (part.Mount_point == SystemDiskLettter && 0 != string.Compare(part.Mount_point, SystemPartitionLetter, true))
                 {
                     continue;
                 }
-                if (part.PartSize < PartitionConstant.PartMinSize)
+                if (part.Total_size < PartitionConstant.PartMinSize)
                 {
                     continue;
                 }
-                if (part.PartState == PartState.TEMP)
+                if (part.CurrentState == PartState.TEMP)
                 {
                     continue;
                 }
 
-                if (part.PartState == PartState.SYS)
+                if (part.CurrentState == PartState.SYS)
                 {
                     bool isVHD = PartCommonUtils.IsVHDPart(part);
                     if (isVHD)
@@ -322,7 +322,7 @@ namespace WindowsPartitionManager.ViewModels
                     }
                 }
 
-                if (item.DiskType != DiskType.GPT && item.DiskType != DiskType.MBR)
+                if (item.Dpt_type != PartitionTableType.GPT && item.Dpt_type != PartitionTableType.MBR)
                 {
                     continue;
                 }
@@ -417,16 +417,16 @@ namespace WindowsPartitionManager.ViewModels
 
             // MBR and GPT disks get the convertible arrow icon and CanConvert. All others get the
             // plain arrow and cannot be converted.
-            SourceDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow.png");
-            SourceDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.CanConvert = false);
-            SourceDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow_3.png");
-            SourceDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).ForEach(item => item.CanConvert = true);
+            SourceDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow.png");
+            SourceDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.CanConvert = false);
+            SourceDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow_3.png");
+            SourceDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.CanConvert = true);
 
 
-            TargetDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow.png");
-            TargetDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.CanConvert = false);
-            TargetDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow_3.png");
-            TargetDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).ForEach(item => item.CanConvert = true);
+            TargetDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow.png");
+            TargetDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.CanConvert = false);
+            TargetDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow_3.png");
+            TargetDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.CanConvert = true);
 
 
             if (SourceDiskInfo != null)
@@ -437,23 +437,23 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     SourceDiskInfo.CurrentStateType = DiskStateType.source;
                     findDisk.CurrentStateType = DiskStateType.source;
-                    SourceDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow.png");
-                    SourceDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.CanConvert = false);
-                    SourceDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).ForEach(item => item.CanConvert = true);
-                    SourceDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.CanConvert = false);
-                    SourceDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow_3.png");
+                    SourceDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow.png");
+                    SourceDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.CanConvert = false);
+                    SourceDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.CanConvert = true);
+                    SourceDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.CanConvert = false);
+                    SourceDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow_3.png");
                 }
 
                 // Partitions with letters X, R and W are left out of the lists and the size
                 // totals.
-                foreach (var part in SourceDiskInfo.DiskPartitions.Where(part =>
-                        part.DriveLetter != "X" && part.DriveLetter != "R" && part.DriveLetter != "W"))
+                foreach (var part in SourceDiskInfo.Partitions.Where(part =>
+                        part.Mount_point != "X" && part.Mount_point != "R" && part.Mount_point != "W"))
                 {
                     FrontUnlocatePart.Add(part);
                 }
 
 
-                FrontTotalSize = FrontUnlocatePart.ToList().Sum(item => item.TotalSize);
+                FrontTotalSize = FrontUnlocatePart.ToList().Sum(item => item.Total_size);
             }
             else
             {
@@ -469,19 +469,19 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     findDisk.CurrentStateType = DiskStateType.target;
                     TargetDiskInfo.CurrentStateType = DiskStateType.target;
-                    TargetDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow.png");
-                    TargetDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.CanConvert = false);
-                    TargetDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow_3.png");
-                    TargetDiskInfos.Where(item => item.DiskType != DiskType.MBR && item.DiskType != DiskType.GPT).ForEach(item => item.CanConvert = false);
-                    TargetDiskInfos.Where(item => item.DiskType == DiskType.MBR || item.DiskType == DiskType.GPT).ForEach(item => item.CanConvert = true);
+                    TargetDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow.png");
+                    TargetDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.CanConvert = false);
+                    TargetDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.Column4Icon = "/Images/driverinfo/panel/arrow_3.png");
+                    TargetDiskInfos.Where(item => item.Dpt_type != PartitionTableType.MBR && item.Dpt_type != PartitionTableType.GPT).ForEach(item => item.CanConvert = false);
+                    TargetDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.CanConvert = true);
                 }
 
-                foreach (var part in TargetDiskInfo.DiskPartitions.Where(part =>
-                        part.DriveLetter != "X" && part.DriveLetter != "R" && part.DriveLetter != "W"))
+                foreach (var part in TargetDiskInfo.Partitions.Where(part =>
+                        part.Mount_point != "X" && part.Mount_point != "R" && part.Mount_point != "W"))
                 {
                     BackUnlocatePart.Add(part);
                 }
-                BackTotalSize = BackUnlocatePart.ToList().Sum(item => item.TotalSize);
+                BackTotalSize = BackUnlocatePart.ToList().Sum(item => item.Total_size);
             }
             else
             {
@@ -638,18 +638,18 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     continue;
                 }
-                excepntPartitionNames.Add(curPartitionInfo.DriveLetter);
-                excepntPartitionNames.Add(newPartitionInfo.DriveLetter);
+                excepntPartitionNames.Add(curPartitionInfo.Mount_point);
+                excepntPartitionNames.Add(newPartitionInfo.Mount_point);
                 excepntPartitionNames.AddRange(ExceptDiskInfo.AllocPartitionLetter);
 
-                foreach (var part in item.DiskPartitions)
+                foreach (var part in item.Partitions)
                 {
-                    if (part.IsExtended)
+                    if (part.Partition_type.HasFlag(PartitionType.Extended))
                     {
-                        excepntPartitionNames.Add(part.DriveLetter);
+                        excepntPartitionNames.Add(part.Mount_point);
                     }
                 }
-                ExceptDiskInfo.DiskPartitions = new ObservableCollection<PartitionInfo> { newPartitionInfo };
+                ExceptDiskInfo.Partitions = new ObservableCollection<PartitionInfo> { newPartitionInfo };
                 ExceptDiskInfo.AllocPartitionLetter = DiskDataService.Instance.GetAllocablePartitionLetter(excepntPartitionNames);
                 break;
             }
@@ -690,12 +690,12 @@ namespace WindowsPartitionManager.ViewModels
 
             // The first partition of the matching target, or null when the target is not in the
             // list.
-            var tmpPartitionInfo = tmpDiskInfo?.DiskPartitions[0];
+            var tmpPartitionInfo = tmpDiskInfo?.Partitions[0];
 
 
             if (CloneTypeVM.Instance.CloneType == DiskCloneViewType.OS_TO_DISK)
             {
-                CloneSpaceVM spaceModel = new CloneSpaceVM(TargetDiskInfo.DiskPartitions[0], SourceDiskInfo, tmpPartitionInfo)
+                CloneSpaceVM spaceModel = new CloneSpaceVM(TargetDiskInfo.Partitions[0], SourceDiskInfo, tmpPartitionInfo)
                 {
                     ViewType = DiskCloneViewType.OS_TO_DISK,
                     CloneOperateType = DiskCloneOperateType.OS_TO_DISK,
@@ -737,8 +737,8 @@ namespace WindowsPartitionManager.ViewModels
 
             if (CloneOperateType == DiskCloneOperateType.DISK_TO_DISK)
             {
-                DiskDataService.Instance.CloneOperatingSourceDisk = TargetDiskInfo;
-                DiskDataService.Instance.CloneOperatingTargetDisk = SourceDiskInfo;
+                DiskDataService.Instance.CloneOperatingSourceDisk = SourceDiskInfo;
+                DiskDataService.Instance.CloneOperatingTargetDisk = TargetDiskInfo;
             }
             else
             {
@@ -900,18 +900,18 @@ namespace WindowsPartitionManager.ViewModels
                 // least 11 characters long, or Substring throws ArgumentOutOfRangeException.
                 PartitionInfo curPart = TargetDiskInfos.FirstOrDefault(item => item.Column1Text == TargetDiskInfo.Column1Text)?.
 
-                                              DiskPartitions.FirstOrDefault(item => item.DriveLetter == info.pFile.Substring(11));
+                                              Partitions.FirstOrDefault(item => item.Mount_point == info.pFile.Substring(11));
 
-                if (curPart != null && curPart.OriginPartitionType == OriginPartitionType.SHRINK && IsCompress)
+                if (curPart != null && curPart.Origin_partition_type == OriginPartitionType.SHRINK && IsCompress)
                 {
                     var tmp = info.pFile.Substring(11);
                     var ccc = tmp.ToList();
                     // This takes the first ASCII letter or digit after the prefix. If there is
                     // none, Find returns the default char '\0'.
                     var c = ccc.Find(item => (item >= 'A' && item <= 'Z') || (item >= 'a' && item <= 'z') || (item >= '0' && item <= '9'));
-                    var tmpPart = DiskInfoCollection.First(itme => itme.Column1Text == targetdisk.Column1Text).DiskPartitions.FirstOrDefault(itme => itme.DriveLetter == c.ToString());
+                    var tmpPart = DiskInfoCollection.First(itme => itme.Column1Text == targetdisk.Column1Text).Partitions.FirstOrDefault(itme => itme.Mount_point == c.ToString());
                     tmpPart.CurrentState = PartState.NEW;
-                    tmpPart.OriginPartitionType = OriginPartitionType.NONE;
+                    tmpPart.Origin_partition_type = OriginPartitionType.NONE;
                     string x = "";
                     // Partition C is reported through the expand-partition notice. Every other
                     // letter goes through the expand-disk notice.
@@ -926,7 +926,7 @@ namespace WindowsPartitionManager.ViewModels
                     _parent.OnWindowLockEvent(x, tmpPart, TargetDiskInfo, true);
                     // The SHRINK marker is put back after the lock event, because tmpPart's origin
                     // type was cleared just above.
-                    curPart.OriginPartitionType = OriginPartitionType.SHRINK;
+                    curPart.Origin_partition_type = OriginPartitionType.SHRINK;
                     
                 }
             }
@@ -978,7 +978,7 @@ namespace WindowsPartitionManager.ViewModels
                     // This path runs when the disk is a direct source and pFile names its first
                     // partition. It maps letters reported in pFile back onto the disk's
                     // partitions.
-                    if (diskInfo.GetDirectSource() && info.pFile != null && info.pFile.Contains(diskInfo.DiskPartitions[0].DriveLetter))
+                    if (diskInfo.GetDirectSource() && info.pFile != null && info.pFile.Contains(diskInfo.Partitions[0].Mount_point))
                     {
                         var currPart = 0;
 
@@ -997,7 +997,7 @@ namespace WindowsPartitionManager.ViewModels
 
                                 if (match.Success)
                                 {
-                                    int column3Long = diskInfo.DiskPartitions[0].Column3Long;
+                                    int column3Long = diskInfo.Partitions[0].Index;
 
                                     // When the first partition's Column3Long is not above the
                                     // current position, that partition is moved to the end as a
@@ -1005,12 +1005,12 @@ namespace WindowsPartitionManager.ViewModels
                                     // then compared against the target.
                                     if (column3Long <= currPart)
                                     {
-                                        var p1 = diskInfo.DiskPartitions[0].DriveLetter.ToCharArray();
-                                        diskInfo.DiskPartitions.RemoveAt(0);
-                                        diskInfo.DiskPartitions.Add(new PartitionInfo
+                                        var p1 = diskInfo.Partitions[0].Mount_point.ToCharArray();
+                                        diskInfo.Partitions.RemoveAt(0);
+                                        diskInfo.Partitions.Add(new PartitionInfo
                                         {
                                             IsLetterAllocablePart = true,
-                                            DriveLetter = p1[0].ToString()
+                                            Mount_point = p1[0].ToString()
                                         });
 
 
@@ -1026,9 +1026,9 @@ namespace WindowsPartitionManager.ViewModels
                                     // The ++ moves to the next partition before indexing.
                                     // Partitions whose Column3Long is 3 keep their existing
                                     // letter.
-                                    if (diskInfo.DiskPartitions[++currPart].Column3Long != 3)
+                                    if (diskInfo.Partitions[++currPart].Index != 3)
                                     {
-                                        diskInfo.DiskPartitions[currPart].DriveLetter = info.pFile[index + 1].ToString();
+                                        diskInfo.Partitions[currPart].Mount_point = info.pFile[index + 1].ToString();
                                     }
                                 }
                             }
@@ -1080,8 +1080,8 @@ namespace WindowsPartitionManager.ViewModels
 
                         FrontUnlocatePart.Clear();
 
-                        foreach (var part in TargetDiskInfo.DiskPartitions.Where(part =>
-                                part.DriveLetter != "X" && part.DriveLetter != "R" && part.DriveLetter != "W"))
+                        foreach (var part in TargetDiskInfo.Partitions.Where(part =>
+                                part.Mount_point != "X" && part.Mount_point != "R" && part.Mount_point != "W"))
                         {
                             FrontUnlocatePart.Add(part);
                         }
@@ -1092,17 +1092,17 @@ namespace WindowsPartitionManager.ViewModels
 
                     // File system types and letters are copied across only when every target
                     // partition is formatted.
-                    if (TargetDiskInfo.DiskPartitions.Count == TargetDiskInfo.DiskPartitions.Count(item => item.FileSystemType != FileSystemType.UNFORMAT))
+                    if (TargetDiskInfo.Partitions.Count == TargetDiskInfo.Partitions.Count(item => item.System_type != FileSystemType.UNFORMAT))
                     {
                         if (DiskDataService.Instance.CloneOperateType == DiskCloneOperateType.DISK_TO_DISK)
                         {
                             // Source and target partitions are paired by index from the end. The
                             // target must have at least as many partitions as the source, or the
                             // index goes out of range.
-                            for (int index = SourceDiskInfo.DiskPartitions.Count - 1; index >= 0; --index)
+                            for (int index = SourceDiskInfo.Partitions.Count - 1; index >= 0; --index)
                             {
-                                TargetDiskInfo.DiskPartitions[index].RealFileSystemType = SourceDiskInfo.DiskPartitions[index].FileSystemType;
-                                SetPartitionLetter(TargetDiskInfo.DiskPartitions[index], SourceDiskInfo.DiskPartitions[index].DriveLetter);
+                                TargetDiskInfo.Partitions[index].System_type = SourceDiskInfo.Partitions[index].System_type;
+                                SetPartitionLetter(TargetDiskInfo.Partitions[index], SourceDiskInfo.Partitions[index].Mount_point);
                             }
                         }
                         else
@@ -1111,12 +1111,12 @@ namespace WindowsPartitionManager.ViewModels
                             // with 6 source and 7 target partitions, the start is 2, so source
                             // 2..5 map onto target 0..3. Both disks need at least 4 partitions, or
                             // the start index is negative.
-                            int currPartitionPosition = Math.Min(SourceDiskInfo.DiskPartitions.Count, TargetDiskInfo.DiskPartitions.Count) - 4;
-                            for (int index = currPartitionPosition; index < SourceDiskInfo.DiskPartitions.Count; ++index)
+                            int currPartitionPosition = Math.Min(SourceDiskInfo.Partitions.Count, TargetDiskInfo.Partitions.Count) - 4;
+                            for (int index = currPartitionPosition; index < SourceDiskInfo.Partitions.Count; ++index)
                             {
                                 int num1 = index - currPartitionPosition;
-                                TargetDiskInfo.DiskPartitions[num1].RealFileSystemType = SourceDiskInfo.DiskPartitions[index].FileSystemType;
-                                SetPartitionLetter(TargetDiskInfo.DiskPartitions[num1], SourceDiskInfo.DiskPartitions[index].DriveLetter);
+                                TargetDiskInfo.Partitions[num1].System_type = SourceDiskInfo.Partitions[index].System_type;
+                                SetPartitionLetter(TargetDiskInfo.Partitions[num1], SourceDiskInfo.Partitions[index].Mount_point);
                             }
                         }
                     }
@@ -1180,8 +1180,8 @@ namespace WindowsPartitionManager.ViewModels
                         var item = TargetDiskInfos.First(item => item.Column1Text == TargetDiskInfo.Column1Text);
                         // The partition list is replaced with a new collection, then every
                         // partition is marked as not deletable after the boot repair.
-                        item.DiskPartitions = new ObservableCollection<PartitionInfo>(item.DiskPartitions);
-                        item.DiskPartitions.ForEach(item => item.IsAllowDelete = false);
+                        item.Partitions = new ObservableCollection<PartitionInfo>(item.Partitions);
+                        item.Partitions.ForEach(item => item.IsAllowDelete = false);
                     }
 
                     /*表示 修复引导分区克隆结束*/
@@ -1264,7 +1264,7 @@ namespace WindowsPartitionManager.ViewModels
                                 var currentDisk = DiskInfoCollection.First(d => d.Column1Text == info.diskNo.ToString());
                                 // The partition list is replaced with a new collection of the same
                                 // items.
-                                currentDisk.DiskPartitions = new ObservableCollection<PartitionInfo>(currentDisk.DiskPartitions);
+                                currentDisk.Partitions = new ObservableCollection<PartitionInfo>(currentDisk.Partitions);
                             }
                             break;
                         case CloneState.CLONE_ERROR:
@@ -1331,26 +1331,26 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         public double GetPartMiniSize(PartitionInfo part)
         {
-            double num1 = part.CurrSize;
+            double num1 = part.Total_size;
 
-            if (part.DriveLetter == "C" && part.DriveLetter == DiskDataService.Instance.GetSystemDiskLetter())
+            if (part.Mount_point == "C" && part.Mount_point == DiskDataService.Instance.GetSystemDiskLetter())
             {
-                num1 = part.USED_SPACE;
-                if (part.TDPartType == TimeDomestration.NEW)
+                num1 = part.Used_size;
+                if (part.IsNewCreatePart)
                 {
-                    num1 = part.UsedSize;
+                    num1 = part.Used_size;
                 }
             }
 
-            if ((part.BitLockerStatus == BitLockerStatus.UNLOCK || part.DiskType == DiskType.BASIC_MBR) &&
-                part.FileSystemType != FileSystemType.UNFORMAT)
+            if ((part.Bitlocker_status == BitLockerStatus.UNLOCK || (part.OwerDisk?.Dpt_type == PartitionTableType.MBR && !part.OwerDisk.Is_dynamic)) &&
+                part.System_type != FileSystemType.UNFORMAT)
             {
-                num1 = part.UsedSize + PartitionConstant.InitWriteSizeKb;
+                num1 = part.Used_size + PartitionConstant.InitWriteSizeKb;
             }
 
             // GPT overhead is added only when the size already reaches the minimum. Smaller values
             // are lifted to PartMinSize instead.
-            if (num1 >= PartitionConstant.PartMinSize && TargetDiskInfo != null && TargetDiskInfo.DiskRegion == DiskRegionType.GPT)
+            if (num1 >= PartitionConstant.PartMinSize && TargetDiskInfo != null && TargetDiskInfo.Dpt_type == PartitionTableType.GPT)
             {
                 num1 += PartitionConstant.GPT_FORMAT_SIZE;
             }
@@ -1419,8 +1419,8 @@ namespace WindowsPartitionManager.ViewModels
                         if (TargetDiskInfos.Any(item => item.Column1Text == TargetDiskInfo.Column1Text))
                         {
                             var item = TargetDiskInfos.First(item => item.Column1Text == TargetDiskInfo.Column1Text);
-                            item.DiskPartitions = new ObservableCollection<PartitionInfo>(item.DiskPartitions);
-                            item.DiskPartitions.ForEach(item => item.IsAllowDelete = false);
+                            item.Partitions = new ObservableCollection<PartitionInfo>(item.Partitions);
+                            item.Partitions.ForEach(item => item.IsAllowDelete = false);
                         }
                     }
                     else
@@ -1455,7 +1455,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 if (datas[0] == "0")
                 {
-                    t = TargetDiskInfo.DiskPartitions.Count;
+                    t = TargetDiskInfo.Partitions.Count;
 
 
 
@@ -1479,15 +1479,15 @@ namespace WindowsPartitionManager.ViewModels
 
                     datas[1] = TargetDiskInfo.Column1Text;
 
-                    datas[2] = TargetDiskInfo.DiskPartitions.Count.ToString();
+                    datas[2] = TargetDiskInfo.Partitions.Count.ToString();
 
                     if (ViewType == DiskCloneViewType.OS_TO_DISK)
                     {
-                        datas[3] = TargetDiskInfos[0].DiskPartitions[0].DriveLetter;
-                        datas[4] = TargetDiskInfos[0].DiskPartitions[1].DriveLetter;
+                        datas[3] = TargetDiskInfos[0].Partitions[0].Mount_point;
+                        datas[4] = TargetDiskInfos[0].Partitions[1].Mount_point;
                     }
 
-                    for (int i = 0, startIndex = ViewType == DiskCloneViewType.OS_TO_DISK ? 5 : 3; i < TargetDiskInfo.DiskPartitions.Count; i++, startIndex += 5)
+                    for (int i = 0, startIndex = ViewType == DiskCloneViewType.OS_TO_DISK ? 5 : 3; i < TargetDiskInfo.Partitions.Count; i++, startIndex += 5)
                     {
                         // In OS_TO_DISK the first two partition letters are already in header
                         // slots 3 and 4, so their records are skipped.
@@ -1495,28 +1495,28 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             continue;
                         }
-                        datas[startIndex] = TargetDiskInfo.DiskPartitions[i].DriveLetter;
-                        datas[startIndex + 1] = TargetDiskInfo.DiskPartitions[i].FileSystemType.GetFileSystemText();
+                        datas[startIndex] = TargetDiskInfo.Partitions[i].Mount_point;
+                        datas[startIndex + 1] = TargetDiskInfo.Partitions[i].System_type.GetFileSystemText();
 
                         // Gift space and gift system states are written as NEW.
-                        if (TargetDiskInfo.DiskPartitions[i].CurrentState == PartState.GIFT_SPACE || TargetDiskInfo.DiskPartitions[i].CurrentState == PartState.GIFT_SYS)
+                        if (TargetDiskInfo.Partitions[i].CurrentState == PartState.GIFT_SPACE || TargetDiskInfo.Partitions[i].CurrentState == PartState.GIFT_SYS)
                         {
                             datas[startIndex + 2] = PartState.NEW.ToString();
                         }
                         else
                         {
-                            datas[startIndex + 2] = TargetDiskInfo.DiskPartitions[i].CurrentState.ToString();
+                            datas[startIndex + 2] = TargetDiskInfo.Partitions[i].CurrentState.ToString();
                         }
 
-                        datas[startIndex + 3] = TargetDiskInfo.DiskPartitions[i].PartLabel;
-                        datas[startIndex + 4] = TargetDiskInfo.DiskPartitions[i].TotalSize.ToString();
+                        datas[startIndex + 3] = TargetDiskInfo.Partitions[i].Name;
+                        datas[startIndex + 4] = TargetDiskInfo.Partitions[i].Total_size.ToString();
                         // For BitLocker letters, the lock state of the matching BitLocker part is
                         // appended to the file system text.
-                        if (TargetDiskInfos[0].DiskPartitions[i].DriveLetter.Contains(BitlockerCommonUtils.BitlockerKeyLetter))
+                        if (TargetDiskInfos[0].Partitions[i].Mount_point.Contains(BitlockerCommonUtils.BitlockerKeyLetter))
                         {
                             foreach (var part in DiskDataService.Instance.GetDiskPartitionsByDiskNo(UDiskUtils.Instance.CurrBitlockerIndex.ToString()).Where(p => p.BitlockerParts != null))
                             {
-                                foreach (var bitlocker in part.BitlockerParts.Where(bitlocker => bitlocker.DriveLetter == TargetDiskInfos[0].DiskPartitions[i].DriveLetter))
+                                foreach (var bitlocker in part.BitlockerParts.Where(bitlocker => bitlocker.Mount_point == TargetDiskInfos[0].Partitions[i].Mount_point))
                                 {
                                     datas[startIndex + 1] += bitlocker.LockState;
                                 }
@@ -1525,7 +1525,7 @@ namespace WindowsPartitionManager.ViewModels
 
                         // For shrunk or extended partitions, every record with the same letter
                         // gets the new total size.
-                        if (TargetDiskInfos[0].DiskPartitions[i].CurrentState == PartState.SHRINK || TargetDiskInfos[0].DiskPartitions[i].CurrentState == PartState.EXTENDED)
+                        if (TargetDiskInfos[0].Partitions[i].CurrentState == PartState.SHRINK || TargetDiskInfos[0].Partitions[i].CurrentState == PartState.EXTENDED)
                         {
                             // The scan starts at 5 when the first field is "0" and at 3 otherwise.
                             for (int index = datas[0] != "0" ? 3 : 5; index < datas.Count; index += 5)
@@ -1535,7 +1535,7 @@ namespace WindowsPartitionManager.ViewModels
                                     continue;
                                 }
 
-                                datas[index + 4] = TargetDiskInfo.DiskPartitions[i].TotalSize.ToString();
+                                datas[index + 4] = TargetDiskInfo.Partitions[i].Total_size.ToString();
                             }
 
                         }
@@ -1574,15 +1574,15 @@ namespace WindowsPartitionManager.ViewModels
                         ++t;
                         // Records whose letter still exists on the target are left as they are.
                         // Other records are updated from partition 1 or marked REMOVE.
-                        if (TargetDiskInfo.DiskPartitions.Any(item => item.DriveLetter == datas[startIndex]))
+                        if (TargetDiskInfo.Partitions.Any(item => item.Mount_point == datas[startIndex]))
                         {
                             continue;
                         }
 
-                        if (datas[startIndex] == TargetDiskInfo.DiskPartitions[1].DriveLetter)
+                        if (datas[startIndex] == TargetDiskInfo.Partitions[1].Mount_point)
                         {
-                            datas[startIndex + 1] = TargetDiskInfo.DiskPartitions[1].FileSystemType.GetFileSystemText();
-                            datas[startIndex + 4] = TargetDiskInfo.DiskPartitions[1].TotalSize.ToString();
+                            datas[startIndex + 1] = TargetDiskInfo.Partitions[1].System_type.GetFileSystemText();
+                            datas[startIndex + 4] = TargetDiskInfo.Partitions[1].Total_size.ToString();
                         }
                         else
                         {
@@ -1594,37 +1594,37 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         datas.Add("0");
                     }
-                    for (int startIndex = datas.Count - 5 * (t - 6); TargetDiskInfo.DiskPartitions.Count > t - 6; ++t)
+                    for (int startIndex = datas.Count - 5 * (t - 6); TargetDiskInfo.Partitions.Count > t - 6; ++t)
                     {
-                        switch (TargetDiskInfo.DiskPartitions[t - 6].CurrSize)
+                        switch (TargetDiskInfo.Partitions[t - 6].Total_size)
                         {
                             case 3:
-                                datas[3] = TargetDiskInfo.DiskPartitions[1].DriveLetter;
-                                datas[4] = TargetDiskInfo.DiskPartitions[1].FileSystemType.GetFileSystemText();
-                                datas[5] = TargetDiskInfo.DiskPartitions[1].CurrentState.GetDataCloneToFileState();
-                                datas[6] = TargetDiskInfo.DiskPartitions[1].PartLabel;
-                                datas[7] = TargetDiskInfo.DiskPartitions[1].TotalSize.ToString();
+                                datas[3] = TargetDiskInfo.Partitions[1].Mount_point;
+                                datas[4] = TargetDiskInfo.Partitions[1].System_type.GetFileSystemText();
+                                datas[5] = TargetDiskInfo.Partitions[1].CurrentState.GetDataCloneToFileState();
+                                datas[6] = TargetDiskInfo.Partitions[1].Name;
+                                datas[7] = TargetDiskInfo.Partitions[1].Total_size.ToString();
                                 break;
                             default:
-                                datas[startIndex] = TargetDiskInfo.DiskPartitions[t - 6].DriveLetter;
-                                if (TargetDiskInfo.DiskPartitions[t - 6].DriveLetter.Contains(BitlockerCommonUtils.BitlockerKeyLetter))
+                                datas[startIndex] = TargetDiskInfo.Partitions[t - 6].Mount_point;
+                                if (TargetDiskInfo.Partitions[t - 6].Mount_point.Contains(BitlockerCommonUtils.BitlockerKeyLetter))
                                 {
                                     foreach (var part in DiskDataService.Instance.GetDiskPartitionsByDiskNo(UDiskUtils.Instance.CurrBitlockerIndex.ToString()).Where(p => p.BitlockerParts != null))
                                     {
-                                        foreach (var bitlocker in part.BitlockerParts.Where(bitlocker => bitlocker.DriveLetter == TargetDiskInfo.DiskPartitions[t - 6].DriveLetter))
+                                        foreach (var bitlocker in part.BitlockerParts.Where(bitlocker => bitlocker.Mount_point == TargetDiskInfo.Partitions[t - 6].Mount_point))
                                         {
-                                            datas[startIndex + 1] = TargetDiskInfo.DiskPartitions[t - 6].FileSystemType.GetFileSystemText() + bitlocker.LockState;
+                                            datas[startIndex + 1] = TargetDiskInfo.Partitions[t - 6].System_type.GetFileSystemText() + bitlocker.LockState;
                                             break;
                                         }
                                     }
                                 }
                                 else
                                 {
-                                    datas[startIndex + 1] = TargetDiskInfo.DiskPartitions[t - 6].FileSystemType.GetFileSystemText();
+                                    datas[startIndex + 1] = TargetDiskInfo.Partitions[t - 6].System_type.GetFileSystemText();
                                 }
-                                datas[startIndex + 2] = TargetDiskInfo.DiskPartitions[t - 6].CurrentState.GetDataCloneToFileState();
-                                datas[startIndex + 3] = TargetDiskInfo.DiskPartitions[t - 6].PartLabel;
-                                if (TargetDiskInfo.DiskPartitions[t - 6].CurrentState == PartState.EXTENDED)
+                                datas[startIndex + 2] = TargetDiskInfo.Partitions[t - 6].CurrentState.GetDataCloneToFileState();
+                                datas[startIndex + 3] = TargetDiskInfo.Partitions[t - 6].Name;
+                                if (TargetDiskInfo.Partitions[t - 6].CurrentState == PartState.EXTENDED)
                                 {
                                     for (int index = datas.Count - 5 * (t - 6); index < datas.Count; index += 5)
                                     {
@@ -1632,12 +1632,12 @@ namespace WindowsPartitionManager.ViewModels
                                         {
                                             continue;
                                         }
-                                        datas[index + 4] = TargetDiskInfo.DiskPartitions[t - 6].TotalSize.ToString();
+                                        datas[index + 4] = TargetDiskInfo.Partitions[t - 6].Total_size.ToString();
                                     }
                                 }
                                 else
                                 {
-                                    datas[startIndex + 4] = TargetDiskInfo.DiskPartitions[t - 6].TotalSize.ToString();
+                                    datas[startIndex + 4] = TargetDiskInfo.Partitions[t - 6].Total_size.ToString();
                                 }
                                 break;
                         }
@@ -1654,7 +1654,7 @@ namespace WindowsPartitionManager.ViewModels
         private void ProcessDataCloneToFileOnDisk(List<string> datas)
         {
 
-            var t = TargetDiskInfo.DiskPartitions.Count;
+            var t = TargetDiskInfo.Partitions.Count;
 
 
             if (datas[0] == "0")
@@ -1667,7 +1667,7 @@ namespace WindowsPartitionManager.ViewModels
                 // NEW first. First throws if the target is not in the list.
                 DiskInfo d1 = TargetDiskInfos.First(item => item.Column1Text == TargetDiskInfo.Column1Text);
 
-                d1.DiskPartitions.ForEach(item => item.CurrentState = PartState.NEW);
+                d1.Partitions.ForEach(item => item.CurrentState = PartState.NEW);
 
                 datas[1] = TargetDiskInfo.Column1Text;
             }
@@ -1683,38 +1683,38 @@ namespace WindowsPartitionManager.ViewModels
                     datas.Add("0");
                 }
                 datas[1] = TargetDiskInfo.Column1Text;
-                datas[2] = TargetDiskInfo.DiskPartitions.Count.ToString();
+                datas[2] = TargetDiskInfo.Partitions.Count.ToString();
 
                 int i = 0;
-                for (int startIndex = 3; i < TargetDiskInfo.DiskPartitions.Count; i++, startIndex += 5)
+                for (int startIndex = 3; i < TargetDiskInfo.Partitions.Count; i++, startIndex += 5)
                 {
-                    datas[startIndex] = TargetDiskInfo.DiskPartitions[i].DriveLetter;
-                    datas[startIndex + 1] = TargetDiskInfo.DiskPartitions[i].FileSystemType.GetFileSystemText();
+                    datas[startIndex] = TargetDiskInfo.Partitions[i].Mount_point;
+                    datas[startIndex + 1] = TargetDiskInfo.Partitions[i].System_type.GetFileSystemText();
 
-                    if (TargetDiskInfo.DiskPartitions[i].CurrentState == PartState.GIFT_SPACE || TargetDiskInfo.DiskPartitions[i].CurrentState == PartState.GIFT_SYS)
+                    if (TargetDiskInfo.Partitions[i].CurrentState == PartState.GIFT_SPACE || TargetDiskInfo.Partitions[i].CurrentState == PartState.GIFT_SYS)
                     {
                         datas[startIndex + 2] = PartState.NEW.ToString();
                     }
                     else
                     {
-                        datas[startIndex + 2] = TargetDiskInfo.DiskPartitions[i].CurrentState.ToString();
+                        datas[startIndex + 2] = TargetDiskInfo.Partitions[i].CurrentState.ToString();
 
                     }
-                    datas[startIndex + 3] = TargetDiskInfo.DiskPartitions[i].PartLabel;
-                    datas[startIndex + 4] = TargetDiskInfo.DiskPartitions[i].TotalSize.ToString();
+                    datas[startIndex + 3] = TargetDiskInfo.Partitions[i].Name;
+                    datas[startIndex + 4] = TargetDiskInfo.Partitions[i].Total_size.ToString();
 
-                    if (TargetDiskInfos[0].DiskPartitions[i].DriveLetter.Contains(BitlockerCommonUtils.BitlockerKeyLetter))
+                    if (TargetDiskInfos[0].Partitions[i].Mount_point.Contains(BitlockerCommonUtils.BitlockerKeyLetter))
                     {
                         foreach (var part in DiskDataService.Instance.GetDiskPartitionsByDiskNo(UDiskUtils.Instance.CurrBitlockerIndex.ToString()).Where(p => p.BitlockerParts != null))
                         {
-                            foreach (var bitlocker in part.BitlockerParts.Where(bitlocker => bitlocker.DriveLetter == TargetDiskInfos[0].DiskPartitions[i].DriveLetter))
+                            foreach (var bitlocker in part.BitlockerParts.Where(bitlocker => bitlocker.Mount_point == TargetDiskInfos[0].Partitions[i].Mount_point))
                             {
                                 datas[startIndex + 1] += bitlocker.LockState;
                             }
                         }
                     }
 
-                    if (TargetDiskInfos[0].DiskPartitions[i].CurrentState == PartState.SHRINK || TargetDiskInfos[0].DiskPartitions[i].CurrentState == PartState.EXTENDED)
+                    if (TargetDiskInfos[0].Partitions[i].CurrentState == PartState.SHRINK || TargetDiskInfos[0].Partitions[i].CurrentState == PartState.EXTENDED)
                     {
                         for (int index = datas[0] != "0" ? 3 : 5; index < datas.Count; index += 5)
                         {
@@ -1723,7 +1723,7 @@ namespace WindowsPartitionManager.ViewModels
                                 continue;
                             }
 
-                            datas[index + 4] = TargetDiskInfo.DiskPartitions[i].TotalSize.ToString();
+                            datas[index + 4] = TargetDiskInfo.Partitions[i].Total_size.ToString();
                         }
 
                     }
@@ -1793,32 +1793,32 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private bool CloneCmp(DiskInfo di)
         {
-            if (TargetDiskInfo == null || TargetDiskInfo.DiskPartitions.Count != di.DiskPartitions.Count)
+            if (TargetDiskInfo == null || TargetDiskInfo.Partitions.Count != di.Partitions.Count)
             {
                 return false;
             }
 
-            for (int index = 0; index < di.DiskPartitions.Count; index++)
+            for (int index = 0; index < di.Partitions.Count; index++)
             {
-                if (TargetDiskInfo.DiskPartitions[index].DriveLetter != di.DiskPartitions[index].DriveLetter)
+                if (TargetDiskInfo.Partitions[index].Mount_point != di.Partitions[index].Mount_point)
                 {
                     return false;
                 }
 
-                if (TargetDiskInfo.DiskPartitions[index].PartState != PartState.UNKOWN)
+                if (TargetDiskInfo.Partitions[index].CurrentState != PartState.UNKOWN)
                 {
                     continue;
                 }
 
-                if (TargetDiskInfo.DiskPartitions[index].DriveLetter != di.DiskPartitions[index].DriveLetter)
+                if (TargetDiskInfo.Partitions[index].Mount_point != di.Partitions[index].Mount_point)
                 {
                     continue;
                 }
 
-                TargetDiskInfo.DiskPartitions[index].PartState = PartState.SPACE;
-                TargetDiskInfo.DiskPartitions[index].OriginTotalSize =
-                    TargetDiskInfo.DiskPartitions[index].TotalSize;
-                TargetDiskInfo.DiskPartitions[index].FreeSpace = 0.0;
+                TargetDiskInfo.Partitions[index].CurrentState = PartState.SPACE;
+                TargetDiskInfo.Partitions[index].OriginTotalSize =
+                    TargetDiskInfo.Partitions[index].Total_size;
+                TargetDiskInfo.Partitions[index].Free_size = 0.0;
                 ExceptionRecovery.SetExceptInfo();
             }
             return true;
@@ -1849,25 +1849,25 @@ namespace WindowsPartitionManager.ViewModels
         {
             NLogHelper.btnClickLog("nf269wjay5v33z9461u3", exJson: new
             {
-                diskmodel = ((DiskInfo)disk).DiskModuleTypeText,
-                disknocow = ((DiskInfo)disk).DiskPartitions.Count,
+                diskmodel = ((DiskInfo)disk).Product_name,
+                disknocow = ((DiskInfo)disk).Partitions.Count,
                 diskno = ((DiskInfo)disk).Column1Text,
-                disksize = ((DiskInfo)disk).DiskOriginMemo
+                disksize = ((DiskInfo)disk).Total_size
             }.ToJsonString());
 
             // The convert prompt appears only for a convertible disk that is not the current
             // target. A disk with any BitLocker partition not UNLOCK does nothing here. Cancelling
             // the prompt still applies the selection.
-            if (((DiskInfo)disk).IsShowConvertDisk && 0 != string.Compare(disk.ToString(), TargetDiskInfo?.Column1Text, true))
+            if (((DiskInfo)disk).CanConvert && 0 != string.Compare(disk.ToString(), TargetDiskInfo?.Column1Text, true))
             {
                 var curDisk = DiskDataService.Instance.DiskCollection.Find(item => item.Column1Text == ((DiskInfo)disk).Column1Text);
-                if (!((DiskInfo)disk).DiskPartitions.Any(item => item.BitLockerStatus != BitLockerStatus.UNLOCK))
+                if (!((DiskInfo)disk).Partitions.Any(item => item.Bitlocker_status != BitLockerStatus.UNLOCK))
                 {
                     if (curDisk != null)
                     {
-                        PartitionInfo ESPpart = curDisk.DiskPartitions.Find(item => item.PartType == PartitionType.EFI);
+                        PartitionInfo ESPpart = curDisk.Partitions.Find(item => item.Partition_type == PartitionType.EFI);
 
-                        PartitionInfo mSR = curDisk.DiskPartitions.Find(item => item.PartType == PartitionType.MSR);
+                        PartitionInfo mSR = curDisk.Partitions.Find(item => item.Partition_type == PartitionType.MSR);
                         if (ESPpart != null)
                         {
                                           
@@ -1918,14 +1918,14 @@ namespace WindowsPartitionManager.ViewModels
         {
             // This mirrors source selection for the target side. A disk with an MSR partition on
             // the 1607 version and no ESP leaves the selection unchanged.
-            if (((DiskInfo)disk).IsShowConvertDisk && 0 != string.Compare(disk.ToString(), SourceDiskInfo?.Column1Text, true))
+            if (((DiskInfo)disk).CanConvert && 0 != string.Compare(disk.ToString(), SourceDiskInfo?.Column1Text, true))
             {
                 var currDisk = DiskDataService.Instance.DiskCollection.Find(item => item.Column1Text == ((DiskInfo)disk).Column1Text);
                 // Find throws a NullReferenceException here if the disk is missing from
                 // DiskCollection.
-                PartitionInfo ESPpart = currDisk.DiskPartitions.Find(item => item.PartType == PartitionType.EFI);
+                PartitionInfo ESPpart = currDisk.Partitions.Find(item => item.Partition_type == PartitionType.EFI);
 
-                PartitionInfo mSR = currDisk.DiskPartitions.Find(item => item.PartType == PartitionType.MSR);
+                PartitionInfo mSR = currDisk.Partitions.Find(item => item.Partition_type == PartitionType.MSR);
                 if (ESPpart != null)
                 {
                     NoticeDisplay(s =>

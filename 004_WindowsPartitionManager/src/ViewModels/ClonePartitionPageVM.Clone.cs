@@ -174,6 +174,19 @@ namespace WindowsPartitionManager.ViewModels
             }
         }
 
+        /// <summary>
+        /// Leaving the page while the clone runs (stop, back) stops the clone in the helper.
+        /// </summary>
+        protected override void OnPageUnLoaded()
+        {
+            base.OnPageUnLoaded();
+            if (IsProgressing)
+            {
+                Log.LogInstance.Info("Partition clone stopped on leaving the page");
+                _ = NamedPipeClientQuery.Instance.StopClone();
+            }
+        }
+
         private void ReportUsedInfoTask()
         {
             Log.LogInstance.Info("Clone partition page opened ({0})", IsOsGPT ? "UEFI" : "BIOS");
