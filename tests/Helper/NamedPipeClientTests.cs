@@ -16,6 +16,7 @@ namespace Tests.Helper
     /// The partition helper's clients against a peer in the test: a process under the helper's
     /// name, and the two pipes served here.
     /// </summary>
+    [Collection("PartitionHelperPipes")]
     public class NamedPipeClientTests : IDisposable
     {
         private readonly Process _helper;

@@ -118,11 +118,18 @@ namespace WindowsPartitionManager.ViewModels
             }
         }
 
+        /// <summary>
+        /// Takes the notice back; a cancel also asks the partition helper to stop its clone.
+        /// </summary>
         public void OnWindowUnLockEvent(string notice)
         {
             Log.LogInstance.Info("Clone notice ended: {0}", notice);
             Notice = null;
             EnableCloseAppFunc(true, false);
+            if (notice == BindingStaticValueCollection.SW_CANCEL)
+            {
+                _ = NamedPipeClientQuery.Instance.StopClone();
+            }
         }
 
         private void OnMainWindowClosing(object sender, CancelEventArgs e)
