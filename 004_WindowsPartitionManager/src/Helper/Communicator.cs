@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
 using WindowsPartitionManager.Models;
@@ -117,21 +116,15 @@ namespace WindowsPartitionManager.Helper
             }
         }
 
+        /// <summary>
+        /// The power control of the machine service, which runs apart from this program and is not
+        /// installed here: a command only goes to the log.
+        /// </summary>
         public class PowerControl
         {
-            private bool _restartAsked;
-
-            /// <summary>
-            /// RebootNow restarts Windows after the delay in seconds; asking again changes nothing.
-            /// </summary>
             public void ExcuteCmd(ControlCmdType cmd, int delay)
             {
-                if (cmd != ControlCmdType.RebootNow || _restartAsked)
-                {
-                    return;
-                }
-                _restartAsked = true;
-                Process.Start(new ProcessStartInfo("shutdown.exe", "/r /t " + delay) { CreateNoWindow = true, UseShellExecute = false })?.Dispose();
+                DebugLog.Instance.WriteLogLine("To power control: " + cmd + " " + delay, LogType.Forever);
             }
         }
 
