@@ -30,6 +30,21 @@ namespace WindowsPartitionManager
             DataContext = new MainWindowVM();
         }
 
+        private void OnThemeClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            Helper.DialogHelper.ShowUseThemeChangeDialog();
+        }
+
+        private void OnLicenceClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            Helper.DialogHelper.ShowAppLicenseDialog(true);
+        }
+
+        private void OnAboutClick(object sender, System.Windows.RoutedEventArgs e)
+        {
+            Helper.DialogHelper.ShowAboutDialog();
+        }
+
         public string VersionString
         {
             get => Title;

@@ -52,8 +52,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowAboutDialog()
         {
-
-
+            ShowDialog(MainAssemblyHelper.Title + " " + MainAssemblyHelper.Version + Environment.NewLine + MainAssemblyHelper.Copyright, "OK", null, MessageIcon.Ok);
         }
 
         /// <summary>
