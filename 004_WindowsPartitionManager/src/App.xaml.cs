@@ -59,6 +59,21 @@ namespace WindowsPartitionManager
         public class AppSettings
         {
             public AppTheme Theme { get; set; }
+
+            /// <summary>
+            /// True while the program has not yet kept any file of its own on this computer.
+            /// </summary>
+            public bool IsFirstLaunch { get; } = !System.IO.Directory.Exists(Common.AppStoreInfo.Instance.GetFileSavePath("", TS.CommonRegister.Model.SystemType.WindowsPARTS));
+
+            /// <summary>
+            /// The product the program identifies as when it registers.
+            /// </summary>
+            public TS.CommonRegister.Model.SystemType SoftWareIdentifyMode { get; set; } = TS.CommonRegister.Model.SystemType.WindowsPARTS;
+
+            /// <summary>
+            /// The program's version.
+            /// </summary>
+            public string AppVersion => typeof(App).Assembly.GetName().Version?.ToString();
         }
     }
 }

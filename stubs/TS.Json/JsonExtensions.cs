@@ -31,5 +31,13 @@ namespace TS.Json
         {
             return JsonConvert.DeserializeObject<T>(json);
         }
+
+        /// <summary>
+        /// The table's rows as a JSON array of objects, one property a column.
+        /// </summary>
+        public static string EnhancedToJson(this System.Data.DataTable table)
+        {
+            return JsonConvert.SerializeObject(table);
+        }
     }
 }

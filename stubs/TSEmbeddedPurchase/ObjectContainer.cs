@@ -31,4 +31,12 @@ namespace TSEmbeddedPurchase
     public class MigrationStartInfo
     {
     }
+
+    /// <summary>
+    /// The maker's products the purchase service knows.
+    /// </summary>
+    public enum UserProductId
+    {
+        TyLDO
+    }
 }

@@ -112,6 +112,15 @@ namespace WindowsPartitionManager.Dialogs
             GuideRoot.BeginAnimation(OpacityProperty, fadeIn);
         }
 
+        /// <summary>
+        /// Stops the tab rotation and closes the guide.
+        /// </summary>
+        private void CloseGuide()
+        {
+            _tabTimer.Stop();
+            this.Close();
+        }
+
         // --- 定时器启动 ---
         private void StartTabTimer()
         {

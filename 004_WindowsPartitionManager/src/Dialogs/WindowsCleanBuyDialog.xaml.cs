@@ -38,7 +38,7 @@ namespace WindowsPartitionManager.Dialogs
         private void Register_Click(object sender, RoutedEventArgs e)
         {
             // 跳转到购买页面的逻辑
-            Process.Start("https://www.jaltetec.example/partition-manager.html");
+            Process.Start(new ProcessStartInfo("https://www.jaltetec.example/partition-manager.html") { UseShellExecute = true });
         }
     }
 }

@@ -647,13 +647,13 @@ namespace WindowsPartitionManager.Dialogs
                         {
                             item.IsSelected = IsSelectAllBrowserCarbage;
 
-                            if (item.TypeInfoCollection.Any())
+                            if (item.BrowserCarbageTypeItemInfos.Any())
                             {
-                                foreach (var subItem in item.TypeInfoCollection)
+                                foreach (var subItem in item.BrowserCarbageTypeItemInfos)
                                 {
                                     subItem.IsSelected = IsSelectAllBrowserCarbage;
 
-                                    foreach (var subSubItem in subItem.CommonCarbageInfoCollection)
+                                    foreach (var subSubItem in subItem.CommonCarbageItemInfos)
                                     {
                                         subSubItem.IsSelected = IsSelectAllBrowserCarbage;
                                     }
@@ -675,7 +675,7 @@ namespace WindowsPartitionManager.Dialogs
                                 {
                                     subItem.IsSelected = IsSelectAllAppLicationCache;
 
-                                    foreach (var subSubItem in subItem.CommonCarbageInfoCollection)
+                                    foreach (var subSubItem in subItem.CommonCarbageItemInfos)
                                     {
                                         subSubItem.IsSelected = IsSelectAllAppLicationCache;
                                     }
@@ -726,7 +726,7 @@ namespace WindowsPartitionManager.Dialogs
                         {
                             // Only type items that report child entries are gathered. If none
                             // qualify, the toggle falls back to the top-level list.
-                            var temp = item.TypeInfoCollection.Where(HaveTypeInfoCollection);
+                            var temp = item.BrowserCarbageTypeItemInfos.Where(HaveTypeInfoCollection);
 
                             if (temp != null)
                             {
@@ -986,9 +986,9 @@ namespace WindowsPartitionManager.Dialogs
             {
                 if (item.IsSelected == true)
                 {
-                    this.Total_CleanCount += item.FileCount;
+                    this.Total_CleanCount += item.Files_TotalCount;
 
-                    this.Total_CleanSize += item.FileSize;
+                    this.Total_CleanSize += item.Size;
 
                     tempCount++;
                 }
@@ -1000,9 +1000,9 @@ namespace WindowsPartitionManager.Dialogs
             {
                 if (item.IsSelected == true)
                 {
-                    this.Total_CleanCount += item.FileCount;
+                    this.Total_CleanCount += item.Files_TotalCount;
 
-                    this.Total_CleanSize += item.FileSize;
+                    this.Total_CleanSize += item.Size;
 
                     tempCount++;
                 }
@@ -1014,33 +1014,33 @@ namespace WindowsPartitionManager.Dialogs
             {
                 if (item.IsSelected == true)
                 {
-                    this.Total_CleanCount += item.FileCount;
+                    this.Total_CleanCount += item.Files_TotalCount;
 
-                    this.Total_CleanSize += item.FileSize;
+                    this.Total_CleanSize += item.Size;
 
                     tempCount++;
                 }
-                if (item.TypeInfoCollection.Any())
+                if (item.BrowserCarbageTypeItemInfos.Any())
                 {
-                    foreach (var subItem in item.TypeInfoCollection)
+                    foreach (var subItem in item.BrowserCarbageTypeItemInfos)
                     {
                         if (subItem.IsSelected == true)
                         {
-                            this.Total_CleanCount += subItem.FileCount;
+                            this.Total_CleanCount += subItem.Files_TotalCount;
 
-                            this.Total_CleanSize += subItem.FileSize;
+                            this.Total_CleanSize += subItem.File_TotalSize;
 
                             tempCount++;
                         }
-                        if (subItem.CommonCarbageInfoCollection.Any())
+                        if (subItem.CommonCarbageItemInfos.Any())
                         {
-                            foreach (var subSubItem in subItem.CommonCarbageInfoCollection)
+                            foreach (var subSubItem in subItem.CommonCarbageItemInfos)
                             {
                                 if (subSubItem.IsSelected == true)
                                 {
                                     this.Total_CleanCount += subSubItem.FileCount;
 
-                                    this.Total_CleanSize += subSubItem.FileSize;
+                                    this.Total_CleanSize += subSubItem.File_Size;
 
                                     tempCount++;
                                 }
@@ -1077,7 +1077,7 @@ namespace WindowsPartitionManager.Dialogs
             {
                 if (item.IsSelected == true)
                 {
-                    cleanSize += item.FileSize;
+                    cleanSize += item.Size;
                 }
             }
 
@@ -1088,7 +1088,7 @@ namespace WindowsPartitionManager.Dialogs
                 if (item.IsSelected == true)
                 {
 
-                    cleanSize += item.FileSize;
+                    cleanSize += item.Size;
                 }
             }
 
@@ -1097,23 +1097,23 @@ namespace WindowsPartitionManager.Dialogs
             {
                 if (item.IsSelected == true)
                 {
-                    cleanSize += item.FileSize;
+                    cleanSize += item.Size;
                 }
-                if (item.TypeInfoCollection.Any())
+                if (item.BrowserCarbageTypeItemInfos.Any())
                 {
-                    foreach (var subItem in item.TypeInfoCollection)
+                    foreach (var subItem in item.BrowserCarbageTypeItemInfos)
                     {
                         if (subItem.IsSelected == true)
                         {
-                            cleanSize += subItem.FileSize;
+                            cleanSize += subItem.File_TotalSize;
                         }
-                        if (subItem.CommonCarbageInfoCollection.Any())
+                        if (subItem.CommonCarbageItemInfos.Any())
                         {
-                            foreach (var subSubItem in subItem.CommonCarbageInfoCollection)
+                            foreach (var subSubItem in subItem.CommonCarbageItemInfos)
                             {
                                 if (subSubItem.IsSelected == true)
                                 {
-                                    cleanSize += subSubItem.FileSize;
+                                    cleanSize += subSubItem.File_Size;
                                 }
                             }
 
@@ -1134,7 +1134,7 @@ namespace WindowsPartitionManager.Dialogs
             {
                 if (item.IsSelected == true)
                 {
-                    cleanCount += item.FileCount;
+                    cleanCount += item.Files_TotalCount;
                 }
             }
 
@@ -1145,7 +1145,7 @@ namespace WindowsPartitionManager.Dialogs
                 if (item.IsSelected == true)
                 {
 
-                    cleanCount += item.FileCount;
+                    cleanCount += item.Files_TotalCount;
                 }
             }
 
@@ -1154,19 +1154,19 @@ namespace WindowsPartitionManager.Dialogs
             {
                 if (item.IsSelected == true)
                 {
-                    cleanCount += item.FileCount;
+                    cleanCount += item.Files_TotalCount;
                 }
-                if (item.TypeInfoCollection.Any())
+                if (item.BrowserCarbageTypeItemInfos.Any())
                 {
-                    foreach (var subItem in item.TypeInfoCollection)
+                    foreach (var subItem in item.BrowserCarbageTypeItemInfos)
                     {
                         if (subItem.IsSelected == true)
                         {
-                            cleanCount += subItem.FileCount;
+                            cleanCount += subItem.Files_TotalCount;
                         }
-                        if (subItem.CommonCarbageInfoCollection.Any())
+                        if (subItem.CommonCarbageItemInfos.Any())
                         {
-                            foreach (var subSubItem in subItem.CommonCarbageInfoCollection)
+                            foreach (var subSubItem in subItem.CommonCarbageItemInfos)
                             {
                                 if (subSubItem.IsSelected == true)
                                 {
@@ -1183,7 +1183,7 @@ namespace WindowsPartitionManager.Dialogs
 
             // The result object must be assigned by the caller before the clean command runs,
             // because it is dereferenced here without a check.
-            _cleanDialogResult.ReleaseCleanSizeDescription = Helper.UnitHelper.FormatSizeUnit(cleanSize, 2);
+            _cleanDialogResult.ReleaseCleanSizeDescription = Helper.SizeStringHelper.ByteToString(cleanSize, 2, showUnit: true);
             _cleanDialogResult.ReleaseCleanFilesDescription = cleanCount.ToString("N0", CultureInfo.InvariantCulture);
 
             // True signals a confirmed clean. The caller reads the descriptions set just above.
@@ -1201,12 +1201,12 @@ namespace WindowsPartitionManager.Dialogs
         {
             // The existence check uses the raw description, before the trailing quote is trimmed
             // below.
-            if (!Directory.Exists(e.FilesPathDescription))
+            if (!Directory.Exists(e.Path))
             {
                 yield break;
             }
             //消除结尾的双引号
-            string endFilesPath = e.FilesPathDescription.TrimEnd('"');
+            string endFilesPath = e.Path.TrimEnd('"');
 
             //删除磁盘文件
             List<string> paths = new List<string>();
@@ -1247,9 +1247,9 @@ namespace WindowsPartitionManager.Dialogs
             else
             {
                 //如果是浏览器垃圾是通用文件时，应清理其下所有文件夹
-                if (e.BrowserCarbageTypeItemCollection.Any(HaveTypeInfoCollection))
+                if (e.BrowserCarbageTypeItemInfos.Any(HaveTypeInfoCollection))
                 {
-                    foreach (var item in e.BrowserCarbageTypeItemCollection)
+                    foreach (var item in e.BrowserCarbageTypeItemInfos)
                     {
                         paths.Add(string.Format(@"{0}\{1}", endFilesPath, item.ItemName));
                     }
@@ -1298,12 +1298,12 @@ namespace WindowsPartitionManager.Dialogs
         {
             //删除磁盘文件
             List<string> paths = new List<string>();
-            string googlePath = e.FilesPathDescription;
+            string googlePath = e.Path;
 
             // A quoted description is reduced to the text between the first pair of quotes. For
             // example, "\"C:\A\B\x.exe\" --flag" gives C:\A\B\x.exe, and GetParent then gives
             // C:\A\B.
-            if (e.FilesPathDescription.Contains("\""))
+            if (e.Path.Contains("\""))
             {
                 googlePath = googlePath.Split(new char[] { '"' })[1];
             }
@@ -1362,6 +1362,37 @@ namespace WindowsPartitionManager.Dialogs
             }
 
             return newPath;
+        }
+
+        /// <summary>
+        /// 窗口关闭事件：对话框据此关闭自己
+        /// </summary>
+        public event EventHandler CloseRequested;
+
+        /// <summary>
+        /// Asks the dialog to close; WindowResult tells its opener how it ended.
+        /// </summary>
+        private void TryClose()
+        {
+            CloseRequested?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// A path to clean must be absolute once its environment variables are expanded, and must not
+        /// be a whole drive or a drive's first folder level.
+        /// </summary>
+        private bool CheckPathIsValid(string path)
+        {
+            if (string.IsNullOrWhiteSpace(path))
+            {
+                return false;
+            }
+            string fullPath = Environment.ExpandEnvironmentVariables(path);
+            if (!Path.IsPathRooted(fullPath))
+            {
+                return false;
+            }
+            return fullPath.TrimEnd('\\', '*').Split('\\', StringSplitOptions.RemoveEmptyEntries).Length > 2;
         }
         #endregion
 

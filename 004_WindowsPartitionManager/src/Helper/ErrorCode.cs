@@ -580,5 +580,16 @@ namespace WindowsPartitionManager.Helper
         CheckBaseLibraryFailed = 13003, // 基础库检查失败
         SendMsgFailed = 13004,      // 发送消息失败
         #endregion
+
+        #region Windows 安装错误码
+        /// <summary>
+        /// Reported by the Windows deployment process, or set when its image could not be had.
+        /// </summary>
+        wpeWinUserCancelInstall,    // 用户取消安装
+        wpeWinRegisterError,        // 安装失败的故障码前缀
+        wpeWinNeedUpdatePeImage,    // PE 映像需要更新
+        maliciousSoftwareInterrupt, // 安装被恶意软件中断
+        wpeWinDownloadImageFailed,  // Windows 映像下载失败
+        #endregion
     }
 }

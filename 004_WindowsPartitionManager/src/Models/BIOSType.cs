@@ -5,5 +5,7 @@ namespace WindowsPartitionManager.Models
     /// </summary>
     public enum BIOSType
     {
+        BIOS,
+        UEFI
     }
 }

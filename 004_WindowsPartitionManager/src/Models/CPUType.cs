@@ -5,5 +5,8 @@ namespace WindowsPartitionManager.Models
     /// </summary>
     public enum CPUType
     {
+        Unknow,
+        Support,
+        UnSupport
     }
 }

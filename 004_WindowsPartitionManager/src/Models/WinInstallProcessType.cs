@@ -15,5 +15,16 @@ namespace WindowsPartitionManager.Models
         InstallFailed,
         UserRetry,      //用户点击重新尝试
         RetryFailed,    //重试任务失败
+        // The ten steps the deployment process reports while it installs.
+        WinInstallProcess1,
+        WinInstallProcess2,
+        WinInstallProcess3,
+        WinInstallProcess4,
+        WinInstallProcess5,
+        WinInstallProcess6,
+        WinInstallProcess7,
+        WinInstallProcess8,
+        WinInstallProcess9,
+        WinInstallProcess10,
     }
 }

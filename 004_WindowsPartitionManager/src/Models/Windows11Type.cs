@@ -9,6 +9,10 @@ namespace WindowsPartitionManager.Models
         Windows1124H2,
         Windows1125H2,
         Windows1126H2,
-        Windows10
+        Windows10,
+        WIN7,
+        WIN8P1,
+        WIN11,
+        WIN10 = Windows10
     }
 }

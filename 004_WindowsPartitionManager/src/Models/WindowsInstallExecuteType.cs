@@ -7,6 +7,14 @@ namespace WindowsPartitionManager.Models
     {
         Executing,
         ExecuteSuccess,
-        ExecuteFailed
+        ExecuteFailed,
+        /// <summary>
+        /// The install runs from an image file the user chose.
+        /// </summary>
+        CommonExecute,
+        /// <summary>
+        /// The image is downloaded first, then installed.
+        /// </summary>
+        OnlineExecute
     }
 }

@@ -9,5 +9,9 @@ namespace WindowsPartitionManager.Models
         WinOperateMenu,
         WinUpdateOrDownload,
         WinInstallToDisk,
+        windows_update,
+        windows_dowload,
+        is_null = None,
+        windows_install = WinInstallToDisk,
     }
 }

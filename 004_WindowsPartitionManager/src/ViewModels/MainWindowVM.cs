@@ -90,5 +90,16 @@ namespace WindowsPartitionManager.ViewModels
         {
             CurrentPage = null;
         }
+
+        private MainHead _currentMainHead;
+
+        /// <summary>
+        /// The head line over the current screen: its title and the text of its progress.
+        /// </summary>
+        public MainHead CurrentMainHead
+        {
+            get => _currentMainHead;
+            set => SetProperty(ref _currentMainHead, value);
+        }
     }
 }

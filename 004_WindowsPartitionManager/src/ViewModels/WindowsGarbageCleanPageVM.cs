@@ -6,7 +6,6 @@ using System.Windows;
 using System.Threading.Tasks;
 using System.Data;
 using WindowsPartitionManager.Models.WinowsCleanModels;
-using TS.IO;
 using System.Timers;
 using WindowsPartitionManager.Language;
 using TS.Common;
@@ -17,7 +16,6 @@ using TS.Base;
 using TSEmbeddedPurchase;
 using TS.CommonRegister;
 using TS.CommonRegister.Model;
-using TS.DriverDownloader;
 using TS.Json;
 using NLog;
 
@@ -418,6 +416,7 @@ namespace WindowsPartitionManager.ViewModels
         #region 全局函数
         public WindowsGarbageCleanPageVM()
         {
+            RegisterGuideMessages();
         }
         #endregion
 
@@ -456,6 +455,8 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         LoadingVisibility = Visibility.Collapsed;
                         LoadingInfo = string.Empty;
+
+                        ShowExpandPartGuideOnce();
                     });
                 }
             });
@@ -576,7 +577,7 @@ namespace WindowsPartitionManager.ViewModels
 
             // On first launch, the whole main page reloads instead of this page going back to its
             // start state.
-            if (AppSettings.Instance.IsFirstLaunch)
+            if (App.Settings.IsFirstLaunch)
             {
                 ((MainWindow)Application.Current.MainWindow).LoadPageContent();
             }
@@ -632,7 +633,7 @@ namespace WindowsPartitionManager.ViewModels
             else
             {
                 WindowsPartitionManager.Common.MessageBox.Show($"{Languages.Current.Swps_No_407}", "",
-                    WindowsPartitionManager.Common.MessageBoxButton.OK, Models.MsgType.Warn);
+                    System.Windows.MessageBoxButton.OK, Models.MsgType.Warn);
             }
         }
         /// <summary>
@@ -664,7 +665,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 mydata.verificationCodeType = 0;
 
-                mydata.productVersion = AppSettings.Instance.AppVersion;
+                mydata.productVersion = App.Settings.AppVersion;
 
                 TasksModel tasksModel = new TasksModel();
                 tasksModel.MacAddress = true;
@@ -803,7 +804,7 @@ namespace WindowsPartitionManager.ViewModels
         /// <returns></returns>
         public bool CheckRegister(string gaLabel)
         {
-            if (AppSettings.Instance.IsFirstLaunch)
+            if (App.Settings.IsFirstLaunch)
             {
                 // 如果第一次启动 则不提示注册
                 return true;
@@ -812,8 +813,8 @@ namespace WindowsPartitionManager.ViewModels
             // Only the two named identify modes are checked against the cached register status.
             // Every other mode, and a failed check, goes on to the register tip and returns false.
             // The first launch returns true before any of this.
-            if (AppSettings.Instance.SoftWareIdentifyMode == SystemType.WindowsPARTS ||
-                 AppSettings.Instance.SoftWareIdentifyMode == SystemType.WPMTry)
+            if (App.Settings.SoftWareIdentifyMode == SystemType.WindowsPARTS ||
+                 App.Settings.SoftWareIdentifyMode == SystemType.WPMTry)
             {
                 RegisterStatusInfo registerStatus = GlobalAppData.Instance.LocalRegisterStatusCache;
 
@@ -1186,7 +1187,7 @@ namespace WindowsPartitionManager.ViewModels
                 // A message looks like "id|progress|size". Fields 0 and 1 are always read, and
                 // field 2 is read only while cleaning. A shorter message or a non-number throws,
                 // and the catch below drops that message without a word.
-                string[] arr = e.MessStr.Split('|');
+                string[] arr = e.Data.Split('|');
 
                 int progress = int.Parse(arr[1]);
 
@@ -1249,19 +1250,19 @@ namespace WindowsPartitionManager.ViewModels
             // RowType before filtering to a single RowType does not change which entries match.
             GCRecycleBinAndDowloadsInfo gCRecycleBinAnd = (GCRecycleBinAndDowloadsInfo)e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.RowInfo).ToList()[0];
 
-            DownloadsRecycleBinSelectedDatas = BuildSelectedDatas(gCRecycleBinAnd.DatasInfos, e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.SelectedPath).ToList(), rowType, gCRecycleBinAnd);
+            DownloadsRecycleBinSelectedDatas = BuildSelectedDatas(gCRecycleBinAnd.RecycleBinDownCarbageItemInfos, e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.SelectedPath).ToList(), rowType, gCRecycleBinAnd);
 
             // The system category is never rebuilt here, so SystemSelectedDatas keeps whatever it
             // held before this call.
             rowType = GarbageCategoryType.Application;
 
             GCAppLicationCacheInfo gCAppLicationCache = (GCAppLicationCacheInfo)e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.RowInfo).ToList()[0];
-            ApplicationSelectedDatas = BuildSelectedDatas(gCAppLicationCache.AppDatas, e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.SelectedPath).ToList(), rowType, gCAppLicationCache);
+            ApplicationSelectedDatas = BuildSelectedDatas(gCAppLicationCache.AppCarbageItemInfos, e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.SelectedPath).ToList(), rowType, gCAppLicationCache);
 
             rowType = GarbageCategoryType.Browser;
 
             GCBrowserCarbageInfo gCBrowserCarbage = (GCBrowserCarbageInfo)e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.RowInfo).ToList()[0];
-            BrowserSelectedDatas = BuildSelectedDatas(gCBrowserCarbage.BrowserDatas, e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.SelectedPath).ToList(), rowType, gCBrowserCarbage);
+            BrowserSelectedDatas = BuildSelectedDatas(gCBrowserCarbage.BrowserCarbageTypeItemInfos, e.OrderBy(t => t.RowType).Where(t => t.RowType == (int)rowType).Select(t => t.SelectedPath).ToList(), rowType, gCBrowserCarbage);
         }
         #endregion
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.ServiceProcess;
 using System.Threading;
@@ -12,8 +13,9 @@ using Newtonsoft.Json;
 using TS.Common;
 using TS.Downloader;
 using TS.MvvmLight.Command;
-using TS.Resource;
+using WindowsPartitionManager.Common;
 using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.Installation;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Services;
 
@@ -255,7 +257,7 @@ namespace WindowsPartitionManager.ViewModels
 
     //筛选符合安装条件（空余容量大于10G的盘片）的盘符设置
     DiskInfoCollection = new ObservableCollection<DiskInfo>(
-	    BaseHardInfo.InstallIOInfo.Where(o => CheckHardDiskTargetThanSystem(o)).OrderBy(o => o.DiskNum));
+	    App.DiskInfoCollection.Disks.Where(o => CheckHardDiskTargetThanSystem(o)).OrderBy(o => o.Index));
 	    //选择默认经验的下载方式
 	      WinInstallBootType = WindowsInstallBootType.MBR ;
 	    WinIsoVersionTypeVlaue = WindowsHelper.IsWindowsEdition(Windows11EditionType.Professional) ? 1 : 0;
@@ -312,12 +314,12 @@ namespace WindowsPartitionManager.ViewModels
 		    WindowsHelper.ResetBootConfigFile(TargetDiskInfo);
             if (BaseHardInfo.MsrMachineSetting.SystemInstallIsBios != MachineBiosPartitionType.BIOS_Support_MBR)
             {
-                var partition = BaseHardInfo.InstallIOInfo.Where(o => o.DiskType == DiskHardType.SanDisk_UFD).FirstOrDefault();
+                var partition = App.DiskInfoCollection.Disks.Where(o => o.Is_external).FirstOrDefault();
                 if (partition != null)
                 {
-                    var espPartition = partition.PartitionInfo.Where(o => o.PartitionSpaceType == PartitionSpaceType.Type_ESP).FirstOrDefault();
+                    var espPartition = partition.Partitions.Where(o => o.Partition_type.HasFlag(PartitionType.ESP)).FirstOrDefault();
                     if (espPartition != null)
-                        WindowsHelper.ResetBootToDiskBootConfigFile(espPartition.PartitionNum, espPartition.PartitionLetter);
+                        WindowsHelper.ResetBootToDiskBootConfigFile(espPartition.Index, espPartition.Mount_point);
                 }
             }
         }
@@ -330,6 +332,7 @@ namespace WindowsPartitionManager.ViewModels
     public void RetryInstallWindows()
     {
 	    WinInstallExecuteSwitchControl(WindowsInstallProcessType.InstallProcess);
+	    RetryInstallWinToDisk();
     }
 
     #endregion
@@ -345,6 +348,20 @@ namespace WindowsPartitionManager.ViewModels
 
     public void StartInstallWinToDisk()
     {
+      IsCancelDeployWin = false;
+      DeployProcessCancelToken = new CancellationTokenSource();
+      //选择了本地镜像就直接安装，否则先下载选中的windows版本再安装
+      IsIsoFileUsed = IsSelectedUsedIso && File.Exists(UseIsoFilePath);
+      if (IsIsoFileUsed)
+      {
+        WindowsIsoFilePathChange = UseIsoFilePath;
+      }
+      else if (SelectWindowInstallEsdItem != null)
+      {
+        DownLoadWindowsIsoThenInstall(SelectWindowInstallEsdItem, DeployProcessCancelToken.Token);
+        return;
+      }
+      GoNext();
     }
 
     private void GoNext()
@@ -372,7 +389,7 @@ namespace WindowsPartitionManager.ViewModels
             switch (InstallExecuteProcess)
       {
         case WindowsInstallExecuteType.CommonExecute:
-          UpdateInstallProgress(CurrentinstallProcess.ProgressValue, 100);//进度条设置为最新的进度数值--实时平滑更新进度条
+          UpdateInstallProgress(CurrentinstallProcess.ProcessProgressValue, 100);//进度条设置为最新的进度数值--实时平滑更新进度条
           break;
         case WindowsInstallExecuteType.OnlineExecute:
           //准备正常执行安装流程的时候平滑进度条到30%
@@ -382,7 +399,7 @@ namespace WindowsPartitionManager.ViewModels
             Thread.Sleep(spreed);
           }
           //进度条设置为最新的进度数值--实时平滑更新进度条
-          UpdateInstallProgress(CurrentinstallProcess.ProgressValue, 30);
+          UpdateInstallProgress(CurrentinstallProcess.ProcessProgressValue, 30);
           break;
       }
     }
@@ -489,7 +506,7 @@ namespace WindowsPartitionManager.ViewModels
     /// <returns>首页故障特征ID,特征ID</returns>
     private string GetInstallFaultInfomationErrorCode(int e)
     {
-      return $"{CurrentinstallProcess.ProcessStatus.ToString()}-{ErrorCode.wpeWinRegisterError.ToString()}-{e}";
+      return $"{CurrentinstallProcess.InstallProcessType.ToString()}-{ErrorCode.wpeWinRegisterError.ToString()}-{e}";
     }
 
     private void ShowErrorPage(ErrorCode e, bool isReTry = false, bool isBackHomePage = true)
@@ -504,14 +521,14 @@ namespace WindowsPartitionManager.ViewModels
 	
         using (var md5Hash = BaseHardInfo.Md5Get())
         {
-          if (IsReTry && IsQiYeVersion)
+          if (IsRetryInstallWinProcess && IsQiYeVersion)
           {
 
             var errorDesc = @"未能成功安装电脑系统.......
 #BUG FIX 在软件升级至最新版本（1)检查PE启动盘是否存在（2）目标磁盘是否仍旧被锁定（3）PE环境中安装GPT布局磁盘<可能部分驱动找不到>";
             //云平台返回的错误码和云平台页面错误码保持一致(提示界面报错和云控界面裸机故障原因)-已测试
             var errorCode = CurrentinstallProcess != null
-                ? $"{((ushort)CurrentinstallProcess.ProcessStatus).ToString()}{e}"
+                ? $"{((ushort)CurrentinstallProcess.InstallProcessType).ToString()}{e}"
                 : "1211095";
             ReportsInstallWindowsSuccess(0, errorDesc);
             return;
@@ -563,6 +580,8 @@ namespace WindowsPartitionManager.ViewModels
                             break;
                         case MsgType.MsgWPEStartRequestReportWpeVolumeInfo:
                             {
+                                // From here the computer starts into the install environment until that is taken back.
+                                IsNeedResetBootConfigFile = true;
                                 pWPEMachineHandle.BackReplyCurrstatus(ref e, 0);
                             }
                             break;
@@ -628,5 +647,237 @@ namespace WindowsPartitionManager.ViewModels
     {
         return true;
     }
+
+    #region 安装流程
+
+    /// <summary>
+    ///     上次安装失败后是否正在重试
+    /// </summary>
+    public bool IsRetryInstallWinProcess { get; set; }
+
+    /// <summary>
+    ///     是否先在线下载windows镜像
+    /// </summary>
+    public bool IsExecuteDownLoadWindowsIso { get; set; }
+
+    /// <summary>
+    ///     要安装的windows镜像文件
+    /// </summary>
+    public string WindowsIsoFilePathChange { get; set; }
+
+    /// <summary>
+    ///     用户选择的本地镜像文件
+    /// </summary>
+    public string UseIsoFilePath { get; set; }
+
+    /// <summary>
+    ///     在线下载的镜像文件
+    /// </summary>
+    public string OnlineDownLoadIsoFilePath { get; set; }
+
+    /// <summary>
+    ///     本次安装是否用的本地镜像文件
+    /// </summary>
+    public bool IsIsoFileUsed { get; set; }
+
+    /// <summary>
+    ///     用户是否选择使用本地镜像文件
+    /// </summary>
+    public bool IsSelectedUsedIso { get; set; }
+
+    /// <summary>
+    ///     镜像下载到的文件夹
+    /// </summary>
+    public string CurrentInstallDownLoadPath { get; set; }
+
+    /// <summary>
+    ///     镜像版本的选择方式，同 WinIsoVersionTypeVlaue
+    /// </summary>
+    public int ChangeWindowsIsoVersionType { get; set; }
+
+    /// <summary>
+    ///     用户是否停止了安装
+    /// </summary>
+    public bool IsCancelDeployWin { get; set; }
+
+    /// <summary>
+    ///     启动配置是否已改为进入安装环境，停止时要改回
+    /// </summary>
+    public bool IsNeedResetBootConfigFile { get; set; }
+
+    /// <summary>
+    ///     安装步骤的进度是否显示
+    /// </summary>
+    public Visibility IsShowInstallInitProgressValue { get; set; } = Visibility.Collapsed;
+
+    /// <summary>
+    ///     企业版（已授权）才有安装故障上报
+    /// </summary>
+    public bool IsQiYeVersion => CheckRegister();
+
+    /// <summary>
+    ///     按当前进度预估的安装总耗时
+    /// </summary>
+    public TimeSpan PredictTotalTime { get; set; }
+
+    /// <summary>
+    ///     停止下载和部署
+    /// </summary>
+    private CancellationTokenSource DeployProcessCancelToken { get; set; } = new CancellationTokenSource();
+
+    /// <summary>
+    ///     重装计算机阶段的进度计时器
+    /// </summary>
+    private readonly System.Timers.Timer RestoreComputerTimer = new System.Timers.Timer(1000);
+
+    private DateTime _installStartTime = DateTime.Now;
+
+    private Dispatcher Dispatcher => Application.Current.Dispatcher;
+
+    protected override void OnPageLoaded()
+    {
+      base.OnPageLoaded();
+      InitWinInstallOperate();
+    }
+
+    /// <summary>
+    ///     从功能介绍回到安装界面，或从安装界面回到windows操作菜单
+    /// </summary>
+    protected override void OnBackToMain(OperateType operateType)
+    {
+      if (operateType.HasFlag(OperateType.WindowsInstallFucMain))
+      {
+        WinInstallExecuteSwitchControl(WindowsInstallProcessType.WindowsInstallToDisk);
+        return;
+      }
+      DeployProcessCancelToken.Cancel();
+      if (Global.BackToMain_PageContentType == WindowsOperateMenuPageVM.PageContentType.windows_operate_menu)
+      {
+        MainWindowVM.Instance.Navigate("WindowsOperateMenuPage");
+      }
+    }
+
+    /// <summary>
+    ///     切换安装界面：进入安装进度时准备十个安装步骤，回到安装界面时结束下载和部署
+    /// </summary>
+    private void WinInstallExecuteSwitchControl(WindowsInstallProcessType e)
+    {
+      switch (e)
+      {
+        case WindowsInstallProcessType.InstallProcess:
+          if (InstallProcessDatas == null || InstallProcessDatas.Count == 0)
+          {
+            InstallProcessDatas = new ObservableCollection<InstallProcessData>(Enumerable.Range(0, 10)
+              .Select(i => new InstallProcessData { InstallProcessType = WinInstallProcessType.WinInstallProcess1 + i }));
+          }
+          if (!IsRetryInstallWinProcess || CurrentinstallProcess == null)
+          {
+            CurrentinstallProcess = InstallProcessDatas[0];
+            _installStartTime = DateTime.Now;
+          }
+          break;
+        case WindowsInstallProcessType.WindowsInstallToDisk:
+          DeployProcessCancelToken.Cancel();
+          RestoreComputerTimer.Stop();
+          break;
+      }
+      InstallViewType = e;
+    }
+
+    /// <summary>
+    ///     安装的是WIM映像（不经过重装计算机阶段）
+    /// </summary>
+    private bool IsWimSystem()
+    {
+      return string.Equals(Path.GetExtension(WindowsIsoFilePathChange), ".wim", StringComparison.OrdinalIgnoreCase);
+    }
+
+    /// <summary>
+    ///     下载选中的windows版本（已下载完整的不再下载），下载进度显示在第一个安装步骤上，然后安装
+    /// </summary>
+    private void DownLoadWindowsIsoThenInstall(WindowEsd esd, CancellationToken token)
+    {
+      IsExecuteDownLoadWindowsIso = true;
+      InstallExecuteProcess = WindowsInstallExecuteType.OnlineExecute;
+      CurrentInstallDownLoadPath = AppStoreInfo.Instance.GetFileSavePath("WindowsImage", App.Settings.SoftWareIdentifyMode);
+      WinInstallExecuteSwitchControl(WindowsInstallProcessType.InstallProcess);
+      long length = long.TryParse(esd.Size, out long size) ? size : 0;
+      Progress<DownloadProgressChangedEventArgs> progress = new Progress<DownloadProgressChangedEventArgs>(e => CurrentinstallProcess.ProcessProgressValue = e.ProgressPercentage);
+      Task.Run(async () =>
+      {
+        try
+        {
+          string path = Path.Combine(CurrentInstallDownLoadPath, esd.FileName);
+          if (!InstallationHelper.IsDownloadComplete(path, length))
+          {
+            Directory.CreateDirectory(CurrentInstallDownLoadPath);
+            path = await InstallationHelper.DownloadAsync(esd.FileName, CurrentInstallDownLoadPath, esd.FilePath, length, progress, token);
+          }
+          OnlineDownLoadIsoFilePath = path;
+          WindowsIsoFilePathChange = path;
+          Dispatcher.Invoke(GoNext);
+        }
+        catch (Exception e)
+        {
+          GoErrorLog($"下载windows镜像失败：{e.Message}");
+          ShowErrorPage(token.IsCancellationRequested ? ErrorCode.wpeWinUserCancelInstall : ErrorCode.wpeWinDownloadImageFailed, true);
+        }
+      });
+    }
+
+    /// <summary>
+    ///     重装计算机阶段：每秒累计耗时，进度缓慢推进到45%
+    /// </summary>
+    private void V1TimerGoOnInstallComputer()
+    {
+      RestoreComputerTimer.Elapsed -= RestoreComputerTimer_Elapsed;
+      RestoreComputerTimer.Elapsed += RestoreComputerTimer_Elapsed;
+      RestoreComputerTimer.Start();
+    }
+
+    private void RestoreComputerTimer_Elapsed(object sender, ElapsedEventArgs e)
+    {
+      Dispatcher.BeginInvoke(new Action(() =>
+      {
+        V1SetCurrentResetSystemCostTime();
+        if (InstallTotalProgressValue < 45)
+          InstallTotalProgressValue += 0.1;
+      }));
+    }
+
+    /// <summary>
+    ///     按已用时间和当前进度预估总耗时
+    /// </summary>
+    private void V1SetTimePredictTotalTime()
+    {
+      PredictTotalTime = InstallTotalProgressValue > 0
+        ? TimeSpan.FromTicks((long)(TotalCostTime.Ticks * 100 / InstallTotalProgressValue))
+        : TimeSpan.Zero;
+    }
+
+    private void V1SetCurrentResetSystemCostTime()
+    {
+      TotalCostTime = DateTime.Now - _installStartTime;
+    }
+
+    /// <summary>
+    ///     安装结果写入日志，不上报服务器
+    /// </summary>
+    private void ReportsInstallWindowsSuccess(int result, string description)
+    {
+      GoLog($"安装结果 {result}：{description}");
+    }
+
+    private void GoLog(string text)
+    {
+      _logger.Info(text);
+    }
+
+    private void GoErrorLog(string text)
+    {
+      _logger.Error(text);
+    }
+
+    #endregion
   }
 }

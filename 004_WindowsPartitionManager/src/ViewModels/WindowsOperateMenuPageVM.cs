@@ -8,37 +8,19 @@ using System.Windows;
 using System.Windows.Threading;
 using BugSplatDotNet;
 using CommonRegister;
-using RegisterAndLog.FeedbackService;
 using System.Runtime.Serialization.Json;
 using System.Net.Security;
 using System.Windows.Forms;
-using WindowsPartitionManager.Common.MessageShow;
-using WindowsPartitionManager.Common.BottomPageMessageShow;
 using System.Security.AccessControl;
-using WindowsPartitionManager.Common.BackgroundOperation;
-using WindowsPartitionManager.Common.BackgroundOperateData;
 using Microsoft.Win32;
-using TS.Win32.API.Com;
-using TS.Win32.API.Service;
-using WindowsPartitionManager.Common.ProcessKiller;
-using WindowsPartitionManager.Common.MyCollection;
 using System.IO.Pipes;
 using System.Data.SQLite;
-using WindowsPartitionManager.Common.License;
 using TSEmbeddedPurchase;
 using TS.Common;
-using WindowsPartitionManager.Common.CommandLineHelper;
 using System.Management;
 using System.ServiceProcess;
 using System.Runtime.CompilerServices;
-using WindowsPartitionManager.Common.Init;
-using UpdaterCLR;
-using WindowsPartitionManager.Common.CheckingPCDBData;
-using WindowsPartitionManager.K8Debug;
-using WindowsPartitionManager.ServiceDatas;
 using TS.Json;
-using WindowsPartitionManager.Common.Thread;
-using WindowsPartitionManager.Common.WindowsServicesHelper;
 using LibcurlCLR;
 using TS.Downloader;
 
@@ -55,7 +37,34 @@ namespace WindowsPartitionManager.ViewModels
         /// Reset to is_null when leaving the page, so a stale choice is not carried back into this
         /// menu.
         /// </summary>
-        public WindowsOperateFucType WinOperateType { get; set; }
+        public WindowsOperateFucType WinOperateType
+        {
+            get { return _winOperateType; }
+            set
+            {
+                _winOperateType = value;
+                // The chosen operation's screen: the upgrade check, or the install (a download
+                // installs the image it downloads).
+                if (value == WindowsOperateFucType.windows_update)
+                {
+                    MainWindowVM.Instance.Navigate("WindowsUpgrade");
+                }
+                else if (value == WindowsOperateFucType.windows_dowload || value == WindowsOperateFucType.windows_install)
+                {
+                    MainWindowVM.Instance.Navigate("WindowsInstallToDiskPage");
+                }
+            }
+        }
+
+        private WindowsOperateFucType _winOperateType;
+
+        /// <summary>
+        /// The menus a finished operation returns to.
+        /// </summary>
+        public enum PageContentType
+        {
+            windows_operate_menu
+        }
 
         public WindowsOperateMenuPageVM()
         {
@@ -63,15 +72,15 @@ namespace WindowsPartitionManager.ViewModels
 
         protected override void OnPageLoaded()
         {
-            LogHelper.Info("WindowsOperateMenuPageVM begin Loaded");
-            LogHelper.Info("WindowsOperateMenuPageVM end Loaded");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM begin Loaded");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end Loaded");
         }
 
         protected override void OnBackToMain(OperateType operateType)
         {
-            LogHelper.Info("WindowsOperateMenuPageVM begin OnBackToMain");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM begin OnBackToMain");
             this.WinOperateType = WindowsOperateFucType.is_null;
-            LogHelper.Info("WindowsOperateMenuPageVM end OnBackToMain");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end OnBackToMain");
         }
 
         /// <summary>
@@ -106,27 +115,27 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         public void GotoWindowsUpdate()
         {
-            LogHelper.Info("WindowsOperateMenuPageVM begin GotoWindowsUpdate_11");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM begin GotoWindowsUpdate_11");
 
             if (TSGlobal.Selected_Local_Disk_die.HasRestorePoint == false)
             {
                 string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                 string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_None_Restore_point_error);
                 this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
+                Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
 
                 return;
             }
 
             // Both conditions are required. A UEFI system on an MBR disk is refused, and so is a
             // GPT disk on a non-UEFI system.
-            if (TSGlobal.Selected_Local_Disk_die.SystemType != SystemType.UEFI
+            if (TSGlobal.Selected_Local_Disk_die.SystemType != BIOSType.UEFI
                 || TSGlobal.Selected_Local_Disk_die.IsGPTDisk == false)
             {
                 string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                 string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_None_Restore_point_error);
                 this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                LogHelper.Info("Disk must base UEFI and GPT error");
+                Helper.LogHelper.Instance.Info("Disk must base UEFI and GPT error");
                 return;
             }
 
@@ -139,7 +148,7 @@ namespace WindowsPartitionManager.ViewModels
                     string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                     string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Win_Update_refuse_append_win);
                     this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                    LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
+                    Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
                     return;
                 }
             }
@@ -149,16 +158,16 @@ namespace WindowsPartitionManager.ViewModels
                 string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                 string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_Missing_EFI_Txt);
                 this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+                Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
                 return;
             }
 
             // Set only here, after all checks passed. BackToMain_PageContentType makes a return to
             // the main page come back to this menu.
             this.WinOperateType = WindowsOperateFucType.windows_update;
-            Global.BackToMain_PageContentType = OperateMenuPageVM.PageContentType.windows_operate_menu;
+            Global.BackToMain_PageContentType = PageContentType.windows_operate_menu;
 
-            LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsUpdate");
         }
 
         /// <summary>
@@ -167,14 +176,14 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         public void GotoWindowsDownload()
         {
-            LogHelper.Info("WindowsOperateMenuPageVM begin GotoWindowsDownload");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM begin GotoWindowsDownload");
 
             if(TSGlobal.IsOriDiskHasEFIPartition == false)
             {
                 string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                 string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_Missing_EFI_Txt);
                 this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+                Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
                 return;
             }
 
@@ -189,8 +198,8 @@ namespace WindowsPartitionManager.ViewModels
                         string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                         string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_Illegal_DiskOperate);
                         this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                        LogHelper.Error(("EC service is NOT available"));
-                        LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+                        Helper.LogHelper.Instance.Log(("EC service is NOT available"), TS.Common.LogLevel.Error);
+                        Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
                         return;
                     }
                 }
@@ -217,7 +226,7 @@ namespace WindowsPartitionManager.ViewModels
                             string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                             string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_WinDown_Frist_Win_Bugou);
                             this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                            LogHelper.Info("Os_Oper_Exe_Frist_Self_Txt end");
+                            Helper.LogHelper.Instance.Info("Os_Oper_Exe_Frist_Self_Txt end");
                             return;
                         }
                     }
@@ -252,7 +261,7 @@ namespace WindowsPartitionManager.ViewModels
                             string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                             string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_WinDown_Frist_Win_Bugou);
                             this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                            LogHelper.Info("Os_Oper_Exe_Frist_Self_Txt end");
+                            Helper.LogHelper.Instance.Info("Os_Oper_Exe_Frist_Self_Txt end");
                             return;
                         }
                     }
@@ -267,9 +276,9 @@ namespace WindowsPartitionManager.ViewModels
 
             // Reached only when the EFI, service and edition checks did not return early.
             this.WinOperateType = WindowsOperateFucType.windows_dowload;
-            Global.BackToMain_PageContentType = OperateMenuPageVM.PageContentType.windows_operate_menu;
+            Global.BackToMain_PageContentType = PageContentType.windows_operate_menu;
 
-            LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
         }
 
         /// <summary>
@@ -277,14 +286,14 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         public void GotoWindowsInstall()
         {
-            LogHelper.Info("WindowsOperateMenuPageVM begin GotoWindowsInstall");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM begin GotoWindowsInstall");
 
             if (TSGlobal.IsOriDiskHasEFIPartition == false)
             {
                 string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                 string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_Missing_EFI_Txt);
                 this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
+                Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsDownload");
                 return;
             }
 
@@ -297,8 +306,8 @@ namespace WindowsPartitionManager.ViewModels
                         string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                         string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_Illegal_DiskOperate);
                         this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                        LogHelper.Error(("EC service is NOT available"));
-                        LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsInstall");
+                        Helper.LogHelper.Instance.Log(("EC service is NOT available"), TS.Common.LogLevel.Error);
+                        Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsInstall");
 
                         return;
                     }
@@ -323,7 +332,7 @@ namespace WindowsPartitionManager.ViewModels
                             string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                             string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_WinDown_Frist_Win_Bugou);
                             this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                            LogHelper.Info("Os_Oper_Exe_Frist_Self_Txt end");
+                            Helper.LogHelper.Instance.Info("Os_Oper_Exe_Frist_Self_Txt end");
                             return;
                         }
                     }
@@ -353,7 +362,7 @@ namespace WindowsPartitionManager.ViewModels
                             string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                             string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Os_Oper_WinDown_Frist_Win_Bugou);
                             this.ShowMessage(MsgType.Error, cancelTitle, cancelTextBlockInfo);
-                            LogHelper.Info("Os_Oper_Exe_Frist_Self_Txt end");
+                            Helper.LogHelper.Instance.Info("Os_Oper_Exe_Frist_Self_Txt end");
                             return;
                         }
                     }
@@ -367,9 +376,9 @@ namespace WindowsPartitionManager.ViewModels
 
             // Reached only after every check for install has passed.
             this.WinOperateType = WindowsOperateFucType.windows_install;
-            Global.BackToMain_PageContentType = OperateMenuPageVM.PageContentType.windows_operate_menu;
+            Global.BackToMain_PageContentType = PageContentType.windows_operate_menu;
 
-            LogHelper.Info("WindowsOperateMenuPageVM end GotoWindowsInstall");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end GotoWindowsInstall");
         }
 
         /// <summary>
@@ -378,8 +387,16 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         public void BackToOperateMenu()
         {
-            LogHelper.Info("WindowsOperateMenuPageVM BackToOperateMenu");
+            Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM BackToOperateMenu");
             this.WinOperateType = WindowsOperateFucType.is_null;
+        }
+
+        /// <summary>
+        /// Tells the user why the operation can't start, in the program's message dialog.
+        /// </summary>
+        private void ShowMessage(MsgType type, string title, string text)
+        {
+            Common.MessageBox.Show(text, title, System.Windows.MessageBoxButton.OK, type);
         }
     }
 }

@@ -11,10 +11,7 @@ using System.ServiceProcess;
 using System.Windows;
 using WindowsPartitionManager.Controls;
 using WindowsPartitionManager.Helper;
-using WindowsPartitionManager.Helper.DiskInterface;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.ViewModels.Pages;
-using WindowsPartitionManager.ViewModels.Panels;
 
 namespace WindowsPartitionManager.ViewModels
 {

@@ -1,8 +1,7 @@
-using TS.Common.RenewBuy;
 
 namespace WindowsPartitionManager.Models.WinowsCleanModels
 {
-    public class AppCarbageItemInfos : BindBase
+    public class AppCarbageItemInfos : CommonCarbageItemInfo
     {
 
         public string File_Path { get; set; }

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
-using TS.Common.RenewBuy;
 
 namespace WindowsPartitionManager.Models.WinowsCleanModels
 {
-    public class BrowserCarbageTypeItemInfo : BindBase
+    public class BrowserCarbageTypeItemInfo : CommonCarbageItemInfo
     {
         public int CarbageType { set; get; }
         public int Files_TotalCount { set; get; }
@@ -16,5 +15,18 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         /// Nullable so the group check can hold a third, mixed state besides checked and unchecked.
         /// </summary>
         public bool? IsCheckedItems { get; set; }
+
+        /// <summary>
+        /// The name of the folder this kind of data sits in, below the browser's folder.
+        /// </summary>
+        public string ItemName { get; set; }
+
+        /// <summary>
+        /// True when entries are listed below this kind of data.
+        /// </summary>
+        public bool HasCommonCarbageInfoCollection()
+        {
+            return CommonCarbageItemInfos != null && CommonCarbageItemInfos.Count > 0;
+        }
     }
 }

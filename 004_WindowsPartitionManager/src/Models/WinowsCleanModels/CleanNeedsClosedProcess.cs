@@ -1,3 +1,6 @@
+using System;
+using System.Diagnostics;
+using System.IO;
 using Newtonsoft.Json;
 
 namespace WindowsPartitionManager.Models.WinowsCleanModels
@@ -29,6 +32,30 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         {
             get { return _processIocPath; }
             set { _processIocPath = value; }
+        }
+
+        /// <summary>
+        /// Asks each running process of this name to close, and ends the ones that do not within five
+        /// seconds. A process that has already gone or can't be ended is passed over.
+        /// </summary>
+        public void CloseProcess()
+        {
+            foreach (Process process in Process.GetProcessesByName(Path.GetFileNameWithoutExtension(ProcessName)))
+            {
+                using (process)
+                {
+                    try
+                    {
+                        if (!process.CloseMainWindow() || !process.WaitForExit(5000))
+                        {
+                            process.Kill();
+                        }
+                    }
+                    catch (Exception ex) when (ex is InvalidOperationException || ex is System.ComponentModel.Win32Exception)
+                    {
+                    }
+                }
+            }
         }
     }
 }

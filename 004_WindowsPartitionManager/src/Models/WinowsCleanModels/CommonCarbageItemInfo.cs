@@ -37,5 +37,20 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
             get { return isCheckedItem; }
             set { isCheckedItem = value; }
         }
+
+        /// <summary>
+        /// Selection in the cleanup details; null when only some of the entries below are selected.
+        /// </summary>
+        public bool? IsSelected { get; set; } = true;
+
+        /// <summary>
+        /// The row this entry is listed under in the cleanup details; null for a top row.
+        /// </summary>
+        public object Parent { get; set; }
+
+        /// <summary>
+        /// An entry is one file.
+        /// </summary>
+        public int FileCount => 1;
     }
 }

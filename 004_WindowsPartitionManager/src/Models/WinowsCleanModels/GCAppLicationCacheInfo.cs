@@ -65,5 +65,10 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
             get { return isCheckedItems; }
             set { SetProperty(ref isCheckedItems, value); }
         }
+
+        /// <summary>
+        /// The kinds of data of the application, each with its entries, as the cleanup details list them.
+        /// </summary>
+        public List<BrowserCarbageTypeItemInfo> TypeInfoCollection { get; set; } = new List<BrowserCarbageTypeItemInfo>();
     }
 }

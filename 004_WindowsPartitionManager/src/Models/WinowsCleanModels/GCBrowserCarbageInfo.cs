@@ -55,7 +55,7 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         /// <summary>
         /// Not initialised, so this stays null until a list is assigned.
         /// </summary>
-        private List<BrowserCarbageTypeItemInfo> browserCarbageTypeItemInfos;
+        private List<BrowserCarbageTypeItemInfo> browserCarbageTypeItemInfos = new List<BrowserCarbageTypeItemInfo>();
 
         public List<BrowserCarbageTypeItemInfo> BrowserCarbageTypeItemInfos
         {

@@ -10,5 +10,12 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         Browser,
         ApplicationCache,
         WindowsCarbage = System,
+        /// <summary>
+        /// The current user's junk (temporary files, history); counted with the system junk.
+        /// </summary>
+        CurrentUser,
+        Windows = System,
+        DownloadsRecycleBin = Downloads_RecycleBin,
+        Application = ApplicationCache,
     }
 }

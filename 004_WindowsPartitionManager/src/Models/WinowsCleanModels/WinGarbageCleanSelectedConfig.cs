@@ -17,5 +17,21 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         {
             get;set;
         }
+
+        /// <summary>
+        /// The category (GarbageCategoryType) the selected path belongs to.
+        /// </summary>
+        public int RowType { get; set; }
+
+        /// <summary>
+        /// The category's row of the current scan; not saved, filled in when the selection is read back.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public WindowsGarbageInfo RowInfo { get; set; }
+
+        /// <summary>
+        /// A path the user had selected for cleaning.
+        /// </summary>
+        public string SelectedPath { get; set; }
     }
 }

@@ -162,5 +162,15 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
             get { return _isNowGoToClean; }
             set { _isNowGoToClean = value; }
         }
+
+        /// <summary>
+        /// The size chosen for cleaning, as text with its unit.
+        /// </summary>
+        public string ReleaseCleanSizeDescription { get; set; }
+
+        /// <summary>
+        /// The number of files chosen for cleaning, as text.
+        /// </summary>
+        public string ReleaseCleanFilesDescription { get; set; }
     }
 }

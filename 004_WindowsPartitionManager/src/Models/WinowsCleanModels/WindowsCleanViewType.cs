@@ -11,5 +11,10 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         GarbageDetailsDisplayView,
         GarbageCleaningView,
         GarbageCleanSuccessView,
+        StartInitPage = SearchTypeSelectView,
+        StartGarbageScanning = GarbageScaningView,
+        AfterScanPage = GarbageDetailsDisplayView,
+        StartCleanRubbish = GarbageCleaningView,
+        AfterCleanPage = GarbageCleanSuccessView,
     }
 }

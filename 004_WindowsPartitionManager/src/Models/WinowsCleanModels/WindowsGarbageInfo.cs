@@ -106,5 +106,16 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         /// </summary>
         [JsonIgnore]
         public bool IsChecked { get; set; }
+
+        /// <summary>
+        /// The entry's check in the cleanup details, as the details' three-state boxes set it; only a
+        /// full check keeps it chosen.
+        /// </summary>
+        [JsonIgnore]
+        public bool? IsSelected
+        {
+            get { return IsChecked; }
+            set { IsChecked = value == true; }
+        }
     }
 }
