@@ -15,10 +15,24 @@ namespace WindowsPartitionManager
     /// </summary>
     public static class TSGlobal
     {
+        private static LocalDisk selectedDisk = new LocalDisk(new DiskInfo());
+
         /// <summary>
         /// The system disk of the last disk enumeration; an empty disk before any disk is known.
+        /// Read again when the enumeration gives another system disk.
         /// </summary>
-        public static LocalDisk Selected_Local_Disk_die => new LocalDisk(SystemDisk ?? new DiskInfo());
+        public static LocalDisk Selected_Local_Disk_die
+        {
+            get
+            {
+                DiskInfo disk = SystemDisk;
+                if (disk != null && disk != selectedDisk.Disk)
+                {
+                    selectedDisk = new LocalDisk(disk);
+                }
+                return selectedDisk;
+            }
+        }
 
         /// <summary>
         /// True when the system disk holds an EFI system partition.
@@ -34,11 +48,9 @@ namespace WindowsPartitionManager
 
         public class LocalDisk
         {
-            private readonly DiskInfo disk;
-
             public LocalDisk(DiskInfo disk)
             {
-                this.disk = disk;
+                Disk = disk;
                 PartitionsList = disk.Partitions.Select(e => new LocalPartition(e)).ToList();
             }
 
@@ -68,7 +80,9 @@ namespace WindowsPartitionManager
             /// </summary>
             public BIOSType SystemType => Services.BaseHardInfo.MsrMachineSetting.SystemInstallIsBios == MachineBiosPartitionType.BIOS_Support_MBR ? BIOSType.BIOS : BIOSType.UEFI;
 
-            public bool IsGPTDisk => disk.Dpt_type == PartitionTableType.GPT;
+            public DiskInfo Disk { get; }
+
+            public bool IsGPTDisk => Disk.Dpt_type == PartitionTableType.GPT;
 
             public List<LocalPartition> PartitionsList { get; }
 

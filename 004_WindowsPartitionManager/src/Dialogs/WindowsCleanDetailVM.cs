@@ -506,6 +506,11 @@ namespace WindowsPartitionManager.Dialogs
             _excuteOpenFolderCommand = new DelegateCommand<object>(OpenFolder);
 
             _excuteOpenFileCommand = new DelegateCommand<object>(OpenFile);
+
+            // Registering and buying both go through the cleanup's buy dialog.
+            _excuteRegisterCommand = new DelegateCommand(() => Helper.DialogHelper.ShowWindowsCleanBuyDialog());
+
+            _excuteDropToBuyCommand = new DelegateCommand(() => Helper.DialogHelper.ShowWindowsCleanBuyDialog());
         }
         #endregion
 

@@ -207,13 +207,18 @@ namespace WindowsPartitionManager.ViewModels
 
         #region 清理
         /// <summary>
-        /// 开始或停止清理：清理前先关闭占用文件的进程
+        /// 开始或停止清理：清理中则停止，否则清理扫描选中的条目，清理前先关闭占用文件的进程
         /// </summary>
         private void SendCleanCommand()
         {
             if (WindowsCleanView == WindowsCleanViewType.StartCleanRubbish)
             {
                 _cleanCancellation?.Cancel();
+                return;
+            }
+            // A clean starts from the scan's result, after the start command has greyed its button.
+            if (IsCanClickCleanOperate || WindowsCleanView != WindowsCleanViewType.AfterScanPage)
+            {
                 return;
             }
 
@@ -583,8 +588,7 @@ namespace WindowsPartitionManager.ViewModels
                 }
             }
             ApplyDefaultSelection(configs);
-            RefreshSelectedDatas();
-            UpdateSelectedTotalSize(true);
+            UpdateSelectedTotalSize(false);
         }
 
         private static WindowsGarbageInfo NewRowOf(GarbageCategoryType category)
