@@ -8,10 +8,13 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using WindowsPartitionManager.Configs;
 using WindowsPartitionManager.Dialogs;
+using WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs;
 using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.WinowsCleanModels;
+using WindowsPartitionManager.Views;
 using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
+using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -209,17 +212,17 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowBuyDialog(string label)
         {
-            
+            BuyDialog.ShowBuyDialog(label);
         }
         
         public static void ShowWinInstallBuyDialog(string label)
         {
-            
+            WindowsInstallBuyDialog.ShowBuyDialog(label);
         }
 
         public static void ShowUnLockRegisterDialog(string label)
         {
-
+            UnLockRegisterDialog.ShowBuyDialog(label);
         }
         /// <summary>
         /// Counterpart to the tracked windows above. It is the bulk close path, next to
@@ -297,6 +300,13 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowBackupTaskDeleteTipDialog(string backuptask_guid, string content_text = null, bool issuccess_guid = false)
         {
+            // A yes deletes the backup files of the task, or of the one backup when the id is a
+            // backup's own.
+            if (!ShowDialog(content_text, "OK", "Cancel", MessageIcon.Warn))
+            {
+                return false;
+            }
+            Managers.BackupTaskManager.Instance.DeleteBackupFile(backuptask_guid, issuccess_guid);
             return true;
         }
 
@@ -306,7 +316,7 @@ namespace WindowsPartitionManager.Helper
         public static void ShowBackupRestoreImpartDialog(
             BackupRestoreInvokeType restoreInvokeType, string parameter = null)
         {
-
+            new BackupRestoreImpartDialog(restoreInvokeType, parameter) { DataContext = new BackupRestoreImpartVM() }.ShowDialog();
         }
 
         /// <summary>
@@ -314,7 +324,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupTaskManageDialog(string backup_task_guid)
         {
-
+            // The task's backups are managed from its log.
+            var vm = new BackupLogManagerVM { BackupTask = Managers.BackupTaskManager.Instance.GetBackupTaskDataIsID(backup_task_guid) };
+            new BackupLogManagerDialog { DataContext = vm }.ShowDialog();
         }
 
         /// <summary>
@@ -322,7 +334,14 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowFilesBackupSourcePreviewDialog(string backup_task_guid)
         {
-
+            // The files and folders the task backs up, one a line.
+            var sendInfo = Managers.BackupTaskManager.Instance.GetBackupTaskDataIsID(backup_task_guid)?.FileBackUpTaskInfo?.FileBackUp_PipeMsg_SendInfo;
+            new Window
+            {
+                Width = 480,
+                Height = 360,
+                Content = new ListBox { ItemsSource = sendInfo?.Source_paths }
+            }.ShowDialog();
         }
 
         /// <summary>
@@ -332,7 +351,8 @@ namespace WindowsPartitionManager.Helper
         public static void ShowSystemBackupRestorePEDialog(
             DiskPartitionManagerItem diskPartitionManagerItem, DiskInfo TargetdiskInfo, BackupSuccessDocument successDocument)
         {
-
+            // Names what is restored where: the backup, the disk it was made of, the disk it goes to.
+            ShowDialog(successDocument.BackupFile_Path, diskPartitionManagerItem.DiskName + " → " + TargetdiskInfo.Name, "OK", null, MessageIcon.Warn);
         }
 
         /// <summary>
@@ -340,7 +360,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupLogManagerDialog()
         {
-
+            new BackupLogManagerDialog { DataContext = new BackupLogManagerVM() }.ShowDialog();
         }
 
         /// <summary>
@@ -348,7 +368,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupGuideDialog(bool isNotBackGray = false)
         {
-
+            new BackupRestoreGuideDialog().ShowDialog();
         }
 
         /// <summary>
@@ -356,7 +376,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupGuideBigImageDialog(BitmapImage showImage, string number, string step_Detail, bool isSpecial)
         {
-
+            new Window
+            {
+                Title = number + " " + step_Detail,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                Content = new Image { Source = showImage, Stretch = Stretch.None }
+            }.ShowDialog();
         }
 
         /// <summary>
@@ -377,6 +402,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupVerifyDialog()
         {
+            // The chosen image is opened by Windows, which mounts disk and disc images.
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Images (*.vhd;*.vhdx;*.iso)|*.vhd;*.vhdx;*.iso|All files (*.*)|*.*" };
+            if (dialog.ShowDialog() == true)
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(dialog.FileName) { UseShellExecute = true })?.Dispose();
+            }
         }
 
         #endregion
@@ -387,8 +418,16 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowAppLicenseDialog(bool isShowWeek)
         {
-
-            return true;
+            var window = new Window
+            {
+                DataContext = new AppLicenseVM(isShowWeek),
+                Content = new PageView { Margin = new Thickness(20) },
+                SizeToContent = SizeToContent.WidthAndHeight,
+                ResizeMode = ResizeMode.CanMinimize,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen
+            };
+            // True only when the window reports an accepted licence; nothing here grants one.
+            return window.ShowDialog() == true;
         }
 
         public static void ShowBubbleDialog(string text)
@@ -554,7 +593,31 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerDeleteAllPartDialog(DiskInfo disk, PartitionManageGaContext gaContext = null)
         {
-
+            // No window of its own: the user confirms, then the base library deletes the
+            // partitions one request at a time and stops at the first that fails.
+            if (!ShowDialog(TsLocalization.FindStringByLocal("DelAllPart"), TsLocalization.FindStringByLocal("OK"), TsLocalization.FindStringByLocal("Cancel")))
+                return;
+            foreach (PartitionInfo part in disk.Partitions.Where(e => e.System_type != FileSystemType.Unallocated).ToList())
+            {
+                NamePipeBaseLibrary.Instance.SendMsg(new BaseLibCommunicationSendInfo<PartitionManagerDeletePartitionData>
+                {
+                    Request_cmd = (int)PartitionManagerRequestCmdType.DeletePartition,
+                    Module_id = ModuleIdType.DeletePartition,
+                    Has_data = true,
+                    Data = new PartitionManagerDeletePartitionData
+                    {
+                        Disk_path = disk.Device_id,
+                        Disk_index = disk.Index,
+                        Dpt_type = disk.Dpt_type,
+                        Other_op_info = new PartitionManagerDeletePartitionOperationInfo { Offset = part.Disk_offset }
+                    }
+                }.Json, out BaseLibCommunicationReceiveInfo result);
+                if (result == null || result.Status == StatusType.Fault)
+                {
+                    ShowDialog(TsLocalization.FindStringByLocal("DelPartFailed") + " " + part.Mount_point + " " + result?.Error_code, TsLocalization.FindStringByLocal("OK"), null, MessageIcon.Error);
+                    return;
+                }
+            }
         }
 
 
@@ -713,8 +776,7 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowDiskHealthRegisterDialog(string label)
         {
-
-
+            DiskHealthRegisterDialog.ShowDialog(Application.Current.MainWindow, label);
         }
         /// <summary>
         /// 修改资源管理器右键菜单文件
@@ -722,6 +784,7 @@ namespace WindowsPartitionManager.Helper
         /// <param name="first_start">在注册触发窗口的时候需要在注册成功后自动启动，之后在后续中使用正常使用</param>
         public static void ShowUseThemeChangeDialog(bool first_start = false)
         {
+            new UseThemeChangeDialog(first_start).ShowDialog();
         }
     }
 }

@@ -581,6 +581,13 @@ namespace WindowsPartitionManager.Helper
         SendMsgFailed = 13004,      // 发送消息失败
         #endregion
 
+        /// <summary>
+        /// Writing a PE image: BitLocker can't be removed here, this PE is not supported now, and
+        /// the writing work gave no answer.
+        /// </summary>
+        UnSupportRemove,
+        NotSuportNowPE,
+        HaveNoInfoFromPE,
         #region Windows 安装错误码
         /// <summary>
         /// Reported by the Windows deployment process, or set when its image could not be had.

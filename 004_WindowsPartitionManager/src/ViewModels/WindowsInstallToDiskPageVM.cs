@@ -21,6 +21,8 @@ using WindowsPartitionManager.Services;
 
 namespace WindowsPartitionManager.ViewModels
 {
+  using Global = WindowsPartitionManager.Global.Global;
+
   public class WindowsInstallToDiskPageVM : PageVMBase
   {
     #region 安装windows参数

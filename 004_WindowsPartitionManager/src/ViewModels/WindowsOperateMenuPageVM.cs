@@ -26,6 +26,8 @@ using TS.Downloader;
 
 namespace WindowsPartitionManager.ViewModels
 {
+    using Global = WindowsPartitionManager.Global.Global;
+
     /// <summary>
     /// Menu page that lets the user pick upgrade, download or install. A choice is recorded in
     /// WinOperateType only after every check for it passes. On the first failed check the method

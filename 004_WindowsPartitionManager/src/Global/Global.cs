@@ -2,12 +2,14 @@ using System;
 using System.Linq;
 using System.Management;
 using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.ViewModels;
 
-namespace WindowsPartitionManager.ViewModels
+namespace WindowsPartitionManager.Global
 {
     /// <summary>
     /// The program-wide state the screens read: the product, the computer's maker, whether the disk
-    /// engine runs, and the menu a finished operation returns to.
+    /// engine runs, and the menu a finished operation returns to. Screens name it Global; inside
+    /// WindowsPartitionManager that name is this namespace, so their files alias it.
     /// </summary>
     public static class Global
     {
