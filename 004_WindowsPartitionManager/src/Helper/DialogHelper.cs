@@ -484,8 +484,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowWindowsCleanWarmTipsDialog(List<CleanNeedsClosedProcess> processes)
         {
-  
-            return true;
+            return WindowsCleanWarmTipsDialog.ShowDialog(processes);
         }
 
         /// <summary>
@@ -506,10 +505,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static WindowsCleanDialogResult ShowWindowsCleanDetailDialog(string typeStr, bool isCheckedDownloadsRecycleBin, bool isCheckedSystemGarbage)
         {
+            // The details list what the junk manager holds from the last scan; a check set here
+            // chooses the entry for cleaning.
+            Managers.WindowsGarbageManager manager = Managers.WindowsGarbageManager.Instance;
+            WindowsCleanDetailVM viewModel = new WindowsCleanDetailVM(typeStr, isCheckedDownloadsRecycleBin, isCheckedSystemGarbage)
+            {
+                SystemCarbageInfos = new List<GCSystemCarbageInfo>(manager.GCSystemCarbageCollection),
+                RecycleBinAndDowloadsInfoCollection = new List<GCRecycleBinAndDowloadsInfo>(manager.GCRecycleBinAndDowloadsInfoCollection),
+                BrowserGarbageInfoCollection = new List<GCBrowserCarbageInfo>(manager.GCBrowserCarbageInfoCollection),
+                AppLicationCacheInfoCollection = new List<GCAppLicationCacheInfo>(manager.GCAppLicationCacheInfoCollection),
+                CleanDialogResult = new WindowsCleanDialogResult(),
+            };
+            WindowsCleanDetailDialog dialog = new WindowsCleanDetailDialog { DataContext = viewModel, Owner = System.Windows.Application.Current.MainWindow };
+            viewModel.CloseRequested += delegate { dialog.Close(); };
+            dialog.ShowDialog();
 
             // The result is a reference type, so callers must check for null before reading any
-            // selection from it.
-            return null;
+            // selection from it: null when the details were closed without cleaning.
+            if (viewModel.WindowResult != true)
+            {
+                return null;
+            }
+            viewModel.CleanDialogResult.Total_CleanSize = viewModel.Total_CleanSize;
+            viewModel.CleanDialogResult.IsNowGotoClean = true;
+            return viewModel.CleanDialogResult;
         }
 
         /// <summary>
@@ -517,7 +536,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowWindowsCleanBuyDialog(string gaLabel = "Cleanup")
         {
-
+            new WindowsCleanBuyDialog(gaLabel) { Owner = System.Windows.Application.Current.MainWindow }.ShowDialog();
         }
         #region 合并磁盘
 
@@ -526,7 +545,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowWinCleanExpandPartGuide(DiskInfo diskInfo)
         {
-
+            // The guide lies over the main window and closes itself.
+            System.Windows.Window owner = System.Windows.Application.Current.MainWindow;
+            new WinCleanExpandPartGuide(diskInfo, owner.ActualWidth, owner.ActualHeight) { Owner = owner, Left = owner.Left, Top = owner.Top }.Show();
         }
 
         #endregion

@@ -95,5 +95,15 @@ namespace WindowsPartitionManager.ViewModels
         /// The PE images on this computer, as the PE screens last listed them.
         /// </summary>
         public ObservableCollection<ISOInfo> PEProgramInfos { get; set; } = new ObservableCollection<ISOInfo>();
+        private MainHead _currentMainHead;
+
+        /// <summary>
+        /// The head line over the current screen: its title and the text of its progress.
+        /// </summary>
+        public MainHead CurrentMainHead
+        {
+            get => _currentMainHead;
+            set => SetProperty(ref _currentMainHead, value);
+        }
     }
 }
