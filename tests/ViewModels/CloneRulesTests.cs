@@ -1,7 +1,7 @@
 using System.IO;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.ViewModels;
+using WindowsPartitionManager.Common;
 using Xunit;
 
 namespace Tests.ViewModels
@@ -53,16 +53,16 @@ namespace Tests.ViewModels
         [InlineData(ErrorCode.DISKCOPY_ERR, false)]
         public void OnlyRealFailuresOfACloneAreShownAsErrors(ErrorCode errorCode, bool quiet)
         {
-            Assert.Equal(quiet, Common.IsNotConvertErrorCode(errorCode));
-            Assert.True(Common.IsNotConvertErrorCode(ErrorCode.CloneDiskStop));
+            Assert.Equal(quiet, CommonHelper.IsNotConvertErrorCode(errorCode));
+            Assert.True(CommonHelper.IsNotConvertErrorCode(ErrorCode.CloneDiskStop));
         }
 
         [Fact]
         public void APartitionHoldsASystemWhenItIsTheSystemPartitionOrCarriesAWindowsVersion()
         {
-            Assert.True(Common.IsOSinPartition(new[] { new PartitionInfo(), new PartitionInfo { WindowsVersion = "10.0" } }));
-            Assert.True(Common.IsOSinPartition(new[] { new PartitionInfo { Is_system_partition = true } }));
-            Assert.False(Common.IsOSinPartition(new[] { new PartitionInfo { Mount_point = "D" } }));
+            Assert.True(CommonHelper.IsOSinPartition(new[] { new PartitionInfo(), new PartitionInfo { WindowsVersion = "10.0" } }));
+            Assert.True(CommonHelper.IsOSinPartition(new[] { new PartitionInfo { Is_system_partition = true } }));
+            Assert.False(CommonHelper.IsOSinPartition(new[] { new PartitionInfo { Mount_point = "D" } }));
         }
 
         /// <summary>

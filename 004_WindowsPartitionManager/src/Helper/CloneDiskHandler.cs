@@ -49,7 +49,7 @@ namespace WindowsPartitionManager.Helper
         public ErrorCode RepairMBR(string diskNo, out ModuleType osType)
         {
             DiskInfo disk = DataBaseHelper.GetInfo<DiskInfo>(d => d.Column1Text == diskNo);
-            osType = disk != null && ViewModels.Common.IsOSinPartition(disk.Partitions) ? ModuleType.Windows : ModuleType.Unknown;
+            osType = disk != null && Common.CommonHelper.IsOSinPartition(disk.Partitions) ? ModuleType.Windows : ModuleType.Unknown;
             if (disk == null)
             {
                 return ErrorCode.NOFIND_DESTDISK;

@@ -1,5 +1,4 @@
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.ViewModels;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -13,7 +12,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static BootModeType GetBootModeValue()
         {
-            return ViewModels.Common.GetSrcPartionTableTypeByRegistry() == PartitionTableType.GPT ? BootModeType.UEFI : BootModeType.LEGACY;
+            return Common.CommonHelper.GetSrcPartionTableTypeByRegistry() == PartitionTableType.GPT ? BootModeType.UEFI : BootModeType.LEGACY;
         }
 
         /// <summary>

@@ -19,6 +19,6 @@ namespace WindowsPartitionManager.Models
         /// <summary>
         /// True when the target already holds a system after the clone.
         /// </summary>
-        public bool NewTargetDiskHasSys => TargetDiskInfo != null && ViewModels.Common.IsOSinPartition(TargetDiskInfo.Partitions);
+        public bool NewTargetDiskHasSys => TargetDiskInfo != null && Common.CommonHelper.IsOSinPartition(TargetDiskInfo.Partitions);
     }
 }

@@ -162,6 +162,12 @@ namespace WindowsPartitionManager.Models
             set => this.isAllBitLocker = value;
         }
 
+        /// <summary>
+        /// The partitions that take a slot of an MBR table: the primary ones and the extended one.
+        /// </summary>
+        [IgnoreDataMember]
+        public int PartitionMbrCount => Partitions.Count(e => e.Partition_type.HasFlag(PartitionType.Primary) || e.Partition_type.HasFlag(PartitionType.Extended));
+
         [IgnoreDataMember]
         public bool IsSource
         {
@@ -281,6 +287,21 @@ namespace WindowsPartitionManager.Models
 
         [DataMember(Name="usable_start_offset"), ProtoMember(0x19)]
         public long Usable_start_offset { get; set; }
+
+        /// <summary>
+        /// An operation on this disk may only use its free space.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool UseOnlyFreeSpace { get; set; }
+
+        /// <summary>
+        /// The unallocated space is listed before the partitions.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool UnAllocSpaceShowFirst { get; set; }
+
+        [IgnoreDataMember]
+        public DiskExtraInfo DiskExtraInfo { get; } = new DiskExtraInfo();
 
         public DiskInfo DeepCopy()
         {

@@ -1,12 +1,15 @@
 namespace WindowsPartitionManager.Models
 {
     /// <summary>
-    /// The level of an interface log line.
+    /// How long a debug-log line matters (for debugging, for tests, or always), or the level of an
+    /// interface log line.
     /// </summary>
     public enum LogType
     {
-        Info,
         Debug,
+        ForTest,
+        Forever,
+        Info,
         Warn,
         Error
     }

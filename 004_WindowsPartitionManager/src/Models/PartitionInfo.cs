@@ -379,10 +379,21 @@ namespace WindowsPartitionManager.Models
         public bool HasBitLocker => Bitlocker_status != BitLockerStatus.NotEncrypted;
 
         /// <summary>
+        /// The volume's GUID path, e.g. "\\?\Volume{...}\", taken from the device path; null when it has none.
+        /// </summary>
+        [IgnoreDataMember]
+        public string HasVolumeGUIDPath => GetDiskPartitionInfo(out string volumeName, "Volume{", "}") ? @"\\?\" + volumeName + @"\" : null;
+
+        /// <summary>
         /// The volume is still locked by BitLocker.
         /// </summary>
         [IgnoreDataMember]
         public bool IsBitLocker => Bitlocker_status == BitLockerStatus.Locked;
+
+        /// <summary>
+        /// The volume serial number the partition is to carry, as a restore sets it.
+        /// </summary>
+        public string PartitionSerialNumber { get; set; }
 
         /// <summary>
         /// Takes from the device path the part that starts with begin and ends with end, both

@@ -420,7 +420,7 @@ namespace WindowsPartitionManager.ViewModels
             PartitionInfo pi = null;
             // The partition style is read from the registry, not from the selected disk, and
             // decides whether an MBR partition check is needed.
-            var type = Common.GetSrcPartionTableTypeByRegistry();
+            var type = Common.CommonHelper.GetSrcPartionTableTypeByRegistry();
             Log.LogInstance.Error(DateTime.Now.ToString() + ":eP0hTP04JQ5Rsh95iV0K:" + type);
             if (type == PartitionTableType.MBR)
             {
@@ -551,7 +551,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return;
             }
-            if (Common.IsNotConvertErrorCode(errorCode))
+            if (Common.CommonHelper.IsNotConvertErrorCode(errorCode))
             {
                 return;
             }
@@ -1177,7 +1177,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if ((disk.Partitions.Count > 0 && disk.Partition_count > disk.PreDiskInfo.Partition_count) || disk.PreDiskInfo.Partitions.Count == 0)
             {
-                return Common.IsOSinPartition(disk.Partitions);
+                return Common.CommonHelper.IsOSinPartition(disk.Partitions);
             }
 
             return false;

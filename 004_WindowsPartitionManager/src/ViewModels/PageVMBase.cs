@@ -138,17 +138,20 @@ namespace WindowsPartitionManager.ViewModels
             _timerShowToast.Elapsed += TimerShowToast_Elapsed;
         }
 
-        private Visibility _backButtonVisibility = Visibility.Visible;
+        /// <summary>
+        /// Kept as its number, so the page types load where the WPF assemblies are absent.
+        /// </summary>
+        private int _backButtonVisibility = (int)Visibility.Visible;
 
         /// <summary>
         /// Whether the page offers its way back to the main page.
         /// </summary>
         public Visibility BackButtonVisibility
         {
-            get { return _backButtonVisibility; }
+            get { return (Visibility)_backButtonVisibility; }
             set
             {
-                _backButtonVisibility = value;
+                _backButtonVisibility = (int)value;
                 UpdateProperty(() => BackButtonVisibility);
             }
         }

@@ -4,12 +4,12 @@ using Microsoft.Win32;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 
-namespace WindowsPartitionManager.ViewModels
+namespace WindowsPartitionManager.Common
 {
     /// <summary>
     /// Rules the clone pages share about the running system and error codes.
     /// </summary>
-    public static class Common
+    public static class CommonHelper
     {
         /// <summary>
         /// The partition style of the system disk, from the firmware type Windows recorded at
