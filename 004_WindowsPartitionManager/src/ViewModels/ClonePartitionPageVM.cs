@@ -2,6 +2,7 @@ namespace WindowsPartitionManager.ViewModels
 {
     using Global;
     using Helper;
+    using Language;
     using Models;
     using System;
     using System.Collections.Generic;

@@ -12,6 +12,7 @@ using WindowsPartitionManager.Controls;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Helper;
 using TS.Language;
+using WindowsPartitionManager.Language;
 using WindowsPartitionManager.Models;
 using System.Threading.Tasks;
 
