@@ -278,12 +278,12 @@ namespace WindowsPartitionManager.ViewModels
 
         /// <summary>
         /// Shows the disk of the step's side (the source for the source step, the target for the
-        /// target step) and, when the partition picked lies on it, that partition as the one to
-        /// clone from or to.
+        /// target step) and, when the partition was picked on that side (the page then shows the
+        /// other step) and lies on that disk, that partition as the one to clone from or to.
         /// </summary>
         private void ShowItemsSourceToView(PartitionCloneViewType view, DiskInfo otherDisk, PartitionInfo partition, DiskInfo disk)
         {
-            PartitionInfo chosen = disk != null && partition != null && disk.Partitions.Contains(partition) ? partition : null;
+            PartitionInfo chosen = view != ViewType && disk != null && partition != null && disk.Partitions.Contains(partition) ? partition : null;
             if (view == PartitionCloneViewType.SourceDiskSelectView)
             {
                 SourcePartitionDiskInfo = disk;

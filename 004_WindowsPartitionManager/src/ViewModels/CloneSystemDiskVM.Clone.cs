@@ -56,6 +56,17 @@ namespace WindowsPartitionManager.ViewModels
             UpdateExceptDiskInfo();
         }
 
+        /// <summary>
+        /// The partition chosen on the planned target is the one the layout works on.
+        /// </summary>
+        protected override void OnPartitionSelected(object obj)
+        {
+            if (obj is PartitionInfo partition)
+            {
+                ExceptSelectPartition = partition;
+            }
+        }
+
         private void OnTargetSelectionChanged(SelectionChangedEventArgs e)
         {
             if (e?.AddedItems == null || e.AddedItems.Count == 0)

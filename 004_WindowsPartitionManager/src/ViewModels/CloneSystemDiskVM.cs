@@ -181,9 +181,9 @@ namespace WindowsPartitionManager.ViewModels
         public DiskCloneOperateType CloneOperateType { get; set; } = DiskCloneOperateType.NotStart;
         public ObservableCollection<DiskInfo> DiskInfoCollection { get; set; }
         public DiskInfo SourceDiskInfo { get; set; }
-        public ObservableCollection<DiskInfo> SourceDiskInfos { get; set; }
+        public ObservableCollection<DiskInfo> SourceDiskInfos { get => m_SourceDiskInfos; set => m_SourceDiskInfos = value; }
         public DiskInfo TargetDiskInfo { get; set; }
-        public ObservableCollection<DiskInfo> TargetDiskInfos { get; set; }
+        public ObservableCollection<DiskInfo> TargetDiskInfos { get => m_TargetDiskInfos; set => m_TargetDiskInfos = value; }
         public DiskInfo ExceptDiskInfo { get; set; }
         public PartitionInfo ExceptSelectPartition { get; set; }
         public ErrorCode FailReslut { get; set; } = ErrorCode.Success;

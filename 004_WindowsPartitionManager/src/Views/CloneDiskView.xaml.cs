@@ -1,0 +1,122 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Input;
+using WindowsPartitionManager.Models;
+using WindowsPartitionManager.ViewModels;
+
+namespace WindowsPartitionManager.Views
+{
+    /// <summary>
+    /// The view of the clone pages: the source and target disks with their partitions, and the
+    /// page's commands. A choice goes to the page's command that takes it (the selection change,
+    /// the disk or the partition), if the page has that command.
+    /// </summary>
+    public partial class CloneDiskView : UserControl
+    {
+        /// <summary>
+        /// Set while a choice is handed to the page, so the lists it redraws meanwhile are not taken
+        /// for new choices.
+        /// </summary>
+        private bool handing;
+
+        public CloneDiskView()
+        {
+            InitializeComponent();
+        }
+
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            title.Text = DataContext?.GetType().Name;
+            commands.ItemsSource = DataContext?.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType) && p.GetIndexParameters().Length == 0
+                    && p.Name != nameof(PageVMBase.ExecutePageLoaded) && p.Name != nameof(PageVMBase.ExecutePageUnLoaded))
+                .Select(p => new KeyValuePair<string, ICommand>(p.Name, (ICommand)p.GetValue(DataContext)))
+                .ToList();
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            Hand(() => (DataContext as PageVMBase)?.ExecutePageLoaded.Execute());
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as PageVMBase)?.ExecutePageUnLoaded.Execute();
+        }
+
+        private void OnSourceDiskChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (!handing && sources.SelectedItem is DiskInfo disk)
+            {
+                Hand(() =>
+                {
+                    Run("ExcuteSourcePartSelected", e);
+                    Run("ExecuteSelectSource", disk);
+                });
+            }
+        }
+
+        private void OnTargetDiskChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (!handing && targets.SelectedItem is DiskInfo)
+            {
+                Hand(() => Run("ExcuteTargetSelected", e));
+            }
+        }
+
+        private void OnSourcePartitionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (!handing && sourcePartitions.SelectedItem is PartitionInfo partition)
+            {
+                Hand(() => Run("ExecuteSelectSourcePartition", partition));
+            }
+        }
+
+        private void OnTargetPartitionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (!handing && targetPartitions.SelectedItem is PartitionInfo partition)
+            {
+                Hand(() =>
+                {
+                    Run("ExecuteSelectTargetPartition", partition);
+                    Run("ExecuteExceptPartitionSelected", partition);
+                });
+            }
+        }
+
+        /// <summary>
+        /// Runs the page's command of the name with the parameter, when the page has it.
+        /// </summary>
+        private void Run(string command, object parameter)
+        {
+            var run = DataContext?.GetType().GetProperty(command)?.GetValue(DataContext) as ICommand;
+            if (run != null && run.CanExecute(parameter))
+            {
+                run.Execute(parameter);
+            }
+        }
+
+        /// <summary>
+        /// Hands the choice to the page, then shows its disk lists again (the pages replace them
+        /// without telling).
+        /// </summary>
+        private void Hand(System.Action choice)
+        {
+            handing = true;
+            try
+            {
+                choice();
+                BindingOperations.GetBindingExpression(sources, ItemsControl.ItemsSourceProperty)?.UpdateTarget();
+                BindingOperations.GetBindingExpression(targets, ItemsControl.ItemsSourceProperty)?.UpdateTarget();
+            }
+            finally
+            {
+                handing = false;
+            }
+        }
+    }
+}
