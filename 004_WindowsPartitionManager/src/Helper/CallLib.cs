@@ -67,7 +67,8 @@ namespace WindowsPartitionManager.Helper
             long cloneBytes = (long)source.Total_Used_Size;
             int totalMB = (int)(cloneBytes / MB);
             Report(new CloneProgressInfo { code = CloneState.CLONE_START, uRetCode = Running }, target, totalMB);
-            Task<PipeReturnResult<string>> running = NamedPipeClient.Instance.StartCloneDisk(new DiskCloneMsg { Source_disk_id = source.Device_id, Target_disk_info = target });
+            Task<PipeReturnResult<string>> running = PartitionManageAPI.RunLong(
+                () => NamedPipeClient.Instance.StartCloneDisk(new DiskCloneMsg { Source_disk_id = source.Device_id, Target_disk_info = target }), PartitionManageAPI.CloneTimeOut);
             long lastBytes = 0;
             DateTime lastTime = DateTime.Now;
             string letter = null;

@@ -52,11 +52,7 @@ namespace WindowsPartitionManager.Helper
             {
                 Log.LogInstance.Info("Partition clone {0}: {1}", request.StringParam, JsonConvert.SerializeObject(clone));
             }
-            if (request.TimeOut > 0)
-            {
-                NamedPipeClient.Instance.TimeOut = request.TimeOut;
-            }
-            Task<PipeReturnResult<bool>> running = NamedPipeClient.Instance.StartClonePartition(clone);
+            Task<PipeReturnResult<bool>> running = PartitionManageAPI.RunLong(() => NamedPipeClient.Instance.StartClonePartition(clone), request.TimeOut);
             while (!running.Wait(1000))
             {
                 handler(ReadProgress());

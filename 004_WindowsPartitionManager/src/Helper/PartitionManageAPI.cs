@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Helper
@@ -10,9 +11,33 @@ namespace WindowsPartitionManager.Helper
     /// </summary>
     public static class PartitionManageAPI
     {
+        /// <summary>
+        /// How long a clone request may wait for its answer (ms): the helper answers when the
+        /// clone has ended.
+        /// </summary>
+        public const int CloneTimeOut = 24 * 60 * 60 * 1000;
+
         private static readonly object resultLock = new object();
         private static int lastErrorCode;
         private static int failedTimes;
+
+        /// <summary>
+        /// The disk clone last started; it completes when the clone ends.
+        /// </summary>
+        public static Task<PipeReturnResult<string>> RunningClone { get; private set; }
+
+        /// <summary>
+        /// Sends a request the helper answers only when its operation ends, waiting for the answer
+        /// as long as the time given (ms); later requests wait as usual again.
+        /// </summary>
+        public static Task<PipeReturnResult<T>> RunLong<T>(Func<Task<PipeReturnResult<T>>> send, int timeOut)
+        {
+            int usual = NamedPipeClient.Instance.TimeOut;
+            NamedPipeClient.Instance.TimeOut = timeOut;
+            Task<PipeReturnResult<T>> running = send();
+            running.ContinueWith(_ => NamedPipeClient.Instance.TimeOut = usual);
+            return running;
+        }
 
         /// <summary>
         /// How many partitions a disk of this style holds: four primaries on MBR, 128 on GPT.
@@ -85,7 +110,7 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// Clones the source disk onto the target disk as the target is laid out.
+        /// Starts the clone of the source disk onto the target disk as the target is laid out.
         /// </summary>
         public static int StartDiskClone(int sourceIndex, int targetIndex)
         {
@@ -95,12 +120,12 @@ namespace WindowsPartitionManager.Helper
             {
                 return Keep(ErrorCode.NOFIND_DESTDISK);
             }
-            return Keep(NamedPipeClient.Instance.StartCloneDisk(new DiskCloneMsg { Source_disk_id = source.Device_id, Target_disk_info = target }).Result.Error_code);
+            return StartClone(new DiskCloneMsg { Source_disk_id = source.Device_id, Target_disk_info = target });
         }
 
         /// <summary>
-        /// Clones onto an empty target: the helper first lays the target out after the source,
-        /// then clones onto that layout.
+        /// Starts a clone onto an empty target: the helper first lays the target out after the
+        /// source, then clones onto that layout.
         /// </summary>
         public static int LocateForDiskClone(int sourceIndex, int targetIndex)
         {
@@ -115,7 +140,17 @@ namespace WindowsPartitionManager.Helper
             {
                 return Keep(preview.Error_code == ErrorCode.None ? ErrorCode.DISKCLONEPREVIEWFAILED : preview.Error_code);
             }
-            return Keep(NamedPipeClient.Instance.StartCloneDisk(new DiskCloneMsg { Source_disk_id = source.Device_id, Target_disk_info = preview.Data }).Result.Error_code);
+            return StartClone(new DiskCloneMsg { Source_disk_id = source.Device_id, Target_disk_info = preview.Data });
+        }
+
+        /// <summary>
+        /// A clone the helper refuses is answered at once; one under way keeps its request open
+        /// until it ends, so after two seconds without an answer it has started.
+        /// </summary>
+        private static int StartClone(DiskCloneMsg clone)
+        {
+            RunningClone = RunLong(() => NamedPipeClient.Instance.StartCloneDisk(clone), CloneTimeOut);
+            return Keep(RunningClone.Wait(2000) ? RunningClone.Result.Error_code : ErrorCode.None);
         }
 
         private static DiskInfo FindDisk(int index)

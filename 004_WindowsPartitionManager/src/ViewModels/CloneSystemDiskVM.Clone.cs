@@ -200,41 +200,41 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// Follows the running clone through the helper's progress until all used bytes are
-        /// copied or the helper reports a failure.
+        /// Follows the running clone through the helper's progress until the helper answers the
+        /// clone: done, or failed with its code. A stopped clone is no longer followed.
         /// </summary>
         private async void WatchCloneProgress()
         {
+            Task<PipeReturnResult<string>> clone = PartitionManageAPI.RunningClone;
             m_TotalByteSpace = m_MigrateData.MinSpace;
             SmoothManager.GetInstance().StartToSSDStatus = MigrateDiskToSsd.Processing;
             OnViewSwitched(new ViewSwitchInfo { Val = (int)DiskCloneViewType.ProgressCloning });
-            while (m_CloneOperateType == DiskCloneOperateType.Cloning)
+            while (!clone.IsCompleted)
             {
-                await Task.Delay(1000);
+                await Task.WhenAny(clone, Task.Delay(1000));
                 PipeReturnResult<CloneProgressInfo> result = await Task.Run(() => NamedPipeClientQuery.Instance.GetCloneProgressInfo());
                 if (m_CloneOperateType != DiskCloneOperateType.Cloning)
                 {
                     return;
                 }
-                if (result.Error_code != ErrorCode.None || result.Data == null || result.Data.VolumeshaodwsStatus == CloneStep.SHADOWFAIL)
+                if (result.Error_code == ErrorCode.None && result.Data != null)
                 {
-                    m_CloneOperateType = DiskCloneOperateType.InError;
-                    SmoothManager.GetInstance().StartToSSDStatus = MigrateDiskToSsd.CopyFail;
-                    ErrorCode failure = result.Error_code == ErrorCode.None ? ErrorCode.DISKCOPY_ERR : result.Error_code;
-                    OnCloneFailed(new BaseLibCommunicationInfo<string> { Data = ((int)failure).ToString() });
-                    return;
-                }
-                m_CloneByteSpace = result.Data.ClonedSize;
-                CurrCloneLetter = result.Data.Letter;
-                Progress = m_TotalByteSpace > 0 ? Math.Min(100, m_CloneByteSpace * 100.0 / m_TotalByteSpace) : 100;
-                if (m_CloneByteSpace >= m_TotalByteSpace)
-                {
-                    m_CloneOperateType = DiskCloneOperateType.NotStart;
-                    SmoothManager.GetInstance().StartToSSDStatus = MigrateDiskToSsd.CopySuccess;
-                    OnCloneCompleted(new BaseLibCommunicationInfo<string> { Data = CurrCloneLetter });
-                    OnViewSwitched(new ViewSwitchInfo { Val = (int)DiskCloneViewType.ProgressSuccess });
+                    m_CloneByteSpace = result.Data.ClonedSize;
+                    CurrCloneLetter = result.Data.Letter;
+                    Progress = m_TotalByteSpace > 0 ? Math.Min(100, m_CloneByteSpace * 100.0 / m_TotalByteSpace) : 0;
                 }
             }
+            ErrorCode end = clone.Result.Error_code;
+            m_CloneOperateType = end == ErrorCode.None ? DiskCloneOperateType.NotStart : DiskCloneOperateType.InError;
+            SmoothManager.GetInstance().StartToSSDStatus = end == ErrorCode.None ? MigrateDiskToSsd.CopySuccess : MigrateDiskToSsd.CopyFail;
+            if (end != ErrorCode.None)
+            {
+                OnCloneFailed(new BaseLibCommunicationInfo<string> { Data = ((int)end).ToString() });
+                return;
+            }
+            Progress = 100;
+            OnCloneCompleted(new BaseLibCommunicationInfo<string> { Data = CurrCloneLetter });
+            OnViewSwitched(new ViewSwitchInfo { Val = (int)DiskCloneViewType.ProgressSuccess });
         }
     }
 }
