@@ -61,6 +61,11 @@ namespace WindowsPartitionManager.Dialogs
         /// </summary>
         public string Check_FileOrFolder_Path;
 
+        /// <summary>
+        /// The window showing this picker; Import closes it with a true result.
+        /// </summary>
+        public Window TSMessageBox;
+
         private string _Extension;
         public string Extension
         {
@@ -114,7 +119,7 @@ namespace WindowsPartitionManager.Dialogs
 
             // Only partitions with a drive letter are listed, since browsing starts from
             // "<letter>\".
-            Partitions = new ObservableCollection<PartitionInfo>(AgentContainer.GetAgent<DiskAgent>().DiskInfos.SelectMany(g => g.Partition).Where(p => !string.IsNullOrEmpty(p.DriverLetter)));
+            Partitions = new ObservableCollection<PartitionInfo>(App.DiskInfoCollection.Disks.SelectMany(g => g.Partitions).Where(p => !string.IsNullOrEmpty(p.Mount_point)));
         }
 
         private void PartitionSelected(PartitionInfo p)
@@ -130,7 +135,7 @@ namespace WindowsPartitionManager.Dialogs
                 // The trailing backslash makes the path a root: "C:" alone would name the current
                 // directory on that drive, while "C:\" equals Path.GetPathRoot of itself, which
                 // Back relies on.
-                Current_Path = p.DriverLetter + @"\";
+                Current_Path = p.Mount_point + @"\";
                 Obtain_Files(Current_Path);
             }
             catch (Exception ex)
@@ -289,7 +294,7 @@ namespace WindowsPartitionManager.Dialogs
         {
             try
             {
-                var w = new SelectFileOrFolderView(@"c:", true, false, System.Windows.Application.Current.MainWindow, @"");
+                var w = new SelectFileOrFolderDialog(@"c:", true, false, System.Windows.Application.Current.MainWindow, @"");
                 var result = w.ShowDialog();
                 if (result != true)
                 {

@@ -390,10 +390,11 @@ namespace WindowsPartitionManager.Helper
         /// <param name="isSelectFolder">是否是备份源选择</param>
         public static string ShowSelectFileOrFolderDialog(string filter = "*", bool isSelectFolder = false)
         {
+            var vm = new SelectFileOrFolderVM(filter, isSelectFolder);
+            var dialog = new SelectFileOrFolderDialog(vm) { Owner = Application.Current.MainWindow };
             // Callers must treat a null result as nothing selected and check for it before using
             // the path.
-            return null;
-
+            return dialog.ShowDialog() == true ? vm.Check_FileOrFolder_Path : null;
         }
 
         /// <summary>
@@ -475,6 +476,14 @@ namespace WindowsPartitionManager.Helper
             bitLockerUnLockDialog = new BitLockerUnLockDialog(part);
             bitLockerUnLockDialog.ShowDialog();
             bitLockerUnLockDialog = null;
+        }
+
+        /// <summary>
+        /// 分区文件预览
+        /// </summary>
+        public static void ShowPartitionPreviewDialog(Volume volume, DiskInfo disk)
+        {
+            new PartitionPreviewDialog(new ViewModels.PartitionPreviewVM(volume, disk)) { Owner = Application.Current.MainWindow }.ShowDialog();
         }
         #endregion
 

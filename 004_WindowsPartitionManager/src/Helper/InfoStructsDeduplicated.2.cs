@@ -192,6 +192,12 @@ namespace WindowsPartitionManager.Helper
         ScanData,
         MinMemory,
         BadTrack,
+        /// <summary>
+        /// What a preview query lists, as flags apart from the scan kinds above: files, folders or
+        /// both.
+        /// </summary>
+        File = 8,
+        Folder = 16,
     }
 
     public enum InfoType

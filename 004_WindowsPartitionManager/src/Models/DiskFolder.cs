@@ -18,5 +18,15 @@ namespace WindowsPartitionManager.Models {
 			result.Fixed = this.Fixed;
 			return result;
 		}
+
+		/// <summary>
+		/// The folder holding this one in a preview; null for the volume's root.
+		/// </summary>
+		public DiskFolder Parent { get; set; }
+
+		/// <summary>
+		/// How many entries the folder holds; null while unknown.
+		/// </summary>
+		public int? ChildCount2 { get; set; }
 	}
 }

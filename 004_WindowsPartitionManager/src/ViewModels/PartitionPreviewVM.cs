@@ -65,8 +65,19 @@ namespace WindowsPartitionManager.ViewModels
 
         protected DiskBase _currSelectFolder;
 
+        private readonly Volume _volume;
+
+        private readonly DiskInfo _disk;
+
         public PartitionPreviewVM(Volume volume, DiskInfo disk)
         {
+            this._volume = volume;
+            this._disk = disk;
+            this._expandFolderDic = new SafeDictionary<DiskFolder, byte>();
+            this.ExecuteClose = new DelegateCommand(this.OnClose);
+            this.ExecuteSelectedFolderChanged = new DelegateCommand<object>(obj => this._currSelectFolder = obj as DiskBase);
+            this.ExecuteFolderExpanded = new DelegateCommand<object>(this.OnFolderExpanded);
+            this.ExecuteDoubleClickFolderExpanded = new DelegateCommand<object>(this.OnFolderExpanded);
             Task.Run(delegate
             {
                 this.IsLoading = true;
@@ -116,6 +127,39 @@ namespace WindowsPartitionManager.ViewModels
                 // The default view of the list is refreshed so the tree picks up items added after
                 // binding.
                 CollectionViewSource.GetDefaultView(collectionViewSource.Source).Refresh();
+            });
+        }
+
+        /// <summary>
+        /// Lists a folder's subfolders under it the first time it opens, each with a placeholder
+        /// when it holds entries; the placeholder that stood for them goes. The volume's root is
+        /// listed on loading.
+        /// </summary>
+        private void OnFolderExpanded(object obj)
+        {
+            DiskFolder folder = obj as DiskFolder;
+            if (folder == null || folder.Parent == null || !this._expandFolderDic.TryAdd(folder, 0))
+            {
+                return;
+            }
+            folder.IsExpanded = true;
+            Task.Run(delegate
+            {
+                new DiskQueryEngine(this._volume, this._disk).DoQuery(ScanDataType.File | ScanDataType.Folder, folder);
+                List<DiskBase> items = new List<DiskBase>();
+                foreach (DiskFolder child in folder.Children.OfType<DiskFolder>())
+                {
+                    child.Parent = folder;
+                    items.Add(child);
+                    if (TS.Common.AA.HasDiskChildren2(child))
+                    {
+                        items.Add(new VirtualChildTreeItem(child));
+                    }
+                }
+                List<DiskBase> datas = this.DiskDatas.Where(x => !(x is VirtualChildTreeItem item && item.Parent == folder)).ToList();
+                datas.InsertRange(datas.IndexOf(folder) + 1, items);
+                this.DiskDatas = datas;
+                this.OnPropertyChanged(nameof(this.DiskDatas));
             });
         }
 
