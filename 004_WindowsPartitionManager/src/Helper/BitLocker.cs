@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Management;
 using WindowsPartitionManager.Models;
+using WindowsPartitionManager.Models.NamePipBaseModels;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -134,6 +135,22 @@ namespace WindowsPartitionManager.Helper
                 : state < states.Length ? states[state] : BitLockerVolumeStatus.Unknown;
             info.IsBitLockerEnabled = info.Status != BitLockerVolumeStatus.NotProtected && info.Status != BitLockerVolumeStatus.Unknown;
             return info;
+        }
+
+        /// <summary>
+        /// Has the base library search the key of a locked volume and unlock the volume with the
+        /// key it finds; an empty answer (nothing found) when the base library gave none.
+        /// </summary>
+        public SearchUnLockBitLockerPipeMsgReceiveInfo SearchUnLockBitLocker(string volumeGUIDPath)
+        {
+            var request = new BaseLibCommunicationSendInfo<SearchUnLockBitLockerPipeMsgSendInfo>
+            {
+                Request_cmd = (int)SearchUnLockBitLocker_CmdType.StartBitlockerUnlock,
+                Has_data = true,
+                Data = new SearchUnLockBitLockerPipeMsgSendInfo { Volume_path = volumeGUIDPath }
+            };
+            NamePipeBaseLibrary.Instance.SendMsg(request.Json, out BaseLibCommunicationInfo<SearchUnLockBitLockerPipeMsgReceiveInfo> reply);
+            return reply?.Data ?? new SearchUnLockBitLockerPipeMsgReceiveInfo();
         }
 
         public void SetBitLockerLock(BitLockerVolumeInfo volume)

@@ -3,7 +3,9 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
+using Newtonsoft.Json;
 using TS.Common.Core.System;
+using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -22,6 +24,21 @@ namespace WindowsPartitionManager.Helper
         /// Set once a reply has been read; true when it arrived in time.
         /// </summary>
         private TaskCompletionSource<bool> WaitReadCompleted = new TaskCompletionSource<bool>();
+
+        /// <summary>
+        /// The text of the last reply read.
+        /// </summary>
+        private string _lastReply;
+
+        /// <summary>
+        /// Sends the request and reads the reply with its data; null when no reply came.
+        /// </summary>
+        public void SendMsg<T>(string json, out BaseLibCommunicationInfo<T> result)
+        {
+            _lastReply = null;
+            SendMsg(json, out BaseLibCommunicationReceiveInfo reply);
+            result = reply?.Status == StatusType.Fault || _lastReply == null ? null : JsonConvert.DeserializeObject<BaseLibCommunicationInfo<T>>(_lastReply);
+        }
 
         /// <summary>
         /// A failed start reports SendMsgFailed as both codes.
@@ -53,7 +70,8 @@ namespace WindowsPartitionManager.Helper
                 m_memoryMappedViewStream.ReadExactly(text, 0, text.Length);
                 Logger.WriteLine(Encoding.UTF8.GetString(text));
                 WaitReadCompleted.TrySetResult(true);
-                return Encoding.UTF8.GetString(text);
+                _lastReply = Encoding.UTF8.GetString(text);
+                return _lastReply;
             }
             catch (Exception)
             {

@@ -342,6 +342,16 @@ namespace WindowsPartitionManager.Helper
 
         });
 
+        /// <summary>
+        /// Has the helper start erasing the ranges of the disks; it answers which disks it started
+        /// on and which failed, and erases in the background.
+        /// </summary>
+        public Task<PipeReturnResult<DiskDataParsePipeMsgReceiveInfo>> StartDataParse(DiskDataParsePipeMsgSendInfo diskDataParseInfo) => Task.Run(() =>
+        {
+            SendMsg(new PipeMsg<DiskDataParsePipeMsgSendInfo> { Cmd = PipeMsgCmd.PartDataParse, Data = diskDataParseInfo }, out PipeReturnResult<DiskDataParsePipeMsgReceiveInfo> result);
+            return result;
+        });
+
 
         #endregion
 
