@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
+using WindowsPartitionManager.ViewModels;
 using Xunit;
 
 namespace Tests.Helper
@@ -210,6 +211,49 @@ namespace Tests.Helper
             Assert.Equal(56, (int)peer.Result["Cmd"]);
             Assert.Equal("", (string)peer.Result["Data"]);
             Assert.Equal(1536.5, moved.Data);
+        }
+
+        [Fact]
+        public void EraseSendsThePartitionsRangeAndItsPassesAndReadsWhichDisksFailed()
+        {
+            NamedPipeClient client = NamedPipeClient.Instance;
+            Connect(client);
+            var peer = Task.Run(() =>
+            {
+                JObject request = ReadRequest();
+                Reply("{\"Cmd\":60,\"Error_code\":0,\"Data\":{\"Success\":[],\"Fail\":[{\"Disk_path\":\"disk1\",\"Zone\":[{\"Start\":1024,\"End\":5120,\"Error_code\":0}]}]}}");
+                return request;
+            });
+            var disk = new DiskInfo { Device_id = "disk1", Total_size = 10000 };
+            disk.Partitions.Add(new PartitionInfo { Disk_offset = 1024, Total_size = 4096 });
+
+            PipeReturnResult<DiskDataParsePipeMsgReceiveInfo> result = client.StartDataParse(DiskDataParseVM.DataParseRequest(disk, disk.Partitions[0], 3)).Result;
+
+            JObject sent = peer.Result;
+            Assert.Equal(60, (int)sent["Cmd"]);
+            Assert.Equal(3, (int)sent["Data"]["Passes"]);
+            Assert.Equal("disk1", (string)sent["Data"]["Parse_disk_info"][0]["Disk_path"]);
+            Assert.Equal((1024L, 5120L), ((long)sent["Data"]["Parse_disk_info"][0]["Zone"][0]["Start"], (long)sent["Data"]["Parse_disk_info"][0]["Zone"][0]["End"]));
+            Assert.Equal("disk1", Assert.Single(result.Data.Fail).Disk_path);
+        }
+
+        [Fact]
+        public void TableConversionSendsTheDiskAndReadsWhetherItWasConverted()
+        {
+            NamedPipeClient client = NamedPipeClient.Instance;
+            Connect(client);
+            var peer = Task.Run(() =>
+            {
+                JObject request = ReadRequest();
+                Reply("{\"Cmd\":16,\"Error_code\":0,\"Data\":true}");
+                return request;
+            });
+
+            PipeReturnResult<bool> result = client.StartConvertFormat(new DiskInfo { Device_id = "disk2", Dpt_type = PartitionTableType.MBR }).Result;
+
+            Assert.Equal(16, (int)peer.Result["Cmd"]);
+            Assert.Equal(("disk2", (int)PartitionTableType.MBR), ((string)peer.Result["Data"]["Device_id"], (int)peer.Result["Data"]["Dpt_type"]));
+            Assert.True(result.Data);
         }
     }
 }
