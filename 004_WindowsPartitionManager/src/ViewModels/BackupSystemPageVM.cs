@@ -297,12 +297,14 @@ namespace WindowsPartitionManager.ViewModels
 
         private void OpenFolderDialog_ShowDialog()
         {
-            var dialog = new Microsoft.Win32.OpenFolderDialog { InitialDirectory = TargetPath };
-            if (dialog.ShowDialog() == true)
+            // The program's own picker, in folder mode; null means nothing was chosen.
+            string folder = DialogHelper.ShowSelectFileOrFolderDialog("*", true);
+            if (!string.IsNullOrEmpty(folder))
             {
                 IsUseDefaultPath = false;
-                TargetPath = dialog.FolderName;
-                TargetPathName = dialog.SafeFolderName;
+                TargetPath = folder;
+                string name = Path.GetFileName(folder.TrimEnd('\\'));
+                TargetPathName = string.IsNullOrEmpty(name) ? folder : name;
             }
         }
 
