@@ -52,5 +52,10 @@ namespace WindowsPartitionManager
             // The partition extension is done on the partition manager screen.
             ((MainWindowVM)DataContext).Navigate(contentType == "Content_Type_Partition_Ext" ? "PartitionManagerSingleTask" : contentType);
         }
+
+        /// <summary>
+        /// The window's content: the home view and the current screen.
+        /// </summary>
+        public System.Windows.UIElement ContentMain => Content as System.Windows.UIElement;
     }
 }

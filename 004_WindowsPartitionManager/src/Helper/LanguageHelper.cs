@@ -73,8 +73,7 @@ namespace WindowsPartitionManager.Helper
 
         public static string GetString(string key)
         {
-            // Returns an empty string for every key, so callers get no text rather than null.
-            return string.Empty;
+            return LanguageManager.Instance.GetString(key);
         }
     }
 }

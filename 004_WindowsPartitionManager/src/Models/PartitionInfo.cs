@@ -384,6 +384,12 @@ namespace WindowsPartitionManager.Models
         public bool IsBitLocker => Bitlocker_status == BitLockerStatus.Locked;
 
         /// <summary>
+        /// The last cluster-use analysis of the partition; null until it has been analysed.
+        /// </summary>
+        [IgnoreDataMember]
+        public Helper.ClusterAreaInfoCollection Analysis { get; set; }
+
+        /// <summary>
         /// Takes from the device path the part that starts with begin and ends with end, both
         /// included, e.g. "Volume{...}"; says whether it was found, and gives "" when not.
         /// </summary>

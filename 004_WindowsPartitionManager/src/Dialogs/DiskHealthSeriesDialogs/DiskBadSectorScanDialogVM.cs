@@ -7,20 +7,10 @@ using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.DiskBadSectorScanDatas;
 using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
-using WindowsPartitionManager.Models.UpdateDatas;
 using WindowsPartitionManager.ViewModels;
 using TS.Language;
-using TS.NLog;
-using WindowsPartitionManager.Clouddisk;
-using TS.Common.Enums;
 using System.Linq;
 using TS.Downloader;
-using WindowsPartitionManager.Common.Enums;
-using WindowsPartitionManager.Migrate;
-using WindowsPartitionManager.Common.Models;
-using TS.FileSystem;
-using TS.Common.DataBase;
-using WindowsPartitionManager.Models.LogModelDatas;
 
 namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 {
@@ -423,7 +413,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             }
         }
 
-        private void SaveBadSectorScanPartData(DiskBadSectorScanPartDataModel data)
+        private void SaveBadSectorScanPartData(BadSectorScanPartDataModel data)
         {
             if (data == null)
             {
@@ -531,7 +521,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     // "#" is the drive letter shown when no earlier scan data exists for the
                     // partition.
                     string driveLetter = "#";
-                    DiskBadSectorScanPartDataModel diskBadSectorScanPartDataModel =
+                    BadSectorScanPartDataModel diskBadSectorScanPartDataModel =
                         BadSectorScanPartDataHelper.SelectDiskBadSectorScanPartDataByPartition(item);
                     if (diskBadSectorScanPartDataModel != null)
                     {

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Management;
+using System.Windows.Input;
 namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 {
     /// <summary>
@@ -18,5 +19,31 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             InitializeComponent();
         }
 
+        private DiskPartAnalysDialogVM ViewModel => DataContext as DiskPartAnalysDialogVM;
+
+        private void OnPathItemsLoaded(object sender, RoutedEventArgs e) => ViewModel?.ExecuteSetFocus.Execute(path_items);
+
+        private void OnPathItemsMouseMove(object sender, MouseEventArgs e) => ViewModel?.ExecuteMouseMove.Execute(e);
+
+        private void OnPathItemsMouseLeave(object sender, MouseEventArgs e) => ViewModel?.ExecuteMouseLeave.Execute();
+
+        /// <summary>
+        /// Only a choice the user makes counts; the first selection the bindings set does not.
+        /// </summary>
+        private void OnDiskSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (((FrameworkElement)sender).IsLoaded)
+            {
+                ViewModel?.ExcuteSelectDiskChanged.Execute(sender);
+            }
+        }
+
+        private void OnPartitionSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (((FrameworkElement)sender).IsLoaded)
+            {
+                ViewModel?.ExcuteSelectPartitionChanged.Execute(sender);
+            }
+        }
     }
 }

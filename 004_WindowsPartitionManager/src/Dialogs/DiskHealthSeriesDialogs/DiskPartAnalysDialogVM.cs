@@ -13,7 +13,6 @@ using System.Windows.Shapes;
 using TS.Common;
 using TS.MvvmLight.Command;
 using TS.MvvmLight.Messaging;
-using WindowsPartitionManager.Dialogs.CommonDialogs;
 using WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Managers;
@@ -93,24 +92,25 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         /// <summary>
         /// Runs after the disk information refreshes. It rebuilds the lists from
-        /// DiskManager.UpdatedDiskCollection and keeps the disk and partition selection pointing at
+        /// App.DiskInfoCollection.Disks and keeps the disk and partition selection pointing at
         /// the same disk and partition numbers, because the old objects are replaced.
         /// </summary>
         protected override void OnUpdateDiskInfo()
         {
             IsOpen = false;
             //保存分析信息
-            DiskInfo diskInfo = new DiskInfo(PartitionInfo.BelongDisk);
-            diskInfo.PartitionCollection.Add(new PartitionInfo(diskInfo, PartitionInfo.FileSystemDisplayName)
+            DiskInfo diskInfo = new DiskInfo { Index = PartitionInfo.OwerDisk.Index };
+            diskInfo.Partitions.Add(new PartitionInfo()
             {
+                OwerDisk = diskInfo,
                 Analysis = PartitionInfo.Analysis,
-                DriveLetter = PartitionInfo.DriveLetter,
-                FileSystem = PartitionInfo.FileSystem
+                Mount_point = PartitionInfo.Mount_point,
+                System_type = PartitionInfo.System_type
             });
             // Matches the copied partition against the refreshed disks, then puts back the saved
             // Analysis in case the lookup replaced it.
-            FindPartitionInAllDisk(DiskManager.UpdatedDiskCollection, diskInfo.PartitionCollection[0]);
-            diskInfo.PartitionCollection[0].Analysis = PartitionInfo.Analysis;
+            FindPartitionInAllDisk(App.DiskInfoCollection.Disks, diskInfo.Partitions[0]);
+            diskInfo.Partitions[0].Analysis = PartitionInfo.Analysis;
 
 
             var oldDisk = SelectDisk;
@@ -118,11 +118,10 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             //如果右侧磁盘地图正在显示一个磁盘的分区，则左侧列表需要显示与右侧一样的磁盘的分区
             if (GlobalBehaviorPart && oldPart != null)
             {
-                DiskInfoCollection = new ObservableCollection<DiskInfo>(DiskManager.UpdatedDiskCollection);
-                // Disks whose style has the Extended flag are excluded, so only top-level disks
-                // are matched by number.
-                var disk = DiskInfoCollection.Where(e => !e.PartitionStyle.HasFlag(PartitionType.Extended)).FirstOrDefault(e => e.DiskNumber == oldDisk.DiskNumber);
-                var partition = disk?.PartitionCollection?.FirstOrDefault(e => e.PartitionNumber == oldPart.PartitionNumber);
+                DiskInfoCollection = new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks);
+                // Disks are matched by number.
+                var disk = DiskInfoCollection.FirstOrDefault(e => e.Index == oldDisk.Index);
+                var partition = disk?.Partitions?.FirstOrDefault(e => e.Index == oldPart.Index);
                 // The selection changes only when both the disk and the partition still exist and
                 // partition analysis is on. Otherwise the old selection stays, pointing at objects
                 // from the previous collection.
@@ -141,9 +140,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             //如果右侧磁盘地图正在显示整个磁盘，则你分列表需要刷新，选中与右侧一致的磁盘，显示所有分区
                 if (GlobalBehaviorDisk && oldDisk != null)
                 {
-                    DiskInfoCollection = new ObservableCollection<DiskInfo>(DiskManager.UpdatedDiskCollection);
-                    var disk = DiskInfoCollection.Where(e => !e.PartitionStyle.HasFlag(PartitionType.Extended)).FirstOrDefault(e => e.DiskNumber == oldDisk.DiskNumber);
-                    var partition = disk?.PartitionCollection?.FirstOrDefault(e => e.PartitionNumber == oldPart?.PartitionNumber);
+                    DiskInfoCollection = new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks);
+                    var disk = DiskInfoCollection.FirstOrDefault(e => e.Index == oldDisk.Index);
+                    var partition = disk?.Partitions?.FirstOrDefault(e => e.Index == oldPart?.Index);
                     // Only the disk has to be found here. The partition may be null when it no
                     // longer exists or none was selected.
                     if (disk != null && IsPartAnalys == true)//检测到正确的磁盘,更改磁盘柱状图显示磁盘信息
@@ -158,7 +157,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
             //无特殊情况，磁盘管理中无选中项目，更新分析
             //左侧分区列表不变，只更新
-            if (DiskManager.UpdatedDiskCollection.Select(e=>e.PartitionCollection.Count).Sum() == TotalPartitionCount &&  GlobalBehaviorPart ==false)
+            if (App.DiskInfoCollection.Disks.Select(e=>e.Partitions.Count).Sum() == TotalPartitionCount &&  GlobalBehaviorPart ==false)
             {
                 // The partition count is unchanged, so the list is kept and only the analysis is
                 // updated. This assumes SelectPartition is not null.
@@ -167,11 +166,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             }
 
             //更新了分析参数，完全刷新分区列表，并自动选中刚刚传入的分区
-            DiskInfoCollection = new ObservableCollection<DiskInfo>(DiskManager.UpdatedDiskCollection);
+            DiskInfoCollection = new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks);
             // Fallback: reselects the disk and partition that the dialog's PartitionInfo belongs
             // to, matched by disk and partition number.
-            var xdisk = DiskInfoCollection.Where(e => !e.PartitionStyle.HasFlag(PartitionType.Extended)).FirstOrDefault(e => e.DiskNumber == PartitionInfo.BelongDisk.DiskNumber);
-            var xpartition1 = xdisk?.PartitionCollection?.FirstOrDefault(e => e.PartitionNumber == PartitionInfo.PartitionNumber);
+            var xdisk = DiskInfoCollection.FirstOrDefault(e => e.Index == PartitionInfo.OwerDisk.Index);
+            var xpartition1 = xdisk?.Partitions?.FirstOrDefault(e => e.Index == PartitionInfo.Index);
             if (IsPartAnalys == true)
             {
                 SelectDisk = xdisk;
@@ -187,27 +186,29 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         public DiskPartAnalysDialogVM(PartitionInfo partitionInfo)
         {
+            PartitionInfo = partitionInfo;
             //判断当前磁盘列表是否为磁盘管理器的
             GlobalBehaviorDisk = true;
             GlobalBehaviorPart = false;
-            DiskInfoCollection = new ObservableCollection<DiskInfo>(DiskManager.UpdatedDiskCollection);
-            SelectPartition = DiskInfoCollection.Where(e=>!e.PartitionStyle.HasFlag(PartitionType.Extended)).FirstOrDefault(e => e.DiskNumber == partitionInfo?.BelongDisk.DiskNumber)?.
-                PartitionCollection?.FirstOrDefault(e => e.PartitionNumber == partitionInfo?.PartitionNumber);
-            SelectDisk = SelectPartition?.BelongDisk;
-            AnalysSelectDisk = SelectPartition?.BelongDisk;
+            DiskInfoCollection = new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks);
+            SelectPartition = DiskInfoCollection.FirstOrDefault(e => e.Index == partitionInfo?.OwerDisk.Index)?.
+                Partitions?.FirstOrDefault(e => e.Index == partitionInfo?.Index);
+            SelectDisk = SelectPartition?.OwerDisk;
+            AnalysSelectDisk = SelectPartition?.OwerDisk;
 
             //保存分析信息
-            DiskInfo diskInfo = new DiskInfo(partitionInfo.BelongDisk);
-            diskInfo.PartitionCollection.Add(new PartitionInfo(diskInfo, PartitionInfo.FileSystemDisplayName)
+            DiskInfo diskInfo = new DiskInfo { Index = partitionInfo.OwerDisk.Index };
+            diskInfo.Partitions.Add(new PartitionInfo()
             {
+                OwerDisk = diskInfo,
                 Analysis = partitionInfo.Analysis,
-                DriveLetter = partitionInfo.DriveLetter,
-                FileSystem = partitionInfo.FileSystem
+                Mount_point = partitionInfo.Mount_point,
+                System_type = partitionInfo.System_type
             });
             // Same copy-and-match step as in OnUpdateDiskInfo, so the analysis data survives the
             // lookup.
-            FindPartitionInAllDisk(DiskManager.UpdatedDiskCollection, diskInfo.PartitionCollection[0]);
-            diskInfo.PartitionCollection[0].Analysis = partitionInfo.Analysis;
+            FindPartitionInAllDisk(App.DiskInfoCollection.Disks, diskInfo.Partitions[0]);
+            diskInfo.Partitions[0].Analysis = partitionInfo.Analysis;
         }
 
 
@@ -224,12 +225,12 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void IsSmallPart(PartitionInfo e)
         {
-            Messenger.Default.Send(new TipDialogView() { IsOneButton = true, Content = AppManager.SearchLanguageInfo(nameof(LanguageInfos.WPM_ERROR_1006)) });
+            Messenger.Default.Send(new TipDialogView() { IsOneButton = true, Content = LanguageHelper.GetString("WPM_ERROR_1006") });
         }
         
          private void CheckDiskOrPartition(PartitionInfo e)
         {
-            Messenger.Default.Send(new TipDialogView() { IsOneButton = true, Content = AppManager.SearchLanguageInfo(nameof(LanguageInfos.WPM_ERROR_1005)) });
+            Messenger.Default.Send(new TipDialogView() { IsOneButton = true, Content = LanguageHelper.GetString("WPM_ERROR_1005") });
         }
 
         public void SelectDiskChanged(object sender)
@@ -314,22 +315,22 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 //获取相对于网格最左侧的像素值
                 var xpixel = xpoint.X - start.X;
                 //获取单个簇大小
-                var clusterSize = AnalysSelectDisk.BytesPerCluster;
+                var clusterSize = SelectPartition.Block_size;
                 //获取总簇数
-                var clusterCount = AnalysSelectDisk.TotalClusters;
+                var clusterCount = TotalClusters;
                 //获取分析中最大的簇
-                var maxCluster = (ulong)SelectPartition.Analysis.MaximumConsecutiveCluster;
+                var maxCluster = (ulong)SelectPartition.Analysis.Total_clusters;
                 //计算鼠标所在位置对应的簇号
-                var clusterNum = Convert.ToInt64(Math.Floor(Math.Floor(clusterCount / (length / (xpixel + 0.0))) * (maxCluster / (AnalysSelectDisk.TotalClusters + 0.0))));
+                var clusterNum = Convert.ToInt64(Math.Floor(Math.Floor(clusterCount / (length / (xpixel + 0.0))) * (maxCluster / (TotalClusters + 0.0))));
                 // Byte offset of the hovered cluster from the start of the disk: cluster number
                 // times bytes per cluster, plus the partition's starting offset. For example,
                 // cluster 100 with 4096-byte clusters at offset 1048576 gives 1458176.
-                var bytesNum = clusterNum * clusterSize + SelectPartition.StartingOffset;
+                var bytesNum = clusterNum * clusterSize + SelectPartition.Disk_offset;
                 // The sample bytes are flattened into one array and a 500-byte window is read at
                 // clusterSize*clusterNum. The cast to int and the fixed length mean the window
                 // must lie inside the flattened sample; otherwise ArraySegment throws. Unknown
                 // file systems skip the read and show "NA".
-                string utf8String = SelectPartition.FileSystem==DiskManager.UnknownFileSystem ?
+                string utf8String = SelectPartition.System_type == FileSystemType.UnKnown ?
                     "NA" : Encoding.UTF8.GetString(new ArraySegment<byte>(SelectPartition.Analysis.SampleClusterData.SelectMany(e => e).ToArray(),
                         (int)(clusterSize * clusterNum), 500));
                 // Cuts the decoded text at the first character below 255, so only the leading run
@@ -342,20 +343,20 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         break;
                     }
                 }
-                ToolTipContent = string.Format(AppManager.SearchLanguageInfo(nameof(LanguageInfos.MVVM_TOOLTIP_CONTENT)),
-                    clusterNum, bytesNum.ToCapacityWithUnit(), utf8String);
+                ToolTipContent = string.Format(LanguageHelper.GetString("MVVM_TOOLTIP_CONTENT"),
+                    clusterNum, ((double)bytesNum).ToSizeString(), utf8String);
                 // Areas marked in use add their cluster range and file count. Other areas
                 // overwrite the text so that it shows the area's starting cluster instead of the
                 // computed cluster number.
-                if (clusterArea.Value.ClusterUnit.Use)
+                if (clusterArea.Value.count_used > 0)
                 {
-                    ToolTipContent += string.Format(AppManager.SearchLanguageInfo(nameof(LanguageInfos.INTERFACE_CLUSTER_RANG))
-                                                    , clusterArea.Value.ClusterUnit.ClusterStartIndex, clusterArea.Value.ClusterUnit.ClusterEndIndex);
-                    ToolTipContent += "\r\n" + AppManager.SearchLanguageInfo(nameof(LanguageInfos.INTERFACE_FILE_NUMBER)) + clusterArea.Value.ClusterUnit.Files;
+                    ToolTipContent += string.Format(LanguageHelper.GetString("INTERFACE_CLUSTER_RANG")
+                                                    , clusterArea.Value.Start, clusterArea.Value.Start + clusterArea.Value.Count_total - 1);
+                    ToolTipContent += "\r\n" + LanguageHelper.GetString("INTERFACE_FILE_NUMBER") + clusterArea.Value.count_used;
                 }
                 else
                 {
-                    ToolTipContent = string.Format(AppManager.SearchLanguageInfo(nameof(LanguageInfos.MVVM_TOOLTIP_CONTENT)), clusterArea.Value.ClusterUnit.ClusterStartIndex, bytesNum.ToCapacityWithUnit(), utf8String);
+                    ToolTipContent = string.Format(LanguageHelper.GetString("MVVM_TOOLTIP_CONTENT"), clusterArea.Value.Start, ((double)bytesNum).ToSizeString(), utf8String);
                 }
                 return;
             }
@@ -424,9 +425,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                              // Indexes at or above DiskInfo.DynamicStart are dynamic volumes, and
                              // every path tagged with the localized volume label plus that index
                              // is highlighted.
-                             if (index >= DiskInfo.DynamicStart)
+                             if (SelectDisk?.Is_dynamic == true)
                             {
-                                var volumePath = PathCollection.Where(c => c.Tag?.ToString() == $"{AppManager.SearchLanguageInfo(nameof(LanguageInfos.MVVM_LB_VOLUME))}_{index}");
+                                var volumePath = PathCollection.Where(c => c.Tag?.ToString() == $"{LanguageHelper.GetString("MVVM_LB_VOLUME")}_{index}");
                                 foreach (var volume in volumePath)
                                 {
                                     volume.Fill = new BrushConverter().ConvertFromString("#bcde4c") as Brush;
@@ -438,27 +439,27 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                                 // Removes the length of the localized volume label plus one
                                 // separator from the index before it is looked up as a partition
                                 // number.
-                                index = index - AppManager.SearchLanguageInfo(nameof(LanguageInfos.MVVM_LB_VOLUME)).Length - 1;
-                                if (SelectDisk?.Bitmap != null)
+                                index = index - LanguageHelper.GetString("MVVM_LB_VOLUME").Length - 1;
+                                if (SelectPartition?.Analysis != null)
                                 {
-                                    var xpartition = SelectDisk.PartitionCollection.Where(d =>
-                                        d.PartitionType == PartitionType.Normal)?.FirstOrDefault(d => d.PartitionNumber == index);
-                                    if (xpartition?.FileSystem?.Length >= 2)
+                                    var xpartition = SelectDisk.Partitions.Where(d =>
+                                        d.Partition_type == PartitionType.Normal)?.FirstOrDefault(d => d.Index == index);
+                                    if (xpartition?.System_type.ToString().Length >= 2)
                                     {
-                                        var newPath = PathCollection.Where(d => d.Tag?.ToString() == index + AppManager.SearchLanguageInfo(nameof(LanguageInfos.MVVM_LB_VOLUME))).ToArray();
+                                        var newPath = PathCollection.Where(d => d.Tag?.ToString() == index + LanguageHelper.GetString("MVVM_LB_VOLUME")).ToArray();
                                         foreach(var pa in newPath)
                                         {
                                             // Both comparisons always run because of the
                                             // non-short-circuit |. A FAT or large-FAT file system
                                             // is highlighted, and the switch that follows is
                                             // skipped.
-                                            if (xpartition.FileSystem.Equals(AppManager.SearchLanguageInfo(nameof(LanguageInfos.FORMAT_FAT_TYPE)))| xpartition.FileSystem.Equals(AppManager.SearchLanguageInfo(nameof(LanguageInfos.FORMAT_LARGE_TYPE))))
+                                            if (xpartition.System_type.ToString().Equals(LanguageHelper.GetString("FORMAT_FAT_TYPE"))| xpartition.System_type.ToString().Equals(LanguageHelper.GetString("FORMAT_LARGE_TYPE")))
                                             {
                                                 pa.Fill = new BrushConverter().ConvertFromString("#bcde4c") as Brush;
                                                 pa.Stroke = new BrushConverter().ConvertFromString("#FF565864") as Brush;
                                                 continue;
                                             }
-                                            switch (xpartition.FileSystem)
+                                            switch (xpartition.System_type.ToString())
                                             {
                                                 case "NTFS":
                                                     pa.Fill = new BrushConverter().ConvertFromString("#bcde4c") as Brush;
@@ -480,20 +481,20 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                                     // This branch runs when the disk has no bitmap. It assumes
                                     // SelectDisk is not null, and it matches paths by
                                     // PartitionOriginalIndex rather than by partition number.
-                                    var partition = SelectDisk.PartitionCollection.Where(d =>
-                                        d.PartitionType == PartitionType.Normal)?.FirstOrDefault(d => d.PartitionNumber == index);
-                                    if (partition?.FileSystem?.Length >= 2)
+                                    var partition = SelectDisk.Partitions.Where(d =>
+                                        d.Partition_type == PartitionType.Normal)?.FirstOrDefault(d => d.Index == index);
+                                    if (partition?.System_type.ToString().Length >= 2)
                                     {
-                                        var newPath = PathCollection.Where(d => d.Tag?.ToString() == partition.PartitionOriginalIndex + AppManager.SearchLanguageInfo(nameof(LanguageInfos.MVVM_LB_VOLUME)));
+                                        var newPath = PathCollection.Where(d => d.Tag?.ToString() == partition.NativePartitionIndex + LanguageHelper.GetString("MVVM_LB_VOLUME"));
                                         foreach (var pa in newPath)
                                         {
-                                            if (partition.FileSystem.Equals(AppManager.SearchLanguageInfo(nameof(LanguageInfos.FORMAT_FAT_TYPE))) | partition.FileSystem.Equals(AppManager.SearchLanguageInfo(nameof(LanguageInfos.FORMAT_LARGE_TYPE))))
+                                            if (partition.System_type.ToString().Equals(LanguageHelper.GetString("FORMAT_FAT_TYPE")) | partition.System_type.ToString().Equals(LanguageHelper.GetString("FORMAT_LARGE_TYPE")))
                                             {
                                                 pa.Fill = new BrushConverter().ConvertFromString("#bcde4c") as Brush;
                                                 pa.Stroke = new BrushConverter().ConvertFromString("#FF565864") as Brush;
                                                 continue;
                                             }
-                                            switch (partition.FileSystem)
+                                            switch (partition.System_type.ToString())
                                             {
                                                 case "NTFS":
                                                     pa.Fill = new BrushConverter().ConvertFromString("#bcde4c") as Brush;
@@ -525,11 +526,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             };
         }
 
-        private bool IsNoAnalyse(SmartInfo e)
+        private bool IsNoAnalyse(SmartInfoHelper.SmartInfo e)
         {
             // True for SMART entries whose key does not contain "Analyse". The check is
             // case-sensitive.
-            return !e.Key.Contains("Analyse");
+            return !e.AttributeName.Contains("Analyse");
         }        
         
     }

@@ -2,14 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using Newtonsoft.Json;
 using WindowsPartitionManager.Behaviors;
 using WindowsPartitionManager.Controls;
+using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
 using WindowsPartitionManager.Models.DiskHelathTestModels;
 using WindowsPartitionManager.Services.DiskHealthWindowsShowStates;
-using WindowsPartitionManager.Utilitys;
 using WindowsPartitionManager.ViewModels;
+using WindowsPartitionManager.Windows;
 
 namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 {
@@ -404,7 +406,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     // change.
                     var targetDisk = ResolveDiskForPartition(info, this.SelectedHealthTestDisk) ?? TryGetDierctParentDisk(info);
                     if (null != targetDisk &&
-                        !string.Equals(this.SelectedHealthTestDisk?.SerialId, targetDisk.SerialId, StringComparison.Ordinal))
+                        !string.Equals(this.SelectedHealthTestDisk?.Serial_number, targetDisk.Serial_number, StringComparison.Ordinal))
                     {
                         SetProperty(ref m_SelectedHealthTestDisk, targetDisk, nameof(DiskPartHealthTestFucDialogVM.SelectedHealthTestDisk));
                     }
@@ -474,7 +476,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             // When no processed throughput is reported, this falls back to AverageSpeed. Negative
             // values clamp to 0, and so does a null info.
-            return null == info ? 0 : Math.Max(0, info.ProcessThroughputMBps.GetValueOrDefault(info.AverageSpeed));
+            return null == info ? 0 : Math.Max(0, info.ProcessThroughputMBps.GetValueOrDefault(info.Speed_mean_mib_s));
         }
 
         private double ConvertCurrentSpeedBytesPerSecond(DiskHealthTestStageMetricsInfo info)
@@ -488,8 +490,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             // units. AverageSpeed is used unscaled, which treats it as already being in those
             // units. For example, with 2.5 MB/s the result is 2.5 * BITS_OF_1MB.
             return info.ProcessThroughputMBps.HasValue
-                ? Math.Max(0, info.ProcessThroughputMBps.GetValueOrDefault() * config.BITS_OF_1MB)
-                : Math.Max(0, info.AverageSpeed);
+                ? Math.Max(0, info.ProcessThroughputMBps.GetValueOrDefault() * 1024 * 1024)
+                : Math.Max(0, info.Speed_mean_mib_s);
         }
 
         private bool HasRenderableSpeedSample(DiskHealthTestStageMetricsInfo info)
@@ -498,21 +500,21 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             // is positive. A stage whose metrics are all zero or missing is treated as having no
             // sample.
             return null != info &&
-                !((info.ProcessThroughputMBps.GetValueOrDefault() <= 0) && (info.AverageSpeed <= 0) && (info.AverageAccessTimeMs.GetValueOrDefault() <= 0));
+                !((info.ProcessThroughputMBps.GetValueOrDefault() <= 0) && (info.Speed_mean_mib_s <= 0) && (info.AverageAccessTimeMs.GetValueOrDefault() <= 0));
         }
 
         private double GetAverageSpeed(DiskHealthTestStageMetricsInfo info)
         {
-            return null == info ? 0 : Math.Max(0, info.ApplicationVisibleAverageSpeed);
+            return null == info ? 0 : Math.Max(0, info.Speed_mean_mib_s);
         }
 
-        private string GetSpeedAbnormalText() => ResLoader.GetString("SpeedAbnormalLabel");
+        private string GetSpeedAbnormalText() => LanguageHelper.GetString("SpeedAbnormalLabel");
 
-        private string GetSpeedAverageText() => ResLoader.GetString("AverageSpeedLabel");
+        private string GetSpeedAverageText() => LanguageHelper.GetString("AverageSpeedLabel");
 
         private string GetSpeedReferenceNormalRangeText()
         {
-            return "-> " + ResLoader.GetString("ReferenceRangeLabel");
+            return "-> " + LanguageHelper.GetString("ReferenceRangeLabel");
         }
 
         private DiskHealthTestStageMetricsInfo GetLatestStageMetrics()
@@ -548,7 +550,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             try
             {
-                var info = JsonUtils.DeserializeObject<DiskHealthTestProgressReceiveInfo>(e.Data);
+                var info = JsonConvert.DeserializeObject<DiskHealthTestProgressReceiveInfo>(e.Data);
                 this.RefreshUIWhenDiskHealthTestRunProgress(info);
             }
             catch (Exception)
@@ -564,7 +566,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             try
             {
-                var info = JsonUtils.DeserializeObject<DiskHealthTestStageCompletedReceiveInfo>(e.Data);
+                var info = JsonConvert.DeserializeObject<DiskHealthTestStageCompletedReceiveInfo>(e.Data);
                 this.RefreshUIWhenDiskHealthTestRunStageCompleted(info);
             }
             catch (Exception)
@@ -580,7 +582,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             try
             {
-                var info = JsonUtils.DeserializeObject<DiskHealthTestOverviewInfo>(e.Data);
+                var info = JsonConvert.DeserializeObject<DiskHealthTestOverviewInfo>(e.Data);
                 this.RefreshUIWhenDiskHealthTestRunCompleted(info);
             }
             catch (Exception)
@@ -599,11 +601,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             registerDialog.ViewModel.RegistrerSource = registerSource;
             registerDialog.ViewModel.SelectFirstRegisterType();
             registerDialog.ViewModel.ShowActivateView();
-            registerDialog.ViewModel.Caption = ResLoader.GetString("PleaseBuyRegisterCode");
-            registerDialog.ViewModel.RegisterWindowName = ResLoader.GetString("DiskHealthTestWindow");
+            registerDialog.ViewModel.Caption = LanguageHelper.GetString("PleaseBuyRegisterCode");
+            registerDialog.ViewModel.RegisterWindowName = LanguageHelper.GetString("DiskHealthTestWindow");
             registerDialog.ShowActivateWindow();
-            registerDialog.ViewModel.Caption = ResLoader.GetString("DiskReport");
-            registerDialog.ViewModel.RegisterWindowName = ResLoader.GetString("DiskReport");
+            registerDialog.ViewModel.Caption = LanguageHelper.GetString("DiskReport");
+            registerDialog.ViewModel.RegisterWindowName = LanguageHelper.GetString("DiskReport");
 
             // The caption and window name are switched back to the report texts after the dialog
             // closes, because the register dialog is a shared singleton.
@@ -673,7 +675,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             // Builds a report name ending in a timestamp to the second, so two reports generated
             // within the same second share a name.
-            return ResLoader.GetString("DiskReport") + "-" + info.RealDriveletterOrDiskSerialID + info.IndexOnPhysical + o.DriveLetterOrIndexOnDisk + "-" + DateTime.Now.ToString("yyyyMMddHHmmss");
+            return LanguageHelper.GetString("DiskReport") + "-" + info.Serial_number + info.Index + o.Mount_point + "-" + DateTime.Now.ToString("yyyyMMddHHmmss");
         }
 
         /// <summary>
@@ -706,9 +708,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             {
                 Step = info.StageId,
                 Type = DiskHealthChartDataType.Speed,
-                AverageSpeed = info.Data.ApplicationVisibleAverageSpeed,
-                MaxSpeed = info.Data.ApplicationVisibleMaximumSpeed,
-                MinSpeed = info.Data.ApplicationVisibleMinimumSpeed,
+                AverageSpeed = info.Data.Speed_mean_mib_s,
+                MaxSpeed = info.Data.Speed_max_mib_s,
+                MinSpeed = info.Data.Speed_min_mib_s,
                 AccessTime = info.Data.AverageAccessTimeMs.Value,
                 IOPS = info.Data.AverageIops.Value
             };
@@ -725,13 +727,13 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             {
                 // When the live disk list is empty, this falls back to a fresh enumeration of all
                 // disks, so migrated records can still be filled in.
-                var diskInfoCollection = this.m_HealthTestDiskInfoCollection.Any() ? this.m_HealthTestDiskInfoCollection : new ObservableCollection<DiskInfo>(CommonFuncationUtils.GetAllDiskInfo(false, false));
+                var diskInfoCollection = this.m_HealthTestDiskInfoCollection.Any() ? this.m_HealthTestDiskInfoCollection : new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks);
                 // IndexOnPhysical is round-tripped through a string, and int.Parse throws if the
                 // stored value is not numeric.
                 var diskInfo = diskInfoCollection.Where(o => o.Index == int.Parse(item.IndexOnPhysical.ToString())).FirstOrDefault();
                 if (null != diskInfo)
                 {
-                    var localDiskInfo = DataSourceProvider.Instance.ReloadSingleDiskInfo(diskInfo);
+                    var localDiskInfo = App.DiskInfoCollection.Disks.FirstOrDefault(d => d.Index == diskInfo.Index);
                     // If the disk cannot be reloaded, the cached DiskInfo is used instead, so
                     // migrated records are still filled in, possibly with stale data.
                     if (null == localDiskInfo)
@@ -740,29 +742,27 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     }
 
                     item.ParentDisk = localDiskInfo;
-                    item.DiskModel = localDiskInfo.ModelOrVendor;
-                    // The label serial falls back to SerialID when the hardware serial number is
-                    // blank. CreateSelectedDiskInfoModel applies the same rule, so grouping keys
+                    item.DiskModelName = localDiskInfo.Product_name;
+                    // CreateSelectedDiskInfoModel takes the serial the same way, so grouping keys
                     // match between the two.
-                    item.DiskLabelSerialNumber = string.IsNullOrWhiteSpace(localDiskInfo.SerialNumber) ? localDiskInfo.SerialID : localDiskInfo.SerialNumber;
-                    item.DiskInterface = localDiskInfo.DiskInterface;
-                    item.DiskMediaType = localDiskInfo.MediaType;
-                    item.DiskCapacity = localDiskInfo.CapacityLL;
-                    item.DiskFirmware = localDiskInfo.Firmware;
-                    item.DiskHealthStatus = localDiskInfo.HealthStatus;
+                    item.SerialNumber = localDiskInfo.Serial_number;
+                    item.DiskInterface = localDiskInfo.Bus_type;
+                    item.DiskMediaType = localDiskInfo.Disk_type;
+                    item.Total_Size = localDiskInfo.Total_size;
+                    item.DiskHealthStatus = localDiskInfo.DiskSmartInfo?.Status ?? 0;
 
-                    var partitionInfo = localDiskInfo.Partitions.Where(o => StringComparer.OrdinalIgnoreCase.Equals(o.DriveLetterOrIndexOnDisk, item.DriveLetterOrIndexOnDisk)).FirstOrDefault();
+                    var partitionInfo = localDiskInfo.Partitions.Where(o => StringComparer.OrdinalIgnoreCase.Equals(o.Mount_point, item.Mount_point)).FirstOrDefault();
                     // Partitions are matched by drive letter first, ignoring case. If that fails,
                     // the stored value is treated as a numeric partition index, which covers
                     // partitions that have no letter.
-                    if (null == partitionInfo && int.TryParse(Convert.ToString(item.DriveLetterOrIndexOnDisk), out int partitionIndex))
+                    if (null == partitionInfo && int.TryParse(Convert.ToString(item.Mount_point), out int partitionIndex))
                     {
                         partitionInfo = localDiskInfo.Partitions.Where(o => o.Index == partitionIndex).FirstOrDefault();
                     }
 
                     if (null != partitionInfo)
                     {
-                        item.FileSystem = partitionInfo.FileSystem;
+                        item.FileSystem = partitionInfo.System_type.ToString();
                     }
                 }
             }
@@ -841,7 +841,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         public void LoadHealthHistoryData()
         {
-            this.LoadHistoryDataFromPath(AppConfigUtils.GetPath(AppConfigPath.DISK_HEALTH_HISTORY_DATA_PATH));
+            this.LoadHistoryData(-1);
 
             this.RefreshHistoryShowDatas(false);
         }
@@ -851,7 +851,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         public void LoadHealthHistoryData(int takeCount)
         {
-            this.LoadHistoryDataFromPath(AppConfigUtils.GetPath(AppConfigPath.DISK_HEALTH_HISTORY_DATA_PATH), takeCount);
+            this.LoadHistoryData(takeCount);
 
             // A take count of 6 or less is treated as the compact history view when refreshing.
             this.RefreshHistoryShowDatas(takeCount <= 6);
@@ -865,16 +865,15 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             var diskInfo = allDiskInfoList.Where(p => p.Partitions.Any(o => o.Index.Equals(this.SelectedHealthTestPartition.Index))).FirstOrDefault();
             var partitionInfo = this.SelectedHealthTestPartition;
 
-            DiskHealthTestDiskInfoModel diskInfoModel = new DiskHealthTestDiskInfoModel();
-            diskInfoModel.DiskModel = diskInfo.ModelOrVendor;
-            diskInfoModel.DiskLabelSerialNumber = string.IsNullOrWhiteSpace(diskInfo.SerialNumber) ? diskInfo.SerialID : diskInfo.SerialNumber;
-            diskInfoModel.DiskInterface = diskInfo.DiskInterface;
-            diskInfoModel.DiskMediaType = diskInfo.MediaType;
-            diskInfoModel.DiskCapacity = diskInfo.CapacityLL;
-            diskInfoModel.DiskHealthStatus = diskInfo.HealthStatus;
-            diskInfoModel.DiskFirmware = diskInfo.Firmware;
-            diskInfoModel.FileSystem = partitionInfo.FileSystem.ToString();
-            diskInfoModel.DriveLetterOrIndexOnDisk = partitionInfo.DriveLetterOrIndexOnDisk;
+            DiskHealthTestHistoryModel diskInfoModel = new DiskHealthTestHistoryModel();
+            diskInfoModel.DiskModelName = diskInfo.Product_name;
+            diskInfoModel.SerialNumber = diskInfo.Serial_number;
+            diskInfoModel.DiskInterface = diskInfo.Bus_type;
+            diskInfoModel.DiskMediaType = diskInfo.Disk_type;
+            diskInfoModel.Total_Size = diskInfo.Total_size;
+            diskInfoModel.DiskHealthStatus = diskInfo.DiskSmartInfo?.Status ?? 0;
+            diskInfoModel.FileSystem = partitionInfo.System_type.ToString();
+            diskInfoModel.Mount_point = partitionInfo.Mount_point;
             return diskInfoModel;
         }
 
@@ -891,8 +890,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             {
                 // 1. 过滤不足的数据
                 var modelGroups = models
-                    .Where(m => null != m.DiskModel && null != m.Data && m.Data.Count >= 50)
-                    .GroupBy(m => new DiskHealthTestDiskInfoGroupModel() { IndexOnPhysical = m.IndexOnPhysical, Model = m.DiskModel, LabelName = m.DiskLabelSerialNumber })
+                    .Where(m => null != m.DiskModelName && null != m.Data && m.Data.Count >= 50)
+                    .GroupBy(m => new DiskHealthTestDiskInfoGroupModel() { IndexOnPhysical = m.IndexOnPhysical, Model = m.DiskModelName, LabelName = m.SerialNumber })
                     .ToList();
 
                 foreach (var group in modelGroups)
@@ -900,7 +899,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     var diskInfo = group.Key;
 
                     // 2. 嵌套分组：基于分区信息进行分组
-                    var partitionGroups = group.GroupBy(m => m.DriveLetterOrIndexOnDisk).ToList();
+                    var partitionGroups = group.GroupBy(m => m.Mount_point).ToList();
 
                     foreach (var partitionGroup in partitionGroups)
                     {
@@ -912,7 +911,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         }
 
                         // 获取适合显示的健康检测总览结果信息
-                        var validOverviewInfo = partitionGroup.OrderByDescending(s => s.CompletionDate.Ticks).FirstOrDefault(s => s.Data.Count >= 50);
+                        var validOverviewInfo = partitionGroup.OrderByDescending(s => s.Test_Time.Ticks).FirstOrDefault(s => s.Data.Count >= 50);
                         if (null == validOverviewInfo)
                         {
                             continue;
@@ -921,28 +920,27 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         var diskInfoDataRecord = new DiskHealthTestDiskInfoModel();
 
                         // 4. 设置磁盘型号 : 分区ID
-                        diskInfoDataRecord.DiskModelPartitionID = diskInfo.Model + " : " + partitionInfo.DriveLetterOrIndexOnDisk;
+                        diskInfoDataRecord.DiskModelPartitionID = diskInfo.Model + " : " + partitionInfo.Mount_point;
 
                         // 5. 设置磁盘信息
                         var diskInformation = new DiskHealthTestDiskInfoGroupModel()
                         {
                             IndexOnPhysical = validOverviewInfo.IndexOnPhysical,
-                            Model = validOverviewInfo.DiskModel,
+                            Model = validOverviewInfo.DiskModelName,
                             DiskHealthStatus = validOverviewInfo.DiskHealthStatus,
-                            ModelId = validOverviewInfo.ParentDisk?.ModelId ?? -1,
-                            HardwareTemperature = validOverviewInfo.ParentDisk?.HardwareTemperature ?? -1
+                            ModelId = validOverviewInfo.ParentDisk?.Index ?? -1,
+                            HardwareTemperature = validOverviewInfo.ParentDisk?.DiskSmartInfo?.Tempreture ?? -1
                         };
 
                         // 6. 设置分区信息
                         var diskPartitionInformation = new DiskHealthTestDiskInfoPartitionModel()
                         {
-                            Label = validOverviewInfo.DiskLabelSerialNumber,
-                            DriveLetterOrIndexOnDisk = validOverviewInfo.DriveLetterOrIndexOnDisk,
+                            Label = validOverviewInfo.SerialNumber,
+                            DriveLetterOrIndexOnDisk = validOverviewInfo.Mount_point,
                             FileSystem = validOverviewInfo.FileSystem.ToString(),
                             Interface = validOverviewInfo.DiskInterface,
                             MediaType = validOverviewInfo.DiskMediaType,
-                            Capacity = validOverviewInfo.DiskCapacity,
-                            Firmware = validOverviewInfo.DiskFirmware,
+                            Capacity = validOverviewInfo.Total_Size,
                             HealthStatus = validOverviewInfo.DiskHealthStatus
                         };
 
@@ -955,12 +953,12 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                             AverageSpeed = validOverviewInfo.AverageSpeed,
                             MaxSpeed = validOverviewInfo.MaxSpeed,
                             MinSpeed = validOverviewInfo.MinSpeed,
-                            Progress = validOverviewInfo.Data[validOverviewInfo.Data.Count - 1].Progress * 100.0,
-                            ExecuteTime = (DateTime.Now - validOverviewInfo.CompletionDate) > TimeSpan.FromMinutes(10) ? validOverviewInfo.CompletionDate.ToString("MM/dd HH:mm") : validOverviewInfo.CompletionDate.ToString("yyyy/MM/dd HH:mm")
+                            Progress = validOverviewInfo.Data[validOverviewInfo.Data.Count - 1].Overall_progress * 100.0,
+                            ExecuteTime = (DateTime.Now - validOverviewInfo.Test_Time) > TimeSpan.FromMinutes(10) ? validOverviewInfo.Test_Time.ToString("MM/dd HH:mm") : validOverviewInfo.Test_Time.ToString("yyyy/MM/dd HH:mm")
                         };
 
-                        diskHealthTestInformation.AverageSpeedBar = CommonUtil.CalSuitableSpeedValue(diskHealthTestInformation.AverageSpeed);
-                        diskHealthTestInformation.MaxSpeedBar = CommonUtil.CalSuitableSpeedValue(diskHealthTestInformation.MaxSpeed);
+                        diskHealthTestInformation.AverageSpeedBar = CalSuitableSpeedValue(diskHealthTestInformation.AverageSpeed);
+                        diskHealthTestInformation.MaxSpeedBar = CalSuitableSpeedValue(diskHealthTestInformation.MaxSpeed);
 
                         // 8. 添加到集合
                         diskInfoDataRecord.TestInfo = diskHealthTestInformation;
@@ -1112,7 +1110,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             // 依据记录的精确点来生成
             var stageMetrics = this.m_StageMetrics.ContainsKey(stage) ? this.m_StageMetrics[stage] : null;
             // 原始图表数据点
-            var sources = this.m_HealthTestChartSeries[0].Source.Cast<ConfigurableChartPoint>().ToList();
+            var sources = this.m_HealthTestChartSeries[0].Points.Cast<ConfigurableChartPoint>().ToList();
             var points = new List<ConfigurableChartPoint>();
 
             if (null != stageMetrics && null != stageMetrics.ProcessedSpeedCurve && stageMetrics.ProcessedSpeedCurve.Count > 0)
@@ -1121,17 +1119,16 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 for (int i = 0; i < stageMetrics.ProcessedSpeedCurve.Count; i++)
                 {
                     var curvePoint = stageMetrics.ProcessedSpeedCurve[i];
-                    var chartPoint = new ConfigurableChartPoint() { Step = curvePoint.Step, Speed = curvePoint.ApplicationVisibleAverageSpeed };
+                    var chartPoint = new ConfigurableChartPoint() { X = curvePoint.StageProgress, Y = curvePoint.Speed, SecondaryValue = curvePoint.AverageAccessTimeMs };
 
                     // Styles are cycled from the existing points by index. For example, with 4
                     // source points, curve point 5 takes the styling of point 1. Every point shows
                     // the description list of the last source point.
                     var point = sources[i % sources.Count];
 
-                    chartPoint.Background = point.Background;
-                    chartPoint.StrokeBrush = point.StrokeBrush;
-                    chartPoint.HighlightBrush = point.HighlightBrush;
-                    chartPoint.RealtimeValueDescList = sources[sources.Count - 1].RealtimeValueDescList;
+                    chartPoint.MarkerFill = point.MarkerFill;
+                    chartPoint.MarkerStroke = point.MarkerStroke;
+                    chartPoint.PopupLines = sources[sources.Count - 1].PopupLines;
 
                     points.Add(chartPoint);
                 }
@@ -1152,17 +1149,15 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 {
                     // Min and Max throw on an empty list, so the caller must pass at least one
                     // point.
-                    Min = sources.Min(s => s.Speed), Standard = sources.Max(s => s.Speed),
-                    MinimumText = ResLoader.GetString("ProgressMinSpeedLegend")+":",
-                    MaximumText =  ResLoader.GetString("ProgressMaxSpeedLegend")+":",
-                    StandardText = ResLoader.GetString("SpeedAvREgendLabel")+":",
+                    Key = nameof(ConfigurableChartPoint.Y),
+                    ReferenceMinimum = sources.Min(s => s.Y), ReferenceMaximum = sources.Max(s => s.Y),
+                    Label = LanguageHelper.GetString("SpeedAvREgendLabel"),
                 },
                 new ConfigurableChartSegmentDefinition()
                 {
-                    Min = sources.Min(s => s.AverageAccessTimeMs), Standard = sources.Max(s => s.AverageAccessTimeMs),
-                    MinimumText = ResLoader.GetString("AccessTimeMinSpeedLegend")+":",
-                    MaximumText = ResLoader.GetString("AccessTimeMaxSpeedLegend")+":",
-                    StandardText = ResLoader.GetString("AccessTimeAvSpeedLegend")+":",
+                    Key = nameof(ConfigurableChartPoint.SecondaryValue),
+                    SecondaryReferenceMinimum = sources.Min(s => s.SecondaryValue), SecondaryReferenceMaximum = sources.Max(s => s.SecondaryValue),
+                    Label = LanguageHelper.GetString("AccessTimeAvSpeedLegend"),
                 }
             };
         }
@@ -1174,9 +1169,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// <returns></returns>
         private ConfigurableChartSeries CreateStabilityLineSeries(List<ConfigurableChartPoint> sources)
         {
-            var aging_Stability_speed_line = new ConfigurableChartSeries(ResLoader.GetString("Aging_Stability_speed_line"), sources)
+            var aging_Stability_speed_line = new ConfigurableChartSeries(LanguageHelper.GetString("Aging_Stability_speed_line"), sources)
             {
-                StrokeThickness = 2.0
+                Thickness = 2.0
             };
             return aging_Stability_speed_line;
         }
@@ -1191,11 +1186,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             var descriptions = new ObservableCollection<string>()
             {
-                ResLoader.GetString("Speed") + " : " + sample.ApplicationVisibleAverageSpeed.ToString("f2") + "MB/s",
-                ResLoader.GetString("AccessTime") + " : " + (sample.AverageAccessTimeMs.Value / 1_000.0).ToString("f3"),
-                ResLoader.GetString("CapWinIOPS") + " : " + sample.AverageIops.Value.ToString(),
-                ResLoader.GetString("CapWinMinSpeed") + " : " + sample.ApplicationVisibleMinimumSpeed.ToString("f2") + "MB/s",
-                ResLoader.GetString("CapWinMaxSpeed") + " : " + sample.ApplicationVisibleMaximumSpeed.ToString("f2") + "MB/s"
+                LanguageHelper.GetString("Speed") + " : " + sample.Speed.ToString("f2") + "MB/s",
+                LanguageHelper.GetString("AccessTime") + " : " + (sample.AverageAccessTimeMs.Value / 1_000.0).ToString("f3"),
+                LanguageHelper.GetString("CapWinIOPS") + " : " + sample.AverageIops.Value.ToString(),
+                LanguageHelper.GetString("CapWinMinSpeed") + " : " + sample.ApplicationVisibleMinimumSpeed.ToString("f2") + "MB/s",
+                LanguageHelper.GetString("CapWinMaxSpeed") + " : " + sample.ApplicationVisibleMaximumSpeed.ToString("f2") + "MB/s"
             };
 
             return descriptions;
@@ -1215,22 +1210,22 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             switch (stage)
             {
                 case DiskHealthTestStageType.StartupTest:
-                    str = ResLoader.GetString("DiskHealthTestStepStartupTest");
+                    str = LanguageHelper.GetString("DiskHealthTestStepStartupTest");
                     break;
                 case DiskHealthTestStageType.RandomPressureTest:
-                    str = ResLoader.GetString("DiskHealthTestStepRandomPressureTest");
+                    str = LanguageHelper.GetString("DiskHealthTestStepRandomPressureTest");
                     break;
                 case DiskHealthTestStageType.ReadWriteTest:
-                    str = ResLoader.GetString("DiskHealthTestStep70Read30WriteTest");
+                    str = LanguageHelper.GetString("DiskHealthTestStep70Read30WriteTest");
                     break;
                 case DiskHealthTestStageType.WriteTest:
-                    str = ResLoader.GetString("DiskHealthTestStepFullWriteTest");
+                    str = LanguageHelper.GetString("DiskHealthTestStepFullWriteTest");
                     break;
                 case DiskHealthTestStageType.RetestAfterHardwareCoolingIdle:
-                    str = ResLoader.GetString("DiskHealthTestStepRetestAfterHardwareCoolingIdle");
+                    str = LanguageHelper.GetString("DiskHealthTestStepRetestAfterHardwareCoolingIdle");
                     break;
                 case DiskHealthTestStageType.RandomReadWriteTest:
-                    str = ResLoader.GetString("DiskHealthTestStepRandomReadWriteTest");
+                    str = LanguageHelper.GetString("DiskHealthTestStepRandomReadWriteTest");
                     break;
                 default:
                     str = string.Empty;

@@ -1,5 +1,7 @@
 using System;
+using System.Linq;
 using TS.MvvmLight.Command;
+using WindowsPartitionManager.Managers;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
 using WindowsPartitionManager.ViewModels;
@@ -27,6 +29,10 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// <param name="dataType">磁盘健康历史数据的类型</param>
         public HistoryDataMaxSaveSettingVM(int maxCount, HealthDataType dataType)
         {
+            _dataType = dataType;
+            MaxSaveCountText = maxCount.ToString();
+            ExcuteCloseWindowCommand = new DelegateCommand(CloseWindowCommand);
+            ExcuteSaveMaxCountCommand = new DelegateCommand(SaveData);
         }
 
         /// <summary>
@@ -39,11 +45,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         public bool CanSaveData
         {
-            // The getter always returns true, so the save command stays enabled whatever value was
-            // last assigned.
-            get => true;
+            get => _canSaveData;
             set
             {
+                _canSaveData = value;
+                RaisePropertyChanged();
             }
         }
 
@@ -52,10 +58,13 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         public string MaxSaveCountText
         {
-            // Returns null, so a bound text box shows empty text until a value is set.
-            get => default;
+            get => _maxSaveCountText;
             set
             {
+                _maxSaveCountText = FilterCountText(value);
+                // Only a count of at least one can be kept; an empty or zero text cannot be saved.
+                CanSaveData = int.TryParse(_maxSaveCountText, out _maxCount) && _maxCount > 0;
+                RaisePropertyChanged();
             }
         }
 
@@ -72,6 +81,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         private void CloseWindowCommand()
         {
+            CloseRequested?.Invoke(this, false);
         }
 
         /// <summary>
@@ -79,14 +89,30 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         private void SaveData()
         {
+            if (!CanSaveData)
+            {
+                return;
+            }
+
+            // The new limit is stored, then the history of this kind is cut down to it at once.
+            SqliteDiskHealthDataBaseManager.Instance.UpdateRecordData(new HealthDataRecordModel { Data_Type = _dataType, Max_Count = _maxCount });
+            if (_dataType == HealthDataType.HealthTestData)
+            {
+                SqliteDiskHealthDataBaseManager.Instance.DeleteHealthHistoryDataOutOfMaxCount(_maxCount);
+            }
+            else
+            {
+                SqliteDiskHealthDataBaseManager.Instance.DeleteBadSectorHistoryDataOutOfMaxCount(_maxCount);
+            }
+            CloseRequested?.Invoke(this, true);
         }
 
         /// <summary>
-        /// Takes the raw text typed for the maximum count; it currently returns null for any input.
+        /// Takes the raw text typed for the maximum count and keeps only its digits.
         /// </summary>
         private string FilterCountText(string text)
         {
-            return default(string);
+            return new string((text ?? string.Empty).Where(char.IsDigit).ToArray());
         }
 
     }

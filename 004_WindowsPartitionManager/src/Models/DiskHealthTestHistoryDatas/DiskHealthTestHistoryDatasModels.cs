@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.Serialization;
 using System.Windows.Media;
@@ -93,6 +94,28 @@ namespace WindowsPartitionManager.Models.DiskHealthTestHistoryDatas
                 RaisePropertyChanged();
             }
         }
+
+        public InterfaceType DiskInterface { get; set; }
+
+        public DiskMediaType DiskMediaType { get; set; }
+
+        /// <summary>
+        /// The SMART health status of the disk (ShowSmartInfo.Status).
+        /// </summary>
+        public int DiskHealthStatus { get; set; }
+
+        public string FileSystem { get; set; }
+
+        /// <summary>
+        /// "model : partition", the heading of a history entry.
+        /// </summary>
+        public string DiskModelPartitionID { get; set; }
+
+        public DiskHealthTestDiskInfoGroupModel DiskInfo { get; set; }
+
+        public DiskHealthTestDiskInfoPartitionModel PartitionInfo { get; set; }
+
+        public DiskHealthTestInfoModel TestInfo { get; set; }
     }
 
     /// <summary>
@@ -201,6 +224,26 @@ namespace WindowsPartitionManager.Models.DiskHealthTestHistoryDatas
                 _history_Time = value;
             }
         }
+
+        /// <summary>
+        /// Number of the test stage the values belong to.
+        /// </summary>
+        public int Step { get; set; }
+
+        public DiskHealthChartDataType Type { get; set; }
+
+        /// <summary>
+        /// Speeds in MB/s, access time in ms.
+        /// </summary>
+        public double AverageSpeed { get; set; }
+
+        public double MaxSpeed { get; set; }
+
+        public double MinSpeed { get; set; }
+
+        public double AccessTime { get; set; }
+
+        public double IOPS { get; set; }
     }
 
 
@@ -276,6 +319,33 @@ namespace WindowsPartitionManager.Models.DiskHealthTestHistoryDatas
         /// Disk_HealthTest_Datas as stored: a JSON object.
         /// </summary>
         public string HealthXmlJson { get; set; }
+
+        /// <summary>
+        /// The record was written by an earlier version and still needs the details of its disk.
+        /// </summary>
+        public bool IsMigrated { get; set; }
+
+        /// <summary>
+        /// Number of the physical disk that was tested.
+        /// </summary>
+        public int IndexOnPhysical { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public DiskInfo ParentDisk { get; set; }
+
+        /// <summary>
+        /// The progress reports received while the test ran, oldest first.
+        /// </summary>
+        public List<DiskHelathTestModels.DiskHealthTestProgressReceiveInfo> Data { get; set; }
+
+        /// <summary>
+        /// Speeds of the whole test in MB/s.
+        /// </summary>
+        public double AverageSpeed { get; set; }
+
+        public double MaxSpeed { get; set; }
+
+        public double MinSpeed { get; set; }
     }
 
     /// <summary>

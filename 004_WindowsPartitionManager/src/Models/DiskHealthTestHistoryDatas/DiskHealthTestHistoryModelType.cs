@@ -50,4 +50,13 @@ namespace WindowsPartitionManager.Models.DiskHealthTestHistoryDatas
         OrderByAsc,
         OrderByDsc
     }
+
+    /// <summary>
+    /// What the values of a history record measure.
+    /// </summary>
+    public enum DiskHealthChartDataType
+    {
+        Speed,
+        Temperature
+    }
 }

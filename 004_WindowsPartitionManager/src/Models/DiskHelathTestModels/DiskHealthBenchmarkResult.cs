@@ -26,7 +26,23 @@ namespace WindowsPartitionManager.Models.DiskHelathTestModels
         RandomRead = 0,      // 随机读取
         RandomWrite = 1,     // 随机写入
         SequentialRead = 2,  // 顺序读取
-        SequentialWrite = 3  // 顺序写入
+        SequentialWrite = 3,  // 顺序写入
+        StartupTest,
+        RandomPressureTest,
+        ReadWriteTest,
+        WriteTest,
+        RetestAfterHardwareCoolingIdle,
+        RandomReadWriteTest
+    }
+
+    /// <summary>
+    /// Which report the data of a health-test reply holds (its data_type).
+    /// </summary>
+    public enum DiskHealthTestReplyType
+    {
+        Progress,
+        StageCompleted,
+        RunCompleted
     }
 
 

@@ -13,5 +13,17 @@ namespace WindowsPartitionManager.Models.DiskHelathTestModels
 
         [DataMember(Name = "stages")]
         public List<DiskHealthTestStageMetricsInfo> Stages { get; set; }
+
+        /// <summary>
+        /// Zero-based number of the stage that completed, in the order the engine runs them.
+        /// </summary>
+        [DataMember(Name = "stage_id")]
+        public int StageId { get; set; }
+
+        /// <summary>
+        /// The metrics of the stage that completed.
+        /// </summary>
+        [DataMember(Name = "data")]
+        public DiskHealthTestStageMetricsInfo Data { get; set; }
     }
 }

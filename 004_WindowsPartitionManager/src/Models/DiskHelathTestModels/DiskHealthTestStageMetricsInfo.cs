@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 
 namespace WindowsPartitionManager.Models.DiskHelathTestModels
@@ -229,5 +230,23 @@ namespace WindowsPartitionManager.Models.DiskHelathTestModels
             get { return durationSec; }
             set { durationSec = value; }
         }
+
+        /// <summary>
+        /// Throughput of the stage as processed by the engine, in MB/s; null when not measured.
+        /// </summary>
+        [DataMember(Name = "process_throughput_mbps")]
+        public double? ProcessThroughputMBps { get; set; }
+
+        [DataMember(Name = "average_access_time_ms")]
+        public double? AverageAccessTimeMs { get; set; }
+
+        [DataMember(Name = "average_iops")]
+        public double? AverageIops { get; set; }
+
+        /// <summary>
+        /// The stage's speed curve after smoothing, one sample a step.
+        /// </summary>
+        [DataMember(Name = "processed_speed_curve")]
+        public List<HealthTestRealtimeSample> ProcessedSpeedCurve { get; set; }
     }
 }

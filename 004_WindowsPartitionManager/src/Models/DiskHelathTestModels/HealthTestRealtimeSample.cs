@@ -37,5 +37,16 @@ namespace WindowsPartitionManager.Models.DiskHelathTestModels
             get { return stageProgress; }
             set { stageProgress = value; }
         }
+
+        /// <summary>
+        /// Lowest and highest speed the application saw around this reading, in MB/s.
+        /// </summary>
+        public double ApplicationVisibleMinimumSpeed { get; set; }
+
+        public double ApplicationVisibleMaximumSpeed { get; set; }
+
+        public double? AverageAccessTimeMs { get; set; }
+
+        public double? AverageIops { get; set; }
     }
 }
