@@ -8,6 +8,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using WindowsPartitionManager.Configs;
 using WindowsPartitionManager.Dialogs;
+using WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs;
 using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.WinowsCleanModels;
@@ -652,7 +653,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskPartAnalysDialog(PartitionInfo part)
         {
-
+            new DiskPartAnalysDialog { DataContext = new DiskPartAnalysDialogVM(part) }.ShowDialog();
         }
         /// <summary>
         /// 磁盘自检功能介绍
@@ -674,10 +675,13 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowHistoryDataMaxSaveSettingDialog(int max_count, HealthDataType data_type)
         {
-
             // max_count is paired with data_type, so each health data category carries its own
-            // retention limit.
-            return true;
+            // retention limit. True when the new limit was saved.
+            var dialog = new HistoryDataMaxSaveSettingDialog(max_count, data_type);
+            var vm = new HistoryDataMaxSaveSettingVM(max_count, data_type);
+            vm.CloseRequested += (s, saved) => dialog.DialogResult = saved;
+            dialog.DataContext = vm;
+            return dialog.ShowDialog() == true;
         }
 
 
