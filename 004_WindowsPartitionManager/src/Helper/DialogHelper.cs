@@ -660,7 +660,14 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskPartHealthTestFucDialog()
         {
-
+            var vm = new DiskPartHealthTestFucDialogVM();
+            var dialog = new DiskPartHealthTestFucDialog { DataContext = vm };
+            vm.CloseRequested += (s, e) =>
+            {
+                if (dialog.IsVisible)
+                    dialog.Close();
+            };
+            dialog.ShowDialog();
         }
 
         /// <summary>

@@ -20,6 +20,9 @@ namespace WindowsPartitionManager.Models
         StopBadSectorScan,
         ReStartBadSectorScan,
         TestDiskLifetime,
-        CheckCommand
+        CheckCommand,
+        StartDiskHealthTest,
+        StopDiskHealthTest,
+        GetDiskHealthTestProgress
     }
 }

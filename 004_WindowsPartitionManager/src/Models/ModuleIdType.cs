@@ -19,6 +19,7 @@ namespace WindowsPartitionManager.Models
         DiskBadSectorDirectScan,
         CheckCommand,
         RepairUEFIServiceModuleId,
-        WindowsPartitionMangerModuleId
+        WindowsPartitionMangerModuleId,
+        DiskHealthTest
     }
 }

@@ -371,6 +371,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         protected override void OnPageUnLoaded()
         {
+            this.CancelCurrOperate();
+            base.OnPageUnLoaded();
         }
 
         /// <summary>
@@ -378,7 +380,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         protected override void OnUpdateDiskInfo()
         {
-
+            this.HealthTestDiskInfoCollection = new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks);
+            this.IsDiskRefreshing = false;
         }
 
         /// <summary>
@@ -386,7 +389,10 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         protected override void CancelCurrOperate()
         {
-
+            if (this.IsExcutingTest)
+            {
+                this.OnHealthTestStop();
+            }
         }
         #endregion
 
@@ -624,6 +630,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             App.Current?.Dispatcher.InvokeAsync(() =>
             {
                 this.HealthTestProgressInfo = info;
+                this.AddRealtimeSample(info);
             });
         }
 
@@ -982,6 +989,19 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             this.ExcuteHealthTestStopCommand = new TS.MvvmLight.Command.DelegateCommand(OnHealthTestStop);
             this.ExcutMiniSizeCommand = new TS.MvvmLight.Command.DelegateCommand(OnMiniSize);
             this.ExcuteGoToTestHistoryViewCommand = new TS.MvvmLight.Command.DelegateCommand(OnGoToTestHistoryView);
+            // 历史记录与图表命令
+            this.ExcuteBackDiskTestPageCommand = new TS.MvvmLight.Command.DelegateCommand(OnBackDiskTestPage);
+            this.ExcuteGotoDiskTestPageCommand = new TS.MvvmLight.Command.DelegateCommand(OnBackDiskTestPage);
+            this.ExcuteHistoryDataDeleteAllCommand = new TS.MvvmLight.Command.DelegateCommand(OnHistoryDataDeleteAll);
+            this.ExcuteDataHistorySettingCommand = new TS.MvvmLight.Command.DelegateCommand(OnDataHistorySetting);
+            this.ExcuteChangeHistoryDataShowCommand = new TS.MvvmLight.Command.DelegateCommand<string>(OnChangeHistoryDataShow);
+            this.ExcuteChangeHistoryDataSortCommand = new TS.MvvmLight.Command.DelegateCommand<string>(OnChangeHistoryDataSort);
+            this.ExcuteShowHideStabilityLineCharCommand = new TS.MvvmLight.Command.DelegateCommand<string>(id => OnShowHideLineChart(id, LineChartType.Tem_Stability));
+            this.ExcuteShowHideTemperatureLineCharCommand = new TS.MvvmLight.Command.DelegateCommand<string>(id => OnShowHideLineChart(id, LineChartType.Tem_Average, LineChartType.Tem_Max));
+            this.ExecuteLineCharTabSelectionChanged = new TS.MvvmLight.Command.DelegateCommand<string>(OnLineCharTabSelectionChanged);
+            this.ExcuteDeleteHealthHistoryDataCommand = new TS.MvvmLight.Command.DelegateCommand<object>(OnDeleteHealthHistoryData);
+
+            this.InitHealthTest();
         }
 
         /// <summary>
