@@ -675,7 +675,11 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskBadSectorScanDialog()
         {
-
+            var vm = new DiskBadSectorScanDialogVM();
+            var dialog = new DiskBadSectorScanDialog { DataContext = vm };
+            vm.WindowVM = dialog;
+            vm.CloseRequested += (s, e) => dialog.Close();
+            dialog.ShowDialog();
         }
         /// <summary>
         /// 健康检测历史存储设置

@@ -17,18 +17,18 @@ namespace WindowsPartitionManager.Helper
             {
                 if (!CheckServices.CheckBaseLibrary())
                 {
-                    return new BaseLibCommunicationInfo<string> { Module_id = sendInfo.Module_id, Status = StatusType.Fault, Error_code = ErrorCode.CheckBaseLibraryFailed };
+                    return new BaseLibCommunicationInfo<string> { Module_id = sendInfo.Module_id, Status = StatusType.Fault, Error_code = ErrorCode.CheckBaseLibraryFailed, LibReceiveState = ProtocolState.RetryMaxError };
                 }
                 if (!Start(sendInfo.Json, out var errcode, out _))
                 {
-                    return new BaseLibCommunicationInfo<string> { Module_id = sendInfo.Module_id, Status = StatusType.Fault, Error_code = errcode };
+                    return new BaseLibCommunicationInfo<string> { Module_id = sendInfo.Module_id, Status = StatusType.Fault, Error_code = errcode, LibReceiveState = ProtocolState.RetryMaxError };
                 }
                 return JsonConvert.DeserializeObject<BaseLibCommunicationInfo<string>>(ReadResult(30));
             }
             catch (Exception ex)
             {
                 Logger.WriteLine(ex);
-                return new BaseLibCommunicationInfo<string> { Module_id = sendInfo.Module_id, Status = StatusType.Fault, Error_code = ErrorCode.SendMsgFailed };
+                return new BaseLibCommunicationInfo<string> { Module_id = sendInfo.Module_id, Status = StatusType.Fault, Error_code = ErrorCode.SendMsgFailed, LibReceiveState = ProtocolState.TimeoutRetryMaxError };
             }
             finally
             {

@@ -37,6 +37,13 @@ namespace WindowsPartitionManager.Models
 
         [DataMember(Name = "data")]
         public T Data { get; set; }
+
+        /// <summary>
+        /// How receiving the reply went on this side; never sent.
+        /// </summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public ProtocolState LibReceiveState { get; set; }
     }
 
     /// <summary>

@@ -23,6 +23,7 @@ namespace WindowsPartitionManager.Models
         CheckCommand,
         StartDiskHealthTest,
         StopDiskHealthTest,
-        GetDiskHealthTestProgress
+        GetDiskHealthTestProgress,
+        GetBadSectorScanProgress
     }
 }

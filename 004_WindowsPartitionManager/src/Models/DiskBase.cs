@@ -32,6 +32,11 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         private List<int> m_ChildFileIds = new List<int>();
 
+        /// <summary>
+        /// Bytes in a sector, the unit every sector count of a scan is in.
+        /// </summary>
+        public const int SectorSize = 512;
+
         #region Property
 
         /// <summary>

@@ -288,6 +288,12 @@ namespace WindowsPartitionManager.Models
         [DataMember(Name="usable_start_offset"), ProtoMember(0x19)]
         public long Usable_start_offset { get; set; }
 
+        /// <summary>
+        /// Bad sectors the last scans of the disk found.
+        /// </summary>
+        [IgnoreDataMember]
+        public int TotalBadSectorCount { get; set; }
+
         public DiskInfo DeepCopy()
         {
             DiskInfo copy = new DiskInfo();

@@ -14,7 +14,7 @@ using TS.Downloader;
 
 namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 {
-    public class DiskBadSectorScanDialogVM : PageVMBase
+    public partial class DiskBadSectorScanDialogVM : PageVMBase
     {
         public event EventHandler CloseRequested;
 
@@ -89,6 +89,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             ExcuteDeleteBadSectorScanHistoryDataCommand = new DelegateCommand<object>(DeleteBadSectorScanHistoryData);
             ExcuteBackBadSectorScanPageCommand = new DelegateCommand(BackBadSectorScanPage);
             ExcuteHistoryDataDeleteAllCommand = new DelegateCommand(HealthTestHistoryDataDeleteAllCommand);
+            ExcuteChangeHistoryDataSortCommand = new DelegateCommand<string>(ChangeHistoryDataSort);
+            ExcuteDataHistorySettingCommand = new DelegateCommand(DataHistorySetting);
         }
 
         protected override void OnPageUnLoaded()
@@ -110,18 +112,16 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             if (e is PartitionInfo partitionInfo)
             {
-                // Offline partitions, EFI partitions, reserved partitions and cloud-disk entries
+                // Unreadable partitions, EFI partitions, reserved partitions and cloud-disk entries
                 // cannot be scanned. They are matched by their localized label text, so a changed
                 // language string would let them through.
-                if (!partitionInfo.IsOffline && partitionInfo.Label != OSLang.GetInstance().GetString("mainwindow_efi_part_disk_info") &&
-                    partitionInfo.Label != OSLang.GetInstance().GetString("mainwindow_retain_part_disk_info") &&
-                    partitionInfo.Label != OSLang.GetInstance().GetString("tsclouddisk_string23"))
+                if (partitionInfo.Can_read && partitionInfo.Name != LanguageHelper.GetString("mainwindow_efi_part_disk_info") &&
+                    partitionInfo.Name != LanguageHelper.GetString("mainwindow_retain_part_disk_info") &&
+                    partitionInfo.Name != LanguageHelper.GetString("tsclouddisk_string23"))
                 {
-                    // Partition size is in sectors, so it is widened to ulong before multiplying
-                    // by the sector size; otherwise a large partition could overflow before the
-                    // result is cast back to long.
-                    ScanDiskTotalSize = (long)((ulong)partitionInfo.PartitionSize * DiskBase.SectorSize);
-                    Log.PartitionOperationLog("Select Partition Disk Number：" + partitionInfo.RawDiskNumber + "\t Partition Number : " + partitionInfo.PartitionNumber + "\t Drive Letter : " + partitionInfo.DriveLetter);
+                    // The partition size is in bytes.
+                    ScanDiskTotalSize = (long)partitionInfo.Total_size;
+                    _logger.Info("Select Partition Disk Number：" + partitionInfo.OwerDisk?.Index + "\t Partition Number : " + partitionInfo.Index + "\t Drive Letter : " + partitionInfo.Mount_point);
                     IsHealthTestDiskDropDownOpen = false;
                     SelectedScanTarget = partitionInfo;
                 }
@@ -136,10 +136,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             {
                 if (e is DiskInfo diskInfo)
                 {
-                    // A whole-disk target is sized from its sector count, with the same ulong
-                    // widening as a partition.
-                    ScanDiskTotalSize = (long)((ulong)diskInfo.DiskSector * DiskBase.SectorSize);
-                    Log.HealthTestLog("Select Disk Number：" + diskInfo.TargetDiskNumber);
+                    // A whole-disk target is sized from its byte size.
+                    ScanDiskTotalSize = diskInfo.Total_size;
+                    _logger.Info("Select Disk Number：" + diskInfo.Index);
                     IsHealthTestDiskDropDownOpen = false;
                     SelectedScanTarget = diskInfo;
                 }
@@ -154,7 +153,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             ControlCmdType comType;
             if (IsExcutingTest)
             {
-                Log.HealthTestLog("Button Click : Stop Bad Sector Test");
+                _logger.Info("Button Click : Stop Bad Sector Test");
                 // Stop_Bad_Scan and IsAborting are set to the opposite of the state being left.
                 // Start sets both true and stop sets both false, so these flags must be flipped
                 // together with IsExcutingTest.
@@ -170,7 +169,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             }
             else
             {
-                Log.HealthTestLog("Button Click : Start Bad Sector Test");
+                _logger.Info("Button Click : Start Bad Sector Test");
                 Stop_Bad_Scan = true;
                 comType = ControlCmdType.ReStartBadSectorScan;
                 IsAborting = true;
@@ -183,7 +182,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         private void ExecuteMiniSizeCommand()
         {
-            Log.HealthTestLog("Button Click : Minimize Bad Sector Test Windows");
+            _logger.Info("Button Click : Minimize Bad Sector Test Windows");
             WindowVM.WindowState = WindowState.Minimized;
         }
 
@@ -197,7 +196,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             CloseRequested?.Invoke(this, new EventArgs());
             if (IsExcutingTest)
                 ExecuteCommand();
-            Log.HealthTestLog("Button Click : Close Bad Sector Test Windows");
+            _logger.Info("Button Click : Close Bad Sector Test Windows");
             CloseDiskBadSectorScanView();
         }
 
@@ -210,14 +209,14 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 ShowIsCheckAndRepairBadSectorDialog = true;
             }
 
-            Log.HealthTestLog("Bad Sector Event : Pause Bad Sector Scan");
+            _logger.Info("Bad Sector Event : Pause Bad Sector Scan");
             if (IsExcutingTest)
                 StartOrStopThisTest(ControlCmdType.PauseBadSectorScan);
         }
 
         public void ResumeBadSectorScan()
         {
-            Log.HealthTestLog("Bad Sector Event : Resume Bad Sector Scan");
+            _logger.Info("Bad Sector Event : Resume Bad Sector Scan");
             // Resume is only sent when no test is running and the health test view is not open.
             // This keeps an external resume from restarting a scan the user is in the middle of.
             if (!IsExcutingTest && !isOpenedHealthTestView)
@@ -228,11 +227,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             BinaryBase recevierInfo = new BinaryBase(ControlCmdType.TestDiskLifetime, ModuleIdType.BadSectorScan, false);
 
-            iBinaryCommunication.SendData(recevierInfo);
+            iBinaryCommunication.Request(recevierInfo);
             // currentCmdType records the last command sent. The CRC-failure handler matches
             // replies against it and repeats it on retry.
-            currentCmdType = recevierInfo.CmdType;
-            Log.HealthTestLog("Bad Sector Event : Test lifetime of selected Disk");
+            currentCmdType = recevierInfo.Control_cmd;
+            _logger.Info("Bad Sector Event : Test lifetime of selected Disk");
         }
 
         /// <summary>
@@ -281,8 +280,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     // partition end also matches the next row, and FirstOrDefault takes the
                     // earlier one.
                     var find = ScanPartitionProgressInfos
-                        .FirstOrDefault(m => diskBadSectorScanPartProgressModel.Offset >= m.Offset &&
-                                             diskBadSectorScanPartProgressModel.Offset <= m.Offset + m.TotalSize);
+                        .FirstOrDefault(m => diskBadSectorScanPartProgressModel.Offset >= m.Offset_Start &&
+                                             diskBadSectorScanPartProgressModel.Offset <= m.Offset_End);
                     if (find != null)
                     {
                         find.IsStarted = true;
@@ -297,8 +296,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     // example, with Offset 3 GiB and OffsetJump 1 GiB, the row containing 2 GiB is
                     // chosen.
                     var find = ScanPartitionProgressInfos
-                        .FirstOrDefault(m => (diskBadSectorScanPartProgressModel.Offset - diskBadSectorScanPartProgressModel.OffsetJump) >= m.Offset &&
-                                         (diskBadSectorScanPartProgressModel.Offset - diskBadSectorScanPartProgressModel.OffsetJump) <= m.Offset + m.TotalSize);
+                        .FirstOrDefault(m => (diskBadSectorScanPartProgressModel.Offset - diskBadSectorScanPartProgressModel.OffsetJump) >= m.Offset_Start &&
+                                         (diskBadSectorScanPartProgressModel.Offset - diskBadSectorScanPartProgressModel.OffsetJump) <= m.Offset_End);
                     if (find != null)
                     {
                         find.ClickCount = find.ClickCount;
@@ -323,7 +322,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             if (isCompleted)
             {
                 IsExcutingTest = false;
-                Log.HealthTestLog("Bad Sector Event : Test Scan Completed");
+                _logger.Info("Bad Sector Event : Test Scan Completed");
             }
         }
 
@@ -354,13 +353,13 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     // The partition is looked up by disk, start sector and size to fill in the
                     // drive letter and partition number.
                     var partitionInfo = ScanPartitions.FirstOrDefault(x =>
-                        x.RawDiskNumber == data.PartData.DiskNumber &&
-                        x.StartSector == data.PartData.StartSector &&
-                        x.PartitionSize == data.PartData.SectorSize);
+                        x.OwerDisk?.Index == data.PartData.DiskNumber &&
+                        (ulong)(x.Disk_offset / DiskBase.SectorSize) == data.PartData.StartSector &&
+                        (ulong)(x.Total_size / DiskBase.SectorSize) == data.PartData.SectorSize);
                     if (partitionInfo != null)
                     {
-                        data.PartData.DriveLetter = partitionInfo.DriveLetter;
-                        data.PartData.PartitionNumber = partitionInfo.PartitionNumber;
+                        data.PartData.Part_MountPoint = partitionInfo.Mount_point;
+                        data.PartData.PartitionNumber = partitionInfo.Index;
                     }
                 }
 
@@ -380,23 +379,22 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 BadSectorScanDiskInfoModel dataInfo = new BadSectorScanDiskInfoModel()
                 {
                     DiskID = data.PartData.DiskNumber,
-                    DiskName = CurrentSelectedPartition?.DiskIndex + "：" + CurrentSelectedPartition?.ModelName,
+                    Disk_Name = CurrentSelectedPartition?.OwerDisk?.Index + "：" + CurrentSelectedPartition?.OwerDisk?.Product_name,
                     ScanDate = currentScanModel.ScanTime
                 };
                 BadSectorScanDiskInfoDataHelper.InsertDiskBadSectorScanHistoryData(dataInfo);
 
-                data.PartData.BadSectorScanDiskInfoID = dataInfo.Id;
+                data.PartData.BadSectorScanDiskInfoID = dataInfo.Data_Id;
 
                 #endregion
 
-                // SectorSize is cast to int before the byte size is computed, so a sector count
-                // above int.MaxValue wraps around before the multiply.
-                var source = (int)data.PartData.SectorSize;
+                // SectorSize is the area's sector count, so the byte size is computed in 64 bits.
+                var source = data.PartData.SectorSize;
                 long size = (long)(source * DiskBase.SectorSize);
                 // The key has the form disk-letter-0xStart-0xSize, for example
-                // "1-C-0x800-0x3A3E000". DriveLetter[0] throws on an empty letter. A matching
-                // cached entry makes the save an update instead of an insert.
-                var target = $"{data.PartData.DiskNumber}-{data.PartData.DriveLetter[0]}-0x{data.PartData.StartSector:X}-0x{data.PartData.SectorSize:X}";
+                // "1-C-0x800-0x3A3E000"; an area without a letter, the unallocated space, has
+                // "\0". A matching cached entry makes the save an update instead of an insert.
+                var target = $"{data.PartData.DiskNumber}-{data.PartData.Part_MountPoint?.FirstOrDefault()}-0x{data.PartData.StartSector:X}-0x{data.PartData.SectorSize:X}";
                 if (scanPartDatasDic.TryGetValue(target, out var data2))
                 {
                     data.PartData.Id = data2.Id;
@@ -424,7 +422,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             // The unchecked byte count is the partition's byte size minus the bytes already
             // processed. Processed is more than the size, so an unsigned type would wrap.
             var bytesUnchecked = data.SectorSize * DiskBase.SectorSize - data.BytesProcessed;
-            ulong sectorsDetected = data.BadSectorCount;
+            ulong sectorsDetected = (ulong)data.BadSector_Count;
             // The average speed is total speed divided by the number of passes. With a PassCount
             // of 0 the double division gives Infinity or NaN instead of throwing.
             double speed = Math.Round((double)data.AllReadSpeed / data.PassCount, 0);
@@ -436,7 +434,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             {
                 Id = data.Id,
                 DiskNumber = data.DiskNumber,
-                DriveLetter = data.DriveLetter,
+                Part_MountPoint = data.Part_MountPoint,
+                BadSector_Count = data.BadSector_Count,
+                DiskName = data.DiskName,
+                ScanTime = data.ScanTime,
+                Size = data.Size,
                 PartitionNumber = data.PartitionNumber,
                 PartitionDataName = data.PartitionDataName,
                 StartSector = data.StartSector,
@@ -487,16 +489,16 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             // The last-scan bad sector counts are applied to the rows that exist before the clear
             // below. The total stored on the disk therefore comes from the previous target's rows.
             TotalBadSectorCount = 0;
-            var allInformationDto = CloudDiskInfo.GetAllInformation();
+            var allInformationDto = BadSectorScanPartDataHelper.SelectBadSectorScanHistoryData();
             // Last-scan data is matched to rows by start sector only, within the chosen disk.
-            var value = allInformationDto.LastBSSPartData.Where(m => m.DiskNumber == diskInfo.TargetDiskNumber).ToList();
+            var value = allInformationDto.Select(m => m.PartData).Where(m => m.DiskNumber == diskInfo.Index).ToList();
             foreach (var item in value)
             {
                 var n = ScanPartitionProgressInfos.FirstOrDefault(m => m.StartSector == item.StartSector);
                 if (n != null)
                 {
                     n.IsLastTestPart = true;
-                    n.BadSectorCount = (int)item.BadSectorCount;
+                    n.BadSectorCount = item.BadSector_Count;
                     TotalBadSectorCount += n.BadSectorCount;
                 }
             }
@@ -507,13 +509,13 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             ScanPartitionProgressInfos.Clear();
             ScanResultPartDatas.Clear();
 
-            if (diskInfo.PartitionInfos != null)
+            if (diskInfo.Partitions != null)
             {
-                foreach (var item in diskInfo.PartitionInfos)
+                foreach (var item in diskInfo.Partitions)
                 {
                     // Partitions whose file system is not supported get neither a progress row nor
                     // a result row.
-                    if (!carryDataHelper.IsMatchFilesystem(item.FileSystem))
+                    if (!carryDataHelper.IsMatchFilesystem(item.System_type.ToString()))
                     {
                         continue;
                     }
@@ -525,34 +527,34 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         BadSectorScanPartDataHelper.SelectDiskBadSectorScanPartDataByPartition(item);
                     if (diskBadSectorScanPartDataModel != null)
                     {
-                        driveLetter = diskBadSectorScanPartDataModel.DriveLetter;
+                        driveLetter = diskBadSectorScanPartDataModel.Part_MountPoint;
                     }
 
-                    long totalSize = (long)((ulong)item.PartitionSize * DiskBase.SectorSize);
+                    long totalSize = (long)item.Total_size;
                     BadSectorScanPartProgressModel diskBadSectorScanPartProgressModel =
-                        new BadSectorScanPartProgressModel("-1", driveLetter, diskInfo.TargetDiskNumber,
-                            item.PartitionNumber, 0, totalSize,
+                        new BadSectorScanPartProgressModel("-1", driveLetter, diskInfo.Index,
+                            item.Index, 0, totalSize,
                             totalSize)
                         {
                             IsSelected = false,
                             IsLastTestPart = diskBadSectorScanPartDataModel != null,
-                            BadSectorCount = (int)item.BadSectorCount,
+                            BadSectorCount = diskBadSectorScanPartDataModel?.BadSector_Count ?? 0,
                             IsReadOnlyPart = ReadOnlyPartitions.Exists(x =>
-                                           x.DiskNumber == item.BootDiskNumber && x.PartitionNumber == item.PartitionNumber),
-                            StartSector = (ulong)item.StartSector,
-                            PartitionSize = item.PartitionSize,
-                            FileSystem = item.FileSystem
+                                           x.DiskNumber == item.OwerDisk.Index && x.PartitionNumber == item.Index),
+                            StartSector = (ulong)(item.Disk_offset / DiskBase.SectorSize),
+                            PartitionSize = (long)(item.Total_size / DiskBase.SectorSize),
+                            FileSystem = item.System_type.ToString()
                         };
                     ScanPartitionProgressInfos.Add(diskBadSectorScanPartProgressModel);
-                    BadSectorScanPartDataModel badSectorScanPartResultModel = new BadSectorScanPartDataModel(diskInfo.TargetDiskNumber, diskBadSectorScanPartProgressModel.Label, item.PartitionNumber,
-                        item.PartitionLabel, (ulong)item.StartSector, (ulong)DiskBase.SectorSize,
-                        item.PartitionSize);
+                    BadSectorScanPartDataModel badSectorScanPartResultModel = new BadSectorScanPartDataModel(diskInfo.Index, diskBadSectorScanPartProgressModel.Part_Label, item.Index,
+                        item.Name, (ulong)(item.Disk_offset / DiskBase.SectorSize), (ulong)DiskBase.SectorSize,
+                        (long)(item.Total_size / DiskBase.SectorSize));
                     // Earlier results are carried over, and so is their Id, so a new scan updates
                     // the same database row.
                     if (diskBadSectorScanPartDataModel != null)
                     {
                         badSectorScanPartResultModel.Id = diskBadSectorScanPartDataModel.Id;
-                        badSectorScanPartResultModel.BadSectorCount = (ulong)diskBadSectorScanPartDataModel.BadSectorCount;
+                        badSectorScanPartResultModel.BadSector_Count = diskBadSectorScanPartDataModel.BadSector_Count;
                         badSectorScanPartResultModel.BytesRead = diskBadSectorScanPartDataModel.BytesRead;
                         badSectorScanPartResultModel.BytesChecked = diskBadSectorScanPartDataModel.BytesChecked;
                         badSectorScanPartResultModel.BytesRepaired = diskBadSectorScanPartDataModel.BytesRepaired;
@@ -565,32 +567,32 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             }
 
             // Unallocated space becomes one extra row with partition number 0 and an empty label.
-            if (diskInfo.UnpartitionedInfo != null)
+            if (diskInfo.Partitions.Any(p => p.Partition_type == PartitionType.Unallocated))
             {
-                var larget = diskInfo.UnpartitionedInfo;
-                long totalSize = (long)((ulong)larget.Sectors * DiskBase.SectorSize);
-                var reulst = BadSectorScanPartDataHelper.SelectDiskBadSectorScanPartDataByDisk(diskInfo.TargetDiskNumber, 0);
+                var larget = diskInfo.Partitions.First(p => p.Partition_type == PartitionType.Unallocated);
+                long totalSize = (long)larget.Total_size;
+                var reulst = BadSectorScanPartDataHelper.SelectDiskBadSectorScanPartDataByDisk(diskInfo.Index, 0);
                 BadSectorScanPartProgressModel diskBadSectorScanPartProgressModel2 =
-                    new BadSectorScanPartProgressModel("-1", "", diskInfo.TargetDiskNumber, 0, 0, totalSize, totalSize)
+                    new BadSectorScanPartProgressModel("-1", "", diskInfo.Index, 0, 0, totalSize, totalSize)
                     {
                         IsSelected = false,
                         IsLastTestPart = reulst != null,
-                        BadSectorCount = (int)larget.BadSectorCount,
+                        BadSectorCount = reulst?.BadSector_Count ?? 0,
                         IsReadOnlyPart = ReadOnlyPartitions.Exists(x =>
-                                       x.DiskNumber == larget.DiskIndex && x.PartitionNumber == 0),
-                        StartSector = larget.StartSector,
-                        PartitionSize = larget.Sectors,
-                        FileSystem = larget.FileSystemType
+                                       x.DiskNumber == diskInfo.Index && x.PartitionNumber == 0),
+                        StartSector = (ulong)(larget.Disk_offset / DiskBase.SectorSize),
+                        PartitionSize = (long)(larget.Total_size / DiskBase.SectorSize),
+                        FileSystem = larget.System_type.ToString()
                     };
                 ScanPartitionProgressInfos.Add(diskBadSectorScanPartProgressModel2);
                 BadSectorScanPartDataModel badSectorScanPartResultModel2 =
-                    new BadSectorScanPartDataModel(diskInfo.TargetDiskNumber, diskBadSectorScanPartProgressModel2.Label,
-                        0, "", (ulong)diskInfo.UnpartitionedInfo.StartSector, (ulong)DiskBase.SectorSize,
-                        diskInfo.UnpartitionedInfo.Sectors);
+                    new BadSectorScanPartDataModel(diskInfo.Index, diskBadSectorScanPartProgressModel2.Part_Label,
+                        0, "", (ulong)(larget.Disk_offset / DiskBase.SectorSize), (ulong)DiskBase.SectorSize,
+                        (long)(larget.Total_size / DiskBase.SectorSize));
                 if (reulst != null)
                 {
                     badSectorScanPartResultModel2.Id = reulst.Id;
-                    badSectorScanPartResultModel2.BadSectorCount = (ulong)reulst.BadSectorCount;
+                    badSectorScanPartResultModel2.BadSector_Count = reulst.BadSector_Count;
                     badSectorScanPartResultModel2.BytesChecked = reulst.BytesChecked;
                     badSectorScanPartResultModel2.BytesRead = reulst.BytesRead;
                     badSectorScanPartResultModel2.BytesRepaired = reulst.BytesRepaired;
@@ -650,14 +652,14 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// <param name="e"></param>
         private void RecevierDirectScanDiskListInfo(BaseLibCommunicationInfo<string> e)
         {
-            List<OriginalDiskInfo> list = JsonHelper.JsonDese<List<OriginalDiskInfo>>(e.Data);
+            List<OriginalDiskInfo> list = Global.JsonHelper.FromJson<List<OriginalDiskInfo>>(e.Data);
             // When no disk is found, an error is shown and every running and test flag is cleared,
             // so the dialog does not stay in the running state.
             if (list.Count <= 0)
             {
                 DoAction(() =>
                 {
-                    MessageBoxHelper.ShowErrorRetryCancelMsgTip(OSLang.GetInstance().GetString("bad_sector_detect_no_disk"), OSLang.GetInstance().GetString("central_cancel"), "IDOK", OSLang.GetInstance().GetString("bad_sector_detect_disk_directly"), OSLang.GetInstance().GetString("disk_health_string21"), goHomeTitle: "bad_sector_detect_no_disk");
+                    MessageBoxHelper.ShowErrorRetryCancelMsgTip(LanguageHelper.GetString("bad_sector_detect_no_disk"), LanguageHelper.GetString("central_cancel"), "IDOK", LanguageHelper.GetString("bad_sector_detect_disk_directly"), LanguageHelper.GetString("disk_health_string21"), goHomeTitle: "bad_sector_detect_no_disk");
                     IsExcutingTest = isOpenedHealthTestView = false;
                     IsTest = false;
                 });
@@ -677,9 +679,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         private void ExcuteHealthTestCommand()
         {
-            Log.HealthTestLog("Button Click : Bad Sector WithOut Software Scan");
+            _logger.Info("Button Click : Bad Sector WithOut Software Scan");
             DiskBadSectorScanWinType = DiskBadSectorScanWindowType.BadSectorScanWithOutDisk;
-            iBinaryCommunication.SendData(new BinaryBase(ControlCmdType.GetDiskList, ModuleIdType.DiskBadSectorDirectScan, false));
+            RecevierDirectScanDiskListInfo(iBinaryCommunication.Request(new BinaryBase(ControlCmdType.GetDiskList, ModuleIdType.DiskBadSectorDirectScan, false)));
         }
         #endregion
 
@@ -710,15 +712,15 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         private void ShowRepairFailedInfoPageCommand()
         {
-            Log.HealthTestLog("Button Click : Repair Failed Info");
+            _logger.Info("Button Click : Repair Failed Info");
             ShowRepairFailedInfoPage = true;
         }
 
         private void HealthTestHistoryDataDeleteAllCommand()
         {
-            Log.HealthTestLog("Button Click : Delete All Bad Sector History Data");
-            bool result = false, dialogResult = ShowConfirmDialog(OSLang.GetInstance().GetString("central_return_value"),
-                OSLang.GetInstance().GetString("central_html_confirm_msg_1"));
+            _logger.Info("Button Click : Delete All Bad Sector History Data");
+            bool result = false, dialogResult = ShowConfirmDialog(LanguageHelper.GetString("central_return_value"),
+                LanguageHelper.GetString("central_html_confirm_msg_1"));
             var diskBadSectorScanHistoryDataModels = BadSectorScanPartDataHelper.SelectBadSectorScanHistoryData();
             if (dialogResult && diskBadSectorScanHistoryDataModels != null)
             {
@@ -739,9 +741,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void GotoBadSectorScanPage()
         {
-            Log.HealthTestLog("Button Click : Go Back Bad Sector Detect Page");
+            _logger.Info("Button Click : Go Back Bad Sector Detect Page");
             CloseDiskBadSectorScanDataHistoryView();
-            DiskBadSectorScanWinType = DiskBadSectorScanWindowType.DiskBadSectorScanView;
+            DiskBadSectorScanWinType = DiskBadSectorScanWindowType.DiskBadSectorScanMain;
         }
 
         /// <summary>
@@ -786,9 +788,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     .Select(data => new BadSectorScanDiskInfoModel
                     {
                         DiskID = data.PartData.DiskNumber,
-                        DiskName = data.DiskName,
-                        Id = data.Id,
-                        ScanDate = data.ScanDate
+                        Disk_Name = data.DiskModelName,
+                        Data_Id = data.ID.ToString(),
+                        ScanDate = data.Scan_Time
                     })
                     .GroupBy(data => data.DiskID)
                     .Select(group => group.First())
@@ -813,9 +815,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     .Select(data => new BadSectorScanDiskInfoModel
                     {
                         DiskID = data.PartData.DiskNumber,
-                        DiskName = data.DiskName,
-                        Id = data.Id,
-                        ScanDate = data.ScanDate
+                        Disk_Name = data.DiskModelName,
+                        Data_Id = data.ID.ToString(),
+                        ScanDate = data.Scan_Time
                     })
                     .GroupBy(data => data.DiskID)
                     .Select(group => group.First())
@@ -829,9 +831,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 .Select(data => new BadSectorScanDiskInfoModel
                 {
                     DiskID = data.PartData.DiskNumber,
-                    DiskName = data.DiskName,
-                    Id = data.Id,
-                    ScanDate = data.ScanDate
+                    Disk_Name = data.DiskModelName,
+                    Data_Id = data.ID.ToString(),
+                    ScanDate = data.Scan_Time
                 })
                 .GroupBy(data => data.DiskID)
                 .Select(group => group.First())
@@ -841,7 +843,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         private void GoToHistoryDetailView(string filterDiskName)
         {
             // Check if the selected partition is empty
-            if (SelectedPartition == null)
+            if (SelectedScanTarget == null)
             {
                 DoAction(() =>
                 {
@@ -852,13 +854,13 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             }
 
 
-            Log.HealthTestLog("Button Click : Go To Bad Sector History View");
+            _logger.Info("Button Click : Go To Bad Sector History View");
             OpenHealthTestHistoryView(() =>
             {
                 OpenPerformanceHistoryView();
                 ShowDetailHistoryBadSectorInfo(filterDiskName);
             });
-            DiskBadSectorScanWinType = DiskBadSectorScanWindowType.DiskBadSectorScanHistoryDataView;
+            DiskBadSectorScanWinType = DiskBadSectorScanWindowType.DiskBadSectorScanHistory;
         }
 
         /// <summary>
@@ -879,11 +881,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             // 如果指定了过滤条件，则基于条件进行筛选
             if (!string.IsNullOrEmpty(filterDiskName))
             {
-                // A disk-name filter ignores the 10 and 50 limits. Records without scan logs are
-                // dropped.
-                filteredRecords = filteredRecords.Where(x => x.ScanLogs != null)
-                                                .Where(x => x.ScanLogs.DiskInfo != null) // 确保不为空
-                                                .Where(x => x.ScanLogs.DiskInfo.DiskName == filterDiskName);
+                // A disk-name filter ignores the 10 and 50 limits.
+                filteredRecords = filteredRecords.Where(x => x.DiskModelName == filterDiskName);
             }
             else
             {
@@ -905,23 +904,22 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         (ulong)data.PartData.SectorSize);
                 DiskBadSectorScanHistoryDatas.Add(new DiskBadSectorScanHistoryShowDataModel
                 {
-                    Id = data.Id,
+                    Data_Id = data.ID.ToString(),
                     DiskID = data.PartData.DiskNumber,
-                    DriveLetter = data.PartData.DriveLetter,
+                    DriveLetter = data.PartData.Part_MountPoint,
                     PartitionNumber = data.PartData.PartitionNumber,
                     DiskModel = data.PartData.DiskName,
                     StartSector = data.PartData.StartSector,
                     SectorSize = data.PartData.SectorSize,
                     Size = data.PartData.Size,
-                    BadSectorCount = data.PartData.BadSectorCount,
+                    BadSectorCount = data.PartData.BadSector_Count,
                     ReadSpeed = data.PartData.AllReadSpeed,
                     BytesChecked = data.PartData.BytesChecked,
                     BytesRead = data.PartData.BytesRead,
                     BytesRepaired = data.PartData.BytesRepaired,
                     MSecondRead = data.PartData.MSecondRead,
                     MSecondRepairRead = data.PartData.MSecondRepairRead,
-                    Time = data.PartData.ScanTime,
-                    ScanLog = data.ScanLogs
+                    Time = data.PartData.ScanTime
                 });
             }
 
@@ -931,21 +929,21 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void DeleteBadSectorScanHistoryData(object e)
         {
-            if (e is long id)
+            if (e is long id || long.TryParse(e as string, out id))
             {
                 // The lookup result is used without a null check. An id that is not in the
                 // database throws here.
                 var disk = BadSectorScanPartDataHelper.SelectBadSectorScanPartDataById(id).DiskName;
-                bool dialogResult = ShowConfirmDialog(OSLang.GetInstance().GetString("central_return_value"), OSLang.GetInstance().GetString("central_html_confirm_msg_2p0", disk));
-                Log.HealthTestLog("Button Click : Delete Bad Sector History data");
+                bool dialogResult = ShowConfirmDialog(LanguageHelper.GetString("central_return_value"), string.Format(LanguageHelper.GetString("central_html_confirm_msg_2p0"), disk));
+                _logger.Info("Button Click : Delete Bad Sector History data");
                 if (dialogResult)
                 {
                     foreach (var item in DiskBadSectorScanHistoryDatas.ToList())
                     {
-                        if (item.Id == id)
+                        if (item.Data_Id == id.ToString())
                         {
                             DiskBadSectorScanHistoryDatas.Remove(item);
-                            historyDataList?.RemoveAll(x => x.Id == item.Id);
+                            historyDataList?.RemoveAll(x => x.ID.ToString() == item.Data_Id);
                             // The per-disk summary is rebuilt from the cached list. When no disk
                             // is left, both views close.
                             BadSectorScanDiskInfoShowDatas = CreateDiskInfoShowDatas(historyDataList ?? new List<DiskBadSectorScanHistoryDataModel>());
@@ -966,7 +964,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     var model = BadSectorScanDiskInfoHelper.Instance.StartReq(m => { m.SelectByTime(); ExecuteHistoryQuery();
                     }, "")?.Data;
                     if (model != null)
-                        BadSectorScanDiskInfoHelper.Instance.StartReq(m => { m.DeleteByDiskID(model.Id); ExecuteHistoryQuery();
+                        BadSectorScanDiskInfoHelper.Instance.StartReq(m => { m.DeleteByDiskID(model.Data_Id); ExecuteHistoryQuery();
                     }, "");
                 }
             }
@@ -974,8 +972,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void BackBadSectorScanPage()
         {
-            Log.HealthTestLog("Button Click : Back To Bad Sector Test Home View");
-            DiskBadSectorScanWinType = DiskBadSectorScanWindowType.DiskBadSectorScanView;
+            _logger.Info("Button Click : Back To Bad Sector Test Home View");
+            DiskBadSectorScanWinType = DiskBadSectorScanWindowType.DiskBadSectorScanMain;
             OpenPerformanceHistoryView();
             PartitionSelectedCommand(CurrentSelectedPartition);
         }

@@ -150,6 +150,19 @@ namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
         }
 
         /// <summary>
+        /// Byte offset on the disk where the block was read, the step to the next read, and the
+        /// bytes the block covers.
+        /// </summary>
+        [DataMember(Name = "offset")]
+        public long Offset { get; set; }
+
+        [DataMember(Name = "offsetJump")]
+        public long OffsetJump { get; set; }
+
+        [DataMember(Name = "progressSize")]
+        public long GrogressSize { get; set; }
+
+        /// <summary>
         /// 默认构造函数
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]

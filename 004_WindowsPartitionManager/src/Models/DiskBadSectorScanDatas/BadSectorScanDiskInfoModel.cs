@@ -74,5 +74,12 @@ namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
             get { return isAllOption; }
             set { isAllOption = value; }
         }
+
+        /// <summary>
+        /// Number of the scanned disk and when the scan was made.
+        /// </summary>
+        public int DiskID { get; set; }
+
+        public System.DateTime ScanDate { get; set; }
     }
 }

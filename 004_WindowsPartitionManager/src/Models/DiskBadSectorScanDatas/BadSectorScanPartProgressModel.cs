@@ -171,6 +171,58 @@ namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
         public BadSectorScanPartProgressModel()
         {
         }
+
+        /// <summary>
+        /// The progress row of one area of a disk; the offsets are in bytes.
+        /// </summary>
+        public BadSectorScanPartProgressModel(string regionTip, string partLabel, int diskNumber, int partitionNumber, long offsetStart, long totalSize, long offsetEnd)
+        {
+            Region_Tip = regionTip;
+            Part_Label = partLabel;
+            DiskNumber = diskNumber;
+            PartitionNumber = partitionNumber;
+            Offset_Start = offsetStart;
+            Offset_End = offsetEnd;
+            Total_Sectors = totalSize / DiskBase.SectorSize;
+        }
+        #endregion
+
+        #region 扫描状态
+        public int DiskNumber { get; set; }
+
+        public int PartitionNumber { get; set; }
+
+        /// <summary>
+        /// First sector of the area and its length in sectors.
+        /// </summary>
+        public ulong StartSector { get; set; }
+
+        public long PartitionSize { get; set; }
+
+        public string FileSystem { get; set; }
+
+        public bool IsSelected { get; set; }
+
+        /// <summary>
+        /// The area was scanned before; its count is the last scan's.
+        /// </summary>
+        public bool IsLastTestPart { get; set; }
+
+        public bool IsReadOnlyPart { get; set; }
+
+        public int BadSectorCount { get; set; }
+
+        /// <summary>
+        /// The scan has reached the area.
+        /// </summary>
+        public bool IsStarted { get; set; }
+
+        /// <summary>
+        /// Blocks of the area read and read again.
+        /// </summary>
+        public int ClickCount { get; set; }
+
+        public int CheckCount { get; set; }
         #endregion
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Runtime.CompilerServices;
 
 namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
@@ -128,5 +129,16 @@ namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
         /// BadSector_Scan_PartDatas as stored: a JSON array.
         /// </summary>
         public string BadSectorPartsJson { get; set; }
+
+        /// <summary>
+        /// The area the record is about: a record holds the result of one area of a disk.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BadSectorScanPartDataModel PartData => BadSector_Scan_PartDatas?.FirstOrDefault();
+
+        /// <summary>
+        /// The scan the record came from (BadSectorScanHistoryRow.ScanId).
+        /// </summary>
+        public long HistoryID { get; set; }
     }
 }

@@ -70,5 +70,41 @@ namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
         public DiskBadSectorScanHistoryShowDataModel()
         {
         }
+
+        /// <summary>
+        /// The scanned area: disk, partition and its start and length in sectors.
+        /// </summary>
+        public int DiskID { get; set; }
+
+        public string DriveLetter { get; set; }
+
+        public int PartitionNumber { get; set; }
+
+        public string DiskModel { get; set; }
+
+        public ulong StartSector { get; set; }
+
+        public ulong SectorSize { get; set; }
+
+        public long Size { get; set; }
+
+        /// <summary>
+        /// The results of the scan and when it was made.
+        /// </summary>
+        public int BadSectorCount { get; set; }
+
+        public double ReadSpeed { get; set; }
+
+        public ulong BytesChecked { get; set; }
+
+        public ulong BytesRead { get; set; }
+
+        public ulong BytesRepaired { get; set; }
+
+        public long MSecondRead { get; set; }
+
+        public long MSecondRepairRead { get; set; }
+
+        public System.DateTime Time { get; set; }
     }
 }

@@ -7,6 +7,7 @@ namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
     {
         DiskBadSectorScanMain,
         DiskBadSectorScanHistory,
-        ScanHistoryDataNull
+        ScanHistoryDataNull,
+        BadSectorScanWithOutDisk
     }
 }
