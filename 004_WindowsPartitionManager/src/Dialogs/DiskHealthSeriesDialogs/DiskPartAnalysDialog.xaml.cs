@@ -23,7 +23,14 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void OnPathItemsLoaded(object sender, RoutedEventArgs e) => ViewModel?.ExecuteSetFocus.Execute(path_items);
 
-        private void OnPathItemsMouseMove(object sender, MouseEventArgs e) => ViewModel?.ExecuteMouseMove.Execute(e);
+        /// <summary>
+        /// The tooltip shows the text the view model has just worked out for the pointer.
+        /// </summary>
+        private void OnPathItemsMouseMove(object sender, MouseEventArgs e)
+        {
+            ViewModel?.ExecuteMouseMove.Execute(e);
+            ((ToolTip)path_items.FindResource("ToolTipPath")).GetBindingExpression(ContentControl.ContentProperty)?.UpdateTarget();
+        }
 
         private void OnPathItemsMouseLeave(object sender, MouseEventArgs e) => ViewModel?.ExecuteMouseLeave.Execute();
 
