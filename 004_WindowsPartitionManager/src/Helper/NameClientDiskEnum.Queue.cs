@@ -91,7 +91,8 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// Publishes the new disks as the program's shared snapshot (App.DiskInfoCollection).
+        /// Publishes the new disks as the program's shared snapshot (App.DiskInfoCollection); each
+        /// partition knows its disk (OwerDisk).
         /// </summary>
         private void OnPartitionsRefreshed()
         {
@@ -99,6 +100,10 @@ namespace WindowsPartitionManager.Helper
             disks.Clear();
             foreach (var diskInfo in _diskInfos)
             {
+                foreach (var partition in diskInfo.Partitions)
+                {
+                    partition.OwerDisk = diskInfo;
+                }
                 disks.Add(diskInfo);
             }
         }

@@ -224,6 +224,10 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         private void OnHealthTestChartTabSelectionChanging(TabSelectionChangingEventArgs e)
         {
+            if (null == e)
+            {
+                return;
+            }
             e.Cancel = e.TargetIndex == 2 && !this.IsCompletedTest;
             if (!e.Cancel)
             {
@@ -433,7 +437,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void OnChangeHistoryDataShow(string showType)
         {
-            if (Enum.TryParse(showType, out HistoryShowType type))
+            if (Enum.TryParse(showType, out HistoryShowType type) && null != this.DiskHealthTestHistoryDatas)
             {
                 foreach (var item in this.DiskHealthTestHistoryDatas)
                 {
@@ -445,7 +449,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void OnChangeHistoryDataSort(string sortType)
         {
-            if (Enum.TryParse(sortType, out SortType type))
+            if (Enum.TryParse(sortType, out SortType type) && null != this.DiskHealthTestHistoryDatas)
             {
                 var sorted = type == SortType.OrderByAsc ? this.DiskHealthTestHistoryDatas.OrderBy(e => e.Test_Time) : this.DiskHealthTestHistoryDatas.OrderByDescending(e => e.Test_Time);
                 this.DiskHealthTestHistoryDatas = new ObservableCollection<DiskHealthTestHistoryShowDataModel>(sorted.Select(e => { e.Sort_Type = type; return e; }));
@@ -457,7 +461,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         private void OnShowHideLineChart(string dataId, params LineChartType[] lineChartTypes)
         {
-            var item = this.DiskHealthTestHistoryDatas.FirstOrDefault(e => e.Data_Id == dataId);
+            var item = this.DiskHealthTestHistoryDatas?.FirstOrDefault(e => e.Data_Id == dataId);
             foreach (var segment in item?.LineChart_Segment.Where(e => lineChartTypes.Contains(e.LineChart_Type)) ?? Enumerable.Empty<HistoryChartSegmentDataModel>())
             {
                 segment.IsShow_LineChart = !segment.IsShow_LineChart;
@@ -467,7 +471,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void OnLineCharTabSelectionChanged(string tabIndex)
         {
-            if (int.TryParse(tabIndex, out int index))
+            if (int.TryParse(tabIndex, out int index) && null != this.DiskHealthTestHistoryDatas)
             {
                 foreach (var item in this.DiskHealthTestHistoryDatas)
                 {
