@@ -12,7 +12,9 @@ using WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs;
 using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.WinowsCleanModels;
+using WindowsPartitionManager.Views;
 using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
+using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -50,8 +52,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowAboutDialog()
         {
-
-
+            ShowDialog(MainAssemblyHelper.Title + " " + MainAssemblyHelper.Version + Environment.NewLine + MainAssemblyHelper.Copyright, "OK", null, MessageIcon.Ok);
         }
 
         /// <summary>
@@ -210,17 +211,17 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowBuyDialog(string label)
         {
-            
+            BuyDialog.ShowBuyDialog(label);
         }
         
         public static void ShowWinInstallBuyDialog(string label)
         {
-            
+            WindowsInstallBuyDialog.ShowBuyDialog(label);
         }
 
         public static void ShowUnLockRegisterDialog(string label)
         {
-
+            UnLockRegisterDialog.ShowBuyDialog(label);
         }
         /// <summary>
         /// Counterpart to the tracked windows above. It is the bulk close path, next to
@@ -298,6 +299,13 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowBackupTaskDeleteTipDialog(string backuptask_guid, string content_text = null, bool issuccess_guid = false)
         {
+            // A yes deletes the backup files of the task, or of the one backup when the id is a
+            // backup's own.
+            if (!ShowDialog(content_text, "OK", "Cancel", MessageIcon.Warn))
+            {
+                return false;
+            }
+            Managers.BackupTaskManager.Instance.DeleteBackupFile(backuptask_guid, issuccess_guid);
             return true;
         }
 
@@ -307,7 +315,7 @@ namespace WindowsPartitionManager.Helper
         public static void ShowBackupRestoreImpartDialog(
             BackupRestoreInvokeType restoreInvokeType, string parameter = null)
         {
-
+            new BackupRestoreImpartDialog(restoreInvokeType, parameter) { DataContext = new BackupRestoreImpartVM() }.ShowDialog();
         }
 
         /// <summary>
@@ -315,7 +323,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupTaskManageDialog(string backup_task_guid)
         {
-
+            // The task's backups are managed from its log.
+            var vm = new BackupLogManagerVM { BackupTask = Managers.BackupTaskManager.Instance.GetBackupTaskDataIsID(backup_task_guid) };
+            new BackupLogManagerDialog { DataContext = vm }.ShowDialog();
         }
 
         /// <summary>
@@ -323,7 +333,14 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowFilesBackupSourcePreviewDialog(string backup_task_guid)
         {
-
+            // The files and folders the task backs up, one a line.
+            var sendInfo = Managers.BackupTaskManager.Instance.GetBackupTaskDataIsID(backup_task_guid)?.FileBackUpTaskInfo?.FileBackUp_PipeMsg_SendInfo;
+            new Window
+            {
+                Width = 480,
+                Height = 360,
+                Content = new ListBox { ItemsSource = sendInfo?.Source_paths }
+            }.ShowDialog();
         }
 
         /// <summary>
@@ -333,7 +350,8 @@ namespace WindowsPartitionManager.Helper
         public static void ShowSystemBackupRestorePEDialog(
             DiskPartitionManagerItem diskPartitionManagerItem, DiskInfo TargetdiskInfo, BackupSuccessDocument successDocument)
         {
-
+            // Names what is restored where: the backup, the disk it was made of, the disk it goes to.
+            ShowDialog(successDocument.BackupFile_Path, diskPartitionManagerItem.DiskName + " → " + TargetdiskInfo.Name, "OK", null, MessageIcon.Warn);
         }
 
         /// <summary>
@@ -341,7 +359,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupLogManagerDialog()
         {
-
+            new BackupLogManagerDialog { DataContext = new BackupLogManagerVM() }.ShowDialog();
         }
 
         /// <summary>
@@ -349,7 +367,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupGuideDialog(bool isNotBackGray = false)
         {
-
+            new BackupRestoreGuideDialog().ShowDialog();
         }
 
         /// <summary>
@@ -357,7 +375,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupGuideBigImageDialog(BitmapImage showImage, string number, string step_Detail, bool isSpecial)
         {
-
+            new Window
+            {
+                Title = number + " " + step_Detail,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                Content = new Image { Source = showImage, Stretch = Stretch.None }
+            }.ShowDialog();
         }
 
         /// <summary>
@@ -378,6 +401,12 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowBackupVerifyDialog()
         {
+            // The chosen image is opened by Windows, which mounts disk and disc images.
+            var dialog = new Microsoft.Win32.OpenFileDialog { Filter = "Images (*.vhd;*.vhdx;*.iso)|*.vhd;*.vhdx;*.iso|All files (*.*)|*.*" };
+            if (dialog.ShowDialog() == true)
+            {
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(dialog.FileName) { UseShellExecute = true })?.Dispose();
+            }
         }
 
         #endregion
@@ -388,8 +417,16 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowAppLicenseDialog(bool isShowWeek)
         {
-
-            return true;
+            var window = new Window
+            {
+                DataContext = new AppLicenseVM(isShowWeek),
+                Content = new PageView { Margin = new Thickness(20) },
+                SizeToContent = SizeToContent.WidthAndHeight,
+                ResizeMode = ResizeMode.CanMinimize,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen
+            };
+            // True only when the window reports an accepted licence; nothing here grants one.
+            return window.ShowDialog() == true;
         }
 
         public static void ShowBubbleDialog(string text)
@@ -447,8 +484,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowWindowsCleanWarmTipsDialog(List<CleanNeedsClosedProcess> processes)
         {
-  
-            return true;
+            return WindowsCleanWarmTipsDialog.ShowDialog(processes);
         }
 
         /// <summary>
@@ -469,10 +505,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static WindowsCleanDialogResult ShowWindowsCleanDetailDialog(string typeStr, bool isCheckedDownloadsRecycleBin, bool isCheckedSystemGarbage)
         {
+            // The details list what the junk manager holds from the last scan; a check set here
+            // chooses the entry for cleaning.
+            Managers.WindowsGarbageManager manager = Managers.WindowsGarbageManager.Instance;
+            WindowsCleanDetailVM viewModel = new WindowsCleanDetailVM(typeStr, isCheckedDownloadsRecycleBin, isCheckedSystemGarbage)
+            {
+                SystemCarbageInfos = new List<GCSystemCarbageInfo>(manager.GCSystemCarbageCollection),
+                RecycleBinAndDowloadsInfoCollection = new List<GCRecycleBinAndDowloadsInfo>(manager.GCRecycleBinAndDowloadsInfoCollection),
+                BrowserGarbageInfoCollection = new List<GCBrowserCarbageInfo>(manager.GCBrowserCarbageInfoCollection),
+                AppLicationCacheInfoCollection = new List<GCAppLicationCacheInfo>(manager.GCAppLicationCacheInfoCollection),
+                CleanDialogResult = new WindowsCleanDialogResult(),
+            };
+            WindowsCleanDetailDialog dialog = new WindowsCleanDetailDialog { DataContext = viewModel, Owner = System.Windows.Application.Current.MainWindow };
+            viewModel.CloseRequested += delegate { dialog.Close(); };
+            dialog.ShowDialog();
 
             // The result is a reference type, so callers must check for null before reading any
-            // selection from it.
-            return null;
+            // selection from it: null when the details were closed without cleaning.
+            if (viewModel.WindowResult != true)
+            {
+                return null;
+            }
+            viewModel.CleanDialogResult.Total_CleanSize = viewModel.Total_CleanSize;
+            viewModel.CleanDialogResult.IsNowGotoClean = true;
+            return viewModel.CleanDialogResult;
         }
 
         /// <summary>
@@ -480,7 +536,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowWindowsCleanBuyDialog(string gaLabel = "Cleanup")
         {
-
+            new WindowsCleanBuyDialog(gaLabel) { Owner = System.Windows.Application.Current.MainWindow }.ShowDialog();
         }
         #region 合并磁盘
 
@@ -489,7 +545,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowWinCleanExpandPartGuide(DiskInfo diskInfo)
         {
-
+            // The guide lies over the main window and closes itself.
+            System.Windows.Window owner = System.Windows.Application.Current.MainWindow;
+            new WinCleanExpandPartGuide(diskInfo, owner.ActualWidth, owner.ActualHeight) { Owner = owner, Left = owner.Left, Top = owner.Top }.Show();
         }
 
         #endregion
@@ -534,7 +592,31 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerDeleteAllPartDialog(DiskInfo disk, PartitionManageGaContext gaContext = null)
         {
-
+            // No window of its own: the user confirms, then the base library deletes the
+            // partitions one request at a time and stops at the first that fails.
+            if (!ShowDialog(TsLocalization.FindStringByLocal("DelAllPart"), TsLocalization.FindStringByLocal("OK"), TsLocalization.FindStringByLocal("Cancel")))
+                return;
+            foreach (PartitionInfo part in disk.Partitions.Where(e => e.System_type != FileSystemType.Unallocated).ToList())
+            {
+                NamePipeBaseLibrary.Instance.SendMsg(new BaseLibCommunicationSendInfo<PartitionManagerDeletePartitionData>
+                {
+                    Request_cmd = (int)PartitionManagerRequestCmdType.DeletePartition,
+                    Module_id = ModuleIdType.DeletePartition,
+                    Has_data = true,
+                    Data = new PartitionManagerDeletePartitionData
+                    {
+                        Disk_path = disk.Device_id,
+                        Disk_index = disk.Index,
+                        Dpt_type = disk.Dpt_type,
+                        Other_op_info = new PartitionManagerDeletePartitionOperationInfo { Offset = part.Disk_offset }
+                    }
+                }.Json, out BaseLibCommunicationReceiveInfo result);
+                if (result == null || result.Status == StatusType.Fault)
+                {
+                    ShowDialog(TsLocalization.FindStringByLocal("DelPartFailed") + " " + part.Mount_point + " " + result?.Error_code, TsLocalization.FindStringByLocal("OK"), null, MessageIcon.Error);
+                    return;
+                }
+            }
         }
 
 
@@ -679,6 +761,12 @@ namespace WindowsPartitionManager.Helper
             var dialog = new DiskBadSectorScanDialog { DataContext = vm };
             vm.WindowVM = dialog;
             vm.CloseRequested += (s, e) => dialog.Close();
+            // Closing the window any way stops a running scan.
+            dialog.Closed += (s, e) =>
+            {
+                if (vm.IsExcutingTest)
+                    vm.ExcuteHealthTestRunCommand.Execute();
+            };
             dialog.ShowDialog();
         }
         /// <summary>
@@ -707,8 +795,7 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowDiskHealthRegisterDialog(string label)
         {
-
-
+            DiskHealthRegisterDialog.ShowDialog(Application.Current.MainWindow, label);
         }
         /// <summary>
         /// 修改资源管理器右键菜单文件
@@ -716,6 +803,7 @@ namespace WindowsPartitionManager.Helper
         /// <param name="first_start">在注册触发窗口的时候需要在注册成功后自动启动，之后在后续中使用正常使用</param>
         public static void ShowUseThemeChangeDialog(bool first_start = false)
         {
+            new UseThemeChangeDialog(first_start).ShowDialog();
         }
     }
 }

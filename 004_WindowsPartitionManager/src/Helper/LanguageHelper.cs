@@ -75,5 +75,15 @@ namespace WindowsPartitionManager.Helper
         {
             return LanguageManager.Instance.GetString(key);
         }
+
+        /// <summary>
+        /// The text shown when a backup folder can't be made.
+        /// </summary>
+        public string CreateDirError => GetString(nameof(CreateDirError));
+
+        /// <summary>
+        /// The text shown when an old backup file can't be deleted.
+        /// </summary>
+        public string UnableToDeleteDir => GetString(nameof(UnableToDeleteDir));
     }
 }

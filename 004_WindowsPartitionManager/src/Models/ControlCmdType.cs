@@ -22,8 +22,6 @@ namespace WindowsPartitionManager.Models
         TestDiskLifetime,
         CheckCommand,
         StartDiskHealthTest,
-        StopDiskHealthTest,
-        GetDiskHealthTestProgress,
-        GetBadSectorScanProgress
+        StopDiskHealthTest
     }
 }

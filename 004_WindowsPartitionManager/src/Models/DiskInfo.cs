@@ -294,6 +294,21 @@ namespace WindowsPartitionManager.Models
         [IgnoreDataMember]
         public int TotalBadSectorCount { get; set; }
 
+        /// <summary>
+        /// An operation on this disk may only use its free space.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool UseOnlyFreeSpace { get; set; }
+
+        /// <summary>
+        /// The unallocated space is listed before the partitions.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool UnAllocSpaceShowFirst { get; set; }
+
+        [IgnoreDataMember]
+        public DiskExtraInfo DiskExtraInfo { get; } = new DiskExtraInfo();
+
         public DiskInfo DeepCopy()
         {
             DiskInfo copy = new DiskInfo();

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using Newtonsoft.Json;
 using WindowsPartitionManager.Helper;
@@ -19,14 +21,16 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
     public partial class DiskBadSectorScanDialogVM
     {
         /// <summary>
-        /// How often the running scan is asked for the blocks it read, in milliseconds.
+        /// The scan clock ticks once a second.
         /// </summary>
-        private const double ScanRefreshInterval = 1000;
+        private const double ScanClockInterval = 1000;
 
         private readonly NamePipeBaseLibrary iBinaryCommunication = NamePipeBaseLibrary.Instance;
         private readonly BadSectorScanHistoryCache tcache = new BadSectorScanHistoryCache();
         private readonly CarryDataHelper carryDataHelper = new CarryDataHelper();
         private System.Timers.Timer scanTimer;
+        private CancellationTokenSource scanCancellation;
+        private Task scanTask;
         private ControlCmdType currentCmdType;
         private BadSectorScanHistoryRow currentScanModel;
         private bool isOpenedHealthTestView;
@@ -67,6 +71,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// </summary>
         public bool IsTest { get; set; }
 
+        /// <summary>
+        /// How long the scan has run.
+        /// </summary>
+        public TimeSpan ScanElapsedTime { get; set; }
+
         protected override void OnPageLoaded()
         {
             SqliteDiskHealthDataBaseManager.Instance.InitializeDatabase();
@@ -106,13 +115,15 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         }
 
         /// <summary>
-        /// Sends the command to the scan: a restart scans the chosen target from its start, the
-        /// others stop, pause or resume the running scan.
+        /// Sends the command to the scan: a restart scans the chosen target from its start and a
+        /// resume goes on with it, both followed by the blocks the scan reports; stop and pause end
+        /// that and are sent once it has ended.
         /// </summary>
         private void StartOrStopThisTest(ControlCmdType cmdType)
         {
             currentCmdType = cmdType;
-            BaseLibCommunicationInfo<string> reply;
+            scanCancellation?.Cancel();
+            var running = scanTask ?? Task.CompletedTask;
             if (cmdType == ControlCmdType.ReStartBadSectorScan)
             {
                 var target = SelectedScanTarget;
@@ -137,8 +148,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     row.DiskName = disk.Product_name ?? disk.Name;
                     row.ScanTime = currentScanModel.ScanTime;
                 }
-
-                reply = iBinaryCommunication.Request(new BaseLibCommunicationSendInfo<BadSectorScanStartSendInfo>
+                ScanElapsedTime = TimeSpan.Zero;
+                UpdateTestStatus(disk, true, CurrentSelectedPartition);
+                FollowScan(running, new BaseLibCommunicationSendInfo<BadSectorScanStartSendInfo>
                 {
                     Module_id = ModuleIdType.BadSectorScan,
                     Control_cmd = cmdType,
@@ -150,43 +162,66 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         Offset_length = (ulong)ScanDiskTotalSize,
                         Is_ssd = disk.Disk_type == DiskMediaType.SSD
                     }
-                });
-                if (reply.Status != StatusType.Fault)
-                {
-                    UpdateTestStatus(disk, true, CurrentSelectedPartition);
-                }
+                }.Json);
+            }
+            else if (cmdType == ControlCmdType.ResumeBadSectorScan)
+            {
+                IsExcutingTest = true;
+                StartTimerCounter();
+                FollowScan(running, new BinaryBase(cmdType, ModuleIdType.BadSectorScan, false).Json);
             }
             else
             {
-                reply = iBinaryCommunication.Request(new BinaryBase(cmdType, ModuleIdType.BadSectorScan, false));
-                if (cmdType == ControlCmdType.ResumeBadSectorScan)
-                {
-                    IsExcutingTest = true;
-                    StartTimerCounter();
-                }
-                else
-                {
-                    StopTimer();
-                    IsExcutingTest = false;
-                }
-            }
-
-            if (reply.Status == StatusType.Fault)
-            {
                 StopTimer();
                 IsExcutingTest = false;
-                reply.Data = cmdType.ToString();
-                RecevierCrcCheckFailedInfo(reply);
+                running.ContinueWith(t =>
+                {
+                    var reply = iBinaryCommunication.SendData(new BinaryBase(cmdType, ModuleIdType.BadSectorScan, false));
+                    if (reply.Status == StatusType.Fault)
+                    {
+                        RecevierCrcCheckFailedInfo(reply);
+                    }
+                });
             }
             RaisePropertyChanged(string.Empty);
         }
 
+        /// <summary>
+        /// Sends the request once the previous exchange has ended and hands each reply of the scan
+        /// to the page; a scan that cannot be reached is reported as a failure of the command.
+        /// </summary>
+        private void FollowScan(Task previous, string request)
+        {
+            var cancellation = scanCancellation = new CancellationTokenSource();
+            var cmdType = currentCmdType;
+            scanTask = previous.ContinueWith(t =>
+            {
+                if (!iBinaryCommunication.SendMsg(request, OnBadSectorScanReply, cancellation.Token) && !cancellation.IsCancellationRequested)
+                {
+                    DoAction(() =>
+                    {
+                        StopTimer();
+                        IsExcutingTest = false;
+                        RaisePropertyChanged(string.Empty);
+                    });
+                    RecevierCrcCheckFailedInfo(new BaseLibCommunicationInfo<string> { Module_id = ModuleIdType.BadSectorScan, Status = StatusType.Fault, Data = cmdType.ToString(), LibReceiveState = ProtocolState.RetryMaxError });
+                }
+            });
+        }
+
+        /// <summary>
+        /// Starts the clock of the scan.
+        /// </summary>
         private void StartTimerCounter()
         {
             if (null == scanTimer)
             {
-                scanTimer = new System.Timers.Timer(ScanRefreshInterval) { AutoReset = false };
-                scanTimer.Elapsed += (s, e) => RefreshScanProgress();
+                scanTimer = new System.Timers.Timer(ScanClockInterval);
+                scanTimer.Elapsed += (s, e) =>
+                {
+                    ScanElapsedTime += TimeSpan.FromMilliseconds(ScanClockInterval);
+                    RaisePropertyChanged(nameof(ScanElapsedTime));
+                };
             }
             scanTimer.Start();
         }
@@ -197,19 +232,23 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         }
 
         /// <summary>
-        /// Takes the blocks the scan read since the last ask and, once it has finished, stores the
-        /// results.
+        /// One reply of the running scan: the blocks it read since the last. The replies go on
+        /// while the scan reports Excuting; once it has finished the results are stored.
         /// </summary>
-        private void RefreshScanProgress()
+        private bool OnBadSectorScanReply(BaseLibCommunicationInfo<string> reply)
         {
-            var reply = iBinaryCommunication.Request(new BinaryBase(ControlCmdType.GetBadSectorScanProgress, ModuleIdType.BadSectorScan, false));
             if (reply.Status == StatusType.Fault)
             {
-                IsExcutingTest = false;
+                DoAction(() =>
+                {
+                    StopTimer();
+                    IsExcutingTest = false;
+                    RaisePropertyChanged(string.Empty);
+                });
                 reply.Data = currentCmdType.ToString();
+                reply.LibReceiveState = ProtocolState.RetryMaxError;
                 RecevierCrcCheckFailedInfo(reply);
-                DoAction(() => RaisePropertyChanged(string.Empty));
-                return;
+                return false;
             }
 
             var batch = string.IsNullOrEmpty(reply.Data) ? null : JsonConvert.DeserializeObject<BadSectorScanBatchReceiveInfo>(reply.Data);
@@ -235,6 +274,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 UpdateProgress(ScanCurrentOffset, isCompleted);
                 if (isCompleted)
                 {
+                    StopTimer();
                     LoadDiskInfos(ScanResultPartDatas);
                     int maxCount = SqliteDiskHealthDataBaseManager.Instance.GetRecordData(HealthDataType.BadSectorScanData);
                     if (maxCount > 0)
@@ -246,10 +286,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 ScanResultPartDatas = new ObservableCollection<BadSectorScanPartDataModel>(ScanResultPartDatas);
                 RaisePropertyChanged(string.Empty);
             });
-            if (IsExcutingTest)
-            {
-                scanTimer.Start();
-            }
+            return reply.Status == StatusType.Excuting;
         }
 
         private void DoAction(Action action)

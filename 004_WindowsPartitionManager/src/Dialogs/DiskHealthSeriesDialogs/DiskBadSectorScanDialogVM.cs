@@ -227,7 +227,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             BinaryBase recevierInfo = new BinaryBase(ControlCmdType.TestDiskLifetime, ModuleIdType.BadSectorScan, false);
 
-            iBinaryCommunication.Request(recevierInfo);
+            iBinaryCommunication.SendData(recevierInfo);
             // currentCmdType records the last command sent. The CRC-failure handler matches
             // replies against it and repeats it on retry.
             currentCmdType = recevierInfo.Control_cmd;
@@ -681,7 +681,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             _logger.Info("Button Click : Bad Sector WithOut Software Scan");
             DiskBadSectorScanWinType = DiskBadSectorScanWindowType.BadSectorScanWithOutDisk;
-            RecevierDirectScanDiskListInfo(iBinaryCommunication.Request(new BinaryBase(ControlCmdType.GetDiskList, ModuleIdType.DiskBadSectorDirectScan, false)));
+            RecevierDirectScanDiskListInfo(iBinaryCommunication.SendData(new BinaryBase(ControlCmdType.GetDiskList, ModuleIdType.DiskBadSectorDirectScan, false)));
         }
         #endregion
 

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows;
 using Newtonsoft.Json;
 using WindowsPartitionManager.Behaviors;
@@ -25,10 +27,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         private const uint EXECUTION_SYSTEM = 0x00000001;
         private const uint EXECUTION_DISPLAY_REQUIRED = 0x00000002;
 
-        /// <summary>
-        /// How often the running test is asked for its progress, in milliseconds.
-        /// </summary>
-        private const double RealtimeRefreshInterval = 1000;
+        private CancellationTokenSource m_TestCancellation;
+        private Task m_TestTask;
 
         [DllImport("kernel32.dll")]
         private static extern uint SetThreadExecutionState(uint esFlags);
@@ -57,8 +57,6 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         private void InitHealthTest()
         {
             SqliteDiskHealthDataBaseManager.Instance.InitializeDatabase();
-            this.m_RealtimeRefreshTimer = new System.Timers.Timer(RealtimeRefreshInterval) { AutoReset = false };
-            this.m_RealtimeRefreshTimer.Elapsed += (s, e) => this.RefreshRealtimeProgress();
             this.ClearStageSeriesData();
             this.OnUpdateDiskInfo();
         }
@@ -94,8 +92,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         }
 
         /// <summary>
-        /// Starts the test of the selected partition in the base library and follows it until it
-        /// ends.
+        /// Starts the test of the selected partition in the base library and follows its replies
+        /// until it ends.
         /// </summary>
         private void OnHealthTestRun()
         {
@@ -115,7 +113,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             this.IsCompletedTest = false;
             this.IsExcutingTest = true;
 
-            var reply = NamePipeBaseLibrary.Instance.Request(new BaseLibCommunicationSendInfo<DiskHealthTestPipeMsgSendInfo>
+            string request = new BaseLibCommunicationSendInfo<DiskHealthTestPipeMsgSendInfo>
             {
                 Module_id = ModuleIdType.DiskHealthTest,
                 Control_cmd = ControlCmdType.StartDiskHealthTest,
@@ -129,73 +127,74 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         Temp_dir_path = partition.Mount_point
                     }
                 }
-            });
-            if (reply.Status == StatusType.Fault)
+            }.Json;
+            var cancellation = this.m_TestCancellation = new CancellationTokenSource();
+            this.m_TestTask = Task.Run(() =>
             {
-                _logger.Error($"StartDiskHealthTest {partition.Device_id} errcode:{reply.Error_code}");
-                this.StopHealthTest();
-                DialogHelper.ShowDialog(LanguageHelper.GetString("DiskHealthTestFailed") + " (" + reply.Error_code + ")", LanguageHelper.GetString("OK"));
-                return;
-            }
-            this.m_RealtimeRefreshTimer.Start();
+                if (!NamePipeBaseLibrary.Instance.SendMsg(request, this.OnHealthTestReply, cancellation.Token) && !cancellation.IsCancellationRequested)
+                {
+                    _logger.Error($"StartDiskHealthTest {partition.Device_id}: the base library did not answer");
+                    App.Current?.Dispatcher.InvokeAsync(() =>
+                    {
+                        this.StopHealthTest();
+                        DialogHelper.ShowDialog(LanguageHelper.GetString("DiskHealthTestFailed"), LanguageHelper.GetString("OK"));
+                    });
+                }
+            });
         }
 
         /// <summary>
-        /// Asks the running test for its latest report and hands it to the page.
+        /// One reply of the running test: its progress, a completed stage or the end of the run.
+        /// The replies go on while the test reports Excuting.
         /// </summary>
-        private void RefreshRealtimeProgress()
+        private bool OnHealthTestReply(BaseLibCommunicationInfo<string> e)
         {
-            var reply = NamePipeBaseLibrary.Instance.Request(new BaseLibCommunicationSendInfo<string>
+            if (e.Status == StatusType.Fault)
             {
-                Module_id = ModuleIdType.DiskHealthTest,
-                Control_cmd = ControlCmdType.GetDiskHealthTestProgress
-            });
-            if (reply.Status == StatusType.Fault)
-            {
-                _logger.Error($"GetDiskHealthTestProgress errcode:{reply.Error_code}");
+                _logger.Error($"DiskHealthTest errcode:{e.Error_code}");
                 App.Current?.Dispatcher.InvokeAsync(this.StopHealthTest);
-                return;
+                return false;
             }
-
-            switch ((DiskHealthTestReplyType)reply.Data_type)
+            switch ((DiskHealthTestReplyType)e.Data_type)
             {
                 case DiskHealthTestReplyType.StageCompleted:
-                    this.OnDiskHealthTestStageCompleted(reply);
+                    this.OnDiskHealthTestStageCompleted(e);
                     break;
                 case DiskHealthTestReplyType.RunCompleted:
-                    this.OnDiskHealthTestRunCompleted(reply);
-                    return;
+                    this.OnDiskHealthTestRunCompleted(e);
+                    return false;
                 default:
-                    this.OnDiskHealthTestProgress(reply);
+                    this.OnDiskHealthTestProgress(e);
                     break;
             }
-            // A test stopped meanwhile is not asked again.
-            if (this.IsExcutingTest)
-            {
-                this.m_RealtimeRefreshTimer.Start();
-            }
+            return e.Status == StatusType.Excuting;
         }
 
         /// <summary>
-        /// Stops the running test.
+        /// Stops following the running test, then tells the base library to stop it.
         /// </summary>
         private void OnHealthTestStop()
         {
-            var reply = NamePipeBaseLibrary.Instance.Request(new BaseLibCommunicationSendInfo<string>
+            this.m_TestCancellation?.Cancel();
+            var running = this.m_TestTask ?? Task.CompletedTask;
+            string request = new BaseLibCommunicationSendInfo<string>
             {
                 Module_id = ModuleIdType.DiskHealthTest,
                 Control_cmd = ControlCmdType.StopDiskHealthTest
-            });
-            if (reply.Status == StatusType.Fault)
+            }.Json;
+            running.ContinueWith(t =>
             {
-                _logger.Error($"StopDiskHealthTest errcode:{reply.Error_code}");
-            }
+                NamePipeBaseLibrary.Instance.SendMsg(request, out BaseLibCommunicationReceiveInfo result);
+                if (result?.Status == StatusType.Fault)
+                {
+                    _logger.Error($"StopDiskHealthTest errcode:{result.Error_code}");
+                }
+            });
             this.StopHealthTest();
         }
 
         private void StopHealthTest()
         {
-            this.m_RealtimeRefreshTimer.Stop();
             this.IsExcutingTest = false;
             this.ResetHealthTestState();
             this.AllowSleepMode();
