@@ -56,7 +56,8 @@ namespace WindowsPartitionManager.Models.DiskBadSectorScanDatas
         /// </summary>
         public string Part_Label
         {
-            // The constructor sets nothing, so this label stays null until a caller assigns it.
+            // The parameterless constructor sets nothing, so this label stays null until a caller
+            // assigns it.
             [MethodImpl(MethodImplOptions.NoInlining)]
             get;
             [MethodImpl(MethodImplOptions.NoInlining)]

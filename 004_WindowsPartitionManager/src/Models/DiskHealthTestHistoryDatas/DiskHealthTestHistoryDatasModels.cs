@@ -316,7 +316,8 @@ namespace WindowsPartitionManager.Models.DiskHealthTestHistoryDatas
         public long TotalBytes { get; set; }
 
         /// <summary>
-        /// Disk_HealthTest_Datas as stored: a JSON object.
+        /// The test as stored: a JSON object of this record, which read back as
+        /// Disk_HealthTest_Datas gives the run's speeds.
         /// </summary>
         public string HealthXmlJson { get; set; }
 
