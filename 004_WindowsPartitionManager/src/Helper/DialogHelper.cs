@@ -744,14 +744,21 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskPartAnalysDialog(PartitionInfo part)
         {
-
+            new DiskPartAnalysDialog { DataContext = new DiskPartAnalysDialogVM(part) }.ShowDialog();
         }
         /// <summary>
         /// 磁盘自检功能介绍
         /// </summary>
         public static void ShowDiskPartHealthTestFucDialog()
         {
-
+            var vm = new DiskPartHealthTestFucDialogVM();
+            var dialog = new DiskPartHealthTestFucDialog { DataContext = vm };
+            vm.CloseRequested += (s, e) =>
+            {
+                if (dialog.IsVisible)
+                    dialog.Close();
+            };
+            dialog.ShowDialog();
         }
 
         /// <summary>
@@ -759,17 +766,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskBadSectorScanDialog()
         {
-
+            var vm = new DiskBadSectorScanDialogVM();
+            var dialog = new DiskBadSectorScanDialog { DataContext = vm };
+            vm.WindowVM = dialog;
+            vm.CloseRequested += (s, e) => dialog.Close();
+            // Closing the window any way stops a running scan.
+            dialog.Closed += (s, e) =>
+            {
+                if (vm.IsExcutingTest)
+                    vm.ExcuteHealthTestRunCommand.Execute();
+            };
+            dialog.ShowDialog();
         }
         /// <summary>
         /// 健康检测历史存储设置
         /// </summary>
         public static bool ShowHistoryDataMaxSaveSettingDialog(int max_count, HealthDataType data_type)
         {
-
             // max_count is paired with data_type, so each health data category carries its own
-            // retention limit.
-            return true;
+            // retention limit. True when the new limit was saved.
+            var dialog = new HistoryDataMaxSaveSettingDialog(max_count, data_type);
+            var vm = new HistoryDataMaxSaveSettingVM(max_count, data_type);
+            vm.CloseRequested += (s, saved) => dialog.DialogResult = saved;
+            dialog.DataContext = vm;
+            return dialog.ShowDialog() == true;
         }
 
 

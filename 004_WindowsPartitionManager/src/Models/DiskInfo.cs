@@ -289,6 +289,12 @@ namespace WindowsPartitionManager.Models
         public long Usable_start_offset { get; set; }
 
         /// <summary>
+        /// Bad sectors the last scans of the disk found.
+        /// </summary>
+        [IgnoreDataMember]
+        public int TotalBadSectorCount { get; set; }
+
+        /// <summary>
         /// An operation on this disk may only use its free space.
         /// </summary>
         [IgnoreDataMember]

@@ -391,6 +391,12 @@ namespace WindowsPartitionManager.Models
         public bool IsBitLocker => Bitlocker_status == BitLockerStatus.Locked;
 
         /// <summary>
+        /// The last cluster-use analysis of the partition; null until it has been analysed.
+        /// </summary>
+        [IgnoreDataMember]
+        public Helper.ClusterAreaInfoCollection Analysis { get; set; }
+
+        /// <summary>
         /// The volume serial number the partition is to carry, as a restore sets it.
         /// </summary>
         public string PartitionSerialNumber { get; set; }
