@@ -52,8 +52,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowAboutDialog()
         {
-
-
+            ShowDialog(MainAssemblyHelper.Title + " " + MainAssemblyHelper.Version + Environment.NewLine + MainAssemblyHelper.Copyright, "OK", null, MessageIcon.Ok);
         }
 
         /// <summary>
@@ -391,10 +390,11 @@ namespace WindowsPartitionManager.Helper
         /// <param name="isSelectFolder">是否是备份源选择</param>
         public static string ShowSelectFileOrFolderDialog(string filter = "*", bool isSelectFolder = false)
         {
+            var vm = new SelectFileOrFolderVM(filter, isSelectFolder);
+            var dialog = new SelectFileOrFolderDialog(vm) { Owner = Application.Current.MainWindow };
             // Callers must treat a null result as nothing selected and check for it before using
             // the path.
-            return null;
-
+            return dialog.ShowDialog() == true ? vm.Check_FileOrFolder_Path : null;
         }
 
         /// <summary>
@@ -477,6 +477,14 @@ namespace WindowsPartitionManager.Helper
             bitLockerUnLockDialog.ShowDialog();
             bitLockerUnLockDialog = null;
         }
+
+        /// <summary>
+        /// 分区文件预览
+        /// </summary>
+        public static void ShowPartitionPreviewDialog(Volume volume, DiskInfo disk)
+        {
+            new PartitionPreviewDialog(new ViewModels.PartitionPreviewVM(volume, disk)) { Owner = Application.Current.MainWindow }.ShowDialog();
+        }
         #endregion
 
 
@@ -485,8 +493,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowWindowsCleanWarmTipsDialog(List<CleanNeedsClosedProcess> processes)
         {
-  
-            return true;
+            return WindowsCleanWarmTipsDialog.ShowDialog(processes);
         }
 
         /// <summary>
@@ -507,10 +514,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static WindowsCleanDialogResult ShowWindowsCleanDetailDialog(string typeStr, bool isCheckedDownloadsRecycleBin, bool isCheckedSystemGarbage)
         {
+            // The details list what the junk manager holds from the last scan; a check set here
+            // chooses the entry for cleaning.
+            Managers.WindowsGarbageManager manager = Managers.WindowsGarbageManager.Instance;
+            WindowsCleanDetailVM viewModel = new WindowsCleanDetailVM(typeStr, isCheckedDownloadsRecycleBin, isCheckedSystemGarbage)
+            {
+                SystemCarbageInfos = new List<GCSystemCarbageInfo>(manager.GCSystemCarbageCollection),
+                RecycleBinAndDowloadsInfoCollection = new List<GCRecycleBinAndDowloadsInfo>(manager.GCRecycleBinAndDowloadsInfoCollection),
+                BrowserGarbageInfoCollection = new List<GCBrowserCarbageInfo>(manager.GCBrowserCarbageInfoCollection),
+                AppLicationCacheInfoCollection = new List<GCAppLicationCacheInfo>(manager.GCAppLicationCacheInfoCollection),
+                CleanDialogResult = new WindowsCleanDialogResult(),
+            };
+            WindowsCleanDetailDialog dialog = new WindowsCleanDetailDialog { DataContext = viewModel, Owner = System.Windows.Application.Current.MainWindow };
+            viewModel.CloseRequested += delegate { dialog.Close(); };
+            dialog.ShowDialog();
 
             // The result is a reference type, so callers must check for null before reading any
-            // selection from it.
-            return null;
+            // selection from it: null when the details were closed without cleaning.
+            if (viewModel.WindowResult != true)
+            {
+                return null;
+            }
+            viewModel.CleanDialogResult.Total_CleanSize = viewModel.Total_CleanSize;
+            viewModel.CleanDialogResult.IsNowGotoClean = true;
+            return viewModel.CleanDialogResult;
         }
 
         /// <summary>
@@ -518,7 +545,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowWindowsCleanBuyDialog(string gaLabel = "Cleanup")
         {
-
+            new WindowsCleanBuyDialog(gaLabel) { Owner = System.Windows.Application.Current.MainWindow }.ShowDialog();
         }
         #region 合并磁盘
 
@@ -527,7 +554,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowWinCleanExpandPartGuide(DiskInfo diskInfo)
         {
-
+            // The guide lies over the main window and closes itself.
+            System.Windows.Window owner = System.Windows.Application.Current.MainWindow;
+            new WinCleanExpandPartGuide(diskInfo, owner.ActualWidth, owner.ActualHeight) { Owner = owner, Left = owner.Left, Top = owner.Top }.Show();
         }
 
         #endregion
@@ -733,14 +762,21 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskPartAnalysDialog(PartitionInfo part)
         {
-
+            new DiskPartAnalysDialog { DataContext = new DiskPartAnalysDialogVM(part) }.ShowDialog();
         }
         /// <summary>
         /// 磁盘自检功能介绍
         /// </summary>
         public static void ShowDiskPartHealthTestFucDialog()
         {
-
+            var vm = new DiskPartHealthTestFucDialogVM();
+            var dialog = new DiskPartHealthTestFucDialog { DataContext = vm };
+            vm.CloseRequested += (s, e) =>
+            {
+                if (dialog.IsVisible)
+                    dialog.Close();
+            };
+            dialog.ShowDialog();
         }
 
         /// <summary>
@@ -748,17 +784,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskBadSectorScanDialog()
         {
-
+            var vm = new DiskBadSectorScanDialogVM();
+            var dialog = new DiskBadSectorScanDialog { DataContext = vm };
+            vm.WindowVM = dialog;
+            vm.CloseRequested += (s, e) => dialog.Close();
+            // Closing the window any way stops a running scan.
+            dialog.Closed += (s, e) =>
+            {
+                if (vm.IsExcutingTest)
+                    vm.ExcuteHealthTestRunCommand.Execute();
+            };
+            dialog.ShowDialog();
         }
         /// <summary>
         /// 健康检测历史存储设置
         /// </summary>
         public static bool ShowHistoryDataMaxSaveSettingDialog(int max_count, HealthDataType data_type)
         {
-
             // max_count is paired with data_type, so each health data category carries its own
-            // retention limit.
-            return true;
+            // retention limit. True when the new limit was saved.
+            var dialog = new HistoryDataMaxSaveSettingDialog(max_count, data_type);
+            var vm = new HistoryDataMaxSaveSettingVM(max_count, data_type);
+            vm.CloseRequested += (s, saved) => dialog.DialogResult = saved;
+            dialog.DataContext = vm;
+            return dialog.ShowDialog() == true;
         }
 
 

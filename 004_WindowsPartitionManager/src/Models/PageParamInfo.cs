@@ -3,7 +3,7 @@ using System;
 namespace WindowsPartitionManager.Models
 {
     /// <summary>
-    /// What the partition manager's task page hands to the page or dialog it goes on to.
+    /// What a page (the partition manager's task page, say) hands to the page or dialog it goes on to.
     /// </summary>
     public class PageParamInfo
     {
@@ -24,5 +24,10 @@ namespace WindowsPartitionManager.Models
         public object InfoData { get; set; }
 
         public PartitionManagerBaseModel.ConversionInfoArgs Conversion { get; set; }
+
+        /// <summary>
+        /// The partition the opening page was working on; its ModuleID names the operation.
+        /// </summary>
+        public PartitionInfo Duty { get; set; }
     }
 }
