@@ -145,7 +145,8 @@ namespace WindowsPartitionManager.ViewModels
                     DialogHelper.ShowPartitionManagerUnllocatedExtendDialog(disk, part, GlobalVariable.CurrentChooseNextPartFreeInfo != null);
                     break;
                 case PartitionOperationType.InitializationDisk:
-                    DialogHelper.ShowPartitionManagerInitDiskTableDialog(disk);
+                    // Confirming the dialog writes the table it shows (GPT unless MBR is chosen).
+                    DialogHelper.ShowPartitionManagerInitDiskTableDialog(disk, true);
                     break;
                 case PartitionOperationType.ConvertingDiskTypeToGPT:
                 case PartitionOperationType.ConvertingDiskTypeToMBR:
