@@ -37,6 +37,68 @@ namespace WindowsPartitionManager.Global
         /// </summary>
         public static WindowsOperateMenuPageVM.PageContentType BackToMain_PageContentType { get; set; }
 
+        private static readonly GlobalInstance instance = new GlobalInstance();
+
+        /// <summary>
+        /// The folder the program writes its logs to.
+        /// </summary>
+        public static string LogFolder => System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Log");
+
+        /// <summary>
+        /// Whether this copy is registered.
+        /// </summary>
+        public static bool Register => TS.Base.RegisterHelper.IsRegisterSuccessed();
+
+        /// <summary>
+        /// The quick mode that skips the occupancy checks before a partition task.
+        /// </summary>
+        public static bool FastPartitionMode { get; set; }
+
+        /// <summary>
+        /// Whether BitLocker must be removed from a partition before a task changes it.
+        /// </summary>
+        public static bool HandleBitlockerPartitionModeIsRequired { get; set; }
+
+        /// <summary>
+        /// How the space a page file leaves free is worked out for the occupancy check.
+        /// </summary>
+        public static int VMemoryLeftCalculationRuleType { get; set; }
+
+        /// <summary>
+        /// Whether the program runs in Windows PE (which has the MiniNT key).
+        /// </summary>
+        public static bool IsPE
+        {
+            get
+            {
+                using Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\MiniNT");
+                return key != null;
+            }
+        }
+
+        /// <summary>
+        /// The program version, marked "WinPE" in Windows PE.
+        /// </summary>
+        public static string Version => (IsPE ? "WinPE " : string.Empty) + MainAssemblyHelper.Version;
+
+        public static GlobalInstance GetInstance()
+        {
+            return instance;
+        }
+
+        /// <summary>
+        /// The program's state object: it holds the partition manager's disk data.
+        /// </summary>
+        public sealed class GlobalInstance
+        {
+            private readonly PartitionManageHandle partitionManageHandle = new PartitionManageHandle();
+
+            public PartitionManageHandle GetPartitionManageHandle()
+            {
+                return partitionManageHandle;
+            }
+        }
+
         /// <summary>
         /// The product the program reports to the maker's support.
         /// </summary>

@@ -38,7 +38,7 @@ namespace WindowsPartitionManager.Helper
 
         public string DriveLetter => Partition?.Mount_point;
 
-        public bool IsPE => Dialogs.PartitionManageTaskDialogs.Global.IsPE;
+        public bool IsPE => WindowsPartitionManager.Global.Global.IsPE;
 
         /// <summary>
         /// Whether the action puts back the file system of a recovery partition.

@@ -2,6 +2,8 @@ using WindowsPartitionManager.Helper;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
+    using Global = WindowsPartitionManager.Global.Global;
+
     /// <summary>
     /// The disk layout the partition manager shows.
     /// </summary>

@@ -58,9 +58,13 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             IsEnabledCloseBtn = !isExecuting;
         }
 
+        /// <summary>
+        /// The result of the split; a failed one may be sent again.
+        /// </summary>
         private void SetResultState(bool isSuccess)
         {
             resultState = isSuccess;
+            IsFinished = isSuccess;
         }
 
         /// <summary>

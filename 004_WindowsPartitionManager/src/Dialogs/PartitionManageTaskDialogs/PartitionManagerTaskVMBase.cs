@@ -21,6 +21,8 @@ using RegisterAndLog.Common;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
+    using Global = WindowsPartitionManager.Global.Global;
+
     public class PartitionManagerTaskVMBase : VMBase
     {
         private object attachedData;

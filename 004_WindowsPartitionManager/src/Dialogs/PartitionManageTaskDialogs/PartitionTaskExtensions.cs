@@ -8,6 +8,8 @@ using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
+    using Global = WindowsPartitionManager.Global.Global;
+
     /// <summary>
     /// The tasks a disk or partition runs through the base library: a task keeps its request
     /// until it is run.
