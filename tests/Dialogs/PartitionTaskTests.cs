@@ -7,6 +7,7 @@ using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 using Xunit;
+using WindowsPartitionManager.Common;
 
 namespace Tests.Dialogs
 {

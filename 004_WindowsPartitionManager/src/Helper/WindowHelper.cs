@@ -11,5 +11,17 @@ namespace WindowsPartitionManager.Helper
         {
             window.StateChanged += (s, e) => { if (window.WindowState == WindowState.Maximized) window.WindowState = WindowState.Normal; };
         }
+
+        /// <summary>
+        /// The window moves when it is dragged by its body with the left mouse button.
+        /// </summary>
+        public static void EnableDragEvents(Window window)
+        {
+            window.MouseLeftButtonDown += (sender, e) =>
+            {
+                if (e.ButtonState == System.Windows.Input.MouseButtonState.Pressed)
+                    window.DragMove();
+            };
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System.Windows;
 using WindowsPartitionManager.Common;
+using WindowsPartitionManager.Helper;
 // ReSharper disable All
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs

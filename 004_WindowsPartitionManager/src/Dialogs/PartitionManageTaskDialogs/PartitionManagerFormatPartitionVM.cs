@@ -9,6 +9,7 @@ using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 using NLog;
 using WindowsPartitionManager.Helper;
+using WindowsPartitionManager.Common;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {

@@ -2,6 +2,7 @@ using TS.Language;
 using WindowsPartitionManager.Base;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
+using WindowsPartitionManager.Common;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {

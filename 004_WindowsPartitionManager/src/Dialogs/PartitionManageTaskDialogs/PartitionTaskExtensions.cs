@@ -5,6 +5,7 @@ using System.Runtime.CompilerServices;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.PartitionManagerBaseModel;
+using WindowsPartitionManager.Common;
 
 namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 {
