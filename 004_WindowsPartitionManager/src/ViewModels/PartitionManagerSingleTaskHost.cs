@@ -159,6 +159,9 @@ namespace WindowsPartitionManager.ViewModels
                 case PartitionOperationType.PartInspection:
                     MainWindowVM.Instance?.Navigate("RepairPartition");
                     break;
+                case PartitionOperationType.PartitionProperties:
+                    DialogHelper.ShowDiskPartAnalysDialog(part);
+                    break;
                 default:
                     Log.LogInfo(string.Concat("No page in this program does ", param.OperateType), nameof(Navigate), "PartManagerSingleTaskPage");
                     break;
