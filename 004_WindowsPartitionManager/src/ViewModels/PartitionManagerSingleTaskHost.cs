@@ -177,6 +177,10 @@ namespace WindowsPartitionManager.ViewModels
                 case PartitionOperationType.PartInspection:
                     MainWindowVM.Instance?.Navigate("RepairPartition");
                     break;
+                case PartitionOperationType.BitLocker:
+                    // The user decrypts the partition: the BitLocker removal dialog does it.
+                    DialogHelper.ShowBitlockerRemoveDialog(new System.Collections.Generic.List<PartitionInfo> { part });
+                    break;
                 case PartitionOperationType.PartitionProperties:
                     DialogHelper.ShowDiskPartAnalysDialog(part);
                     break;
