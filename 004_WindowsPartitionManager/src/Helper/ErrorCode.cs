@@ -580,5 +580,18 @@ namespace WindowsPartitionManager.Helper
         CheckBaseLibraryFailed = 13003, // 基础库检查失败
         SendMsgFailed = 13004,      // 发送消息失败
         #endregion
+
+        #region 分区恢复与修复错误码
+        PARTITION_RESULT_SUCCESS = None,
+        用户取消操作 = User_Cancel,
+        SCAN_DISK_FAIL = 13100,
+        ERROR_INTERSECT_PARTITION,
+        ERROR_UNREPAIRABLE_PARTITION_LAYOUT,
+        ERROR_SYSTEM_PARTITION_WH_P0ECT_INTERSECT,
+        ERROR_PARTITION_UNABLE_LAUNCH_WINDOWS,
+        ERROR_DEMO_VERSION_LIMITATION,
+        ExistedBitLocked,
+        设置共享盘盘符并转移配置文件,
+        #endregion
     }
 }

@@ -11,5 +11,13 @@ namespace WindowsPartitionManager.Helper
         public static event Action<MsgType> OnPageMessageCast;
 
         public static event Action<OperateType> OnOperateMessageCast;
+
+        /// <summary>
+        /// Tells the listening pages how an operation stands.
+        /// </summary>
+        public static void CastOperateMessage(OperateType operateType)
+        {
+            OnOperateMessageCast?.Invoke(operateType);
+        }
     }
 }

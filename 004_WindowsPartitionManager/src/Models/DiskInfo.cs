@@ -427,5 +427,18 @@ namespace WindowsPartitionManager.Models
             }
             return result;
         }
+
+        private bool? existOEMPartition;
+
+        /// <summary>
+        /// The disk holds an OEM recovery partition; read from its partitions until an OEM repair
+        /// sets it.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool ExistOEMPartition
+        {
+            get => existOEMPartition ?? Partitions.Any(p => p.Partition_type.HasFlag(PartitionType.Recovery));
+            set => existOEMPartition = value;
+        }
     }
 }

@@ -1,16 +1,13 @@
 namespace WindowsPartitionManager.Models
 {
     /// <summary>
-    /// Selects which repair page is shown. MainMenu is value 0, so an unset field shows the menu.
+    /// What the partition-repair menu lists: every partition, the ones needing repair, or the
+    /// partitions that cannot go back to the desktop.
     /// </summary>
     public enum RepairPartitionMenuType
     {
-        MainMenu,
-        RepairBurnPE,
-        RepairErrorPartition,
-        RepairUEFIPartition,
-        RepairDataParse,
-        RepairBitLockerScanUnLock,
-        RepairOEMPartPoint,
+        ShowAllPartition,
+        ShowRepairPartition,
+        ShowUnableBackToDesktopPartitionList
     }
 }

@@ -10,6 +10,8 @@ namespace WindowsPartitionManager.Models
         Stop,
         ScanSuccess,
         ScanFailed,
+        FullScan,
+        RecoveryPartition,
 
     }
 }

@@ -7,17 +7,12 @@ using System.Runtime.InteropServices;
 using System.Timers;
 using System.Windows;
 using TS.Common;
-using TS.Common.Helper;
 using TS.Json;
-using TS.Language.TSLanguage;
 using TS.MvvmLight;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Dialogs;
-using WindowsPartitionManager.EventHandlers;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.Pages;
-using WindowsPartitionManager.Service;
 using Timer = System.Timers.Timer;
 
 namespace WindowsPartitionManager.ViewModels

@@ -2,7 +2,6 @@ using System.Text;
 using TS.MvvmLight.Command;
 using WindowsPartitionManager.Common;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.ModelSwitchControl;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Controls;
 using System.Windows;

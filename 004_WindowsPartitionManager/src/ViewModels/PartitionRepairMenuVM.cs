@@ -3,7 +3,6 @@ using NLog;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ObteRex.Model;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.ViewModels;
 

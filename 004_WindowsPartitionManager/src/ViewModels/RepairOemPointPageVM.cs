@@ -1,17 +1,16 @@
 using TS.MvvmLight.Command;
 using System;
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows;
 using WindowsPartitionManager.Common;
 using WindowsPartitionManager.Controls;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.PipeCommunication;
-using WindowsPartitionManager.PipeCommunication.Instruct;
 using WindowsPartitionManager.Models.RepairOemPointModels;
 using NLog;
 using Newtonsoft.Json;
-using WindowsPartitionManager.TabMenus;
-using WindowsPartitionManager.ViewModels.RepairOemPointSubPageVMs;
 
 namespace WindowsPartitionManager.ViewModels
 {
@@ -66,13 +65,13 @@ namespace WindowsPartitionManager.ViewModels
             {
                 // Restore must read NeedOEMRepairDiskInfo, so it has to be set before the page
                 // loads; the shared data is cleared even when restoring fails.
-                ErrorCode recorverErrorCode = AppData.BaseDataMgr.Recorver(NeedOEMRepairDiskInfo.DiskNumber);
+                ErrorCode recorverErrorCode = AppData.BaseDataMgr.Recorver(NeedOEMRepairDiskInfo.Index);
                 AppData.BaseDataMgr.Clear();
                 if(!ErrorCode.Success.Equals(recorverErrorCode))
                 {
                     // On a failed restore the repair never starts, which stops it running over
                     // half-restored data.
-                    AppData.MainWindow.CustomMessageBox.Show(LanguageHandler.ErrorCodeToStr(recorverErrorCode));
+                    AppData.MainWindow.CustomMessageBox.Show(recorverErrorCode.ErrorCodeMessage());
                     return;
                 }
             }
@@ -124,7 +123,7 @@ namespace WindowsPartitionManager.ViewModels
             AppData.BaseDataMgr.SetShareData(nameof(AppData.MainWindow.CommonOperateLoading.LoadingModel), LoadingModelType.准备operate);
             // FirstOrDefault gives null when no disk matches the partition's DiskNum, and that
             // null reaches StartOperate as the repair disk.
-            AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.NeedPreviewDiskInfo), AppData.BaseDataMgr.DiskInfos.Where(item => item.DiskNumber == ((PartitionInfo)obj).DiskNum).FirstOrDefault());
+            AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.NeedPreviewDiskInfo), AppData.BaseDataMgr.DiskInfos.Where(item => item.Index == ((PartitionInfo)obj).OwerDisk.Index).FirstOrDefault());
             AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.NeedPreviewPartitionInfo), obj);
             StartOperate(new RepairOemPointPageSwitchInfo() { NeedOEMRepairDiskInfo = (DiskInfo)AppData.BaseDataMgr.GetShareData(nameof(AppData.BaseDataMgr.NeedPreviewDiskInfo)) });
         }
@@ -153,7 +152,7 @@ namespace WindowsPartitionManager.ViewModels
                 UpdateRepairOemPointMainViewShareData();
                 SetBusy(false);
             }
-            else if (OperateType.OEM分区修复功能.Equals(operateType))
+            else if (operateType.HasFlag(OperateType.OEM分区修复功能))
             {
                 if (ErrorCode.Success.Equals(errorCode))
                 {
@@ -166,7 +165,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     // 提示操作失败
                     ResetCurrToMainData(false);
-                    AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.OperateMsg), $"{LanguageHandler.ErrorCodeToStr(errorCode)}");
+                    AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.OperateMsg), $"{errorCode.ErrorCodeMessage()}");
                 }
                 UpdateRepairOemPointMainViewShareData();
             }
@@ -206,6 +205,147 @@ namespace WindowsPartitionManager.ViewModels
             AppData.MainWindow.RepairOemPointMainView.ViewModel.RepairOemFucView = RepairOemFucViewType.包含OEM分区盘符选择页面;
         }
         #endregion
+
+        #endregion
+
+        #region 操作
+
+        private bool _isBusy;
+
+        private CancellationTokenSource _operateCancel;
+
+        /// <summary>
+        /// An operation runs; a second one is not started meanwhile.
+        /// </summary>
+        public bool IsBusy => _isBusy;
+
+        /// <summary>
+        /// The inner process the operation hands over to; kept in the shared data under this name.
+        /// </summary>
+        public string CurrHandleInnerProcess => AppData.BaseDataMgr.GetShareData(nameof(CurrHandleInnerProcess)) as string;
+
+        public void SetBusy(bool isBusy)
+        {
+            _isBusy = isBusy;
+            RaisePropertyChanged(nameof(IsBusy));
+        }
+
+        /// <summary>
+        /// Without a disk the user picks the OEM partition first. With one, the base library repairs
+        /// the disk's OEM partition; when it answers, the error code goes into the shared data and
+        /// the completion comes back through OnBackToMain.
+        /// </summary>
+        private void StartOperate(RepairOemPointPageSwitchInfo switchInfo)
+        {
+            UpdateRepairOemPointMainViewShareData();
+            if (switchInfo.NeedOEMRepairDiskInfo == null)
+            {
+                RepairOemFucView = RepairOemFucViewType.包含OEM分区盘符选择页面;
+                SetBusy(false);
+                return;
+            }
+
+            NeedOEMRepairDiskInfo = switchInfo.NeedOEMRepairDiskInfo;
+            PartitionInfo oemPartition = NeedOEMRepairDiskInfo.Partitions.FirstOrDefault(p => p.Partition_type.HasFlag(PartitionType.Recovery));
+            RepairOemFucView = RepairOemFucViewType.RepairOemExecuting;
+            RepairProgress = 0;
+            RepairProcessNode = CurrHandleInnerProcess;
+            SetBusy(true);
+            GlobalManager.OnOperateMessageCast += OperateCompletedHandle;
+
+            CancellationTokenSource cancel = _operateCancel = new CancellationTokenSource();
+            BaseLibCommunicationSendInfo<RepairOemPipeMsgSendInfo> sendInfo = new BaseLibCommunicationSendInfo<RepairOemPipeMsgSendInfo>
+            {
+                Request_cmd = (int)PartitionRepairRequestCmdType.RepairOemWinRe,
+                Module_id = ModuleIdType.RepairUEFIServiceModuleId,
+                Has_data = true,
+                Data = new RepairOemPipeMsgSendInfo
+                {
+                    Disk_number = NeedOEMRepairDiskInfo.Index,
+                    Partition_number = oemPartition?.Index
+                }
+            };
+            Task.Run(() =>
+            {
+                NamePipeBaseLibrary.Instance.SendMsg(sendInfo.Json, out BaseLibCommunicationReceiveInfo result);
+                RepairErrorCode = cancel.IsCancellationRequested ? ErrorCode.用户取消操作 : result.Error_code;
+                RepairProgress = 100;
+                AppData.BaseDataMgr.SetShareData(nameof(RepairErrorCode), RepairErrorCode);
+                GlobalManager.CastOperateMessage(OperateType.OEM分区修复功能 | OperateType.Completed);
+            });
+        }
+
+        /// <summary>
+        /// Marks the running operation as stopped: when its answer comes, it reads as cancelled.
+        /// </summary>
+        private void StopOperate()
+        {
+            _operateCancel?.Cancel();
+            _operateCancel = null;
+        }
+
+        private void OperateCompletedHandle(OperateType operateType)
+        {
+            if (operateType.OperateState == OperateEnum.COMPLETED)
+            {
+                Application.Current.Dispatcher.Invoke(() => OnBackToMain(operateType));
+            }
+        }
+
+        private void RemoveOperateCompletedHandle()
+        {
+            GlobalManager.OnOperateMessageCast -= OperateCompletedHandle;
+        }
+
+        /// <summary>
+        /// Shares the disks the main view lists: the repaired disk as it now reads, and every disk
+        /// with an OEM partition.
+        /// </summary>
+        private void UpdateRepairOemPointMainViewShareData()
+        {
+            if (NeedOEMRepairDiskInfo != null)
+            {
+                NeedOEMRepairDiskInfo = AppData.BaseDataMgr.DiskInfos.FirstOrDefault(d => d.Index == NeedOEMRepairDiskInfo.Index) ?? NeedOEMRepairDiskInfo;
+            }
+            AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.CanRepairDiskOems), AppData.BaseDataMgr.DiskInfos.Where(d => d.ExistOEMPartition).ToList());
+        }
+
+        /// <summary>
+        /// Shares the disk and the last message with the sub view shown next.
+        /// </summary>
+        private void UpdateRepairOemPointSubViewShareData()
+        {
+            AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.NeedPreviewDiskInfo), NeedOEMRepairDiskInfo);
+            AppData.BaseDataMgr.SetShareData(nameof(RepairErrorCode), RepairErrorCode);
+        }
+
+        /// <summary>
+        /// Ends the operation and shows the main page.
+        /// </summary>
+        private void Back2MainPage(MainPageToGoIndex goToIndex, bool isLog)
+        {
+            if (isLog)
+            {
+                _logger.Info($"{goToIndex}: {AppData.BaseDataMgr.OperateMsg}");
+            }
+            ResetCurrToMainData(true);
+            AppData.ShowMainPage();
+        }
+
+        /// <summary>
+        /// Puts the screen back to picking a partition; going to the main page also clears the shared
+        /// data, while staying keeps it for the message shown next.
+        /// </summary>
+        private void ResetCurrToMainData(bool isToMain)
+        {
+            RepairOemFucView = RepairOemFucViewType.包含OEM分区盘符选择页面;
+            RepairProgress = 0;
+            RepairProcessNode = null;
+            if (isToMain)
+            {
+                AppData.BaseDataMgr.Clear();
+            }
+        }
 
         #endregion
     }

@@ -7,16 +7,13 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using TS.MvvmLight.Aries;
 using TS.MvvmLight.Command;
-using WindowsPartitionManager.Controllers;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.RepairOemPointModels;
 using static WindowsPartitionManager.Models.RepairOemPointModels.CommunicationClientNotice;
 using static WindowsPartitionManager.Models.RepairOemPointModels.CommunicationClientRequest;
 using static WindowsPartitionManager.Models.RepairOemPointModels.CommunicationServerNotice;
-using static WindowsPartitionManager.Models.RepairOemPointModels.CommunicationServerReply;
 
 namespace WindowsPartitionManager.ViewModels
 {

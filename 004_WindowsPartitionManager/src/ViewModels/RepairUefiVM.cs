@@ -18,7 +18,6 @@ namespace WindowsPartitionManager.ViewModels
     using TS.Downloader;
     using NLog;
     using TS.Language;
-    using TS.Language.Target;
     using TS.Base;
     using System.Text;
     using System.Windows.Forms;

@@ -11,5 +11,7 @@ namespace WindowsPartitionManager.Models.RepairOemPointModels
         RepairFileSystem,
         RepairOemWinRe,
         RepairBoot,
+        StartOnline,
+        EndOnline,
     }
 }

@@ -9,5 +9,7 @@ namespace WindowsPartitionManager.Models.RepairOemPointModels
         RepairOemExecuting,
         RepairOemSuccess,
         RepairOemFailed,
+        包含OEM分区盘符选择页面 = RepairOemTargetSelect,
+        PE工具制作指引,
     }
 }
