@@ -54,6 +54,16 @@ namespace WindowsPartitionManager
         }
 
         /// <summary>
+        /// Registers the services the screens fetch through IoC before the main window opens.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            IoC.Register<ILoggerService>(new LoggerService());
+            IoC.Register<ILanguageManager>(new LanguageService());
+            base.OnStartup(e);
+        }
+
+        /// <summary>
         /// The user's settings while the program runs.
         /// </summary>
         public class AppSettings

@@ -74,5 +74,13 @@ namespace WindowsPartitionManager.Helper
                 LoggerHelper.Log.Info(msgObj.ToString());
             }
         }
+
+        /// <summary>
+        /// The tag a log line of the event kind starts with.
+        /// </summary>
+        public static string LogEventTypeStr(LogEventType eventType)
+        {
+            return $"[{eventType}]";
+        }
     }
 }

@@ -124,5 +124,17 @@ namespace WindowsPartitionManager.Models
 
         [DataMember(Name = "stage")]
         public String Stage { get; set; }
+
+        /// <summary>
+        /// The part of the repair done, from 0 to 1.
+        /// </summary>
+        [DataMember(Name = "progress")]
+        public double Progress { get; set; }
+
+        /// <summary>
+        /// How long the repair may take, in milliseconds.
+        /// </summary>
+        [DataMember(Name = "timeout")]
+        public int TimeOut { get; set; }
     }
 }

@@ -428,6 +428,18 @@ namespace WindowsPartitionManager.Models
             return result;
         }
 
+        /// <summary>
+        /// The disk's partition list is opened for picking.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsDiskListSelect { get; set; }
+
+        /// <summary>
+        /// The user allowed a removable USB disk to be picked although it is not a valid target.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool RemovableUsbDiskInvalidCanSelect { get; set; }
+
         private bool? existOEMPartition;
 
         /// <summary>

@@ -1,5 +1,6 @@
 using ProtoBuf;
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 
 namespace WindowsPartitionManager.Models
@@ -542,5 +543,44 @@ namespace WindowsPartitionManager.Models
             return default(NativePartitionExType);
         }
 
+        /// <summary>
+        /// The partition is to be repaired even though the user did not pick it.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsForceSelected { get; set; }
+
+        /// <summary>
+        /// Marks a partition of a cloud disk (non-zero) for the repair menu.
+        /// </summary>
+        [IgnoreDataMember]
+        public int IsCloudDisk { get; set; }
+
+        /// <summary>
+        /// UnpairedSP for a Windows partition on a GPT disk that has no EFI partition to start it,
+        /// RawFileSystem for a partition of some size whose file system cannot be read, OK otherwise.
+        /// </summary>
+        [IgnoreDataMember]
+        public RepairPartitionSymbol RepairPartitionSymbol
+        {
+            get
+            {
+                if (Is_system_partition && OwerDisk != null && OwerDisk.Dpt_type == PartitionTableType.GPT
+                    && !OwerDisk.Partitions.Any(p => p.Partition_type.HasFlag(PartitionType.EFI) || p.Partition_type.HasFlag(PartitionType.ESP)))
+                {
+                    return RepairPartitionSymbol.UnpairedSP;
+                }
+                if (Total_size > 0 && (System_type == FileSystemType.Unknown || !Can_read))
+                {
+                    return RepairPartitionSymbol.RawFileSystem;
+                }
+                return RepairPartitionSymbol.OK;
+            }
+        }
+
+        /// <summary>
+        /// The text of RepairPartitionSymbol in the current language.
+        /// </summary>
+        [IgnoreDataMember]
+        public string RepairPartitionValue => TS.Language.LanguageManager.Instance.GetString("RepairPartitionSymbol_" + RepairPartitionSymbol);
     }
 }

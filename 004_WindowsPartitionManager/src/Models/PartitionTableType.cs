@@ -9,6 +9,8 @@ namespace WindowsPartitionManager.Models
         MBR,
         GPT,
         PartitionTableType_MBR = MBR,
-        PartitionTableType_GPT = GPT
+        PartitionTableType_GPT = GPT,
+        Unknown,
+        Uninitialized = RAW
     }
 }

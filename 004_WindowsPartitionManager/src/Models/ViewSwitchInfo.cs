@@ -47,6 +47,11 @@ namespace WindowsPartitionManager.Models
             set => attachedValue = value;
         }
 
+        /// <summary>
+        /// 分区修复失败的原因
+        /// </summary>
+        public string RepairErrPaMessage { get; set; }
+
         #endregion 公共属性
     }
 }

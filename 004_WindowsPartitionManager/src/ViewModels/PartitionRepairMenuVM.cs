@@ -2,7 +2,11 @@ using TS.MvvmLight.Command;
 using NLog;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using System.Windows.Controls;
+using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.ViewModels;
 
@@ -20,6 +24,46 @@ namespace WindowsPartitionManager.ViewModels
         public WindowsVersionType WindowsVersion { get; set; }
 
         public bool CurrentIsPEEnv { get; set; } = PublicConfig.IsPE;
+
+        /// <summary>
+        /// The entries the menu lists.
+        /// </summary>
+        public ObservableCollection<RepairPartitionInfo> RepairPartitionList { get; } = new ObservableCollection<RepairPartitionInfo>();
+
+        /// <summary>
+        /// The view type the menu opens with, by name.
+        /// </summary>
+        public string TaskArgs { get; set; }
+
+        /// <summary>
+        /// The partitions that cannot go back to the desktop: "device path" or "device path:cloud flag".
+        /// </summary>
+        public string[] TaskArgs2 { get; set; }
+
+        /// <summary>
+        /// The device path of the partition to repair at once.
+        /// </summary>
+        public string TaskArgs3 { get; set; }
+
+        /// <summary>
+        /// The number of the disk to restore at once.
+        /// </summary>
+        public string TaskArgs4 { get; set; }
+
+        /// <summary>
+        /// The tip that the partitions to repair are loaded shows.
+        /// </summary>
+        public bool LoadRepairPartitionToast { get; set; }
+
+        /// <summary>
+        /// The data-rescue tool, quoted, that the restore command line starts with.
+        /// </summary>
+        public string ConnectDataRescoveryToolCommand => $"\"{Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DataRescoveryTool.exe")}\"";
+
+        /// <summary>
+        /// The view's scrolling area, handed over by the view.
+        /// </summary>
+        public ScrollViewer ContentScrollViewer { get; set; }
 
         #endregion
 
@@ -41,11 +85,19 @@ namespace WindowsPartitionManager.ViewModels
 
         public PartitionRepairMenuVM()
         {
-            _Log.Info("PartitionRepairMenuVM");
+            _logger.Info("PartitionRepairMenuVM");
         }
 
 
         #region 函数区
+        /// <summary>
+        /// Hands an event of the menu itself to the screen that answers it.
+        /// </summary>
+        private void BubbleEvent(string eventName)
+        {
+            PartitionRepairMenuEvents.BubbleEvent(null, eventName);
+        }
+
         /// <summary>
         /// TaskArgs picks the view type. Branches are tried in a fixed order: the three view types,
         /// then a target partition path in TaskArgs3, then a disk ID in TaskArgs4. If none applies,
@@ -54,7 +106,7 @@ namespace WindowsPartitionManager.ViewModels
         protected override void OnPageLoaded()
         {
             ContentScrollViewer.ScrollToTop();
-            if (StringHelper.IsNotNullOrEmpty(TaskArgs))
+            if (!string.IsNullOrEmpty(TaskArgs))
             {
                 // Enum.Parse throws if TaskArgs does not exactly name a RepairPartitionMenuType
                 // member.
@@ -73,105 +125,105 @@ namespace WindowsPartitionManager.ViewModels
             }
             else if (ViewType == RepairPartitionMenuType.ShowUnableBackToDesktopPartitionList)//展示多个不可回退到桌面的分区列表
             {
-                _Log.Info(LogHelper.LogEventTypeStr(LogEventType.PerformanceMonitor), "一键排查不可带回桌面分区", "修复菜单:展示多个不可回退到桌面的分区列表");
+                _logger.Info(LogHelper.LogEventTypeStr(LogEventType.PerformanceMonitor), "一键排查不可带回桌面分区", "修复菜单:展示多个不可回退到桌面的分区列表");
                 List<PartitionInfo> showPartitionInfos = new List<PartitionInfo>();
                 // Each TaskArgs2 entry is either a bare DevicePath2 or "DevicePath2:flag". The
                 // flag part is converted to an int and stored in IsCloudDisk.
                 for (int i = 0; i < TaskArgs2.Length; i++)
                 {
-                    if (StringHelper.IsNotNullOrEmpty(TaskArgs2[i]))
+                    if (!string.IsNullOrEmpty(TaskArgs2[i]))
                     {
                         if (TaskArgs2[i].Contains(":"))
                         {
                             var splitStr = TaskArgs2[i].Split(':');
                             // Find returns null when no partition has this DevicePath2, and the
                             // next line then dereferences it.
-                            var showPartitionInfo = DiskBase.PartitionList.Find(t => t.DevicePath2 == splitStr[0]);
+                            var showPartitionInfo = App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).FirstOrDefault(t => t.Device_id == splitStr[0]);
                             showPartitionInfo.IsCloudDisk = Convert.ToInt32(splitStr[1]);
                             showPartitionInfos.Add(showPartitionInfo);
                             continue;
                         }
                         // Entries without a colon are added as found, which can be null when
                         // nothing matches.
-                        var showPartitionInfo2 = DiskBase.PartitionList.Find(t => t.DevicePath2 == TaskArgs2[i]);
+                        var showPartitionInfo2 = App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).FirstOrDefault(t => t.Device_id == TaskArgs2[i]);
                         showPartitionInfos.Add(showPartitionInfo2);
                     }
                 }
-                _Log.Info("入口2", $"showPartitionInfos数量：{showPartitionInfos.Count}");
+                _logger.Info("入口2", $"showPartitionInfos数量：{showPartitionInfos.Count}");
 
                 ShowUnableBackToDesktopPartitionList(showPartitionInfos);
             }
-            else if (StringHelper.IsNotNullOrEmpty(TaskArgs3))
+            else if (!string.IsNullOrEmpty(TaskArgs3))
             {
-                _Log.Info($"入口3：{TaskArgs3}");
-                _Log.Info(TracerHelper.TraceMemoryStr());
-                _Log.Info(TracerHelper.TraceMemoryStr());
-                _Log.Info(TracerHelper.TraceMemoryStr());
-                _Log.Info(TracerHelper.TraceMemoryStr());
-                _Log.Info(TracerHelper.TraceMemoryStr());
-                _Log.Info(TracerHelper.TraceMemoryStr());
-                _Log.Info(TracerHelper.TraceMemoryStr());
+                _logger.Info($"入口3：{TaskArgs3}");
+                _logger.Info(TracerHelper.TraceMemoryStr());
+                _logger.Info(TracerHelper.TraceMemoryStr());
+                _logger.Info(TracerHelper.TraceMemoryStr());
+                _logger.Info(TracerHelper.TraceMemoryStr());
+                _logger.Info(TracerHelper.TraceMemoryStr());
+                _logger.Info(TracerHelper.TraceMemoryStr());
+                _logger.Info(TracerHelper.TraceMemoryStr());
                 // The current system disk is refreshed first, so that IsSystemDisk is set before
                 // the lookup below.
-                DiskBase.GetCurrentSystemDisk();
-                var disk = DiskInfo.DiskList.FirstOrDefault(d => d.IsSystemDisk);
-                _Log.Info($"磁盘、目标分区数量{disk.PartitionCount}  : {TaskArgs3}");
+                HardwareHelper.RefreshHardware();
+                var disk = App.DiskInfoCollection.Disks.FirstOrDefault(d => d.Is_system_disk);
+                _logger.Info($"磁盘、目标分区数量{disk.Partition_count}  : {TaskArgs3}");
                 // The first lookup needs an exact DevicePath2 match with TaskArgs3.
-                var partition = disk.PartitionList.FirstOrDefault(p => p.DevicePath2 == TaskArgs3);
-                _Log.Info($"获取到对应的目标分区为{partition?.DevicePath2}，分区类型为{partition?.PartitionTypeValue}");
+                var partition = disk.Partitions.FirstOrDefault(p => p.Device_id == TaskArgs3);
+                _logger.Info($"获取到对应的目标分区为{partition?.Device_id}，分区类型为{partition?.Partition_type}");
                 if (partition != null)
                 {
                     // Basic partitions go straight to repair confirmation. EFI/MSR, System and
                     // IceFish2 partitions open the main repair menu. Any other type shows a
                     // message and returns to the recovery screen.
-                    if (partition.PartitionType == PartitionType.Basic)
+                    if (partition.Partition_type == PartitionType.Basic)
                     {
                         partition.BubbleEvent("ConfirmPartitionRepair");
                     }
-                    else if (partition.PartitionType == PartitionType.EfiOrMsr || partition.PartitionType == PartitionType.System || partition.PartitionType == PartitionType.IceFish2)
+                    else if (partition.Partition_type == PartitionType.EfiOrMsr || partition.Partition_type == PartitionType.System || partition.Partition_type == PartitionType.IceFish2)
                     {
                         partition.BubbleEvent("ShowPartitionRepairMenuMain");
                     }
                     else
                     {
-                        Debug.MessageDialogBox("获取分区类型失败", "此时您点击的菜单并非分区修复菜单，将自动为您跳转回桌面");
+                        IoC.Get<IMessageBoxService>().Show("获取分区类型失败", "此时您点击的菜单并非分区修复菜单，将自动为您跳转回桌面");
                         BubbleEvent("DropToRecoveryLink");
                     }
                 }
                 else
                 {
-                    _Log.Info($"{TaskArgs3} 获取失败，改用从当前系统中获取目标分区(Field字段指定)");
+                    _logger.Info($"{TaskArgs3} 获取失败，改用从当前系统中获取目标分区(Field字段指定)");
                     // The fallback matches any partition whose DevicePath2 ends with TaskArgs3,
                     // and takes the first match. Unlike the exact match, it routes only Basic and
                     // EfiOrMsr partitions.
-                    var partition2 = disk.PartitionList.FirstOrDefault(p => p.DevicePath2.EndsWith(TaskArgs3));
-                    _Log.Info($"获取到对应的目标分区为{partition2.DevicePath2}，分区类型为{partition2.PartitionTypeValue}");
-                    if (partition2.PartitionType == PartitionType.Basic)
+                    var partition2 = disk.Partitions.FirstOrDefault(p => p.Device_id.EndsWith(TaskArgs3));
+                    _logger.Info($"获取到对应的目标分区为{partition2.Device_id}，分区类型为{partition2.Partition_type}");
+                    if (partition2.Partition_type == PartitionType.Basic)
                     {
                         partition2.BubbleEvent("ConfirmPartitionRepair");
                     }
-                    else if (partition2.PartitionType == PartitionType.EfiOrMsr)
+                    else if (partition2.Partition_type == PartitionType.EfiOrMsr)
                     {
                         partition2.BubbleEvent("ShowPartitionRepairMenuMain");
                     }
                     else
                     {
-                        Debug.MessageDialogBox("获取分区类型失败", "此时您点击的菜单并非分区修复菜单，将自动为您跳转回桌面");
+                        IoC.Get<IMessageBoxService>().Show("获取分区类型失败", "此时您点击的菜单并非分区修复菜单，将自动为您跳转回桌面");
                         BubbleEvent("DropToRecoveryLink");
                     }
                 }
             }
-            else if (StringHelper.IsNotNullOrEmpty(TaskArgs4))
+            else if (!string.IsNullOrEmpty(TaskArgs4))
             {
                 // If no entry matches DiskID, index 0 is used, so the first list entry decides the
                 // action.
                 int partition = 0;
-                int DiskID = TaskArgs4.ToInt();
+                int DiskID = SizeStringHelper.ObjectToInt(TaskArgs4);
                 // The scan runs from the end, so when several entries share the disk number, the
                 // last one is chosen.
                 for (int i = RepairPartitionList.Count; i > 0; i--)
                 {
-                    if (DiskID == (int)RepairPartitionList[i - 1].Partition.DiskNo)
+                    if (DiskID == (int)RepairPartitionList[i - 1].Partition.OwerDisk.Index)
                     {
                         partition = i - 1;
                         break;
@@ -183,17 +235,17 @@ namespace WindowsPartitionManager.ViewModels
                     // are handled by the backup-based restore below.
                     if (RepairPartitionList[partition].Partition != null)
                     {
-                        if (RepairPartitionList[partition].Partition.PartitionType == PartitionType.Basic)
+                        if (RepairPartitionList[partition].Partition.Partition_type == PartitionType.Basic)
                         {
                             RepairPartitionList[partition].Partition.BubbleEvent("ConfirmPartitionRepair");
                         }
-                        else if (RepairPartitionList[partition].Partition.PartitionType == PartitionType.EfiOrMsr)
+                        else if (RepairPartitionList[partition].Partition.Partition_type == PartitionType.EfiOrMsr)
                         {
                             RepairPartitionList[partition].Partition.BubbleEvent("ShowPartitionRepairMenuMain");
                         }
                         else
                         {
-                            Debug.MessageDialogBox("获取分区类型失败", "此时您点击的菜单并非分区修复菜单，将自动为您跳转回桌面");
+                            IoC.Get<IMessageBoxService>().Show("获取分区类型失败", "此时您点击的菜单并非分区修复菜单，将自动为您跳转回桌面");
                             BubbleEvent("DropToRecoveryLink");
                         }
                     }
@@ -224,10 +276,10 @@ namespace WindowsPartitionManager.ViewModels
                                     // The disk protocol, partition style and sector size come from
                                     // the entry at index partition. When that entry has no
                                     // partition or disk, they fall back to 0 or the default
-                                    // PartitionStyle.
-                                    cmdToRunB += CommandBuilder.DiskProtocolType((DiskProtocalType)(RepairPartitionList[partition].Partition?.Disk?.DiskProtocalValue ?? 0));
-                                    cmdToRunB += CommandBuilder.DiskPartitionStyle((int)(RepairPartitionList[partition].Partition?.Disk?.Style ?? default(PartitionStyle)));
-                                    cmdToRunB += CommandBuilder.DiskLogicSectorSize(RepairPartitionList[partition].Partition?.Disk?.LogicSectorSize ?? 0);
+                                    // PartitionTableType.
+                                    cmdToRunB += CommandBuilder.DiskProtocolType(RepairPartitionList[partition].Partition?.OwerDisk?.Bus_type ?? 0);
+                                    cmdToRunB += CommandBuilder.DiskPartitionStyle((int)(RepairPartitionList[partition].Partition?.OwerDisk?.Dpt_type ?? default(PartitionTableType)));
+                                    cmdToRunB += CommandBuilder.DiskLogicSectorSize(RepairPartitionList[partition].Partition?.OwerDisk?.Sector_size ?? 0);
 
 
                                     // The image path, partition description, GUID and disk ID all
@@ -250,10 +302,10 @@ namespace WindowsPartitionManager.ViewModels
                                 else
                                 {
                                     //xRepairPartOnNoDiskCount >= 1 就是多个无分区状态的磁盘
-                                    DeBugHelper.WriteInfo("可能存在的1种情况：无分区状态多磁盘还原");
-                                    DeBugHelper.WriteInfo("可能存在的1种情况：无分区状态多磁盘还原");
-                                    DeBugHelper.WriteInfo("可能存在的1种情况：无分区状态多磁盘还原");
-                                    DeBugHelper.WriteInfo("可能存在的1种情况：无分区状态多磁盘还原");
+                                    _logger.Debug("可能存在的1种情况：无分区状态多磁盘还原");
+                                    _logger.Debug("可能存在的1种情况：无分区状态多磁盘还原");
+                                    _logger.Debug("可能存在的1种情况：无分区状态多磁盘还原");
+                                    _logger.Debug("可能存在的1种情况：无分区状态多磁盘还原");
                                 }
                                 xRepairPartOnNoDiskCount++;
                             }
@@ -265,7 +317,7 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 else
                 {
-                    Debug.MessageDialogBox("打开一键修复菜单失败！原因：数据检测异常！", "数据异常");
+                    IoC.Get<IMessageBoxService>().Show("打开一键修复菜单失败！原因：数据检测异常！", "数据异常");
 
                 }
             }
@@ -282,21 +334,21 @@ namespace WindowsPartitionManager.ViewModels
         private void ShowAllPartitionList()
         {
             RepairPartitionList.Clear();
-            if (DiskInfo.DiskList.HasItem())
+            if (App.DiskInfoCollection.Disks.HasItem())
             {
-                DiskInfo.DiskList.ForEach(disk =>
+                App.DiskInfoCollection.Disks.ForEach(disk =>
                 {
-                    if (disk.PartitionList.HasItem())
+                    if (disk.Partitions.HasItem())
                     {
-                        disk.PartitionList.ForEach(partition =>
+                        disk.Partitions.ForEach(partition =>
                         {
                             RepairPartitionList.Add(new RepairPartitionInfo
                             {
                                 Partition = partition,
-                                PartitionDesc = partition.DriveLetter,
+                                PartitionDesc = partition.Mount_point,
                                 StatusDesc = "请选择要进入的分区",
-                                IconPath = $"/Images/{(partition.PartitionType == PartitionType.System ? "WinDisk" : "DiskOther")}.png",
-                                WindowsVersion = PublicConfig.OSVersion.CheckOSType()
+                                IconPath = $"/Images/{(partition.Partition_type == PartitionType.System ? "WinDisk" : "DiskOther")}.png",
+                                WindowsVersion = NativeHelper.GetSystemVersion()
                             });
                         });
                     }
@@ -305,10 +357,10 @@ namespace WindowsPartitionManager.ViewModels
                         RepairPartitionList.Add(new RepairPartitionInfo
                         {
                             Partition = null,
-                            PartitionDesc = $"对应磁盘{disk.ID} : {disk.Path} : {disk.TotalSize.ToFileSize()}",
+                            PartitionDesc = $"对应磁盘{disk.Index} : {disk.Device_id} : {SizeStringHelper.ByteToString(disk.Total_size, showUnit: true)}",
                             StatusDesc = "请选择要进入的分区",
                             IconPath = $"/Images/Disk.png",
-                            WindowsVersion = PublicConfig.OSVersion.CheckOSType()
+                            WindowsVersion = NativeHelper.GetSystemVersion()
                         });
                     }
                 });
@@ -321,7 +373,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private void ShowUnableBackToDesktopPartitionList(List<PartitionInfo> partitionInfos)
         {
-            _Log.Info($"显示修复提示窗体");
+            _logger.Info($"显示修复提示窗体");
             RepairPartitionList.Clear();
             if (partitionInfos.HasItem())
             {
@@ -330,10 +382,10 @@ namespace WindowsPartitionManager.ViewModels
                     RepairPartitionList.Add(new RepairPartitionInfo
                     {
                         Partition = partition,
-                        PartitionDesc = partition.DriveLetter,
+                        PartitionDesc = partition.Mount_point,
                         StatusDesc = "请选择要进入的分区",
-                        IconPath = $"/Images/{(partition.PartitionType == PartitionType.System ? "WinDisk" : "DiskOther")}.png",
-                        WindowsVersion = PublicConfig.OSVersion.CheckOSType()
+                        IconPath = $"/Images/{(partition.Partition_type == PartitionType.System ? "WinDisk" : "DiskOther")}.png",
+                        WindowsVersion = NativeHelper.GetSystemVersion()
                     });
                 }
             }
@@ -347,41 +399,41 @@ namespace WindowsPartitionManager.ViewModels
         {
             RepairPartitionList.Clear();
             #region 无分区的情况         
-            if (DiskInfo.DiskList.HasItem())
+            if (App.DiskInfoCollection.Disks.HasItem())
             {
-                _Log.Info("枚举磁盘分区");
-                DiskInfo.DiskList.ForEach(disk =>
+                _logger.Info("枚举磁盘分区");
+                App.DiskInfoCollection.Disks.ForEach(disk =>
                 {
-                    if (disk.PartitionList.HasItem())
+                    if (disk.Partitions.HasItem())
                     {
-                        disk.PartitionList.ForEach(partition =>
+                        disk.Partitions.ForEach(partition =>
                         {
                             // System and EFI are treated as one unit. When the System partition is
                             // UnpairedSP, the disk's partition with drive letter "EFI" is listed
                             // in its place, but only if that partition is itself not OK.
-                            if (partition.PartitionType == PartitionType.System)
+                            if (partition.Partition_type == PartitionType.System)
                             {
-                                _Log.Info("System和EFI分区作为一个整体，把状态设置到EFI分区里去");
+                                _logger.Info("System和EFI分区作为一个整体，把状态设置到EFI分区里去");
                                 if (partition.RepairPartitionSymbol == RepairPartitionSymbol.UnpairedSP)
                                 {
-                                    var partitionTmp = partition.Disk.PartitionList.Find(f => f.DriveLetter == "EFI");
+                                    var partitionTmp = partition.OwerDisk.Partitions.FirstOrDefault(f => f.Mount_point == "EFI");
                                     if (partitionTmp != null && partitionTmp.RepairPartitionSymbol != RepairPartitionSymbol.OK)
                                     {
-                                        _Log.Info($"找到{partitionTmp.DevicePath2}");
+                                        _logger.Info($"找到{partitionTmp.Device_id}");
                                         RepairPartitionList.Add(new RepairPartitionInfo
                                         {
                                             Partition = partitionTmp,
-                                            PartitionDesc = partitionTmp.DriveLetter,
+                                            PartitionDesc = partitionTmp.Mount_point,
                                             StatusDesc = partitionTmp.RepairPartitionValue,
                                             IconPath = $"/Images/WinDisk.png",
                                         });
                                     }
                                 }
                             }
-                            else if (partition.PartitionType == PartitionType.EfiOrMsr)
+                            else if (partition.Partition_type == PartitionType.EfiOrMsr)
                             {
 
-                                _Log.Info("System和EFI分区作为一个整体，忽略EFI分区处理");
+                                _logger.Info("System和EFI分区作为一个整体，忽略EFI分区处理");
                                 // Inside the ForEach lambda, return only skips this EFI/MSR
                                 // partition. It is represented through its System partition
                                 // instead.
@@ -393,17 +445,17 @@ namespace WindowsPartitionManager.ViewModels
                                 // disk's EFI partition rather than itself.
                                 if (partition.RepairPartitionSymbol == RepairPartitionSymbol.UnpairedSP)
                                 {
-                                    var partitionTmp = partition.Disk.PartitionList.Find(f => f.DriveLetter == "EFI");
+                                    var partitionTmp = partition.OwerDisk.Partitions.FirstOrDefault(f => f.Mount_point == "EFI");
                                     if (partitionTmp != null && partitionTmp.RepairPartitionSymbol != RepairPartitionSymbol.OK)
                                     {
-                                        _Log.Info($"找到{partitionTmp.DevicePath2}");
+                                        _logger.Info($"找到{partitionTmp.Device_id}");
                                         RepairPartitionList.Add(new RepairPartitionInfo
                                         {
                                             Partition = partitionTmp,
-                                            PartitionDesc = partitionTmp.DriveLetter,
+                                            PartitionDesc = partitionTmp.Mount_point,
                                             StatusDesc = partitionTmp.RepairPartitionValue,
                                             IconPath = $"/Images/DiskOther.png",
-                                            WindowsVersion = PublicConfig.OSVersion.CheckOSType()
+                                            WindowsVersion = NativeHelper.GetSystemVersion()
                                         });
                                     }
                                 }
@@ -412,10 +464,10 @@ namespace WindowsPartitionManager.ViewModels
                                     RepairPartitionList.Add(new RepairPartitionInfo
                                     {
                                         Partition = partition,
-                                        PartitionDesc = partition.DriveLetter,
+                                        PartitionDesc = partition.Mount_point,
                                         StatusDesc = partition.RepairPartitionValue,
                                         IconPath = $"/Images/DiskOther.png",
-                                        WindowsVersion = PublicConfig.OSVersion.CheckOSType()
+                                        WindowsVersion = NativeHelper.GetSystemVersion()
                                     });
                                 }
 
@@ -429,7 +481,7 @@ namespace WindowsPartitionManager.ViewModels
                         var destPartitionDesc = "";
                         // Backup records are matched to this disk by DiskID. With no records, the
                         // disk is shown as uninitialized.
-                        var partitionHasDataList = BackupAndReStoreListModel.ReStoreConfigDetail.Where(t => t.DiskID == disk.ID).ToList();
+                        var partitionHasDataList = BackupAndReStoreListModel.ReStoreConfigDetail.Where(t => t.DiskID == disk.Index).ToList();
                         if (partitionHasDataList.HasItem())
                         {
                             // Records whose description contains "EFI" do not count toward the
@@ -441,7 +493,7 @@ namespace WindowsPartitionManager.ViewModels
                                 // The target disk is taken from the first useful record only. If
                                 // it is not found, the entries use TargetDiskID 0 and this disk's
                                 // own size.
-                                DiskInfo targetDisk = DiskInfo.DiskList.Find(t => t.ID == usefulPartitions[0].TargetDiskID);
+                                DiskInfo targetDisk = App.DiskInfoCollection.Disks.FirstOrDefault(t => t.Index == usefulPartitions[0].TargetDiskID);
                                 if (targetDisk != null)
                                 {
                                     repairPartitionValue = "无分区状态系统还原 , 目标磁盘已选好";
@@ -468,13 +520,13 @@ namespace WindowsPartitionManager.ViewModels
                                     {
                                         BackUpImageInfo = i,
                                         Partition = null,
-                                        TargetDiskID = targetDisk == null ? 0 : targetDisk.ID,
-                                        TargetDiskSize = targetDisk == null ? disk.TotalSize : targetDisk.TotalSize,
+                                        TargetDiskID = targetDisk == null ? 0 : targetDisk.Index,
+                                        TargetDiskSize = targetDisk == null ? disk.Total_size : targetDisk.Total_size,
                                         PartitionDesc = i.PartitionDesc.Length > 1 ? $"未识别磁盘在{i.PartitionDesc}进行故障还原" : $"未知磁盘在{i.PartitionDesc}:进行故障还原",
                                         StatusDesc = repairPartitionValue,
                                         PartitionDescStar = destPartitionDesc,
                                         IconPath = "/Images/DiskOther.png",
-                                        WindowsVersion = PublicConfig.OSVersion.CheckOSType(),
+                                        WindowsVersion = NativeHelper.GetSystemVersion(),
                                     });
                                 });
                             }
@@ -492,7 +544,7 @@ namespace WindowsPartitionManager.ViewModels
                                         PartitionDesc = "无分区带数据状态",
                                         StatusDesc = "该磁盘为无分区状态",
                                         IconPath = "/Images/Disk.png",
-                                        WindowsVersion = PublicConfig.OSVersion.CheckOSType()
+                                        WindowsVersion = NativeHelper.GetSystemVersion()
                                     });
                                 });
                             }
@@ -502,10 +554,10 @@ namespace WindowsPartitionManager.ViewModels
                             RepairPartitionList.Add(new RepairPartitionInfo
                             {
                                 Partition = null,
-                                PartitionDesc = $"对应磁盘{disk.ID} : {disk.Path} : {disk.TotalSize.ToFileSize()}",
+                                PartitionDesc = $"对应磁盘{disk.Index} : {disk.Device_id} : {SizeStringHelper.ByteToString(disk.Total_size, showUnit: true)}",
                                 StatusDesc = "该磁盘为未初始化状态",
                                 IconPath = "/Images/Disk.png",
-                                WindowsVersion = PublicConfig.OSVersion.CheckOSType()
+                                WindowsVersion = NativeHelper.GetSystemVersion()
                             });
                         }
                     }
@@ -520,7 +572,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private bool IsPartUnpSpace(RepairPartitionInfo repairInfo)
         {
-            DeBugHelper.WriteInfo("判断有Free space的磁盘是否为无分区状态");
+            _logger.Debug("判断有Free space的磁盘是否为无分区状态");
             var backUpImgfileName = repairInfo.BackUpImageInfo.ImageFileName;
             // An image name containing s_msr.wj or s_reserved.wj means the backup had a reserved
             // partition. That switches the check from free space to boot-mode mismatch.
@@ -532,7 +584,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 // Partition.Disk must be set here. A disk with zero partitions is always listed as
                 // empty.
-                int partCount = repairInfo.Partition.Disk.PartitionCount;
+                int partCount = repairInfo.Partition.OwerDisk.Partition_count;
                 if (partCount == 0)
                 {
                     addResult = true;
@@ -545,9 +597,9 @@ namespace WindowsPartitionManager.ViewModels
                     // example, 500 GiB total with partitions summing to 499 GiB leaves 1 GiB, so
                     // the disk is listed. The sum is taken as long and then cast to ulong for the
                     // subtraction.
-                    var unpsize = repairInfo.Partition.Disk.TotalSize - ((ulong)repairInfo.Partition.Disk.PartitionList.Sum(z => (long)z.PartitionSize));
+                    var unpsize = (ulong)repairInfo.Partition.OwerDisk.Total_size - ((ulong)repairInfo.Partition.OwerDisk.Partitions.Sum(z => (long)z.Total_size));
 
-                    DeBugHelper.WriteInfo(repairInfo.BackUpImageInfo.Text_PartitionTableType + " - FreeSpace:" + unpsize.ToFileSize());
+                    _logger.Debug(repairInfo.BackUpImageInfo.Text_PartitionTableType + " - FreeSpace:" + SizeStringHelper.ByteToString(unpsize, showUnit: true));
                     if (unpsize > 0)
                     {
                         addResult = true;
@@ -560,8 +612,8 @@ namespace WindowsPartitionManager.ViewModels
             {
                 //msr ， s_uefi
                 //启用了UEFI启动但实际上物理硬盘有part.000分区
-                DeBugHelper.WriteInfo("Uefi启动但存在part.000 磁盘不是真正意义上的unp磁盘");
-                var partitionStyle = repairInfo.Partition.Disk.Style;
+                _logger.Debug("Uefi启动但存在part.000 磁盘不是真正意义上的unp磁盘");
+                var partitionStyle = repairInfo.Partition.OwerDisk.Dpt_type;
                 var hasEfi = repairInfo.BackUpImageInfo.ImageFileName.Contains("s_uefi.wj");
                 var hasBIOS = repairInfo.BackUpImageInfo.ImageFileName.Contains("s_bios.wj");
 
@@ -569,8 +621,8 @@ namespace WindowsPartitionManager.ViewModels
                 // listed when an MBR, unknown, uninitialized or RAW disk has only a UEFI boot
                 // image. Matching pairs, or images with both or neither, are not listed.
                 if (
-                    (partitionStyle == PartitionStyle.GPT && (hasEfi == false && hasBIOS == true))
-                    || ((partitionStyle == PartitionStyle.MBR || partitionStyle == PartitionStyle.Unknown || partitionStyle == PartitionStyle.Uninitialized || partitionStyle == PartitionStyle.RAW) && (hasEfi == true && hasBIOS == false))
+                    (partitionStyle == PartitionTableType.GPT && (hasEfi == false && hasBIOS == true))
+                    || ((partitionStyle == PartitionTableType.MBR || partitionStyle == PartitionTableType.Unknown || partitionStyle == PartitionTableType.Uninitialized || partitionStyle == PartitionTableType.RAW) && (hasEfi == true && hasBIOS == false))
                     )
                 {
                     addResult = true;

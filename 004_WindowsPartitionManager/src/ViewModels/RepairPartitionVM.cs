@@ -7,13 +7,14 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using System.Windows.Threading;
 using TS.MvvmLight.Command;
+using WindowsPartitionManager.Controls;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.RepairOemPointModels;
 using static WindowsPartitionManager.Models.RepairOemPointModels.CommunicationClientNotice;
 using static WindowsPartitionManager.Models.RepairOemPointModels.CommunicationClientRequest;
-using static WindowsPartitionManager.Models.RepairOemPointModels.CommunicationServerNotice;
 
 namespace WindowsPartitionManager.ViewModels
 {
@@ -73,12 +74,26 @@ namespace WindowsPartitionManager.ViewModels
             
         }
 
+        /// <summary>
+        /// Lists the disks as last read and opens the picking of the partitions to repair.
+        /// </summary>
         protected override void OnPageLoaded()
         {
+            DiskInfoCollection.Clear();
+            foreach (DiskInfo disk in App.DiskInfoCollection.Disks)
+            {
+                DiskInfoCollection.Add(disk);
+            }
+            if (ViewType == RepairErrorPartitionViewType.None)
+            {
+                ViewType = RepairErrorPartitionViewType.SelectDevice;
+            }
+            CommunicationClient.Instance.Received += OnCommunicationReceived;
         }
 
         protected override void OnPageUnLoaded()
         {
+            CommunicationClient.Instance.Received -= OnCommunicationReceived;
         }
 
         protected override void OnUpdateDiskInfo()
@@ -119,8 +134,8 @@ namespace WindowsPartitionManager.ViewModels
                         CommunicationClient.Instance.SendRequest(
                         new BaseLibCommunicationSendInfo<PartitionRepairProgressInfo>()
                         {
-                            Command = LocalCommType.LocalCmdPartitionRepairProgressInfo,
-                            SendData = new PartitionRepairProgressInfo()
+                            Request_cmd = (int)LocalCommType.LocalCmdPartitionRepairProgressInfo,
+                            Data = new PartitionRepairProgressInfo()
                             {
                                 TimeOut = progress.TimeOut,
                                 Progress = (1.0 * i / (progress.TimeOut / 1000.0)),
@@ -146,8 +161,8 @@ namespace WindowsPartitionManager.ViewModels
                             CommunicationClient.Instance.SendRequest(
                             new BaseLibCommunicationSendInfo<PartitionRepairProgressInfo>()
                             {
-                                Command = LocalCommType.LocalCmdPartitionRepairProgressInfo,
-                                SendData = progress
+                                Request_cmd = (int)LocalCommType.LocalCmdPartitionRepairProgressInfo,
+                                Data = progress
                             });
 
                             // 是强制的分区在获取 60s 后 如果进度还在 50% 那么应该就是失败类型
@@ -162,8 +177,8 @@ namespace WindowsPartitionManager.ViewModels
                             // 跳转界面
                             CommunicationClient.Instance.SendRequest(new BaseLibCommunicationSendInfo<NavigateMessage>
                             {
-                                Command = LocalCommType.LocalCmdViewSwitchInfo,
-                                SendData = new NavigateMessage
+                                Request_cmd = (int)LocalCommType.LocalCmdViewSwitchInfo,
+                                Data = new NavigateMessage
                                 {
                                     TargetType = OperateType.RepairErrorPartition,
                                     RepairErrorPartitionViewType = RepairErrorPartitionViewType.RepairDiskWaitingForEnd
@@ -204,8 +219,8 @@ namespace WindowsPartitionManager.ViewModels
                 // 未激活进程 通知 UI进程 进行 激活等工作
                 CommunicationClient.Instance.SendRequest(new BaseLibCommunicationSendInfo<EmptyMsg>
                 {
-                    Command = RepairOemCommType.CmdRequestProcessWeekUp,
-                    SendData = new EmptyMsg()
+                    Request_cmd = (int)RepairOemCommType.CmdRequestProcessWeekUp,
+                    Data = new EmptyMsg()
                     {
                         CmdRequestType = cmd,
                         ErrorCode = cld
@@ -232,7 +247,7 @@ namespace WindowsPartitionManager.ViewModels
 
                     RepairFailureText = cld.ErrorCodeMessage();
                     // Falls back to the XT164 text when the error code has no message.
-                    RepairFailureText = string.IsNullOrEmpty(RepairFailureText) ? Res.TR("XT164") : RepairFailureText;
+                    RepairFailureText = string.IsNullOrEmpty(RepairFailureText) ? IoC.Get<ILanguageManager>().GetString("XT164") : RepairFailureText;
 
                     WaitConfirmDialogInfo waitConfirmDialogInfo = new WaitConfirmDialogInfo();
                     waitConfirmDialogInfo.IsSyncCall = false;
@@ -244,8 +259,8 @@ namespace WindowsPartitionManager.ViewModels
                     // 跳转界面
                     CommunicationClient.Instance.SendRequest(new BaseLibCommunicationSendInfo<NavigateMessage>
                     {
-                        Command = LocalCommType.LocalCmdViewSwitchInfo,
-                        SendData = new NavigateMessage
+                        Request_cmd = (int)LocalCommType.LocalCmdViewSwitchInfo,
+                        Data = new NavigateMessage
                         {
                             TargetType = OperateType.RepairErrorPartition,
                             RepairErrorPartitionViewType = RepairErrorPartitionViewType.RepairDiskWaitingForEnd
@@ -265,7 +280,7 @@ namespace WindowsPartitionManager.ViewModels
             if (e == null || string.IsNullOrEmpty(e.RepairErrPaMessage))
             { 
                 // A null message or an empty RepairErrPaMessage both use the XT164 text.
-                RepairFailureText = Res.TR("XT164"); 
+                RepairFailureText = IoC.Get<ILanguageManager>().GetString("XT164"); 
             }
             else
             {
@@ -279,8 +294,8 @@ namespace WindowsPartitionManager.ViewModels
                 // to Success, so the next switch takes the continue path.
                 CommunicationClient.Instance.SendRequest(new BaseLibCommunicationSendInfo<NavigateMessage>
                 {
-                    Command = LocalCommType.LocalCmdViewSwitchInfo,
-                    SendData = new NavigateMessage
+                    Request_cmd = (int)LocalCommType.LocalCmdViewSwitchInfo,
+                    Data = new NavigateMessage
                     {
                         TargetType = OperateType.Main,
                     }
@@ -292,7 +307,7 @@ namespace WindowsPartitionManager.ViewModels
             }
 
             // 修复成功 点击继续开始跳转
-            RepairSuccessInfo.Instance.IdForContinue = (int)GetForceSelected().PartitionID;
+            RepairSuccessInfo.Instance.IdForContinue = GetForceSelected().Index;
             
             // Read before the pipe refresh so the parent Id is known for the timeout fallback
             // below.
@@ -305,8 +320,8 @@ namespace WindowsPartitionManager.ViewModels
                 // Asks the repair process to close before the continue request goes out.
                 CommunicationClient.Instance.SendRequest(new BaseLibCommunicationSendInfo<ControlCmdType>()
                 {
-                    Command = RepairOemCommType.ClientForceCloseRepairProcess,
-                    SendData = 0
+                    Request_cmd = (int)RepairOemCommType.ClientForceCloseRepairProcess,
+                    Data = 0
                 });
 
                 // An Id above zero means a parent process exists to take the continue request;
@@ -321,8 +336,8 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         CommunicationClient.Instance.SendRequest(new BaseLibCommunicationSendInfo<bool>()
                         {
-                            Command = RepairOemCommType.RequestContinueToDoErrorFix,
-                            SendData = true
+                            Request_cmd = (int)RepairOemCommType.RequestContinueToDoErrorFix,
+                            Data = true
                         });
                     }, 15 * 1000,
                     () => 
@@ -339,8 +354,8 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     CommunicationClient.Instance.SendRequest(new BaseLibCommunicationSendInfo<bool>()
                     {
-                        Command = RepairOemCommType.RequestContinueToDoErrorFix,
-                        SendData = false
+                        Request_cmd = (int)RepairOemCommType.RequestContinueToDoErrorFix,
+                        Data = false
                     });
                 }
             }
@@ -349,8 +364,8 @@ namespace WindowsPartitionManager.ViewModels
                 CommunicationClient.Instance.SendRequest(
                 new BaseLibCommunicationSendInfo<NavigateMessage>
                 {
-                    Command = LocalCommType.LocalCmdViewSwitchInfo,
-                    SendData = new NavigateMessage
+                    Request_cmd = (int)LocalCommType.LocalCmdViewSwitchInfo,
+                    Data = new NavigateMessage
                     {
                         TargetType = OperateType.Main,
                     }
@@ -366,7 +381,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // Only events raised by a PartitionList are handled; selection changes from other
             // controls pass through unchanged.
-            if (e.OriginalSource is PartitionList partitionList)
+            if (e.OriginalSource is PartitionListBox partitionList)
             {
                 // Only single-item changes update IsSelected; removals or additions of several
                 // items at once are ignored.
@@ -383,23 +398,23 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         partitionInfo.IsSelected = true;
                         // 移除其他分区强制 选择状态
-                        partitionInfo.DirveLetter.MakeForceSelectedPartition(false, false);
+                        partitionInfo.Mount_point.MakeForceSelectedPartition(false, false);
 
                         // Finds the disk holding the picked partition. With no match it falls back
                         // to disk 0 and partition 0, which then marks whatever partition matches
                         // those values.
                         var sf = (from d in this.DiskInfoCollection
-                                  from p in d.PartitionList
-                                  where p.PartitionID == partitionInfo.PartitionID
-                                  select new { disk = d.DiskNumber, partid = p.PartitionID }).FirstOrDefault() ?? new { disk = 0, partid = 0UL };
+                                  from p in d.Partitions
+                                  where p.Index == partitionInfo.Index
+                                  select new { disk = d.Index, partid = p.Index }).FirstOrDefault() ?? new { disk = 0, partid = 0 };
 
                         foreach (var d in DiskInfoCollection)
                         {
-                            if (d.DiskNumber == sf.disk)
+                            if (d.Index == sf.disk)
                             {
-                                foreach (var p in d.PartitionList)
+                                foreach (var p in d.Partitions)
                                 {
-                                    if (p.PartitionID == sf.partid)
+                                    if (p.Index == sf.partid)
                                     {
                                         p.IsForceSelected = true;
                                         break;
@@ -437,12 +452,12 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     // On a USB disk every partition holding the system is forced selected; other
                     // partitions and non-USB disks are left as they are.
-                    foreach (var p in e.PartitionList)
+                    foreach (var p in e.Partitions)
                     {
                         // 是 USB 磁盘 并且 存在 C 盘有效分区，那么一律标记为已经选中
-                        if (e.IsUSB && p.IsContainsSystem)
+                        if (e.Is_external && p.Is_system_partition)
                         {
-                            p.DirveLetter.MakeForceSelectedPartition(false, false);
+                            p.Mount_point.MakeForceSelectedPartition(false, false);
                             p.IsForceSelected = true;
                         }
                     }
@@ -463,6 +478,157 @@ namespace WindowsPartitionManager.ViewModels
 
         #endregion
 
+        #region 视图流转
+
+        private Dispatcher Dispatcher => Application.Current.Dispatcher;
+
+        /// <summary>
+        /// Picking leads to the confirmation, the confirmation starts the repair, a finished repair
+        /// continues with the repaired partition, and a failed one goes back to picking.
+        /// </summary>
+        private void OnGoToNextView(RepairErrorPartitionViewType viewType)
+        {
+            switch (viewType)
+            {
+                case RepairErrorPartitionViewType.None:
+                case RepairErrorPartitionViewType.SelectDevice:
+                    if (DiskInfoCollection.Any(d => d.Partitions.Any(p => p.IsForceSelected || p.IsSelected)))
+                    {
+                        ViewType = RepairErrorPartitionViewType.RepairForceWaitConfirmForRunning;
+                    }
+                    break;
+                case RepairErrorPartitionViewType.RepairForceWaitConfirmForRunning:
+                    if (PartitionSelectValid())
+                    {
+                        StartRepair();
+                    }
+                    break;
+                case RepairErrorPartitionViewType.RepairDiskWaitingForEnd:
+                    ViewSwitchInfoCommunication_Received(new ViewSwitchInfo { RawViewType = OperateType.RepairErrorPartition });
+                    break;
+                case RepairErrorPartitionViewType.RepairFaile:
+                    ViewType = RepairErrorPartitionViewType.SelectDevice;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Leaves the picking, or a finished repair, for the main page and the confirmation for the
+        /// picking; a running repair stays.
+        /// </summary>
+        private void OnGoToPrevView(RepairErrorPartitionViewType viewType)
+        {
+            switch (viewType)
+            {
+                case RepairErrorPartitionViewType.RepairForceWaitConfirmForRunning:
+                    ViewType = RepairErrorPartitionViewType.SelectDevice;
+                    break;
+                case RepairErrorPartitionViewType.RepairForceRunning:
+                case RepairErrorPartitionViewType.RepairDiskRunning:
+                    break;
+                default:
+                    ViewType = RepairErrorPartitionViewType.None;
+                    MainWindowVM.Instance.GoHome();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Counts the progress here while the base library repairs the picked partitions disk by
+        /// disk; the first failure, or the success of all, ends the repair and is reported as the
+        /// repair's end.
+        /// </summary>
+        private void StartRepair()
+        {
+            ViewType = DiskInfoCollection.Any(d => d.Partitions.Any(p => p.IsForceSelected)) ? RepairErrorPartitionViewType.RepairForceRunning : RepairErrorPartitionViewType.RepairDiskRunning;
+            Progress = 0;
+            IsRepairSuccess = true;
+            var targets = DiskInfoCollection
+                .Select(d => new PartitionRepairTargetSendInfo { Disk_number = d.Index, Partition_numbers = d.Partitions.Where(p => p.IsForceSelected || p.IsSelected).Select(p => p.Index).ToList() })
+                .Where(t => t.Partition_numbers.Count > 0)
+                .ToList();
+            RepairInspectProgressCommunication_Received(PartitionRepairRequestCmdType.StartOnline);
+            Task.Run(() =>
+            {
+                ErrorCode result = ErrorCode.Success;
+                foreach (PartitionRepairTargetSendInfo target in targets)
+                {
+                    result = CommunicationClient.Instance.SendRequest(new BaseLibCommunicationSendInfo<PartitionRepairTargetSendInfo>
+                    {
+                        Request_cmd = (int)PartitionRepairRequestCmdType.RepairFileSystem,
+                        Module_id = ModuleIdType.PartitionManager,
+                        Has_data = true,
+                        Data = target
+                    }).Error_code;
+                    if (result != ErrorCode.Success)
+                    {
+                        break;
+                    }
+                }
+                IsRepairSuccess = result == ErrorCode.Success;
+                Dispatcher.Invoke(() =>
+                {
+                    // The repair has ended: the running views are left before the end is reported.
+                    ViewType = RepairErrorPartitionViewType.RepairDiskWaitingForEnd;
+                    RepairInspectProgressCommunication_WeekUp(PartitionRepairRequestCmdType.EndOnline, result);
+                });
+            });
+        }
+
+        /// <summary>
+        /// The repair progress and the view switches the repair asks for.
+        /// </summary>
+        private void OnCommunicationReceived(int command, object data)
+        {
+            Dispatcher.Invoke(() =>
+            {
+                if (command == (int)LocalCommType.LocalCmdPartitionRepairProgressInfo)
+                {
+                    Progress = ((PartitionRepairProgressInfo)data).Progress;
+                }
+                else if (command == (int)LocalCommType.LocalCmdViewSwitchInfo)
+                {
+                    NavigateMessage message = (NavigateMessage)data;
+                    if (message.TargetType.HasFlag(OperateType.Main))
+                    {
+                        ViewType = RepairErrorPartitionViewType.None;
+                        MainWindowVM.Instance.GoHome();
+                    }
+                    else
+                    {
+                        ViewType = message.RepairErrorPartitionViewType;
+                    }
+                }
+            });
+        }
+
+        /// <summary>
+        /// The partition the repair was forced on, else the first picked one.
+        /// </summary>
+        private PartitionInfo GetForceSelected()
+        {
+            var partitions = DiskInfoCollection.SelectMany(d => d.Partitions).ToList();
+            return partitions.FirstOrDefault(p => p.IsForceSelected) ?? partitions.FirstOrDefault(p => p.IsSelected);
+        }
+
+        /// <summary>
+        /// Runs the action in the background; when it has not ended within the given milliseconds,
+        /// the timeout action runs.
+        /// </summary>
+        private void RunAsyncLimitedTime(Action action, int milliseconds, Action onTimeout)
+        {
+            Task task = Task.Run(action);
+            Task.Run(() =>
+            {
+                if (!task.Wait(milliseconds))
+                {
+                    onTimeout();
+                }
+            });
+        }
+
+        #endregion
+
         #region 验证
 
         /// <summary>
@@ -477,7 +643,7 @@ namespace WindowsPartitionManager.ViewModels
                 case RepairErrorPartitionViewType.RepairForceWaitConfirmForRunning:
                     // On the force-repair confirm view at least one partition must be either
                     // selected or force selected; every other view passes.
-                    return this.DiskInfoCollection.Any(item => item.PartitionList.Any(p => p.IsForceSelected || p.IsSelected));
+                    return this.DiskInfoCollection.Any(item => item.Partitions.Any(p => p.IsForceSelected || p.IsSelected));
                 default: return true;
             }
         }

@@ -5,10 +5,12 @@ namespace WindowsPartitionManager.Models.RepairOemPointModels
     /// </summary>
     public static class CommunicationClientRequest
     {
+        /// <summary>
+        /// Numbered apart from the repair commands, which share the command field.
+        /// </summary>
         public enum RepairOemCommType
         {
-            CmdRequestPartitionRepair,
-            CmdRequestProcessWeekUp,
+            CmdRequestProcessWeekUp = 0x300,
             ClientForceCloseRepairProcess,
             RequestContinueToDoErrorFix
         }

@@ -1,0 +1,36 @@
+using System.Windows;
+using System.Windows.Controls;
+using WindowsPartitionManager.ViewModels;
+
+namespace WindowsPartitionManager.Views
+{
+    /// <summary>
+    /// The partition-repair menu: its commands and its entries, in a scrolling area the view model
+    /// scrolls back to the top.
+    /// </summary>
+    public partial class PartitionRepairMenuView : UserControl
+    {
+        public PartitionRepairMenuView()
+        {
+            InitializeComponent();
+        }
+
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            if (DataContext is PartitionRepairMenuVM vm)
+            {
+                vm.ContentScrollViewer = contentScrollViewer;
+            }
+        }
+
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as PageVMBase)?.ExecutePageLoaded.Execute();
+        }
+
+        private void OnUnloaded(object sender, RoutedEventArgs e)
+        {
+            (DataContext as PageVMBase)?.ExecutePageUnLoaded.Execute();
+        }
+    }
+}
