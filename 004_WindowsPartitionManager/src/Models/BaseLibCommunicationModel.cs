@@ -55,6 +55,18 @@ namespace WindowsPartitionManager.Models
         public ModuleIdType Module_id { get; set; }
 
         /// <summary>
+        /// The module that sends the request.
+        /// </summary>
+        [DataMember(Name = "caller_module")]
+        public ModuleIdType CallerModule { get; set; }
+
+        /// <summary>
+        /// The request continues a step already started.
+        /// </summary>
+        [DataMember(Name = "next_step")]
+        public bool NextStep { get; set; }
+
+        /// <summary>
         /// Carried separately from Data, so the two should be kept consistent when building a
         /// request.
         /// </summary>

@@ -440,6 +440,39 @@ namespace WindowsPartitionManager.Models
         [IgnoreDataMember]
         public bool RemovableUsbDiskInvalidCanSelect { get; set; }
 
+        /// <summary>
+        /// The disk holds an EFI system partition.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsEFIBootPartExist => Partitions.Any(p => p.IsEFIBootPartition);
+
+        /// <summary>
+        /// The count the boot repair shows for the disk's EFI partitions.
+        /// </summary>
+        [IgnoreDataMember]
+        public int ShowEFICount { get; set; }
+
+        /// <summary>
+        /// What stands against repairing the disk's boot: a dynamic disk, a running Windows PE, or
+        /// nothing.
+        /// </summary>
+        [IgnoreDataMember]
+        public DiskSecurityType DiskSecurityTypes
+        {
+            get
+            {
+                if (Is_dynamic)
+                {
+                    return DiskSecurityType.DynamicDisk;
+                }
+                if (WindowsPartitionManager.Helper.PublicConfig.IsPE)
+                {
+                    return DiskSecurityType.CurrSystemIsWindowsPE;
+                }
+                return DiskSecurityType.Normal;
+            }
+        }
+
         private bool? existOEMPartition;
 
         /// <summary>

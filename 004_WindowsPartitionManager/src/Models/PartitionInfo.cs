@@ -544,6 +544,18 @@ namespace WindowsPartitionManager.Models
         }
 
         /// <summary>
+        /// The partition is an EFI system partition that can start a system.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsEFIBootPartition => Partition_type.HasFlag(PartitionType.EFI) || Partition_type.HasFlag(PartitionType.ESP);
+
+        /// <summary>
+        /// The version of the Windows the partition starts, as the boot repair shows it.
+        /// </summary>
+        [IgnoreDataMember]
+        public string DriverTypeStr { get; set; }
+
+        /// <summary>
         /// The partition is to be repaired even though the user did not pick it.
         /// </summary>
         [IgnoreDataMember]

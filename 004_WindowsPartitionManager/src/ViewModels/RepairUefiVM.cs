@@ -158,7 +158,7 @@ namespace WindowsPartitionManager.ViewModels
                     // the field without raising a change notification.
                     if (PublicDefine.CurrPatitionDefine.MbrInitFlag == MbrInitFlag.NonMbr && CommDefine.isWinXpSys)
                     {
-                        DiskInfo fourtXPDisk = CommDefine.AllDiskInfos.DiskInfoList.Where(t => t.DiskNumber == ScanWindowsEdition.StrDiskNumberXP).FirstOrDefault();
+                        DiskInfo fourtXPDisk = App.DiskInfoCollection.Disks.Where(t => t.Index == ScanWindowsEdition.StrDiskNumberXP).FirstOrDefault();
                         if (fourtXPDisk != null)
                         {
                             DiskInfoCollection.Add(fourtXPDisk);
@@ -169,7 +169,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         // Otherwise every disk that has an EFI boot partition, or is the system
                         // disk, is offered. Nothing is preselected.
-                        foreach (DiskInfo itemDisk in CommDefine.AllDiskInfos.DiskInfoList.Where(t => t.IsEFIBootPartExist == true || t.IsSystemDisk))
+                        foreach (DiskInfo itemDisk in App.DiskInfoCollection.Disks.Where(t => t.IsEFIBootPartExist == true || t.Is_system_disk))
                         {
                             DiskInfoCollection.Add(itemDisk);
                         }
@@ -194,16 +194,16 @@ namespace WindowsPartitionManager.ViewModels
                 { return; }
                 // The disk is looked up again by number in the global list, so the partitions
                 // shown come from the latest scan rather than from the object the user picked.
-                DiskInfo uuidInfo = CommDefine.AllDiskInfos.DiskInfoList.Where(t => t.DiskNumber == SelectDiskInfo.DiskNumber).FirstOrDefault();
+                DiskInfo uuidInfo = App.DiskInfoCollection.Disks.Where(t => t.Index == SelectDiskInfo.Index).FirstOrDefault();
                 if (uuidInfo == null)
                 {
                     uuidInfo = new DiskInfo();
-                    uuidInfo.PartitionInfoList = new List<PartitionInfo>();
+                    uuidInfo.Partitions = new ObservableCollection<PartitionInfo>();
                 }
 
-                SystemPartInfoCollection = new ObservableCollection<PartitionInfo>(uuidInfo.PartitionInfoList.Where(t => t.IsEFIBootPartition == true));
+                SystemPartInfoCollection = new ObservableCollection<PartitionInfo>(uuidInfo.Partitions.Where(t => t.IsEFIBootPartition == true));
 
-                DiskInfo currDriInfo = CommDefine.AllDiskInfos.DiskInfoList.Where(t => t.IsSystemDisk == true).FirstOrDefault();
+                DiskInfo currDriInfo = App.DiskInfoCollection.Disks.Where(t => t.Is_system_disk == true).FirstOrDefault();
                 // Version labels are filled only when there is no system disk or the system disk
                 // has its own EFI partition. Otherwise DriverTypeStr keeps whatever the scan put
                 // there.
@@ -211,7 +211,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     for (int i = 0; i < SystemPartInfoCollection.Count; i++)
                     {
-                        string version = GetExternalDiskSystemVersion(SystemPartInfoCollection[i].DriverLetter);
+                        string version = GetExternalDiskSystemVersion(SystemPartInfoCollection[i].Mount_point);
                         // A partition with no known version gets an empty label rather than null.
                         if (string.IsNullOrEmpty(version))
                         {
@@ -295,14 +295,14 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             NextStep = false,
                             CallerModule = ModuleIdType.WindowsPartitionMangerModuleId,
-                            ModuleIdType = ModuleIdType.RepairUEFIServiceModuleId,
-                            MsgId = 1,
-                            Info = new RepairBootPipeMsgSendInfo()
+                            Module_id = ModuleIdType.RepairUEFIServiceModuleId,
+                            Request_cmd = 1,
+                            Data = new RepairBootPipeMsgSendInfo()
                             {
                                 StartupSource = StartupSource.Main,
                                 RepairBootType = RepairBootType.External,
-                                PartitionNumber = diskInfo.DiskNumber,
-                                TargetDrive = partitionInfo.DriverLetter,
+                                Disk_number = diskInfo.Index,
+                                TargetDrive = partitionInfo.Mount_point,
                                 SourceDrive = CommDefine.SysDriver,
                                 ExternalDiskType = ExternalDiskType.Set,
                                 CopyLog = PublicDefine.CurrPatitionDefine.isCopyLog,
@@ -310,7 +310,7 @@ namespace WindowsPartitionManager.ViewModels
                         };
                         // The pipe name is the module id's enum name, so the service must listen
                         // under that same name. The client is disposed as soon as Start returns.
-                        using (PipeClient pp = new PipeClient(sendInfo.ModuleIdType.ToString()))
+                        using (PipeClient pp = new PipeClient(sendInfo.Module_id.ToString()))
                         {
                             pp.Start(sendInfo, OnRepairProgressCallback);
                         }
@@ -346,7 +346,7 @@ namespace WindowsPartitionManager.ViewModels
 
                         // isPrompt is passed by ref, so ShowmsgMode can change it for later
                         // prompts.
-                        string errorCode = UpdaterHelper.ShowmsgMode(Language.GetString("ErrorCode_100001"), ref isPrompt);
+                        string errorCode = UpdaterHelper.ShowmsgMode(LanguageHelper.GetString("ErrorCode_100001"), ref isPrompt);
                         ErrorToTip(errorCode, 55000);
                         ViewType = RepairDiskUEFIViewType.FinishFix;
                         IsRepairSuccess = false;
@@ -460,13 +460,13 @@ namespace WindowsPartitionManager.ViewModels
             {
                 // Null messages and messages with an empty payload are ignored, so they neither
                 // reset nor change the progress.
-                if (string.IsNullOrEmpty(e?.Info))
+                if (string.IsNullOrEmpty(e?.Data))
                 {
                     return;
                 }
                 // A payload that is not valid JSON for PartitionRepairProgressInfo ends up in the
                 // catch. Progress and RepairStage then keep their last values.
-                var progress = JsonConvert.DeserializeObject<PartitionRepairProgressInfo>(e.Info);
+                var progress = JsonConvert.DeserializeObject<PartitionRepairProgressInfo>(e.Data);
                 Progress = progress.Progress;
                 RepairStage = progress.Stage;
             }
@@ -531,7 +531,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // The selection is replaced by the current entry with the same disk number, which may
             // be null if the disk has gone. The method returns true in every case.
-            SelectDiskInfo = CommDefine.AllDiskInfos.DiskInfoList.Where(t => t.DiskNumber == SelectDiskInfo.DiskNumber).FirstOrDefault();
+            SelectDiskInfo = App.DiskInfoCollection.Disks.Where(t => t.Index == SelectDiskInfo.Index).FirstOrDefault();
             return true;
         }
 
@@ -604,8 +604,8 @@ namespace WindowsPartitionManager.ViewModels
                 ViewType = RepairDiskUEFIViewType.FixingUEFI;
                 // Clones are handed to the worker thread, so later changes to the selection do not
                 // alter the request already being sent.
-                DiskInfo diskInfo = (DiskInfo)SelectDiskInfo.Clone();
-                PartitionInfo partitionInfo = (PartitionInfo)SelectPartition.Clone();
+                DiskInfo diskInfo = SelectDiskInfo.DeepCopy();
+                PartitionInfo partitionInfo = SelectPartition.DeepCopy();
                 Thread uEFIThread = new Thread(() => RepairUefiBoot(diskInfo, partitionInfo));
                 uEFIThread.IsBackground = true;
                 uEFIThread.Start();
@@ -614,10 +614,10 @@ namespace WindowsPartitionManager.ViewModels
                 // The partition is hidden from the drive list only if its disk is still in the
                 // global list with a partition list. Hiding uses the clone's DriveIndex and
                 // happens right after the worker starts, without waiting for the result.
-                DiskInfo diskInAll = CommDefine.AllDiskInfos.DiskInfoList.Where(t => t.DiskNumber == diskInfo.DiskNumber).FirstOrDefault();
-                if (diskInAll != null && diskInAll.PartitionInfoList != null)
+                DiskInfo diskInAll = App.DiskInfoCollection.Disks.Where(t => t.Index == diskInfo.Index).FirstOrDefault();
+                if (diskInAll != null && diskInAll.Partitions != null)
                 {
-                    ModifyDriverLetterHelper.NotShowPartitonToMy(partitionInfo.DriveIndex);
+                    ModifyDriverLetterHelper.NotShowPartitonToMy(partitionInfo.Mount_point);
                 }
                 #endregion
             }
@@ -640,7 +640,7 @@ namespace WindowsPartitionManager.ViewModels
                 // while the checks run.
                 ButtonEnabled = false;
                 IoC.Get<ILoggerService>().Info("UEFI引导修复磁盘安全标识判断");
-                IoC.Get<ILoggerService>().Info("点击修复按钮,磁盘信息:" + new PartitionConvertHelper().GetJsonDiskInfo(SelectDiskInfo));
+                IoC.Get<ILoggerService>().Info("点击修复按钮,磁盘信息:" + JsonConvert.SerializeObject(SelectDiskInfo));
                 // Each security type either blocks with Show and returns, or asks with ShowMsgBox
                 // and continues only on Yes. Every non-Normal case re-enables the button before
                 // asking, so it stays enabled even when the user goes on.
@@ -786,7 +786,7 @@ namespace WindowsPartitionManager.ViewModels
                     }
                 }
                 ViewModelLocator locator = App.Current.Resources["Locator"] as ViewModelLocator;
-                locator.MainWindow.VersionString = Language.GetString("Error_100014");
+                locator.MainWindow.VersionString = LanguageHelper.GetString("Error_100014");
                 locator.MainWindow.taskBar.ProgressState = System.Windows.Shell.TaskbarItemProgressState.Normal;
                 // The taskbar progress ranges from 0 to 1, so 0.1 shows a tenth of the bar while
                 // the request starts.
@@ -796,14 +796,14 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     NextStep = false,
                     CallerModule = ModuleIdType.WindowsPartitionMangerModuleId,
-                    ModuleIdType = ModuleIdType.RepairUEFIServiceModuleId,
-                    MsgId = 1,
-                    Info = new RepairBootPipeMsgSendInfo()
+                    Module_id = ModuleIdType.RepairUEFIServiceModuleId,
+                    Request_cmd = 1,
+                    Data = new RepairBootPipeMsgSendInfo()
                     {
                         StartupSource = StartupSource.Main,
                         RepairBootType = RepairBootType.External,
-                        PartitionNumber = SelectDiskInfo.DiskNumber,
-                        TargetDrive = SelectPartition.DriverLetter,
+                        Disk_number = SelectDiskInfo.Index,
+                        TargetDrive = SelectPartition.Mount_point,
                         SourceDrive = CommDefine.SysDriver,
                         ExternalDiskType = ExternalDiskType.Set,
                         CopyLog = PublicDefine.CurrPatitionDefine.isCopyLog,
@@ -811,7 +811,7 @@ namespace WindowsPartitionManager.ViewModels
                 };
                 // The pipe client is created before the service executable is checked. If the file
                 // is missing, the client is disposed unused and the error tip below is shown.
-                using (PipeClient pp = new PipeClient(sendInfo.ModuleIdType.ToString()))
+                using (PipeClient pp = new PipeClient(sendInfo.Module_id.ToString()))
                 {
                     if (FileHelper.SystemFileExists(CommDefine.RepairBootAgeng))
                     {
@@ -824,7 +824,7 @@ namespace WindowsPartitionManager.ViewModels
                         return;
                     }
                 }
-                string errorMsg = UpdaterHelper.ShowmsgMode(Language.GetString("ErrorCode_100001"), ref isPrompt);
+                string errorMsg = UpdaterHelper.ShowmsgMode(LanguageHelper.GetString("ErrorCode_100001"), ref isPrompt);
                 ErrorToTip(errorMsg, 55000);
             }
             catch (Exception ex)
@@ -834,6 +834,56 @@ namespace WindowsPartitionManager.ViewModels
                 failCode = 14;
                 IoC.Get<ILoggerService>().Error($"UEFI修复完成时发生错误，可能的原因：{ex.ToString()}");
             }
+        }
+
+        /// <summary>
+        /// 修复按钮可用
+        /// </summary>
+        public bool ButtonEnabled { get; set; } = true;
+
+        /// <summary>
+        /// 清除焦点，阻止Enter键再次触发按钮
+        /// </summary>
+        public DelegateCommand TouchClearCommand { get; }
+
+        /// <summary>
+        /// A missing repair service is told to the user only once.
+        /// </summary>
+        private bool isPrompt = true;
+
+        /// <summary>
+        /// Moves from choosing to the repair: the chosen disk is read again, the disk and the
+        /// partition are checked, then the repair starts.
+        /// </summary>
+        private void GridToLoadingInto()
+        {
+            if (SelectDiskInfo == null || SelectPartition == null)
+            {
+                return;
+            }
+            if (CanLoadNextPage() && SelectDiskInfo != null && CheckSelectedDisk(SelectDiskInfo) && CheckSelectedPartition(SelectPartition))
+            {
+                RepairOperate();
+            }
+        }
+
+        /// <summary>
+        /// 返回主页面
+        /// </summary>
+        private void BackToMain()
+        {
+            SelectPartition = null;
+            MainWindowVM.Instance.GoHome();
+        }
+
+        /// <summary>
+        /// Records why the repair could not start: the code as failCode, the text in the log.
+        /// </summary>
+        private void ErrorToTip(string errorMsg, int errorCode)
+        {
+            failCode = errorCode;
+            FailReslut = ErrorCode.Failed_Unkonow;
+            IoC.Get<ILoggerService>().Error($"{errorMsg} ({errorCode})");
         }
 
         /// <summary>
