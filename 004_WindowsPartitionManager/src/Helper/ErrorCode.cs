@@ -581,6 +581,14 @@ namespace WindowsPartitionManager.Helper
         SendMsgFailed = 13004,      // 发送消息失败
         #endregion
 
+        /// <summary>
+        /// Writing a PE image: BitLocker can't be removed here, this PE is not supported now, and
+        /// the writing work gave no answer.
+        /// </summary>
+        UnSupportRemove,
+        NotSuportNowPE,
+        HaveNoInfoFromPE,
+
         #region 分区恢复与修复错误码
         PARTITION_RESULT_SUCCESS = None,
         用户取消操作 = User_Cancel,

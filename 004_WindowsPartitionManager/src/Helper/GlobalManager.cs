@@ -13,9 +13,9 @@ namespace WindowsPartitionManager.Helper
         public static event Action<OperateType> OnOperateMessageCast;
 
         /// <summary>
-        /// Tells the listening pages how an operation stands.
+        /// Tells every loaded page how an operation stands.
         /// </summary>
-        public static void CastOperateMessage(OperateType operateType)
+        public static void OperateMessageCast(OperateType operateType)
         {
             OnOperateMessageCast?.Invoke(operateType);
         }

@@ -271,7 +271,7 @@ namespace WindowsPartitionManager.ViewModels
                 RepairErrorCode = cancel.IsCancellationRequested ? ErrorCode.用户取消操作 : result.Error_code;
                 RepairProgress = 100;
                 AppData.BaseDataMgr.SetShareData(nameof(RepairErrorCode), RepairErrorCode);
-                GlobalManager.CastOperateMessage(OperateType.OEM分区修复功能 | OperateType.Completed);
+                GlobalManager.OperateMessageCast(OperateType.OEM分区修复功能 | OperateType.Completed);
             });
         }
 
