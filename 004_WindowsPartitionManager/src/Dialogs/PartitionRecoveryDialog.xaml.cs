@@ -1,3 +1,4 @@
+using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -10,11 +11,25 @@ namespace WindowsPartitionManager.Dialogs
     /// </summary>
     public partial class PartitionRecoveryDialog : Window
     {
+        /// <summary>
+        /// Raised when the user has chosen to recover the found partitions.
+        /// </summary>
+        public event EventHandler Recoveried;
+
         public PartitionRecoveryDialog()
         {
             InitializeComponent();
 
             this.Loaded += PartitionRecoveryDialog_Loaded;
+        }
+
+        /// <summary>
+        /// Tells the listeners the partitions are to be recovered, and closes with a yes.
+        /// </summary>
+        private void OnRecoveryClick(object sender, RoutedEventArgs e)
+        {
+            Recoveried?.Invoke(this, EventArgs.Empty);
+            DialogResult = true;
         }
 
         /// <summary>

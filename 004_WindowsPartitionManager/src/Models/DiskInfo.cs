@@ -479,6 +479,49 @@ namespace WindowsPartitionManager.Models
             }
         }
 
+        #region 分区恢复
+
+        /// <summary>
+        /// The disk comes with the recovery.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IfNew { get; set; }
+
+        /// <summary>
+        /// The disk is gone since it was last read.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IfDeleted { get; set; }
+
+        [IgnoreDataMember]
+        public DiskState DiskState { get; set; }
+
+        /// <summary>
+        /// The drive letters shown for the disk.
+        /// </summary>
+        [IgnoreDataMember]
+        public string DriveLetter { get; set; }
+
+        /// <summary>
+        /// The disk's partition table and size, for the log.
+        /// </summary>
+        [IgnoreDataMember]
+        public string RoughStyle => $"{Dpt_type} {Total_size}";
+
+        /// <summary>
+        /// The volumes the disk holds after the recovery.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<Volume> Volumes { get; set; }
+
+        /// <summary>
+        /// Every partition of the disk, the logical ones included.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<PartitionInfo> AllPartitions => Partitions.ToList();
+
+        #endregion
+
         private bool? existOEMPartition;
 
         /// <summary>

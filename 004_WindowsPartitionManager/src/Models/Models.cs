@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using WindowsPartitionManager.Helper;
 
 namespace WindowsPartitionManager.Models
 {
@@ -153,6 +156,47 @@ namespace WindowsPartitionManager.Models
     {
         long _start_offset;
         public long Start_offset { get => _start_offset; set => _start_offset = value; }
+
+        /// <summary>
+        /// The partition's GUID.
+        /// </summary>
+        public Guid Guid { get; set; }
+
+        /// <summary>
+        /// The partition starts a system.
+        /// </summary>
+        public bool IfSystemPartition { get; set; }
+
+        /// <summary>
+        /// Why the partition is removed.
+        /// </summary>
+        public string Annotation { get; set; }
+
+        public static DeletePartition TransDeletePartition(PartitionInfo partition)
+        {
+            return new DeletePartition { Start_offset = partition.Disk_offset, Guid = partition.Id, IfSystemPartition = partition.Is_system_partition, Annotation = partition.Annotation };
+        }
+
+        public static List<DeletePartition> TransDeletePartitions(IEnumerable<PartitionInfo> partitions)
+        {
+            return partitions?.Select(TransDeletePartition).ToList() ?? new List<DeletePartition>();
+        }
+
+        /// <summary>
+        /// The boot partitions of the system disk, as many as the boot configuration names.
+        /// </summary>
+        public static List<DeletePartition> TransDeletePartitions(uint bcdPartitionCount)
+        {
+            return TransDeletePartitions(new BcdPartitionReader(bcdPartitionCount).Partitions);
+        }
+
+        /// <summary>
+        /// The list as the recovery request carries it: each partition once, in start order.
+        /// </summary>
+        public static List<DeletePartition> TransDeletePartitionCollections(List<DeletePartition> partitions)
+        {
+            return partitions.GroupBy(p => p.Start_offset).Select(g => g.First()).OrderBy(p => p.Start_offset).ToList();
+        }
     }
 
     /// <summary>
@@ -174,6 +218,19 @@ namespace WindowsPartitionManager.Models
         public bool Is_mainpartition { get => _is_mainpartition; set => _is_mainpartition = value; }
         public bool Health { get => _health; set => _health = value; }
         public FileSystemType Fs_type { get => _fs_type; set => _fs_type = value; }
+
+        /// <summary>
+        /// The partition as the user knows it, for the messages.
+        /// </summary>
+        public string FriendlyPath { get; set; }
+
+        /// <summary>
+        /// The list as the recovery request carries it: a copy, in start order.
+        /// </summary>
+        public static List<CreatePartition> TransCreatePartitionCollections(List<CreatePartition> partitions)
+        {
+            return partitions.OrderBy(p => p.Start_offset).ToList();
+        }
     }
 
     #endregion

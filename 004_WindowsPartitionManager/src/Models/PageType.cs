@@ -1,11 +1,15 @@
 namespace WindowsPartitionManager.Models
 {
     /// <summary>
-    /// Which PE writing screen is shown: the new PE, or the Windows 10 PE.
+    /// Which screen is shown: the new PE or the Windows 10 PE writing, the main page, the lost-partition
+    /// recovery or its confirmation.
     /// </summary>
     public enum PageType
     {
         PEBurnISONew,
-        PEBurnISOWin10
+        PEBurnISOWin10,
+        MainPage,
+        FindOrRecoveryPartitionPage,
+        ConfirmRecoveryPage
     }
 }

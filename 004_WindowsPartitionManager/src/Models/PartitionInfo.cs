@@ -600,6 +600,97 @@ namespace WindowsPartitionManager.Models
             }
         }
 
+        #region 分区恢复
+
+        /// <summary>
+        /// The partition type as a GUID, as a GPT entry names it.
+        /// </summary>
+        [IgnoreDataMember]
+        public Guid Type { get; set; }
+
+        /// <summary>
+        /// Where the partition's data starts, counted from the partition's start.
+        /// </summary>
+        [IgnoreDataMember]
+        public long ValidDataStartingOffset { get; set; }
+
+        /// <summary>
+        /// The bytes of the partition that hold its data.
+        /// </summary>
+        [IgnoreDataMember]
+        public long ValidDataSize { get; set; }
+
+        [IgnoreDataMember]
+        public bool IfAllowedModify { get; set; }
+
+        /// <summary>
+        /// The partition comes with the recovery.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IfNew { get; set; }
+
+        /// <summary>
+        /// The recovery removes the partition.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IfDeleted { get; set; }
+
+        [IgnoreDataMember]
+        public bool IfPrimary { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsToDelete { get; set; }
+
+        [IgnoreDataMember]
+        public Extent Extent { get; set; }
+
+        [IgnoreDataMember]
+        public LetterEnum PartId { get; set; }
+
+        [IgnoreDataMember]
+        public PartitionInfoType PartitionInfoType { get; set; }
+
+        [IgnoreDataMember]
+        public PartitionInfoType OriginPatitionInfoType { get; set; }
+
+        /// <summary>
+        /// 2 for an extended partition.
+        /// </summary>
+        [IgnoreDataMember]
+        public int ExtendType { get; set; }
+
+        /// <summary>
+        /// What the recovery notes about the partition.
+        /// </summary>
+        [IgnoreDataMember]
+        public string Annotation { get; set; }
+
+        /// <summary>
+        /// The name of the volume the partition belongs to.
+        /// </summary>
+        [IgnoreDataMember]
+        public string BelongStr { get; set; }
+
+        /// <summary>
+        /// The volume the partition becomes with the recovery.
+        /// </summary>
+        [IgnoreDataMember]
+        public Volume TransedVolume { get; set; }
+
+        /// <summary>
+        /// The partitions of the disk the recovered partition takes the place of.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<PartitionInfo> ConvertPartitions { get; set; }
+
+        /// <summary>
+        /// What the user knows the partition by: its drive, its name and its file system.
+        /// </summary>
+        [IgnoreDataMember]
+        public string[] GUString => new[] { Mount_point, Name, System_type.ToString() }.Where(t => !string.IsNullOrEmpty(t)).ToArray();
+
+        #endregion
+
         /// <summary>
         /// The text of RepairPartitionSymbol in the current language.
         /// </summary>

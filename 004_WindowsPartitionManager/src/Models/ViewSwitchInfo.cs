@@ -48,6 +48,11 @@ namespace WindowsPartitionManager.Models
         }
 
         /// <summary>
+        /// 要切换到的视图
+        /// </summary>
+        public int ViewType { get; set; }
+
+        /// <summary>
         /// 分区修复失败的原因
         /// </summary>
         public string RepairErrPaMessage { get; set; }

@@ -3,6 +3,7 @@ namespace WindowsPartitionManager.Models
     using ProtoBuf;
     using DataFormat = ProtoBuf.DataFormat;
     using System;
+    using System.Collections.Generic;
     using System.Runtime.CompilerServices;
     using System.Runtime.Serialization;
     using System.Windows;
@@ -163,6 +164,133 @@ namespace WindowsPartitionManager.Models
 
         [IgnoreDataMember]
         public bool IsMainPartition { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+
+        #region 分区恢复
+
+        public Volume()
+        {
+        }
+
+        /// <summary>
+        /// The volume a found partition makes up.
+        /// </summary>
+        public Volume(BasicPartitionInfo partition)
+        {
+            Name = partition.Name;
+            Mount_point = partition.Mount_point;
+            Disk_offset = (ulong)partition.Disk_offset;
+            Total_size = (ulong)partition.Total_size;
+            Filesystem_type = partition.System_type;
+            Bitlocker_status = partition.Bitlocker_status;
+            Partition_type = partition.Partition_type;
+            AssociatedPartitions = new List<PartitionInfo> { partition };
+        }
+
+        /// <summary>
+        /// The volume shown for free space.
+        /// </summary>
+        public static Volume CreateVolumeForUnallocatedPart(PartitionInfo partition)
+        {
+            return new Volume
+            {
+                Disk_offset = (ulong)partition.Disk_offset,
+                Total_size = (ulong)partition.Actual_size,
+                Partition_type = PartitionType.UNALLOCATED_PARTITION,
+                AssociatedPartitions = new List<PartitionInfo> { partition }
+            };
+        }
+
+        /// <summary>
+        /// A partition for the volume, over its space; extendToStart and extendToEnd let it take in
+        /// the free space before and after it.
+        /// </summary>
+        public PartitionInfo CreatePartitionInfo(string annotation, bool extendToStart, bool extendToEnd)
+        {
+            return new BasicPartitionInfo
+            {
+                Name = Name,
+                Disk_offset = (long)Disk_offset,
+                Actual_size = (long)Total_size,
+                Total_size = Total_size,
+                ValidDataSize = (long)Total_size,
+                System_type = Filesystem_type,
+                Annotation = annotation,
+                BelongStr = Name,
+                IfNew = true,
+                Extent = new Extent(extendToStart, extendToEnd)
+            };
+        }
+
+        /// <summary>
+        /// The partitions the volume is made of.
+        /// </summary>
+        [IgnoreDataMember]
+        public List<PartitionInfo> AssociatedPartitions { get; set; } = new List<PartitionInfo>();
+
+        /// <summary>
+        /// The partitions of the disk the volume takes the place of when it is recovered.
+        /// </summary>
+        [IgnoreDataMember]
+        public List<PartitionInfo> ConvertPartitions { get; set; }
+
+        /// <summary>
+        /// The volumes of the disk once this one is recovered.
+        /// </summary>
+        [IgnoreDataMember]
+        public List<Volume> ConvertVolumes { get; set; }
+
+        [IgnoreDataMember]
+        public RecommendToExtend RecommendToExtend { get; set; }
+
+        [IgnoreDataMember]
+        public CanBeRecovered CanBeRecovered { get; set; }
+
+        /// <summary>
+        /// What the recovery tells about keeping the volume's content.
+        /// </summary>
+        [IgnoreDataMember]
+        public string PreserveVolumeTip { get; set; }
+
+        /// <summary>
+        /// The volume was found by the last scan.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsFresh { get; set; }
+
+        /// <summary>
+        /// The volume's file system could be read.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsValiadVolume { get; set; }
+
+        /// <summary>
+        /// The recovery recommends recovering the volume.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsRecommend { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsIntersected { get; set; }
+
+        /// <summary>
+        /// The volume overlaps a partition the disk has now.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsIntersectedPartiton { get; set; }
+
+        [IgnoreDataMember]
+        public bool IsToDelete { get; set; }
+
+        [IgnoreDataMember]
+        public bool IfNew { get; set; }
+
+        /// <summary>
+        /// The volume is locked behind an Intel VMD controller.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool HasLockedThroughVMD { get; set; }
+
+        #endregion
 
         /// <summary>
         /// Builds a shallow copy: string members share their instances, and UI flags are copied

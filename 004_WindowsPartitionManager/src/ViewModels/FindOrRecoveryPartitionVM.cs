@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Timers;
 using System.Windows;
+using System.Windows.Controls;
 using TS.Common;
 using TS.Json;
 using TS.MvvmLight;
@@ -76,7 +77,7 @@ namespace WindowsPartitionManager.ViewModels
                 int bootHealth = BootRepairImpl.Instance.CheckBootHealth();
                 if (bootHealth != 0 && bootHealth != 1)
                 {
-                    Logger.Write(LogLevel.Warn,
+                    _logger.Warn(
                         $"Failed to create RecoveryConfirmMessageBox. Error Code: 0x{bootHealth.ToString("X8")}");
                     return;
                 }
@@ -88,7 +89,7 @@ namespace WindowsPartitionManager.ViewModels
                     int bootConfigType = SystemHelper.GetBootConfigType(out bootConfigFlags);
                     if (bootHealth == 0)
                     {
-                        var partsToCreateGuids = _createOtherPartitions?.Select(i => i.Guid);
+                        var partsToCreateGuids = _createOtherPartitions?.SelectMany(i => i.Guids).Select(Guid.Parse);
 
                         // Boot config type 2 takes the BCD-partition warning path. The UEFI table
                         // scan below runs only when that type does not match and the UEFI flag is
@@ -135,7 +136,7 @@ namespace WindowsPartitionManager.ViewModels
                                 {
                                     var partitionInfo =
                                         Marshal.PtrToStructure(cursor, typeof(PartitionInfo)) as PartitionInfo;
-                                    var guid = partitionInfo?.Guid;
+                                    var guid = partitionInfo?.Id;
                                     // An entry with no GUID is skipped without moving the cursor,
                                     // so the next pass reads the same slot again.
                                     if (guid == null) continue;
@@ -146,7 +147,7 @@ namespace WindowsPartitionManager.ViewModels
                                     if (partsToCreateGuids != null && !partsToCreateGuids.Contains(guid.Value))
                                     {
                                         bootHealth = 1;
-                                        Logger.Write(LogLevel.Warn,
+                                        _logger.Warn(
                                             $"Failed to checking the bootability after repair. Error Code: 0x{bootHealth.ToString("X8")}");
                                         break;
                                     }
@@ -157,7 +158,7 @@ namespace WindowsPartitionManager.ViewModels
                             catch
                             {
                                 bootHealth = 1;
-                                Logger.Write(LogLevel.Warn,
+                                _logger.Warn(
                                     $"Failed to checking the bootability after repair. Error Code: 0x{bootHealth.ToString("X8")}");
                             }
                             finally
@@ -226,7 +227,7 @@ namespace WindowsPartitionManager.ViewModels
             }
             catch(Exception ex)
             {
-                Logger.Write(LogLevel.Error,
+                _logger.Error(
                     $"Failed to create RecoveryConfirmMessageBox. Error[{ex.Message}, {ex.StackTrace}]");
             }
         }
@@ -246,9 +247,9 @@ namespace WindowsPartitionManager.ViewModels
                         return;
                     }
 
-                    // One volume that is not fully unlocked blocks the whole request, not just
-                    // that volume.
-                    if (ScanVolumeResult?.Any(i => i.BitLockerStatus != BitLockerStatus.UNLOCKED) == true)
+                    // One volume locked by BitLocker blocks the whole request, not just that
+                    // volume.
+                    if (ScanVolumeResult?.Any(i => i.Bitlocker_status == BitLockerStatus.Locked) == true)
                     {
                         _infoMessageBoxService.SetContent(DynamicSet.FindText("RecoveryBitlockerTip"));
                         _infoMessageBoxService.ShowDialog();
@@ -364,8 +365,8 @@ namespace WindowsPartitionManager.ViewModels
                                 // The sector arguments are byte values divided by 512. For
                                 // example, a start of 1,048,576 with a data offset of 0 gives 2048
                                 // + 1024 = 3072, and a data size of 524,288 gives 1024 sectors.
-                                if (!TsChecksum.CheckLdmPartition(SelectedDiskInfo.DiskNumber,
-                                    (partitionInfo.StartingOffset + partitionInfo.ValidDataStartingOffset)/512 + 1024,
+                                if (!TsChecksum.CheckLdmPartition(SelectedDiskInfo.Index,
+                                    (partitionInfo.Disk_offset + partitionInfo.ValidDataStartingOffset)/512 + 1024,
                                     partitionInfo.ValidDataSize/512))
                                 {
                                     ++errorNum;
@@ -434,14 +435,14 @@ namespace WindowsPartitionManager.ViewModels
                         }
 
                         VolumeManager.TransRecoveryVolumeList(recovery.ConvertOtherPatitions,
-                            t.AssociatedPartitions.Select(i => i.Guid).ToList());
+                            t.AssociatedPartitions.Select(i => i.Id).ToList());
                     }
 
                     foreach (var t in newDisk.SelectMany(i => i.Partitions).Select(i => i.TransedVolume)
                         .Where(i => i != null))
                     {
                         VolumeManager.TransRecoveryVolumeList(recovery.ConvertOtherPatitions,
-                            t.AssociatedPartitions.Select(i => i.Guid).ToList());
+                            t.AssociatedPartitions.Select(i => i.Id).ToList());
                     }
 
                     #endregion
@@ -455,11 +456,11 @@ namespace WindowsPartitionManager.ViewModels
                     repairAndOptKernelHandler.CtrlCmd = (int) ControlCmdType.REPAIRANDOPT;
                     repairAndOptKernelHandler.Data =
                         Convert.ToString(
-                            JsonSerializerEx.SerializerToString(recovery));
+                            recovery.ToJson());
                     repairAndOptKernelHandler.Module = (int) ModuleIdType.PARTITIONMGR;
                     repairAndOptKernelHandler.PackageSize = Convert.ToString(MemSetPage.GetPkgSize());
                     repairAndOptKernelHandler.CPUSize = Convert.ToString(MemSetPage.GetCpuSize());
-                    repairAndOptKernelHandler.DiskNumber = SelectedDiskInfo.DiskNumber;
+                    repairAndOptKernelHandler.DiskNumber = SelectedDiskInfo.Index;
 
                     string content = repairAndOptKernelHandler.ToXml();
 
@@ -468,10 +469,10 @@ namespace WindowsPartitionManager.ViewModels
                     File.WriteAllText(directoryGetter.GetFile(RepairAndOptKernelHandler.RepairXmlFileName)
                         .FullName, content);
 
-                    Log.Write(LogLevel.Info, "Send Parameters", JsonSerializerEx.SerializerToString(recovery));
+                    _logger.Info("Send Parameters {0}", recovery.ToJson());
 
                     // The confirmation page receives the request object itself, not the XML.
-                    ViewModelGlobals.Get<ConfirmRecoveryVM>().Data = recovery;
+                    IoC.Get<ConfirmRecoveryVM>().Data = recovery;
 
                     BackToMainOptTypePara = (int)RepairLostOperateType.REPAIR;
                     NotifyGoToOtherPage(new PageInfo(PageType.ConfirmRecoveryPage, PageType.FindOrRecoveryPartitionPage, this));
@@ -534,7 +535,7 @@ namespace WindowsPartitionManager.ViewModels
                                 // offset, with a boot health of 0, adds the manual-recovery
                                 // notice. The break ends the search after the first such
                                 // partition.
-                                if(bpart.StartingOffset == headerBootableOffset)
+                                if(bpart.Disk_offset == headerBootableOffset)
                                 {
                                     if (headerBootHealth==0)
                                     {
@@ -556,7 +557,7 @@ namespace WindowsPartitionManager.ViewModels
                                         BcdPartitionReader bcdReader =
                                               new BcdPartitionReader(Repair_Impl.Instance.m_BCD_Partitions_dii);
                                         List<DeletePartition> partitions = DeletePartition.TransDeletePartitions(bcdReader.Partitions);
-                                        partitions.ForEach(i=>i.IsSystemPartition = true);
+                                        partitions.ForEach(i=>i.IfSystemPartition = true);
                                         // The info box receives the text before "system_tip" is
                                         // appended, so the system tip appears only in the
                                         // confirmation box.
@@ -571,7 +572,7 @@ namespace WindowsPartitionManager.ViewModels
                             else if (a is DynamicPartitionInfo)
                             {
                                 DynamicPartitionInfo dpart = a as DynamicPartitionInfo;
-                                if (dpart.StartingOffset == headerBootableOffset)
+                                if (dpart.Disk_offset == headerBootableOffset)
                                 {
                                     if(headerBootHealth==0)
                                     {
@@ -589,7 +590,7 @@ namespace WindowsPartitionManager.ViewModels
                                         BcdPartitionReader bcdReader =
                                                new BcdPartitionReader(Repair_Impl.Instance.m_BCD_Partitions_dii);
                                         List<DeletePartition> partitions = DeletePartition.TransDeletePartitions(bcdReader.Partitions);
-                                        partitions.ForEach(i => i.IsSystemPartition = true);
+                                        partitions.ForEach(i => i.IfSystemPartition = true);
                                         _infoMessageBoxService.SetContent(_confirmMessageBoxService.Content);
                                         _infoMessageBoxService.AddPartitonTipInfomation(partitions, SelectedDiskInfo);
                                         _confirmMessageBoxService.Content += DynamicSet.FindText("system_tip");
@@ -611,7 +612,7 @@ namespace WindowsPartitionManager.ViewModels
                             if (b is BasicPartitionInfo)
                             {
                                 BasicPartitionInfo bpart = b as BasicPartitionInfo;
-                                if (bpart.StartingOffset == tailBootableOffset)
+                                if (bpart.Disk_offset == tailBootableOffset)
                                 {
                                     if (tailBootHealth == 0)
                                     {
@@ -629,7 +630,7 @@ namespace WindowsPartitionManager.ViewModels
                                         BcdPartitionReader bcdReader =
                                               new BcdPartitionReader(Repair_Impl.Instance.m_BCD_Partitions_dii);
                                         List<DeletePartition> partitions = DeletePartition.TransDeletePartitions(bcdReader.Partitions);
-                                        partitions.ForEach(i => i.IsSystemPartition = true);
+                                        partitions.ForEach(i => i.IfSystemPartition = true);
                                         _infoMessageBoxService.SetContent(_confirmMessageBoxService.Content);
                                         _infoMessageBoxService.AddPartitonTipInfomation(partitions, SelectedDiskInfo);
                                         _confirmMessageBoxService.Content += DynamicSet.FindText("system_tip");
@@ -640,7 +641,7 @@ namespace WindowsPartitionManager.ViewModels
                             else if (b is DynamicPartitionInfo)
                             {
                                 DynamicPartitionInfo dpart = b as DynamicPartitionInfo;
-                                if (dpart.StartingOffset == tailBootableOffset)
+                                if (dpart.Disk_offset == tailBootableOffset)
                                 {
                                     if (tailBootHealth == 0)
                                     {
@@ -658,7 +659,7 @@ namespace WindowsPartitionManager.ViewModels
                                         BcdPartitionReader bcdReader =
                                                new BcdPartitionReader(Repair_Impl.Instance.m_BCD_Partitions_dii);
                                         List<DeletePartition> partitions = DeletePartition.TransDeletePartitions(bcdReader.Partitions);
-                                        partitions.ForEach(i => i.IsSystemPartition = true);
+                                        partitions.ForEach(i => i.IfSystemPartition = true);
                                         _infoMessageBoxService.SetContent(_confirmMessageBoxService.Content);
                                         _infoMessageBoxService.AddPartitonTipInfomation(partitions, SelectedDiskInfo);
                                         _confirmMessageBoxService.Content += DynamicSet.FindText("system_tip");
@@ -675,13 +676,13 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         // obj must be a Volume for any row to match. The rows matched are selected
                         // scan results with the same label.
-                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Label == x.Label && (bool)x.IsSelected);
+                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && (bool)x.IsSelected);
                         foreach (var data in volumeResult)
                         {
                             foreach (var part in data.AssociatedPartitions)
                             {
                                 var index = Repair_Impl.Instance.PartitionList_Lang.ToList().FindIndex(
-                                    partition => part.StartingOffset == partition.StartingOffset && part.PartitionLength == partition.PartitionLength);
+                                    partition => part.Disk_offset == partition.Disk_offset && part.Actual_size == partition.Actual_size);
 
                                 // Only EFI, NTFS and BIOS boot partitions found in the repair list
                                 // (same start and length) add the system tip. One tip is added per
@@ -736,13 +737,13 @@ namespace WindowsPartitionManager.ViewModels
                     if (ExceptInfoCollection != null &&
                         ExceptInfoCollection.Any(p => p.Partitions.Any(pp => pp.IfDeleted == true)))
                     {
-                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Label == x.Label && (bool)x.IsSelected);
+                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && (bool)x.IsSelected);
                         foreach (var data in volumeResult)
                         {
                             foreach (var part in data.AssociatedPartitions)
                             {
                                 var index = Repair_Impl.Instance.PartitionList_Lang.ToList().FindIndex(
-                                    partition => part.StartingOffset == partition.StartingOffset && part.PartitionLength == partition.PartitionLength);
+                                    partition => part.Disk_offset == partition.Disk_offset && part.Actual_size == partition.Actual_size);
                                 if (index != -1 && (part.PartitionInfoType == PartitionInfoType.EFI_PARTITION ||
                                                     part.PartitionInfoType == PartitionInfoType.NTFS_PARTITION ||
                                                     part.PartitionInfoType == PartitionInfoType.BIOS_BOOT_PARTITION))
@@ -821,7 +822,7 @@ namespace WindowsPartitionManager.ViewModels
                     // The expected disk is looked up by disk number. It is null if the selected
                     // disk is not in ExceptInfoCollection, and that would throw at the extension
                     // step below.
-                    var exceptDiskInfo = ExceptInfoCollection.Where(i => i.DiskNumber == SelectedDiskInfo.DiskNumber)
+                    var exceptDiskInfo = ExceptInfoCollection.Where(i => i.Index == SelectedDiskInfo.Index)
                         .FirstOrDefault();
 
                     // A real selected partition is only flagged as deleted. An unallocated or
@@ -831,7 +832,7 @@ namespace WindowsPartitionManager.ViewModels
                         #region 删除分区
 
                         var partition = SelectedDiskInfo.Partitions.Where(i =>
-                            i.StartingOffset == SelectedPartitionInfo.StartingOffset &&
+                            i.Disk_offset == SelectedPartitionInfo.Disk_offset &&
                             i.ValidDataStartingOffset == SelectedPartitionInfo.ValidDataStartingOffset &&
                             i.ValidDataSize == SelectedPartitionInfo.ValidDataSize).FirstOrDefault();
 
@@ -843,7 +844,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         #region 转换信息
 
-                        var result = ScanVolumeResult.Where(i => i.Label == SelectedVolumeResult.Label)
+                        var result = ScanVolumeResult.Where(i => i.Name == SelectedVolumeResult.Name)
                             .FirstOrDefault();
 
                         if (result != null && result.ConvertPartitions != null)
@@ -854,7 +855,7 @@ namespace WindowsPartitionManager.ViewModels
                                 // same start, data offset and data size exists yet. This keeps a
                                 // repeated drop from duplicating entries.
                                 var hasExist = ExceptDiskInfo.Partitions.Where(i =>
-                                    i.StartingOffset == p.StartingOffset &&
+                                    i.Disk_offset == p.Disk_offset &&
                                     i.ValidDataStartingOffset == p.ValidDataStartingOffset &&
                                     i.ValidDataSize == p.ValidDataSize).FirstOrDefault();
 
@@ -919,7 +920,7 @@ namespace WindowsPartitionManager.ViewModels
                     // assignment is a real change of value.
                     CurrPageCollection = null;
                     CurrPageCollection = new ObservableCollection<DiskInfo>(
-                        VolumeManager.CheckIfBadOrUnAllocated(exceptDiskInfo.Partitions,Partition));
+                        VolumeManager.CheckIfBadOrUnAllocated(exceptDiskInfo.Partitions,exceptDiskInfo));
                     if (CurrPageCollection != null)
                     {
                         foreach (var disk in CurrPageCollection)
@@ -931,7 +932,7 @@ namespace WindowsPartitionManager.ViewModels
                     // The dropped volume is removed from the results by label, so every volume
                     // sharing that label goes with it.
                     ScanVolumeResult = new ObservableCollection<Volume>(ScanVolumeResult.Where(i =>
-                        !i.Label.Equals(SelectedVolumeResult.Label)).ToList());
+                        !i.Name.Equals(SelectedVolumeResult.Name)).ToList());
 
                     foreach (System.Windows.Controls.DataGridRow v in _dataGridScanResult.Items)
                     {
@@ -962,8 +963,8 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     CurrPage = 1;
                     ScanType = RepairScanType.FullScan;
-                    // DiskSize is cast to int. A value above Int32.MaxValue does not fit.
-                    _diskScan.ScanPartOfDisk(SelectedDiskInfo.DiskNumber, (int) SelectedDiskInfo.DiskSize);
+                    // The size goes in MiB, cast to int.
+                    _diskScan.ScanPartOfDisk(SelectedDiskInfo.Index, (int) (SelectedDiskInfo.Total_size / 1024 / 1024));
                 });
             }
         }
@@ -980,7 +981,7 @@ namespace WindowsPartitionManager.ViewModels
                     // counts as a scan failure, uses the selected disk itself and clears the
                     // selection fields.
                     var diskMisc = BackToMainInfo.DiskInfoCollection.FirstOrDefault(p =>
-                        p.DiskNumber == SelectedDiskInfo?.DiskNumber && p.DiskState == DiskState.OutOfLine);
+                        p.Index == SelectedDiskInfo?.Index && p.DiskState == DiskState.OutOfLine);
 
                     if (diskMisc == null)
                     {
@@ -1000,11 +1001,11 @@ namespace WindowsPartitionManager.ViewModels
                         if (_confirmMessageBoxService.ShowDialog() == true)
                         {
                             string classNames;
-                            ErrorCode = PartitionCreator.InitializeDisk(diskMisc.DiskNumber, out classNames,
+                            ErrorCode = PartitionCreator.InitializeDisk(diskMisc.Index, out classNames,
                                 XmlService.Instance.PartitionTableSet.ToString());
                             if (ErrorCode != ErrorCode.PARTITION_RESULT_SUCCESS)
                             {
-                                _infoMessageBoxService.SetContent(MessageService.GetErrorMsg(ErrorCode, classNames));
+                                _infoMessageBoxService.SetContent(ErrorCode.ErrorCodeMessage() + classNames);
                                 _infoMessageBoxService.ShowDialog();
                                 return;
                             }
@@ -1026,10 +1027,10 @@ namespace WindowsPartitionManager.ViewModels
                     BackToMainInfo.DiskInfoCollection.AddRange(DiskInfoManager.CloneDiskInfos(_tempDiskInfos));
 
                     // All four capability flags follow whether the chosen disk is the system disk.
-                    BackToMainInfo.IsCanRepair = diskMisc.IsSystemDisk;
-                    BackToMainInfo.IsRepairEnable = diskMisc.IsSystemDisk;
-                    BackToMainInfo.IsCanOperate = diskMisc.IsSystemDisk;
-                    BackToMainInfo.IsScanEnable = diskMisc.IsSystemDisk;
+                    BackToMainInfo.IsCanRepair = diskMisc.Is_system_disk;
+                    BackToMainInfo.IsRepairEnable = diskMisc.Is_system_disk;
+                    BackToMainInfo.IsCanOperate = diskMisc.Is_system_disk;
+                    BackToMainInfo.IsScanEnable = diskMisc.Is_system_disk;
 
                     BackToMainOptTypePara = (int) RepairLostOperateType.REPAIR;
                     NotifyGoToOtherPage(new PageInfo(PageType.MainPage, PageType.FindOrRecoveryPartitionPage, this));
@@ -1080,7 +1081,7 @@ namespace WindowsPartitionManager.ViewModels
 
                     // Disk numbers are joined with underscores. For example, disks 0, 2 and 3 give
                     // "0_2_3".
-                    var disks = String.Join("_", CurrPageCollection.Select(i => $"{i.DiskNumber}").ToList());
+                    var disks = String.Join("_", CurrPageCollection.Select(i => $"{i.Index}").ToList());
 
                     BackToMainInfo.ClickType = int.Parse(o.ToString());
 
@@ -1185,7 +1186,7 @@ namespace WindowsPartitionManager.ViewModels
                                         _createPartitions.Clear();
                                         _createOtherPartitions.Clear();
                                         var volumeResult =
-                                            ScanVolumeResult.Where(x => x.Label == volume.Label);
+                                            ScanVolumeResult.Where(x => x.Name == volume.Name);
                                         foreach (var data in volumeResult)
                                         {
                                             data.IsSelected = true;
@@ -1209,21 +1210,21 @@ namespace WindowsPartitionManager.ViewModels
                                             Repair_Impl.Instance.PartitionList_Lang, out index)))
                                     {
                                         _createOtherPartitions.RemoveAll(i => volume2.ConvertPartitions
-                                                                                  .Select(p => p.Guid.ToString())
+                                                                                  .Select(p => p.Id.ToString())
                                                                                   .Intersect(i.Guids).Count() != 0);
                                         volume2.ConvertPartitions.RemoveAll(i =>
-                                            i.PartitionType == PartitionType.MSR_PARTITION);
+                                            i.Partition_type == PartitionType.MSR_PARTITION);
                                         _deletePartitions.AddRange(
                                             DeletePartition.TransDeletePartitions(volume2.ConvertPartitions));
                                     }
                                 }
                                 else if (volume2.AssociatedPartitions?.Any(i => (i as BasicPartitionInfo)
-                                                                          ?.PartitionType ==
+                                                                          ?.Partition_type ==
                                                                           PartitionType.MSR_PARTITION) == true)
                                 {
                                     var msrPartition = volume2.AssociatedPartitions
-                                        .Where(i => (i as BasicPartitionInfo)?.PartitionType ==
-                                                    PartitionType.MSR_PARTITION).Select(i => i.Guid.ToString());
+                                        .Where(i => (i as BasicPartitionInfo)?.Partition_type ==
+                                                    PartitionType.MSR_PARTITION).Select(i => i.Id.ToString());
 
                                     // Without conversions, MSR partitions of the volume are
                                     // removed from both the creation and deletion lists.
@@ -1266,9 +1267,9 @@ namespace WindowsPartitionManager.ViewModels
                                     // Each queued creation must match a partition in the result. A
                                     // missing match leaves TransedPartition null, and the next
                                     // line would throw.
-                                    v.TransedPartition = result.Where(i => v.Guids.Contains(i.Guid.ToString()))
+                                    v.TransedPartition = result.Where(i => v.Guids.Contains(i.Id.ToString()))
                                         .FirstOrDefault();
-                                    v.TransedPartition.Guid = new Guid(v.Guids.FirstOrDefault());
+                                    v.TransedPartition.Id = new Guid(v.Guids.FirstOrDefault());
                                     v.TransedPartition.Extent = new Extent(true, false);
                                 }
 
@@ -1320,7 +1321,7 @@ namespace WindowsPartitionManager.ViewModels
                                         _createPartitions.Clear();
                                         _createOtherPartitions.Clear();
                                         var partResult =
-                                            ScanVolumeResult.Where(x => x.Label == part.BelongStr);
+                                            ScanVolumeResult.Where(x => x.Name == part.BelongStr);
                                         foreach (var data in partResult)
                                         {
                                             data.IsSelected = true;
@@ -1340,21 +1341,21 @@ namespace WindowsPartitionManager.ViewModels
                                             Repair_Impl.Instance.PartitionList_Lang, out index)))
                                     {
                                         _createOtherPartitions.RemoveAll(i => part2.ConvertPartitions
-                                                                                  .Select(p => p.Guid.ToString())
+                                                                                  .Select(p => p.Id.ToString())
                                                                                   .Intersect(i.Guids).Count() != 0);
                                         part2.ConvertPartitions.RemoveAll(i =>
-                                            i.PartitionType == PartitionType.MSR_PARTITION);
+                                            i.Partition_type == PartitionType.MSR_PARTITION);
                                         _deletePartitions.AddRange(
                                             DeletePartition.TransDeletePartitions(part2.ConvertPartitions));
                                     }
                                 }
                                 else if (volume2.AssociatedPartitions?.Any(i => (i as BasicPartitionInfo)
-                                                                          ?.PartitionType ==
+                                                                          ?.Partition_type ==
                                                                           PartitionType.MSR_PARTITION) == true)
                                 {
                                     var msrPartition = volume2.AssociatedPartitions
-                                        .Where(i => (i as BasicPartitionInfo)?.PartitionType ==
-                                                    PartitionType.MSR_PARTITION).Select(i => i.Guid.ToString());
+                                        .Where(i => (i as BasicPartitionInfo)?.Partition_type ==
+                                                    PartitionType.MSR_PARTITION).Select(i => i.Id.ToString());
 
                                     _createOtherPartitions.RemoveAll(i => msrPartition.Intersect(i.Guids).Count() != 0);
                                     _deletePartitions.RemoveAll(i => msrPartition.Contains(i.Guid.ToString()));
@@ -1381,7 +1382,7 @@ namespace WindowsPartitionManager.ViewModels
                             foreach (var part in v.AssociatedPartitions)
                             {
                                 var index = Repair_Impl.Instance.PartitionList_Lang.ToList().FindIndex(
-                                    partition => part.StartingOffset == partition.StartingOffset && part.PartitionLength == partition.PartitionLength);
+                                    partition => part.Disk_offset == partition.Disk_offset && part.Actual_size == partition.Actual_size);
 
                                 if (index != -1 && (part.PartitionInfoType == PartitionInfoType.EFI_PARTITION ||
                                     part.PartitionInfoType == PartitionInfoType.NTFS_PARTITION ||
@@ -1393,7 +1394,7 @@ namespace WindowsPartitionManager.ViewModels
                                         _createPartitions.Clear();
                                         _createOtherPartitions.Clear();
                                         var partResult =
-                                            ScanVolumeResult.Where(x => x.Label == part.BelongStr);
+                                            ScanVolumeResult.Where(x => x.Name == part.BelongStr);
                                         foreach (var data in partResult)
                                         {
                                             data.IsSelected = true;
@@ -1412,7 +1413,15 @@ namespace WindowsPartitionManager.ViewModels
 
         #endregion
 
-        public RepairLostViewType ViewType { get; set; }
+        public RepairLostViewType ViewType
+        {
+            get => _viewType;
+            set
+            {
+                _viewType = value;
+                ViewTypeChanged?.Invoke(this, new ViewTypeChangedEventArgs(value));
+            }
+        }
 
         public RepairLostOperateType OperateType { get; set; }
 
@@ -1507,8 +1516,11 @@ namespace WindowsPartitionManager.ViewModels
             _createOtherPartitions = new List<CreateOtherPartition>();
             ScanVolumeResult = new ObservableCollection<Volume>();
             _partitionRecoveryDialog = new PartitionRecoveryDialog();
+            _partitionRecoveryDialog.DataContext = this;
 
             ViewTypeChanged += OnViewTypeChanged;
+            _diskScan.VolumeFound += OnVolumeFound;
+            _diskScan.Completed += OnScanCompleted;
         }
 
         #region 事件函数
@@ -1522,7 +1534,7 @@ namespace WindowsPartitionManager.ViewModels
             IsCanClickRecovery = false;
             _tempDiskInfos = BackToMainInfo.AllDiskInfos;
 
-            BackToMainInfo.DiskInfoCollection = BackToMainInfo.DiskInfoCollection?.OrderBy(i => i.DiskNumber).ToList();
+            BackToMainInfo.DiskInfoCollection = BackToMainInfo.DiskInfoCollection?.OrderBy(i => i.Index).ToList();
             DiskInfoCollection = new ObservableCollection<DiskInfo>(BackToMainInfo.DiskInfoCollection);
             IsRepairSuccess = true;
 
@@ -1539,7 +1551,7 @@ namespace WindowsPartitionManager.ViewModels
                     else
                     {
                         _infoMessageBoxService.SetContent($"{DynamicSet.FindText("RecoveryFail")}" +
-                                                          $"{DynamicSet.FindText("CommunicationFailure")}({MessageService.GetErrorMsg(ErrorCode, null)})");
+                                                          $"{DynamicSet.FindText("CommunicationFailure")}({ErrorCode.ErrorCodeMessage()})");
                     }
                     _infoMessageBoxService.ShowDialog();
                 }
@@ -1570,7 +1582,7 @@ namespace WindowsPartitionManager.ViewModels
                             if (bootHealth != 0 && bootHealth != 1)
                             {
                                 _infoMessageBoxService.SetContent(
-                                    $"{MessageService.GetErrorMsg(ErrorCode.ERROR_PARTITION_UNABLE_LAUNCH_WINDOWS, null)}" +
+                                    $"{ErrorCode.ERROR_PARTITION_UNABLE_LAUNCH_WINDOWS.ErrorCodeMessage()}" +
                                     $"(0x{bootHealth.ToString("X8")})," );
                                 _infoMessageBoxService.ShowDialog();
                             }
@@ -1641,7 +1653,7 @@ namespace WindowsPartitionManager.ViewModels
                     // asked to choose repair or recovery.
                     if (ExceptInfoCollection != null &&
                         ExceptInfoCollection.Any(p =>
-                            p.Partitions.Any(pp => pp.IsSystemPartition == true && pp.IfDeleted == true)))
+                            p.Partitions.Any(pp => pp.Is_system_partition == true && pp.IfDeleted == true)))
                     {
                         foreach (var pt in ScanVolumeResult)
                         {
@@ -1685,7 +1697,7 @@ namespace WindowsPartitionManager.ViewModels
             }
 
             var listDisks = !XmlService.Instance.IsBackToDiskPartList
-                ? Global.TotalDiskInfos
+                ? App.DiskInfoCollection.Disks.ToList()
                 : getMe.Export<XmlExportExample>(XmlExportExample.ExportValue).Item1;
 
             var existDiskInfos = DiskScan.UpdateDiskListWithLostParitions(listDisks);
@@ -1704,9 +1716,9 @@ namespace WindowsPartitionManager.ViewModels
                 }
 
                 // DynamicDisk过滤。
-                if (!disk.MEDIA_TYPE.Equals(TsLanguageManager.GetDynamicValue("DMiscNotDynamic")))
+                if (disk.Is_dynamic)
                 {
-                    if ((0 == disk.DiskNumber ||
+                    if ((0 == disk.Index ||
                          DiskMediaType.DynamicDisk == DiskTypeHelper.CheckDiskMediaType(disk, dynamicDiskList)))
                     {
                         continue;
@@ -1720,8 +1732,8 @@ namespace WindowsPartitionManager.ViewModels
 
             #endregion
 
-            Logger.Write(LogLevel.Info, "After Refresh Disk Info");
-            Logger.Write(LogLevel.Info, JsonSerializerEx.SerializerToString(existDiskInfos_copy.ToArray()));
+            _logger.Info("After Refresh Disk Info");
+            _logger.Info(existDiskInfos_copy.ToArray().ToJson());
 
             // An empty result returns before any list is cleared. The previous lists stay in place
             // and IsRefreshing stays true.
@@ -1826,19 +1838,19 @@ namespace WindowsPartitionManager.ViewModels
         public PartitionInfo CreateUnallocatedPart(double minOffest, double maxOffest, DiskInfo diskInfo)
         {
             PartitionInfo info = new PartitionInfo();
-            info.Guid = Guid.Empty;
+            info.Id = Guid.Empty;
             info.Type = new Guid("db97dba9-0840-4bae-97f0-ffb9a327c7e1");
             // The start is shifted one sector past minOffest, while the length is the full
             // difference. For example, min 1000, max 5000 and 512-byte sectors give start 1512 and
             // length 4000.
-            info.StartingOffset = minOffest + diskInfo.SectorSize;
-            info.PartitionLength = (UInt64) (maxOffest - minOffest);
+            info.Disk_offset = (long)(minOffest + diskInfo.Sector_size);
+            info.Actual_size = (long) (maxOffest - minOffest);
             info.ValidDataSize = 0;
             info.ValidDataStartingOffset = 0;
             info.IfAllowedModify = info.IfNew = info.IfDeleted = info.IfPrimary = false;
             info.Extent = new Extent(false, false);
             info.PartId = LetterEnum.NULL;
-            info.PartitionType = PartitionType.UNALLOCATED_PARTITION;
+            info.Partition_type = PartitionType.UNALLOCATED_PARTITION;
             info.PartitionInfoType = PartitionInfoType.UNKNOWN_PARTITION;
             info.OriginPatitionInfoType = PartitionInfoType.UNKNOWN_PARTITION;
             return info;
@@ -1851,12 +1863,12 @@ namespace WindowsPartitionManager.ViewModels
         /// <returns></returns>
         public DiskInfo MergeUnlocatePart(DiskInfo disk)
         {
-            var diskInfo = new DiskInfo(disk);
+            var diskInfo = disk.DeepCopy();
             // Only unknown-type entries longer than 0 are merged, in start order. With one or
             // none, the copy is returned unchanged.
             var unLocatdPart = disk.Partitions.Where(i =>
-                    i.PartitionInfoType == PartitionInfoType.UNKNOWN_PARTITION && i.PartitionLength > 0)
-                .OrderBy(i => i.StartingOffset).ToList();
+                    i.PartitionInfoType == PartitionInfoType.UNKNOWN_PARTITION && i.Actual_size > 0)
+                .OrderBy(i => i.Disk_offset).ToList();
 
             if (unLocatdPart.Count <= 1) return diskInfo;
             // 需要合并
@@ -1865,7 +1877,7 @@ namespace WindowsPartitionManager.ViewModels
             // 30 give 180. This changes the entry of the passed disk, and the later entries stay
             // in the list.
             unLocatdPart.Skip(1).ToList()
-                .ForEach(i => firstLocatePart.PartitionLength += i.PartitionLength);
+                .ForEach(i => firstLocatePart.Actual_size += i.Actual_size);
 
             #region 清理数据：与该未分配分区相交的扩展分区或扩展逻辑分区全部删除
 
@@ -1876,22 +1888,22 @@ namespace WindowsPartitionManager.ViewModels
                 // not start at the merged block and end before the block's end. Those starts are
                 // left out of the reserved offsets below.
                 deletePartition = Repair_Impl.Instance.RecoverPartitionList_lang.ToList().Where(
-                    i => i.startingOffset != firstLocatePart.StartingOffset &&
-                         i.startingOffset + i.validDataSize < firstLocatePart.StartingOffset + firstLocatePart.PartitionLength &&
+                    i => i.startingOffset != firstLocatePart.Disk_offset &&
+                         i.startingOffset + i.validDataSize < firstLocatePart.Disk_offset + firstLocatePart.Actual_size &&
                          (i.partitionInfoType == PartitionInfoType.EXT_PARTITION ||
                           i.partitionInfoType == PartitionInfoType.EXT_LOGICAL)).ToList();
             }
 
             if (diskInfo != null)
             {
-                var deleteList = _deletePartitions.Select(i => i.StartingOffset);
+                var deleteList = _deletePartitions.Select(i => i.Start_offset);
                 var originPartitionsList = DiskInfoManager.GetAllPartitionInfoOfDisk(diskInfo)
-                    .Select(i => i.StartingOffset).Where(i => !deleteList.Contains(i)).OrderBy(i => i).ToList();
+                    .Select(i => i.Disk_offset).Where(i => !deleteList.Contains(i)).OrderBy(i => i).ToList();
 
                 var reservedWithoutDelete = originPartitionsList.Where(i =>
                     deletePartition.All(d => d.startingOffset != i)).ToList();
 
-                List<UInt64[]> intersectedRanges = new List<ulong[]>();
+                List<long[]> intersectedRanges = new List<long[]>();
                 foreach (var volume in ScanVolumeResult)
                 {
                     if (!volume.IsIntersectedPartiton)
@@ -1903,7 +1915,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         intersectedRanges.Add(new[]
                         {
-                            p.StartingOffset, p.PartitionLength + p.StartingOffset
+                            p.Disk_offset, p.Actual_size + p.Disk_offset
                         });
                     }
                 }
@@ -1925,9 +1937,9 @@ namespace WindowsPartitionManager.ViewModels
                         // A reserved start counts as overlapping when it lies before the
                         // partition's data end and its delta-shifted position lies past the
                         // partition's start.
-                        if (reservedWithoutDelete.Any(i => i < part.StartingOffset + part.ValidDataSize &&
+                        if (reservedWithoutDelete.Any(i => i < part.Disk_offset + part.ValidDataSize &&
                                                            i + PartitionMoveService.GetDeltaOffset(SelectedDiskInfo) >
-                                                           part.StartingOffset))
+                                                           part.Disk_offset))
                         {
                             if (((MemSetPage.IsLowerCurrentSystem("windows10") &&
                                   !MemSetPage.IsLowerCurrentSystem("windows8"))
@@ -1941,8 +1953,8 @@ namespace WindowsPartitionManager.ViewModels
                             {
                                 // The overlap of the partition's data range with an intersected
                                 // range. If it is empty, the next range is tried.
-                                var min = Math.Max(part.StartingOffset, value[0]);
-                                var max = Math.Min(part.StartingOffset + part.ValidDataSize, value[1]);
+                                var min = Math.Max(part.Disk_offset, value[0]);
+                                var max = Math.Min(part.Disk_offset + part.ValidDataSize, value[1]);
                                 if (max <= min)
                                 {
                                     continue;
@@ -1953,13 +1965,13 @@ namespace WindowsPartitionManager.ViewModels
                                 // After the delta shift, overlaps lying wholly to the right or
                                 // left of the partition are ignored, unless the partition is
                                 // converting from dynamic to basic.
-                                if ((ulong) min >= part.StartingOffset + part.ValidDataSize/*在左侧未包含的颠倒分区*/ &&
+                                if (min >= part.Disk_offset + part.ValidDataSize/*在左侧未包含的颠倒分区*/ &&
                                     !VolumeManager.CheckIfDynamicToBasic(part))
                                 {
                                     continue;
                                 }
 
-                                if ((ulong) max <= part.StartingOffset/*在右侧未包含的颠倒分区*/ &&
+                                if (max <= part.Disk_offset/*在右侧未包含的颠倒分区*/ &&
                                     !VolumeManager.CheckIfDynamicToBasic(part))
                                 {
                                     continue;
@@ -1999,18 +2011,18 @@ namespace WindowsPartitionManager.ViewModels
         {
             // A partition that is unallocated or has an empty GUID becomes an unallocated volume.
             // A null GUID does not count as empty here.
-            if (part.PartitionType == PartitionType.UNALLOCATED_PARTITION || (part.Guid.HasValue && part.Guid == Guid.Empty))
+            if (part.Partition_type == PartitionType.UNALLOCATED_PARTITION || part.Id == Guid.Empty)
             {
                 return Volume.CreateVolumeForUnallocatedPart(part);
             }
 
-            DiskInfo tempDiskInfo = part.AssociatedDiskInfo;
+            DiskInfo tempDiskInfo = part.OwerDisk;
             // The disk reference is detached only while the Volume is built, then restored, so the
             // caller's partition keeps its disk. Every other partition is cast to
             // BasicPartitionInfo.
-            part.AssociatedDiskInfo = null;
+            part.OwerDisk = null;
             var volume = new Volume((BasicPartitionInfo) part);
-            part.AssociatedDiskInfo = tempDiskInfo;
+            part.OwerDisk = tempDiskInfo;
             volume.IsSelected = false;
             volume.IsIntersected = false;
 
@@ -2022,11 +2034,307 @@ namespace WindowsPartitionManager.ViewModels
             // The check is closed at both ends, so ranges that only touch count as intersecting.
             // For example, origin 0–100 and target starting at 100 give true. The target's length
             // is the sum of its partitions' data sizes.
-            return !(origin.StartingOffset + origin.ValidDataSize < target.StartingOffset ||
-                     origin.StartingOffset >
-                     target.StartingOffset +
+            return !(origin.Disk_offset + origin.ValidDataSize < (long)target.Disk_offset ||
+                     origin.Disk_offset >
+                     (long)target.Disk_offset +
                      target.AssociatedPartitions.Sum(p => p.ValidDataSize));
         }
+
+        #region 页面数据
+
+        private RepairLostViewType _viewType;
+
+        private readonly RecoveryMessageBoxService _confirmMessageBoxService = new RecoveryMessageBoxService(true);
+
+        private readonly RecoveryMessageBoxService _infoMessageBoxService = new RecoveryMessageBoxService(false);
+
+        private readonly RecoveryMessageBoxService _customMessageBoxService = new RecoveryMessageBoxService(true);
+
+        /// <summary>
+        /// 丢失分区扫描
+        /// </summary>
+        private readonly DiskScan _diskScan = new DiskScan();
+
+        private readonly DirectoryGetter directoryGetter = DirectoryGetter.Repair;
+
+        private readonly XmlExporter getMe = new XmlExporter(DirectoryGetter.Repair);
+
+        private DataGrid _dataGridScanResult;
+
+        private DiskInfo _selectedDiskInfo;
+
+        private PartitionInfo _selectedPartitionInfo;
+
+        /// <summary>
+        /// 扫描结果表格，由视图交给页面
+        /// </summary>
+        public DataGrid DataGridScanResult
+        {
+            get => _dataGridScanResult;
+            set => _dataGridScanResult = value;
+        }
+
+        public DiskInfo SelectedDiskInfo
+        {
+            get => _selectedDiskInfo;
+            set => _selectedDiskInfo = value;
+        }
+
+        public PartitionInfo SelectedPartitionInfo
+        {
+            get => _selectedPartitionInfo;
+            set => _selectedPartitionInfo = value;
+        }
+
+        public Volume SelectedVolumeResult { get; set; }
+
+        public ErrorCode ErrorCode { get; set; }
+
+        public LastOperationStatus LastOperationStatus { get; set; }
+
+        /// <summary>
+        /// 返回主页面时的操作类型（RepairLostOperateType）
+        /// </summary>
+        public int BackToMainOptTypePara { get; set; }
+
+        /// <summary>
+        /// 部分扫描找到的卷
+        /// </summary>
+        public List<Volume> PartialScannserResultInfo { get; set; }
+
+        /// <summary>
+        /// 部分扫描后预期的磁盘
+        /// </summary>
+        public List<DiskInfo> PartialScannserResultExceptInfo { get; set; }
+
+        /// <summary>
+        /// 每页的磁盘数
+        /// </summary>
+        public int PageSize { get; } = 10;
+
+        #endregion
+
+        #region 扫描与页面流转
+
+        protected override void OnDiskSelected(object obj)
+        {
+            SelectedDiskInfo = obj as DiskInfo;
+        }
+
+        /// <summary>
+        /// Each found volume is listed as it comes, recommended when its file system can be read.
+        /// </summary>
+        private void OnVolumeFound(Volume volume)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                volume.AssociatedPartitions = new List<PartitionInfo> { DiskScan.ToPartition(volume) };
+                volume.IsFresh = true;
+                volume.IsValiadVolume = volume.Filesystem_type != FileSystemType.Unknown;
+                volume.IsRecommend = volume.IsValiadVolume;
+                volume.IsSelected = volume.IsRecommend;
+                volume.IsEnabled = true;
+                ScanVolumeResult.Add(volume);
+            });
+        }
+
+        /// <summary>
+        /// When the scan ends, the disk is laid out with what it found: the repair list is the found
+        /// partitions with the disk's partitions they leave in place, the partitions they overlap are
+        /// the ones the recovery may remove, and the disk with both is the first page of the expected
+        /// disks.
+        /// </summary>
+        private void OnScanCompleted(int count)
+        {
+            Application.Current.Dispatcher.Invoke(() =>
+            {
+                List<PartitionInfo> found = ScanVolumeResult.SelectMany(v => v.AssociatedPartitions).ToList();
+                List<PartitionInfo> overlapped = SelectedDiskInfo.Partitions.Where(p => ScanVolumeResult.Any(v => IsIntersectionWith(p, v))).ToList();
+                Repair_Impl.Instance.PartitionList_Lang = SelectedDiskInfo.Partitions.Except(overlapped).Concat(found).OfType<BasicPartitionInfo>().ToArray();
+                Repair_Impl.Instance.RecoverPartitionList_lang = overlapped
+                    .Select(p => new DeletePartitionInfo_lang { startingOffset = p.Disk_offset, validDataSize = p.ValidDataSize, partitionInfoType = p.PartitionInfoType }).ToArray();
+                ExceptDiskInfo = DiskInfoManager.TransDiskInfos(new ObservableCollection<DiskInfo> { SelectedDiskInfo });
+                DiskInfoManager.UpdateParitionInfo(ExceptDiskInfo, found, false);
+                ExceptInfoCollection = new ObservableCollection<DiskInfo> { ExceptDiskInfo };
+                PartialScannserResultInfo = ScanVolumeResult.ToList();
+                PartialScannserResultExceptInfo = ExceptInfoCollection.ToList();
+                CurrPage = 1;
+                TotalPage = Math.Max(1, (ExceptInfoCollection.Count + PageSize - 1) / PageSize);
+                CurrPageCollection = new ObservableCollection<DiskInfo>(ExceptInfoCollection.Take(PageSize));
+                ErrorCode = count > 0 ? ErrorCode.Success : ErrorCode.SCAN_DISK_FAIL;
+                IsCanClickRecovery = count > 0;
+                ViewType = count > 0 ? RepairLostViewType.Info : RepairLostViewType.Fail;
+                if (count > 0 && _dataGridScanResult != null)
+                {
+                    ExcuteScanSelectChanged.Execute(null);
+                }
+            });
+        }
+
+        /// <summary>
+        /// A view switch shows the found volumes as rows of the result table and refreshes the view.
+        /// </summary>
+        private void OnViewTypeChanged(object sender, ViewTypeChangedEventArgs e)
+        {
+            if (e.ViewType == RepairLostViewType.Info && _dataGridScanResult != null)
+            {
+                _dataGridScanResult.Items.Clear();
+                foreach (Volume volume in ScanVolumeResult)
+                {
+                    _dataGridScanResult.Items.Add(new System.Windows.Controls.DataGridRow { DataContext = volume, Item = volume });
+                }
+            }
+            RaisePropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// The warnings of a check change were put together: after the pause the user is asked, and
+        /// the repair can start when the user agrees.
+        /// </summary>
+        private void OnTimerElapsed(object sender, ElapsedEventArgs e)
+        {
+            ((Timer)sender).Stop();
+            ((Timer)sender).Dispose();
+            Application.Current.Dispatcher.Invoke(() => IsRepairEnable = _confirmMessageBoxService.ShowDialog() == true);
+        }
+
+        /// <summary>
+        /// Shows another page: the main page, the confirmation of the recovery, or this one.
+        /// </summary>
+        private void NotifyGoToOtherPage(PageInfo pageInfo)
+        {
+            switch (pageInfo.TargetPage)
+            {
+                case PageType.ConfirmRecoveryPage:
+                    MainWindowVM.Instance.CurrentPage = IoC.Get<ConfirmRecoveryVM>();
+                    break;
+                case PageType.FindOrRecoveryPartitionPage:
+                    MainWindowVM.Instance.Navigate("FindOrRecoveryPartition");
+                    break;
+                default:
+                    BackToMainInfo.SelectedDiskInfo = SelectedDiskInfo;
+                    MainWindowVM.Instance.GoHome();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Goes back to the main page, which opens this page on the given view next time.
+        /// </summary>
+        private void BackToMain(RepairLostViewType viewType)
+        {
+            ViewType = viewType;
+            BackToMainOptTypePara = (int)RepairLostOperateType.REPAIR;
+            NotifyGoToOtherPage(new PageInfo(PageType.MainPage, PageType.FindOrRecoveryPartitionPage, this));
+        }
+
+        /// <summary>
+        /// False, with the tip shown, when a partition of the disk is locked by BitLocker.
+        /// </summary>
+        private bool CheckBitLockerStatus(FindOrRecoveryPartitionVM vm, DiskInfo disk)
+        {
+            if (disk?.Partitions.Any(p => p.IsBitLocker) != true)
+            {
+                return true;
+            }
+            vm._infoMessageBoxService.SetContent(DynamicSet.FindText("RecoveryBitlockerTip"));
+            vm._infoMessageBoxService.ShowDialog();
+            return false;
+        }
+
+        /// <summary>
+        /// The free edition may not recover this much: the buy dialog is offered.
+        /// </summary>
+        private void InvokeDemoRestrictionDialog()
+        {
+            DialogHelper.ShowBuyDialog("PartitionRecovery");
+        }
+
+        /// <summary>
+        /// Drops the volumes without a partition of a basic or dynamic disk, such as free space.
+        /// </summary>
+        private void RemoveNotBasicPart(ObservableCollection<Volume> volumes)
+        {
+            foreach (Volume volume in volumes.Where(v => !v.AssociatedPartitions.Any(p => p is BasicPartitionInfo || p is DynamicPartitionInfo)).ToList())
+            {
+                volumes.Remove(volume);
+            }
+        }
+
+        /// <summary>
+        /// The partitions of the disk that the recovered volumes overlap are removed with the
+        /// recovery; false, with the tip shown, when one of them starts the system.
+        /// </summary>
+        private bool CreateInterSectPartitonInfo()
+        {
+            List<PartitionInfo> intersected = SelectedDiskInfo.Partitions.Where(p => p.IsToDelete || ScanVolumeResult.Any(v => v.IsSelected && IsIntersectionWith(p, v))).ToList();
+            if (intersected.Any(p => p.Is_system_partition))
+            {
+                _infoMessageBoxService.SetContent($"{(uint)ErrorCode.ERROR_SYSTEM_PARTITION_WH_P0ECT_INTERSECT}!    {DynamicSet.FindText("rec_tip_sys_partition")}{DynamicSet.FindText("Intersect")}");
+                _infoMessageBoxService.ShowDialog();
+                return false;
+            }
+            _deletePartitions.AddRange(DeletePartition.TransDeletePartitions(intersected));
+            return true;
+        }
+
+        /// <summary>
+        /// Adds the partition the volume makes up, once.
+        /// </summary>
+        private void AddCreatePartitionToList(List<CreatePartition> createPartitions, Volume volume)
+        {
+            PartitionInfo partition = volume?.AssociatedPartitions.FirstOrDefault();
+            if (partition == null || createPartitions.Any(c => c.Start_offset == partition.Disk_offset))
+            {
+                return;
+            }
+            createPartitions.Add(new CreatePartition
+            {
+                Start_offset = partition.Disk_offset,
+                Offset_length = volume.AssociatedPartitions.Sum(p => p.Actual_size),
+                Is_mainpartition = partition.IfPrimary || !(partition.ExtendType == 2),
+                Health = volume.IsValiadVolume,
+                Fs_type = volume.Filesystem_type,
+                FriendlyPath = string.IsNullOrEmpty(volume.Name) ? partition.Disk_offset.ToString() : volume.Name
+            });
+        }
+
+        /// <summary>
+        /// Takes the volume out of the recovery: its partition is no longer created and the partitions
+        /// it would replace are no longer removed. Those stay, so the volume they make up is handed
+        /// back to be written into the new table; null when there are none.
+        /// </summary>
+        private Volume DeleteVolumeFromList(Volume volume)
+        {
+            List<long> offsets = volume.AssociatedPartitions.Select(p => p.Disk_offset).ToList();
+            _createPartitions.RemoveAll(c => offsets.Contains(c.Start_offset));
+            List<PartitionInfo> kept = volume.ConvertPartitions ?? new List<PartitionInfo>();
+            _deletePartitions.RemoveAll(d => kept.Any(p => p.Disk_offset == d.Start_offset));
+            return kept.Count == 0 ? null : new Volume { Name = kept[0].Name, Filesystem_type = kept[0].System_type, IsValiadVolume = true, AssociatedPartitions = kept };
+        }
+
+        /// <summary>
+        /// After the repair, a disk that can no longer start the system gets its boot repaired by the
+        /// base library.
+        /// </summary>
+        private void RepairBootableSystem()
+        {
+            if (SelectedDiskInfo == null || BootRepairImpl.Instance.CheckBootHealth() == 0)
+            {
+                return;
+            }
+            BaseLibCommunicationSendInfo<RepairBootPipeMsgSendInfo> sendInfo = new BaseLibCommunicationSendInfo<RepairBootPipeMsgSendInfo>
+            {
+                Request_cmd = (int)Models.RepairOemPointModels.PartitionRepairRequestCmdType.RepairBoot,
+                Module_id = ModuleIdType.RepairUEFIServiceModuleId,
+                Has_data = true,
+                Data = new RepairBootPipeMsgSendInfo { Disk_number = SelectedDiskInfo.Index, TargetDrive = CommDefine.SysDriver, SourceDrive = CommDefine.SysDriver }
+            };
+            NamePipeBaseLibrary.Instance.SendMsg(sendInfo.Json, out BaseLibCommunicationReceiveInfo result);
+            _logger.Info($"RepairBoot {result?.Error_code}");
+        }
+
+        #endregion
 
         #region 分区还原功能涉及方法
 
@@ -2037,7 +2345,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // Starts a scan limited to the selected disk's area and switches to the Info view. No
             // timer is created here.
-            _diskScan.ScanDisk(SelectedDiskInfo.DiskNumber, ScanLimitArea.FromDiskInfo(SelectedDiskInfo));
+            _diskScan.ScanDisk(SelectedDiskInfo.Index, ScanLimitArea.FromDiskInfo(SelectedDiskInfo));
             ViewType = RepairLostViewType.Info;
         }
 
@@ -2048,7 +2356,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // BCD partition GUIDs are compared as strings against partition GUIDs and creation
             // GUIDs.
-            var bcdGuids = Partition.GetBcdInfo(SelectedDiskInfo.DiskNumber).Select(pa => pa.Key.ToString()).ToList();
+            var bcdGuids = Partition.GetBcdInfo(SelectedDiskInfo.Index).Select(pa => pa.Key.ToString()).ToList();
 
             if (ScanVolumeResult != null && ScanVolumeResult.Any(i => i.IsSelected == false))
             {
@@ -2057,7 +2365,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     // An unselected volume that holds a BCD partition drops every system or BCD
                     // entry from the pending lists, and its own creations are removed.
-                    if (v.AssociatedPartitions.Any(i => bcdGuids.Any(b=>b==i.Guid.ToString())))
+                    if (v.AssociatedPartitions.Any(i => bcdGuids.Any(b=>b==i.Id.ToString())))
                     {
                         _deletePartitions.RemoveAll(
                             i => i.IfSystemPartition || bcdGuids.Any(b => b == i.Guid.ToString()));
@@ -2085,11 +2393,11 @@ namespace WindowsPartitionManager.ViewModels
                         }
 
                         var targetPartition = interSectVol.AssociatedPartitions.FirstOrDefault();
-                        bool interSect = v.AssociatedPartitions.Any(a => targetPartition.StartingOffset <
-                        a.ValidDataSize + a.StartingOffset
-                        && targetPartition.StartingOffset +
+                        bool interSect = v.AssociatedPartitions.Any(a => targetPartition.Disk_offset <
+                        a.ValidDataSize + a.Disk_offset
+                        && targetPartition.Disk_offset +
                         targetPartition.ValidDataSize >
-                        a.StartingOffset);
+                        a.Disk_offset);
                         if (interSect)
                         {
                             _deletePartitions.RemoveAll(

@@ -510,6 +510,7 @@ namespace WindowsPartitionManager.ViewModels
                     ViewType = RepairErrorPartitionViewType.SelectDevice;
                     break;
             }
+            RaisePropertyChanged(string.Empty);
         }
 
         /// <summary>
@@ -531,6 +532,7 @@ namespace WindowsPartitionManager.ViewModels
                     MainWindowVM.Instance.GoHome();
                     break;
             }
+            RaisePropertyChanged(string.Empty);
         }
 
         /// <summary>
@@ -599,6 +601,7 @@ namespace WindowsPartitionManager.ViewModels
                         ViewType = message.RepairErrorPartitionViewType;
                     }
                 }
+                RaisePropertyChanged(string.Empty);
             });
         }
 

@@ -23,6 +23,7 @@ namespace WindowsPartitionManager.Views
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
             (DataContext as PageVMBase)?.ExecutePageLoaded.Execute();
+            (DataContext as PageVMBase)?.RaisePropertyChanged(string.Empty);
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)

@@ -1,0 +1,10 @@
+namespace WindowsPartitionManager.Helper
+{
+    public static class UnitAdapter
+    {
+        /// <summary>
+        /// The bytes of a sector, as the recovery counts them.
+        /// </summary>
+        public const double SectorSize = 512;
+    }
+}

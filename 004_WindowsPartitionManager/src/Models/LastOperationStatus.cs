@@ -1,0 +1,10 @@
+namespace WindowsPartitionManager.Models
+{
+    /// <summary>
+    /// What the recovery screen did last.
+    /// </summary>
+    public enum LastOperationStatus
+    {
+        NoOperation
+    }
+}
