@@ -24,7 +24,8 @@ namespace WindowsPartitionManager.Dialogs
         }
 
         /// <summary>
-        /// Tells the listeners the partitions are to be recovered, and closes with a yes.
+        /// Tells the listeners the partitions are to be recovered and closes with a yes; the button's
+        /// command then builds the recovery of the picked partitions.
         /// </summary>
         private void OnRecoveryClick(object sender, RoutedEventArgs e)
         {

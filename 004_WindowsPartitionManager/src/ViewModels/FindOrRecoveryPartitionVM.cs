@@ -2199,10 +2199,18 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// Shows another page: the main page, the confirmation of the recovery, or this one.
+        /// Shows another page: the main page, the confirmation of the recovery, or this one. A
+        /// recovery to other disks comes back here, where the found partitions are picked in the
+        /// recovery dialog.
         /// </summary>
         private void NotifyGoToOtherPage(PageInfo pageInfo)
         {
+            if (pageInfo.TargetPage == PageType.MainPage && BackToMainOptTypePara == (int)RepairLostOperateType.RECOVERY)
+            {
+                ScanType = RepairScanType.RecoveryPartition;
+                ExecutePageLoaded.Execute();
+                return;
+            }
             switch (pageInfo.TargetPage)
             {
                 case PageType.ConfirmRecoveryPage:
