@@ -114,17 +114,20 @@ namespace Tests.Repair
         }
 
         [Fact]
-        public void TheOemRepairsSharedDataStandsChangedUntilCleared()
+        public void TheOemRepairsSharedDataStandsChangedAfterAFailureUntilCleared()
         {
             var store = new BaseDataManager();
-            Assert.True(store.IsBaseData());
             Assert.Null(store.GetShareData("RepairErrorCode"));
 
             var disk = new DiskInfo { Index = 1 };
             store.SetShareData(nameof(store.NeedPreviewDiskInfo), disk);
+            store.SetShareData("RepairErrorCode", ErrorCode.Success);
+            Assert.True(store.IsBaseData());
+            Assert.Same(disk, store.NeedPreviewDiskInfo);
+
+            store.SetShareData("RepairErrorCode", ErrorCode.SrvCrash);
             store.SetShareData(nameof(store.OperateMsg), "failed");
             Assert.False(store.IsBaseData());
-            Assert.Same(disk, store.NeedPreviewDiskInfo);
             Assert.Equal("failed", store.OperateMsg);
 
             store.Clear();

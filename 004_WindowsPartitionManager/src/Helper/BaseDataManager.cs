@@ -6,9 +6,8 @@ using WindowsPartitionManager.Models;
 namespace WindowsPartitionManager.Helper
 {
     /// <summary>
-    /// The data an operation shares between screens, by name. While nothing is shared the base data
-    /// stands; an operation that ended without clearing its data leaves it changed until it is
-    /// recovered and cleared.
+    /// The data an operation shares between screens, by name. An operation that ended badly leaves
+    /// its error code here, and the data stays changed until it is recovered and cleared.
     /// </summary>
     public class BaseDataManager
     {
@@ -51,9 +50,13 @@ namespace WindowsPartitionManager.Helper
             _shareData.Clear();
         }
 
+        /// <summary>
+        /// False while the shared data holds an error code other than success: an operation ended
+        /// badly and what it changed has not been recovered yet.
+        /// </summary>
         public bool IsBaseData()
         {
-            return _shareData.IsEmpty;
+            return !_shareData.Values.OfType<ErrorCode>().Any(code => code != ErrorCode.Success);
         }
 
         /// <summary>

@@ -298,11 +298,18 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// Shares the disks the main view lists: the repaired disk as it now reads, and every disk
-        /// with an OEM partition.
+        /// Shares the disks the main view lists, each partition knowing its disk: the repaired disk as
+        /// it now reads, and every disk with an OEM partition.
         /// </summary>
         private void UpdateRepairOemPointMainViewShareData()
         {
+            foreach (DiskInfo disk in AppData.BaseDataMgr.DiskInfos)
+            {
+                foreach (PartitionInfo partition in disk.Partitions.Where(p => p.OwerDisk == null))
+                {
+                    partition.OwerDisk = disk;
+                }
+            }
             if (NeedOEMRepairDiskInfo != null)
             {
                 NeedOEMRepairDiskInfo = AppData.BaseDataMgr.DiskInfos.FirstOrDefault(d => d.Index == NeedOEMRepairDiskInfo.Index) ?? NeedOEMRepairDiskInfo;

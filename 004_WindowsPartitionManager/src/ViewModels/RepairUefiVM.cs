@@ -837,6 +837,17 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
+        /// 选择磁盘：列出该磁盘的EFI引导分区
+        /// </summary>
+        protected override void OnDiskSelected(object obj)
+        {
+            SelectDiskInfo = obj as DiskInfo;
+            SelectPartition = null;
+            OnUpdateDiskInfo();
+            RaisePropertyChanged(string.Empty);
+        }
+
+        /// <summary>
         /// 修复按钮可用
         /// </summary>
         public bool ButtonEnabled { get; set; } = true;
