@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,17 +11,6 @@ namespace WindowsPartitionManager.Helper
         public static bool HasItem<T>(this IEnumerable<T> items)
         {
             return items != null && items.Any();
-        }
-
-        /// <summary>
-        /// Runs the action on each item in order.
-        /// </summary>
-        public static void ForEach<T>(this IEnumerable<T> items, Action<T> action)
-        {
-            foreach (T item in items)
-            {
-                action(item);
-            }
         }
     }
 }

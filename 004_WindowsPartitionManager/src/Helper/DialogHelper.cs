@@ -8,10 +8,13 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using WindowsPartitionManager.Configs;
 using WindowsPartitionManager.Dialogs;
+using WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs;
 using WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Models.WinowsCleanModels;
+using WindowsPartitionManager.Views;
 using WindowsPartitionManager.Models.DiskHealthTestHistoryDatas;
+using WindowsPartitionManager.Models.PartitionManagerBaseModel;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -49,8 +52,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowAboutDialog()
         {
-
-
+            ShowDialog(MainAssemblyHelper.Title + " " + MainAssemblyHelper.Version + Environment.NewLine + MainAssemblyHelper.Copyright, "OK", null, MessageIcon.Ok);
         }
 
         /// <summary>
@@ -209,17 +211,17 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowBuyDialog(string label)
         {
-            
+            BuyDialog.ShowBuyDialog(label);
         }
         
         public static void ShowWinInstallBuyDialog(string label)
         {
-            
+            WindowsInstallBuyDialog.ShowBuyDialog(label);
         }
 
         public static void ShowUnLockRegisterDialog(string label)
         {
-
+            UnLockRegisterDialog.ShowBuyDialog(label);
         }
         /// <summary>
         /// Counterpart to the tracked windows above. It is the bulk close path, next to
@@ -388,10 +390,11 @@ namespace WindowsPartitionManager.Helper
         /// <param name="isSelectFolder">是否是备份源选择</param>
         public static string ShowSelectFileOrFolderDialog(string filter = "*", bool isSelectFolder = false)
         {
+            var vm = new SelectFileOrFolderVM(filter, isSelectFolder);
+            var dialog = new SelectFileOrFolderDialog(vm) { Owner = Application.Current.MainWindow };
             // Callers must treat a null result as nothing selected and check for it before using
             // the path.
-            return null;
-
+            return dialog.ShowDialog() == true ? vm.Check_FileOrFolder_Path : null;
         }
 
         /// <summary>
@@ -415,8 +418,16 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowAppLicenseDialog(bool isShowWeek)
         {
-
-            return true;
+            var window = new Window
+            {
+                DataContext = new AppLicenseVM(isShowWeek),
+                Content = new PageView { Margin = new Thickness(20) },
+                SizeToContent = SizeToContent.WidthAndHeight,
+                ResizeMode = ResizeMode.CanMinimize,
+                WindowStartupLocation = WindowStartupLocation.CenterScreen
+            };
+            // True only when the window reports an accepted licence; nothing here grants one.
+            return window.ShowDialog() == true;
         }
 
         public static void ShowBubbleDialog(string text)
@@ -466,6 +477,14 @@ namespace WindowsPartitionManager.Helper
             bitLockerUnLockDialog.ShowDialog();
             bitLockerUnLockDialog = null;
         }
+
+        /// <summary>
+        /// 分区文件预览
+        /// </summary>
+        public static void ShowPartitionPreviewDialog(Volume volume, DiskInfo disk)
+        {
+            new PartitionPreviewDialog(new ViewModels.PartitionPreviewVM(volume, disk)) { Owner = Application.Current.MainWindow }.ShowDialog();
+        }
         #endregion
 
 
@@ -474,8 +493,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static bool ShowWindowsCleanWarmTipsDialog(List<CleanNeedsClosedProcess> processes)
         {
-  
-            return true;
+            return WindowsCleanWarmTipsDialog.ShowDialog(processes);
         }
 
         /// <summary>
@@ -496,10 +514,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static WindowsCleanDialogResult ShowWindowsCleanDetailDialog(string typeStr, bool isCheckedDownloadsRecycleBin, bool isCheckedSystemGarbage)
         {
+            // The details list what the junk manager holds from the last scan; a check set here
+            // chooses the entry for cleaning.
+            Managers.WindowsGarbageManager manager = Managers.WindowsGarbageManager.Instance;
+            WindowsCleanDetailVM viewModel = new WindowsCleanDetailVM(typeStr, isCheckedDownloadsRecycleBin, isCheckedSystemGarbage)
+            {
+                SystemCarbageInfos = new List<GCSystemCarbageInfo>(manager.GCSystemCarbageCollection),
+                RecycleBinAndDowloadsInfoCollection = new List<GCRecycleBinAndDowloadsInfo>(manager.GCRecycleBinAndDowloadsInfoCollection),
+                BrowserGarbageInfoCollection = new List<GCBrowserCarbageInfo>(manager.GCBrowserCarbageInfoCollection),
+                AppLicationCacheInfoCollection = new List<GCAppLicationCacheInfo>(manager.GCAppLicationCacheInfoCollection),
+                CleanDialogResult = new WindowsCleanDialogResult(),
+            };
+            WindowsCleanDetailDialog dialog = new WindowsCleanDetailDialog { DataContext = viewModel, Owner = System.Windows.Application.Current.MainWindow };
+            viewModel.CloseRequested += delegate { dialog.Close(); };
+            dialog.ShowDialog();
 
             // The result is a reference type, so callers must check for null before reading any
-            // selection from it.
-            return null;
+            // selection from it: null when the details were closed without cleaning.
+            if (viewModel.WindowResult != true)
+            {
+                return null;
+            }
+            viewModel.CleanDialogResult.Total_CleanSize = viewModel.Total_CleanSize;
+            viewModel.CleanDialogResult.IsNowGotoClean = true;
+            return viewModel.CleanDialogResult;
         }
 
         /// <summary>
@@ -507,7 +545,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowWindowsCleanBuyDialog(string gaLabel = "Cleanup")
         {
-
+            new WindowsCleanBuyDialog(gaLabel) { Owner = System.Windows.Application.Current.MainWindow }.ShowDialog();
         }
         #region 合并磁盘
 
@@ -516,7 +554,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowWinCleanExpandPartGuide(DiskInfo diskInfo)
         {
-
+            // The guide lies over the main window and closes itself.
+            System.Windows.Window owner = System.Windows.Application.Current.MainWindow;
+            new WinCleanExpandPartGuide(diskInfo, owner.ActualWidth, owner.ActualHeight) { Owner = owner, Left = owner.Left, Top = owner.Top }.Show();
         }
 
         #endregion
@@ -561,7 +601,31 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerDeleteAllPartDialog(DiskInfo disk, PartitionManageGaContext gaContext = null)
         {
-
+            // No window of its own: the user confirms, then the base library deletes the
+            // partitions one request at a time and stops at the first that fails.
+            if (!ShowDialog(TsLocalization.FindStringByLocal("DelAllPart"), TsLocalization.FindStringByLocal("OK"), TsLocalization.FindStringByLocal("Cancel")))
+                return;
+            foreach (PartitionInfo part in disk.Partitions.Where(e => e.System_type != FileSystemType.Unallocated).ToList())
+            {
+                NamePipeBaseLibrary.Instance.SendMsg(new BaseLibCommunicationSendInfo<PartitionManagerDeletePartitionData>
+                {
+                    Request_cmd = (int)PartitionManagerRequestCmdType.DeletePartition,
+                    Module_id = ModuleIdType.DeletePartition,
+                    Has_data = true,
+                    Data = new PartitionManagerDeletePartitionData
+                    {
+                        Disk_path = disk.Device_id,
+                        Disk_index = disk.Index,
+                        Dpt_type = disk.Dpt_type,
+                        Other_op_info = new PartitionManagerDeletePartitionOperationInfo { Offset = part.Disk_offset }
+                    }
+                }.Json, out BaseLibCommunicationReceiveInfo result);
+                if (result == null || result.Status == StatusType.Fault)
+                {
+                    ShowDialog(TsLocalization.FindStringByLocal("DelPartFailed") + " " + part.Mount_point + " " + result?.Error_code, TsLocalization.FindStringByLocal("OK"), null, MessageIcon.Error);
+                    return;
+                }
+            }
         }
 
 
@@ -680,14 +744,21 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskPartAnalysDialog(PartitionInfo part)
         {
-
+            new DiskPartAnalysDialog { DataContext = new DiskPartAnalysDialogVM(part) }.ShowDialog();
         }
         /// <summary>
         /// 磁盘自检功能介绍
         /// </summary>
         public static void ShowDiskPartHealthTestFucDialog()
         {
-
+            var vm = new DiskPartHealthTestFucDialogVM();
+            var dialog = new DiskPartHealthTestFucDialog { DataContext = vm };
+            vm.CloseRequested += (s, e) =>
+            {
+                if (dialog.IsVisible)
+                    dialog.Close();
+            };
+            dialog.ShowDialog();
         }
 
         /// <summary>
@@ -695,17 +766,30 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowDiskBadSectorScanDialog()
         {
-
+            var vm = new DiskBadSectorScanDialogVM();
+            var dialog = new DiskBadSectorScanDialog { DataContext = vm };
+            vm.WindowVM = dialog;
+            vm.CloseRequested += (s, e) => dialog.Close();
+            // Closing the window any way stops a running scan.
+            dialog.Closed += (s, e) =>
+            {
+                if (vm.IsExcutingTest)
+                    vm.ExcuteHealthTestRunCommand.Execute();
+            };
+            dialog.ShowDialog();
         }
         /// <summary>
         /// 健康检测历史存储设置
         /// </summary>
         public static bool ShowHistoryDataMaxSaveSettingDialog(int max_count, HealthDataType data_type)
         {
-
             // max_count is paired with data_type, so each health data category carries its own
-            // retention limit.
-            return true;
+            // retention limit. True when the new limit was saved.
+            var dialog = new HistoryDataMaxSaveSettingDialog(max_count, data_type);
+            var vm = new HistoryDataMaxSaveSettingVM(max_count, data_type);
+            vm.CloseRequested += (s, saved) => dialog.DialogResult = saved;
+            dialog.DataContext = vm;
+            return dialog.ShowDialog() == true;
         }
 
 
@@ -720,8 +804,7 @@ namespace WindowsPartitionManager.Helper
 
         public static void ShowDiskHealthRegisterDialog(string label)
         {
-
-
+            DiskHealthRegisterDialog.ShowDialog(Application.Current.MainWindow, label);
         }
         /// <summary>
         /// 修改资源管理器右键菜单文件
@@ -729,6 +812,7 @@ namespace WindowsPartitionManager.Helper
         /// <param name="first_start">在注册触发窗口的时候需要在注册成功后自动启动，之后在后续中使用正常使用</param>
         public static void ShowUseThemeChangeDialog(bool first_start = false)
         {
+            new UseThemeChangeDialog(first_start).ShowDialog();
         }
     }
 }

@@ -588,11 +588,58 @@ namespace WindowsPartitionManager.Helper
         UnSupportRemove,
         NotSuportNowPE,
         HaveNoInfoFromPE,
+        #region Windows 安装错误码
+        /// <summary>
+        /// Reported by the Windows deployment process, or set when its image could not be had.
+        /// </summary>
+        wpeWinUserCancelInstall,    // 用户取消安装
+        wpeWinRegisterError,        // 安装失败的故障码前缀
+        wpeWinNeedUpdatePeImage,    // PE 映像需要更新
+        maliciousSoftwareInterrupt, // 安装被恶意软件中断
+        wpeWinDownloadImageFailed,  // Windows 映像下载失败
+        #endregion
+
+        #region 克隆页面
+        /// <summary>
+        /// Set by the clone pages: no disk was listed, or the partition being cloned is gone.
+        /// </summary>
+        NotFoundDiskInfo = 13100,
+        PartInfoChanged,
+        /// <summary>
+        /// The system clone's file records wait for the system to schedule them (data or system disk).
+        /// </summary>
+        MSFSCloneChangeMFTRecordWaitTheSsytemSchelduleMessage,
+        MSFSCloneOsDiskChangeMFTRecordWaitTheSsytemSchelduleMessage,
+        /// <summary>
+        /// The system could not be cloned to the disk; its master boot record needs attention.
+        /// </summary>
+        HD_S_FAILED_TO_CLONE_OS_TO_THE_DISK_OTHER_TIPS_MASTERBOOT,
+        /// <summary>
+        /// A partition clone ended because the user logged out, or the device library reported it
+        /// done.
+        /// </summary>
+        LogOutSuccess,
+        EquipmentLibSuccess,
+        /// <summary>
+        /// The clone was cut short by an emergency stop.
+        /// </summary>
+        EMERGENCY_PRESS,
+        /// <summary>
+        /// Other names the clone pages use for the codes above.
+        /// </summary>
+        CloneDiskStop = USER_STOP,
+        MinMovableSizeError = DISK_SIZE_NOTENOUGH,
+        Fail = Failed_Unkonow,
+        Migrate_Fail = CLONE_PARTITION,
+        REPARIR_BOOT_FAIL = ERROR_REPAIR_BOOT,
+        PARTITION_COPY_ERROR = COPY_DATA,
+        CLONE_UNDEFINED = ERROR_CLONE_DATA,
+        #endregion
 
         #region 分区恢复与修复错误码
         PARTITION_RESULT_SUCCESS = None,
         用户取消操作 = User_Cancel,
-        SCAN_DISK_FAIL = 13100,
+        SCAN_DISK_FAIL = 13200,
         ERROR_INTERSECT_PARTITION,
         ERROR_UNREPAIRABLE_PARTITION_LAYOUT,
         ERROR_SYSTEM_PARTITION_WH_P0ECT_INTERSECT,

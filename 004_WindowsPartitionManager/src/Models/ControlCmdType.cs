@@ -20,6 +20,8 @@ namespace WindowsPartitionManager.Models
         StopBadSectorScan,
         ReStartBadSectorScan,
         TestDiskLifetime,
-        CheckCommand
+        CheckCommand,
+        StartDiskHealthTest,
+        StopDiskHealthTest
     }
 }

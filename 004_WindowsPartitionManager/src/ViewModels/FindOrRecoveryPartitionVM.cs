@@ -939,7 +939,7 @@ namespace WindowsPartitionManager.ViewModels
                         v.ContextMenu = null;
                     }
 
-                    Events.Instance.OnViewsSwitch(this, new ViewSwitchInfo {ViewType = 0});
+                    Events.Instance.OnViewsSwitch(this, new ViewSwitchInfo {Val = 0});
                 });
             }
         }
