@@ -1,13 +1,19 @@
 namespace WindowsPartitionManager.Models
 {
     /// <summary>
-    /// What the partition-repair menu lists: every partition, the ones needing repair, or the
-    /// partitions that cannot go back to the desktop.
+    /// Selects which repair page is shown. MainMenu is value 0, so an unset field shows the menu.
     /// </summary>
     public enum RepairPartitionMenuType
     {
+        MainMenu,
+        RepairBurnPE,
+        RepairErrorPartition,
+        RepairUEFIPartition,
+        RepairDataParse,
+        RepairBitLockerScanUnLock,
+        RepairOEMPartPoint,
         ShowAllPartition,
         ShowRepairPartition,
-        ShowUnableBackToDesktopPartitionList
+        ShowUnableBackToDesktopPartitionList,
     }
 }

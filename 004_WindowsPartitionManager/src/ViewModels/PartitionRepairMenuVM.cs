@@ -31,9 +31,10 @@ namespace WindowsPartitionManager.ViewModels
         public ObservableCollection<RepairPartitionInfo> RepairPartitionList { get; } = new ObservableCollection<RepairPartitionInfo>();
 
         /// <summary>
-        /// The view type the menu opens with, by name.
+        /// The view type the menu opens with, by name: the partitions that need repair unless another
+        /// is asked for.
         /// </summary>
-        public string TaskArgs { get; set; }
+        public string TaskArgs { get; set; } = nameof(RepairPartitionMenuType.ShowRepairPartition);
 
         /// <summary>
         /// The partitions that cannot go back to the desktop: "device path" or "device path:cloud flag".
