@@ -14,5 +14,10 @@ namespace TSMessageBoxNamespace
         {
             return MessageBox.Show(text, string.Empty, button);
         }
+
+        public static MessageBoxResult Show(string text, string caption, MessageBoxButton button, MessageBoxImage image)
+        {
+            return MessageBox.Show(text, caption, button, image);
+        }
     }
 }

@@ -77,6 +77,33 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
+        /// The text of the key; with no string table shipped, the fallback text filled with the
+        /// values.
+        /// </summary>
+        public static string GetString(string key, string fallback, params object[] args)
+        {
+            return args.Length == 0 ? fallback : string.Format(fallback, args);
+        }
+
+        /// <summary>
+        /// The text shown when an action failed.
+        /// </summary>
+        public static string FailedTip => GetString(nameof(FailedTip), "Failed");
+
+        public string GetStringFromResources(string key, string fallback)
+        {
+            return GetString(key, fallback);
+        }
+
+        /// <summary>
+        /// The translation of the key; the key itself, as no translation table ships.
+        /// </summary>
+        public string Translate(string key)
+        {
+            return key;
+        }
+
+        /// <summary>
         /// The text shown when a backup folder can't be made.
         /// </summary>
         public string CreateDirError => GetString(nameof(CreateDirError));

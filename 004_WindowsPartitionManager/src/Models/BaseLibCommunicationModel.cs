@@ -39,11 +39,44 @@ namespace WindowsPartitionManager.Models
         public T Data { get; set; }
 
         /// <summary>
+        /// The control command the reply answers.
+        /// </summary>
+        [DataMember(Name = "control_cmd")]
+        public ControlCmdType Control_cmd { get; set; }
+
+        /// <summary>
+        /// What the reply tells a task dialog (not sent): how far the task is, its value (the
+        /// percentage), a warning and the engine's text.
+        /// </summary>
+        [JsonIgnore]
+        public ParamEventType ParamEventType { get; set; }
+
+        [JsonIgnore]
+        public string ParamValue { get; set; }
+
+        [JsonIgnore]
+        public string Warning { get; set; }
+
+        [JsonIgnore]
+        public string ParamInfoString { get; set; }
+
+        /// <summary>
         /// How receiving the reply went on this side; never sent.
         /// </summary>
         [IgnoreDataMember]
         [JsonIgnore]
         public ProtocolState LibReceiveState { get; set; }
+    }
+
+    /// <summary>
+    /// How far the task a reply tells of is.
+    /// </summary>
+    public enum ParamEventType
+    {
+        Run,
+        Failed,
+        Cancel,
+        Complete
     }
 
     /// <summary>
@@ -87,6 +120,21 @@ namespace WindowsPartitionManager.Models
         public T Data { get; set; }
 
         /// <summary>
+        /// A text the request carries besides its data (the commands a cancelled task had left).
+        /// </summary>
+        [DataMember(Name = "msg")]
+        public string Msg { get; set; }
+
+        /// <summary>
+        /// The task runs even when the partition is in use; the key names the request.
+        /// </summary>
+        [DataMember(Name = "force_work")]
+        public bool ForceWork { get; set; }
+
+        [DataMember(Name = "key")]
+        public string Key { get; set; }
+
+        /// <summary>
         /// How the clone page sends a request: whether it is logged, between which ends, for
         /// which operation, how long it may run (ms) and a note for the log.
         /// </summary>
@@ -120,6 +168,66 @@ namespace WindowsPartitionManager.Models
         [IgnoreDataMember]
         [JsonIgnore]
         public string Json => JsonConvert.SerializeObject(this);
+
+        public BaseLibCommunicationSendInfo()
+        {
+        }
+
+        /// <summary>
+        /// A message carrying the data.
+        /// </summary>
+        public BaseLibCommunicationSendInfo(T data)
+        {
+            Data = data;
+            Has_data = data != null;
+        }
+
+        /// <summary>
+        /// Who an in-process message is for, and its named values; neither is sent.
+        /// </summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string Id { get; private set; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public Dictionary<string, object> Paras { get; } = new Dictionary<string, object>();
+
+        public BaseLibCommunicationSendInfo<T> AddId(string id)
+        {
+            Id = id;
+            return this;
+        }
+
+        public BaseLibCommunicationSendInfo<T> AddPara(string name, object value)
+        {
+            Paras[name] = value;
+            return this;
+        }
+    }
+
+    /// <summary>
+    /// An in-process message that names a partition by its unique id and carries nothing else.
+    /// </summary>
+    public class BaseLibCommunicationNoInfo : BaseLibCommunicationSendInfo<string>
+    {
+        public BaseLibCommunicationNoInfo(string uniqueId) : base(uniqueId)
+        {
+        }
+    }
+
+    /// <summary>
+    /// The receivers and value names of the task dialogs' in-process messages.
+    /// </summary>
+    public static class BaseLibCommunicationInfoIdConst
+    {
+        public const string DialogCallBack = "dialog_callback";
+        public const string TaskList = "task_list";
+        public const string PartitionManage = "partition_manage";
+        public const string IsCheck = "is_check";
+        public const string IsTipVmemory = "is_tip_vmemory";
+        public const string DiskId = "disk_id";
+        public const string CheckPartIds = "check_part_ids";
     }
 
     /// <summary>
@@ -150,6 +258,13 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         [IgnoreDataMember]
         public string ExceptionMessage { get; set; }
+
+        /// <summary>
+        /// The reply as the base library sent it; never sent.
+        /// </summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string ReceiveMessage { get; set; }
     }
 
     public class PartitionRepairTargetSendInfo
