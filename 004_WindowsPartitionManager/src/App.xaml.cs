@@ -96,6 +96,17 @@ namespace WindowsPartitionManager
         }
 
         /// <summary>
+        /// Registers the services the screens fetch through IoC before the main window opens.
+        /// </summary>
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            IoC.Register<ILoggerService>(new LoggerService());
+            IoC.Register<ILanguageManager>(new LanguageService());
+            IoC.Register<IMessageBoxService>(new MessageBoxService());
+            base.OnStartup(e);
+        }
+
+        /// <summary>
         /// The user's settings while the program runs.
         /// </summary>
         public class AppSettings

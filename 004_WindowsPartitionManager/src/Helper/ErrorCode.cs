@@ -635,5 +635,18 @@ namespace WindowsPartitionManager.Helper
         PARTITION_COPY_ERROR = COPY_DATA,
         CLONE_UNDEFINED = ERROR_CLONE_DATA,
         #endregion
+
+        #region 分区恢复与修复错误码
+        PARTITION_RESULT_SUCCESS = None,
+        用户取消操作 = User_Cancel,
+        SCAN_DISK_FAIL = 13200,
+        ERROR_INTERSECT_PARTITION,
+        ERROR_UNREPAIRABLE_PARTITION_LAYOUT,
+        ERROR_SYSTEM_PARTITION_WH_P0ECT_INTERSECT,
+        ERROR_PARTITION_UNABLE_LAUNCH_WINDOWS,
+        ERROR_DEMO_VERSION_LIMITATION,
+        ExistedBitLocked,
+        设置共享盘盘符并转移配置文件,
+        #endregion
     }
 }

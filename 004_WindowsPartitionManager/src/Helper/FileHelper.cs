@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Text;
 using Newtonsoft.Json;
@@ -16,6 +17,14 @@ namespace WindowsPartitionManager.Helper
             {
                 return JsonConvert.DeserializeObject<T>(reader.ReadToEnd(), new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto });
             }
+        }
+
+        /// <summary>
+        /// The file exists; a relative path is taken from the system folder.
+        /// </summary>
+        public static bool SystemFileExists(string path)
+        {
+            return File.Exists(Path.IsPathRooted(path) ? path : Path.Combine(Environment.SystemDirectory, path));
         }
     }
 }

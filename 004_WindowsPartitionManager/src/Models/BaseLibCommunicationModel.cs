@@ -95,6 +95,18 @@ namespace WindowsPartitionManager.Models
         public ModuleIdType Module_id { get; set; }
 
         /// <summary>
+        /// The module that sends the request.
+        /// </summary>
+        [DataMember(Name = "caller_module")]
+        public ModuleIdType CallerModule { get; set; }
+
+        /// <summary>
+        /// The request continues a step already started.
+        /// </summary>
+        [DataMember(Name = "next_step")]
+        public bool NextStep { get; set; }
+
+        /// <summary>
         /// Carried separately from Data, so the two should be kept consistent when building a
         /// request.
         /// </summary>
@@ -274,5 +286,17 @@ namespace WindowsPartitionManager.Models
 
         [DataMember(Name = "stage")]
         public String Stage { get; set; }
+
+        /// <summary>
+        /// The part of the repair done, from 0 to 1.
+        /// </summary>
+        [DataMember(Name = "progress")]
+        public double Progress { get; set; }
+
+        /// <summary>
+        /// How long the repair may take, in milliseconds.
+        /// </summary>
+        [DataMember(Name = "timeout")]
+        public int TimeOut { get; set; }
     }
 }

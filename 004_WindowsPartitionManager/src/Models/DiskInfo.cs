@@ -472,6 +472,107 @@ namespace WindowsPartitionManager.Models
         }
 
         /// <summary>
+        /// The disk's partition list is opened for picking.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsDiskListSelect { get; set; }
+
+        /// <summary>
+        /// The user allowed a removable USB disk to be picked although it is not a valid target.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool RemovableUsbDiskInvalidCanSelect { get; set; }
+
+        /// <summary>
+        /// The disk holds an EFI system partition.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsEFIBootPartExist => Partitions.Any(p => p.IsEFIBootPartition);
+
+        /// <summary>
+        /// The count the boot repair shows for the disk's EFI partitions.
+        /// </summary>
+        [IgnoreDataMember]
+        public int ShowEFICount { get; set; }
+
+        /// <summary>
+        /// What stands against repairing the disk's boot: a dynamic disk, a running Windows PE, or
+        /// nothing.
+        /// </summary>
+        [IgnoreDataMember]
+        public DiskSecurityType DiskSecurityTypes
+        {
+            get
+            {
+                if (Is_dynamic)
+                {
+                    return DiskSecurityType.DynamicDisk;
+                }
+                if (WindowsPartitionManager.Helper.PublicConfig.IsPE)
+                {
+                    return DiskSecurityType.CurrSystemIsWindowsPE;
+                }
+                return DiskSecurityType.Normal;
+            }
+        }
+
+        #region 分区恢复
+
+        /// <summary>
+        /// The disk comes with the recovery.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IfNew { get; set; }
+
+        /// <summary>
+        /// The disk is gone since it was last read.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IfDeleted { get; set; }
+
+        [IgnoreDataMember]
+        public DiskState DiskState { get; set; }
+
+        /// <summary>
+        /// The drive letters shown for the disk.
+        /// </summary>
+        [IgnoreDataMember]
+        public string DriveLetter { get; set; }
+
+        /// <summary>
+        /// The disk's partition table and size, for the log.
+        /// </summary>
+        [IgnoreDataMember]
+        public string RoughStyle => $"{Dpt_type} {Total_size}";
+
+        /// <summary>
+        /// The volumes the disk holds after the recovery.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<Volume> Volumes { get; set; }
+
+        /// <summary>
+        /// Every partition of the disk, the logical ones included.
+        /// </summary>
+        [IgnoreDataMember]
+        public System.Collections.Generic.List<PartitionInfo> AllPartitions => Partitions.ToList();
+
+        #endregion
+
+        private bool? existOEMPartition;
+
+        /// <summary>
+        /// The disk holds an OEM recovery partition; read from its partitions until an OEM repair
+        /// sets it.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool ExistOEMPartition
+        {
+            get => existOEMPartition ?? Partitions.Any(p => p.Partition_type.HasFlag(PartitionType.Recovery));
+            set => existOEMPartition = value;
+        }
+
+        /// <summary>
         /// The disk's device path, as the clone pages name a physical disk.
         /// </summary>
         [IgnoreDataMember]

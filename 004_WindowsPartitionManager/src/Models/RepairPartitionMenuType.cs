@@ -12,5 +12,8 @@ namespace WindowsPartitionManager.Models
         RepairDataParse,
         RepairBitLockerScanUnLock,
         RepairOEMPartPoint,
+        ShowAllPartition,
+        ShowRepairPartition,
+        ShowUnableBackToDesktopPartitionList,
     }
 }

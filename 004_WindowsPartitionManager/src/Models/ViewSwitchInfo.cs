@@ -79,6 +79,11 @@ namespace WindowsPartitionManager.Models
 
         public string ViewTitle { get; set; }
 
+        /// <summary>
+        /// 分区修复失败的原因
+        /// </summary>
+        public string RepairErrPaMessage { get; set; }
+
         #endregion 公共属性
     }
 }
