@@ -27,7 +27,7 @@ namespace WindowsPartitionManager
         {
             InitializeComponent();
             Instance = this;
-            DataContext = new MainWindowVM();
+            DataContext = ((ViewModelLocator)System.Windows.Application.Current.Resources["Locator"]).Main;
         }
 
         private void OnThemeClick(object sender, System.Windows.RoutedEventArgs e)

@@ -1,5 +1,4 @@
 using TS.MvvmLight;
-using TS.TSET;
 using WindowsPartitionManager.ViewModels;
 
 namespace WindowsPartitionManager
@@ -639,6 +638,17 @@ namespace WindowsPartitionManager
                     _repairOemPointVM = new RepairOemPointPageVM();
 
                 return _repairOemPointVM;
+            }
+        }
+
+        /// <summary>
+        /// The program's main window.
+        /// </summary>
+        public MainWindow MainWindow
+        {
+            get
+            {
+                return (MainWindow)System.Windows.Application.Current.MainWindow;
             }
         }
         #endregion
