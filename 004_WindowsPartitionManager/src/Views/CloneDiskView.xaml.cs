@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows;
@@ -31,11 +30,7 @@ namespace WindowsPartitionManager.Views
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             title.Text = DataContext?.GetType().Name;
-            commands.ItemsSource = DataContext?.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType) && p.GetIndexParameters().Length == 0
-                    && p.Name != nameof(PageVMBase.ExecutePageLoaded) && p.Name != nameof(PageVMBase.ExecutePageUnLoaded))
-                .Select(p => new KeyValuePair<string, ICommand>(p.Name, (ICommand)p.GetValue(DataContext)))
-                .ToList();
+            commands.ItemsSource = PageView.CommandsOf(DataContext);
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)

@@ -22,10 +22,18 @@ namespace WindowsPartitionManager.Views
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             title.Text = DataContext?.GetType().Name;
-            commands.ItemsSource = DataContext?.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            commands.ItemsSource = CommandsOf(DataContext);
+        }
+
+        /// <summary>
+        /// The view model's commands by name, without the load and unload commands the view fires.
+        /// </summary>
+        internal static List<KeyValuePair<string, ICommand>> CommandsOf(object viewModel)
+        {
+            return viewModel?.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType) && p.GetIndexParameters().Length == 0
                     && p.Name != nameof(PageVMBase.ExecutePageLoaded) && p.Name != nameof(PageVMBase.ExecutePageUnLoaded))
-                .Select(p => new KeyValuePair<string, ICommand>(p.Name, (ICommand)p.GetValue(DataContext)))
+                .Select(p => new KeyValuePair<string, ICommand>(p.Name, (ICommand)p.GetValue(viewModel)))
                 .ToList();
         }
 
