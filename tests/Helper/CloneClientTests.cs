@@ -18,50 +18,13 @@ namespace Tests.Helper
     /// helper: a process under its name and the two pipes served here.
     /// </summary>
     [Collection("PartitionHelperPipes")]
-    public class CloneClientTests : IDisposable
+    public class CloneClientTests : PartitionHelperPeer
     {
-        private readonly Process _helper;
-        private readonly NamedPipeServerStream _requests;
-        private readonly NamedPipeServerStream _replies;
         private readonly string _state = Path.Combine(Directory.CreateTempSubdirectory().FullName, "CloneState.json");
 
         public CloneClientTests()
         {
-            string dir = Directory.CreateTempSubdirectory().FullName;
-            string exe = Path.Combine(dir, Resource.PartitionMgrAdmin + (OperatingSystem.IsWindows() ? ".exe" : ""));
-            File.Copy(OperatingSystem.IsWindows() ? Path.Combine(Environment.SystemDirectory, "PING.EXE") : "/bin/sleep", exe);
-            _helper = Process.Start(new ProcessStartInfo(exe, OperatingSystem.IsWindows() ? "-n 120 127.0.0.1" : "120") { CreateNoWindow = true });
-            var mode = OperatingSystem.IsWindows() ? PipeTransmissionMode.Message : PipeTransmissionMode.Byte;
-            _requests = new NamedPipeServerStream(AppConstants.PIPE_PARTITION_WRITE_NAME, PipeDirection.In, 1, mode);
-            _replies = new NamedPipeServerStream(AppConstants.PIPE_PARTITION_READ_NAME, PipeDirection.Out, 1, mode);
             BindingStaticValueCollection.FilePath = _state;
-        }
-
-        public void Dispose()
-        {
-            NamedPipeClient.Instance.Dispose();
-            NamedPipeClientQuery.Instance.Dispose();
-            if (!_helper.HasExited)
-            {
-                _helper.Kill();
-            }
-            _helper.Dispose();
-            _requests.Dispose();
-            _replies.Dispose();
-        }
-
-        private void Connect(NamedPipeBase client)
-        {
-            Task accepted = Task.WhenAll(_requests.WaitForConnectionAsync(), _replies.WaitForConnectionAsync());
-            try
-            {
-                Assert.True(client.CheckExistProcess());
-            }
-            catch (PlatformNotSupportedException)
-            {
-                // Pipes outside Windows have no message mode; both pipes are connected before it is set.
-            }
-            Assert.True(accepted.Wait(5000));
         }
 
         /// <summary>
@@ -71,15 +34,9 @@ namespace Tests.Helper
         {
             return Task.Run(() =>
             {
-                byte[] length = new byte[4];
-                _requests.ReadExactly(length, 0, 4);
-                byte[] body = new byte[BitConverter.ToInt32(length, 0)];
-                _requests.ReadExactly(body, 0, body.Length);
-                byte[] bytes = Encoding.UTF8.GetBytes(reply);
-                _replies.Write(BitConverter.GetBytes(bytes.Length), 0, 4);
-                _replies.Write(bytes, 0, bytes.Length);
-                _replies.Flush();
-                return JObject.Parse(Encoding.UTF8.GetString(body));
+                JObject request = ReadRequest();
+                Reply(reply);
+                return request;
             });
         }
 

@@ -18,81 +18,8 @@ namespace Tests.Helper
     /// name, and the two pipes served here.
     /// </summary>
     [Collection("PartitionHelperPipes")]
-    public class NamedPipeClientTests : IDisposable
+    public class NamedPipeClientTests : PartitionHelperPeer
     {
-        private readonly Process _helper;
-        private readonly NamedPipeServerStream _requests;
-        private readonly NamedPipeServerStream _replies;
-
-        public NamedPipeClientTests()
-        {
-            string dir = Directory.CreateTempSubdirectory().FullName;
-            if (OperatingSystem.IsWindows())
-            {
-                string exe = Path.Combine(dir, Resource.PartitionMgrAdmin + ".exe");
-                File.Copy(Path.Combine(Environment.SystemDirectory, "PING.EXE"), exe);
-                _helper = Process.Start(new ProcessStartInfo(exe, "-n 120 127.0.0.1") { CreateNoWindow = true });
-            }
-            else
-            {
-                string exe = Path.Combine(dir, Resource.PartitionMgrAdmin);
-                File.Copy("/bin/sleep", exe);
-                _helper = Process.Start(exe, "120");
-            }
-            var mode = OperatingSystem.IsWindows() ? PipeTransmissionMode.Message : PipeTransmissionMode.Byte;
-            _requests = new NamedPipeServerStream(AppConstants.PIPE_PARTITION_WRITE_NAME, PipeDirection.In, 1, mode);
-            _replies = new NamedPipeServerStream(AppConstants.PIPE_PARTITION_READ_NAME, PipeDirection.Out, 1, mode);
-        }
-
-        public void Dispose()
-        {
-            // Dispose ends the helper process it found, as it would the real one.
-            NamedPipeClient.Instance.Dispose();
-            NamedPipeClientQuery.Instance.Dispose();
-            if (!_helper.HasExited)
-            {
-                _helper.Kill();
-            }
-            _helper.Dispose();
-            _requests.Dispose();
-            _replies.Dispose();
-        }
-
-        private void Connect(NamedPipeBase client)
-        {
-            Task accepted = Task.WhenAll(_requests.WaitForConnectionAsync(), _replies.WaitForConnectionAsync());
-            try
-            {
-                Assert.True(client.CheckExistProcess());
-            }
-            catch (PlatformNotSupportedException)
-            {
-                // Pipes outside Windows have no message mode; both pipes are connected before it is set.
-            }
-            Assert.True(accepted.Wait(5000));
-        }
-
-        private JObject ReadRequest()
-        {
-            byte[] length = ReadExactly(_requests, 4);
-            return JObject.Parse(Encoding.UTF8.GetString(ReadExactly(_requests, BitConverter.ToInt32(length, 0))));
-        }
-
-        private static byte[] ReadExactly(Stream stream, int count)
-        {
-            byte[] buffer = new byte[count];
-            stream.ReadExactly(buffer, 0, count);
-            return buffer;
-        }
-
-        private void Reply(string json)
-        {
-            byte[] bytes = Encoding.UTF8.GetBytes(json);
-            _replies.Write(BitConverter.GetBytes(bytes.Length), 0, 4);
-            _replies.Write(bytes, 0, bytes.Length);
-            _replies.Flush();
-        }
-
         [Fact]
         public void PartitionAnalysSendsItsCommandAndReadsTheClusterMap()
         {
