@@ -33,14 +33,20 @@ namespace WindowsPartitionManager.Views
             commands.ItemsSource = PageView.CommandsOf(DataContext);
         }
 
+        /// <summary>
+        /// The view model the view was loaded with: a view made from a template has lost its
+        /// DataContext by the time it is unloaded.
+        /// </summary>
+        private PageVMBase loaded;
+
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            Hand(() => (DataContext as PageVMBase)?.ExecutePageLoaded.Execute());
+            Hand(() => (loaded = DataContext as PageVMBase)?.ExecutePageLoaded.Execute());
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            (DataContext as PageVMBase)?.ExecutePageUnLoaded.Execute();
+            loaded?.ExecutePageUnLoaded.Execute();
         }
 
         private void OnSourceDiskChanged(object sender, SelectionChangedEventArgs e)

@@ -45,15 +45,21 @@ namespace WindowsPartitionManager.Views
             ViewModel?.ExecuteCheckChange.Execute(((FrameworkElement)sender).DataContext);
         }
 
+        /// <summary>
+        /// The view model the view was loaded with: a view made from a template has lost its
+        /// DataContext by the time it is unloaded.
+        /// </summary>
+        private PageVMBase loaded;
+
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            ViewModel?.ExecutePageLoaded.Execute();
+            (loaded = ViewModel)?.ExecutePageLoaded.Execute();
             ViewModel?.RaisePropertyChanged(string.Empty);
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            ViewModel?.ExecutePageUnLoaded.Execute();
+            loaded?.ExecutePageUnLoaded.Execute();
         }
     }
 }

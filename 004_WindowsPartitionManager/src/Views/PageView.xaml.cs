@@ -37,14 +37,20 @@ namespace WindowsPartitionManager.Views
                 .ToList();
         }
 
+        /// <summary>
+        /// The view model the view was loaded with: a view made from a template has lost its
+        /// DataContext by the time it is unloaded.
+        /// </summary>
+        private PageVMBase loaded;
+
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            (DataContext as PageVMBase)?.ExecutePageLoaded.Execute();
+            (loaded = DataContext as PageVMBase)?.ExecutePageLoaded.Execute();
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            (DataContext as PageVMBase)?.ExecutePageUnLoaded.Execute();
+            loaded?.ExecutePageUnLoaded.Execute();
         }
     }
 }

@@ -48,14 +48,20 @@ namespace WindowsPartitionManager.Views
 
         private PartitionManagerSingleTaskVM PageVM => DataContext as PartitionManagerSingleTaskVM;
 
+        /// <summary>
+        /// The view model the view was loaded with: a view made from a template has lost its
+        /// DataContext by the time it is unloaded.
+        /// </summary>
+        private PageVMBase loaded;
+
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            PageVM?.ExecutePageLoaded.Execute();
+            (loaded = PageVM)?.ExecutePageLoaded.Execute();
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            PageVM?.ExecutePageUnLoaded.Execute();
+            loaded?.ExecutePageUnLoaded.Execute();
         }
 
         private void OnDiskSelectionChanged(object sender, SelectionChangedEventArgs e)

@@ -24,16 +24,22 @@ namespace WindowsPartitionManager.Views
             (DataContext as PageVMBase)?.ExecutePartitionSelected.Execute(((FrameworkElement)sender).DataContext);
         }
 
+        /// <summary>
+        /// The view model the view was loaded with: a view made from a template has lost its
+        /// DataContext by the time it is unloaded.
+        /// </summary>
+        private PageVMBase loaded;
+
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
-            (DataContext as PageVMBase)?.ExecutePageLoaded.Execute();
+            (loaded = DataContext as PageVMBase)?.ExecutePageLoaded.Execute();
             oemPartitions.ItemsSource = (AppData.BaseDataMgr.CanRepairDiskOems as IEnumerable<DiskInfo>)?
                 .SelectMany(d => d.Partitions).Where(p => p.Partition_type.HasFlag(PartitionType.Recovery)).ToList();
         }
 
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            (DataContext as PageVMBase)?.ExecutePageUnLoaded.Execute();
+            loaded?.ExecutePageUnLoaded.Execute();
         }
     }
 }
