@@ -9,9 +9,7 @@ namespace TS.Common
 {
     public enum LogLevel
     {
-        Debug,
         Info,
-        Warn,
         Error
     }
 

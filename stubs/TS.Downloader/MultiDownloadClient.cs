@@ -15,16 +15,17 @@ namespace TS.Downloader
 
     public class DownloadProgressChangedEventArgs : EventArgs
     {
+        /// <summary>
+        /// The total to receive is not kept: nothing reads it.
+        /// </summary>
         public DownloadProgressChangedEventArgs(int progressPercentage, long bytesReceived, long totalBytesToReceive)
         {
             ProgressPercentage = progressPercentage;
             BytesReceived = bytesReceived;
-            TotalBytesToReceive = totalBytesToReceive;
         }
 
         public int ProgressPercentage { get; }
         public long BytesReceived { get; }
-        public long TotalBytesToReceive { get; }
 
         /// <summary>
         /// Bytes per second since the download started.

@@ -1,19 +1,16 @@
 // Stand-in for the outside library TS.Windows.Command: its command runner and its warning box.
-using System.Threading;
 using System.Windows;
 
 namespace TS.Windows.Command
 {
     /// <summary>
-    /// Counts the commands started through the runner; none is started through it here.
+    /// The command runner; no command is started through it here.
     /// </summary>
     public static class CommandRun
     {
-        private static int _running;
-
         public static bool IsRunning()
         {
-            return Volatile.Read(ref _running) > 0;
+            return false;
         }
     }
 

@@ -9,6 +9,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
+using CloneProgressInfo = WindowsPartitionManager.Helper.CloneProgressInfo;
 using Xunit;
 
 namespace Tests.Helper

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using WindowsPartitionManager.Dialogs;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.ViewModels;
 
@@ -85,7 +86,7 @@ namespace WindowsPartitionManager.Helper
             {
                 return;
             }
-            Process.Start(new ProcessStartInfo("https://www.partition-help.example/video/" + operateType.ToString().ToLowerInvariant() + ".html") { UseShellExecute = true });
+            Process.Start(new ProcessStartInfo(Carrier.Contact + $"?video={operateType.ToString().ToLowerInvariant()}") { UseShellExecute = true });
         }
     }
 }

@@ -27,6 +27,10 @@ namespace WindowsPartitionManager.Helper
             /// The raw value, six bytes little-endian.
             /// </summary>
             public long Raw { get; set; }
+            /// <summary>
+            /// The raw value, as the temperature, read-retry and power-loss descriptions read it.
+            /// </summary>
+            public long WorstRaw => Raw;
         }
 
         /// <summary>

@@ -322,7 +322,7 @@ namespace WindowsPartitionManager.Helper
 
                 case 194:
                     e.AttributeName = @"温度";
-                    descriptionStr = $@"最高温度={e.Raw >> 32}℃,最低温度={e.Raw % 65536}℃";
+                    descriptionStr = $@"最高温度={e.WorstRaw >> 32}℃,最低温度={e.WorstRaw % 65536}℃";
                     break;
 
                 case 195:
@@ -422,12 +422,12 @@ namespace WindowsPartitionManager.Helper
 
                 case 250:
                     e.AttributeName = @"读取错误重试率";
-                    descriptionStr = $"读取重试率={e.Raw}";
+                    descriptionStr = $"读取重试率={e.WorstRaw}";
                     break;
 
                 case 220220220:
                     e.AttributeName = @"Unexpected Power Loss";
-                    descriptionStr = $@"计算机由于关闭电源或拔出电源而意外关闭的次数={e.Raw}";
+                    descriptionStr = $@"计算机由于关闭电源或拔出电源而意外关闭的次数={e.WorstRaw}";
                     break;
 
                 default:

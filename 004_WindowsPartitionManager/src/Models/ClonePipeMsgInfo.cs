@@ -174,8 +174,6 @@ namespace WindowsPartitionManager.Models
         public OriginPartitionType Origin_part_type { get; set; }
     }
 
-    // Kept out: CloneProgressInfo is built from its copy in Helper/NamedPipeClientQuery.cs.
-#if KEPT_OUT
     /// <summary>
     /// Unlike the other classes, no member has a DataMember name, so the property names as spelled
     /// here are the message keys.
@@ -187,5 +185,4 @@ namespace WindowsPartitionManager.Models
 
         public long copy_part_offset { get; set; }
     }
-#endif
 }

@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.ServiceProcess;
 using WindowsPartitionManager.Dialogs;
 using WindowsPartitionManager.Helper;
+using CloneProgressInfo = WindowsPartitionManager.Helper.CloneProgressInfo;
 using WindowsPartitionManager.Libraries;
 using WindowsPartitionManager.Models;
 using System.Linq;

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using System.Windows;
 using WindowsPartitionManager.Helper;
+using CloneProgressInfo = WindowsPartitionManager.Helper.CloneProgressInfo;
 using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.ViewModels

@@ -2,6 +2,7 @@ namespace WindowsPartitionManager.ViewModels
 {
     using Global;
     using Helper;
+    using CloneProgressInfo = WindowsPartitionManager.Helper.CloneProgressInfo;
     using Language;
     using Models;
     using System;

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Controls;
 using TS.Language;
 using WindowsPartitionManager.Helper;
+using CloneProgressInfo = WindowsPartitionManager.Helper.CloneProgressInfo;
 using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.ViewModels

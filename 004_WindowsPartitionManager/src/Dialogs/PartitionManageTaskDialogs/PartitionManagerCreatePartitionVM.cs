@@ -343,8 +343,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// <returns></returns>
         private void AddConvertPartition(PartitionManagerConvertPartitionTypeData data)
         {
-            // Any earlier entry with the same PartitionId and PartitionIndex is dropped first, so
-            // each partition has at most one conversion and the latest call wins. A new list is
+            // Any earlier entry for the same disk and target offset is dropped first, so each
+            // partition has at most one conversion and the latest call wins. A new list is
             // assigned so the binding sees the change.
             var list = ConvertPartInfos?.Where(item => !(item.Disk_index == data.Disk_index && item.Other_op_info?.Convert_opt_info?.Target_offset == data.Other_op_info?.Convert_opt_info?.Target_offset)).ToList()
                        ?? new List<PartitionManagerConvertPartitionTypeData>();
@@ -373,9 +373,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// <returns></returns>
         private PartitionManagerCreatePartitionData BuildCreatePartitionData()
         {
-            // With no source partition selected, the command is built from the disk alone; the
-            // outer copy then overwrites the disk identity, geometry and table fields from
-            // SourceDisk, so those always come from the disk even when a partition is given.
+            // With no source partition selected, the new partition spans the disk's usable space;
+            // the disk identity and table fields always come from SourceDisk.
             PartitionInfo operateInfo = SourcePart != null ? CreateTargetPartition(SourcePart.Disk_offset, (long)SourcePart.Total_size) : CreateTargetPartition(SourceDisk.Usable_start_offset, SourceDisk.Usable_end_offset - SourceDisk.Usable_start_offset);
             return new PartitionManagerCreatePartitionData()
             {
