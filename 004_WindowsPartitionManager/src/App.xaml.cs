@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Media.Imaging;
+using NLog;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 
@@ -96,10 +97,12 @@ namespace WindowsPartitionManager
         }
 
         /// <summary>
-        /// Registers the services the screens fetch through IoC before the main window opens.
+        /// Writes the log to Log/log.txt and registers the services the screens fetch through IoC
+        /// before the main window opens.
         /// </summary>
         protected override void OnStartup(StartupEventArgs e)
         {
+            LogManager.Setup().LoadConfiguration(c => c.ForLogger().WriteToFile(System.IO.Path.Combine(Global.Global.LogFolder, "log.txt")));
             IoC.Register<ILoggerService>(new LoggerService());
             IoC.Register<ILanguageManager>(new LanguageService());
             IoC.Register<IMessageBoxService>(new MessageBoxService());

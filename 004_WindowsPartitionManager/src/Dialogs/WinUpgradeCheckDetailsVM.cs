@@ -74,7 +74,7 @@ public class WinUpgradeCheckDetailsVM : VMBase
         {
             // First tries the Carrier.Contact target with the URL encoded as a query parameter;
             // any exception falls back to explorer.exe.
-            Process.Start(Carrier.Contact + $"?url={url.UrlEnCode()}");
+            Process.Start(new ProcessStartInfo(Carrier.Contact + $"?url={url.UrlEnCode()}") { UseShellExecute = true });
 
             //目标程序没报错，则认为启动浏览器成功
             return true;

@@ -53,9 +53,9 @@ namespace WindowsPartitionManager.Helper
         private const uint WrongKey = 0x80310027, WrongKeyFormat = 0x80310033;
 
         /// <summary>
-        /// The volume of each started removal, by task id.
+        /// The volume of each started removal (or encryption, Encrypt), by task id.
         /// </summary>
-        private readonly Dictionary<int, string> _tasks = new Dictionary<int, string>();
+        private readonly Dictionary<int, (string Path, bool Encrypt)> _tasks = new Dictionary<int, (string Path, bool Encrypt)>();
 
         private static ManagementObject FindVolume(string where)
         {
@@ -193,7 +193,7 @@ namespace WindowsPartitionManager.Helper
                 lock (_tasks)
                 {
                     int id = _tasks.Count + 1;
-                    _tasks.Add(id, (string)volume["DeviceID"]);
+                    _tasks.Add(id, ((string)volume["DeviceID"], manageBl));
                     ids.Add(id);
                 }
             }
@@ -201,18 +201,17 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// True once the volume of the task is fully decrypted or fully encrypted.
+        /// True once the volume of the task is fully decrypted (fully encrypted for an encryption).
         /// </summary>
         public bool IsBitlockerTaskFinished(int taskId)
         {
-            string path;
+            (string Path, bool Encrypt) task;
             lock (_tasks)
             {
-                if (!_tasks.TryGetValue(taskId, out path))
+                if (!_tasks.TryGetValue(taskId, out task))
                     return false;
             }
-            var status = GetBitLockerVolume(path).Status;
-            return status == BitLockerVolumeStatus.NotProtected || status == BitLockerVolumeStatus.FullyEncrypted;
+            return GetBitLockerVolume(task.Path).Status == (task.Encrypt ? BitLockerVolumeStatus.FullyEncrypted : BitLockerVolumeStatus.NotProtected);
         }
 
         /// <summary>

@@ -576,7 +576,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerResizeMovePartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
         {
-
+            // Through the extend dialog: into the free space before the selected partition when
+            // there is some, else into the space after it.
+            ShowPartitionManagerUnllocatedExtendDialog(disk, part, ViewModels.GlobalVariable.CurrentChoosePartFreeInfo != null, gaContext);
         }
 
         /// <summary>
@@ -608,25 +610,35 @@ namespace WindowsPartitionManager.Helper
                 return;
             foreach (PartitionInfo part in disk.Partitions.Where(e => e.System_type != FileSystemType.Unallocated).ToList())
             {
-                NamePipeBaseLibrary.Instance.SendMsg(new BaseLibCommunicationSendInfo<PartitionManagerDeletePartitionData>
+                if (!DeletePartition(disk, part))
                 {
-                    Request_cmd = (int)PartitionManagerRequestCmdType.DeletePartition,
-                    Module_id = ModuleIdType.DeletePartition,
-                    Has_data = true,
-                    Data = new PartitionManagerDeletePartitionData
-                    {
-                        Disk_path = disk.Device_id,
-                        Disk_index = disk.Index,
-                        Dpt_type = disk.Dpt_type,
-                        Other_op_info = new PartitionManagerDeletePartitionOperationInfo { Offset = part.Disk_offset }
-                    }
-                }.Json, out BaseLibCommunicationReceiveInfo result);
-                if (result == null || result.Status == StatusType.Fault)
-                {
-                    ShowDialog(TsLocalization.FindStringByLocal("DelPartFailed") + " " + part.Mount_point + " " + result?.Error_code, TsLocalization.FindStringByLocal("OK"), null, MessageIcon.Error);
                     return;
                 }
             }
+        }
+
+        /// <summary>
+        /// Has the base library delete the partition; a failure is shown. True when it was deleted.
+        /// </summary>
+        private static bool DeletePartition(DiskInfo disk, PartitionInfo part)
+        {
+            BaseLibCommunicationReceiveInfo result = CommunicateBaseLib.SendPartitionManagerRequest(PartitionManagerRequestCmdType.DeletePartition, new BaseLibCommunicationSendInfo<PartitionManagerDeletePartitionData>
+            {
+                Module_id = ModuleIdType.DeletePartition,
+                Data = new PartitionManagerDeletePartitionData
+                {
+                    Disk_path = disk.Device_id,
+                    Disk_index = disk.Index,
+                    Dpt_type = disk.Dpt_type,
+                    Other_op_info = new PartitionManagerDeletePartitionOperationInfo { Offset = part.Disk_offset }
+                }
+            });
+            if (result == null || result.Status == StatusType.Fault)
+            {
+                ShowDialog(TsLocalization.FindStringByLocal("DelPartFailed") + " " + part.Mount_point + " " + result?.Error_code, TsLocalization.FindStringByLocal("OK"), null, MessageIcon.Error);
+                return false;
+            }
+            return true;
         }
 
 
@@ -643,7 +655,9 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static void ShowPartitionManagerDeletePartitionDialog(DiskInfo disk, PartitionInfo part, PartitionManageGaContext gaContext = null)
         {
-
+            // No window of its own either: the user confirms, then the base library deletes it.
+            if (ShowDialog(TsLocalization.FindStringByLocal("DelPart"), TsLocalization.FindStringByLocal("OK"), TsLocalization.FindStringByLocal("Cancel")))
+                DeletePartition(disk, part);
         }
 
 

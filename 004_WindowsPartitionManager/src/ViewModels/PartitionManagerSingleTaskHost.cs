@@ -122,48 +122,50 @@ namespace WindowsPartitionManager.ViewModels
                 return;
             }
             Log.LogInfo(string.Concat("Start the ", param.OperateType, " operation on disk ", disk.Index), nameof(Navigate), "PartManagerSingleTaskPage");
+            PartitionManageGaContext gaContext = new PartitionManageGaContext { Disk = disk, Partition = part };
             switch (param.OperateType)
             {
                 case PartitionOperationType.CreatePartition:
-                    DialogHelper.ShowPartitionManagerCreatePartitionDialog(disk, part);
+                    DialogHelper.ShowPartitionManagerCreatePartitionDialog(disk, part, gaContext);
                     break;
                 case PartitionOperationType.FormatPartition:
-                    DialogHelper.ShowPartitionManagerFormatPartitionDialog(disk, part);
+                    DialogHelper.ShowPartitionManagerFormatPartitionDialog(disk, part, gaContext);
                     break;
                 case PartitionOperationType.PartDelete:
                 case PartitionOperationType.DeletePartition:
-                    DialogHelper.ShowPartitionManagerDeletePartitionDialog(disk, part);
+                    DialogHelper.ShowPartitionManagerDeletePartitionDialog(disk, part, gaContext);
                     break;
                 case PartitionOperationType.ChangeDriveLetter:
-                    DialogHelper.ShowPartitionManagerChangeLetterDialog(disk, part);
+                    DialogHelper.ShowPartitionManagerChangeLetterDialog(disk, part, gaContext);
                     break;
                 case PartitionOperationType.PartEdit:
                 case PartitionOperationType.TrimFreeSpace:
-                    DialogHelper.ShowPartitionManagerResizeMovePartitionDialog(disk, part);
-                    break;
                 case PartitionOperationType.MergeUnallocated:
-                    DialogHelper.ShowPartitionManagerUnllocatedExtendDialog(disk, part, GlobalVariable.CurrentChooseNextPartFreeInfo != null);
+                    DialogHelper.ShowPartitionManagerResizeMovePartitionDialog(disk, part, gaContext);
                     break;
                 case PartitionOperationType.InitializationDisk:
                     // Confirming the dialog writes the table it shows (GPT unless MBR is chosen).
-                    DialogHelper.ShowPartitionManagerInitDiskTableDialog(disk, true);
+                    DialogHelper.ShowPartitionManagerInitDiskTableDialog(disk, true, false, gaContext);
                     break;
                 case PartitionOperationType.ConvertingDiskTypeToGPT:
                 case PartitionOperationType.ConvertingDiskTypeToMBR:
-                    DialogHelper.ShowPartitionManagerInitDiskTableDialog(disk, true, param.OperateType == PartitionOperationType.ConvertingDiskTypeToMBR);
+                    // The table is converted to the other type, as the format conversion screen does.
+                    PipeReturnResult<bool> converted = NamedPipeClient.Instance.StartConvertFormat(disk).Result;
+                    DialogHelper.ShowDialog(TsLocalization.FindStringByLocal(converted.Error_code == ErrorCode.None && converted.Data ? "FormatConvertSuccess" : "FormatConvertFailed"), TsLocalization.FindStringByLocal("OK"));
+                    HardwareHelper.RefreshHardware();
                     break;
                 case PartitionOperationType.SplitPartition:
-                    DialogHelper.ShowPartitionManagerSplitPartitionDialog(disk, part);
+                    DialogHelper.ShowPartitionManagerSplitPartitionDialog(disk, part, gaContext);
                     break;
                 case PartitionOperationType.MergePartition:
-                    DialogHelper.ShowPartitionManagerMergePartitionDialog(disk, part);
+                    DialogHelper.ShowPartitionManagerMergePartitionDialog(disk, part, gaContext);
                     break;
                 case PartitionOperationType.ShowHidePartition:
                     // A partition without a letter is shown; one with a letter is hidden.
-                    DialogHelper.ShowPartitionManagerShowHidePartDialog(disk, part, string.IsNullOrEmpty(part?.Mount_point));
+                    DialogHelper.ShowPartitionManagerShowHidePartDialog(disk, part, string.IsNullOrEmpty(part?.Mount_point), gaContext);
                     break;
                 case PartitionOperationType.ExFATToFAT32:
-                    DialogHelper.ShowPartitionManagerExFATToFAT32Dialog(disk, part);
+                    DialogHelper.ShowPartitionManagerExFATToFAT32Dialog(disk, part, gaContext);
                     break;
                 case PartitionOperationType.PartitionClone:
                     MainWindowVM.Instance?.Navigate("ClonePartition");

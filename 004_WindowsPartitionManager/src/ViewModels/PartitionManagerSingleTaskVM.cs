@@ -759,7 +759,9 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionOperationType.SplitPartition,
                 PartitionOperationType.MergePartition,
                 PartitionOperationType.ShowHidePartition,
-                PartitionOperationType.ExFATToFAT32
+                PartitionOperationType.ExFATToFAT32,
+                PartitionOperationType.BitLocker,
+                PartitionOperationType.PartitionProperties
             };
             if (resizeOperations.Any<PartitionOperationType>((PartitionOperationType op) => op.ToString() == operation))
             {
@@ -793,8 +795,7 @@ namespace WindowsPartitionManager.ViewModels
             if (diskPartitions != null)
             {
                 // If any partition is a system or boot partition, the confirmation message is
-                // shown and the method returns. The delete steps run only when that message cannot
-                // be found or when no such partition exists.
+                // shown first, and the method returns unless the user confirms it.
                 if (diskPartitions.Any<PartitionInfo>((PartitionInfo p) => p.Is_system_partition || p.Boot_indicator))
                 {
                     TranslatedMsgInfo endData = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteAllPartition).FirstOrDefault<TranslatedMsgInfo>();
@@ -803,7 +804,11 @@ namespace WindowsPartitionManager.ViewModels
                         this.W2TqNrJ6Cf = endData;
                         this.fgPqr0bI3V = true;
                         this.FArqG7UYWF = TsLocalization.FindStringByLocal("DelAllPart");
-                        return;
+                        string confirm = TsLocalization.FindStringByLocal("OK");
+                        if (this.TBNvARndoI.MessageDisplay(endData.Describe, MsgType.Confirm, new List<string>() { confirm, TsLocalization.FindStringByLocal("Cancel") }) != confirm)
+                        {
+                            return;
+                        }
                     }
                 }
             }
@@ -990,6 +995,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             PartitionInfo partitionInfo;
             this.qWxKaFQPpA(false);
+            this.DistributeDiskInfo();
             this.IsShowDiskSmartInfo = true;
             if (this.currentDiskSmartInfo == null && (partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault()) != null)
             {

@@ -43,7 +43,9 @@ namespace WindowsPartitionManager.Views
             nameof(PartitionOperationType.SplitPartition),
             nameof(PartitionOperationType.MergePartition),
             nameof(PartitionOperationType.ShowHidePartition),
-            nameof(PartitionOperationType.ExFATToFAT32)
+            nameof(PartitionOperationType.ExFATToFAT32),
+            nameof(PartitionOperationType.BitLocker),
+            nameof(PartitionOperationType.PartitionProperties)
         };
 
         private PartitionManagerSingleTaskVM PageVM => DataContext as PartitionManagerSingleTaskVM;
