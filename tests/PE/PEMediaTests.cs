@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
+using WindowsPartitionManager.ViewModels;
 using Xunit;
 
 namespace Tests.PE
@@ -42,11 +43,17 @@ namespace Tests.PE
             ISOInfo image = LocalISOInfo.Instance.ISOCollection.Single(e => e.Name == "deleted");
             Assert.Equal((ISOType.LocalISO, 4.0, PELockType.UnLock), (image.ISOType, image.ISOSize, image.DbInfo.IsLock));
 
-            // What deleting an image does to the store: the file goes, the list is saved without it.
-            File.Delete(deleted);
-            LocalISOInfo.Instance.ISOCollection.Remove(image);
-            LocalISOInfo.Instance.SaveISOInfo();
+            // Deleting the image chosen on the screen: the file goes, the list is saved without it;
+            // Back then goes home.
+            MainWindowVM main = new MainWindowVM();
+            PEBurnISOVM screen = new PEBurnISOVM();
+            main.CurrentPage = screen;
+            screen.ExecuteDelete.Execute(image);
+            Assert.False(File.Exists(deleted));
             Assert.Equal(kept, LocalISOInfo.Instance.LocalIsoInfoCollection.Single().ISOPath);
+            Assert.Equal(kept, Assert.Single(screen.ISOInfoCollection).ISOPath);
+            screen.ExecuteBack.Execute();
+            Assert.Null(main.CurrentPage);
         }
 
         [Fact]

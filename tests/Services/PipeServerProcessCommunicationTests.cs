@@ -26,7 +26,7 @@ namespace Tests.Services
         [Fact]
         public void EachMessageIsHandedOnAndAnsweredUntilTheExchangeEnds()
         {
-            PipeServerProcessCommunication server = new PipeServerProcessCommunication();
+            PipeServerProcessCommunication server = new PipeServerProcessCommunication { ImageFile = @"D:\Win11.iso" };
             DiskPartManager.DefineInstallDisk(new DiskInfo { Index = 3, Name = "Target" });
             server.NotifyMessageReceived += e =>
             {
@@ -52,6 +52,7 @@ namespace Tests.Services
                 PipeServerProcessCommunication.PipeMessage progress = Ask(peer, MsgType.MsgWPEProgressInfo, "3");
                 Assert.Equal((MsgType.MsgWPEProgressInfo, "3", 0), (progress.RequestMsgType, progress.RespMsg, progress.Status));
 
+                Assert.Equal(@"D:\Win11.iso", Ask(peer, MsgType.MsgWPEStartRequestWimFile).RespMsg);
                 PipeServerProcessCommunication.PipeMessage disk = Ask(peer, MsgType.MsgWPEStartRequestHardInfo);
                 Assert.Equal((3, "Target"), (JsonConvert.DeserializeObject<DiskInfo>(disk.RespMsg).Index, JsonConvert.DeserializeObject<DiskInfo>(disk.RespMsg).Name));
 

@@ -31,6 +31,11 @@ namespace WindowsPartitionManager.Services
         public string Id { get; private set; }
 
         /// <summary>
+        /// The Windows image chosen for the install, as the deployment process asks for it.
+        /// </summary>
+        public string ImageFile { get; set; }
+
+        /// <summary>
         /// Waits for the deployment process and handles its messages until it leaves or PipeExit
         /// ends the exchange.
         /// </summary>
@@ -57,7 +62,8 @@ namespace WindowsPartitionManager.Services
 
         /// <summary>
         /// Answers the message with a status (0 goes on, 1 asks the deployment process to stop); a
-        /// request for the disk information gets the disk chosen for the install.
+        /// request for the disk information gets the disk chosen for the install, a request for the
+        /// image gets the image chosen for it.
         /// </summary>
         public void BackReplyCurrstatus(ref PipeMessage e, int status)
         {
@@ -65,6 +71,10 @@ namespace WindowsPartitionManager.Services
             if (e.RequestMsgType == MsgType.MsgWPEStartRequestHardInfo)
             {
                 e.RespMsg = JsonConvert.SerializeObject(DiskPartManager.InstallDisk);
+            }
+            else if (e.RequestMsgType == MsgType.MsgWPEStartRequestWimFile)
+            {
+                e.RespMsg = ImageFile;
             }
             new StreamString(pipe).SendData(JsonConvert.SerializeObject(e));
         }

@@ -96,8 +96,7 @@ namespace WindowsPartitionManager.ViewModels
             set
             {
                 _isoInfoCollection = value;
-
-
+                RaisePropertyChanged(nameof(ISOInfoCollection));
             }
         }
 
@@ -255,12 +254,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() =>
-                {
-                    Reset();
-                    GlobalData.CurrPageVM = new PEBurnAgentVM();
-                    GlobalData.MainWin.DataContext = GlobalData.CurrPageVM;
-                });
+                return new DelegateCommand(ResetToMain);
             }
         }
 

@@ -152,6 +152,21 @@ namespace WindowsPartitionManager.ViewModels
     #region 元素操作命令
 
     /// <summary>
+    ///     选择本地镜像文件
+    /// </summary>
+    public DelegateCommand ExecuteSelectIsoFile
+    {
+      get
+      {
+        return new DelegateCommand(() =>
+        {
+          UseIsoFilePath = DialogHelper.ShowSelectFileOrFolderDialog();
+          IsSelectedUsedIso = UseIsoFilePath != null;
+        });
+      }
+    }
+
+    /// <summary>
     ///     点击选择指定的windows版本操作菜单返回
     /// </summary>
     public DelegateCommand ExecuteBackWinOperateMenu
@@ -560,7 +575,7 @@ namespace WindowsPartitionManager.ViewModels
           AnimationToProgress100(1000);
 
                 //安装windows系统（安装导入原理解释：1第一步wimgapi创建PE服务器--- 2导入WIM镜像---3导入本机硬盘信息--4反射调用wpeshell项目）
-                var pWPEMachineHandle = new PipeServerProcessCommunication();
+                var pWPEMachineHandle = new PipeServerProcessCommunication { ImageFile = file_path };
                 var cts = new CancellationTokenSource();
                 pWPEMachineHandle.NotifyMessageReceived += e =>
                 {
@@ -739,7 +754,16 @@ namespace WindowsPartitionManager.ViewModels
     protected override void OnPageLoaded()
     {
       base.OnPageLoaded();
+      if (App.DiskInfoCollection.Disks.Count == 0)
+      {
+        HardwareHelper.RefreshHardware();
+      }
       InitWinInstallOperate();
+    }
+
+    protected override void OnDiskSelected(object obj)
+    {
+      TargetDiskInfo = obj as DiskInfo;
     }
 
     /// <summary>

@@ -75,7 +75,16 @@ namespace WindowsPartitionManager.ViewModels
         protected override void OnPageLoaded()
         {
             Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM begin Loaded");
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                Helper.HardwareHelper.RefreshHardware();
+            }
             Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end Loaded");
+        }
+
+        protected override void OnDiskSelected(object obj)
+        {
+            CurrentDisk = obj as DiskInfo;
         }
 
         protected override void OnBackToMain(OperateType operateType)
@@ -118,8 +127,10 @@ namespace WindowsPartitionManager.ViewModels
         public void GotoWindowsUpdate()
         {
             Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM begin GotoWindowsUpdate_11");
+            // The disk chosen on the screen; the system disk while none is chosen.
+            TSGlobal.LocalDisk disk = CurrentDisk != null ? new TSGlobal.LocalDisk(CurrentDisk) : TSGlobal.Selected_Local_Disk_die;
 
-            if (TSGlobal.Selected_Local_Disk_die.HasRestorePoint == false)
+            if (disk.HasRestorePoint == false)
             {
                 string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                 string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_None_Restore_point_error);
@@ -131,8 +142,8 @@ namespace WindowsPartitionManager.ViewModels
 
             // Both conditions are required. A UEFI system on an MBR disk is refused, and so is a
             // GPT disk on a non-UEFI system.
-            if (TSGlobal.Selected_Local_Disk_die.SystemType != BIOSType.UEFI
-                || TSGlobal.Selected_Local_Disk_die.IsGPTDisk == false)
+            if (disk.SystemType != BIOSType.UEFI
+                || disk.IsGPTDisk == false)
             {
                 string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                 string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.DiskOpt_None_Restore_point_error);
@@ -143,9 +154,9 @@ namespace WindowsPartitionManager.ViewModels
 
             // Any single partition that holds an OS refuses the upgrade. An empty partition list
             // passes this step.
-            for (int i = 0; i < TSGlobal.Selected_Local_Disk_die.PartitionsList.Count; i++)
+            for (int i = 0; i < disk.PartitionsList.Count; i++)
             {
-                if (TSGlobal.Selected_Local_Disk_die.PartitionsList[i].HasOSOnPartition == true)
+                if (disk.PartitionsList[i].HasOSOnPartition == true)
                 {
                     string cancelTitle = TsLanguageManager.LanguageResources.ErrCommon_Title;
                     string cancelTextBlockInfo = string.Format(TsLanguageManager.LanguageResources.Win_Update_refuse_append_win);
