@@ -11,7 +11,8 @@ using WindowsPartitionManager.Models;
 namespace WindowsPartitionManager
 {
     /// <summary>
-    /// The local system disk, as the Windows operations (upgrade, download, install) check it.
+    /// The local system disk, as the Windows operations (download, install, and upgrade while no disk
+    /// is chosen) check it.
     /// </summary>
     public static class TSGlobal
     {
