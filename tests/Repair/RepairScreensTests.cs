@@ -90,6 +90,24 @@ namespace Tests.Repair
         }
 
         [Fact]
+        public void TheLostPartitionScanEndsWithNothingFoundWhenNoRepairHelperAnswers()
+        {
+            var ended = new List<int>();
+            Action<int> completed = ended.Add;
+            NamedPipeDiskRepair.Instance.ScanCompleted += completed;
+            try
+            {
+                NamedPipeDiskRepair.Instance.Start(new RepairStareMethod { Disk_id = DiskScan.ToDiskId(9), Scan = 1 });
+            }
+            finally
+            {
+                NamedPipeDiskRepair.Instance.ScanCompleted -= completed;
+            }
+
+            Assert.Equal(new[] { 0 }, ended);
+        }
+
+        [Fact]
         public void TheRepairsLocalNoticesStayWithTheScreens()
         {
             var received = new List<(int, object)>();

@@ -196,9 +196,9 @@ namespace WindowsPartitionManager.Helper
         private static class RegisterOption
         {
             /// <summary>
-            /// The MiB the free edition may restore.
+            /// The MiB the free edition may restore: none is known, so it restores nothing.
             /// </summary>
-            public const int DEMO_UNLOCK_MAX_SIZE = 1024;
+            public const int DEMO_UNLOCK_MAX_SIZE = 0;
         }
 
         private static class Native

@@ -184,12 +184,13 @@ namespace WindowsPartitionManager.Helper
             //开启服务得到扫描的分区列表, 扫描到一个分区显示一个
             try
             {
-                // Exceptions from the channel are logged and swallowed, so callers of Start get no
-                // failure signal.
+                // Exceptions from the channel are logged; the scan then ends as a finished one does,
+                // with what it found so far (nothing when no helper answers).
                 ChannelCore(repairStareMethod);
             } catch(Exception e)
             {
                 Debug.Print("开启服务失败{0}", e.Message);
+                ScanCompleted?.Invoke(_recPart.Count);
             }
 
         }

@@ -23,7 +23,10 @@ namespace WindowsPartitionManager.ViewModels
         private readonly List<DeletePartition> _deletePartitions;
         private readonly List<CreatePartition> _createPartitions;
         private readonly List<CreateOtherPartition> _createOtherPartitions;
-        private readonly PartitionRecoveryDialog _partitionRecoveryDialog;
+        /// <summary>
+        /// What is done when a recovery dialog reports recovery; each dialog shown gets it.
+        /// </summary>
+        private EventHandler _recoveried;
 
         /// <summary>
         /// 是否是从其他页面返回的主界面
@@ -242,6 +245,12 @@ namespace WindowsPartitionManager.ViewModels
                 // locked through VMD.
                 return new TS.MvvmLight.Command.DelegateCommand((obj) =>
                 {
+                    // The user declined the recovery the confirmation box asked about.
+                    if (!IsRepairEnable)
+                    {
+                        return;
+                    }
+
                     if (!(SelectedDiskInfo is BasicDiskInfo) && !(SelectedDiskInfo is DynamicDiskInfo))
                     {
                         return;
@@ -939,7 +948,8 @@ namespace WindowsPartitionManager.ViewModels
                         v.ContextMenu = null;
                     }
 
-                    Events.Instance.OnViewsSwitch(this, new ViewSwitchInfo {Val = 0});
+                    // The grid is refilled from the results, so the dropped volume leaves it.
+                    OnViewTypeChanged(this, new ViewTypeChangedEventArgs(ViewType));
                 });
             }
         }
@@ -1515,8 +1525,6 @@ namespace WindowsPartitionManager.ViewModels
             _createPartitions = new List<CreatePartition>();
             _createOtherPartitions = new List<CreateOtherPartition>();
             ScanVolumeResult = new ObservableCollection<Volume>();
-            _partitionRecoveryDialog = new PartitionRecoveryDialog();
-            _partitionRecoveryDialog.DataContext = this;
 
             ViewTypeChanged += OnViewTypeChanged;
             _diskScan.VolumeFound += OnVolumeFound;
@@ -1532,6 +1540,10 @@ namespace WindowsPartitionManager.ViewModels
             // The lists are taken from BackToMainInfo and sorted by disk number. IsRepairSuccess
             // is set true before any branch.
             IsCanClickRecovery = false;
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
             _tempDiskInfos = BackToMainInfo.AllDiskInfos;
 
             BackToMainInfo.DiskInfoCollection = BackToMainInfo.DiskInfoCollection?.OrderBy(i => i.Index).ToList();
@@ -1620,7 +1632,7 @@ namespace WindowsPartitionManager.ViewModels
                             // The handler writes the status and the repair logs when the dialog
                             // reports recovery. It is attached on each load that reaches this
                             // branch.
-                            _partitionRecoveryDialog.Recoveried += (s, args) =>
+                            _recoveried += (s, args) =>
                             {
                                 XmlService.Instance.RepairOrRecoveryStatus = (int) ErrorCode;
                                 var repairLogger = new RepairLogger();
@@ -1642,8 +1654,11 @@ namespace WindowsPartitionManager.ViewModels
                 else
                 {
                     ViewType = RepairLostViewType.Info;
+                    // A closed window can't be shown again, so each recovery gets a dialog of its own.
+                    PartitionRecoveryDialog partitionRecoveryDialog = new PartitionRecoveryDialog { DataContext = this };
+                    partitionRecoveryDialog.Recoveried += _recoveried;
                     // A cancelled recovery dialog ends page loading here.
-                    if (_partitionRecoveryDialog.ShowDialog() == false)
+                    if (partitionRecoveryDialog.ShowDialog() == false)
                     {
                         return;
                     }
@@ -1686,6 +1701,14 @@ namespace WindowsPartitionManager.ViewModels
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Leaving the page ends what its scan type asked for, so the next visit does not repeat it.
+        /// </summary>
+        protected override void OnPageUnLoaded()
+        {
+            ScanType = RepairScanType.None;
         }
 
         protected override void OnUpdateDiskInfo()
@@ -2118,6 +2141,16 @@ namespace WindowsPartitionManager.ViewModels
 
         protected override void OnDiskSelected(object obj)
         {
+            // Another disk drops what the scan of the last one found and queued, and asks again.
+            if (obj != SelectedDiskInfo)
+            {
+                ScanVolumeResult.Clear();
+                _dataGridScanResult?.Items.Clear();
+                _deletePartitions.Clear();
+                _createPartitions.Clear();
+                _createOtherPartitions.Clear();
+                IsRepairEnable = false;
+            }
             SelectedDiskInfo = obj as DiskInfo;
         }
 
@@ -2167,6 +2200,7 @@ namespace WindowsPartitionManager.ViewModels
                 if (count > 0 && _dataGridScanResult != null)
                 {
                     ExcuteScanSelectChanged.Execute(null);
+                    ExecuteCheckChange.Execute(null);
                 }
             });
         }

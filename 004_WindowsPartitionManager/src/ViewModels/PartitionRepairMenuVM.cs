@@ -80,6 +80,20 @@ namespace WindowsPartitionManager.ViewModels
             LoadRepairPartitionToast = false;
         });
 
+        /// <summary>
+        /// An entry opens the repair of what it lists: its partition is repaired at once, a disk
+        /// without partitions is restored at once from its backup, anything else goes to the
+        /// recovery screen. The menu then opens with its list again.
+        /// </summary>
+        public DelegateCommand<RepairPartitionInfo> RepairPartitionCommand => new DelegateCommand<RepairPartitionInfo>(e =>
+        {
+            TaskArgs = nameof(RepairPartitionMenuType.MainMenu);
+            TaskArgs3 = e.Partition?.Device_id;
+            TaskArgs4 = e.Partition == null && e.BackUpImageInfo != null ? e.TargetDiskID.ToString() : null;
+            ExecutePageLoaded.Execute();
+            TaskArgs = nameof(RepairPartitionMenuType.ShowRepairPartition);
+            TaskArgs3 = TaskArgs4 = null;
+        });
 
         #endregion
 
@@ -91,6 +105,15 @@ namespace WindowsPartitionManager.ViewModels
 
 
         #region 函数区
+        /// <summary>
+        /// Reads the disks again and lists them anew.
+        /// </summary>
+        protected override void OnRefreshDisk()
+        {
+            base.OnRefreshDisk();
+            OnPageLoaded();
+        }
+
         /// <summary>
         /// Hands an event of the menu itself to the screen that answers it.
         /// </summary>
@@ -107,6 +130,10 @@ namespace WindowsPartitionManager.ViewModels
         protected override void OnPageLoaded()
         {
             ContentScrollViewer.ScrollToTop();
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
             if (!string.IsNullOrEmpty(TaskArgs))
             {
                 // Enum.Parse throws if TaskArgs does not exactly name a RepairPartitionMenuType
@@ -164,10 +191,10 @@ namespace WindowsPartitionManager.ViewModels
                 _logger.Info(TracerHelper.TraceMemoryStr());
                 _logger.Info(TracerHelper.TraceMemoryStr());
                 _logger.Info(TracerHelper.TraceMemoryStr());
-                // The current system disk is refreshed first, so that IsSystemDisk is set before
-                // the lookup below.
+                // The disks are refreshed first, so that IsSystemDisk is set before the lookup below:
+                // the disk holding the partition, else the current system disk.
                 HardwareHelper.RefreshHardware();
-                var disk = App.DiskInfoCollection.Disks.FirstOrDefault(d => d.Is_system_disk);
+                var disk = App.DiskInfoCollection.Disks.FirstOrDefault(d => d.Partitions.Any(p => p.Device_id == TaskArgs3)) ?? App.DiskInfoCollection.Disks.FirstOrDefault(d => d.Is_system_disk);
                 _logger.Info($"磁盘、目标分区数量{disk.Partition_count}  : {TaskArgs3}");
                 // The first lookup needs an exact DevicePath2 match with TaskArgs3.
                 var partition = disk.Partitions.FirstOrDefault(p => p.Device_id == TaskArgs3);
@@ -216,15 +243,17 @@ namespace WindowsPartitionManager.ViewModels
             }
             else if (!string.IsNullOrEmpty(TaskArgs4))
             {
+                // The one-click repair works on the entries the list of partitions to repair gives.
                 // If no entry matches DiskID, index 0 is used, so the first list entry decides the
                 // action.
+                ShowRepairPartitionList();
                 int partition = 0;
                 int DiskID = SizeStringHelper.ObjectToInt(TaskArgs4);
                 // The scan runs from the end, so when several entries share the disk number, the
-                // last one is chosen.
+                // last one is chosen; an entry without a partition counts for its target disk.
                 for (int i = RepairPartitionList.Count; i > 0; i--)
                 {
-                    if (DiskID == (int)RepairPartitionList[i - 1].Partition.OwerDisk.Index)
+                    if (DiskID == (RepairPartitionList[i - 1].Partition?.OwerDisk.Index ?? RepairPartitionList[i - 1].TargetDiskID))
                     {
                         partition = i - 1;
                         break;

@@ -59,14 +59,20 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         protected override void OnPageLoaded()
         {
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
             // 加载前先检查是否异常数据没有被复原
             bool baseDataIsChange = !AppData.BaseDataMgr.IsBaseData();
             if (baseDataIsChange)
             {
                 // Restore must read NeedOEMRepairDiskInfo, so it has to be set before the page
                 // loads; the shared data is cleared even when restoring fails.
+                // The disk of the operation that ended is not repaired again without a click.
                 ErrorCode recorverErrorCode = AppData.BaseDataMgr.Recorver(NeedOEMRepairDiskInfo.Index);
                 AppData.BaseDataMgr.Clear();
+                NeedOEMRepairDiskInfo = null;
                 if(!ErrorCode.Success.Equals(recorverErrorCode))
                 {
                     // On a failed restore the repair never starts, which stops it running over
@@ -166,6 +172,7 @@ namespace WindowsPartitionManager.ViewModels
                     // 提示操作失败
                     ResetCurrToMainData(false);
                     AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.OperateMsg), $"{errorCode.ErrorCodeMessage()}");
+                    AppData.MainWindow.CustomMessageBox.Show(AppData.BaseDataMgr.OperateMsg);
                 }
                 UpdateRepairOemPointMainViewShareData();
             }
@@ -187,9 +194,9 @@ namespace WindowsPartitionManager.ViewModels
         private void GoToCommand()
         {
             UpdateRepairOemPointSubViewShareData();
-            // Setting the view type on the main view's VM swaps the shown sub-page; shared data is
-            // refreshed first so the new page reads current values.
-            AppData.MainWindow.RepairOemPointMainView.ViewModel.RepairOemFucView = RepairOemFucViewType.PE工具制作指引;
+            // The main window shows the PE guide; shared data is refreshed first so the new page
+            // reads current values.
+            MainWindowVM.Instance.Navigate("PEGuide");
         }
         #endregion
 
@@ -202,7 +209,7 @@ namespace WindowsPartitionManager.ViewModels
         private void BackOperate()
         {
             UpdateRepairOemPointSubViewShareData();
-            AppData.MainWindow.RepairOemPointMainView.ViewModel.RepairOemFucView = RepairOemFucViewType.包含OEM分区盘符选择页面;
+            MainWindowVM.Instance.GoHome();
         }
         #endregion
 
@@ -246,7 +253,8 @@ namespace WindowsPartitionManager.ViewModels
             }
 
             NeedOEMRepairDiskInfo = switchInfo.NeedOEMRepairDiskInfo;
-            PartitionInfo oemPartition = NeedOEMRepairDiskInfo.Partitions.FirstOrDefault(p => p.Partition_type.HasFlag(PartitionType.Recovery));
+            // The Recovery partition the user clicked, else the disk's first one.
+            PartitionInfo oemPartition = AppData.BaseDataMgr.NeedPreviewPartitionInfo ?? NeedOEMRepairDiskInfo.Partitions.FirstOrDefault(p => p.Partition_type.HasFlag(PartitionType.Recovery));
             RepairOemFucView = RepairOemFucViewType.RepairOemExecuting;
             RepairProgress = 0;
             RepairProcessNode = CurrHandleInnerProcess;
@@ -344,6 +352,7 @@ namespace WindowsPartitionManager.ViewModels
             if (isToMain)
             {
                 AppData.BaseDataMgr.Clear();
+                NeedOEMRepairDiskInfo = null;
             }
         }
 

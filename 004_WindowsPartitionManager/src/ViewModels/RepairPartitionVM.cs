@@ -75,15 +75,27 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// Lists the disks as last read and opens the picking of the partitions to repair.
+        /// Lists the disks as last read (read now when none was yet) and opens the picking of the
+        /// partitions to repair, with the partition the repair menu handed in picked.
         /// </summary>
         protected override void OnPageLoaded()
         {
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
             DiskInfoCollection.Clear();
             foreach (DiskInfo disk in App.DiskInfoCollection.Disks)
             {
                 DiskInfoCollection.Add(disk);
             }
+            PartitionInfo handedIn = DiskInfoCollection.SelectMany(d => d.Partitions).FirstOrDefault(p => CurrentPartition != null && p.Uuid == CurrentPartition.Uuid);
+            if (handedIn != null)
+            {
+                handedIn.Mount_point.MakeForceSelectedPartition(false, false);
+                handedIn.IsForceSelected = true;
+            }
+            CurrentPartition = null;
             if (ViewType == RepairErrorPartitionViewType.None)
             {
                 ViewType = RepairErrorPartitionViewType.SelectDevice;
@@ -400,13 +412,13 @@ namespace WindowsPartitionManager.ViewModels
                         // 移除其他分区强制 选择状态
                         partitionInfo.Mount_point.MakeForceSelectedPartition(false, false);
 
-                        // Finds the disk holding the picked partition. With no match it falls back
-                        // to disk 0 and partition 0, which then marks whatever partition matches
-                        // those values.
+                        // Finds the disk holding the picked partition by its unique id. With no
+                        // match it falls back to disk 0 and a null id, which then marks the first
+                        // partition of disk 0 that has no id, if any.
                         var sf = (from d in this.DiskInfoCollection
                                   from p in d.Partitions
-                                  where p.Index == partitionInfo.Index
-                                  select new { disk = d.Index, partid = p.Index }).FirstOrDefault() ?? new { disk = 0, partid = 0 };
+                                  where p.Uuid == partitionInfo.Uuid
+                                  select new { disk = d.Index, partid = p.Uuid }).FirstOrDefault() ?? new { disk = 0, partid = (string)null };
 
                         foreach (var d in DiskInfoCollection)
                         {
@@ -414,7 +426,7 @@ namespace WindowsPartitionManager.ViewModels
                             {
                                 foreach (var p in d.Partitions)
                                 {
-                                    if (p.Index == sf.partid)
+                                    if (p.Uuid == sf.partid)
                                     {
                                         p.IsForceSelected = true;
                                         break;

@@ -82,7 +82,7 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// 视图类型
         /// </summary>
-        public RepairDiskUEFIViewType ViewType { get => viewType; set => viewType = value; }
+        public RepairDiskUEFIViewType ViewType { get => viewType; set => SetProperty(ref viewType, value); }
 
         /// <summary>
         /// 磁盘信息集合
@@ -122,7 +122,7 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// 进度
         /// </summary>
-        public double Progress { get => progress; set => progress = value; }
+        public double Progress { get => progress; set => SetProperty(ref progress, value); }
 
         /// <summary>
         /// 阶段
@@ -130,7 +130,7 @@ namespace WindowsPartitionManager.ViewModels
         public string RepairStage
         {
             get => repairStage;
-            private set => repairStage = value;
+            private set => SetProperty(ref repairStage, value);
         }
 
         /// <summary>
@@ -143,6 +143,10 @@ namespace WindowsPartitionManager.ViewModels
             // 14, so the page still opens, possibly with an empty or partial list.
             try
             {
+                if (App.DiskInfoCollection.Disks.Count == 0)
+                {
+                    HardwareHelper.RefreshHardware();
+                }
                 // Only the disk-choosing view fills the list. Other view types leave
                 // DiskInfoCollection as it is.
                 if (ViewType == RepairDiskUEFIViewType.ChooseDisk)
@@ -310,12 +314,17 @@ namespace WindowsPartitionManager.ViewModels
                         };
                         // The pipe name is the module id's enum name, so the service must listen
                         // under that same name. The client is disposed as soon as Start returns.
+                        bool failed = false;
                         using (PipeClient pp = new PipeClient(sendInfo.Module_id.ToString()))
                         {
-                            pp.Start(sendInfo, OnRepairProgressCallback);
+                            pp.Start(sendInfo, OnRepairProgressCallback, e => { failed = true; OnRepairFailedCallback(e); });
                         }
-                        // The shown code treats Start returning as the end of the repair and sets
-                        // success here without checking any reply.
+                        // Start returns at the end of the repair; a failure has been reported by
+                        // its callback, and only a repair without one is a success.
+                        if (failed)
+                        {
+                            return;
+                        }
                         ViewType = RepairDiskUEFIViewType.FinishFix;
                         FailReslut = ErrorCode.Success;
                         IsRepairSuccess = true;
@@ -389,9 +398,8 @@ namespace WindowsPartitionManager.ViewModels
                 };
                 
                 int iCountNotCall = 0;
-                // The loop has no exit. Being a background thread, it stops only when the process
-                // ends.
-                while (true)
+                // The loop ends when the repair thread has ended.
+                while (sThread.IsAlive)
                 {
                     iCountNotCall++;
                     // The counter is reset on every pass where the local progress is 0 or more
