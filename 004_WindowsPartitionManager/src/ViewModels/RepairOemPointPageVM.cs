@@ -69,9 +69,9 @@ namespace WindowsPartitionManager.ViewModels
             {
                 // Restore must read NeedOEMRepairDiskInfo, so it has to be set before the page
                 // loads; the shared data is cleared even when restoring fails.
-                // The disk of the operation that ended is not repaired again without a click.
                 ErrorCode recorverErrorCode = AppData.BaseDataMgr.Recorver(NeedOEMRepairDiskInfo.Index);
                 AppData.BaseDataMgr.Clear();
+                // The disk of the operation that ended is not repaired again without a click.
                 NeedOEMRepairDiskInfo = null;
                 if(!ErrorCode.Success.Equals(recorverErrorCode))
                 {

@@ -317,10 +317,11 @@ namespace WindowsPartitionManager.ViewModels
                         bool failed = false;
                         using (PipeClient pp = new PipeClient(sendInfo.Module_id.ToString()))
                         {
-                            pp.Start(sendInfo, OnRepairProgressCallback, e => { failed = true; OnRepairFailedCallback(e); });
+                            pp.Start(sendInfo, OnRepairProgressCallback, e => { failed = true; System.Windows.Application.Current.Dispatcher.Invoke(() => OnRepairFailedCallback(e)); });
                         }
                         // Start returns at the end of the repair; a failure has been reported by
-                        // its callback, and only a repair without one is a success.
+                        // its callback (on the UI thread, which its message needs), and only a
+                        // repair without one is a success.
                         if (failed)
                         {
                             return;
