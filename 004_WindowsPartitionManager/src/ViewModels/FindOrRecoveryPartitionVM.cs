@@ -1708,6 +1708,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         protected override void OnPageUnLoaded()
         {
+            base.OnPageUnLoaded();
             ScanType = RepairScanType.None;
         }
 
