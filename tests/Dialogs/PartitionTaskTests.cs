@@ -87,6 +87,26 @@ namespace Tests.Dialogs
         }
 
         [Fact]
+        public async Task AFailedFormatHandsOnNoTask()
+        {
+            DiskInfo disk = new DiskInfo { Index = 2, Device_id = @"\\.\PhysicalDrive2" };
+            var request = new BaseLibCommunicationSendInfo<PartitionManagerFormatPartitionData>(new PartitionManagerFormatPartitionData
+            {
+                Other_op_info = new PartitionManagerFormatPartitionOperationInfo { Target_part_info = new PartitionInfo { Name = "Data", System_type = FileSystemType.NTFS } }
+            });
+            PartitionInfo target = new PartitionInfo();
+            target.FormatPartitionVariableInit(disk, Part(disk, 1048576, 4096), request);
+            var done = new TaskCompletionSource<(TaskInfo, bool, FormatErrCode)>();
+
+            target.FormatPartitionInvokeOperate((bytes, percent, speed, text, status) => { }, (task, cancelled, code) => done.TrySetResult((task, cancelled, code)));
+
+            (TaskInfo task, bool cancelled, FormatErrCode code) = await done.Task;
+            Assert.Null(task);
+            Assert.False(cancelled);
+            Assert.NotEqual(FormatErrCode.BaseLib_OP_Init_OK, code);
+        }
+
+        [Fact]
         public void FreeLettersAreTheUnusedOnesFromCToZ()
         {
             List<string> letters = DiskHelper.GetLogicalDrives();

@@ -56,8 +56,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
     this.IsShowPartitionOperate = is_showpart;
 }
 		/// <summary>
-		/// Sends one request to the disk back end, and the reply message becomes OperateMessage,
-		/// which is what the dialog shows as the result.
+		/// Sends one request to the disk back end; its reply leads to the success or the failed
+		/// view.
 		/// </summary>
 		protected override void OnConfirmViewConfirm()
 		{
@@ -68,15 +68,10 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
 				BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData> baseLibCommunicationSendInfo = new BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData>();
 				baseLibCommunicationSendInfo.Data = (changeLetterData = new PartitionManagerChangeLetterData());
-				PartitionInfo sourcePart = this.SourcePart;
-				// With no source partition, Guid.Empty is sent instead of throwing, and the back
-				// end receives a request naming no partition.
-				changeLetterData.PartitionGuid = ((sourcePart != null) ? sourcePart.Id : Guid.Empty);
+				// The partition is named as change-letter names it: its disk, volume path and offset.
+				IdentifyPartition(changeLetterData);
 				
-				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestCmdType.EnablePartition, baseLibCommunicationSendInfo, delegate(BaseLibCommunicationReceiveInfo e)
-				{
-					this.OperateMessage = e.ReceiveMessage;
-				});
+				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestCmdType.EnablePartition, baseLibCommunicationSendInfo, OnReply);
 			}
 			else
 			{
@@ -84,21 +79,17 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
 				BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData> baseLibCommunicationSendInfo2 = new BaseLibCommunicationSendInfo<PartitionManagerChangeLetterData>();
 				baseLibCommunicationSendInfo2.Data = (changeLetterData2 = new PartitionManagerChangeLetterData());
-				PartitionInfo sourcePart2 = this.SourcePart;
-				changeLetterData2.PartitionGuid = ((sourcePart2 != null) ? sourcePart2.Id : Guid.Empty);
+				IdentifyPartition(changeLetterData2);
 				
 // Only the hide request sets IsAllVolumes; the show request leaves it at its default.
 changeLetterData2.IsAllVolumes = true;
 
-				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestCmdType.DisablePartition, baseLibCommunicationSendInfo2, delegate(BaseLibCommunicationReceiveInfo e)
-				{
-					this.OperateMessage = e.ReceiveMessage;
-				});
+				CommunicateBaseLib.SendPartitionManagerRequest<PartitionManagerChangeLetterData>(PartitionManagerRequestCmdType.DisablePartition, baseLibCommunicationSendInfo2, OnReply);
 			}
 		}
 		/// <summary>
 		/// Unlike confirm, this sends the whole PartitionInfo as the payload, not a
-		/// PartitionManagerChangeLetterData keyed by GUID.
+		/// PartitionManagerChangeLetterData naming it by volume path and offset.
 		/// </summary>
 		protected override void StartExecuteCurrentOperate()
 		{
@@ -107,19 +98,13 @@ if (isShowPartitionOperate)
     {
         BaseLibCommunicationSendInfo<PartitionInfo> enableSendInfo = new BaseLibCommunicationSendInfo<PartitionInfo>();
         enableSendInfo.Data = this.SourcePart;
-        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestCmdType.EnablePartition, enableSendInfo, delegate (BaseLibCommunicationReceiveInfo e)
-        {
-            OperateMessage = e.ReceiveMessage;
-        });
+        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestCmdType.EnablePartition, enableSendInfo, OnReply);
     }
     else
     {
         BaseLibCommunicationSendInfo<PartitionInfo> disableSendInfo = new BaseLibCommunicationSendInfo<PartitionInfo>();
         disableSendInfo.Data = this.SourcePart;
-        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestCmdType.DisablePartition, disableSendInfo, delegate (BaseLibCommunicationReceiveInfo e)
-        {
-            OperateMessage = e.ReceiveMessage;
-        });
+        CommunicateBaseLib.SendPartitionManagerRequest<PartitionInfo>(PartitionManagerRequestCmdType.DisablePartition, disableSendInfo, OnReply);
     }
 		}
 		/// <summary>
@@ -129,6 +114,27 @@ if (isShowPartitionOperate)
 		protected override void OnFailedViewRetry()
 		{
 			this.RefreshWindowLayout();
+		}
+		/// <summary>
+		/// The reply leads to the success view, or to the failed view with its reason.
+		/// </summary>
+		private void OnReply(BaseLibCommunicationReceiveInfo e)
+		{
+			if (CommunicateBaseLib.IsSuccess(e))
+				ExecuteCompletedToLastOperation();
+			else
+				ExecuteWhenOperateFailed(false, false, e?.ExceptionMessage ?? $"{e?.Status} {e?.Error_code}");
+		}
+
+		/// <summary>
+		/// The request names the partition by its disk, volume path and offset.
+		/// </summary>
+		private void IdentifyPartition(PartitionManagerChangeLetterData data)
+		{
+			data.Disk_index = SourceDisk.Index;
+			data.Disk_path = SourceDisk.Device_id;
+			data.Dpt_type = SourceDisk.Dpt_type;
+			data.Other_op_info = new PartitionManagerChangeLetterOperationInfo { Volume_path = SourcePart?.Device_id, Disk_offset = SourcePart?.Disk_offset ?? 0 };
 		}
 		/// <summary>
 		/// The type GUID of an EFI system partition.

@@ -111,7 +111,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             // carries both the old and the new letter.
             var senData = new BaseLibCommunicationSendInfo<PartitionManagerBaseModel.PartitionManagerChangeLetterData>()
             {
-                Request_cmd = (int)PartitionManagerRequestCmdType.ChangeLetter,
+                Request_cmd = 101,
                 Module_id = ModuleIdType.PartitionManagerChangeLetter,
                 Data = new PartitionManagerBaseModel.PartitionManagerChangeLetterData()
                 {
@@ -206,7 +206,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private void HRIw7YrVlWyuJ(BaseLibCommunicationSendInfo<PartitionManagerBaseModel.PartitionManagerChangeLetterData> sendInfo)
         {
             sendInfo.Control_cmd = _cmdType;
-            CommunicateBaseLib.SendPartitionManagerRequest(PartitionManagerRequestCmdType.ChangeLetter, sendInfo, reply =>
+            CommunicateBaseLib.SendPartitionManagerRequest((PartitionManagerRequestCmdType)sendInfo.Request_cmd, sendInfo, reply =>
             {
                 if (CommunicateBaseLib.IsSuccess(reply))
                 {

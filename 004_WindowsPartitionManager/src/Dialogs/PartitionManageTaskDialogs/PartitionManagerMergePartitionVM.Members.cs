@@ -214,7 +214,12 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 queue = queue.ContinueWith(t =>
                 {
                     Tell(new BaseLibCommunicationInfo<string> { Control_cmd = control, Module_id = sendInfo.Module_id, ParamEventType = ParamEventType.Run, ParamValue = "0" });
-                    BaseLibCommunicationReceiveInfo reply = CommunicateBaseLib.SendPartitionManagerRequest(PartitionManagerRequestCmdType.MergePartitionNew, sendInfo);
+                    // A recover-drive request goes out under its own command; the merge as a partition task.
+                    BaseLibCommunicationReceiveInfo reply = null;
+                    if (control == ControlCmdType.CmdRecoverDrive)
+                        NamePipeBaseLibrary.Instance.SendMsg(sendInfo.Json, out reply);
+                    else
+                        reply = CommunicateBaseLib.SendPartitionManagerRequest(PartitionManagerRequestCmdType.MergePartitionNew, sendInfo);
                     sendInfo.Control_cmd = control;
                     bool success = CommunicateBaseLib.IsSuccess(reply);
                     Tell(new BaseLibCommunicationInfo<string>

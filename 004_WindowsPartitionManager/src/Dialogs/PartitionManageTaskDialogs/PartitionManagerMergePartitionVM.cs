@@ -104,6 +104,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     Control_cmd = ControlCmdType.CmdRecoverDrive,
                     Data = new PartitionManagerMergePartitionData
                     {
+                        Disk_path = SourceDisk.Device_id,
+                        Disk_index = SourceDisk.Index,
+                        Dpt_type = SourceDisk.Dpt_type,
                         Other_op_info = new PartitionManagerMergePartitionOperationInfo { Merged_part_info = t }
                     }
                 };
@@ -118,7 +121,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 NewTarget.System_type = FileSystemType.CephBackground;
             }
 
-            StartMergePartition();
+            OnConfirmViewConfirm();
         }
 
         /// <summary>
@@ -126,7 +129,10 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// </summary>
         protected override void OnConfirmViewConfirm()
         {
-            StartMergePartition();
+            if (!StartMergePartition())
+            {
+                ShowMessage(1, PartitionLanguageRes.ProRes.MergePartition, PartitionLanguageRes.ProRes.MergeCoverFail);
+            }
         }
 
         /// <summary>
@@ -294,6 +300,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                         // A deep copy, so later edits to NewTarget, such as the Ceph file system
                         // switch, leave Source untouched.
                         NewTarget = Source?.DeepCopy();
+                        // The new target takes the merged partition's space, so it differs from
+                        // the target (CanGetMergePartition).
+                        NewTarget.Total_size += MergePartitions[0].Total_size;
                     }
                     else
                     {
@@ -340,6 +349,10 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// <returns>合并结果</returns>
         public bool StartMergePartition()
         {
+            if (!CanGetMergePartition())
+            {
+                return false;
+            }
             IsOperating = true;
 
             BaseLibCommunicationSendInfo<PartitionManagerMergePartitionData> t = new BaseLibCommunicationSendInfo<PartitionManagerMergePartitionData>()

@@ -17,6 +17,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         private const long MiB = 1024 * 1024;
         private PartitionManagerSplitPartUi whatUi;
         private bool resultState;
+        private long adjustedSize;
 
         /// <summary>
         /// The part of the split dialog shown: the confirmation, the running task, the result, or
@@ -68,12 +69,12 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         }
 
         /// <summary>
-        /// Works out the split: the new partition takes half the free space of the source, in
-        /// whole MiB, at its end; then the split runs.
+        /// Works out the split: the new partition takes the size the user adjusted, else half the
+        /// free space of the source, in whole MiB, at its end; then the split runs.
         /// </summary>
         private void QueryCompressed(PartitionInfo target)
         {
-            long size = (long)(Source.Free_size / 2) / MiB * MiB;
+            long size = (adjustedSize > 0 ? adjustedSize : (long)(Source.Free_size / 2)) / MiB * MiB;
             target.Total_size = Source.Total_size - size;
             target.Free_size = Source.Free_size - size;
             NewTarget.Id = Guid.NewGuid();

@@ -51,6 +51,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             // at construction.
             Target = Source.DeepCopy();
             NewTarget = Target.DeepCopy();
+            ExecuteSpaceAdjustCompleted = new DelegateCommand(size => adjustedSize = long.TryParse(size as string, out long mib) ? mib * MiB : 0);
             // Logs the disk and the source partition as HTML-like dt/dd fragments. The dynamic state
             // is included only for dynamic disks, and the partition type only for non-dynamic ones.
             _logger.Info("分割操作: " + $"分割磁盘{SourceDisk.Index}的分区{Source.Index}" + "\r\n<dt><dd>磁盘路径:" + SourceDisk.Device_id + ";</dd><dd>磁盘总容量:" + SizeStringHelper.ByteToString(SourceDisk.Total_size, showUnit: true) + ";</dd><dd>每扇区字节数:" + SourceDisk.Sector_size + ";</dd><dd>磁盘是否是动态磁盘:" + SourceDisk.Is_dynamic + ";</dd>" + "<dd>磁盘类型:" + SourceDisk.Dpt_type + ";</dd>" + "</dt>" + "<hr/>" + "<dt><dd>分区路径:" + Source.Device_id + ";</dd><dd>卷标:" + Source.Name + ";</dd><dd>盘符:" + Source.Mount_point + ";</dd><dd>分区大小:" + SizeStringHelper.ByteToString(Source.Total_size, showUnit: true) + ";</dd>" + "<dd>分区起始位置:" + Source.Disk_offset + ";</dd>" + "<dd>文件系统类型:" + Source.System_type + ";</dd>" + (SourceDisk.Is_dynamic ? "" : "<dd>分区类型:" + Source.Partition_type + ";</dd>") + "<dd>可用大小:" + SizeStringHelper.ByteToString(Source.Free_size, showUnit: true) + ";</dd></dt>");
@@ -245,8 +246,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
             //生成转换分区类型数据
             var dtts = new List<PartitionManagerConvertPartitionTypeData>();
-            // ConvertPartInfos may be null, and an empty list is then sent. The same list goes
-            // both inside the message and as the extra argument to the send call.
+            // ConvertPartInfos may be null, and an empty list is then logged with the request.
             if (ConvertPartInfos != null)
             { 
                 foreach (var info in ConvertPartInfos)
@@ -263,13 +263,13 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             //发送分割分区信息
             var data = new BaseLibCommunicationSendInfo<PartitionManagerSplitPartitionData>
             {
-                Control_cmd = ControlCmdType.Operate,
                 Module_id = ModuleIdType.SplitPartition,
-                Request_cmd = (int)PartitionManagerRequestCmdType.SplitPartition,
                 Data = GetSplitPartitionData()
             };
-            AppHelper.SendPartitionManagerMessage(data.Json, (msg) =>
+            Common.LogManager.CommonLogger.Info("Split request {0} {1}", data.Json, dtts);
+            CommunicateBaseLib.SendPartitionManagerRequest(PartitionManagerRequestCmdType.SplitPartition, data, reply =>
             {
+                string msg = reply?.ReceiveMessage;
                 //停止执行
                 SetExecuteState(false);
                 if (msg == null)
@@ -356,7 +356,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                         Messages.PartitionManagerSplitPartitionFailedTipText, Messages.MainSysOperateRetryText, null,
                         Messages.PartitionManagerTaskCancelText, AppHelper.PartitionManagerView);
                 });
-            }, dtts);
+            });
             // Returns true once the request is sent, not when the split succeeds. The outcome
             // arrives later in the callback.
             return true;
@@ -798,7 +798,9 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             return true;
         }
 
-        //命令定义：分割完成结果界面确认按钮点击命令 OperateComfirm
+        /// <summary>
+        /// The size of the new partition the user adjusted, in MiB (the command parameter).
+        /// </summary>
         public DelegateCommand ExecuteSpaceAdjustCompleted { get; }
     }
 }

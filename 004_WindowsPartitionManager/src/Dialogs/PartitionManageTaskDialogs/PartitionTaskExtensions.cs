@@ -67,15 +67,15 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         }
 
         /// <summary>
-        /// Formats the partition; progress gets the result line, done the task, whether it was
-        /// cancelled and its code.
+        /// Formats the partition; progress gets the result line, done the task (only when the base
+        /// library's code is success), whether it was cancelled and its code.
         /// </summary>
         public static void FormatPartitionInvokeOperate(this PartitionInfo target, Action<long, double, double, string, LogStatus?> progress, Action<TaskInfo, bool, FormatErrCode> done)
         {
             TaskInfo task = new TaskInfo { Target = target, Type = PartitionOperationType.FormatPartition };
             Run(task, PartitionManagerRequestCmdType.FormatPartition, formatRequests.TryGetValue(target, out var request) ? request : null,
                 (text, percent, speed, status) => progress(0, percent, speed, text, status),
-                (t, code) => done(t, CommonHelper.IsFailedCodeCancelTask(code), code));
+                (t, code) => done(code == FormatErrCode.BaseLib_OP_Init_OK ? t : null, CommonHelper.IsFailedCodeCancelTask(code), code));
         }
 
         /// <summary>
