@@ -4,7 +4,37 @@ using System.Windows.Input;
 
 namespace TS.MvvmLight.Command
 {
-    public class DelegateCommand : ICommand
+    /// <summary>
+    /// What both commands share: the can-execute notice.
+    /// </summary>
+    public abstract class CommandBase
+    {
+        private EventHandler canExecuteChanged;
+
+        /// <summary>
+        /// Raised by RaiseCanExecuteChanged, and whenever WPF asks its commands to be checked again.
+        /// </summary>
+        public event EventHandler CanExecuteChanged
+        {
+            add
+            {
+                canExecuteChanged += value;
+                CommandManager.RequerySuggested += value;
+            }
+            remove
+            {
+                canExecuteChanged -= value;
+                CommandManager.RequerySuggested -= value;
+            }
+        }
+
+        public void RaiseCanExecuteChanged()
+        {
+            canExecuteChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
+    public class DelegateCommand : CommandBase, ICommand
     {
         private readonly Action<object> execute;
         private readonly Func<object, bool> canExecute;
@@ -34,8 +64,6 @@ namespace TS.MvvmLight.Command
             this.canExecute = canExecute;
         }
 
-        public event EventHandler CanExecuteChanged;
-
         /// <summary>
         /// A disabled command can't execute, whatever its predicate says.
         /// </summary>
@@ -64,14 +92,9 @@ namespace TS.MvvmLight.Command
                 execute(parameter);
             }
         }
-
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-        }
     }
 
-    public class DelegateCommand<T> : ICommand
+    public class DelegateCommand<T> : CommandBase, ICommand
     {
         private readonly Action<T> execute;
         private readonly Func<T, bool> canExecute;
@@ -81,8 +104,6 @@ namespace TS.MvvmLight.Command
             this.execute = execute;
             this.canExecute = canExecute;
         }
-
-        public event EventHandler CanExecuteChanged;
 
         public bool CanExecute(T parameter)
         {
@@ -95,11 +116,6 @@ namespace TS.MvvmLight.Command
             {
                 execute(parameter);
             }
-        }
-
-        public void RaiseCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
         }
 
         bool ICommand.CanExecute(object parameter)
