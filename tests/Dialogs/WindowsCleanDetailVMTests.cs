@@ -47,6 +47,7 @@ namespace Tests.Dialogs
             vm.IsSelectAllSystemCarbage = false;
             vm.ExecuteRootSelectAllChangeCommond.Execute("SystemGarbage");
             Assert.False(vm.CanCleanUp);
+            Assert.False(vm.ExecuteCleanUpCommond.CanExecute());
 
             vm.ExcuteCloseWindowCommand.Execute();
             Assert.False(vm.WindowResult);

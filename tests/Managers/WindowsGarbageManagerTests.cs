@@ -27,6 +27,21 @@ namespace Tests.Managers
         }
 
         [Fact]
+        public void ARecycleBinLeftUncheckedIsNeitherEmptiedNorCounted()
+        {
+            WindowsGarbageManager manager = new WindowsGarbageManager();
+            Assert.NotEmpty(manager.GCSystemCarbageCollection);
+            foreach (GCSystemCarbageInfo bin in manager.GCSystemCarbageCollection)
+            {
+                bin.IsChecked = false;
+            }
+
+            // Emptying a bin goes to shell32, which would throw here.
+            Assert.Equal(0, manager.CleanerAllCarbageDatas());
+            Assert.Equal(0, manager.CleanerAllCarbageDatas());
+        }
+
+        [Fact]
         public void EntriesOfAFolderGoToTheirGroupAndTheGroupsAddUpInTheStatistics()
         {
             string folder = Directory.CreateTempSubdirectory("junk").FullName;

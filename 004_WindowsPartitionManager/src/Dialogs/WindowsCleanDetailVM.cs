@@ -499,7 +499,7 @@ namespace WindowsPartitionManager.Dialogs
 
             _executeListSelectAllChangeCommond = new DelegateCommand<object>(ListSelectAllChange);
 
-            _executeCleanUpCommond = new DelegateCommand(StartClean);
+            _executeCleanUpCommond = new DelegateCommand(StartClean, () => CanCleanUp);
 
             _excuteCloseWindowCommand = new DelegateCommand(CloseWindow);
 
@@ -1067,6 +1067,7 @@ namespace WindowsPartitionManager.Dialogs
                 _canCleanUp = false;
             else
                 _canCleanUp = true;
+            _executeCleanUpCommond?.RaiseCanExecuteChanged();
         }
 
         /// <summary>

@@ -64,11 +64,11 @@ namespace WindowsPartitionManager.Helpers
         }
 
         /// <summary>
-        /// Empties the recycle bins of all drives, without asking.
+        /// Empties the recycle bin of the drive (of all drives for null), without asking.
         /// </summary>
-        public static void handleRecycle()
+        public static void handleRecycle(string rootPath = null)
         {
-            SHEmptyRecycleBin(IntPtr.Zero, null, SHERB_NOCONFIRMATION | SHERB_NOPROGRESSUI | SHERB_NOSOUND);
+            SHEmptyRecycleBin(IntPtr.Zero, rootPath, SHERB_NOCONFIRMATION | SHERB_NOPROGRESSUI | SHERB_NOSOUND);
         }
 
         /// <summary>

@@ -35,8 +35,8 @@ namespace WindowsPartitionManager.Managers
         public static WindowsGarbageManager Instance => _instance.Value;
 
         /// <summary>
-        /// Holds the entries to delete when cleanup starts. CleanerAllCarbageDatas dequeues them,
-        /// so each entry is deleted once and the queue is empty afterwards.
+        /// Holds the entries to delete when cleanup starts. CleanerAllCarbageDatas dequeues the
+        /// checked ones, so each entry is deleted once; unchecked ones stay queued.
         /// </summary>
         private ConcurrentQueue<WindowsGarbageInfo> GarbageClearQueue = new ConcurrentQueue<WindowsGarbageInfo>();
 
@@ -116,8 +116,8 @@ namespace WindowsPartitionManager.Managers
                         };
 
                         // Entries are added to the bag before they are queued. As a result, a
-                        // drive shown in the list is also cleaned, and one that failed is in
-                        // neither.
+                        // drive shown in the list is also cleaned when checked, and one that
+                        // failed is in neither.
                         GCSystemCarbageCollection.Add(RecycleBinCarbage);
 
                         GarbageClearQueue.Enqueue(RecycleBinCarbage);
@@ -511,15 +511,17 @@ namespace WindowsPartitionManager.Managers
         }
 
         /// <summary>
-        /// Deletes every queued entry and leaves the queue empty. A second call does nothing until
-        /// new entries are queued.
+        /// Deletes every queued entry that is checked and gives their total size; an unchecked
+        /// entry stays queued. A second call cleans nothing until new entries are queued.
         /// </summary>
-        public void CleanerAllCarbageDatas()
+        public long CleanerAllCarbageDatas()
         {
+            long cleaned = 0;
+            List<WindowsGarbageInfo> kept = new List<WindowsGarbageInfo>();
             // The early return keeps an empty queue from going through the loops.
             if (GarbageClearQueue == null || GarbageClearQueue.Count == 0)
             {
-                return;
+                return cleaned;
             }
             // The outer check runs again after the inner loop drains the queue. This catches
             // entries queued by another thread during deletion.
@@ -531,6 +533,12 @@ namespace WindowsPartitionManager.Managers
                 // partway is not put back, and the exception leaves the remaining entries queued.
                 while (GarbageClearQueue.TryDequeue(out gInfo))
                 {
+                    if (!gInfo.IsChecked)
+                    {
+                        kept.Add(gInfo);
+                        continue;
+                    }
+                    cleaned += gInfo.Size;
                     switch (gInfo.Trash_type)
                     {
                         case GarbageSubType.WindowsTemporaryFiles:
@@ -571,11 +579,10 @@ namespace WindowsPartitionManager.Managers
                         case GarbageSubType.RecentUsedHistoryRecord:
                             DeleteFileAndDirectoy(gInfo, true, true);
                             break;
-                        // This branch ignores the entry's own folder path and runs handleRecycle
-                        // and Bin instead. Because one entry is queued per ready drive, both calls
-                        // run once per drive.
+                        // The bin of the entry's drive is emptied through the shell, then the
+                        // desktop icon is updated; one entry is queued per ready drive.
                         case GarbageSubType.RecycleBinFiles:
-                            handleRecycle();
+                            handleRecycle(Path.GetPathRoot(gInfo.Path));
 
                             Bin();
 
@@ -619,6 +626,8 @@ namespace WindowsPartitionManager.Managers
                     }
                 }
             }
+            kept.ForEach(GarbageClearQueue.Enqueue);
+            return cleaned;
         }
     }
 }

@@ -266,8 +266,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 if (bins.Count > 0)
                 {
-                    GarbageManager.CleanerAllCarbageDatas();
-                    SuccessCleanCarbageTotalSize += bins.Sum(e => e.Size);
+                    SuccessCleanCarbageTotalSize += GarbageManager.CleanerAllCarbageDatas();
                 }
                 if (paths.Count > 0 && SendToGarbageEngine(WindowsGarbageCleanRequest_CmdType.WindowsGarbageClean, new WindowsGarbageCleanPipMsgSendInfo { Paths = paths, Is_final = true }, token))
                 {
@@ -484,6 +483,7 @@ namespace WindowsPartitionManager.ViewModels
             ApplicationCacheSelectedTotalSize = SumSelectedSize(ApplicationSelectedDatas);
             BrowserCleanSelectedTotalSize = SumSelectedSize(BrowserSelectedDatas);
             SelectCleanableTotalSize = DownloadsRecycleBinSelectedTotalSize + SystemGarbageSelectedTotalSize + ApplicationCacheSelectedTotalSize + BrowserCleanSelectedTotalSize;
+            RaisePropertyChanged(string.Empty);
         }
 
         private void ResetSelectedDatas()
@@ -543,6 +543,7 @@ namespace WindowsPartitionManager.ViewModels
                 IsCheckedSystemGarbage ^= category == GarbageCategoryType.System;
                 IsCheckedApplicationCache ^= category == GarbageCategoryType.Application;
                 IsCheckedBrowserClean ^= category == GarbageCategoryType.Browser;
+                RaisePropertyChanged(string.Empty);
                 return;
             }
             List<WindowsGarbageInfo> entries = EntriesOf(category).ToList();

@@ -854,6 +854,9 @@ namespace WindowsPartitionManager.ViewModels
         {
             UIHelper.RunInUIThread(() =>
             {
+                // The page's results are plain properties: the view reads them all again here.
+                RaisePropertyChanged(string.Empty);
+
                 // The "as" cast with "?." gives null when the main window's DataContext is not a
                 // MainWindowVM. In that case the switch does nothing, and the method returns
                 // before rebuilding the header.

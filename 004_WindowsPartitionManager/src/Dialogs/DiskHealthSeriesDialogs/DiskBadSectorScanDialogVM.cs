@@ -72,6 +72,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         public DelegateCommand ExcuteGoToTestHistoryViewCommand { get; }
 
+        /// <summary>
+        /// 磁盘坏道检测无软件直接扫描
+        /// </summary>
+        public DelegateCommand ExcuteDirectScanCommand { get; }
+
         public DiskBadSectorScanDialogVM()
         {
             ScanPartitions = new ObservableCollection<PartitionInfo>();
@@ -85,6 +90,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             ExcuteHealthTestRunCommand = new DelegateCommand(ExecuteCommand);
             ExcutMiniSizeCommand = new DelegateCommand(ExecuteMiniSizeCommand);
             ExcuteGoToTestHistoryViewCommand = new DelegateCommand(() => GoToHistoryDetailView(null));
+            ExcuteDirectScanCommand = new DelegateCommand(ExcuteHealthTestCommand);
             ExcuteGotoBadSectorScanPageCommand = new DelegateCommand(GotoBadSectorScanPage);
             ExcuteDeleteBadSectorScanHistoryDataCommand = new DelegateCommand<object>(DeleteBadSectorScanHistoryData);
             ExcuteBackBadSectorScanPageCommand = new DelegateCommand(BackBadSectorScanPage);
@@ -479,7 +485,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// 初始化进度条
         /// </summary>
         /// <param name="e"></param>
-        private void InitCurrentProgressInfos(object e)
+        internal void InitCurrentProgressInfos(object e)
         {
             if (!(e is DiskInfo diskInfo))
             {
@@ -549,17 +555,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     BadSectorScanPartDataModel badSectorScanPartResultModel = new BadSectorScanPartDataModel(diskInfo.Index, diskBadSectorScanPartProgressModel.Part_Label, item.Index,
                         item.Name, (ulong)(item.Disk_offset / DiskBase.SectorSize), (ulong)DiskBase.SectorSize,
                         (long)(item.Total_size / DiskBase.SectorSize));
-                    // Earlier results are carried over, and so is their Id, so a new scan updates
-                    // the same database row.
+                    // Only the earlier result's Id is carried over, so a new scan updates the same
+                    // database row; its counts start from zero.
                     if (diskBadSectorScanPartDataModel != null)
                     {
                         badSectorScanPartResultModel.Id = diskBadSectorScanPartDataModel.Id;
-                        badSectorScanPartResultModel.BadSector_Count = diskBadSectorScanPartDataModel.BadSector_Count;
-                        badSectorScanPartResultModel.BytesRead = diskBadSectorScanPartDataModel.BytesRead;
-                        badSectorScanPartResultModel.BytesChecked = diskBadSectorScanPartDataModel.BytesChecked;
-                        badSectorScanPartResultModel.BytesRepaired = diskBadSectorScanPartDataModel.BytesRepaired;
-                        badSectorScanPartResultModel.MSecondRead = diskBadSectorScanPartDataModel.MSecondRead;
-                        badSectorScanPartResultModel.MSecondRepairRead = diskBadSectorScanPartDataModel.MSecondRepairRead;
                     }
 
                     ScanResultPartDatas.Add(badSectorScanPartResultModel);
@@ -592,12 +592,6 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 if (reulst != null)
                 {
                     badSectorScanPartResultModel2.Id = reulst.Id;
-                    badSectorScanPartResultModel2.BadSector_Count = reulst.BadSector_Count;
-                    badSectorScanPartResultModel2.BytesChecked = reulst.BytesChecked;
-                    badSectorScanPartResultModel2.BytesRead = reulst.BytesRead;
-                    badSectorScanPartResultModel2.BytesRepaired = reulst.BytesRepaired;
-                    badSectorScanPartResultModel2.MSecondRead = reulst.MSecondRead;
-                    badSectorScanPartResultModel2.MSecondRepairRead = reulst.MSecondRepairRead;
                 }
 
                 ScanResultPartDatas.Add(badSectorScanPartResultModel2);
@@ -933,10 +927,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             {
                 // The lookup result is used without a null check. An id that is not in the
                 // database throws here.
-                var disk = BadSectorScanPartDataHelper.SelectBadSectorScanPartDataById(id).DiskName;
+                var part = BadSectorScanPartDataHelper.SelectBadSectorScanPartDataById(id);
+                var disk = part.DiskName;
                 bool dialogResult = ShowConfirmDialog(LanguageHelper.GetString("central_return_value"), string.Format(LanguageHelper.GetString("central_html_confirm_msg_2p0"), disk));
                 _logger.Info("Button Click : Delete Bad Sector History data");
-                if (dialogResult)
+                if (dialogResult && BadSectorScanPartDataHelper.DeleteBadSectorScanHistoryData(part))
                 {
                     foreach (var item in DiskBadSectorScanHistoryDatas.ToList())
                     {

@@ -31,7 +31,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// 当前分区列表控件
         /// </summary>
         private ItemsControl _ItemsControl;
-        private Dictionary<int, ClusterAreaInfo> _DictionaryArea;
+        private Dictionary<int, ClusterAreaInfo> _DictionaryArea = new Dictionary<int, ClusterAreaInfo>();
         private bool _IsLeftMouseButtonDown;
         //记录鼠标左键单击的位置坐标
         private Point _PointDown;
@@ -329,8 +329,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 // The sample bytes are flattened into one array and a 500-byte window is read at
                 // clusterSize*clusterNum. The cast to int and the fixed length mean the window
                 // must lie inside the flattened sample; otherwise ArraySegment throws. Unknown
-                // file systems skip the read and show "NA".
-                string utf8String = SelectPartition.System_type == FileSystemType.UnKnown ?
+                // file systems, and an analysis that brought no sample, skip the read and show "NA".
+                string utf8String = SelectPartition.System_type == FileSystemType.UnKnown || SelectPartition.Analysis?.SampleClusterData == null ?
                     "NA" : Encoding.UTF8.GetString(new ArraySegment<byte>(SelectPartition.Analysis.SampleClusterData.SelectMany(e => e).ToArray(),
                         (int)(clusterSize * clusterNum), 500));
                 // Cuts the decoded text at the first character below 255, so only the leading run

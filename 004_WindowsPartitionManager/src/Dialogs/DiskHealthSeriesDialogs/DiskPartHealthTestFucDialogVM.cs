@@ -367,10 +367,22 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         #region 重载事件
         /// <summary>
+        /// 页面加载: the view follows the window type the service is told
+        /// </summary>
+        protected override void OnPageLoaded()
+        {
+            DiskHealthWindowManagerService.Instance.WindowChanged += this.OnWindowChanged;
+            base.OnPageLoaded();
+        }
+
+        private void OnWindowChanged(object sender, DiskHealthWindowType e) => this.RaisePropertyChanged(nameof(DiskHealthWinType));
+
+        /// <summary>
         /// 页面卸载
         /// </summary>
         protected override void OnPageUnLoaded()
         {
+            DiskHealthWindowManagerService.Instance.WindowChanged -= this.OnWindowChanged;
             this.CancelCurrOperate();
             base.OnPageUnLoaded();
         }
