@@ -149,6 +149,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                     SelectedScanTarget = diskInfo;
                 }
             }
+            // The target list closes once a target is taken, and the target's size is shown.
+            RaisePropertyChanged(string.Empty);
         }
 
         /// <summary>
