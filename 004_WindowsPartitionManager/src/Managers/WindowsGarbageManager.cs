@@ -511,8 +511,8 @@ namespace WindowsPartitionManager.Managers
         }
 
         /// <summary>
-        /// Deletes every queued entry that is checked and gives their total size; an unchecked
-        /// entry stays queued. A second call cleans nothing until new entries are queued.
+        /// Deletes every queued entry that is checked and gives their total size. A checked entry
+        /// is deleted once; an unchecked one stays queued for a later call.
         /// </summary>
         public long CleanerAllCarbageDatas()
         {
