@@ -29,15 +29,18 @@ namespace Tests.Backup
         {
             string image = Path.Combine(folder, "task1_1.img");
             File.WriteAllText(image, "image");
-            log.AddBackupSuccessLog("task1", BackupExtentType.ByFull, "100%", image, 5, null);
             log.AddBackupLog("task1", OperateLogType.OpreateSuccess, new OperateDetailInfo { BackUpFile_Path = image, BackUpFile_Size = 5 });
+            log.AddBackupSuccessLog("task1", BackupExtentType.ByFull, "100%", image, 5, null);
 
+            // The folder's log as the log dialog reads it: the success only, nothing for the Failed tab.
+            log.ReadBackupLogsFromFile();
             BackupTaskOperateDocuments group = Assert.Single(log.BackupLogs);
-            Assert.Equal(new[] { OperateLogType.CreateBackupFile, OperateLogType.OpreateSuccess }, group.OperateTypeInfos.Select(e => e.OperateLog_Type));
+            OperateTypeInfo entry = Assert.Single(group.OperateTypeInfos);
+            Assert.Equal((OperateLogType.OpreateSuccess, "OpreateSuccess"), (entry.OperateLog_Type, entry.Content));
+            Assert.Equal("备份镜像", Assert.Single(Assert.Single(group.BackupTaskDatas).BackupTaskDataDetails).Operate_Log);
             var task = new BackupTaskData { BackupTask_Guid = "task1" };
             Assert.Same(group, Assert.Single(task.OperateDocument));
             Assert.Empty(new BackupTaskData { BackupTask_Guid = "other" }.OperateDocument);
-            Assert.Contains("OpreateSuccess", File.ReadAllText(Path.Combine(folder, "BackupLog.Json")));
         }
 
         [Fact]

@@ -44,6 +44,24 @@ namespace Tests.Backup
             return buffer;
         }
 
+        /// <summary>
+        /// The next request the agent played here gets: its length, then its JSON.
+        /// </summary>
+        internal static JObject ReadRequest(Stream requests)
+        {
+            return JObject.Parse(Encoding.UTF8.GetString(ReadExactly(requests, BitConverter.ToInt32(ReadExactly(requests, 4), 0))));
+        }
+
+        /// <summary>
+        /// An answer of the agent played here, framed as the agent frames it.
+        /// </summary>
+        internal static void Reply(Stream replies, BaseLibCommunicationInfo<string> info)
+        {
+            byte[] answer = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(info));
+            replies.Write(BitConverter.GetBytes(answer.Length));
+            replies.Write(answer);
+        }
+
         [Fact]
         public void AMessageTravelsAsItsEventAndTextAndTheAgentsAnswersComeBack()
         {
@@ -53,18 +71,16 @@ namespace Tests.Backup
 
             BackupProxySendingHelper.Instance.SendObjectMsg((int)EventType.EventType_BackupProxy_DiskBackup, new DiskBackUpPipeMsgSendInfo { Backup_guid = "task", Backup_file_path = "D:\\b.img" });
             Assert.True(accepted.Wait(5000));
-            JObject request = JObject.Parse(Encoding.UTF8.GetString(ReadExactly(requests, BitConverter.ToInt32(ReadExactly(requests, 4), 0))));
+            JObject request = ReadRequest(requests);
             Assert.Equal((int)EventType.EventType_BackupProxy_DiskBackup, (int)request["Request_cmd"]);
             Assert.Equal("D:\\b.img", (string)JObject.Parse((string)request["Data"])["Backup_file_path"]);
 
-            byte[] answer = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(new BaseLibCommunicationInfo<string>
+            Reply(replies, new BaseLibCommunicationInfo<string>
             {
                 Request_cmd = (int)EventType.EventType_BackupProxy_DiskBackup,
                 Status = StatusType.Excuting,
                 Data = "{\"Backup_size\":42}"
-            }));
-            replies.Write(BitConverter.GetBytes(answer.Length));
-            replies.Write(answer);
+            });
             Assert.True(received.TryTake(out BaseLibCommunicationInfo<string> info, 5000));
             Assert.Equal(StatusType.Excuting, info.Status);
             Assert.Equal(42, JsonConvert.DeserializeObject<DiskBackUpPipeProgressReceiveInfo>(info.Data).Backup_size);

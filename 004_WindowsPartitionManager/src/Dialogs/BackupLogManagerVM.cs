@@ -59,11 +59,12 @@ namespace WindowsPartitionManager.Dialogs
         /// </summary>
         public BackupLogManagerVM() : base()
         {
-            // The lists are built from the tasks' log entries as they stand now; later entries
+            // The lists are built from the log of the backup folder as it stands now; later entries
             // show the next time the dialog opens.
             this.ExcuteDropTargetPathCommand = new TS.MvvmLight.Command.DelegateCommand<string>(this.ExcuteDropTargetPath);
             //载入日志;
-            this.BackupLogs = this.BackupTasks.SelectMany(e => e.OperateDocument).SelectMany(e => e.OperateTypeInfos).OrderBy(e => e.OperateDetailInfo?.Operate_Time).ToObservableCollection();
+            Managers.BackUpLogManager.Instance.ReadBackupLogsFromFile();
+            this.BackupLogs = Managers.BackUpLogManager.Instance.BackupLogs.SelectMany(e => e.OperateTypeInfos).OrderBy(e => e.OperateDetailInfo?.Operate_Time).ToObservableCollection();
             // Only entries of type OpreateSuccess count as successes; every other log type falls
             // into the failure list, so a new log type is reported as a failure by default.
             this.SuccBackupLogs = this.BackupLogs.Where(e => e.OperateLog_Type == OperateLogType.OpreateSuccess).OrderBy(e => e.OperateDetailInfo?.Operate_Time).ToObservableCollection();

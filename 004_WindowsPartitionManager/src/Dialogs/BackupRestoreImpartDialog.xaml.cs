@@ -53,6 +53,7 @@ namespace WindowsPartitionManager.Dialogs
         public BackupRestoreImpartDialog(BackupRestoreInvokeType restoreInvokeType,string parameter = null)
         {
             InitializeComponent();
+            DataContext = new BackupRestoreImpartVM(restoreInvokeType, parameter);
             // Focus is deferred until the window has loaded.
             Loaded += BackupRestoreImpartDialogLoaded;
         }
@@ -64,6 +65,14 @@ namespace WindowsPartitionManager.Dialogs
             // matters, since the button is not yet in a shown visual tree there.
             close.Focusable = true;
             close.Focus();
+        }
+
+        /// <summary>
+        /// The restore goes on in the restore page; the dialog is done.
+        /// </summary>
+        private void OnRestoreClick(object sender, RoutedEventArgs e)
+        {
+            Close();
         }
     }
 }

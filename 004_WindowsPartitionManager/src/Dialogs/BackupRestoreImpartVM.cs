@@ -15,5 +15,44 @@ namespace WindowsPartitionManager.Dialogs
 {
     public partial class BackupRestoreImpartVM:BackupPageVMBase
 	{
+        public BackupRestoreImpartVM(BackupRestoreInvokeType restoreInvokeType, string backupFolder)
+        {
+            RestoreInvokeType = restoreInvokeType;
+            BackupFolder = backupFolder;
+        }
+
+        /// <summary>
+        /// Where the dialog was opened from.
+        /// </summary>
+        public BackupRestoreInvokeType RestoreInvokeType { get; }
+
+        private string _backupFolder;
+
+        /// <summary>
+        /// The folder of the backup to restore: the opener's, until another is chosen.
+        /// </summary>
+        public string BackupFolder
+        {
+            get { return _backupFolder; }
+            set
+            {
+                _backupFolder = value;
+                UpdateProperty(() => BackupFolder);
+            }
+        }
+
+        public TS.MvvmLight.Command.DelegateCommand ExecuteSelectBackupFolder => new TS.MvvmLight.Command.DelegateCommand(() =>
+        {
+            BackupFolder = DialogHelper.ShowSelectFileOrFolderDialog("*", true) ?? BackupFolder;
+        });
+
+        /// <summary>
+        /// A system is restored by the restore page, from the chosen backup.
+        /// </summary>
+        public TS.MvvmLight.Command.DelegateCommand ExecuteRestore => new TS.MvvmLight.Command.DelegateCommand(() =>
+        {
+            MainWindowVM.Instance?.Navigate(nameof(ViewModelLocator.BackupRestorePE));
+            (MainWindowVM.Instance?.CurrentPage as BackupRestorePEPageVM)?.SelectBackup(BackupFolder);
+        });
 	}
 }

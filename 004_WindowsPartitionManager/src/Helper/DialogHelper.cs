@@ -315,7 +315,7 @@ namespace WindowsPartitionManager.Helper
         public static void ShowBackupRestoreImpartDialog(
             BackupRestoreInvokeType restoreInvokeType, string parameter = null)
         {
-            new BackupRestoreImpartDialog(restoreInvokeType, parameter) { DataContext = new BackupRestoreImpartVM() }.ShowDialog();
+            new BackupRestoreImpartDialog(restoreInvokeType, parameter).ShowDialog();
         }
 
         /// <summary>

@@ -431,9 +431,17 @@ namespace WindowsPartitionManager.Managers
             File.WriteAllText(BackupLogListPath, JsonConvert.SerializeObject(BackupLogs));
         }
 
+        /// <summary>
+        /// Reads the log of the current backup folder; a folder without one has an empty log.
+        /// </summary>
+        public void ReadBackupLogsFromFile()
+        {
+            BackupLogs = new ObservableCollection<BackupTaskOperateDocuments>(ReadLogData<BackupTaskOperateDocuments>(BackupLogListPath));
+        }
+
         private List<T> ReadLogData<T>(string key)
         {
-            return null;
+            return File.Exists(key) ? JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(key)) : new List<T>();
         }
 
 

@@ -18,8 +18,9 @@ namespace WindowsPartitionManager.Models
 
         /// <summary>
         /// The argument is ignored: BackupTask_Guid stays null and OperateTypeInfos stays null
-        /// until assigned.
+        /// until assigned. A group read from a saved log is made through it.
         /// </summary>
+        [Newtonsoft.Json.JsonConstructor]
         public BackupTaskOperateDocuments(string task_Guid)
         {
 
@@ -31,7 +32,7 @@ namespace WindowsPartitionManager.Models
         public BackupTaskOperateDocuments(string task_Guid, OperateLogType operateLogType, string backup_FilePath)
         {
             BackupTask_Guid = task_Guid;
-            OperateTypeInfos = new List<OperateTypeInfo> { new OperateTypeInfo { OperateLog_Type = operateLogType } };
+            OperateTypeInfos = new List<OperateTypeInfo> { new OperateTypeInfo { OperateLog_Type = operateLogType, Content = operateLogType.ToString() } };
             Backup_FilePath = backup_FilePath;
         }
 

@@ -35,6 +35,7 @@ namespace WindowsPartitionManager.ViewModels
 
         public DelegateCommand ExecuteBackupImpart { get; }
         public DelegateCommand ExcuteStartRestoreSystemBackup { get; }
+        public DelegateCommand ExecuteSelectBackupFile { get; }
 
         /// <summary>
         /// The link to the backup agent, which does the restore.
@@ -76,6 +77,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             ExecuteBackupImpart = new DelegateCommand(BackupImpart);
             ExcuteStartRestoreSystemBackup = new DelegateCommand(StartRestoreSystemBackup);
+            ExecuteSelectBackupFile = new DelegateCommand(() => SelectBackup(DialogHelper.ShowSelectFileOrFolderDialog("*", true)));
             OnPreImpart = BackBackupImpart;
             // The agent's answer to the Windows request goes to GetWindowsVersion, every other
             // message to the progress display.
@@ -218,6 +220,20 @@ namespace WindowsPartitionManager.ViewModels
             // The caller uses the first entry of this list as the restore target directory. That
             // entry is the first available drive, whichever drive EnableSelectDisk points to.
             return senderArray;
+        }
+
+        /// <summary>
+        /// Restores from the backup folder: the description of the PE the program runs from names
+        /// it, and its versions are read. Nothing happens without a folder.
+        /// </summary>
+        public void SelectBackup(string folder)
+        {
+            if (string.IsNullOrEmpty(folder))
+            {
+                return;
+            }
+            PEConfigHelper.GeneralConfigBackupRestoreInfo(Path.GetPathRoot(AppDomain.CurrentDomain.BaseDirectory), folder);
+            SelectBackupFile(folder);
         }
 
         /// <summary>
@@ -555,10 +571,9 @@ namespace WindowsPartitionManager.ViewModels
                 CurrentProgessValue = 0;
                 IsShowProgressPopupBox = true;
                 IsEnableComponent = false;
-                PEPreviewViewType = PEBackupRestorePreviewViewType.Display;
-                // The backup folder message is sent before the Windows version request. It uses
-                // whatever SystemWindowsVersion holds at that moment.
-                BackBackupImpart();
+                // In Edit view the agent's answer to the Windows request names the folder, and the
+                // import goes on from GetWindowsVersion.
+                PEPreviewViewType = PEBackupRestorePreviewViewType.Edit;
                 CurrentBackupTask = BackupTaskType.StartRestore;
                 CurrentProgessValue = 0;
                 SendMessage(MsgType.GetWindowsInfo);

@@ -80,8 +80,12 @@ namespace WindowsPartitionManager.ViewModels
         public DelegateCommand ExecuteGoto => new DelegateCommand(() =>
         {
             // Settings must be saved before navigating and starting, so the task starts from the
-            // current choices.
-            SaveBackupSettings();
+            // current choices; without a prepared backup folder nothing starts.
+            if (!PrepareBackupFolder())
+            {
+                return;
+            }
+            SaveBackupAlgorithmRelevantSettings();
 
             // 切换到备份进度页
             NavigateToBackupProgressPage();
@@ -143,8 +147,8 @@ namespace WindowsPartitionManager.ViewModels
 
         public DelegateCommand ExcuteOpenLogDialogCommand => new DelegateCommand(() =>
         {
-            // This dereferences BackupTask, so it needs a task to have been set.
-            ShowLogDialog(BackupTask.BackupFolder);
+            // The log of the folder the backups go to.
+            ShowLogDialog(TargetPath);
         });
 
         public DelegateCommand ExcuteOpenGuideDialogCommand => new DelegateCommand(() =>
@@ -220,6 +224,11 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
+        /// The kind of backup task whose runs this page makes.
+        /// </summary>
+        protected virtual BackupTaskType TaskType => BackupTaskType.BackupMachine;
+
+        /// <summary>
         /// The image this run writes: the task's guid and the start time, in the target folder.
         /// </summary>
         private string BackupFilePath { get; set; }
@@ -253,6 +262,18 @@ namespace WindowsPartitionManager.ViewModels
                 return null;
             }
             WindowsVersion = disk.Partitions.FirstOrDefault(e => e.Is_system_partition)?.WindowsVersion;
+            return ToBackDiskInfo(disk, e => e.Is_system_partition || e.Boot_indicator);
+        }
+
+        /// <summary>
+        /// The disk as the backup agent takes it, with the partitions that are saved; null for no disk.
+        /// </summary>
+        protected static BackDiskInfo ToBackDiskInfo(DiskInfo disk, Func<PartitionInfo, bool> saved)
+        {
+            if (disk == null)
+            {
+                return null;
+            }
             return new BackDiskInfo
             {
                 Disk_path = disk.Device_id,
@@ -265,7 +286,7 @@ namespace WindowsPartitionManager.ViewModels
                 Model = disk.Product_name,
                 Uuid = disk.Uuid,
                 Signature = disk.Signature,
-                Part_infos = disk.Partitions.Where(e => e.Is_system_partition || e.Boot_indicator).Select(e => new BackPartitionInfo
+                Part_infos = disk.Partitions.Where(saved).Select(e => new BackPartitionInfo
                 {
                     Volume_path = e.Device_id,
                     Letter = e.Mount_point,
@@ -284,7 +305,7 @@ namespace WindowsPartitionManager.ViewModels
         /// Makes the target partition's backup folder the default path, and the path itself while
         /// the user has chosen no other.
         /// </summary>
-        private void SetPath(PartitionInfo target)
+        protected void SetPath(PartitionInfo target)
         {
             TargetPartInfo = target;
             DafaultPath = target == null ? null : Path.Combine(target.Mount_point, BackupFolderName);
@@ -318,7 +339,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return false;
             }
-            BackupTask = BackupTaskManager.Instance.BackupTasks.FirstOrDefault(e => e.BackupTask_Type == BackupTaskType.BackupMachine);
+            BackupTask = BackupTaskManager.Instance.BackupTasks.FirstOrDefault(e => e.BackupTask_Type == TaskType);
             Task_Guid = BackupTask?.BackupTask_Guid ?? Guid.NewGuid().ToString();
             BackupFilePath = Path.Combine(TargetPath, $"{Task_Guid}_{DateTime.Now:yyyyMMddHHmmss}.img");
             return CreateDirectory(BackupFilePath);
@@ -375,21 +396,24 @@ namespace WindowsPartitionManager.ViewModels
             IsNotBackingUp = true;
             WorkFlowType = BackupWorkFlowType.None;
             AutomateManager.Current.RestoreOperateArgsModel.BackupPath = TargetPath;
+            BackUpLogManager.Instance.ReadBackupLogsFromFile();
             AutomateManager.Current.BackupOperateArgsModel.OperateType = BackupModeType.Backup;
             if (info.Status == StatusType.Finish && info.Error_code == ErrorCode.None)
             {
                 Progress = 100;
                 BackupTaskManager.Instance.AddBackupSuccessDocument(Task_Guid, BackupFilePath);
                 BackupTaskManager.Instance.SaveBackupTaskDatasToFile();
-                BackUpLogManager.Instance.AddBackupSuccessLog(Task_Guid, BackupExtentType.ByFull, "100%", BackupFilePath, BackUp_CopySize, null);
                 BackUpLogManager.Instance.AddBackupLog(Task_Guid, OperateLogType.OpreateSuccess, new OperateDetailInfo
                 {
-                    BackupTask_Type = BackupTaskType.BackupMachine,
+                    BackupTask_Type = TaskType,
                     BackUpFile_Path = BackupFilePath,
                     BackUpFile_Name = Path.GetFileName(BackupFilePath),
                     BackUpFile_Size = BackUp_CopySize,
                     Operate_Time = DateTime.Now
                 });
+                // Logged after the entry, so the success joins the group the entry opened and opens
+                // no group of its own.
+                BackUpLogManager.Instance.AddBackupSuccessLog(Task_Guid, BackupExtentType.ByFull, "100%", BackupFilePath, BackUp_CopySize, null);
                 ViewType = SystemDiskBackupViewType.SystemDiskBackupSuccess;
             }
             else
