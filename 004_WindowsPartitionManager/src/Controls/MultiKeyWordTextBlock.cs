@@ -151,6 +151,11 @@ namespace WindowsPartitionManager.Controls
             set { SetValue(TagSecondProperty, value); }
         }
 
+        public MultiKeyWordTextBlock()
+        {
+            MouseLeftButtonUp += MultiKeyWordTextBlock_KeywordClick;
+        }
+
         static MultiKeyWordTextBlock()
         {
             // EnableKeywordClick is registered first and shares the re-styling callback, so
@@ -194,6 +199,7 @@ namespace WindowsPartitionManager.Controls
             // into replaced content.
             this.textRangeList.Clear();
             this.Inlines.Clear();
+            this.Inlines.Add(new Run(text));
             // The styling pass repeats KeywordCount times; with the default of 0 nothing is
             // styled, so callers must set KeywordCount to at least 1 to see any highlighting.
             for (int i = 0; i < this.KeywordCount; i++)
@@ -398,8 +404,13 @@ namespace WindowsPartitionManager.Controls
             }
         }
 
+        /// <summary>
+        /// A click on the text raises KeywordClick with the keyword while EnableKeywordClick is set.
+        /// </summary>
         private void MultiKeyWordTextBlock_KeywordClick(object sender, MouseButtonEventArgs e)
         {
+            if (EnableKeywordClick && !string.IsNullOrEmpty(Keyword))
+                RaiseEvent(new KeywordRoutedEventArgs(KeywordClickEvent, this, Keyword));
         }
     }
 }

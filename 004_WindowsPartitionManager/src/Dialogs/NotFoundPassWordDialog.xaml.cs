@@ -48,7 +48,7 @@ namespace WindowsPartitionManager.Dialogs
             var manageBitLockerHelper = BitLocker.Instance;
 
             // The pre-lock is skipped for a partition labelled WIN-REPAIR or for this exact input.
-            if (!partitionInfo.Name.Equals("WIN-REPAIR") && !passWord.Equals("efccf46a"))
+            if (!"WIN-REPAIR".Equals(partitionInfo.Name) && !passWord.Equals("efccf46a"))
             {
                 var tmpBitLocker = manageBitLockerHelper.GetBitLockerVolume(partitionInfo.HasVolumeGUIDPath);
                 if (tmpBitLocker.Status == BitLockerVolumeStatus.FullyEncrypted)

@@ -33,7 +33,7 @@ namespace WindowsPartitionManager.Dialogs
             : this(new SelectFileOrFolderVM(filter, isSelectFolder) { IsImport = isImport })
         {
             Owner = owner;
-            ((SelectFileOrFolderVM)DataContext).ExcuteDataGridRowClickCommand.Execute(new FileOrFolderInfo { FullPath = root.TrimEnd('\\') + @"\", IsDirectory = true });
+            ((SelectFileOrFolderVM)DataContext).ExcuteDataGridRowClickCommand.Execute(new FileOrFolderInfo { FullPath = Helper.PEConfigHelper.DriveRoot(root), IsDirectory = true });
         }
     }
 }

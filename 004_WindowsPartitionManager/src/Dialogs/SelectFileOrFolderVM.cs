@@ -135,7 +135,7 @@ namespace WindowsPartitionManager.Dialogs
                 // The trailing backslash makes the path a root: "C:" alone would name the current
                 // directory on that drive, while "C:\" equals Path.GetPathRoot of itself, which
                 // Back relies on.
-                Current_Path = p.Mount_point + @"\";
+                Current_Path = Helper.PEConfigHelper.DriveRoot(p.Mount_point);
                 Obtain_Files(Current_Path);
             }
             catch (Exception ex)

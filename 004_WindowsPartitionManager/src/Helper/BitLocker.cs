@@ -75,9 +75,12 @@ namespace WindowsPartitionManager.Helper
             return FindVolume("DriveLetter='" + drive.TrimEnd('\\').TrimEnd(':') + ":'");
         }
 
+        /// <summary>
+        /// No volume for a partition without a volume GUID path.
+        /// </summary>
         private static ManagementObject FindByPath(string volumeGUIDPath)
         {
-            return FindVolume("DeviceID='" + volumeGUIDPath.Replace("\\", "\\\\") + "'");
+            return volumeGUIDPath == null ? null : FindVolume("DeviceID='" + volumeGUIDPath.Replace("\\", "\\\\") + "'");
         }
 
         private static uint Call(ManagementObject volume, string method, params object[] args)
@@ -164,15 +167,15 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// Protects the volume with the password when one is given, then resumes an interrupted
-        /// protection or starts encrypting.
+        /// Protects the volume with the password when one is given, then turns an interrupted
+        /// protection's key protectors back on or starts encrypting.
         /// </summary>
         public void EnableBitLocker(string volumeGUIDPath, string passWord, bool isInterrupted)
         {
             var volume = FindByPath(volumeGUIDPath);
             if (passWord != null)
                 Call(volume, "ProtectKeyWithPassphrase", null, passWord, null);
-            Call(volume, isInterrupted ? "ResumeProtection" : "Encrypt");
+            Call(volume, isInterrupted ? "EnableKeyProtectors" : "Encrypt");
         }
 
         /// <summary>

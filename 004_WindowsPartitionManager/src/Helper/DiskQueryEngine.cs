@@ -22,14 +22,14 @@ namespace WindowsPartitionManager.Helper
         /// <summary>
         /// The folder (the volume's root when null), its Children filled with the folders and/or
         /// files it holds as the type asks, and ChildCount2 counting them; each listed folder
-        /// carries the count of its own entries. Entries that cannot be read are left out, and a
-        /// volume without a mount point lists nothing.
+        /// carries the count of its own entries; the folder tells that its Children changed. Entries
+        /// that cannot be read are left out, and a volume without a mount point lists nothing.
         /// </summary>
         public List<DiskBase> DoQuery(ScanDataType type, DiskFolder folder)
         {
             if (folder == null)
             {
-                string root = string.IsNullOrEmpty(_volume.Mount_point) ? null : Path.TrimEndingDirectorySeparator(_volume.Mount_point) + Path.DirectorySeparatorChar;
+                string root = string.IsNullOrEmpty(_volume.Mount_point) ? null : PEConfigHelper.DriveRoot(_volume.Mount_point);
                 folder = new DiskFolder { FileName = _volume.Mount_point, FullPath = root, MountPoint = _volume.Mount_point, IsFolder = true };
             }
             folder.Children = new ObservableCollection<DiskBase>();
@@ -54,6 +54,7 @@ namespace WindowsPartitionManager.Helper
             }
             folder.ChildCount2 = folder.Children.Count;
             folder.IsHasChildItems = folder.Children.Count > 0;
+            folder.RaisePropertyChanged(nameof(folder.Children));
             return new List<DiskBase> { folder };
         }
     }

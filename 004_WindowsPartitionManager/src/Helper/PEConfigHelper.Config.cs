@@ -68,7 +68,7 @@ namespace WindowsPartitionManager.Helper
         /// <summary>
         /// "D", "D:" and "D:\" all give "D:\".
         /// </summary>
-        private static string DriveRoot(string letter)
+        internal static string DriveRoot(string letter)
         {
             return letter.TrimEnd('\\', ':') + ":\\";
         }

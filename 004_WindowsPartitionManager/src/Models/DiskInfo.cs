@@ -268,7 +268,7 @@ namespace WindowsPartitionManager.Models
         public int EarseProgress
         {
             get => this._earseProgress;
-            set => this._earseProgress = value;
+            set => SetProperty(ref this._earseProgress, value);
         }
 
         [IgnoreDataMember]
