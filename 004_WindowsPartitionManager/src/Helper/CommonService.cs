@@ -28,9 +28,10 @@ namespace WindowsPartitionManager.Helper
         public static CommonService Instance { get; } = new CommonService();
 
         /// <summary>
-        /// The disks of the last enumeration.
+        /// The disks of the last enumeration, the system disk first: the system clone copies from
+        /// the first disk listed.
         /// </summary>
-        public ObservableCollection<DiskInfo> CloneAllDiskInfo => App.DiskInfoCollection.Disks;
+        public ObservableCollection<DiskInfo> CloneAllDiskInfo => new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks.OrderByDescending(e => e.Is_system_disk));
 
         /// <summary>
         /// True on a Windows Server installation.

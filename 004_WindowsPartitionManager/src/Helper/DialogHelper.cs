@@ -243,24 +243,26 @@ namespace WindowsPartitionManager.Helper
         /// <summary>
         /// 显示磁盘风险提示【复制/拷贝/克隆分区】
         /// </summary>
-        public static void ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskInfo targetDisk, DiskRiskTipViewType tipViewType)
+        public static DiskRiskTipViewType ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskInfo targetDisk, DiskRiskTipViewType tipViewType)
         {
             var dialog = new DisRiskToolTipDialog(sourceDisk, tipViewType, ErrorCode.None);
             ((DiskRiskTipVM)dialog.DataContext).TargetDisk = targetDisk;
-            ShowDiskRiskTip(dialog, sourceDisk, tipViewType);
+            return ShowDiskRiskTip(dialog, sourceDisk, tipViewType);
         }
 
         /// <summary>
-        /// One tip a disk and kind at a time; it is kept in dict while open.
+        /// One tip a disk and kind at a time; it is kept in dict while open. The user's choice is
+        /// returned (None for a close, or when the same tip is already open).
         /// </summary>
-        private static void ShowDiskRiskTip(DisRiskToolTipDialog dialog, DiskInfo sourceDisk, DiskRiskTipViewType tipViewType)
+        private static DiskRiskTipViewType ShowDiskRiskTip(DisRiskToolTipDialog dialog, DiskInfo sourceDisk, DiskRiskTipViewType tipViewType)
         {
             string key = sourceDisk?.Device_id + "|" + tipViewType;
             if (dict.ContainsValue(key))
-                return;
+                return DiskRiskTipViewType.None;
             dict.Add(dialog, key);
             dialog.Closed += (s, e) => dict.Remove(dialog);
             dialog.ShowDialog();
+            return ((DiskRiskTipVM)dialog.DataContext).ViewType;
         }
 
 
@@ -268,17 +270,17 @@ namespace WindowsPartitionManager.Helper
         /// Takes a single source disk plus an ErrorCode, like the single-disk ShowDiskRiskTipDialog
         /// overload below. It has no target-disk overload of its own.
         /// </summary>
-        public static void ShowHealthyDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
+        public static DiskRiskTipViewType ShowHealthyDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
         {
-            ShowDiskRiskTipDialog(sourceDisk, tipViewType, errorCode);
+            return ShowDiskRiskTipDialog(sourceDisk, tipViewType, errorCode);
         }
 
         /// <summary>
         /// 显示磁盘风险提示
         /// </summary>
-        public static void ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
+        public static DiskRiskTipViewType ShowDiskRiskTipDialog(DiskInfo sourceDisk, DiskRiskTipViewType tipViewType, ErrorCode errorCode)
         {
-            ShowDiskRiskTip(new DisRiskToolTipDialog(sourceDisk, tipViewType, errorCode), sourceDisk, tipViewType);
+            return ShowDiskRiskTip(new DisRiskToolTipDialog(sourceDisk, tipViewType, errorCode), sourceDisk, tipViewType);
         }
         /// <summary>
         /// 关闭磁盘风险提示

@@ -228,6 +228,11 @@ namespace WindowsPartitionManager.ViewModels
 
             IsRefreshing = true;
 
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
+            DiskInfoCollection = new ObservableCollection<DiskInfo>(DiskDataService.Instance.DiskCollection);
             if (DiskInfoCollection.Count == 0)
             {
                 return;
@@ -384,7 +389,7 @@ namespace WindowsPartitionManager.ViewModels
 
 
 
-            if (null == TargetDiskInfo && null == SourceDiskInfo)
+            if (0 == TargetDiskInfos.Count)
             {
                 TargetDiskInfos = new ObservableCollection<DiskInfo>(SourceDiskInfos.Where(item => IsConditionMet(item)));
             }
@@ -701,6 +706,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     ViewType = DiskCloneViewType.OS_TO_DISK,
                     CloneOperateType = DiskCloneOperateType.OS_TO_DISK,
+                    Host = _parent,
                     DiskInfoCollection = new ObservableCollection<DiskInfo>(TargetDiskInfos.Where(item => item.Column1Text == TargetDiskInfo.Column1Text))
                 };
                 _parent?.OnCustomWindowViewChanged(ViewWindowUtils.CLONE_SPACE_RESIZE, spaceModel);
@@ -710,6 +716,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 ViewType = DiskCloneViewType.DISK_TO_DISK,
                 CloneOperateType = DiskCloneOperateType.DISK_TO_DISK,
+                Host = _parent,
                 DiskInfoCollection = new ObservableCollection<DiskInfo>(TargetDiskInfos.Where(item => item.Column1Text == TargetDiskInfo.Column1Text))
             };
             _parent?.OnCustomWindowViewChanged(ViewWindowUtils.CLONE_SPACE_RESIZE, spaceModel1);
@@ -1858,12 +1865,12 @@ namespace WindowsPartitionManager.ViewModels
             }.ToJsonString());
 
             // The convert prompt appears only for a convertible disk that is not the current
-            // target. A disk with any BitLocker partition not UNLOCK does nothing here. Cancelling
-            // the prompt still applies the selection.
+            // target. A disk with a partition BitLocker keeps locked does nothing here. Either
+            // answer to the prompt applies the selection, unless the EFI disk is locked.
             if (((DiskInfo)disk).CanConvert && 0 != string.Compare(disk.ToString(), TargetDiskInfo?.Column1Text, true))
             {
                 var curDisk = DiskDataService.Instance.DiskCollection.Find(item => item.Column1Text == ((DiskInfo)disk).Column1Text);
-                if (!((DiskInfo)disk).Partitions.Any(item => item.Bitlocker_status != BitLockerStatus.UNLOCK))
+                if (!((DiskInfo)disk).Partitions.Any(item => item.IsBitLocker))
                 {
                     if (curDisk != null)
                     {
@@ -1889,13 +1896,10 @@ namespace WindowsPartitionManager.ViewModels
                                     return;
                                 }
                             }
-                            else
-                            {
-                                // Re-selecting the current source clears it, and the target is
-                                // kept unless it is the same disk.
-                                CloneFuncRefresh(SourceDiskInfo?.Column1Text == disk?.ToString() ? null : (DiskInfo)disk, TargetDiskInfo?.Column1Text == disk?.ToString() ? null : TargetDiskInfo);
+                            // Re-selecting the current source clears it, and the target is
+                            // kept unless it is the same disk.
+                            CloneFuncRefresh(SourceDiskInfo?.Column1Text == disk?.ToString() ? null : (DiskInfo)disk, TargetDiskInfo?.Column1Text == disk?.ToString() ? null : TargetDiskInfo);
 
-                            }
                         }
                         else if (mSR != null && ((DiskInfo)disk).OSVersion == NormalText.DiskVersionWin101607Num)
                         {
@@ -1947,10 +1951,7 @@ namespace WindowsPartitionManager.ViewModels
                             return;
                         }
                     }
-                    else
-                    {
-                        CloneFuncRefresh(SourceDiskInfo?.Column1Text == disk?.ToString() ? null : SourceDiskInfo, TargetDiskInfo?.Column1Text == disk?.ToString() ? null : (DiskInfo)disk);
-                    }
+                    CloneFuncRefresh(SourceDiskInfo?.Column1Text == disk?.ToString() ? null : SourceDiskInfo, TargetDiskInfo?.Column1Text == disk?.ToString() ? null : (DiskInfo)disk);
                 }
                 else if (mSR != null && ((DiskInfo)disk).OSVersion == NormalText.DiskVersionWin101607Num)
                 {
@@ -1964,7 +1965,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 CloneFuncRefresh(SourceDiskInfo?.Column1Text == disk?.ToString() ? null : SourceDiskInfo, TargetDiskInfo?.Column1Text == disk?.ToString() ? null : (DiskInfo)disk);
             }
-
+            CloneWindowHost.ShowDiskRiskTip(SourceDiskInfo, TargetDiskInfo, DiskRiskTipViewType.EmptyDiskToClone);
 
         }
     }

@@ -404,13 +404,13 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// The clone succeeded when the helper has copied all the data of the source; the progress
-        /// then reads full.
+        /// The clone succeeded when its end message says so, or when the helper has copied all the
+        /// data of the source; the progress then reads full.
         /// </summary>
-        private bool IsSuccClone(PartitionInfo source, PartitionInfo target)
+        private bool IsSuccClone(string message, PartitionInfo source, PartitionInfo target)
         {
-            PipeReturnResult<CloneProgressInfo> result = NamedPipeClientQuery.Instance.GetCloneProgressInfo();
-            bool done = result.Error_code == ErrorCode.None && result.Data != null && result.Data.ClonedSize >= (long)(source.Total_size - source.Free_size);
+            PipeReturnResult<CloneProgressInfo> result = message == CloneLibClient.Succeeded ? null : NamedPipeClientQuery.Instance.GetCloneProgressInfo();
+            bool done = result == null || result.Error_code == ErrorCode.None && result.Data != null && result.Data.ClonedSize >= (long)(source.Total_size - source.Free_size);
             if (done)
             {
                 Progress = 100;

@@ -470,6 +470,10 @@ namespace WindowsPartitionManager.ViewModels
         //获取磁盘信息
         protected override void OnPageLoaded()
         {
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
             if (!IsGptTargetHasEndPartPS)
             {
                 AgentSupportHelper.SendUserOperateMsg(UserOperateMsgType.Migrate);
@@ -686,28 +690,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 }
 
-                // The flag is reset before every check so an earlier mismatch does not stay.
-                IsConsistentSources = true;
-                #region //判断源盘与源分区类型一致性
-                if (SourcePartitionInfo != null && IsOsGPT)
-                {
-                    List<DiskInfo> sourceDiskInfos = new List<DiskInfo>(SourceDiskInfos);
-
-                    foreach (DiskInfo item in sourceDiskInfos)
-                    {
-                        if (SourcePartitionInfo.OwerDisk.Index != item.Index)
-                        {
-                            continue;
-                        }
-                        // Under UEFI boot, an MBR-style partition on a GPT disk is marked as
-                        // inconsistent.
-                        if (SourcePartitionInfo.IsMbrPartition && item.Dpt_type == PartitionTableType.GPT)
-                        {
-                            IsConsistentSources = false;
-                        }
-                    }
-                }
-                #endregion
+                CheckConsistentSources();
 
                 if (CloneTargetPartition != null)
                 {
@@ -724,6 +707,36 @@ namespace WindowsPartitionManager.ViewModels
                 //异常日志
                 RegisterAndLog.log.Error("ClonePartitionPageVM", ex);
             }
+        }
+
+        /// <summary>
+        /// Whether the source partition suits its disk under UEFI boot; the clone checks it before
+        /// it starts.
+        /// </summary>
+        private void CheckConsistentSources()
+        {
+            // The flag is reset before every check so an earlier mismatch does not stay.
+            IsConsistentSources = true;
+            #region //判断源盘与源分区类型一致性
+            if (SourcePartitionInfo != null && IsOsGPT)
+            {
+                List<DiskInfo> sourceDiskInfos = new List<DiskInfo>(SourceDiskInfos);
+
+                foreach (DiskInfo item in sourceDiskInfos)
+                {
+                    if (SourcePartitionInfo.OwerDisk.Index != item.Index)
+                    {
+                        continue;
+                    }
+                    // Under UEFI boot, an MBR-style partition on a GPT disk is marked as
+                    // inconsistent.
+                    if (SourcePartitionInfo.IsMbrPartition && item.Dpt_type == PartitionTableType.GPT)
+                    {
+                        IsConsistentSources = false;
+                    }
+                }
+            }
+            #endregion
         }
 
         /// <summary>
@@ -998,7 +1011,7 @@ namespace WindowsPartitionManager.ViewModels
                     #region 判断克隆成不成功
                     // Success is re-evaluated on every message, so one successful check ends the
                     // reading phase.
-                    IsCloneSuccess = IsSuccClone(sourcePartitionInfo, targetPartitionInfo);
+                    IsCloneSuccess = IsSuccClone(e.Data, sourcePartitionInfo, targetPartitionInfo);
                     #endregion
 
                     #region 继续读取
@@ -1656,6 +1669,7 @@ namespace WindowsPartitionManager.ViewModels
 
                     // A GPT source disk holding an MBR-style partition cannot be cloned. The user
                     // is told and nothing starts.
+                    CheckConsistentSources();
                     if (IsConsistentSources == false)
                     {
                         ShowMsgBox(MsgType.GPTSourceDiskContainsMBRPartition);
@@ -1663,7 +1677,7 @@ namespace WindowsPartitionManager.ViewModels
                     }
 
 
-                    StartClonePartition(CloneSourcePartition, CloneTargetPartition);
+                    StartLogicalClone();
                 }
             }
             #endregion

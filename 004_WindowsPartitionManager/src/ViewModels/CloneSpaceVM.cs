@@ -1,4 +1,6 @@
 using System.Collections.ObjectModel;
+using TS.MvvmLight.Command;
+using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.ViewModels
@@ -27,5 +29,12 @@ namespace WindowsPartitionManager.ViewModels
         public DiskCloneOperateType CloneOperateType { get; set; }
 
         public ObservableCollection<DiskInfo> DiskInfoCollection { get; set; }
+
+        /// <summary>
+        /// The clone page's window, which shows the page again on the way back.
+        /// </summary>
+        public CloneWindowHost Host { get; set; }
+
+        public DelegateCommand ExecuteBack => new DelegateCommand(() => Host?.OnCustomWindowViewChanged(ViewWindowUtils.CLONE_SELECT));
     }
 }

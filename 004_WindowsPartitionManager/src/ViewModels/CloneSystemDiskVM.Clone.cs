@@ -35,7 +35,8 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// The source is always the first source disk; any other disk picked becomes the target.
+        /// The source is always the first source disk (the system disk, listed first); any other
+        /// disk picked becomes the target, and the risk of the pair is shown.
         /// </summary>
         private void SelectDisk(DiskInfo disk)
         {
@@ -54,6 +55,7 @@ namespace WindowsPartitionManager.ViewModels
             IsShowSpaceUnenoughTip = disk.Total_size < m_MigrateData.MinSpace;
             ParseCloneDiskNumbers(new List<string> { ViewType.ToString(), "PhysicalDrive" + source.Index, "PhysicalDrive" + disk.Index });
             UpdateExceptDiskInfo();
+            CloneWindowHost.ShowDiskRiskTip(source, disk, Dialogs.DiskRiskTipViewType.EmptyDiskToMigrate);
         }
 
         /// <summary>

@@ -194,11 +194,11 @@ namespace WindowsPartitionManager.ViewModels
         public int Migrate_CopySize { get; set; }
         public int Migrate_TotalSize { get; set; }
         public string MigratingSpeed { get; set; }
-        public double Progress { get; set; } = 0;
+        public double Progress { get => m_Progress; set { m_Progress = value; RaisePropertyChanged(nameof(Progress)); } }
         public bool IsNeedRepairBoot { get; set; }
         public DiskInfo CloneTargetDisk { get; set; }
         public int SourceDiskIndex { get; set; }
-        public CloneStep CloneStatus { get; set; } = CloneStep.NONE;
+        public CloneStep CloneStatus { get => m_CloneStatus; set { m_CloneStatus = value; RaisePropertyChanged(nameof(CloneStatus)); } }
         public bool IsLargeToSmall { get; set; }
         public bool IsCompress { get; set; }
         public bool IsRefreshing { get; set; } = true;
@@ -230,6 +230,10 @@ namespace WindowsPartitionManager.ViewModels
         protected override void OnPageLoaded()
         {
             IsLoad = false;
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
             InitDiskInfos();
             IsRefreshing = false;
         }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Threading.Tasks;
 using System.Windows;
 using TS.Language;
+using WindowsPartitionManager.Dialogs;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 
@@ -129,6 +130,36 @@ namespace WindowsPartitionManager.ViewModels
             if (notice == BindingStaticValueCollection.SW_CANCEL)
             {
                 _ = NamedPipeClientQuery.Instance.StopClone();
+            }
+        }
+
+        /// <summary>
+        /// Warns of a risky clone once its target is chosen: an empty target (the tip of the kind
+        /// given), else a source whose bad-sector scan found bad sectors. The user's choice opens
+        /// the system clone (MigrateOS) or the data-disk clone (DiskToClone); else the page stays.
+        /// </summary>
+        public static void ShowDiskRiskTip(DiskInfo source, DiskInfo target, DiskRiskTipViewType emptyTarget)
+        {
+            DiskRiskTipViewType choice = DiskRiskTipViewType.None;
+            if (target == null)
+            {
+                return;
+            }
+            if (target.IsDiskUnlocate)
+            {
+                choice = DialogHelper.ShowDiskRiskTipDialog(source, target, emptyTarget);
+            }
+            else if (source != null && source.TotalBadSectorCount > 0)
+            {
+                choice = DialogHelper.ShowDiskRiskTipDialog(source, target, DiskRiskTipViewType.DiskHealthyTip);
+            }
+            if (choice == DiskRiskTipViewType.MigrateOS)
+            {
+                MainWindowVM.Instance?.Navigate(nameof(ViewModelLocator.CloneSystemDisk));
+            }
+            else if (choice == DiskRiskTipViewType.DiskToClone)
+            {
+                MainWindowVM.Instance?.Navigate(nameof(ViewModelLocator.CloneDataDisk));
             }
         }
 

@@ -10,9 +10,10 @@ using WindowsPartitionManager.ViewModels;
 namespace WindowsPartitionManager.Views
 {
     /// <summary>
-    /// The view of the clone pages: the source and target disks with their partitions, and the
-    /// page's commands. A choice goes to the page's command that takes it (the selection change,
-    /// the disk or the partition), if the page has that command.
+    /// The view of the clone pages: the source and target disks with their partitions, the clone's
+    /// progress, and the page's commands that take no value. A choice goes to the page's command
+    /// that takes it (the selection change, the disk or the partition), if the page has that
+    /// command.
     /// </summary>
     public partial class CloneDiskView : UserControl
     {
@@ -30,7 +31,8 @@ namespace WindowsPartitionManager.Views
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
             title.Text = DataContext?.GetType().Name;
-            commands.ItemsSource = PageView.CommandsOf(DataContext);
+            // A command that takes a value (a disk, a partition, a row) is run by the lists' choice.
+            commands.ItemsSource = PageView.CommandsOf(DataContext)?.Where(c => c.Value != null && !c.Value.GetType().IsGenericType).ToList();
         }
 
         /// <summary>
@@ -102,8 +104,21 @@ namespace WindowsPartitionManager.Views
         }
 
         /// <summary>
-        /// Hands the choice to the page, then shows its disk lists again (the pages replace them
-        /// without telling).
+        /// Shows the disk the page has chosen under the property's name in the list, when the page
+        /// has that property.
+        /// </summary>
+        private void Select(ListBox list, string chosen)
+        {
+            PropertyInfo property = DataContext?.GetType().GetProperty(chosen);
+            if (property != null)
+            {
+                list.SelectedItem = property.GetValue(DataContext);
+            }
+        }
+
+        /// <summary>
+        /// Hands the choice to the page, then shows its disk lists and the disks it chose again
+        /// (the pages replace them without telling).
         /// </summary>
         private void Hand(System.Action choice)
         {
@@ -113,6 +128,8 @@ namespace WindowsPartitionManager.Views
                 choice();
                 BindingOperations.GetBindingExpression(sources, ItemsControl.ItemsSourceProperty)?.UpdateTarget();
                 BindingOperations.GetBindingExpression(targets, ItemsControl.ItemsSourceProperty)?.UpdateTarget();
+                Select(sources, "SourceDiskInfo");
+                Select(targets, "TargetDiskInfo");
             }
             finally
             {
