@@ -233,11 +233,24 @@ namespace WindowsPartitionManager.ViewModels
 
         /// <summary>
         /// 目的allot分区信息（用于展示在界面）
+        /// The one partition marked selected: the clone of mixed disks (StartLogicalClone) clones to
+        /// the selected partitions.
         /// </summary>
         public PartitionInfo TargetPartitionInfo
         {
             get { return targetPartitionInfo; }
-            set { SetProperty(ref targetPartitionInfo, value, () => this.TargetPartitionInfo); }
+            set
+            {
+                if (targetPartitionInfo != null)
+                {
+                    targetPartitionInfo.IsSelected = false;
+                }
+                SetProperty(ref targetPartitionInfo, value, () => this.TargetPartitionInfo);
+                if (value != null)
+                {
+                    value.IsSelected = true;
+                }
+            }
         }
 
         private PartitionInfo sourcePartitionInfo;
