@@ -834,6 +834,7 @@ namespace WindowsPartitionManager.ViewModels
             if (sender is PartitionInfo partition)
             {
                 OnSelectTargetDisk(new object[] { partition.OwerDisk, partition });
+                CloneWindowHost.ShowDiskRiskTip(SourcePartitionDiskInfo, TargetPartitionDiskInfo, Dialogs.DiskRiskTipViewType.EmptyDiskToClone);
             }
         }
 

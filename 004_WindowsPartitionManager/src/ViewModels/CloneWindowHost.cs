@@ -134,22 +134,22 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// Warns of a risky clone once its target is chosen: an empty target (the tip of the kind
+        /// Warns of a risky clone once its pair is chosen: an empty target (the tip of the kind
         /// given), else a source whose bad-sector scan found bad sectors. The user's choice opens
         /// the system clone (MigrateOS) or the data-disk clone (DiskToClone); else the page stays.
         /// </summary>
         public static void ShowDiskRiskTip(DiskInfo source, DiskInfo target, DiskRiskTipViewType emptyTarget)
         {
-            DiskRiskTipViewType choice = DiskRiskTipViewType.None;
-            if (target == null)
+            if (source == null || target == null)
             {
                 return;
             }
+            DiskRiskTipViewType choice = DiskRiskTipViewType.None;
             if (target.IsDiskUnlocate)
             {
                 choice = DialogHelper.ShowDiskRiskTipDialog(source, target, emptyTarget);
             }
-            else if (source != null && source.TotalBadSectorCount > 0)
+            else if (source.TotalBadSectorCount > 0)
             {
                 choice = DialogHelper.ShowDiskRiskTipDialog(source, target, DiskRiskTipViewType.DiskHealthyTip);
             }
