@@ -145,7 +145,8 @@ namespace WindowsPartitionManager.ViewModels
 
         public string MigratingSpeed { get; set; }
 
-        public double Progress { get; set; }
+        private double progress;
+        public double Progress { get => progress; set { progress = value; RaisePropertyChanged(nameof(Progress)); } }
 
         /// <summary>
         /// 是否要修复引导分区
@@ -159,10 +160,11 @@ namespace WindowsPartitionManager.ViewModels
         public int SourceDiskIndex { get; set; }
 
 
+        private CloneStep cloneStatus;
         /// <summary>
         /// 迁移状态
         /// </summary>
-        public CloneStep CloneStatus { get; set; }
+        public CloneStep CloneStatus { get => cloneStatus; set { cloneStatus = value; RaisePropertyChanged(nameof(CloneStatus)); } }
 
         /// <summary>
         /// 是不是大盘到小盘
