@@ -234,11 +234,24 @@ namespace WindowsPartitionManager.ViewModels
 
         /// <summary>
         /// 目的allot分区信息（用于展示在界面）
+        /// The one partition marked selected: the clone of mixed disks (StartLogicalClone) clones to
+        /// the selected partitions.
         /// </summary>
         public PartitionInfo TargetPartitionInfo
         {
             get { return targetPartitionInfo; }
-            set { SetProperty(ref targetPartitionInfo, value, () => this.TargetPartitionInfo); }
+            set
+            {
+                if (targetPartitionInfo != null)
+                {
+                    targetPartitionInfo.IsSelected = false;
+                }
+                SetProperty(ref targetPartitionInfo, value, () => this.TargetPartitionInfo);
+                if (value != null)
+                {
+                    value.IsSelected = true;
+                }
+            }
         }
 
         private PartitionInfo sourcePartitionInfo;
@@ -471,6 +484,10 @@ namespace WindowsPartitionManager.ViewModels
         //获取磁盘信息
         protected override void OnPageLoaded()
         {
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                HardwareHelper.RefreshHardware();
+            }
             if (!IsGptTargetHasEndPartPS)
             {
                 AgentSupportHelper.SendUserOperateMsg(UserOperateMsgType.Migrate);
@@ -687,28 +704,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 }
 
-                // The flag is reset before every check so an earlier mismatch does not stay.
-                IsConsistentSources = true;
-                #region //判断源盘与源分区类型一致性
-                if (SourcePartitionInfo != null && IsOsGPT)
-                {
-                    List<DiskInfo> sourceDiskInfos = new List<DiskInfo>(SourceDiskInfos);
-
-                    foreach (DiskInfo item in sourceDiskInfos)
-                    {
-                        if (SourcePartitionInfo.OwerDisk.Index != item.Index)
-                        {
-                            continue;
-                        }
-                        // Under UEFI boot, an MBR-style partition on a GPT disk is marked as
-                        // inconsistent.
-                        if (SourcePartitionInfo.IsMbrPartition && item.Dpt_type == PartitionTableType.GPT)
-                        {
-                            IsConsistentSources = false;
-                        }
-                    }
-                }
-                #endregion
+                CheckConsistentSources();
 
                 if (CloneTargetPartition != null)
                 {
@@ -725,6 +721,36 @@ namespace WindowsPartitionManager.ViewModels
                 //异常日志
                 RegisterAndLog.log.Error("ClonePartitionPageVM", ex);
             }
+        }
+
+        /// <summary>
+        /// Whether the source partition suits its disk under UEFI boot; the clone checks it before
+        /// it starts.
+        /// </summary>
+        private void CheckConsistentSources()
+        {
+            // The flag is reset before every check so an earlier mismatch does not stay.
+            IsConsistentSources = true;
+            #region //判断源盘与源分区类型一致性
+            if (SourcePartitionInfo != null && IsOsGPT)
+            {
+                List<DiskInfo> sourceDiskInfos = new List<DiskInfo>(SourceDiskInfos);
+
+                foreach (DiskInfo item in sourceDiskInfos)
+                {
+                    if (SourcePartitionInfo.OwerDisk.Index != item.Index)
+                    {
+                        continue;
+                    }
+                    // Under UEFI boot, an MBR-style partition on a GPT disk is marked as
+                    // inconsistent.
+                    if (SourcePartitionInfo.IsMbrPartition && item.Dpt_type == PartitionTableType.GPT)
+                    {
+                        IsConsistentSources = false;
+                    }
+                }
+            }
+            #endregion
         }
 
         /// <summary>
@@ -809,6 +835,7 @@ namespace WindowsPartitionManager.ViewModels
             if (sender is PartitionInfo partition)
             {
                 OnSelectTargetDisk(new object[] { partition.OwerDisk, partition });
+                CloneWindowHost.ShowDiskRiskTip(SourcePartitionDiskInfo, TargetPartitionDiskInfo, Dialogs.DiskRiskTipViewType.EmptyDiskToClone);
             }
         }
 
@@ -999,7 +1026,7 @@ namespace WindowsPartitionManager.ViewModels
                     #region 判断克隆成不成功
                     // Success is re-evaluated on every message, so one successful check ends the
                     // reading phase.
-                    IsCloneSuccess = IsSuccClone(sourcePartitionInfo, targetPartitionInfo);
+                    IsCloneSuccess = IsSuccClone(e.Data, sourcePartitionInfo, targetPartitionInfo);
                     #endregion
 
                     #region 继续读取
@@ -1657,6 +1684,7 @@ namespace WindowsPartitionManager.ViewModels
 
                     // A GPT source disk holding an MBR-style partition cannot be cloned. The user
                     // is told and nothing starts.
+                    CheckConsistentSources();
                     if (IsConsistentSources == false)
                     {
                         ShowMsgBox(MsgType.GPTSourceDiskContainsMBRPartition);
@@ -1664,7 +1692,7 @@ namespace WindowsPartitionManager.ViewModels
                     }
 
 
-                    StartClonePartition(CloneSourcePartition, CloneTargetPartition);
+                    StartLogicalClone();
                 }
             }
             #endregion
