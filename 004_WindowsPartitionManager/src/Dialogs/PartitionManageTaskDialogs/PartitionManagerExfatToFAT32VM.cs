@@ -753,8 +753,8 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             {
                 var large_files = new List<NTFSLargeFileInfo>();
 
-                // Compares the drive letters ("D:" with the root "D:\" of the path), ignoring case.
-                foreach (var info in NTFSLargeFileInfos.Where(e => string.Equals(SourcePart.Mount_point?.TrimEnd('\\'), Path.GetPathRoot(e.Source_path)?.TrimEnd('\\'), StringComparison.OrdinalIgnoreCase)))
+                // Compares the drive roots ("D" or "D:" as "D:\" with the root of the path), ignoring case.
+                foreach (var info in NTFSLargeFileInfos.Where(e => SourcePart.Mount_point != null && string.Equals(PEConfigHelper.DriveRoot(SourcePart.Mount_point), Path.GetPathRoot(e.Source_path), StringComparison.OrdinalIgnoreCase)))
                 {
                     var file_info = new NTFSLargeFileInfo();
                     file_info.Source_path = info.Source_path;
