@@ -4,8 +4,8 @@ using TS.MvvmLight;
 namespace WindowsPartitionManager.Models
 {
     /// <summary>
-    /// Adds a selection flag plus a tri-state check that follows it; neither value is serialized
-    /// and neither raises a change notification.
+    /// Adds a selection flag plus a tri-state check that follows it; neither value is serialized,
+    /// and only the selection flag raises a change notification.
     /// </summary>
     public abstract class SelectedBindBase : BindBase
     {
@@ -24,6 +24,7 @@ namespace WindowsPartitionManager.Models
                 // When the two-state selection differs from a definite check value, the check
                 // falls back to the indeterminate null state rather than mirroring it.
                 isSelected = value;
+                RaisePropertyChanged(nameof(IsSelected));
                 if (IsSelectedCheck.HasValue && IsSelectedCheck != value)
                 {
                     IsSelectedCheck = null;

@@ -97,6 +97,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             FailedItemModuleType type = lastErrorCode == ErrorCode.Failed_OutofSpace || lastErrorCode == ErrorCode.Failed_OverMegreSpace || lastErrorCode == ErrorCode.NOTENOUGHSPACE
                 ? FailedItemModuleType.PartyMergeErrorNoEnoughContinuousSpace : FailedItemModuleType.Other;
             FailedItemLists = new List<FailedItemListInfo> { new FailedItemListInfo { FailedItemModuleType = type, FailedItemHelp = OperateMessage } };
+            RaisePropertyChanged(nameof(FailedItemLists));
             IsOperating = false;
             ExecuteWhenOperateFailed(false, false, OperateMessage);
         }

@@ -102,6 +102,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     ForceWork = true,
                     Key = PartitionManagerCommonMethod.GetToken(),
                     Control_cmd = ControlCmdType.CmdRecoverDrive,
+                    Has_data = true,
                     Data = new PartitionManagerMergePartitionData
                     {
                         Disk_path = SourceDisk.Device_id,
