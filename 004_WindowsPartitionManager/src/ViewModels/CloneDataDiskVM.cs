@@ -631,7 +631,7 @@ namespace WindowsPartitionManager.ViewModels
         private void OnExceptPartitionSelected(object obj)
         {
             var curPartitionInfo = (PartitionInfo)obj;
-
+            ExceptSelectPartition = curPartitionInfo;
 
             ExceptDiskInfo = new DiskInfo(TargetDiskInfo);
 
