@@ -89,5 +89,17 @@ namespace Tests.PE
             Assert.Equal("12345", PEConfigHelper.PEConfig.ID);
             Assert.False(PEConfigHelper.IsRegisterPE);
         }
+
+        [Fact]
+        public void ABackupChosenOnThePERestorePageIsNamedInTheDescriptionReadAtStart()
+        {
+            File.WriteAllText(Path.Combine(peFolder, "PEConfig.json"), JsonConvert.SerializeObject(new PEConfigInfo { ID = "12345" }));
+            string backup = Directory.CreateTempSubdirectory("pebackup").FullName;
+
+            new BackupRestorePEPageVM().SelectBackup(backup);
+
+            Assert.Equal(Path.Combine(peFolder, "PEConfig.json"), PEConfigHelper.ConfigPath);
+            Assert.Equal(backup, JsonConvert.DeserializeObject<PEConfigInfo>(File.ReadAllText(PEConfigHelper.ConfigPath)).BackupFilePath);
+        }
     }
 }

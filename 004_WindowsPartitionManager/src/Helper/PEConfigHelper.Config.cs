@@ -47,8 +47,9 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// Writes the PE description into the drive's PE folder: the interface language, the
-        /// program's registration id, the PE file and the backup the PE restores.
+        /// Writes the PE description into the drive's PE folder, or without a drive into the
+        /// program's own (the one read at start): the interface language, the program's
+        /// registration id, the PE file and the backup the PE restores.
         /// </summary>
         private static PEConfigInfo CreateBackupRestoreConfigInfo(string letter, string backup_file_path)
         {
@@ -59,7 +60,7 @@ namespace WindowsPartitionManager.Helper
                 GuidFileName = PEConfig?.GuidFileName,
                 BackupFilePath = backup_file_path
             };
-            string folder = Path.Combine(DriveRoot(letter), "PE");
+            string folder = letter == null ? Path.GetDirectoryName(ConfigPath) : Path.Combine(DriveRoot(letter), "PE");
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, ConfigFileName), JsonConvert.SerializeObject(config));
             return config;

@@ -223,8 +223,8 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// Restores from the backup folder: the description of the PE the program runs from names
-        /// it, and its versions are read. Nothing happens without a folder.
+        /// Restores from the backup folder: the program's own PE description, which the page reads
+        /// at start, names it, and its versions are read. Nothing happens without a folder.
         /// </summary>
         public void SelectBackup(string folder)
         {
@@ -232,7 +232,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return;
             }
-            PEConfigHelper.GeneralConfigBackupRestoreInfo(Path.GetPathRoot(AppDomain.CurrentDomain.BaseDirectory), folder);
+            PEConfigHelper.GeneralConfigBackupRestoreInfo(null, folder);
             SelectBackupFile(folder);
         }
 
