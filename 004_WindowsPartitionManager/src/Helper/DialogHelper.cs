@@ -635,7 +635,7 @@ namespace WindowsPartitionManager.Helper
                     Other_op_info = new PartitionManagerDeletePartitionOperationInfo { Offset = part.Disk_offset }
                 }
             });
-            if (result == null || result.Status == StatusType.Fault)
+            if (!CommunicateBaseLib.IsSuccess(result))
             {
                 ShowDialog(TsLocalization.FindStringByLocal("DelPartFailed") + " " + part.Mount_point + " " + result?.Error_code, TsLocalization.FindStringByLocal("OK"), null, MessageIcon.Error);
                 return false;
