@@ -245,8 +245,9 @@ namespace WindowsPartitionManager.ViewModels
                 // locked through VMD.
                 return new TS.MvvmLight.Command.DelegateCommand((obj) =>
                 {
-                    // The user declined the recovery the confirmation box asked about.
-                    if (!IsRepairEnable)
+                    // Repair is enabled once the confirmation of the current choice is put
+                    // together; the user is asked with it now, and declining stops the recovery.
+                    if (!IsRepairEnable || (!String.IsNullOrEmpty(_confirmMessageBoxService.Content) && _confirmMessageBoxService.ShowDialog() != true))
                     {
                         return;
                     }
@@ -2200,6 +2201,8 @@ namespace WindowsPartitionManager.ViewModels
                 ViewType = count > 0 ? RepairLostViewType.Info : RepairLostViewType.Fail;
                 if (count > 0 && _dataGridScanResult != null)
                 {
+                    // The found partitions start picked: their recovery is queued and its
+                    // confirmation put together, to be asked when the user goes to recover.
                     ExcuteScanSelectChanged.Execute(null);
                     ExecuteCheckChange.Execute(null);
                 }
@@ -2223,14 +2226,14 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// The warnings of a check change were put together: after the pause the user is asked, and
-        /// the repair can start when the user agrees.
+        /// The warnings of a check change were put together: after the pause the repair is enabled,
+        /// and going to recover asks the user with them.
         /// </summary>
         private void OnTimerElapsed(object sender, ElapsedEventArgs e)
         {
             ((Timer)sender).Stop();
             ((Timer)sender).Dispose();
-            Application.Current.Dispatcher.Invoke(() => IsRepairEnable = _confirmMessageBoxService.ShowDialog() == true);
+            IsRepairEnable = true;
         }
 
         /// <summary>

@@ -231,10 +231,14 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         public string CurrHandleInnerProcess => AppData.BaseDataMgr.GetShareData(nameof(CurrHandleInnerProcess)) as string;
 
+        /// <summary>
+        /// Each start and end of an operation sets this, so the view reads the whole page again:
+        /// the view type, the progress and the error code change with it.
+        /// </summary>
         public void SetBusy(bool isBusy)
         {
             _isBusy = isBusy;
-            RaisePropertyChanged(nameof(IsBusy));
+            RaisePropertyChanged(string.Empty);
         }
 
         /// <summary>

@@ -151,12 +151,13 @@ namespace WindowsPartitionManager.ViewModels
                 // DiskInfoCollection as it is.
                 if (ViewType == RepairDiskUEFIViewType.ChooseDisk)
                 {
-                    // The collection is kept if it already exists, so a second load adds the same
-                    // disks again instead of replacing them.
+                    // The collection is kept if it already exists, and emptied, so a second load
+                    // lists the disks once.
                     if (DiskInfoCollection == null)
                     {
                         DiskInfoCollection = new ObservableCollection<DiskInfo>();
                     }
+                    DiskInfoCollection.Clear();
                     // On the XP, non-MBR path the list holds at most the one disk whose number
                     // matches ScanWindowsEdition.StrDiskNumberXP, and it is preselected through
                     // the field without raising a change notification.
