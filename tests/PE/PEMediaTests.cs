@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using WindowsPartitionManager.Helper;
@@ -85,9 +86,13 @@ namespace Tests.PE
         {
             File.WriteAllText(Path.Combine(peFolder, "PEConfig.json"), JsonConvert.SerializeObject(new PEConfigInfo { ID = "12345", BackupFilePath = "E:\\Backup" }));
 
+            // The description is read at start (the first use of the helper, which another test may
+            // have made before this file was written): read it as the start does.
+            bool registered = (bool)typeof(PEConfigHelper).GetMethod("GeneralIsPeCopy", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+
             Assert.True(PEConfigHelper.CheckIsHaveConfigFile());
             Assert.Equal("12345", PEConfigHelper.PEConfig.ID);
-            Assert.False(PEConfigHelper.IsRegisterPE);
+            Assert.False(registered);
         }
 
         [Fact]

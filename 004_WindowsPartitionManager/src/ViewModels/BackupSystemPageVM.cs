@@ -308,7 +308,7 @@ namespace WindowsPartitionManager.ViewModels
         protected void SetPath(PartitionInfo target)
         {
             TargetPartInfo = target;
-            DafaultPath = target == null ? null : Path.Combine(target.Mount_point, BackupFolderName);
+            DafaultPath = target == null ? null : Path.Combine(PEConfigHelper.DriveRoot(target.Mount_point), BackupFolderName);
             if (IsUseDefaultPath)
             {
                 TargetPath = DafaultPath;

@@ -33,6 +33,13 @@ namespace WindowsPartitionManager.Views
             title.Text = DataContext?.GetType().Name;
             // A command that takes a value (a disk, a partition, a row) is run by the lists' choice.
             commands.ItemsSource = PageView.CommandsOf(DataContext)?.Where(c => c.Value != null && !c.Value.GetType().IsGenericType).ToList();
+            // A view kept for the next screen of the same template is not loaded again: the screen
+            // it showed is unloaded and the new one loaded here.
+            if (IsLoaded)
+            {
+                OnUnloaded(sender, null);
+                OnLoaded(sender, null);
+            }
         }
 
         /// <summary>

@@ -23,6 +23,13 @@ namespace WindowsPartitionManager.Views
         {
             title.Text = DataContext?.GetType().Name;
             commands.ItemsSource = CommandsOf(DataContext);
+            // A view kept for the next screen of the same template is not loaded again: the screen
+            // it showed is unloaded and the new one loaded here.
+            if (IsLoaded)
+            {
+                OnUnloaded(sender, null);
+                OnLoaded(sender, null);
+            }
         }
 
         /// <summary>

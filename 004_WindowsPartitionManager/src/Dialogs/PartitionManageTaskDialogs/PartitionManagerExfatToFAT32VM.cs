@@ -722,7 +722,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 {
                     // Compares the file's directory with the partition drive, ignoring case. Only
                     // files placed directly in the drive root count as in the source partition.
-                    fi.IsInSourcePartition = 0 == string.Compare(Path.GetDirectoryName(fi.Source_path), partition_info.Mount_point, StringComparison.CurrentCultureIgnoreCase);
+                    fi.IsInSourcePartition = partition_info.Mount_point != null && 0 == string.Compare(Path.GetDirectoryName(fi.Source_path), PEConfigHelper.DriveRoot(partition_info.Mount_point), StringComparison.CurrentCultureIgnoreCase);
                     // ~0 is -1, the "not found" result of FindIndex. Files in the source partition
                     // that appear in the loaded list are deselected. All other files, including
                     // those outside the partition, are selected. Paths are normalized with
