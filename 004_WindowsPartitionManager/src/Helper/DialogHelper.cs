@@ -527,6 +527,8 @@ namespace WindowsPartitionManager.Helper
                 AppLicationCacheInfoCollection = new List<GCAppLicationCacheInfo>(manager.GCAppLicationCacheInfoCollection),
                 CleanDialogResult = new WindowsCleanDialogResult(),
             };
+            // The clean is offered only while something in the lists is chosen.
+            viewModel.ExecuteRootNodeSelectChangeCommond.Execute(null);
             WindowsCleanDetailDialog dialog = new WindowsCleanDetailDialog { DataContext = viewModel, Owner = System.Windows.Application.Current.MainWindow };
             viewModel.CloseRequested += delegate { dialog.Close(); };
             dialog.ShowDialog();

@@ -476,6 +476,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 {
                     item.LineCharTabIndex = index;
                 }
+                this.DiskHealthTestHistoryDatas = new ObservableCollection<DiskHealthTestHistoryShowDataModel>(this.DiskHealthTestHistoryDatas);
             }
         }
 
