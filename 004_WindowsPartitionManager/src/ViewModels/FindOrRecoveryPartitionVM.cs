@@ -2238,17 +2238,11 @@ namespace WindowsPartitionManager.ViewModels
 
         /// <summary>
         /// Shows another page: the main page, the confirmation of the recovery, or this one. A
-        /// recovery to other disks comes back here, where the found partitions are picked in the
-        /// recovery dialog.
+        /// recovery to other disks goes to the main page with the checked disks recorded: no
+        /// request in this program copies partitions to another disk, so none is sent.
         /// </summary>
         private void NotifyGoToOtherPage(PageInfo pageInfo)
         {
-            if (pageInfo.TargetPage == PageType.MainPage && BackToMainOptTypePara == (int)RepairLostOperateType.RECOVERY)
-            {
-                ScanType = RepairScanType.RecoveryPartition;
-                ExecutePageLoaded.Execute();
-                return;
-            }
             switch (pageInfo.TargetPage)
             {
                 case PageType.ConfirmRecoveryPage:
