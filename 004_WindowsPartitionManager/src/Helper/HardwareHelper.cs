@@ -28,6 +28,17 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
+        /// Reads the disks when none has been read yet, as a screen that lists them does on load.
+        /// </summary>
+        public static void ReadDisksIfNone()
+        {
+            if (App.DiskInfoCollection.Disks.Count == 0)
+            {
+                RefreshHardware();
+            }
+        }
+
+        /// <summary>
         /// Gives Windows the seconds to find changed disks, then reads the disks.
         /// </summary>
         public static ReadDiskLibProto ReadDisk(int waitSeconds)

@@ -15,10 +15,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // The disks are read on the first load; the target follows the lettered partition
             // with the most free space.
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             SetPath(TargetDisk);
         }
 

@@ -231,10 +231,7 @@ namespace WindowsPartitionManager.ViewModels
 
             IsRefreshing = true;
 
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             DiskInfoCollection = new ObservableCollection<DiskInfo>(DiskDataService.Instance.DiskCollection);
             if (DiskInfoCollection.Count == 0)
             {

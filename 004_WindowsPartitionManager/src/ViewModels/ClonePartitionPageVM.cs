@@ -484,10 +484,7 @@ namespace WindowsPartitionManager.ViewModels
         //获取磁盘信息
         protected override void OnPageLoaded()
         {
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             if (!IsGptTargetHasEndPartPS)
             {
                 AgentSupportHelper.SendUserOperateMsg(UserOperateMsgType.Migrate);

@@ -230,10 +230,7 @@ namespace WindowsPartitionManager.ViewModels
         protected override void OnPageLoaded()
         {
             IsLoad = false;
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             InitDiskInfos();
             IsRefreshing = false;
         }

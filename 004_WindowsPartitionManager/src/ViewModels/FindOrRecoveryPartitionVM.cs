@@ -1541,10 +1541,7 @@ namespace WindowsPartitionManager.ViewModels
             // The lists are taken from BackToMainInfo and sorted by disk number. IsRepairSuccess
             // is set true before any branch.
             IsCanClickRecovery = false;
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             _tempDiskInfos = BackToMainInfo.AllDiskInfos;
 
             BackToMainInfo.DiskInfoCollection = BackToMainInfo.DiskInfoCollection?.OrderBy(i => i.Index).ToList();

@@ -154,10 +154,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private void nLggVHKemQ(IEnumerable<DiskInfo> e)
         {
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             List<DiskInfo> disks = App.DiskInfoCollection.Disks.ToList();
             if (e == null || !e.SequenceEqual(disks))
             {

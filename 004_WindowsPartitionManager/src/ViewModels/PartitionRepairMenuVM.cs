@@ -130,10 +130,7 @@ namespace WindowsPartitionManager.ViewModels
         protected override void OnPageLoaded()
         {
             ContentScrollViewer.ScrollToTop();
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             if (!string.IsNullOrEmpty(TaskArgs))
             {
                 // Enum.Parse throws if TaskArgs does not exactly name a RepairPartitionMenuType

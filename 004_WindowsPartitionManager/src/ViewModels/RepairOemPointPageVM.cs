@@ -59,10 +59,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         protected override void OnPageLoaded()
         {
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             // 加载前先检查是否异常数据没有被复原
             bool baseDataIsChange = !AppData.BaseDataMgr.IsBaseData();
             if (baseDataIsChange)

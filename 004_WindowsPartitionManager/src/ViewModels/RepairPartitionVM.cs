@@ -80,10 +80,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         protected override void OnPageLoaded()
         {
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                HardwareHelper.RefreshHardware();
-            }
+            HardwareHelper.ReadDisksIfNone();
             DiskInfoCollection.Clear();
             foreach (DiskInfo disk in App.DiskInfoCollection.Disks)
             {

@@ -143,10 +143,7 @@ namespace WindowsPartitionManager.ViewModels
             // 14, so the page still opens, possibly with an empty or partial list.
             try
             {
-                if (App.DiskInfoCollection.Disks.Count == 0)
-                {
-                    HardwareHelper.RefreshHardware();
-                }
+                HardwareHelper.ReadDisksIfNone();
                 // Only the disk-choosing view fills the list. Other view types leave
                 // DiskInfoCollection as it is.
                 if (ViewType == RepairDiskUEFIViewType.ChooseDisk)

@@ -754,10 +754,7 @@ namespace WindowsPartitionManager.ViewModels
     protected override void OnPageLoaded()
     {
       base.OnPageLoaded();
-      if (App.DiskInfoCollection.Disks.Count == 0)
-      {
-        HardwareHelper.RefreshHardware();
-      }
+      HardwareHelper.ReadDisksIfNone();
       InitWinInstallOperate();
     }
 

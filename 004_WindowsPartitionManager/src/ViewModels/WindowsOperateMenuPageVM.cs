@@ -75,10 +75,7 @@ namespace WindowsPartitionManager.ViewModels
         protected override void OnPageLoaded()
         {
             Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM begin Loaded");
-            if (App.DiskInfoCollection.Disks.Count == 0)
-            {
-                Helper.HardwareHelper.RefreshHardware();
-            }
+            Helper.HardwareHelper.ReadDisksIfNone();
             Helper.LogHelper.Instance.Info("WindowsOperateMenuPageVM end Loaded");
         }
 
