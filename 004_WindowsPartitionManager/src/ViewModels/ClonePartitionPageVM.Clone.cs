@@ -410,8 +410,12 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private bool IsSuccClone(string message, PartitionInfo source, PartitionInfo target)
         {
-            PipeReturnResult<CloneProgressInfo> result = message == CloneLibClient.Succeeded ? null : NamedPipeClientQuery.Instance.GetCloneProgressInfo();
-            bool done = result == null || result.Error_code == ErrorCode.None && result.Data != null && result.Data.ClonedSize >= (long)(source.Total_size - source.Free_size);
+            bool done = message == CloneLibClient.Succeeded;
+            if (!done)
+            {
+                PipeReturnResult<CloneProgressInfo> result = NamedPipeClientQuery.Instance.GetCloneProgressInfo();
+                done = result.Error_code == ErrorCode.None && result.Data != null && result.Data.ClonedSize >= (long)(source.Total_size - source.Free_size);
+            }
             if (done)
             {
                 Progress = 100;

@@ -436,13 +436,9 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void OnChangeHistoryDataShow(string showType)
         {
-            if (Enum.TryParse(showType, out HistoryShowType type) && null != this.DiskHealthTestHistoryDatas)
+            if (Enum.TryParse(showType, out HistoryShowType type))
             {
-                foreach (var item in this.DiskHealthTestHistoryDatas)
-                {
-                    item.HistoryShow_Type = type;
-                }
-                this.DiskHealthTestHistoryDatas = new ObservableCollection<DiskHealthTestHistoryShowDataModel>(this.DiskHealthTestHistoryDatas);
+                this.SetOnEachHistory(item => item.HistoryShow_Type = type);
             }
         }
 
@@ -470,11 +466,22 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
 
         private void OnLineCharTabSelectionChanged(string tabIndex)
         {
-            if (int.TryParse(tabIndex, out int index) && null != this.DiskHealthTestHistoryDatas)
+            if (int.TryParse(tabIndex, out int index))
+            {
+                this.SetOnEachHistory(item => item.LineCharTabIndex = index);
+            }
+        }
+
+        /// <summary>
+        /// Sets the value on every history record, and hands the list anew so the view shows it.
+        /// </summary>
+        private void SetOnEachHistory(Action<DiskHealthTestHistoryShowDataModel> set)
+        {
+            if (null != this.DiskHealthTestHistoryDatas)
             {
                 foreach (var item in this.DiskHealthTestHistoryDatas)
                 {
-                    item.LineCharTabIndex = index;
+                    set(item);
                 }
                 this.DiskHealthTestHistoryDatas = new ObservableCollection<DiskHealthTestHistoryShowDataModel>(this.DiskHealthTestHistoryDatas);
             }
