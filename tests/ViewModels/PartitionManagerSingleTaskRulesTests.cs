@@ -33,9 +33,9 @@ namespace Tests.ViewModels
         [Fact]
         public void TheSelectedPartitionTakesTheFreeSpaceAroundIt()
         {
-            PartitionInfo before = Part("free1", 1048576, 1000, FileSystemType.Unallocated);
+            PartitionInfo before = Part("free1", 1048576, 1000, FileSystemType.UnKnown, PartitionType.Unallocated);
             PartitionInfo data = Part("data", 2097152, 4000);
-            PartitionInfo after = Part("free2", 4194304, 2000, FileSystemType.Unallocated);
+            PartitionInfo after = Part("free2", 4194304, 2000, FileSystemType.UnKnown, PartitionType.Unallocated);
             GlobalVariable.CurrentDisk = Disk(PartitionTableType.GPT, after, data, before);
             GlobalVariable.CurrentSelectedPartition = data;
 

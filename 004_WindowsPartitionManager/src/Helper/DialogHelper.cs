@@ -612,7 +612,7 @@ namespace WindowsPartitionManager.Helper
             // partitions one request at a time and stops at the first that fails.
             if (!ShowDialog(TsLocalization.FindStringByLocal("DelAllPart"), TsLocalization.FindStringByLocal("OK"), TsLocalization.FindStringByLocal("Cancel")))
                 return;
-            foreach (PartitionInfo part in disk.Partitions.Where(e => e.System_type != FileSystemType.Unallocated).ToList())
+            foreach (PartitionInfo part in disk.Partitions.Where(e => !e.IsAllocatableSpace).ToList())
             {
                 if (!DeletePartition(disk, part))
                 {

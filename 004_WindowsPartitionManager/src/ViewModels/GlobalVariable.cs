@@ -159,7 +159,7 @@ namespace WindowsPartitionManager.ViewModels
             List<PartitionInfo> partitions = CurrentDisk?.Partitions.OrderBy(p => p.Disk_offset).ToList();
             int index = partitions?.IndexOf(CurrentSelectedPartition) ?? -1;
             PartitionInfo neighbour = index < 0 || index + step < 0 || index + step >= partitions.Count ? null : partitions[index + step];
-            return neighbour != null && neighbour.System_type == FileSystemType.Unallocated ? neighbour : null;
+            return neighbour != null && neighbour.IsAllocatableSpace ? neighbour : null;
         }
 
         private static WindowsVersion GetSystemVersion()
