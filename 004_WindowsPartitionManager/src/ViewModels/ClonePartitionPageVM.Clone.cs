@@ -405,17 +405,11 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// The clone succeeded when its end message says so, or when the helper has copied all the
-        /// data of the source; the progress then reads full.
+        /// The clone succeeded when the helper's end message says so; the progress then reads full.
         /// </summary>
         private bool IsSuccClone(string message, PartitionInfo source, PartitionInfo target)
         {
             bool done = message == CloneLibClient.Succeeded;
-            if (!done)
-            {
-                PipeReturnResult<CloneProgressInfo> result = NamedPipeClientQuery.Instance.GetCloneProgressInfo();
-                done = result.Error_code == ErrorCode.None && result.Data != null && result.Data.ClonedSize >= (long)(source.Total_size - source.Free_size);
-            }
             if (done)
             {
                 Progress = 100;

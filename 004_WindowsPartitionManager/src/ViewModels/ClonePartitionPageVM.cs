@@ -1027,10 +1027,10 @@ namespace WindowsPartitionManager.ViewModels
                     #endregion
 
                     #region 继续读取
-                    // Fires while the clone is unfinished, progress is below 100, and the message
-                    // is not empty. An empty message falls through to the completion handling
-                    // below.
-                    if (!IsCloneSuccess && Convert.ToInt32(Progress) < 100 && e.Data.Length != 0)
+                    // Fires for every progress message, full or not; only the helper's end message
+                    // (success, or an empty one for a failure) falls through to the completion
+                    // handling below.
+                    if (!IsCloneSuccess && e.Data.Length != 0)
                     {
                         // Every non-empty message refreshes the watchdog so the 6-second timeout
                         // does not fire while data is still flowing.
@@ -1689,7 +1689,7 @@ namespace WindowsPartitionManager.ViewModels
                     }
 
 
-                    StartLogicalClone();
+                    StartClonePartition(CloneSourcePartition, CloneTargetPartition);
                 }
             }
             #endregion
