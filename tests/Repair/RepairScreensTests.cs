@@ -107,6 +107,46 @@ namespace Tests.Repair
             Assert.Equal(new[] { 0 }, ended);
         }
 
+        /// <summary>
+        /// The repair helper closes its pipes at a scan's end; the next scan of the run connects
+        /// again and finds what the helper reports.
+        /// </summary>
+        [Fact]
+        public void ASecondLostPartitionScanFindsAgainAfterTheHelperClosedItsPipes()
+        {
+            string found = JsonConvert.SerializeObject(new PipeRepairReturnResult<NamedPipeDiskRepair.ScanPartitionInfo>
+            {
+                Type = 1,
+                Data = new NamedPipeDiskRepair.ScanPartitionInfo { Is_valid = true, VolPartition = new Volume { Name = "Lost" } }
+            });
+            var ended = new List<int>();
+            Action<int> completed = ended.Add;
+            NamedPipeDiskRepair.Instance.ScanCompleted += completed;
+            try
+            {
+                for (int scan = 0; scan < 2; scan++)
+                {
+                    Task peer = Task.Run(() =>
+                    {
+                        using var requests = new NamedPipeServerStream("WindowsPartitionManager_diskrepair_method", PipeDirection.In);
+                        using var replies = new NamedPipeServerStream("WindowsPartitionManager_rddiskrepair_method", PipeDirection.Out);
+                        requests.WaitForConnection();
+                        replies.WaitForConnection();
+                        new StreamString(requests).ReadData();
+                        new StreamString(replies).SendData(found);
+                    });
+                    NamedPipeDiskRepair.Instance.Start(new RepairStareMethod { Disk_id = DiskScan.ToDiskId(1), Scan = 1 });
+                    peer.Wait(5000);
+                }
+            }
+            finally
+            {
+                NamedPipeDiskRepair.Instance.ScanCompleted -= completed;
+            }
+
+            Assert.Equal(new[] { 1, 1 }, ended);
+        }
+
         [Fact]
         public void TheRepairsLocalNoticesStayWithTheScreens()
         {

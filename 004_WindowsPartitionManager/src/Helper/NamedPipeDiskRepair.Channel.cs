@@ -44,7 +44,8 @@ namespace WindowsPartitionManager.Helper
 
         /// <summary>
         /// Sends the scan request, then handles the helper's messages until it reports a failure or
-        /// closes the pipe; ScanCompleted then gets the number of partitions found.
+        /// closes the pipe; the pipes are dropped and ScanCompleted then gets the number of partitions
+        /// found.
         /// </summary>
         private void ChannelCore(RepairStareMethod repairStareMethod)
         {
@@ -79,7 +80,19 @@ namespace WindowsPartitionManager.Helper
             catch (EndOfStreamException)
             {
             }
+            DropPipes();
             ScanCompleted?.Invoke(_recPart.Count);
+        }
+
+        /// <summary>
+        /// Closes and forgets both pipes, so the next scan connects on fresh ones.
+        /// </summary>
+        private void DropPipes()
+        {
+            _writePipe?.SafePipeClose();
+            _writePipe = null;
+            _readPipe?.SafePipeClose();
+            _readPipe = null;
         }
 
         /// <summary>

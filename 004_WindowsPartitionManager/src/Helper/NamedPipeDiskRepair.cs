@@ -190,6 +190,7 @@ namespace WindowsPartitionManager.Helper
             } catch(Exception e)
             {
                 Debug.Print("开启服务失败{0}", e.Message);
+                DropPipes();
                 ScanCompleted?.Invoke(_recPart.Count);
             }
 

@@ -1547,6 +1547,8 @@ namespace WindowsPartitionManager.ViewModels
             BackToMainInfo.DiskInfoCollection = BackToMainInfo.DiskInfoCollection?.OrderBy(i => i.Index).ToList();
             DiskInfoCollection = new ObservableCollection<DiskInfo>(BackToMainInfo.DiskInfoCollection);
             IsRepairSuccess = true;
+            // A new view starts with an empty table: the found volumes are shown again.
+            OnViewTypeChanged(this, new ViewTypeChangedEventArgs(ViewType));
 
             if (ScanType == RepairScanType.FullScan)
             {
