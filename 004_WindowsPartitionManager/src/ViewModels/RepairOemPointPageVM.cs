@@ -162,6 +162,7 @@ namespace WindowsPartitionManager.ViewModels
                     // 提示标记PE盘制作成功
                     NeedOEMRepairDiskInfo.ExistOEMPartition = false;
                     AppData.BaseDataMgr.SetShareData(nameof(AppData.BaseDataMgr.OperateMsg), LanguageHandler.GetString(LanguageResType.ErrorTips, @"9fb535e0-278e-4f48-9b1b-6c17777b28fe"));
+                    AppData.MainWindow.CustomMessageBox.Show(AppData.BaseDataMgr.OperateMsg);
                     Back2MainPage(MainPageToGoIndex.OEM分区修复完成, isLog: true);
                 }
                 else

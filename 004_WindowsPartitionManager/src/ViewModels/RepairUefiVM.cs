@@ -353,8 +353,8 @@ namespace WindowsPartitionManager.ViewModels
                     {
 
                         // isPrompt is passed by ref, so ShowmsgMode can change it for later
-                        // prompts.
-                        string errorCode = UpdaterHelper.ShowmsgMode(LanguageHelper.GetString("ErrorCode_100001"), ref isPrompt);
+                        // prompts. Its tip is shown on the UI thread, which it needs.
+                        string errorCode = System.Windows.Application.Current.Dispatcher.Invoke(() => UpdaterHelper.ShowmsgMode(LanguageHelper.GetString("ErrorCode_100001"), ref isPrompt));
                         ErrorToTip(errorCode, 55000);
                         ViewType = RepairDiskUEFIViewType.FinishFix;
                         IsRepairSuccess = false;
