@@ -23,11 +23,14 @@ namespace Tests.Dialogs
             };
             bool closed = false;
             vm.CloseRequested += delegate { closed = true; };
+            string shown = null;
+            temp.PropertyChanged += (sender, e) => shown = e.PropertyName;
             Assert.Equal(1, vm.TabControlSelectIndex);
 
+            // The tab's select-all box leaves the entry, and the entry's box follows.
             vm.IsSelectAllSystemCarbage = false;
             vm.ExecuteRootSelectAllChangeCommond.Execute("SystemGarbage");
-            Assert.False(temp.IsChecked);
+            Assert.Equal((false, nameof(temp.IsSelected)), (temp.IsChecked, shown));
             Assert.Equal((2L, 1024L, true), (vm.Total_CleanCount, vm.Total_CleanSize, vm.CanCleanUp));
 
             vm.ExecuteCleanUpCommond.Execute();

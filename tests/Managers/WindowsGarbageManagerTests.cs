@@ -77,5 +77,15 @@ namespace Tests.Managers
             Assert.Equal(new[] { 1 + bins + 350, 10L, 30L }, statistics.Select(e => e.TotalSize));
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void TheCleanupsHeadLineGoesWhenTheWindowLeavesTheCleanup()
+        {
+            MainWindowVM main = new MainWindowVM { CurrentPage = new object(), CurrentMainHead = new MainHead { HeadStr = "cleanup" } };
+
+            main.ExecuteGoHome.Execute();
+
+            Assert.Null(main.CurrentMainHead);
+        }
     }
 }

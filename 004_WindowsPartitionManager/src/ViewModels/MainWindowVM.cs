@@ -44,12 +44,19 @@ namespace WindowsPartitionManager.ViewModels
         public DelegateCommand ExecuteGoHome { get; }
 
         /// <summary>
-        /// The screen shown beside the home view; null shows the home view alone.
+        /// The screen shown beside the home view; null shows the home view alone. A head line goes
+        /// with the screen that set it.
         /// </summary>
         public object CurrentPage
         {
             get => _currentPage;
-            set => SetProperty(ref _currentPage, value);
+            set
+            {
+                if (SetProperty(ref _currentPage, value))
+                {
+                    CurrentMainHead = null;
+                }
+            }
         }
 
         /// <summary>

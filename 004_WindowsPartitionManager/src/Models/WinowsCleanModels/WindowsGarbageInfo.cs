@@ -101,11 +101,16 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
             set { _actionExperence = value; }
         }
 
+        private bool _isChecked;
         /// <summary>
         /// Whether the entry is chosen for cleaning; the display groups carry it over.
         /// </summary>
         [JsonIgnore]
-        public bool IsChecked { get; set; }
+        public bool IsChecked
+        {
+            get { return _isChecked; }
+            set { _isChecked = value; }
+        }
 
         /// <summary>
         /// The entry's check in the cleanup details, as the details' three-state boxes set it; only a
@@ -115,7 +120,7 @@ namespace WindowsPartitionManager.Models.WinowsCleanModels
         public bool? IsSelected
         {
             get { return IsChecked; }
-            set { IsChecked = value == true; }
+            set { SetProperty(ref _isChecked, value == true); }
         }
     }
 }
