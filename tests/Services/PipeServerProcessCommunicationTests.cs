@@ -62,7 +62,7 @@ namespace Tests.Services
         }
 
         [Fact]
-        public void ACancelledWaitForTheDeploymentProcessEndsTheRun()
+        public void ACancelledWaitForTheDeploymentProcessEndsTheRunAndFreesThePipeForTheNext()
         {
             using (CancellationTokenSource cancel = new CancellationTokenSource())
             using (MD5 md5 = BaseHardInfo.Md5Get())
@@ -71,6 +71,10 @@ namespace Tests.Services
                 Task run = server.RunAsync(md5, cancel.Token);
                 cancel.Cancel();
                 Assert.ThrowsAny<OperationCanceledException>(() => run.GetAwaiter().GetResult());
+
+                // Stop then Start: the next run gets the one pipe instance (a busy one fails with an IOException).
+                Task next = new PipeServerProcessCommunication().RunAsync(md5, cancel.Token);
+                Assert.ThrowsAny<OperationCanceledException>(() => next.GetAwaiter().GetResult());
             }
         }
     }

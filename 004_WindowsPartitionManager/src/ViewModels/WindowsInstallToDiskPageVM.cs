@@ -576,7 +576,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 //安装windows系统（安装导入原理解释：1第一步wimgapi创建PE服务器--- 2导入WIM镜像---3导入本机硬盘信息--4反射调用wpeshell项目）
                 var pWPEMachineHandle = new PipeServerProcessCommunication { ImageFile = file_path };
-                var cts = new CancellationTokenSource();
+                var cts = CancellationTokenSource.CreateLinkedTokenSource(DeployProcessCancelToken.Token);
                 pWPEMachineHandle.NotifyMessageReceived += e =>
                 {
                     switch (e.RequestMsgType)
