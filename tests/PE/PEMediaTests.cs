@@ -105,6 +105,8 @@ namespace Tests.PE
 
             Assert.Equal(Path.Combine(peFolder, "PEConfig.json"), PEConfigHelper.ConfigPath);
             Assert.Equal(backup, JsonConvert.DeserializeObject<PEConfigInfo>(File.ReadAllText(PEConfigHelper.ConfigPath)).BackupFilePath);
+            // The page's next load reads the backup just chosen.
+            Assert.Equal(backup, PEConfigHelper.PEConfig.BackupFilePath);
         }
     }
 }

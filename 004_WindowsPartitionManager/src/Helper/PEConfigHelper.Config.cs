@@ -48,8 +48,8 @@ namespace WindowsPartitionManager.Helper
 
         /// <summary>
         /// Writes the PE description into the drive's PE folder, or without a drive into the
-        /// program's own (the one read at start): the interface language, the program's
-        /// registration id, the PE file and the backup the PE restores.
+        /// program's own (the one read at start, which PEConfig then holds): the interface language,
+        /// the program's registration id, the PE file and the backup the PE restores.
         /// </summary>
         private static PEConfigInfo CreateBackupRestoreConfigInfo(string letter, string backup_file_path)
         {
@@ -63,6 +63,10 @@ namespace WindowsPartitionManager.Helper
             string folder = letter == null ? Path.GetDirectoryName(ConfigPath) : Path.Combine(DriveRoot(letter), "PE");
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, ConfigFileName), JsonConvert.SerializeObject(config));
+            if (letter == null)
+            {
+                PEConfig = config;
+            }
             return config;
         }
 
