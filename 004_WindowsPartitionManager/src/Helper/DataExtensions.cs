@@ -28,12 +28,13 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// Takes the forced and the plain selection off every partition but the one with this id,
-        /// or sets them on those partitions.
+        /// Takes the forced and the plain selection off every partition but the one with this drive
+        /// letter (off all of them when there is no letter), or sets them on those partitions; the
+        /// callers then mark the chosen partition.
         /// </summary>
-        public static void MakeForceSelectedPartition(this string partitionId, bool isForceSelected, bool isSelected)
+        public static void MakeForceSelectedPartition(this string driveLetter, bool isForceSelected, bool isSelected)
         {
-            foreach (PartitionInfo partition in App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).Where(p => p.Uuid != partitionId))
+            foreach (PartitionInfo partition in App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).Where(p => string.IsNullOrEmpty(driveLetter) || p.Mount_point != driveLetter))
             {
                 partition.IsForceSelected = isForceSelected;
                 partition.IsSelected = isSelected;

@@ -89,7 +89,7 @@ namespace WindowsPartitionManager.ViewModels
             PartitionInfo handedIn = DiskInfoCollection.SelectMany(d => d.Partitions).FirstOrDefault(p => CurrentPartition != null && p.Uuid == CurrentPartition.Uuid);
             if (handedIn != null)
             {
-                handedIn.Uuid.MakeForceSelectedPartition(false, false);
+                handedIn.Mount_point.MakeForceSelectedPartition(false, false);
                 handedIn.IsForceSelected = true;
             }
             CurrentPartition = null;
@@ -407,7 +407,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         partitionInfo.IsSelected = true;
                         // 移除其他分区强制 选择状态
-                        partitionInfo.Uuid.MakeForceSelectedPartition(false, false);
+                        partitionInfo.Mount_point.MakeForceSelectedPartition(false, false);
 
                         // Finds the disk holding the picked partition by its unique id. With no
                         // match it falls back to disk 0 and a null id, which then marks the first
@@ -466,7 +466,7 @@ namespace WindowsPartitionManager.ViewModels
                         // 是 USB 磁盘 并且 存在 C 盘有效分区，那么一律标记为已经选中
                         if (e.Is_external && p.Is_system_partition)
                         {
-                            p.Uuid.MakeForceSelectedPartition(false, false);
+                            p.Mount_point.MakeForceSelectedPartition(false, false);
                             p.IsForceSelected = true;
                         }
                     }
