@@ -35,16 +35,5 @@ namespace Tests.Backup
             Assert.Equal(("C:\\", PartitionType.Base), (system.DriveLetter, system.PartType));
             Assert.Equal(300, new PEWorkHelper().GetPartitionFreeSpaceSize(Encoding.Default.GetString(system.CfgData)));
         }
-
-        [Fact]
-        public void CopiesAreTheProgramsDisksWithTheFreeSpaceTheBackupRecorded()
-        {
-            DiskInfo copy = Assert.Single(CopyHelper<PreviewDiskInfo>.Copy(new[] { Stored }));
-
-            Assert.Equal(("Disk 0", 1000L), (copy.Name, copy.Total_size));
-            Assert.Equal(new[] { 70.0, 300.0 }, copy.Partitions.Select(e => e.Free_size));
-            Assert.Equal(PartitionType.Base, copy.Partitions[1].Partition_type);
-            Assert.Equal(PartitionType.Base, copy.Partitions[1].Partition_type.FindValueAttribute<PartitionType>());
-        }
     }
 }

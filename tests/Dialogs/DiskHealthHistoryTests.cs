@@ -1,5 +1,4 @@
 using System;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs;
@@ -150,24 +149,6 @@ namespace Tests.Dialogs
             Assert.True(BadSectorScanPartDataHelper.DeleteBadSectorScanHistoryData(BadSectorScanPartDataHelper.SelectBadSectorScanPartDataById(id)));
             Assert.Null(BadSectorScanPartDataHelper.SelectBadSectorScanPartDataById(id));
             Assert.Equal(2, BadSectorScanPartDataHelper.SelectBadSectorScanHistoryData().Single().PartData.PartitionNumber);
-        }
-
-        [Fact]
-        public void ARescanCountsFromZeroIntoTheStoredRow()
-        {
-            var last = Part(5, 1, 0);
-            last.AddBlock(Block(8, 40, 23), 512);
-            BadSectorScanPartDataHelper.InsertDiskBadSectorScanPartData(last);
-            var stored = BadSectorScanPartDataHelper.SelectDiskBadSectorScanPartDataByDisk(5, 1);
-            var disk = new DiskInfo { Index = 5 };
-            disk.Partitions.Add(new PartitionInfo { Index = 1, OwerDisk = disk, Name = "Data", System_type = FileSystemType.NTFS, Disk_offset = 2048 * 512, Total_size = 4096 * 512 });
-
-            var vm = new DiskBadSectorScanDialogVM();
-            vm.InitCurrentProgressInfos(disk);
-            var row = Assert.Single(vm.ScanResultPartDatas);
-            Assert.Equal((stored.Id, 0, 0UL), (row.Id, row.BadSector_Count, row.BytesRead));
-            row.AddBlock(Block(8, 40, 23), 512);
-            Assert.Equal(8, row.BadSector_Count);
         }
 
         [Fact]

@@ -25,23 +25,6 @@ namespace Tests.Dialogs
         }
 
         [Fact]
-        public void ARequestIsCompletedAndEndsInAFaultWithoutTheBaseLibrary()
-        {
-            var request = new BaseLibCommunicationSendInfo<PartitionManagerFormatPartitionData>(new PartitionManagerFormatPartitionData { Disk_path = @"\\.\PhysicalDrive1" });
-
-            BaseLibCommunicationReceiveInfo reply = CommunicateBaseLib.SendPartitionManagerRequest(PartitionManagerRequestCmdType.FormatPartition, request);
-
-            Assert.Equal((int)PartitionManagerRequestCmdType.FormatPartition, request.Request_cmd);
-            Assert.Equal(ControlCmdType.BaseLib_Partition_Manage_Task, request.Control_cmd);
-            Assert.True(request.Has_data);
-            Assert.True(request.Data_size > 0);
-            Assert.Equal(StatusType.Fault, reply.Status);
-            Assert.Equal(ExitCodeDefine.CheckBaseLibraryFailed, reply.ExitCode);
-            Assert.False(CommunicateBaseLib.IsSuccess(reply));
-            Assert.Equal((FormatErrCode)ErrorCode.CheckBaseLibraryFailed, CommonHelper.GetTaskCode(reply));
-        }
-
-        [Fact]
         public void TaskCodesTellSuccessFailureAndCancel()
         {
             Assert.Equal(FormatErrCode.BaseLib_OP_Init_OK, CommonHelper.GetTaskCode(new BaseLibCommunicationReceiveInfo { Status = StatusType.Finish }));
@@ -87,7 +70,7 @@ namespace Tests.Dialogs
         }
 
         [Fact]
-        public async Task AFailedFormatHandsOnNoTask()
+        public async Task AFormatWithoutTheBaseLibraryEndsInAFaultAndHandsOnNoTask()
         {
             DiskInfo disk = new DiskInfo { Index = 2, Device_id = @"\\.\PhysicalDrive2" };
             var request = new BaseLibCommunicationSendInfo<PartitionManagerFormatPartitionData>(new PartitionManagerFormatPartitionData
@@ -100,10 +83,9 @@ namespace Tests.Dialogs
 
             target.FormatPartitionInvokeOperate((bytes, percent, speed, text, status) => { }, (task, cancelled, code) => done.TrySetResult((task, cancelled, code)));
 
-            (TaskInfo task, bool cancelled, FormatErrCode code) = await done.Task;
-            Assert.Null(task);
-            Assert.False(cancelled);
-            Assert.NotEqual(FormatErrCode.BaseLib_OP_Init_OK, code);
+            Assert.Equal((null, false, (FormatErrCode)ErrorCode.CheckBaseLibraryFailed), await done.Task);
+            Assert.Equal(((int)PartitionManagerRequestCmdType.FormatPartition, ControlCmdType.BaseLib_Partition_Manage_Task), (request.Request_cmd, request.Control_cmd));
+            Assert.True(request.Has_data && request.Data_size > 0);
         }
 
         [Fact]

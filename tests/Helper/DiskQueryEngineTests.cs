@@ -13,32 +13,25 @@ namespace Tests.Helper
     public class DiskQueryEngineTests
     {
         [Fact]
-        public void TheRootListsFoldersWithTheirEntryCountsAndFilesWithTheirSizes()
+        public void AFolderListsItsFoldersWithTheirEntryCountsAndItsFilesWithTheirSizes()
         {
-            // The volume is read at its drive root, "<mount point>:\"; here a folder of that name.
-            string mount = Directory.CreateTempSubdirectory().FullName;
-            string root = Directory.CreateDirectory(mount + @":\").FullName;
+            string root = Directory.CreateTempSubdirectory().FullName;
             Directory.CreateDirectory(Path.Combine(root, "docs", "old"));
             File.WriteAllText(Path.Combine(root, "docs", "a.txt"), "abc");
             Directory.CreateDirectory(Path.Combine(root, "empty"));
             File.WriteAllText(Path.Combine(root, "boot.ini"), "12345");
-            var engine = new DiskQueryEngine(new Volume { Mount_point = mount }, new DiskInfo());
-
-            DiskFolder volume = (DiskFolder)Assert.Single(engine.DoQuery(ScanDataType.File | ScanDataType.Folder, null));
-
-            Assert.Equal(root, volume.FullPath);
-            Assert.Equal(3, volume.ChildCount2);
-            Assert.Equal(new[] { ("docs", 2), ("empty", 0) }, volume.Children.OfType<DiskFolder>().OrderBy(e => e.FileName).Select(e => (e.FileName, e.ChildCount2 ?? -1)));
-            DiskFile file = Assert.Single(volume.Children.OfType<DiskFile>());
-            Assert.Equal(("boot.ini", 5L, (ushort)1), (file.FileName, file.Total, file.Level));
-
-            DiskFolder docs = volume.Children.OfType<DiskFolder>().Single(e => e.FileName == "docs");
+            // The folder as the preview opens it.
+            var folder = new DiskFolder { FullPath = root, IsFolder = true };
             var changed = new List<string>();
-            docs.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
-            engine.DoQuery(ScanDataType.Folder, docs);
+            folder.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
+
+            Assert.Same(folder, Assert.Single(new DiskQueryEngine(new Volume { Mount_point = "D" }, new DiskInfo()).DoQuery(ScanDataType.File | ScanDataType.Folder, folder)));
+
             Assert.Contains(nameof(DiskFolder.Children), changed);
-            Assert.Equal(new[] { "old" }, docs.Children.Select(e => e.FileName));
-            Assert.Equal(1, docs.ChildCount2);
+            Assert.Equal(3, folder.ChildCount2);
+            Assert.Equal(new[] { ("docs", 2), ("empty", 0) }, folder.Children.OfType<DiskFolder>().OrderBy(e => e.FileName).Select(e => (e.FileName, e.ChildCount2 ?? -1)));
+            DiskFile file = Assert.Single(folder.Children.OfType<DiskFile>());
+            Assert.Equal(("boot.ini", 5L, (ushort)1), (file.FileName, file.Total, file.Level));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -29,6 +30,11 @@ namespace Tests.Managers
         [Fact]
         public void ARecycleBinLeftUncheckedIsNeitherEmptiedNorCounted()
         {
+            // Only where shell32 is absent: on Windows a fault here would empty the machine's bins.
+            if (OperatingSystem.IsWindows())
+            {
+                return;
+            }
             WindowsGarbageManager manager = new WindowsGarbageManager();
             Assert.NotEmpty(manager.GCSystemCarbageCollection);
             foreach (GCSystemCarbageInfo bin in manager.GCSystemCarbageCollection)

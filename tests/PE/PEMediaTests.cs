@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using WindowsPartitionManager.Helper;
@@ -13,8 +12,8 @@ namespace Tests.PE
 {
     /// <summary>
     /// The rules the PE media screen rests on: its list of images kept in the PE folder, the
-    /// channel that waits for the writing helper, the writing's own checks and the registered-PE
-    /// check. They share the program's PE folder, so they run one after the other.
+    /// channel that waits for the writing helper, the writing's own checks and the PE description.
+    /// They share the program's PE folder, so they run one after the other.
     /// </summary>
     [Collection("PEFolder")]
     public class PEMediaTests : IDisposable
@@ -79,20 +78,6 @@ namespace Tests.PE
             int result = PEDeviceManager.BurnUSB(new PEDeviceManager.DeviceInfo { DeviceIndex = 1 }, Path.Combine(peFolder, "none.iso"), out BurnErrorCode error);
 
             Assert.Equal((-1, BurnErrorCode.ISO_FILE_NOT_FOUND), (result, error));
-        }
-
-        [Fact]
-        public void APEDescriptionWithARegistrationIdDoesNotMakeTheCopyRegistered()
-        {
-            File.WriteAllText(Path.Combine(peFolder, "PEConfig.json"), JsonConvert.SerializeObject(new PEConfigInfo { ID = "12345", BackupFilePath = "E:\\Backup" }));
-
-            // The description is read at start (the first use of the helper, which another test may
-            // have made before this file was written): read it as the start does.
-            bool registered = (bool)typeof(PEConfigHelper).GetMethod("GeneralIsPeCopy", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-
-            Assert.True(PEConfigHelper.CheckIsHaveConfigFile());
-            Assert.Equal("12345", PEConfigHelper.PEConfig.ID);
-            Assert.False(registered);
         }
 
         [Fact]

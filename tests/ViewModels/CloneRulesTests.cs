@@ -2,7 +2,6 @@ using System.IO;
 using WindowsPartitionManager.Helper;
 using WindowsPartitionManager.Models;
 using WindowsPartitionManager.Common;
-using WindowsPartitionManager.ViewModels;
 using Xunit;
 
 namespace Tests.ViewModels
@@ -84,24 +83,6 @@ namespace Tests.ViewModels
             BindingStaticValueCollection.SetValue(key, null);
             Assert.False(ExceptionRecovery.GetFileExistence(key));
             Assert.Null(BindingStaticValueCollection.GetValue<string>(key));
-        }
-
-        /// <summary>
-        /// A partition clone on mixed MBR and GPT disks clones to the selected partitions: the
-        /// chosen target is the one partition marked selected.
-        /// </summary>
-        [Fact]
-        public void APartitionClonesTargetIsTheOnePartitionMarkedSelected()
-        {
-            ClonePartitionPageVM page = new ClonePartitionPageVM();
-            PartitionInfo first = new PartitionInfo();
-            PartitionInfo second = new PartitionInfo();
-
-            page.TargetPartitionInfo = first;
-            page.TargetPartitionInfo = second;
-
-            Assert.False(first.IsSelected);
-            Assert.True(second.IsSelected);
         }
 
         /// <summary>

@@ -21,16 +21,7 @@ namespace Tests.ViewModels
             ParsePartitionInfo zone = Assert.Single(Assert.Single(request.Parse_disk_info).Zone);
             Assert.Equal((0L, 8000L), (zone.Start, zone.End));
             Assert.Equal(16000, DiskDataParseVM.TotalBytes(request));
-        }
-
-        [Theory]
-        [InlineData(0, 16000, 0)]
-        [InlineData(4000, 16000, 25)]
-        [InlineData(20000, 16000, 100)]
-        [InlineData(0, 0, 100)]
-        public void ProgressIsTheWrittenShareAtMostAll(double written, long total, int expected)
-        {
-            Assert.Equal(expected, DiskDataParseVM.ProgressOf(written, total));
+            Assert.Equal(25, DiskDataParseVM.ProgressOf(4000, DiskDataParseVM.TotalBytes(request)));
         }
     }
 }

@@ -487,7 +487,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         /// 初始化进度条
         /// </summary>
         /// <param name="e"></param>
-        internal void InitCurrentProgressInfos(object e)
+        private void InitCurrentProgressInfos(object e)
         {
             if (!(e is DiskInfo diskInfo))
             {
