@@ -28,6 +28,11 @@ namespace WindowsPartitionManager.Helper
             /// </summary>
             public long Raw { get; set; }
             /// <summary>
+            /// The raw value, as the read-error, uncorrectable-sector and head-flying descriptions
+            /// read it.
+            /// </summary>
+            public long RawValue => Raw;
+            /// <summary>
             /// The raw value, as the temperature, read-retry and power-loss descriptions read it.
             /// </summary>
             public long WorstRaw => Raw;

@@ -186,7 +186,7 @@ namespace WindowsPartitionManager.Helper
                     descriptionStr = $@"{1}次连续的软件读取期间，使用ECC机制后磁盘处于读取状态时发生的未修复硬件错误";
                     try
                     {
-                        var hexStr = Convert.ToString(e.Raw, 2).PadLeft(48, '0');
+                        var hexStr = Convert.ToString(e.RawValue, 2).PadLeft(48, '0');
 
                         var errorcount = Convert.ToInt64(hexStr.Substring(16, 32), 2);
                         descriptionStr = "1次软件读取期间,使用ECC机制后仍存在读取状态错误的次数为：" + errorcount;
@@ -232,7 +232,7 @@ namespace WindowsPartitionManager.Helper
                     descriptionStr = $@"{1}次软件读取期间，使用ECC机制后仍然处于读取状态的未修复硬件错误";
                     try
                     {
-                        var hexStr = Convert.ToString(e.Raw, 2).PadLeft(48, '0');
+                        var hexStr = Convert.ToString(e.RawValue, 2).PadLeft(48, '0');
 
                         var errorcount = Convert.ToInt64(hexStr.Substring(16, 32), 2);
                         descriptionStr = "1次软件读取期间,使用ECC机制后仍存在读取状态错误的次数为：" + errorcount;
@@ -345,7 +345,7 @@ namespace WindowsPartitionManager.Helper
                     descriptionStr = $@"脱机无法修复扇区的相对计数,只能通过脱机扫描来修复";
                     try
                     {
-                        var raw = e.Raw;
+                        var raw = e.RawValue;
 
                         var hex = Convert.ToString(raw, 2);
                         var arr = hex.PadLeft(64, '0');
@@ -417,7 +417,7 @@ namespace WindowsPartitionManager.Helper
 
                 case 240:
                     e.AttributeName = @"磁头飞行";
-                    descriptionStr = $"驱动器磁头的飞行时间={DivisionByte(e.Raw, 48, 2)},{DivisionByte(e.Raw, 0, 3)}";
+                    descriptionStr = $"驱动器磁头的飞行时间={DivisionByte(e.RawValue, 48, 2)},{DivisionByte(e.RawValue, 0, 3)}";
                     break;
 
                 case 250:
