@@ -1,12 +1,10 @@
 using System.Windows.Shell;
 using WindowsPartitionManager.Models;
-using WindowsPartitionManager.ViewModels;
 
 namespace WindowsPartitionManager.Helper
 {
     /// <summary>
-    /// The main window's parts the screens use: its message boxes, its loading bar and the OEM
-    /// repair view.
+    /// The main window's parts the screens use: its message boxes and its loading bar.
     /// </summary>
     public class AppMainWindow
     {
@@ -15,8 +13,6 @@ namespace WindowsPartitionManager.Helper
         public CustomMessageBox CustomMessageBox { get; } = new CustomMessageBox();
 
         public CommonOperateLoading CommonOperateLoading { get; } = new CommonOperateLoading();
-
-        public RepairOemPointMainView RepairOemPointMainView { get; } = new RepairOemPointMainView();
     }
 
     /// <summary>
@@ -72,13 +68,5 @@ namespace WindowsPartitionManager.Helper
             }
             window.taskBar.ProgressState = TaskbarItemProgressState.None;
         }
-    }
-
-    /// <summary>
-    /// The OEM repair view of the main window; its view model is the OEM repair screen.
-    /// </summary>
-    public class RepairOemPointMainView
-    {
-        public RepairOemPointPageVM ViewModel => MainWindowVM.Instance.CurrentPage as RepairOemPointPageVM;
     }
 }
