@@ -10,6 +10,10 @@ using Xunit;
 
 namespace Tests.Managers
 {
+    /// <summary>
+    /// These make the window's view model anew, as the PE media tests do: one after the other.
+    /// </summary>
+    [Collection("MainWindow")]
     public class WindowsGarbageManagerTests
     {
         [Fact]

@@ -13,9 +13,10 @@ namespace Tests.PE
     /// <summary>
     /// The rules the PE media screen rests on: its list of images kept in the PE folder, the
     /// channel that waits for the writing helper, the writing's own checks and the PE description.
-    /// They share the program's PE folder, so they run one after the other.
+    /// They share the program's PE folder, and the screen goes home through the window's view model
+    /// (MainWindowVM.Instance, which other classes make anew), so they run one after the other.
     /// </summary>
-    [Collection("PEFolder")]
+    [Collection("MainWindow")]
     public class PEMediaTests : IDisposable
     {
         private readonly string peFolder = Path.Combine(AppContext.BaseDirectory, "PE");
