@@ -63,6 +63,24 @@ namespace Tests.ObteRex
         }
 
         [Fact]
+        public void CodePageZeroReadsTheSystemAnsiText()
+        {
+            // The system's own ANSI conversion writes the bytes; code page 0 must read them back unchanged.
+            IntPtr heap = Marshal.StringToHGlobalAnsi("héllo wörld, not plain ASCII");
+            try
+            {
+                int size = 0;
+                while (Marshal.ReadByte(heap, size) != 0)
+                    size++;
+                Assert.Equal("héllo wörld, not plain ASCII", Narrow(Layout((uint)size, 47, heap: heap), 0));
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(heap);
+            }
+        }
+
+        [Fact]
         public void AnUnknownCodePageThrows()
         {
             Assert.Throws<Exception>(() => Narrow(Layout(3, 15, Encoding.ASCII.GetBytes("abc")), 1252));

@@ -215,11 +215,11 @@ internal class StringConverter
             while (index < length);
         }
         string str;
-        // Only 0 (ASCII), 65000 (UTF-7) and 65001 (UTF-8) are handled; any other code page throws.
+        // Only 0 (the system's ANSI code page; UTF-8 where there is none), 65000 (UTF-7) and 65001 (UTF-8) are handled; any other code page throws.
         switch (codePage)
         {
             case 0:
-                str = Encoding.ASCII.GetString(destination);
+                str = (CodePagesEncodingProvider.Instance.GetEncoding(0) ?? Encoding.Default).GetString(destination);
                 break;
             case 65000:
                 str = Encoding.UTF7.GetString(destination);
