@@ -30,21 +30,27 @@ namespace WindowsPartitionManager.Behaviors
             if (!(d is ListBox listBox))
                 return;
 
-            // The handler is added on every change of the property, including setting it back to
-            // false, so each change adds another handler.
-            listBox.SelectionChanged += (_, __) =>
-            {
-                // An empty list has no last item, so there is nothing to select or scroll to.
-                if (listBox.Items.Count == 0)
-                    return;
+            // The handler is removed on every change of the property and added back only while it
+            // is true, so at most one handler is attached.
+            listBox.SelectionChanged -= OnSelectionChanged;
+            if ((bool)e.NewValue)
+                listBox.SelectionChanged += OnSelectionChanged;
+        }
 
-                var lastItem = listBox.Items[listBox.Items.Count - 1];
+        private static void OnSelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            var listBox = (ListBox)sender;
 
-                // Setting SelectedItem raises SelectionChanged again; the second pass finds the
-                // same item already selected.
-                listBox.SelectedItem = lastItem;
-                listBox.ScrollIntoView(lastItem);
-            };
+            // An empty list has no last item, so there is nothing to select or scroll to.
+            if (listBox.Items.Count == 0)
+                return;
+
+            var lastItem = listBox.Items[listBox.Items.Count - 1];
+
+            // Setting SelectedItem raises SelectionChanged again; the second pass finds the
+            // same item already selected.
+            listBox.SelectedItem = lastItem;
+            listBox.ScrollIntoView(lastItem);
         }
     }
 }
