@@ -173,7 +173,7 @@ namespace WindowsPartitionManager.Behaviors
             // Asking for the parent requires a generated container; if the selected tab has no
             // visual parent yet, TargetItem stays null and the switch is neither reported nor
             // recorded.
-            DependencyObject parent = VisualTreeHelper.GetParent(selectedTabItem);
+            DependencyObject parent = selectedTabItem != null ? VisualTreeHelper.GetParent(selectedTabItem) : null;
             if (parent != null)
             {
                 TabControl tab = FindAncestor<TabControl>(selectedTabItem);
