@@ -86,14 +86,26 @@ namespace WindowsPartitionManager.Behaviors
             // Assumes an ItemsPresenter was found and that its first visual child is the items
             // panel; a cast failure or null presenter throws here.
             Panel itemsHostPanel = (Panel)VisualTreeHelper.GetChild(itemsPresenter, 0);
-            // Only direct children of this panel are checked, so a match is found one level below
-            // this container only; deeper items are not reached.
+            // Direct children of this panel are checked first, then each child with items is
+            // searched in turn, so deeper items are reached as well; a branch without the node is
+            // folded back as it was.
             for (int i = 0; i < VisualTreeHelper.GetChildrenCount(itemsHostPanel); i++)
             {
                 FrameworkElement subContainer = (FrameworkElement)VisualTreeHelper.GetChild(itemsHostPanel, i);
                 if (subContainer.DataContext == item)
                 {
                     return subContainer as TreeViewItem;
+                }
+                TreeViewItem subItem = subContainer as TreeViewItem;
+                if (subItem != null && subItem.HasItems)
+                {
+                    bool wasExpanded = subItem.IsExpanded;
+                    TreeViewItem found = GetSelectedItem(subItem, item);
+                    if (found != null)
+                    {
+                        return found;
+                    }
+                    subItem.IsExpanded = wasExpanded;
                 }
             }
             return null;
