@@ -34,6 +34,22 @@ namespace WindowsPartitionManager.Controls.FormatterText
             LanguageManager.Instance.LanguageChanged += languageChangedHandler;
             // The handler is kept in a field so the same delegate instance can be removed later.
             Unloaded += OnUnloaded;
+            Loaded += OnLoaded;
+        }
+
+        /// <summary>
+        /// 控件加载时重新订阅
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            LanguageManager.Instance.LanguageChanged -= languageChangedHandler;
+            LanguageManager.Instance.LanguageChanged += languageChangedHandler;
+            Unloaded -= OnUnloaded;
+            Unloaded += OnUnloaded;
+            if (!string.IsNullOrEmpty(ResourceKey))
+            {
+                UpdateTextFromLanguage(ResourceKey);
+            }
         }
 
         /// <summary>
@@ -85,8 +101,7 @@ namespace WindowsPartitionManager.Controls.FormatterText
         /// </summary>
         private void OnUnloaded(object sender, RoutedEventArgs e)
         {
-            // After this, a control that is loaded again no longer follows language changes,
-            // because the subscription is only made once, in the constructor.
+            // A control that is loaded again subscribes once more in OnLoaded.
             LanguageManager.Instance.LanguageChanged -= languageChangedHandler;
             Unloaded -= OnUnloaded;
         }
