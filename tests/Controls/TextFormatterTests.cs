@@ -38,6 +38,14 @@ namespace Tests.Controls
         }
 
         [Theory]
+        [InlineData(@"{\rtf1\b\fs20 Don\'27t}")]
+        [InlineData(@"{\rtf1\protect{open}\fs20 Don\'27t}")]
+        public void AnEscapedApostropheStaysInTheText(string input)
+        {
+            Assert.Equal("Don't", Assert.Single(TextFormatter.Parse(input)).Text);
+        }
+
+        [Theory]
         [InlineData(null)]
         [InlineData("  ")]
         [InlineData("no rich text here")]

@@ -10,10 +10,10 @@ namespace WindowsPartitionManager.Controls.FormatterText
     public static class TextFormatter
     {
         /// <summary>
-        /// The data group stops at the first apostrophe, so an escaped quote must not appear as a
-        /// raw apostrophe inside the match.
+        /// The data group runs to the last closing brace, so an escaped quote holding a raw
+        /// apostrophe stays inside the match.
         /// </summary>
-        private static readonly Regex TextRegex = new Regex(@"{\\rtf(?<data>[^']+)}",
+        private static readonly Regex TextRegex = new Regex(@"{\\rtf(?<data>.+)}",
             RegexOptions.Compiled | RegexOptions.Singleline);
 
         /// <summary>
