@@ -182,7 +182,7 @@ namespace WindowsPartitionManager.Controls
             var minorAxis = (ActualHeight - StrokeThickness) / 2;
 
             //背景椭圆
-            var strokePen = new Pen(ProgressBrush, StrokeThickness);
+            var strokePen = new Pen(BaseStroke, StrokeThickness);
             strokePen.StartLineCap = StrokeStartLineCap;
             strokePen.EndLineCap = StrokeEndLineCap;
             drawingContext.DrawEllipse(Background, strokePen, point, majorAxis, minorAxis);
