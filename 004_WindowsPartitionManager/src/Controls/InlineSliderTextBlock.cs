@@ -40,6 +40,7 @@ namespace WindowsPartitionManager.Controls
             }
             else if (inlines.Length == 3)
             {
+                this.Inlines.Clear();
                 this.Inlines.Add(new Run(inlines[0]));
                 this.Inlines.Add(new TextBlock { Text = inlines[1], Foreground = Commons.Method.GetResource("Brush.Button.Background"), FontSize = Commons.Method.GetResource<double>("FontSize.Content2") });
                 this.Inlines.Add(new Run(inlines[2]));
