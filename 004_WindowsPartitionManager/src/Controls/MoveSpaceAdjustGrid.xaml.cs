@@ -437,7 +437,7 @@ namespace WindowsPartitionManager.Controls
             // Looks for the item whose PreviousIndex is this splitter's index, passing the drag's
             // horizontal change as the offset argument.
             var targetItem = FindVisualChild<MoveSpaceAdjustGridItem, bool, double>(
-                (item, offsetX) => item.PreviousIndex == index && Math.Abs(Width - offsetX) < 0.1, true, o.HorizontalChange);
+                (item, offsetX) => item.PreviousIndex == index, true, o.HorizontalChange);
             // Without a matching item the drag changes nothing.
             if (targetItem.Key is null) return;
             // 刷新大小
