@@ -365,7 +365,7 @@ namespace WindowsPartitionManager.Controls
                 if (adjusted)
                 {
                     // 重新计算宽度
-                    width = Math.Min(width, totalWidth - usedWidth - 4);
+                    width = Math.Max(0, Math.Min(width, totalWidth - usedWidth - 4));
                 }
 
                 // The segments are laid out in the order the partitions are enumerated, not sorted
