@@ -42,6 +42,7 @@ namespace WindowsPartitionManager.Controls
 
         public RichTextBoxEx()
         {
+            DataObject.AddPastingHandler(this, This_PasteEvent);
         }
         #endregion
 
