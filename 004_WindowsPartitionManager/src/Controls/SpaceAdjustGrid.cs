@@ -336,19 +336,22 @@ namespace WindowsPartitionManager.Controls
         /// </summary>
         private void RefreshView()
         {
-            // The flag makes the width capture below run only on the first refresh. It is never
+            // The flag makes the reset below run only on the first refresh. It is never
             // cleared.
             if (!_loadCompleted)
             {
                 _loadCompleted = true;
+                SelectedItemSize = 0;
+            }
 
-                // Each column contributes ActualWidth / Count, so the sum equals ActualWidth when
-                // there is at least one column and 0 when there are none. This is captured only
-                // once, on the first refresh, and later widths scale against this value rather
-                // than the live width.
+            // Each column contributes ActualWidth / Count, so the sum equals ActualWidth when
+            // there is at least one column and 0 when there are none. It is captured on the first
+            // refresh that finds a width; later widths scale against it rather than the live
+            // width, which follows the dragged columns once the grid is centred.
+            if (ActualTotalSize <= 0)
+            {
                 ActualTotalSize = ColumnDefinitions.Sum(x => ActualWidth / ColumnDefinitions.Count);
                 ActualTotalWidth = ActualWidth;
-                SelectedItemSize = 0;
             }
 
             // This is the total size of every partition shown, free space included. Each block's
@@ -501,7 +504,7 @@ namespace WindowsPartitionManager.Controls
                 // On the right splitter a positive change grows the selected block, the mirror of
                 // the left splitter.
                 if (e.HorizontalChange > 0 && SelectedItemSize + e.HorizontalChange < SelectedItemMaxSize
-                    || e.HorizontalChange <= 0 && SelectedItemSize + Math.Abs(e.HorizontalChange) > SelectedItemMinSize)
+                    || e.HorizontalChange <= 0 && SelectedItemSize - Math.Abs(e.HorizontalChange) > SelectedItemMinSize)
                 {
                     // The column to the right of the selected one must stay wider than
                     // ItemMinWidth.
@@ -523,8 +526,8 @@ namespace WindowsPartitionManager.Controls
         /// <param name="e"></param>
         private void SpaceAdjustGrid_OnSizeChanged(object sender, SizeChangedEventArgs e)
         {
-            // This keeps the bindable copy of the width current. ActualTotalSize is not
-            // recalculated here, because it is set only on the first refresh.
+            // This keeps the bindable copy of the width current. ActualTotalSize is
+            // recalculated by the refresh below only while it is still 0.
             ActualTotalWidth = ActualWidth;
             RefreshView();
         }
