@@ -22,11 +22,13 @@ namespace WindowsPartitionManager.Controls
             if (!(e is TextBox box)) return;
 
             // The adorner layer only exists once the box is in the visual tree, so the marker
-            // waits for Loaded; IsPresent stops a second Loaded from adding it again.
+            // waits for Loaded unless the box is already loaded; IsPresent stops a second Loaded
+            // from adding it again.
             box.Loaded += (s, a) =>
             {
                 if (!IsPresent(box)) PopulateTextBox(box, TextBoxError.GetHasError(box), TextBoxError.GetErrorMessage(box));
             };
+            if (box.IsLoaded) PopulateTextBox(box, TextBoxError.GetHasError(box), TextBoxError.GetErrorMessage(box));
         }
 
         private static void TextChanged(DependencyObject e, DependencyPropertyChangedEventArgs o)
