@@ -221,9 +221,7 @@ namespace WindowsPartitionManager.Controls
 
         private void UpButtonClick(object e, RoutedEventArgs o)
         {
-            CommitInput();
-            // The value is clamped before the step, so the result can go past Maximum until the
-            // next commit.
+            // The value is clamped after the step, so the result stays within Maximum.
             Value += Unit switch
             {
                 DigitUnit.MB => 10d * MB,
@@ -231,6 +229,7 @@ namespace WindowsPartitionManager.Controls
                 DigitUnit.TB => 1 / 10d * T,
                 _ => 0,
             };
+            CommitInput();
             this.Focus();
         }
 
@@ -266,8 +265,9 @@ namespace WindowsPartitionManager.Controls
             }
             if (e.Text.Contains('k'))
             {
-                string ect = e.Text;
-                double value = Value;
+                string ect = this.Text;
+                // The typed number is read from the text below, so the start is one unit, not Value.
+                double value = 1d;
                 // The loop below starts by dividing by 1024, so multiplying here first keeps the
                 // first pass neutral.
                 value *= 1024d;
