@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Data;
 using System.Windows.Media.Imaging;
@@ -10,6 +11,8 @@ namespace WindowsPartitionManager.Converters
 {
     public class ExePathToIconConverter:IValueConverter
     {
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             return GetIcon((string)value);
@@ -31,13 +34,21 @@ namespace WindowsPartitionManager.Converters
             {                
                 // An empty rectangle makes CreateBitmapSourceFromHBitmap copy the whole bitmap.
                 var rect = System.Windows.Int32Rect.Empty;
-                var bmp =
-                    System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                        img.GetHbitmap(),
-                        IntPtr.Zero,
-                        rect,                       
-                        System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-                return bmp.ToBitmapImage();
+                var hBitmap = img.GetHbitmap();
+                try
+                {
+                    var bmp =
+                        System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                            hBitmap,
+                            IntPtr.Zero,
+                            rect,                       
+                            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                    return bmp.ToBitmapImage();
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
 
             }          
         }
