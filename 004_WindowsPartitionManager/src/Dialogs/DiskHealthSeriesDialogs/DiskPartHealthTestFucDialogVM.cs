@@ -730,8 +730,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 AverageSpeed = info.Data.Speed_mean_mib_s,
                 MaxSpeed = info.Data.Speed_max_mib_s,
                 MinSpeed = info.Data.Speed_min_mib_s,
-                AccessTime = info.Data.AverageAccessTimeMs.Value,
-                IOPS = info.Data.AverageIops.Value
+                AccessTime = info.Data.AverageAccessTimeMs.GetValueOrDefault(),
+                IOPS = info.Data.AverageIops.GetValueOrDefault()
             };
         }
 
@@ -1219,8 +1219,8 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             var descriptions = new ObservableCollection<string>()
             {
                 LanguageHelper.GetString("Speed") + " : " + sample.Speed.ToString("f2") + "MB/s",
-                LanguageHelper.GetString("AccessTime") + " : " + (sample.AverageAccessTimeMs.Value / 1_000.0).ToString("f3"),
-                LanguageHelper.GetString("CapWinIOPS") + " : " + sample.AverageIops.Value.ToString(),
+                LanguageHelper.GetString("AccessTime") + " : " + (sample.AverageAccessTimeMs.GetValueOrDefault() / 1_000.0).ToString("f3"),
+                LanguageHelper.GetString("CapWinIOPS") + " : " + sample.AverageIops.GetValueOrDefault().ToString(),
                 LanguageHelper.GetString("CapWinMinSpeed") + " : " + sample.ApplicationVisibleMinimumSpeed.ToString("f2") + "MB/s",
                 LanguageHelper.GetString("CapWinMaxSpeed") + " : " + sample.ApplicationVisibleMaximumSpeed.ToString("f2") + "MB/s"
             };
