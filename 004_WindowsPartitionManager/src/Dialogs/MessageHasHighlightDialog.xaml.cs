@@ -36,7 +36,7 @@ namespace WindowsPartitionManager.Dialogs
 			// dialog
 			var dialog = new MessageHasHighlightDialog(size);
 			// Set only by the OK and Cancel handlers. Until then the Closing handler cancels every
-			// close attempt.
+			// close attempt not made through CloseDialog.
 			bool flag = false;
 			// line
 			TextBlock stack = DialogHelper.FormatStringText(text);
@@ -53,12 +53,15 @@ namespace WindowsPartitionManager.Dialogs
 				dialog.cancel.Content = canceText;
 				dialog.cancel.Visibility = System.Windows.Visibility.Visible;
 			}
-			// The close is cancelled unless a button set flag first. In every case the dialog is
+			// The close is cancelled unless a button set flag first or CloseDialog already dropped
+			// the dialog from openDialogs. In every case the dialog is
 			// dropped from DialogRegistry.OpenWindows (from openDialogs once a button closed it) and result
 			// is copied into DialogResult.
 			dialog.Closing += delegate (object e, CancelEventArgs o)
 			{
-				if (!flag) o.Cancel = true;
+				if (!flag)
+					lock (DialogRegistry.SyncRoot)
+						if (openDialogs.ContainsKey(dialog)) o.Cancel = true;
 				lock (DialogRegistry.SyncRoot)
 				{
 					DialogRegistry.OpenWindows.Remove(dialog);
