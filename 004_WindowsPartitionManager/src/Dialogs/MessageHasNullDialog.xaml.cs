@@ -61,14 +61,16 @@ namespace WindowsPartitionManager.Dialogs
                 (subtitleBlock as TextBlock).Inlines.Add(textBlock);
             }
             // The close is cancelled unless a button set flag. When isoffest is true, offsetResult
-            // becomes the DialogResult; otherwise result is reset to null here.
+            // becomes the DialogResult; otherwise result is reset to null when no button set it.
             dialog.Closing += delegate (object e, CancelEventArgs o)
 			{
                 if ((!flag)) {
                     o.Cancel = true;
                 }
                 if ((!isoffest)) {
-                    dialog.result = null;
+                    if ((!flag)) {
+                        dialog.result = null;
+                    }
                 } else {
                     bool dialogResult = dialog.offsetResult;
                     dialog.DialogResult = dialogResult;
