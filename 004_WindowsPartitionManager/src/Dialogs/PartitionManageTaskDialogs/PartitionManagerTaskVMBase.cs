@@ -230,11 +230,11 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 if (is_max)
                 {
                     // When is_max is set the target is scaled to 99% and ignored if it would move
-                    // the bar forward past its current rounded value, so it can only hold or pull
-                    // it back; e.g. 50 becomes 50 (49.5 rounded to even) and is dropped if the bar
-                    // already shows 40.
+                    // the bar back below its current rounded value, so it can only hold or advance
+                    // it; e.g. 50 becomes 50 (49.5 rounded to even) and is dropped if the bar
+                    // already shows 60.
                     pro_value = (int)Math.Round(pro_value * 0.99);
-                    if (pro_value > (int)Math.Round(ExecuteTaskProgress))
+                    if (pro_value < (int)Math.Round(ExecuteTaskProgress))
                         return;
                 }
                 // Every progress update re-flashes the taskbar while the task window is minimized,
