@@ -40,6 +40,22 @@ namespace Tests.Dialogs
         }
 
         [Fact]
+        public void ChosenApplicationCachesCountForTheClean()
+        {
+            GCAppLicationCacheInfo cache = new GCAppLicationCacheInfo { Path = @"C:\Users\a\AppData\Local\App\Cache", Size = 4096, Files_TotalCount = 5, IsChecked = true };
+            WindowsCleanDetailVM vm = new WindowsCleanDetailVM("ApplicationCache", true, true)
+            {
+                AppLicationCacheInfoCollection = new List<GCAppLicationCacheInfo> { cache },
+                CleanDialogResult = new WindowsCleanDialogResult(),
+            };
+            vm.ExecuteRootNodeSelectChangeCommond.Execute(null);
+            Assert.Equal((5L, 4096L, true), (vm.Total_CleanCount, vm.Total_CleanSize, vm.CanCleanUp));
+
+            vm.ExecuteCleanUpCommond.Execute();
+            Assert.Equal(("4.00KB", "5"), (vm.CleanDialogResult.ReleaseCleanSizeDescription, vm.CleanDialogResult.ReleaseCleanFilesDescription));
+        }
+
+        [Fact]
         public void NothingChosenGreysTheCleanAndClosingCleansNothing()
         {
             GCSystemCarbageInfo temp = new GCSystemCarbageInfo { Path = @"C:\Windows\Temp", Size = 2048, IsChecked = true };

@@ -1058,6 +1058,44 @@ namespace WindowsPartitionManager.Dialogs
             }
 
 
+            //应用程序缓存信息
+            foreach (var item in _aplicationCacheInfoCollection)
+            {
+                if (item.IsSelected == true)
+                {
+                    this.Total_CleanCount += item.Files_TotalCount;
+
+                    this.Total_CleanSize += item.Size;
+
+                    tempCount++;
+                }
+                foreach (var subItem in item.TypeInfoCollection)
+                {
+                    if (subItem.IsSelected == true)
+                    {
+                        this.Total_CleanCount += subItem.Files_TotalCount;
+
+                        this.Total_CleanSize += subItem.File_TotalSize;
+
+                        tempCount++;
+                    }
+                    if (subItem.HasCommonCarbageInfoCollection())
+                    {
+                        foreach (var subSubItem in subItem.CommonCarbageItemInfos)
+                        {
+                            if (subSubItem.IsSelected == true)
+                            {
+                                this.Total_CleanCount += subSubItem.FileCount;
+
+                                this.Total_CleanSize += subSubItem.File_Size;
+
+                                tempCount++;
+                            }
+                        }
+                    }
+                }
+            }
+
             #endregion
 
 
@@ -1131,6 +1169,32 @@ namespace WindowsPartitionManager.Dialogs
 
 
 
+            //应用程序缓存信息
+            foreach (var item in _aplicationCacheInfoCollection)
+            {
+                if (item.IsSelected == true)
+                {
+                    cleanSize += item.Size;
+                }
+                foreach (var subItem in item.TypeInfoCollection)
+                {
+                    if (subItem.IsSelected == true)
+                    {
+                        cleanSize += subItem.File_TotalSize;
+                    }
+                    if (subItem.HasCommonCarbageInfoCollection())
+                    {
+                        foreach (var subSubItem in subItem.CommonCarbageItemInfos)
+                        {
+                            if (subSubItem.IsSelected == true)
+                            {
+                                cleanSize += subSubItem.File_Size;
+                            }
+                        }
+                    }
+                }
+            }
+
             // Held as a double so the "N0" format below can be applied. With the invariant
             // culture, 12345 becomes "12,345" on every system.
             double cleanCount = 0;
@@ -1186,6 +1250,32 @@ namespace WindowsPartitionManager.Dialogs
                 }
             }
 
+
+            //应用程序缓存信息
+            foreach (var item in _aplicationCacheInfoCollection)
+            {
+                if (item.IsSelected == true)
+                {
+                    cleanCount += item.Files_TotalCount;
+                }
+                foreach (var subItem in item.TypeInfoCollection)
+                {
+                    if (subItem.IsSelected == true)
+                    {
+                        cleanCount += subItem.Files_TotalCount;
+                    }
+                    if (subItem.HasCommonCarbageInfoCollection())
+                    {
+                        foreach (var subSubItem in subItem.CommonCarbageItemInfos)
+                        {
+                            if (subSubItem.IsSelected == true)
+                            {
+                                cleanCount += subSubItem.FileCount;
+                            }
+                        }
+                    }
+                }
+            }
 
             // The result object must be assigned by the caller before the clean command runs,
             // because it is dereferenced here without a check.
