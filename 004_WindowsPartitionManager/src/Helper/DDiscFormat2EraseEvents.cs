@@ -15,6 +15,6 @@ namespace WindowsPartitionManager.Helper
 	{
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		[DispId(512)]
-		void Update([In][MarshalAs(UnmanagedType.IDispatch)] object sender, [In][MarshalAs(UnmanagedType.IDispatch)] int elapsedTime, [In][MarshalAs(UnmanagedType.IDispatch)] int estimatedTotalSeconds);
+		void Update([In][MarshalAs(UnmanagedType.IDispatch)] object sender, [In] int elapsedTime, [In] int estimatedTotalSeconds);
 	}
 }
