@@ -29,21 +29,23 @@ namespace WindowsPartitionManager.Helper
         //用Thread模拟异步线程
         private static int IsInit = 0;
         private static CancellationTokenSource DataParseThread = null;
+        private static Thread DataParseWorker = null;
         private static Volume DataParseThreadObj;
 
         public static void InitThread()
         {
-            // CompareExchange lets only the first caller start the worker. Later calls do nothing,
-            // even after AbortThread, because IsInit is never reset.
+            // CompareExchange lets only the first caller start the worker. Later calls do nothing
+            // until AbortThread or WaitQueueCompleted cancels the worker and resets IsInit.
             if (Interlocked.CompareExchange(ref IsInit, 1, 0) == 0)
             {
                 DataParseThread = new CancellationTokenSource();
-                new Thread(DataParseThreadInitProcess)
+                DataParseWorker = new Thread(DataParseThreadInitProcess)
                 {
                     IsBackground = true,
                     Name = "DiskRead",
                     Priority = ThreadPriority.Lowest
-                }.Start();
+                };
+                DataParseWorker.Start();
             }
         }
         public static void AbortThread()
@@ -56,6 +58,7 @@ namespace WindowsPartitionManager.Helper
                 // and leaves its loop.
                 DataParseWait.Set();
                 DataParseThread = null;
+                Interlocked.Exchange(ref IsInit, 0);
             }
         }
         #region "私有方法"
@@ -211,22 +214,27 @@ namespace WindowsPartitionManager.Helper
                 Thread.Sleep(25);
             }
             if (completeAction != null)
-                DataParseThread.Cancel();
-            else if (JsonIndex < JsonQueue.Count + 512)
             {
                 DataParseThread.Cancel();
-                while (JsonIndex < JsonQueue.Count + 512)
-                {
-                    Thread.Sleep(25);
-                }
+                Interlocked.Exchange(ref IsInit, 0);
+            }
+            else if (JsonIndex < JsonQueue.Count + 512)
+            {
+                // The worker is woken to see the cancellation and joined, so the record it took
+                // last is parsed before this returns.
+                DataParseThread.Cancel();
+                DataParseWait.Set();
+                DataParseWorker.Join();
+                Interlocked.Exchange(ref IsInit, 0);
             }
         }
         /*DiskSCAN分区Data数据处理*/
         private static void DataParseThreadInitProcess()
         {
-            // Exits when the token source is cleared or cancelled. The inner branch below drains
-            // items that were queued before cancellation.
-            while (DataParseThread != null && !DataParseThread.IsCancellationRequested)
+            var token = DataParseThread;
+            // Exits when the token source captured at start is missing or cancelled. The inner
+            // branch below drains items that were queued before cancellation.
+            while (token != null && !token.IsCancellationRequested)
             {
                 if (JsonQueue.TryDequeue(out var jsonArr))
                 {
@@ -237,7 +245,7 @@ namespace WindowsPartitionManager.Helper
                         ParseJsonData(jsonArr);
                     continue;
                 }
-                else if (DataParseThread.IsCancellationRequested)
+                else if (token.IsCancellationRequested)
                 {
                     if (JsonQueue.TryDequeue(out byte[] jsonArr1))
                     {
