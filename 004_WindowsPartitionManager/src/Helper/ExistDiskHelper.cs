@@ -124,7 +124,7 @@ namespace WindowsPartitionManager.Helper
                 returnResult.Code = -1;
                 returnResult.Msg = ex.Message + " @ " + ex.StackTrace;
                 }
-                returnResult.Data = checkret.Code == DiskHelper.TRUE ? "EXIST" : "NOEXIST";
+                returnResult.Data = returnResult.Code == 0 ? returnResult.Data : "NOEXIST";
                 //返回
                 return Newtonsoft.Json.JsonConvert.SerializeObject(returnResult);
             
