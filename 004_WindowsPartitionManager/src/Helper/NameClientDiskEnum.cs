@@ -76,7 +76,7 @@ namespace WindowsPartitionManager.Helper
         public async Task<bool> RefreshDiskInfo(bool isInstantShow = true)
         {
             await Semaphore.WaitAsync();
-            if (!IsReady) return false;
+            if (!IsReady) { Semaphore.Release(); return false; }
             
             DiskReturnResult<List<Models.DiskInfo>> result = null;
             try
