@@ -454,8 +454,9 @@ namespace WindowsPartitionManager.Helper
                 CurrentProcess.MemWorkMapFile.Dispose();
                 CurrentProcess.MemWorkMapFile = null;
             }
-            if (_hd != Native.INVALID_HANDLE_VALUE)
+            if (_hd != Native.INVALID_HANDLE_VALUE && _hd != IntPtr.Zero)
             {
+                NativeMethod.CloseHandle(_hd);
                 _hd = IntPtr.Zero;
             }
 
@@ -481,8 +482,9 @@ namespace WindowsPartitionManager.Helper
                 CurrentProcess.MemWorkMapFile.Dispose();
                 CurrentProcess.MemWorkMapFile = null;
             }
-            if (_hd != Native.INVALID_HANDLE_VALUE)
+            if (_hd != Native.INVALID_HANDLE_VALUE && _hd != IntPtr.Zero)
             {
+                NativeMethod.CloseHandle(_hd);
                 _hd = IntPtr.Zero;
             }
             if (CurrentProcess.ShWorkView != null)
