@@ -101,9 +101,6 @@ namespace WindowsPartitionManager.Helper
                         returnResult.Code = 0;
                         returnResult.Msg = "Get partition information successfully.";
 
-                        vol.FreeSpace = vol.UsedSpace;
-
-
                         return Newtonsoft.Json.JsonConvert.SerializeObject(vol);
 
                     }
