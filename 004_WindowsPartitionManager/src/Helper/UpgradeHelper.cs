@@ -14,6 +14,10 @@ namespace WindowsPartitionManager.Helper
     public class UpgradeHelper
     {
         /// <summary>
+        /// 当前有效的定时检查序号（新的定时检查启动后，旧的定时检查自动结束）
+        /// </summary>
+        private static int _checkGeneration;
+        /// <summary>
         /// 初始化更新配置
         /// </summary>
         public static void Init()
@@ -85,6 +89,7 @@ namespace WindowsPartitionManager.Helper
             }
 
             // 实现计时器检查
+            var generation = Interlocked.Increment(ref _checkGeneration);
             Task.Factory.StartNew((counter) =>
             {
                 // 计时和是否检查，任务线程可能包含上次定的几个定时器，所以不能使用上次缓存的时间来判定，用n次的计数有效，多次的则无效
@@ -102,6 +107,12 @@ namespace WindowsPartitionManager.Helper
 
                     // 首次延时1分钟（手动检查为1秒），之后随机延时30-60分钟检测是否更新
                     Thread.Sleep(i == 0 ? isClickCheckUpdate ? TimeSpan.FromSeconds(1) : TimeSpan.FromMinutes(1) : TimeSpan.FromMinutes(new Random().Next(30, 60)));
+
+                    // 已有新的定时检查启动，本次定时结束
+                    if (generation != Volatile.Read(ref _checkGeneration))
+                    {
+                        return;
+                    }
 
                     // 等待时间过
                     if (isCheck)
