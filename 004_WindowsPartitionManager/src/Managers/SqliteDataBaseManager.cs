@@ -73,16 +73,17 @@ namespace WindowsPartitionManager.Managers {
 
             // 建立dir表
             if (!dirTableExists) {
-                // name is the primary key, so INSERT OR IGNORE keeps only the first folder with a
-                // given name, even when a second one with that name sits under a different parent.
+                // name and parent_path together form the primary key, so INSERT OR IGNORE keeps only
+                // the first folder with a given name under the same parent.
                 var createDirTableSql = "CREATE TABLE dir (" +
-                                        "name TEXT PRIMARY KEY," +
+                                        "name TEXT," +
                                         "path TEXT," +
                                         "fullname TEXT," +
                                         "modification_time DATETIME," +
                                         "creation_time DATETIME," +
                                         "access_time DATETIME," +
-                                        "parent_path TEXT)";
+                                        "parent_path TEXT," +
+                                        "PRIMARY KEY(name, parent_path))";
                 using (var createCommand = new SQLiteCommand(createDirTableSql, _connection)) {
                     createCommand.ExecuteNonQuery();
                 }
@@ -131,6 +132,7 @@ namespace WindowsPartitionManager.Managers {
         /// </summary>
         public void SuccessStop() {
             if (_connection != null) {
+                CommitTransaction();
                 _connection?.Close();
                 _connection?.Dispose();
                 _connection = null;
@@ -138,12 +140,22 @@ namespace WindowsPartitionManager.Managers {
         }
 
         /// <summary>
-        /// This clears the transaction flag so the next InsertBatchAsync begins a fresh
-        /// transaction.
+        /// This commits any open transaction and clears the transaction flag so the next
+        /// InsertBatchAsync begins a fresh transaction.
         /// </summary>
         public void SqliteAddDataInit() {
+            CommitTransaction();
             _isTransactionActive = false;
             _isTaskRunning = false;
+        }
+
+        private void CommitTransaction() {
+            if (_transaction != null) {
+                _transaction.Commit();
+                _transaction.Dispose();
+                _transaction = null;
+            }
+            _isTransactionActive = false;
         }
 
         /// <summary>
@@ -169,9 +181,9 @@ namespace WindowsPartitionManager.Managers {
         }
 
         private async Task InsertDirsAndFilesAsync() {
-            // The flag, not _transaction, decides whether a new transaction is begun. Resetting
-            // the flag while one is still open makes the next batch begin another on the same
-            // connection.
+            // The flag, not _transaction, decides whether a new transaction is begun.
+            // SqliteAddDataInit commits the open one before it clears the flag, so at most one is
+            // open.
             if (!_isTransactionActive) {
                 _transaction = _connection.BeginTransaction();
                 _isTransactionActive = true;
@@ -325,6 +337,8 @@ namespace WindowsPartitionManager.Managers {
             }
 
             _isTransactionActive = false;
+            // The connection is closed below, which ends the transaction with it.
+            _transaction = null;
             _isTaskRunning = false;
             // _isdone is set and never cleared by the code shown here.
             _isdone = true;
