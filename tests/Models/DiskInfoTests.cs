@@ -33,7 +33,7 @@ namespace Tests.Models
         [Fact]
         public void CopiesShareOrDropThePartitionDetails()
         {
-            DiskInfo disk = new DiskInfo { Index = 3, Partition_count = 9 };
+            DiskInfo disk = new DiskInfo { Index = 3, Partition_count = 9, Is_support_trim = true };
             PartitionInfo part = Part(1, 1024, 4096);
             part.Name = "Data";
             disk.Partitions.Add(part);
@@ -41,6 +41,7 @@ namespace Tests.Models
             DiskInfo deep = disk.DeepCopy();
             Assert.Same(part, deep.Partitions.Single());
             Assert.Equal(1, deep.Partition_count);
+            Assert.True(deep.Is_support_trim);
 
             PartitionInfo layout = disk.CopyWithoutVolume().Partitions.Single();
             Assert.NotSame(part, layout);

@@ -352,6 +352,7 @@ namespace WindowsPartitionManager.Models
             copy.Usable_end_offset = this.Usable_end_offset;
             copy.Vendor_name = this.Vendor_name;
             copy.Is_system_disk = this.Is_system_disk;
+            copy.Is_support_trim = this.Is_support_trim;
             // Taken from the copied collection rather than this disk's Partition_count field, so
             // the count matches the partitions actually copied.
             copy.Partition_count = copy.Partitions.Count;
