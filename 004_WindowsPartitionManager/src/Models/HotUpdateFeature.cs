@@ -7,6 +7,15 @@ namespace WindowsPartitionManager.Models
 		public string Name { get; set; }
 
 		/// <summary>
+		/// Same value as Name, for config entries that identify the feature by key.
+		/// </summary>
+		public string Key
+		{
+			get { return Name; }
+			set { Name = value; }
+		}
+
+		/// <summary>
 		/// Defaults to true, so a feature entry that leaves this out counts as enabled.
 		/// </summary>
 		public bool Enabled { get; set; } = true;
