@@ -25,15 +25,17 @@ namespace WindowsPartitionManager.ViewModels
                 return;
             }
 
-            _timer = new Timer(e =>
+            Timer timer = null;
+            timer = new Timer(e =>
                 {
-                    action();
-                    // The flag is cleared only after the action returns, so calls made while it
-                    // runs restart this timer rather than schedule a new run.
+                    // The flag is cleared before the action runs, so calls made while it
+                    // runs schedule a new run on a timer of their own.
                     Interlocked.Exchange(ref _resetPending, 0);
-                    _timer.Dispose();
-                    _timer = null;
+                    action();
+                    Interlocked.CompareExchange(ref _timer, null, timer);
+                    timer.Dispose();
                 }, null, _interval, Timeout.InfiniteTimeSpan);
+            _timer = timer;
         }
 
         public void Dispose() { _timer?.Dispose(); }
