@@ -124,9 +124,9 @@ namespace WindowsPartitionManager.ViewModels
         private void RepairInspectProgressCommunication_Received(PartitionRepairRequestCmdType desType)
         {
             PartitionRepairProgressInfo progress = new PartitionRepairProgressInfo();
-            // TimeOut is 100 * 10000 * 60 = 60,000,000; the StartOnline loop divides it by 1000,
-            // giving 60,000 one-second steps.
-            progress.TimeOut = 100 * 10000 * 60;
+            // TimeOut is 1000 * 60 = 60,000; the StartOnline loop divides it by 1000,
+            // giving 60 one-second steps.
+            progress.TimeOut = 1000 * 60;
             progress.Progress = 1;
 
             // Runs on a pool thread so the one-second sleeps never block the UI thread; the
@@ -135,7 +135,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 if (desType == PartitionRepairRequestCmdType.StartOnline)
                 {   
-                    // Runs from 1 to TimeOut/1000 - 1, so the sent progress climbs by 1/60,000 per
+                    // Runs from 1 to TimeOut/1000 - 1, so the sent progress climbs by 1/60 per
                     // second and never reaches 1.0 in this loop.
                     for (int i = 1; i < (progress.TimeOut/1000.0); i++) 
                     {
