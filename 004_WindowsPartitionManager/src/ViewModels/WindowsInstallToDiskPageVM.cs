@@ -648,6 +648,20 @@ namespace WindowsPartitionManager.ViewModels
                 catch (Exception e)
                 {
                     GoErrorLog($"IdByDeployingWim++安装报错，去返回home主页面：\n{e.Message}");
+                    // Stop, Back or the malware stop (shown by ShowErrorPage) cancelled the wait:
+                    // that is no failed install.
+                    if (!cts.IsCancellationRequested)
+                    {
+                        Dispatcher.BeginInvoke(new Action(() =>
+                        {
+                            IsInstallFailed = true;
+                            if (IsCancelDeployWin == false)
+                            {
+                                WinInstallExecuteSwitchControl(InstallViewType);
+                                InstallTotalProgressValue = 0;
+                            }
+                        }));
+                    }
                 }
                 finally
                 {
