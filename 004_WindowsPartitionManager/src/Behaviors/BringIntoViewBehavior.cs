@@ -40,9 +40,11 @@ namespace WindowsPartitionManager.Behaviors
             var element = sender as FrameworkElement;
             if (element != null)
             {
-                // Any change of Disabled, including to false, adds another handler; it is never
-                // removed.
-                element.RequestBringIntoView += OnRequestBringIntoView;
+                // The handler is removed on every change and added back only while Disabled is
+                // true, so at most one is attached.
+                element.RequestBringIntoView -= OnRequestBringIntoView;
+                if ((bool)e.NewValue)
+                    element.RequestBringIntoView += OnRequestBringIntoView;
             }
         }
 
@@ -82,9 +84,11 @@ namespace WindowsPartitionManager.Behaviors
             var element = sender as FrameworkElement;
             if (element != null)
             {
-                // Each change of Enable adds a Loaded handler, and each load then adds a Closed
-                // handler.
-                element.Loaded += OnLoaded;
+                // The Loaded handler is attached only while Enable is true, at most once; each
+                // load then adds a Closed handler.
+                element.Loaded -= OnLoaded;
+                if ((bool)e.NewValue)
+                    element.Loaded += OnLoaded;
             }
         }
 

@@ -26,7 +26,8 @@ namespace WindowsPartitionManager.Behaviors
                 return;
             }
 
-            // Every change of MaxByteLength adds another handler; each one applies the same check.
+            // The handler is removed before it is added, so every change leaves exactly one.
+            textBox.PreviewTextInput -= OnPreviewTextInput;
             textBox.PreviewTextInput += OnPreviewTextInput;
         }
 
