@@ -20,7 +20,7 @@ namespace WindowsPartitionManager.Helper
         /// <summary>
         /// Erase progress callback; with an empty body, progress notifications are dropped.
         /// </summary>
-        public void Update([In, MarshalAs(UnmanagedType.IDispatch)] object sender, [In, MarshalAs(UnmanagedType.IDispatch)] int elapsedTime, [In, MarshalAs(UnmanagedType.IDispatch)] int estimatedTotalSeconds)
+        public void Update([In, MarshalAs(UnmanagedType.IDispatch)] object sender, [In] int elapsedTime, [In] int estimatedTotalSeconds)
         {
         }
         #endregion
