@@ -36,7 +36,7 @@ using System;using System.Threading.Tasks;namespace WindowsPartitionManager.Mode
         /// The locked partition as the log names it: mount point, offset, number, the disk's
         /// partition table and volume label.
         /// </summary>
-        public Tuple<string, long, string, string, string> a8rSDSmy3s()
+        public Tuple<string, long, string, string, string> DescribeForLog()
         {
             return Tuple.Create(LockPartition?.Mount_point, LockPartition?.Disk_offset ?? 0, LockPartition?.Index.ToString(), LockOwerDisk?.Dpt_type.ToString(), LockPartition?.Name);
         }

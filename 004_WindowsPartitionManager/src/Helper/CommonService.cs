@@ -39,7 +39,7 @@ namespace WindowsPartitionManager.Helper
         public bool IsServerSystem => OperatingSystem.IsWindows()
             && Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows NT\CurrentVersion", "InstallationType", null) as string == "Server";
 
-        public bool IsWinPEOs => SystemInformation.GwcZTrKoCG() == SystemInformation.FIRMWARE_ENVIRONMENT_PE;
+        public bool IsWinPEOs => SystemInformation.GetFirmwareEnvironment() == SystemInformation.FIRMWARE_ENVIRONMENT_PE;
 
         /// <summary>
         /// Set while a restart the user asked for is under way.

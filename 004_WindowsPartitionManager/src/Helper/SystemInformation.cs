@@ -15,7 +15,7 @@ namespace WindowsPartitionManager.Helper
         /// FIRMWARE_ENVIRONMENT_PE when the preinstall environment's MiniNT key is present,
         /// otherwise the firmware type Windows reports (1 BIOS, 2 UEFI, 0 unknown).
         /// </summary>
-        public static int GwcZTrKoCG()
+        public static int GetFirmwareEnvironment()
         {
             if (!OperatingSystem.IsWindows())
             {

@@ -38,7 +38,7 @@ namespace WindowsPartitionManager.Helper
             /// <summary>
             /// The language's name, for the log.
             /// </summary>
-            public string R2r5cXjbgh8Owe1Y8T5 => this.culture.EnglishName;
+            public string EnglishName => this.culture.EnglishName;
         }
     }
 }

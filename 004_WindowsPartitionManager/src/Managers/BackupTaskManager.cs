@@ -246,7 +246,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
                     this.DeleteBackupFile(backuptask_guid);
 
                     //删除OneStepBackup中不存在的方案（Livecd的）。
-                    if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.DCQ2G2kB5A()))
+                    if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.GetOneStepBackupFolder()))
                     {
                         WindowsPartitionManager.Models.BackupData.GetInstance().DeleteOneStepBackupTask();
                     }
@@ -296,7 +296,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
                     // 删除备份成功的文件
                     this.DeleteBackupFile(backupTask.BackupTask_Guid, true);
                     //删除OneStepBackup中不存在的方案（Livecd的）。
-                    if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.DCQ2G2kB5A()))
+                    if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.GetOneStepBackupFolder()))
                     {
                         WindowsPartitionManager.Models.BackupData.GetInstance().DeleteOneStepBackupTask();
                     }

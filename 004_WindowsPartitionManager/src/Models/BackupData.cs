@@ -20,7 +20,7 @@ namespace WindowsPartitionManager.Models
         /// <summary>
         /// The one-step backup's folder; empty until the one-step backup sets it.
         /// </summary>
-        public static string DCQ2G2kB5A()
+        public static string GetOneStepBackupFolder()
         {
             return OneStepBackupApp.userdata_userData ?? string.Empty;
         }
@@ -30,7 +30,7 @@ namespace WindowsPartitionManager.Models
         /// </summary>
         public void DeleteOneStepBackupTask()
         {
-            string root = DCQ2G2kB5A();
+            string root = GetOneStepBackupFolder();
             if (!Directory.Exists(root))
             {
                 return;

@@ -78,9 +78,9 @@ namespace WindowsPartitionManager.ViewModels
         }
         protected override void OnPageLoaded()
         {
-            // The PE flag is set only when SystemInformation.GwcZTrKoCG() returns
+            // The PE flag is set only when SystemInformation.GetFirmwareEnvironment() returns
             // FIRMWARE_ENVIRONMENT_PE; any other result leaves the back button as it was.
-            this.CurrentIsPEEnv = SystemInformation.FIRMWARE_ENVIRONMENT_PE == SystemInformation.GwcZTrKoCG ();
+            this.CurrentIsPEEnv = SystemInformation.FIRMWARE_ENVIRONMENT_PE == SystemInformation.GetFirmwareEnvironment ();
             if (this.CurrentIsPEEnv)
             {
                 // In a preinstall environment this page offers no way back to the main page.

@@ -1347,7 +1347,7 @@ namespace WindowsPartitionManager.ViewModels
                     this.pK3vN56Q06 = PartitionOperationType.BitLocker;
                 }
                 OperateType operateType = OperateType.BitLocker;
-                Tuple<string, long, string, string, string> tuple = e.a8rSDSmy3s();
+                Tuple<string, long, string, string, string> tuple = e.DescribeForLog();
                 string str = string.Concat("Decrypt the partition: ", new
                 {
                     MountPoint = tuple.Item1,
@@ -1482,7 +1482,7 @@ namespace WindowsPartitionManager.ViewModels
             }
             if (this.PQ0Tuov8hM == BitLockerStatus.Locked)
             {
-                Log.LogInfo(string.Concat("PartitionManagerSingleTaskVM.CheckProhibitCertainOperation\r\n    The disk decryption tips that pop up when attempting to perform this operation are related to the current disk and are not the disk you have selected in the partition list,\r\n    unless the partition on the disk selected in the partition list is also on the current disk, the tips will prompt for decryption.\r\n    Current:", TsLocalization.LanguageInfoDic[TsLocalization.CurrentLanguageType].R2r5cXjbgh8Owe1Y8T5, "}"), "BitLock", "PartManagerSingleTaskPage");
+                Log.LogInfo(string.Concat("PartitionManagerSingleTaskVM.CheckProhibitCertainOperation\r\n    The disk decryption tips that pop up when attempting to perform this operation are related to the current disk and are not the disk you have selected in the partition list,\r\n    unless the partition on the disk selected in the partition list is also on the current disk, the tips will prompt for decryption.\r\n    Current:", TsLocalization.LanguageInfoDic[TsLocalization.CurrentLanguageType].EnglishName, "}"), "BitLock", "PartManagerSingleTaskPage");
                 GlobalVariable.CurrentActivatedUIWindow.JumpToTheMonitorThread();
                 // Both the user's choice and the permission check must pass. If either fails, the
                 // operation is reset to None and the global unlock flag is cleared.
@@ -1505,7 +1505,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (this.PQ0Tuov8hM == BitLockerStatus.Locked)
             {
-                Log.LogInfo(string.Concat("PartitionManagerSingleTaskVM.CheckProhibitCertainOperation\r\n    The disk decryption prompt that appears when attempting to perform this operation is related to the current disk and is not the disk you selected in the partition list, unless the disk you selected in the partition list is also on the current disk, the prompt will prompt for decryption.\r\n    Current: ", TsLocalization.LanguageInfoDic[TsLocalization.CurrentLanguageType].R2r5cXjbgh8Owe1Y8T5, "}"), "BitLock", "PartManagerSingleTaskPage");
+                Log.LogInfo(string.Concat("PartitionManagerSingleTaskVM.CheckProhibitCertainOperation\r\n    The disk decryption prompt that appears when attempting to perform this operation is related to the current disk and is not the disk you selected in the partition list, unless the disk you selected in the partition list is also on the current disk, the prompt will prompt for decryption.\r\n    Current: ", TsLocalization.LanguageInfoDic[TsLocalization.CurrentLanguageType].EnglishName, "}"), "BitLock", "PartManagerSingleTaskPage");
                 GlobalVariable.CurrentActivatedUIWindow.JumpToTheMonitorThread();
                 if (this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
                 {

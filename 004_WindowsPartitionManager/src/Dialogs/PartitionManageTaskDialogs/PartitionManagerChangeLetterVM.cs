@@ -124,7 +124,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             };
             _logger.Info(Language.GetStringFromResources("CommunicationContentMessageText", "Content: {0}"),
                 senData.Json);
-            HRIw7YrVlWyuJ(senData);
+            SendChange(senData);
         }
 
         protected override void OnConfirmViewConfirm()
@@ -134,7 +134,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
 
         protected override void StartExecuteCurrentOperate()
         {
-            HXsAJjkgHGm();
+            StartChange();
         }
 
         protected override void OnFailedViewRetry()
@@ -193,7 +193,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// <summary>
         /// Starts the change: the close button is off and the time runs.
         /// </summary>
-        private void HXsAJjkgHGm()
+        private void StartChange()
         {
             base.StartExecuteCurrentOperate();
             _cmdType = ControlCmdType.Operate;
@@ -203,7 +203,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
         /// <summary>
         /// Sends the change to the base library; on success the partition has the new letter.
         /// </summary>
-        private void HRIw7YrVlWyuJ(BaseLibCommunicationSendInfo<PartitionManagerBaseModel.PartitionManagerChangeLetterData> sendInfo)
+        private void SendChange(BaseLibCommunicationSendInfo<PartitionManagerBaseModel.PartitionManagerChangeLetterData> sendInfo)
         {
             sendInfo.Control_cmd = _cmdType;
             CommunicateBaseLib.SendPartitionManagerRequest((PartitionManagerRequestCmdType)sendInfo.Request_cmd, sendInfo, reply =>
