@@ -17,7 +17,7 @@ internal static unsafe class Module1
     /// <summary>
     /// The id the next converter gets.
     /// </summary>
-    internal static int lk;
+    internal static int nextConverterId;
 
     internal static void* @new(uint size)
     {
@@ -29,7 +29,7 @@ internal static unsafe class Module1
         NativeMemory.Free(p);
     }
 
-    internal static ConverterImpl* nw(ConverterImpl* mem)
+    internal static ConverterImpl* ConstructConverter(ConverterImpl* mem)
     {
         NativeMemory.Clear(mem, (nuint)sizeof(ConverterImpl));
         return mem;
@@ -38,7 +38,7 @@ internal static unsafe class Module1
     /// <summary>
     /// Asks the converter to stop; the request is always taken.
     /// </summary>
-    internal static bool nz(ConverterImpl* converter)
+    internal static bool RequestStop(ConverterImpl* converter)
     {
         converter->stopRequested = 1;
         return true;

@@ -9,7 +9,7 @@ namespace Tests.ObteRex
         public void ConvertersAreFoundByIdReportProgressAndStopUntilDisposed()
         {
             // Ids come from the module's counter, in creation order.
-            int firstId = Module1.lk;
+            int firstId = Module1.nextConverterId;
             using FileConverter first = new FileConverter();
             FileConverter second = new FileConverter();
 

@@ -45,25 +45,25 @@ namespace ObteRex
             // and the finally keeps the memory; otherwise converter stays null.
             ConverterImpl* pmem = (ConverterImpl*)Module1.@new(60U);
             ConverterImpl* converter;
-            bool xIsNotInitialized = false;
+            bool isInitialized = false;
             try
             {
                 if (pmem != null)
                 {
-                    converter = Module1.nw(pmem);
-                    xIsNotInitialized = !xIsNotInitialized;
+                    converter = Module1.ConstructConverter(pmem);
+                    isInitialized = !isInitialized;
                 }
                 else
                 {
                     converter = null;
-                    xIsNotInitialized = true;
+                    isInitialized = true;
                 }
             }
             finally
             {
-                // Frees the block only when initialization did not complete, so a throw inside nw
+                // Frees the block only when initialization did not complete, so a throw inside ConstructConverter
                 // does not leak the allocation.
-                if (!xIsNotInitialized)
+                if (!isInitialized)
                     Module1.delete(pmem, 60U);
             }
             m_pConverter = converter;
@@ -71,9 +71,9 @@ namespace ObteRex
             // converter gets the counter's starting value and each later one gets the next. Two
             // threads constructing at once can race on the read and the increment, and Add would
             // then throw on a duplicate key.
-            this.m_id = Module1.lk;
-            FileConverter.s_objMap.Add(Module1.lk, this);
-            ++Module1.lk;
+            this.m_id = Module1.nextConverterId;
+            FileConverter.s_objMap.Add(Module1.nextConverterId, this);
+            ++Module1.nextConverterId;
         }
 
         /// <summary>
@@ -126,18 +126,18 @@ namespace ObteRex
         {
             ConverterImpl* converter = (ConverterImpl*)m_pConverter;
             if (converter != (ConverterImpl*)null)
-                return Module1.nz(converter);
+                return Module1.RequestStop(converter);
             else
                 return false;
         }
 
         [SpecialName]
-        protected void raise_ConverfterProgressEvent(object value0, ConverfterProgressEventArgs value1)
+        protected void raise_ConverfterProgressEvent(object sender, ConverfterProgressEventArgs e)
         {
             ConverfterProgressEventHandler progressEvent = this.m_progressEventHandler;
             if (progressEvent == null)
                 return;
-            progressEvent(value0, value1);
+            progressEvent(sender, e);
         }
 
         /// <summary>
@@ -170,12 +170,12 @@ namespace std
     internal struct exception_ptr
     {
         [SpecialName]
-        public unsafe static void xb(exception_ptr* A_0, exception_ptr* A_1) =>
-            Module1.__ExceptionPtrCopy((void*)A_0, (void*)A_1);
+        public unsafe static void Copy(exception_ptr* target, exception_ptr* source) =>
+            Module1.__ExceptionPtrCopy((void*)target, (void*)source);
 
         [SpecialName]
-        public unsafe static void xc(exception_ptr* A_0) =>
-            Module1.__ExceptionPtrDestroy((void*)A_0);
+        public unsafe static void Destroy(exception_ptr* target) =>
+            Module1.__ExceptionPtrDestroy((void*)target);
     }
 
 }
