@@ -241,8 +241,8 @@ namespace WindowsPartitionManager.Helper
         private void SendRefreshMessage()
         {
             DiskNotifyCount = DiskQueue.Count;
-            UnusedAreaNotifyCount = PartitionQueue.Count((C) => C.Item3.Bitlocker_status == BitLockerStatus.NotEncrypted);
-            LockedAreaNotifyCount = PartitionQueue.Count((C) => C.Item3.Bitlocker_status == BitLockerStatus.Locked);
+            UnusedAreaNotifyCount = PartitionQueue.Count((entry) => entry.Item3.Bitlocker_status == BitLockerStatus.NotEncrypted);
+            LockedAreaNotifyCount = PartitionQueue.Count((entry) => entry.Item3.Bitlocker_status == BitLockerStatus.Locked);
             // Counts not encrypted or locked are taken first; every other queued partition falls
             // into the used count.
             UsedAreaNotifyCount = PartitionQueue.Count - UnusedAreaNotifyCount - LockedAreaNotifyCount;

@@ -360,14 +360,14 @@ namespace WindowsPartitionManager.Helper
                                 ProgressInfo objectTemp = (ProgressInfo)(object)obj.Data;
                                 // Step percentage: Schedule 30 of Total 200 gives 3000/200 = 15. A
                                 // Total of zero throws, and the catch below clears state.
-                                ulong extenval1 = (ulong)objectTemp.Schedule * 100;
-                                ulong extenval2 = extenval1 / (ulong)objectTemp.Total;
-                                CurrentProcess.ExtenValue = extenval2;
+                                ulong numerator = (ulong)objectTemp.Schedule * 100;
+                                ulong quotient = numerator / (ulong)objectTemp.Total;
+                                CurrentProcess.ExtenValue = quotient;
                                 // Partition progress: Scan_capacity 50 times CurPartitionNum 4,
                                 // over Total 200, gives 1.
-                                extenval1 = (ulong)objectTemp.Scan_capacity * (ulong)objectTemp.CurPartitionNum;
-                                extenval2 = extenval1 / (ulong)objectTemp.Total;
-                                CurrentProcess.SchedulePartition = extenval2;
+                                numerator = (ulong)objectTemp.Scan_capacity * (ulong)objectTemp.CurPartitionNum;
+                                quotient = numerator / (ulong)objectTemp.Total;
+                                CurrentProcess.SchedulePartition = quotient;
                                 //通知UI可以开始扫描磁盘
                                 if (!_isTask)
                                 {

@@ -675,19 +675,19 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
         if (datas.Count > 0)
         {
             //读取自动备份数据
-            foreach (var item0 in datas)
+            foreach (var task in datas)
             {
                 // Fix the issue where manually added Automate files may not display. Add empty configuration files for backup tasks, which will be assigned manually
                 // 修复手动追加转移文件可能不显示问题
                 // 给备份任务增加空的配置文件，添加的时候会手动赋值
-                item0.RawConfig = new OneStepBackupConfig();
+                task.RawConfig = new OneStepBackupConfig();
 
-                if (item0.BackupSuccessDocuments != null)
+                if (task.BackupSuccessDocuments != null)
                 {
-                    foreach (var item1 in item0.BackupSuccessDocuments)
+                    foreach (var document in task.BackupSuccessDocuments)
                     {
                         // 给备份任务成功增的备份文档对象增加空的配置文件(初始化只需初始化存在的文档。后续备份成功的文档从AddBackupSuccessDocument函数增加)
-                        item1.RawConfig = new OneStepBackupConfig();
+                        document.RawConfig = new OneStepBackupConfig();
                     }
                 }
             }

@@ -1757,12 +1757,12 @@ namespace WindowsPartitionManager.ViewModels
             // current page.
             if (FailReslut == ErrorCode.PARTITION_COPY_ERROR)
             {
-                var step5Str = LanguageLoader.Instance.GetUiLangValue("Language", "CloneFailedTips");
+                var cloneFailedTip = LanguageLoader.Instance.GetUiLangValue("Language", "CloneFailedTips");
 
                 var w = new MessageBoxX
                 {
                     Caption = LanguageLoader.Instance.GetUiLangValue("Message", "SystemTips"),
-                    Message = step5Str,
+                    Message = cloneFailedTip,
                     OkButtonContent = LanguageLoader.Instance.GetUiLangValue("Common", "Confirm"),
                     OkButtonWidth = PartitionConstant.OneThirdWindowWidth,
                     CancelButtonContent = LanguageLoader.Instance.GetUiLangValue("Common", "Cancel"),

@@ -797,12 +797,12 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
 
-                var stype1 = m_SourceDiskInfos[0].Dpt_type == PartitionTableType.MBR;
-                var stype2 = dis.Dpt_type == PartitionTableType.MBR;
+                var sourceIsMbr = m_SourceDiskInfos[0].Dpt_type == PartitionTableType.MBR;
+                var targetIsMbr = dis.Dpt_type == PartitionTableType.MBR;
                 // A GPT source going to an MBR target always gets the style warning. When the
                 // source is at or above the fixed byte limit, the method stops here and the
                 // partition size is not updated.
-                if (stype1 == false && stype2 == true)
+                if (sourceIsMbr == false && targetIsMbr == true)
                 {
 
                     long serversize = 8796093022208;
@@ -824,7 +824,7 @@ namespace WindowsPartitionManager.ViewModels
                                                                  MsgType.MT_WARN_OK);
                     }
                 }
-                else if (stype1 != stype2)
+                else if (sourceIsMbr != targetIsMbr)
                 {
                     AppMessageBox.Instance.ShowMsgBox(TS.Language.LanguageInfo.tid_top_tip,
                                                                 LanguageInfo.tid_clone_mbr_to_gpt_disk_tip,

@@ -169,13 +169,13 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
             DiskInfoCollection = new ObservableCollection<DiskInfo>(App.DiskInfoCollection.Disks);
             // Fallback: reselects the disk and partition that the dialog's PartitionInfo belongs
             // to, matched by disk and partition number.
-            var xdisk = DiskInfoCollection.FirstOrDefault(e => e.Index == PartitionInfo.OwerDisk.Index);
-            var xpartition1 = xdisk?.Partitions?.FirstOrDefault(e => e.Index == PartitionInfo.Index);
+            var matchedDisk = DiskInfoCollection.FirstOrDefault(e => e.Index == PartitionInfo.OwerDisk.Index);
+            var matchedPartition = matchedDisk?.Partitions?.FirstOrDefault(e => e.Index == PartitionInfo.Index);
             if (IsPartAnalys == true)
             {
-                SelectDisk = xdisk;
-                AnalysSelectDisk = xdisk;
-                SelectPartition = xpartition1;
+                SelectDisk = matchedDisk;
+                AnalysSelectDisk = matchedDisk;
+                SelectPartition = matchedPartition;
             }
         }
 
