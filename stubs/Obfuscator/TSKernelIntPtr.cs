@@ -10,14 +10,6 @@ internal static class TSKernelIntPtr
     {
         return "s" + key.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
-
-    /// <summary>
-    /// The full form of a path.
-    /// </summary>
-    internal static string BGwRTJZ3P2C(string path)
-    {
-        return Path.GetFullPath(path);
-    }
 }
 
 internal static class PrismOvn9aN088TwfNb5qNC

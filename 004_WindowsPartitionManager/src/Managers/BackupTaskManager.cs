@@ -622,7 +622,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     {
         var dataList = new List<T>();
 
-        string fullPath = TSKernelIntPtr.BGwRTJZ3P2C(filePath);
+        string fullPath = Path.GetFullPath(filePath);
         if (File.Exists(fullPath))
         {
             string xmlContent = File.ReadAllText(fullPath);
