@@ -246,7 +246,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
                     this.DeleteBackupFile(backuptask_guid);
 
                     //删除OneStepBackup中不存在的方案（Livecd的）。
-                    if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.DCQ2G2kB5A()))
+                    if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.GetOneStepBackupFolder()))
                     {
                         WindowsPartitionManager.Models.BackupData.GetInstance().DeleteOneStepBackupTask();
                     }
@@ -296,7 +296,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
                     // 删除备份成功的文件
                     this.DeleteBackupFile(backupTask.BackupTask_Guid, true);
                     //删除OneStepBackup中不存在的方案（Livecd的）。
-                    if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.DCQ2G2kB5A()))
+                    if (!string.IsNullOrEmpty(WindowsPartitionManager.Models.BackupData.GetOneStepBackupFolder()))
                     {
                         WindowsPartitionManager.Models.BackupData.GetInstance().DeleteOneStepBackupTask();
                     }
@@ -622,7 +622,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     {
         var dataList = new List<T>();
 
-        string fullPath = TSKernelIntPtr.BGwRTJZ3P2C(filePath);
+        string fullPath = Path.GetFullPath(filePath);
         if (File.Exists(fullPath))
         {
             string xmlContent = File.ReadAllText(fullPath);
@@ -675,19 +675,19 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
         if (datas.Count > 0)
         {
             //读取自动备份数据
-            foreach (var item0 in datas)
+            foreach (var task in datas)
             {
                 // Fix the issue where manually added Automate files may not display. Add empty configuration files for backup tasks, which will be assigned manually
                 // 修复手动追加转移文件可能不显示问题
                 // 给备份任务增加空的配置文件，添加的时候会手动赋值
-                item0.RawConfig = new OneStepBackupConfig();
+                task.RawConfig = new OneStepBackupConfig();
 
-                if (item0.BackupSuccessDocuments != null)
+                if (task.BackupSuccessDocuments != null)
                 {
-                    foreach (var item1 in item0.BackupSuccessDocuments)
+                    foreach (var document in task.BackupSuccessDocuments)
                     {
                         // 给备份任务成功增的备份文档对象增加空的配置文件(初始化只需初始化存在的文档。后续备份成功的文档从AddBackupSuccessDocument函数增加)
-                        item1.RawConfig = new OneStepBackupConfig();
+                        document.RawConfig = new OneStepBackupConfig();
                     }
                 }
             }
