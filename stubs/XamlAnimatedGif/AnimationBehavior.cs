@@ -41,7 +41,7 @@ namespace XamlAnimatedGif
             }
             image.Source = e.NewValue is Stream stream
                 ? BitmapDecoder.Create(stream, BitmapCreateOptions.None, BitmapCacheOption.OnLoad).Frames[0]
-                : (System.Windows.Media.ImageSource)new BitmapImage((Uri)e.NewValue);
+                : new BitmapImage((Uri)e.NewValue);
             image.RaiseEvent(new RoutedEventArgs(LoadedEvent, image));
         }
     }

@@ -118,11 +118,11 @@ namespace WindowsPartitionManager.Controls
             var secondary = SelectAxisValues(points, false).ToList();
             cached = new CachedOverlay
             {
-                PrimaryAverageValue = segment.AverageValue ?? (primary.Count > 0 ? primary.Average() : (double?)null),
+                PrimaryAverageValue = segment.AverageValue ?? (primary.Count > 0 ? primary.Average() : null),
                 PrimaryAbnormalValue = segment.AbnormalValue,
                 PrimaryReferenceMinimum = segment.ReferenceMinimum,
                 PrimaryReferenceMaximum = segment.ReferenceMaximum,
-                SecondaryAverageValue = segment.SecondaryAverageValue ?? (secondary.Count > 0 ? secondary.Average() : (double?)null),
+                SecondaryAverageValue = segment.SecondaryAverageValue ?? (secondary.Count > 0 ? secondary.Average() : null),
                 SecondaryAbnormalValue = segment.SecondaryAbnormalValue,
                 SecondaryReferenceMinimum = segment.SecondaryReferenceMinimum,
                 SecondaryReferenceMaximum = segment.SecondaryReferenceMaximum,

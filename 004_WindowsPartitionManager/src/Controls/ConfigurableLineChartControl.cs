@@ -319,7 +319,7 @@ namespace WindowsPartitionManager.Controls
             var values = points == null
                 ? new List<double>()
                 : points
-                    .Select(point => useLeftAxis ? (double?)point.Y : point.SecondaryValue)
+                    .Select(point => useLeftAxis ? point.Y : point.SecondaryValue)
                     .Where(value => value.HasValue && double.IsFinite(value.Value))
                     .Select(value => value.Value)
                     .ToList();

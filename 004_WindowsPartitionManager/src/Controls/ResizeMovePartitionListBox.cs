@@ -238,7 +238,7 @@ namespace WindowsPartitionManager.Controls
                 // With enough room, the widest column of each disk model is summed, taking at most
                 // one group per item, to check whether any disk has width yet.
                 totalSizeOfEverything = grid.ColumnDefinitions
-                    .GroupBy(c => (string)(c.Tag as DiskGrid)?.Disk.Product_name, (k, g) => g.Max(c => c.ActualWidth))
+                    .GroupBy(c => (c.Tag as DiskGrid)?.Disk.Product_name, (k, g) => g.Max(c => c.ActualWidth))
                     .Take(Items.Count)
                     .Sum();
                 // A zero sum means nothing has been measured, so the rearrangement is skipped.

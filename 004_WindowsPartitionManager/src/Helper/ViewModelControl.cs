@@ -30,7 +30,7 @@ namespace WindowsPartitionManager.Helper
             }
             else
             {
-                Application.Current.Dispatcher.BeginInvoke((System.Action)Confirm);
+                Application.Current.Dispatcher.BeginInvoke(Confirm);
             }
         }
     }

@@ -686,7 +686,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         // obj must be a Volume for any row to match. The rows matched are selected
                         // scan results with the same label.
-                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && (bool)x.IsSelected);
+                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && x.IsSelected);
                         foreach (var data in volumeResult)
                         {
                             foreach (var part in data.AssociatedPartitions)
@@ -747,7 +747,7 @@ namespace WindowsPartitionManager.ViewModels
                     if (ExceptInfoCollection != null &&
                         ExceptInfoCollection.Any(p => p.Partitions.Any(pp => pp.IfDeleted == true)))
                     {
-                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && (bool)x.IsSelected);
+                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && x.IsSelected);
                         foreach (var data in volumeResult)
                         {
                             foreach (var part in data.AssociatedPartitions)

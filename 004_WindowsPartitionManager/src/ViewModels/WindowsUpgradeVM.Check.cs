@@ -59,9 +59,9 @@ namespace WindowsPartitionManager.ViewModels
             return new List<NewShowSingleCheckInfo>
             {
                 CheckItem(nameof(info.Bios_uefi), info.Bios_uefi, info.Bios_uefi == BIOSType.UEFI),
-                CheckItem(nameof(info.Secure_boot), info.Secure_boot, info.Secure_boot == SecureBootType.Unknow ? (bool?)null : info.Secure_boot == SecureBootType.Support || info.Secure_boot == SecureBootType.Started),
-                CheckItem(nameof(info.Tpm2_0), info.Tpm2_0, info.Tpm2_0 == TPMType.Unknow ? (bool?)null : info.Tpm2_0 == TPMType.Support),
-                CheckItem(nameof(info.Comp_cpu), info.Comp_cpu, info.Comp_cpu == CPUType.Unknow ? (bool?)null : info.Comp_cpu == CPUType.Support),
+                CheckItem(nameof(info.Secure_boot), info.Secure_boot, info.Secure_boot == SecureBootType.Unknow ? null : info.Secure_boot == SecureBootType.Support || info.Secure_boot == SecureBootType.Started),
+                CheckItem(nameof(info.Tpm2_0), info.Tpm2_0, info.Tpm2_0 == TPMType.Unknow ? null : info.Tpm2_0 == TPMType.Support),
+                CheckItem(nameof(info.Comp_cpu), info.Comp_cpu, info.Comp_cpu == CPUType.Unknow ? null : info.Comp_cpu == CPUType.Support),
                 CheckItem(nameof(info.Is_64cpu), info.Is_64cpu, info.Is_64cpu),
                 CheckItem(nameof(info.Core_count), info.Core_count, info.Core_count >= 2),
                 CheckItem(nameof(info.Base_speed), info.Base_speed, info.Base_speed >= 1000),
@@ -69,7 +69,7 @@ namespace WindowsPartitionManager.ViewModels
                 CheckItem(nameof(info.TotalSize), info.TotalSize, info.TotalSize >= 64),
                 CheckItem(nameof(info.Is_DX12), info.Is_DX12, info.Is_DX12),
                 CheckItem(nameof(info.DiskTableType), info.DiskTableType, info.DiskTableType == PartitionTableType.GPT),
-                CheckItem(nameof(info.Is_64windows), info.Is_64windows, info.Is_64windows == WindowsType.Unkonw ? (bool?)null : info.Is_64windows == WindowsType.Windows64),
+                CheckItem(nameof(info.Is_64windows), info.Is_64windows, info.Is_64windows == WindowsType.Unkonw ? null : info.Is_64windows == WindowsType.Windows64),
             };
         }
 

@@ -555,7 +555,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         };
                     ScanPartitionProgressInfos.Add(diskBadSectorScanPartProgressModel);
                     BadSectorScanPartDataModel badSectorScanPartResultModel = new BadSectorScanPartDataModel(diskInfo.Index, diskBadSectorScanPartProgressModel.Part_Label, item.Index,
-                        item.Name, (ulong)(item.Disk_offset / DiskBase.SectorSize), (ulong)DiskBase.SectorSize,
+                        item.Name, (ulong)(item.Disk_offset / DiskBase.SectorSize), DiskBase.SectorSize,
                         (long)(item.Total_size / DiskBase.SectorSize));
                     // Only the earlier result's Id is carried over, so a new scan updates the same
                     // database row; its counts start from zero.
@@ -589,7 +589,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 ScanPartitionProgressInfos.Add(diskBadSectorScanPartProgressModel2);
                 BadSectorScanPartDataModel badSectorScanPartResultModel2 =
                     new BadSectorScanPartDataModel(diskInfo.Index, diskBadSectorScanPartProgressModel2.Part_Label,
-                        0, "", (ulong)(larget.Disk_offset / DiskBase.SectorSize), (ulong)DiskBase.SectorSize,
+                        0, "", (ulong)(larget.Disk_offset / DiskBase.SectorSize), DiskBase.SectorSize,
                         (long)(larget.Total_size / DiskBase.SectorSize));
                 if (reulst != null)
                 {

@@ -109,7 +109,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
             CommunicateBaseLib.SendPartitionManagerRequest(cmd, request, reply =>
             {
                 FormatErrCode code = CommonHelper.GetTaskCode(reply);
-                log($"{cmd}: {reply?.Status} {reply?.Error_code}", 100, 0, code == FormatErrCode.BaseLib_OP_Init_OK ? LogStatus.Msg_Success : (LogStatus?)null);
+                log($"{cmd}: {reply?.Status} {reply?.Error_code}", 100, 0, code == FormatErrCode.BaseLib_OP_Init_OK ? LogStatus.Msg_Success : null);
                 done(task, code);
             });
         }
