@@ -345,9 +345,7 @@ namespace WindowsPartitionManager.Helper
                     descriptionStr = $@"脱机无法修复扇区的相对计数,只能通过脱机扫描来修复";
                     try
                     {
-                        var raw = e.RawValue;
-
-                        var hex = Convert.ToString(raw, 2);
+                        var hex = Convert.ToString(e.RawValue, 2);
                         var arr = hex.PadLeft(64, '0');
                         var l = Convert.ToInt32(arr.Substring(16, 16), 2);
                         descriptionStr = $"脱机无法修复扇区的相对计数,只能通过脱机扫描来修复,数值上限{65535},剩余可用扇区{65535 - l}个";

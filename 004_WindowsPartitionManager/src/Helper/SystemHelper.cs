@@ -14,8 +14,7 @@ namespace WindowsPartitionManager.Helper
         /// </summary>
         public static int GetBootConfigType(out uint flags)
         {
-            uint firmwareType = 0;
-            GetFirmwareType(out firmwareType);
+            GetFirmwareType(out uint firmwareType);
             flags = firmwareType == 2 ? (uint)BootConfigTypeFlags.BCD_UEFI : firmwareType == 1 ? (uint)BootConfigTypeFlags.BCD_BIOS : 0;
             return (int)firmwareType;
         }

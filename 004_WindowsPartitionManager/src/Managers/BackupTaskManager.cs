@@ -401,8 +401,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     public string GetIsUserImpartBackupBackupTypeID()
     {
         var backupTask = this._backupTasks.Where(temp => temp.AutomateState == false).FirstOrDefault();
-        var result = backupTask == null ? string.Empty : backupTask.BackupTask_Guid;
-        return result;
+        return backupTask == null ? string.Empty : backupTask.BackupTask_Guid;
     }
 
     /// <summary>
@@ -456,8 +455,7 @@ public partial class BackupTaskManager : TS.MvvmLight.ObservableObject
     public string GetIsSelectedBackupTaskID()
     {
         var backuptask = this._backupTasks.Where(e => e.IsSelected == true).FirstOrDefault();
-        var result = backuptask == null ? string.Empty : backuptask.BackupTask_Guid;
-        return result;
+        return backuptask == null ? string.Empty : backuptask.BackupTask_Guid;
     }
 
     /// <summary>

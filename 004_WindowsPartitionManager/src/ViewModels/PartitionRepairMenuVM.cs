@@ -170,8 +170,7 @@ namespace WindowsPartitionManager.ViewModels
                         }
                         // Entries without a colon are added as found, which can be null when
                         // nothing matches.
-                        var showPartitionInfo2 = App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).FirstOrDefault(t => t.Device_id == TaskArgs2[i]);
-                        showPartitionInfos.Add(showPartitionInfo2);
+                        showPartitionInfos.Add(App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).FirstOrDefault(t => t.Device_id == TaskArgs2[i]));
                     }
                 }
                 _logger.Info("入口2", $"showPartitionInfos数量：{showPartitionInfos.Count}");
@@ -611,8 +610,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 // Partition.Disk must be set here. A disk with zero partitions is always listed as
                 // empty.
-                int partCount = repairInfo.Partition.OwerDisk.Partition_count;
-                if (partCount == 0)
+                if (repairInfo.Partition.OwerDisk.Partition_count == 0)
                 {
                     addResult = true;
                     repairInfo.StatusDesc = "空磁盘 - 需要进行故障还原";

@@ -397,8 +397,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 #endregion
 
                 // SectorSize is the area's sector count, so the byte size is computed in 64 bits.
-                var source = data.PartData.SectorSize;
-                long size = (long)(source * DiskBase.SectorSize);
+                long size = (long)(data.PartData.SectorSize * DiskBase.SectorSize);
                 // The key has the form disk-letter-0xStart-0xSize, for example
                 // "1-C-0x800-0x3A3E000"; an area without a letter, the unallocated space, has
                 // "\0". A matching cached entry makes the save an update instead of an insert.

@@ -568,8 +568,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             try
             {
-                var info = JsonConvert.DeserializeObject<DiskHealthTestProgressReceiveInfo>(e.Data);
-                this.RefreshUIWhenDiskHealthTestRunProgress(info);
+                this.RefreshUIWhenDiskHealthTestRunProgress(JsonConvert.DeserializeObject<DiskHealthTestProgressReceiveInfo>(e.Data));
             }
             catch (Exception)
             {
@@ -584,8 +583,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             try
             {
-                var info = JsonConvert.DeserializeObject<DiskHealthTestStageCompletedReceiveInfo>(e.Data);
-                this.RefreshUIWhenDiskHealthTestRunStageCompleted(info);
+                this.RefreshUIWhenDiskHealthTestRunStageCompleted(JsonConvert.DeserializeObject<DiskHealthTestStageCompletedReceiveInfo>(e.Data));
             }
             catch (Exception)
             {
@@ -600,8 +598,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
         {
             try
             {
-                var info = JsonConvert.DeserializeObject<DiskHealthTestOverviewInfo>(e.Data);
-                this.RefreshUIWhenDiskHealthTestRunCompleted(info);
+                this.RefreshUIWhenDiskHealthTestRunCompleted(JsonConvert.DeserializeObject<DiskHealthTestOverviewInfo>(e.Data));
             }
             catch (Exception)
             {

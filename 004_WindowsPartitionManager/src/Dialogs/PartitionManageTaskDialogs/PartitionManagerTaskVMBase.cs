@@ -385,8 +385,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 // For merge, distribute, split, transfer and format, or when the recovery
                 // partition file system flag is set, entries that offer the virtual-memory button
                 // are dropped; for other operations every entry is kept.
-                var exc = receive_data.OccupyExcdata.Where(e => { if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.MergePartitionNew || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDistribute || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.SplitPartition || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionTransfer || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.FormatPartition || PartitionManageGaContext.RecoveryPartitionFileSystem) return !e.IsUsedVmemoryBtn; else return true; }).ToList();
-                occupyVmemoryDatas = exc;
+                occupyVmemoryDatas = receive_data.OccupyExcdata.Where(e => { if (partitionManagerRequestCmdType == PartitionManagerRequestCmdType.MergePartitionNew || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionDistribute || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.SplitPartition || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.PartitionTransfer || partitionManagerRequestCmdType == PartitionManagerRequestCmdType.FormatPartition || PartitionManageGaContext.RecoveryPartitionFileSystem) return !e.IsUsedVmemoryBtn; else return true; }).ToList();
             }
         }
 
