@@ -1,4 +1,5 @@
 using System;
+using TS.Common;
 using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Helper
@@ -40,7 +41,7 @@ namespace WindowsPartitionManager.Helper
         public static bool IsGPTToMBRCanClone()
         {
             DiskInfo target = GlobalDataHelper.TempInfoEntity.TargetDisk;
-            return target != null && target.Dpt_type == PartitionTableType.MBR && target.Total_size <= 2L * 1024 * 1024 * 1024 * 1024;
+            return target != null && target.Dpt_type == PartitionTableType.MBR && target.Total_size <= GlobalConst.MAX_MBR_DISK_SIZE_2TB;
         }
 
         public static string GetBytesReadable(double bytes)

@@ -7,6 +7,7 @@ using System.Windows;
 using WindowsPartitionManager.Helper;
 using CloneProgressInfo = WindowsPartitionManager.Helper.CloneProgressInfo;
 using WindowsPartitionManager.Models;
+using TS.Common;
 
 namespace WindowsPartitionManager.ViewModels
 {
@@ -448,7 +449,7 @@ namespace WindowsPartitionManager.ViewModels
             /// <summary>
             /// The largest partition an MBR table addresses (2 TB), in MB.
             /// </summary>
-            public double MaxPanelSize => 2.0 * 1024 * 1024;
+            public double MaxPanelSize => GlobalConst.MAX_MBR_DISK_SIZE_2TB / MB;
         }
 
         public class SideBarInfo
