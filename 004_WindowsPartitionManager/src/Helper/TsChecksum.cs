@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Microsoft.Win32.SafeHandles;
+using WindowsPartitionManager.Models;
 
 namespace WindowsPartitionManager.Helper
 {
@@ -20,8 +21,8 @@ namespace WindowsPartitionManager.Helper
             {
                 using (SafeFileHandle handle = File.OpenHandle($@"\\.\PHYSICALDRIVE{diskNumber}", FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                 {
-                    byte[] sector = new byte[512];
-                    if (RandomAccess.Read(handle, sector, startSector * 512) < sector.Length)
+                    byte[] sector = new byte[DiskBase.SectorSize];
+                    if (RandomAccess.Read(handle, sector, startSector * DiskBase.SectorSize) < sector.Length)
                     {
                         return false;
                     }

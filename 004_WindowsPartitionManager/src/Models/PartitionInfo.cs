@@ -745,7 +745,7 @@ namespace WindowsPartitionManager.Models
         /// The start on the disk in 512-byte sectors.
         /// </summary>
         [IgnoreDataMember]
-        public long PartitionOffset => Disk_offset / 512;
+        public long PartitionOffset => Disk_offset / DiskBase.SectorSize;
 
         /// <summary>
         /// Free space a partition can be created in.

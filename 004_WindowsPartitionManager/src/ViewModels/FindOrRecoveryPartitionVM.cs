@@ -376,8 +376,8 @@ namespace WindowsPartitionManager.ViewModels
                                 // example, a start of 1,048,576 with a data offset of 0 gives 2048
                                 // + 1024 = 3072, and a data size of 524,288 gives 1024 sectors.
                                 if (!TsChecksum.CheckLdmPartition(SelectedDiskInfo.Index,
-                                    (partitionInfo.Disk_offset + partitionInfo.ValidDataStartingOffset)/512 + 1024,
-                                    partitionInfo.ValidDataSize/512))
+                                    (partitionInfo.Disk_offset + partitionInfo.ValidDataStartingOffset)/DiskBase.SectorSize + 1024,
+                                    partitionInfo.ValidDataSize/DiskBase.SectorSize))
                                 {
                                     ++errorNum;
                                 }
