@@ -376,8 +376,8 @@ namespace WindowsPartitionManager.ViewModels
                                 // example, a start of 1,048,576 with a data offset of 0 gives 2048
                                 // + 1024 = 3072, and a data size of 524,288 gives 1024 sectors.
                                 if (!TsChecksum.CheckLdmPartition(SelectedDiskInfo.Index,
-                                    (partitionInfo.Disk_offset + partitionInfo.ValidDataStartingOffset)/512 + 1024,
-                                    partitionInfo.ValidDataSize/512))
+                                    (partitionInfo.Disk_offset + partitionInfo.ValidDataStartingOffset)/DiskBase.SectorSize + 1024,
+                                    partitionInfo.ValidDataSize/DiskBase.SectorSize))
                                 {
                                     ++errorNum;
                                 }
@@ -686,7 +686,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         // obj must be a Volume for any row to match. The rows matched are selected
                         // scan results with the same label.
-                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && (bool)x.IsSelected);
+                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && x.IsSelected);
                         foreach (var data in volumeResult)
                         {
                             foreach (var part in data.AssociatedPartitions)
@@ -747,7 +747,7 @@ namespace WindowsPartitionManager.ViewModels
                     if (ExceptInfoCollection != null &&
                         ExceptInfoCollection.Any(p => p.Partitions.Any(pp => pp.IfDeleted == true)))
                     {
-                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && (bool)x.IsSelected);
+                        var volumeResult = ScanVolumeResult.Where(x => obj is Volume v && v.Name == x.Name && x.IsSelected);
                         foreach (var data in volumeResult)
                         {
                             foreach (var part in data.AssociatedPartitions)

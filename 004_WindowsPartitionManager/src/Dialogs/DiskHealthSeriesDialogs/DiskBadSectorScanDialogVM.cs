@@ -397,8 +397,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 #endregion
 
                 // SectorSize is the area's sector count, so the byte size is computed in 64 bits.
-                var source = data.PartData.SectorSize;
-                long size = (long)(source * DiskBase.SectorSize);
+                long size = (long)(data.PartData.SectorSize * DiskBase.SectorSize);
                 // The key has the form disk-letter-0xStart-0xSize, for example
                 // "1-C-0x800-0x3A3E000"; an area without a letter, the unallocated space, has
                 // "\0". A matching cached entry makes the save an update instead of an insert.
@@ -555,7 +554,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                         };
                     ScanPartitionProgressInfos.Add(diskBadSectorScanPartProgressModel);
                     BadSectorScanPartDataModel badSectorScanPartResultModel = new BadSectorScanPartDataModel(diskInfo.Index, diskBadSectorScanPartProgressModel.Part_Label, item.Index,
-                        item.Name, (ulong)(item.Disk_offset / DiskBase.SectorSize), (ulong)DiskBase.SectorSize,
+                        item.Name, (ulong)(item.Disk_offset / DiskBase.SectorSize), DiskBase.SectorSize,
                         (long)(item.Total_size / DiskBase.SectorSize));
                     // Only the earlier result's Id is carried over, so a new scan updates the same
                     // database row; its counts start from zero.
@@ -589,7 +588,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 ScanPartitionProgressInfos.Add(diskBadSectorScanPartProgressModel2);
                 BadSectorScanPartDataModel badSectorScanPartResultModel2 =
                     new BadSectorScanPartDataModel(diskInfo.Index, diskBadSectorScanPartProgressModel2.Part_Label,
-                        0, "", (ulong)(larget.Disk_offset / DiskBase.SectorSize), (ulong)DiskBase.SectorSize,
+                        0, "", (ulong)(larget.Disk_offset / DiskBase.SectorSize), DiskBase.SectorSize,
                         (long)(larget.Total_size / DiskBase.SectorSize));
                 if (reulst != null)
                 {
