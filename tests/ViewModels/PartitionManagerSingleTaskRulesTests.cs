@@ -79,12 +79,12 @@ namespace Tests.ViewModels
             Assert.Equal(PartitionOperationType.FormatPartition, "FormatPartition".ToEnum(PartitionOperationType.None));
             Assert.Equal(PartitionOperationType.PartEdit, "exFAT".ToEnum(PartitionOperationType.PartEdit));
             Assert.Equal(PartitionOperationType.None, ((string)null).ToEnum(PartitionOperationType.None));
-            Assert.True(PartitionOperationType.CreatePartition.en1sthtFhe());
-            Assert.False(PartitionOperationType.PartitionCloneWithoutCreatePartition.en1sthtFhe());
-            Assert.True(PartitionOperationType.ConvertingDiskTypeToMBR.vrWJUmO3UG());
-            Assert.True(PartitionOperationType.MergeUnallocated.BKExtJBFVZ());
-            Assert.False(PartitionOperationType.None.hzJvjtOACw());
-            Assert.True(PartitionOperationType.PartDelete.tw2TuhnvP(PartitionOperationType.PartEdit, PartitionOperationType.PartDelete));
+            Assert.True(PartitionOperationType.CreatePartition.CreatesPartition());
+            Assert.False(PartitionOperationType.PartitionCloneWithoutCreatePartition.CreatesPartition());
+            Assert.True(PartitionOperationType.ConvertingDiskTypeToMBR.WorksOnWholeDisk());
+            Assert.True(PartitionOperationType.MergeUnallocated.ResizesPartition());
+            Assert.False(PartitionOperationType.None.IsChosen());
+            Assert.True(PartitionOperationType.PartDelete.IsOneOf(PartitionOperationType.PartEdit, PartitionOperationType.PartDelete));
             Assert.Equal("GPT", PartitionTableType.GPT.GetDescription());
         }
 

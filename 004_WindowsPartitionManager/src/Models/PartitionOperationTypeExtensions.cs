@@ -10,7 +10,7 @@ namespace WindowsPartitionManager.Models
         /// <summary>
         /// The operation is one of these.
         /// </summary>
-        public static bool tw2TuhnvP(this PartitionOperationType operation, params PartitionOperationType[] operations)
+        public static bool IsOneOf(this PartitionOperationType operation, params PartitionOperationType[] operations)
         {
             return operations.Contains(operation);
         }
@@ -18,31 +18,31 @@ namespace WindowsPartitionManager.Models
         /// <summary>
         /// The operation makes a new partition.
         /// </summary>
-        public static bool en1sthtFhe(this PartitionOperationType operation)
+        public static bool CreatesPartition(this PartitionOperationType operation)
         {
-            return operation.tw2TuhnvP(PartitionOperationType.CreatePartition, PartitionOperationType.PartitionClone);
+            return operation.IsOneOf(PartitionOperationType.CreatePartition, PartitionOperationType.PartitionClone);
         }
 
         /// <summary>
         /// The operation works on the whole disk rather than on a partition.
         /// </summary>
-        public static bool vrWJUmO3UG(this PartitionOperationType operation)
+        public static bool WorksOnWholeDisk(this PartitionOperationType operation)
         {
-            return operation.tw2TuhnvP(PartitionOperationType.InitializationDisk, PartitionOperationType.ConvertingDiskTypeToGPT, PartitionOperationType.ConvertingDiskTypeToMBR, PartitionOperationType.PartitionCloneWithoutCreatePartition);
+            return operation.IsOneOf(PartitionOperationType.InitializationDisk, PartitionOperationType.ConvertingDiskTypeToGPT, PartitionOperationType.ConvertingDiskTypeToMBR, PartitionOperationType.PartitionCloneWithoutCreatePartition);
         }
 
         /// <summary>
         /// The operation changes the size of a partition.
         /// </summary>
-        public static bool BKExtJBFVZ(this PartitionOperationType operation)
+        public static bool ResizesPartition(this PartitionOperationType operation)
         {
-            return operation.tw2TuhnvP(PartitionOperationType.PartEdit, PartitionOperationType.MergeUnallocated, PartitionOperationType.TrimFreeSpace);
+            return operation.IsOneOf(PartitionOperationType.PartEdit, PartitionOperationType.MergeUnallocated, PartitionOperationType.TrimFreeSpace);
         }
 
         /// <summary>
         /// An operation has been chosen.
         /// </summary>
-        public static bool hzJvjtOACw(this PartitionOperationType operation)
+        public static bool IsChosen(this PartitionOperationType operation)
         {
             return operation != PartitionOperationType.None;
         }

@@ -22,7 +22,7 @@ namespace WindowsPartitionManager.ViewModels
                     Partition = partition,
                     IndexID = GlobalVariable.CurrentDisk?.Index ?? -1,
                     TotalSize = partition?.Total_size,
-                    n9erZqqFGQ = !GlobalVariable.OperationInProgress.BKExtJBFVZ()
+                    n9erZqqFGQ = !GlobalVariable.OperationInProgress.ResizesPartition()
                 };
         }
 

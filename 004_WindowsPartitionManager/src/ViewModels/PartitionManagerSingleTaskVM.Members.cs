@@ -82,7 +82,7 @@ namespace WindowsPartitionManager.ViewModels
             }
             set
             {
-                bool chosen = value != this.operationType && value.hzJvjtOACw() && !this.OnWhtdj1jZWQ<PartitionOperationType>();
+                bool chosen = value != this.operationType && value.IsChosen() && !this.OnWhtdj1jZWQ<PartitionOperationType>();
                 this.operationType = value;
                 if (chosen)
                 {
@@ -104,7 +104,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private bool tw2TuhnvP(PartitionOperationType e)
         {
-            return e.tw2TuhnvP(PartitionOperationType.PartEdit);
+            return e.IsOneOf(PartitionOperationType.PartEdit);
         }
 
         /// <summary>
@@ -214,7 +214,7 @@ namespace WindowsPartitionManager.ViewModels
         private bool cgrp0Lneup(PartitionOperationType e = PartitionOperationType.None, bool o = true)
         {
             PartitionOperationType operation = this.pK3vN56Q06;
-            if ((e != PartitionOperationType.None && e != operation) || !operation.hzJvjtOACw() || this.OnWhtdj1jZWQ<PartitionOperationType>() || GlobalVariable.CurrentDisk == null)
+            if ((e != PartitionOperationType.None && e != operation) || !operation.IsChosen() || this.OnWhtdj1jZWQ<PartitionOperationType>() || GlobalVariable.CurrentDisk == null)
             {
                 return false;
             }

@@ -1297,7 +1297,7 @@ namespace WindowsPartitionManager.ViewModels
             // when cgrp0Lneup reports the current one.
             if (this.pK3vN56Q06 == PartitionOperationType.None || this.cgrp0Lneup(this.pK3vN56Q06, false))
             {
-                if (this.z3SKIK8YqH(!this.pK3vN56Q06.hzJvjtOACw()))
+                if (this.z3SKIK8YqH(!this.pK3vN56Q06.IsChosen()))
                 {
                     this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("ChooseOperation"), MsgType.Error, true);
                     Log.LogInfo(string.Concat("HaveDeleteIcon or no need selected operations on: ", new
@@ -1769,7 +1769,7 @@ namespace WindowsPartitionManager.ViewModels
             this.TBNvARndoI.CurrentSinglePartInfo = GlobalVariable.CurrentSelectedPartition;
             GlobalVariable.EverSelectedPartInfo = GlobalVariable.CurrentSelectedPartition;
             this.RememberNewCreatedInfo();
-            if (this.pK3vN56Q06.en1sthtFhe())
+            if (this.pK3vN56Q06.CreatesPartition())
             {
                 this.currentDiskIsDynamic = true;
                 this.currentDiskIsMBRType = true;
@@ -1777,7 +1777,7 @@ namespace WindowsPartitionManager.ViewModels
                 this.initDiskTypeIsMBR = false;
                 GlobalVariable.CurrentDisk.UseOnlyFreeSpace = false;
             }
-            if (!this.pK3vN56Q06.vrWJUmO3UG())
+            if (!this.pK3vN56Q06.WorksOnWholeDisk())
             {
                 StorageAssistedOperation.StorageAssistedOperationTimeRefresh(1);
             }
@@ -1788,12 +1788,12 @@ namespace WindowsPartitionManager.ViewModels
             GlobalVariable.OperationInProgress = this.pK3vN56Q06;
             this.TBNvARndoI.ExecuteDiskToSelectOperateType = null;
             // IsCreatingPart is true for both creating a partition and initialising a disk.
-            GlobalVariable.IsCreatingPart = this.pK3vN56Q06.tw2TuhnvP(new PartitionOperationType[] { PartitionOperationType.CreatePartition, PartitionOperationType.InitializationDisk });
+            GlobalVariable.IsCreatingPart = this.pK3vN56Q06.IsOneOf(new PartitionOperationType[] { PartitionOperationType.CreatePartition, PartitionOperationType.InitializationDisk });
         }
 
         private void CheckUseOnlyFreeSpace()
         {
-            if (this.pK3vN56Q06.BKExtJBFVZ())
+            if (this.pK3vN56Q06.ResizesPartition())
             {
                 PartitionInfo currentPartition = GlobalVariable.CurrentSelectedPartition;
                 if (currentPartition.Partition_type == PartitionType.GPT_Reserved)
@@ -2000,7 +2000,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowCreatePartitionNotice()
         {
-            if (this.pK3vN56Q06.en1sthtFhe() && GlobalVariable.CurrentSelectedPartition.Partition_type.HasFlag(PartitionType.GPT) && !this.TBNvARndoI.PtEusevKTd())
+            if (this.pK3vN56Q06.CreatesPartition() && GlobalVariable.CurrentSelectedPartition.Partition_type.HasFlag(PartitionType.GPT) && !this.TBNvARndoI.PtEusevKTd())
             {
                 if (!GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault() || PartitionManageVM.CallHandle)
                 {
@@ -2309,7 +2309,7 @@ namespace WindowsPartitionManager.ViewModels
                 // Under BitLocker, edit and delete also queue every pending operation that targets
                 // a cursor, together with the current one. Create queues only pending
                 // create-partition operations. Any other operation queues just the current one.
-                if (this.pK3vN56Q06.tw2TuhnvP(new PartitionOperationType[] { PartitionOperationType.PartEdit, PartitionOperationType.PartDelete }))
+                if (this.pK3vN56Q06.IsOneOf(new PartitionOperationType[] { PartitionOperationType.PartEdit, PartitionOperationType.PartDelete }))
                 {
                     addOperate = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.CursorTargetArgument || op.CursorDeleteTargetPartitionObject).ToList<PartitionOperation>();
                     addOperate.Add(GlobalVariable.BasicWork.R2r5cXjbgh8OweA944());
