@@ -64,13 +64,13 @@ namespace Tests.ViewModels
             disk.Name = "Microsoft Storage Space Device";
             Assert.True(disk.F02kAUKaQK());
 
-            ChartWrapper toMbr = Disk(PartitionTableType.GPT, Enumerable.Range(0, 5).Select(i => Part("p" + i, i * 4096L, 1)).ToArray()).CurDiskIO.DPG8Ntsldh();
-            Assert.Equal((true, ConversionType.Convert_GPT_2_MBR_4_Params, 5, false), (toMbr.ka42n7s41S, toMbr.ZslLxTselw, toMbr.Params, toMbr.en7fths6Qf));
-            ChartWrapper toGpt = Disk(PartitionTableType.MBR, Part("l", 4096, 1, type: PartitionType.Logical), Part("p", 8192, 1)).CurDiskIO.DPG8Ntsldh();
-            Assert.Equal((ConversionType.Convert_MBR_2_GPT_4_Params, 1), (toGpt.ZslLxTselw, toGpt.Params));
-            ChartWrapper empty = Disk(PartitionTableType.MBR).CurDiskIO.DPG8Ntsldh();
-            Assert.Equal((ConversionType.Convert_MBR_2_GPT, true), (empty.ZslLxTselw, empty.en7fths6Qf));
-            Assert.False(Disk(PartitionTableType.RAW).CurDiskIO.DPG8Ntsldh().ka42n7s41S);
+            ChartWrapper toMbr = Disk(PartitionTableType.GPT, Enumerable.Range(0, 5).Select(i => Part("p" + i, i * 4096L, 1)).ToArray()).CurDiskIO.Measure();
+            Assert.Equal((true, ConversionType.Convert_GPT_2_MBR_4_Params, 5, false), (toMbr.HasTableToConvert, toMbr.Conversion, toMbr.Params, toMbr.DiskIsEmpty));
+            ChartWrapper toGpt = Disk(PartitionTableType.MBR, Part("l", 4096, 1, type: PartitionType.Logical), Part("p", 8192, 1)).CurDiskIO.Measure();
+            Assert.Equal((ConversionType.Convert_MBR_2_GPT_4_Params, 1), (toGpt.Conversion, toGpt.Params));
+            ChartWrapper empty = Disk(PartitionTableType.MBR).CurDiskIO.Measure();
+            Assert.Equal((ConversionType.Convert_MBR_2_GPT, true), (empty.Conversion, empty.DiskIsEmpty));
+            Assert.False(Disk(PartitionTableType.RAW).CurDiskIO.Measure().HasTableToConvert);
         }
 
         [Fact]

@@ -8,14 +8,14 @@ namespace WindowsPartitionManager.Models
         /// <summary>
         /// The disk has a partition table to convert.
         /// </summary>
-        public bool ka42n7s41S { get; set; }
+        public bool HasTableToConvert { get; set; }
 
-        public ConversionType ZslLxTselw { get; set; }
+        public ConversionType Conversion { get; set; }
 
         /// <summary>
         /// Nothing on the disk is touched by the conversion: it holds no partition.
         /// </summary>
-        public bool en7fths6Qf { get; set; }
+        public bool DiskIsEmpty { get; set; }
 
         /// <summary>
         /// The number the notice names: the partitions the conversion has to deal with.

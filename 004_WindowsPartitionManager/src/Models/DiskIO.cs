@@ -18,22 +18,22 @@ namespace WindowsPartitionManager.Models
         /// GPT to MBR: an MBR holds four primary partitions, so more take the counted kind. MBR to
         /// GPT: logical partitions turn primary, so their number is counted.
         /// </summary>
-        public ChartWrapper DPG8Ntsldh()
+        public ChartWrapper Measure()
         {
             ChartWrapper report = new ChartWrapper();
             var partitions = this.disk.Partitions.Where(p => p.System_type != FileSystemType.Unallocated).ToList();
-            report.en7fths6Qf = partitions.Count == 0;
+            report.DiskIsEmpty = partitions.Count == 0;
             if (this.disk.Dpt_type == PartitionTableType.GPT)
             {
-                report.ka42n7s41S = true;
+                report.HasTableToConvert = true;
                 report.Params = partitions.Count;
-                report.ZslLxTselw = partitions.Count > 4 ? ConversionType.Convert_GPT_2_MBR_4_Params : ConversionType.Convert_GPT_2_MBR;
+                report.Conversion = partitions.Count > 4 ? ConversionType.Convert_GPT_2_MBR_4_Params : ConversionType.Convert_GPT_2_MBR;
             }
             else if (this.disk.Dpt_type == PartitionTableType.MBR)
             {
-                report.ka42n7s41S = true;
+                report.HasTableToConvert = true;
                 report.Params = partitions.Count(p => p.Partition_type.HasFlag(PartitionType.Logical));
-                report.ZslLxTselw = report.Params > 0 ? ConversionType.Convert_MBR_2_GPT_4_Params : ConversionType.Convert_MBR_2_GPT;
+                report.Conversion = report.Params > 0 ? ConversionType.Convert_MBR_2_GPT_4_Params : ConversionType.Convert_MBR_2_GPT;
             }
             return report;
         }

@@ -1872,21 +1872,21 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (this.pK3vN56Q06 == PartitionOperationType.ConvertingDiskTypeToMBR)
             {
-                ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.DPG8Ntsldh();
-                if (report.ka42n7s41S)
+                ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.Measure();
+                if (report.HasTableToConvert)
                 {
                     Log.LogInfo(string.Concat(new
                     {
                         conversionreport = report
                     }), "ConvertingDiskToMBR");
-                    switch (report.ZslLxTselw)
+                    switch (report.Conversion)
                     {
                         case ConversionType.Convert_GPT_2_MBR:
                         {
-                            // The GPT-to-MBR notice is shown only when the report's en7fths6Qf
+                            // The GPT-to-MBR notice is shown only when the report's DiskIsEmpty
                             // flag is false and a matching message exists. Other conversion types
                             // produce no notice.
-                            if (!report.en7fths6Qf && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR))
+                            if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR))
                             {
                                 this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR);
                                 this.ma4Pv3180E = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForMBR");
@@ -1905,7 +1905,7 @@ namespace WindowsPartitionManager.ViewModels
                         }
                         case ConversionType.Convert_GPT_2_MBR_4_Params:
                         {
-                            if (!report.en7fths6Qf && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4))
+                            if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4))
                             {
                                 this.ma4Pv3180E = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
                                 this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4);
@@ -1931,14 +1931,14 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (this.pK3vN56Q06 == PartitionOperationType.ConvertingDiskTypeToGPT)
             {
-                ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.DPG8Ntsldh();
-                if (report.ka42n7s41S)
+                ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.Measure();
+                if (report.HasTableToConvert)
                 {
-                    switch (report.ZslLxTselw)
+                    switch (report.Conversion)
                     {
                         case ConversionType.Convert_MBR_2_GPT:
                         {
-                            if (!report.en7fths6Qf && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT))
+                            if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT))
                             {
                                 this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT);
                                 this.ma4Pv3180E = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForGPT");
@@ -1976,7 +1976,7 @@ namespace WindowsPartitionManager.ViewModels
                         }
                         case ConversionType.Convert_MBR_2_GPT_5_Params:
                         {
-                            if (!report.en7fths6Qf && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart))
+                            if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart))
                             {
                                 this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
                                 this.ma4Pv3180E = string.Format(TsLocalization.FindStringByLocal("ConvertDiskToGPTNeedTurnFrom3to5Parts"), ConversionInfo.ExchangeConversionRow(0), report.Params);
