@@ -60,9 +60,9 @@ namespace Tests.ViewModels
             disk.Partitions[1].Bitlocker_status = BitLockerStatus.Locked;
             Assert.Equal(BitLockerStatus.Locked, disk.BitLockerLockStatus);
             Assert.Equal(2097152L, disk.AllowMaximumLBA);
-            Assert.False(disk.F02kAUKaQK());
+            Assert.False(disk.IsStorageSpacesDisk());
             disk.Name = "Microsoft Storage Space Device";
-            Assert.True(disk.F02kAUKaQK());
+            Assert.True(disk.IsStorageSpacesDisk());
 
             ChartWrapper toMbr = Disk(PartitionTableType.GPT, Enumerable.Range(0, 5).Select(i => Part("p" + i, i * 4096L, 1)).ToArray()).CurDiskIO.Measure();
             Assert.Equal((true, ConversionType.Convert_GPT_2_MBR_4_Params, 5, false), (toMbr.HasTableToConvert, toMbr.Conversion, toMbr.Params, toMbr.DiskIsEmpty));

@@ -47,7 +47,7 @@ namespace WindowsPartitionManager.Helper
             /// <summary>
             /// A virtual disk of Storage Spaces, which Windows names "Microsoft Storage Space Device".
             /// </summary>
-            public bool F02kAUKaQK()
+            public bool IsStorageSpacesDisk()
             {
                 return (disk.Name ?? disk.Product_name ?? string.Empty).IndexOf("Storage Space", StringComparison.OrdinalIgnoreCase) >= 0;
             }

@@ -295,7 +295,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private bool R9DqbCqseQ()
         {
-            return GlobalVariable.CurrentDisk != null && (GlobalVariable.CurrentDisk.AlignmentSize > 0 || GlobalVariable.CurrentDisk.F02kAUKaQK());
+            return GlobalVariable.CurrentDisk != null && (GlobalVariable.CurrentDisk.AlignmentSize > 0 || GlobalVariable.CurrentDisk.IsStorageSpacesDisk());
         }
 
         /// <summary>

@@ -1599,7 +1599,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         this.currentDiskName = string.Concat(this.currentDiskName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                     }
-                    else if (GlobalVariable.CurrentDisk.F02kAUKaQK())
+                    else if (GlobalVariable.CurrentDisk.IsStorageSpacesDisk())
                     {
                         this.currentDiskCanInitDisk = true;
                         this.currentDiskName = string.Concat(this.currentDiskName, TsLocalization.FindStringByLocal("StorageSpaceView"));
@@ -1669,7 +1669,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                 }
-                else if (GlobalVariable.CurrentDisk.F02kAUKaQK() && !this.currentDiskCanInitDisk)
+                else if (GlobalVariable.CurrentDisk.IsStorageSpacesDisk() && !this.currentDiskCanInitDisk)
                 {
                     this.currentDiskCanInitDisk = true;
                     this.currentPartitionName = string.Concat(this.currentPartitionName, TsLocalization.FindStringByLocal("StorageSpaceView"));
@@ -2132,7 +2132,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                 }
-                else if (GlobalVariable.CurrentDisk.F02kAUKaQK() && !this.currentDiskCanInitDisk)
+                else if (GlobalVariable.CurrentDisk.IsStorageSpacesDisk() && !this.currentDiskCanInitDisk)
                 {
                     this.currentDiskCanInitDisk = true;
                     this.currentPartitionName = string.Concat(this.currentPartitionName, TsLocalization.FindStringByLocal("StorageSpaceView"));
