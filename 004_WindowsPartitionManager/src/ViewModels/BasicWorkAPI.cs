@@ -11,7 +11,7 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// Clears what the last operation left behind before a new one is published.
         /// </summary>
-        public static void MKa5nDJlIp()
+        public static void ClearLastOperationState()
         {
             GlobalVariable.OperationCompletedButNotRestart = false;
             GlobalVariable.IsCopyPartitionError = false;
@@ -23,11 +23,11 @@ namespace WindowsPartitionManager.ViewModels
         /// (canFormat), moving their edges (canResize) and being picked at all (canSelect). Done on
         /// the interface thread only, where the lists are bound.
         /// </summary>
-        public static void R4u59LJlIp(DiskInfo disk, IEnumerable<DiskInfo> disks, uint mainThreadId, int diskIndex, bool canFormat, bool canResize, bool canSelect)
+        public static void ApplyDiskSelection(DiskInfo disk, IEnumerable<DiskInfo> disks, uint mainThreadId, int diskIndex, bool canFormat, bool canResize, bool canSelect)
         {
             if (disk == null || Thread.CurrentThread.ManagedThreadId != mainThreadId)
             {
-                Log.LogInfo(string.Concat("disk info not distributed off the interface thread: ", diskIndex), nameof(R4u59LJlIp));
+                Log.LogInfo(string.Concat("disk info not distributed off the interface thread: ", diskIndex), nameof(ApplyDiskSelection));
                 return;
             }
             foreach (DiskInfo item in disks ?? Enumerable.Empty<DiskInfo>())

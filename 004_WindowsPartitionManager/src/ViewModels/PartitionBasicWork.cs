@@ -13,7 +13,7 @@ namespace WindowsPartitionManager.ViewModels
         /// The queued operation of the selected partition, else a new one for it of the operation in
         /// progress, asking for the partition's present size.
         /// </summary>
-        public PartitionOperation R2r5cXjbgh8OweA944()
+        public PartitionOperation GetOrCreateSelectedOperation()
         {
             PartitionInfo partition = GlobalVariable.CurrentSelectedPartition;
             return GlobalVariable.ApplyPartitionOperateData.FirstOrDefault(op => op.Partition != null && op.Partition == partition)
@@ -29,7 +29,7 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// Queues the operations that are not queued yet.
         /// </summary>
-        public void R2r5cXjbgh8Owex2Z(List<PartitionOperation> operations)
+        public void QueueNew(List<PartitionOperation> operations)
         {
             foreach (PartitionOperation operation in operations.Where(op => op != null && !GlobalVariable.ApplyPartitionOperateData.Contains(op)).ToList())
             {

@@ -1456,7 +1456,7 @@ namespace WindowsPartitionManager.ViewModels
             bool flag2 = (GlobalVariable.IsMoveVolume || GlobalVariable.LayoutOnly ? false : !GlobalVariable.IsMerageUnallocateSpace);
             this.CurrentDiskSmartInfo = this.GBZKFEfLQf(currentDisk);
             bool flag3 = (!this.CurrentDiskIsDynamic ? true : !GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk));
-            BasicWorkAPI.R4u59LJlIp(currentDisk, this.diskInfoDatas, mainThreadId, currentDiskIndex, flag, flag2, flag3);
+            BasicWorkAPI.ApplyDiskSelection(currentDisk, this.diskInfoDatas, mainThreadId, currentDiskIndex, flag, flag2, flag3);
         }
 
         private void CheckProhibitCertainOperation(PartitionOperationType e)
@@ -1523,7 +1523,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CheckBitlockerOnFirstAutoStart()
         {
-            PartitionOperation partitionOperation = GlobalVariable.BasicWork.R2r5cXjbgh8OweA944();
+            PartitionOperation partitionOperation = GlobalVariable.BasicWork.GetOrCreateSelectedOperation();
             // The first-start prompt is skipped once a manual unlock has been recorded.
             // CheckRunTheBitLocker is cleared only after that check, so the prompt can still come
             // up later in this case.
@@ -1574,7 +1574,7 @@ namespace WindowsPartitionManager.ViewModels
             }
             else
             {
-                PartitionOperation partitionOperation = GlobalVariable.BasicWork.R2r5cXjbgh8OweA944();
+                PartitionOperation partitionOperation = GlobalVariable.BasicWork.GetOrCreateSelectedOperation();
                 if (!partitionOperation.n9erZqqFGQ)
                 {
                     double totalSize = Convert.ToDouble(partitionOperation.TotalSize);
@@ -1762,7 +1762,7 @@ namespace WindowsPartitionManager.ViewModels
             // The flags for this page are cleared before the operation is published through
             // GlobalVariable.OperationInProgress. On unload, OnPageUnLoaded then writes the
             // operation log only if something sets these flags again.
-            BasicWorkAPI.MKa5nDJlIp();
+            BasicWorkAPI.ClearLastOperationState();
             this.operationStarted = false;
             this.needWriteOperationLog = false;
             Log.LogInfo(string.Concat("Start execute the ", this.pK3vN56Q06, " operation"), "OperationInProgress", "PartManagerInnerError");
@@ -2312,7 +2312,7 @@ namespace WindowsPartitionManager.ViewModels
                 if (this.pK3vN56Q06.IsOneOf(new PartitionOperationType[] { PartitionOperationType.PartEdit, PartitionOperationType.PartDelete }))
                 {
                     addOperate = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.CursorTargetArgument || op.CursorDeleteTargetPartitionObject).ToList<PartitionOperation>();
-                    addOperate.Add(GlobalVariable.BasicWork.R2r5cXjbgh8OweA944());
+                    addOperate.Add(GlobalVariable.BasicWork.GetOrCreateSelectedOperation());
                 }
                 else if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition)
                 {
@@ -2322,10 +2322,10 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     addOperate = new List<PartitionOperation>()
                     {
-                        GlobalVariable.BasicWork.R2r5cXjbgh8OweA944()
+                        GlobalVariable.BasicWork.GetOrCreateSelectedOperation()
                     };
                 }
-                GlobalVariable.BasicWork.R2r5cXjbgh8Owex2Z(addOperate);
+                GlobalVariable.BasicWork.QueueNew(addOperate);
                 // The queue has changed, so the prohibited-operation check and the summary are run
                 // again, so they reflect it.
                 this.CheckProhibitCertainOperation(this.pK3vN56Q06);
