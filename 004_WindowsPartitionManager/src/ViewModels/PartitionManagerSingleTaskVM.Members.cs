@@ -13,25 +13,25 @@ namespace WindowsPartitionManager.ViewModels
     /// </summary>
     public partial class PartitionManagerSingleTaskVM
     {
-        private readonly PartitionManagerSingleTaskHost TBNvARndoI = new PartitionManagerSingleTaskHost();
+        private readonly PartitionManagerSingleTaskHost host = new PartitionManagerSingleTaskHost();
 
         /// <summary>
         /// File systems the file recovery reads without formatting the partition first.
         /// </summary>
-        private readonly HashSet<string> VVbvY62QJ = new HashSet<string> { "NTFS", "FAT", "FAT12", "FAT16", "FAT32", "EXFAT" };
+        private readonly HashSet<string> recoverableFileSystems = new HashSet<string> { "NTFS", "FAT", "FAT12", "FAT16", "FAT32", "EXFAT" };
 
         private PartitionOperationType operationType;
 
         /// <summary>
         /// The confirmation the page waits on.
         /// </summary>
-        private TranslatedMsgInfo W2TqNrJ6Cf;
+        private TranslatedMsgInfo pendingConfirmation;
 
         /// <summary>
-        /// The notice about the operation; oXZPMmWdZt is set when it blocks the operation.
+        /// The notice about the operation; noticeBlocksOperation is set when it blocks the operation.
         /// </summary>
-        private string ma4Pv3180E;
-        private bool oXZPMmWdZt;
+        private string operationNotice;
+        private bool noticeBlocksOperation;
 
         /// <summary>
         /// The size limit of the disk applies (or the answer to the last confirmation).
@@ -41,25 +41,25 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// The title of the confirmation.
         /// </summary>
-        private string FArqG7UYWF;
+        private string confirmationTitle;
 
         /// <summary>
         /// The file system and the partition table of the selected partition.
         /// </summary>
-        private string tTrKAaqfZi;
-        private string bR8KkoNZSb;
+        private string selectedFileSystem;
+        private string selectedTableType;
 
         /// <summary>
         /// The styles the notice is laid out with.
         /// </summary>
-        private List<string> yjnP8UOHxn;
+        private List<string> noticeStyles;
 
         /// <summary>
         /// The summary of the limits passed on with the notice.
         /// </summary>
         private string jE2wnUtLUJ;
 
-        private BitLockerStatus PQ0Tuov8hM;
+        private BitLockerStatus diskBitLockerStatus;
 
         /// <summary>
         /// A remark that lets a limit notice pass on a locked disk.
@@ -69,12 +69,12 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// Tells the view which of its parts a notice changes.
         /// </summary>
-        private Action<PartitionManageVM.UIElementType, bool> XeDQaseNSI;
+        private Action<PartitionManageVM.UIElementType, bool> updateViewElement;
 
         /// <summary>
         /// The operation chosen on the page. Choosing one while none is in progress starts it.
         /// </summary>
-        private PartitionOperationType pK3vN56Q06
+        private PartitionOperationType ChosenOperation
         {
             get
             {
@@ -142,8 +142,8 @@ namespace WindowsPartitionManager.ViewModels
             this.CurrentDiskCanDeleteAllPart = disk.Partitions.Any(p => p.System_type != FileSystemType.Unallocated);
             this.CurrentPartitionName = partition?.Uuid;
             this.CurrentPartMountpoint = partition?.Mount_point;
-            this.tTrKAaqfZi = partition?.System_type.ToString();
-            this.bR8KkoNZSb = disk.Dpt_type.ToString();
+            this.selectedFileSystem = partition?.System_type.ToString();
+            this.selectedTableType = disk.Dpt_type.ToString();
             this.RestoreOperationInProgress();
             this.RefreshDiskSmartInfo();
         }
@@ -180,8 +180,8 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private void qWxKaFQPpA(bool e)
         {
-            this.ma4Pv3180E = null;
-            this.oXZPMmWdZt = false;
+            this.operationNotice = null;
+            this.noticeBlocksOperation = false;
             this.HideDiskSmartInfo();
             if (e)
             {
@@ -196,8 +196,8 @@ namespace WindowsPartitionManager.ViewModels
         private void qC4K4zBBBS(PartitionInfo e, DiskInfo o)
         {
             this.Te2vNc45NW(e, o);
-            this.ma4Pv3180E = null;
-            this.oXZPMmWdZt = false;
+            this.operationNotice = null;
+            this.noticeBlocksOperation = false;
             this.currentDiskIsSystem = false;
             this.initDiskTypeIsMBR = false;
             this.currentDiskIsDynamic = false;
@@ -213,29 +213,29 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private bool cgrp0Lneup(PartitionOperationType e = PartitionOperationType.None, bool o = true)
         {
-            PartitionOperationType operation = this.pK3vN56Q06;
+            PartitionOperationType operation = this.ChosenOperation;
             if ((e != PartitionOperationType.None && e != operation) || !operation.IsChosen() || this.OnWhtdj1jZWQ<PartitionOperationType>() || GlobalVariable.CurrentDisk == null)
             {
                 return false;
             }
             this.PrepareOperation();
-            if (this.ma4Pv3180E != null && o)
+            if (this.operationNotice != null && o)
             {
-                this.TBNvARndoI.MessageDisplay(this.ma4Pv3180E, this.oXZPMmWdZt ? MsgType.Error : MsgType.Warn, false);
+                this.host.MessageDisplay(this.operationNotice, this.noticeBlocksOperation ? MsgType.Error : MsgType.Warn, false);
             }
-            if (this.oXZPMmWdZt || this.pK3vN56Q06 != operation)
+            if (this.noticeBlocksOperation || this.ChosenOperation != operation)
             {
-                Log.LogInfo(string.Concat("The ", operation, " operation is not started: ", this.ma4Pv3180E), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat("The ", operation, " operation is not started: ", this.operationNotice), "OperationInProgress", "PartManagerInnerError");
                 if (o)
                 {
-                    this.pK3vN56Q06 = PartitionOperationType.None;
+                    this.ChosenOperation = PartitionOperationType.None;
                 }
                 return false;
             }
             if (o)
             {
                 this.StartOperation();
-                this.TBNvARndoI.DisplayGotoMainPage();
+                this.host.DisplayGotoMainPage();
             }
             return true;
         }
@@ -245,7 +245,7 @@ namespace WindowsPartitionManager.ViewModels
         /// </summary>
         private void M3SvryARF7()
         {
-            this.pK3vN56Q06 = PartitionOperationType.None;
+            this.ChosenOperation = PartitionOperationType.None;
             this.qWxKaFQPpA(true);
             this.ResetDiskInfo();
         }

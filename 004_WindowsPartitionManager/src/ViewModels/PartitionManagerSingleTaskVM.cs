@@ -342,7 +342,7 @@ namespace WindowsPartitionManager.ViewModels
                     GlobalVariable.CurrentDisk,
                     GlobalVariable.CurrentSelectedPartition
                 }));
-                this.TBNvARndoI.DisplayGotoMainPage();
+                this.host.DisplayGotoMainPage();
                 this.M3SvryARF7();
                 return;
             }
@@ -368,11 +368,11 @@ namespace WindowsPartitionManager.ViewModels
                             Everincomingpartinfo = GlobalVariable.EverSelectedPartInfo,
                             GlobalVariable.CurrentDisk
                         }), "EverSelectedPartInfo", "PartManagerSingleTaskPageConstructor");
-                        this.TBNvARndoI.DisplayGotoMainPage();
+                        this.host.DisplayGotoMainPage();
                         this.M3SvryARF7();
                         return;
                     }
-                    this.TBNvARndoI.CurrentSinglePartInfo = GlobalVariable.EverSelectedPartInfo;
+                    this.host.CurrentSinglePartInfo = GlobalVariable.EverSelectedPartInfo;
                 }
                 this.Te2vNc45NW(null, null);
             }
@@ -412,13 +412,13 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             GlobalVariable.ExecutePartitionOperateID
                         }), "Tool interface unknown operation");
-                        if (!string.IsNullOrEmpty(this.tTrKAaqfZi))
+                        if (!string.IsNullOrEmpty(this.selectedFileSystem))
                         {
-                            operationLog.DescribeEN += string.Format(" ({0})", this.tTrKAaqfZi);
+                            operationLog.DescribeEN += string.Format(" ({0})", this.selectedFileSystem);
                         }
-                        if (!string.IsNullOrEmpty(this.bR8KkoNZSb))
+                        if (!string.IsNullOrEmpty(this.selectedTableType))
                         {
-                            operationLog.DescribeEN += string.Format(" ({0}) ", this.bR8KkoNZSb);
+                            operationLog.DescribeEN += string.Format(" ({0}) ", this.selectedTableType);
                         }
                         ShowSmartInfo smartInfo = this.GBZKFEfLQf();
                         if (smartInfo != null)
@@ -481,7 +481,7 @@ namespace WindowsPartitionManager.ViewModels
             this.selectedPartitionSnapshot = PartitionManagerSingleTaskVM.PartitionSnapshot.Create(GlobalVariable.CurrentSelectedPartition, false);
             PageParamInfo pageParamInfo = new PageParamInfo()
             {
-                OperateType = this.pK3vN56Q06,
+                OperateType = this.ChosenOperation,
                 EverNewCreatedInfo = this.newCreatedInfo,
                 DiskID = GlobalVariable.CurrentDisk?.Device_id,
                 FileSysType = GlobalVariable.CurrentSelectedPartition?.System_type,
@@ -497,7 +497,7 @@ namespace WindowsPartitionManager.ViewModels
                     ConversionSize = this.selectedPartitionSnapshot.Size
                 }
             };
-            this.TBNvARndoI.Navigate(NaviEnum.SinglePartResizePage, pageParamInfo);
+            this.host.Navigate(NaviEnum.SinglePartResizePage, pageParamInfo);
         }
 
         protected override void OnBackToMain(OperateType operateType)
@@ -557,7 +557,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return;
             }
-            PartitionOperationType operationType = this.pK3vN56Q06;
+            PartitionOperationType operationType = this.ChosenOperation;
             string diskIndex = obj.ToString();
             this.ReloadCurrentDisk();
             List<DiskInfo> diskInfoDatas = this.DiskInfoDatas.ToList<DiskInfo>();
@@ -573,15 +573,15 @@ namespace WindowsPartitionManager.ViewModels
                     PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.OrderByDescending<PartitionInfo, double>((PartitionInfo e) => e.Total_size).FirstOrDefault<PartitionInfo>((PartitionInfo e) => !GlobalVariable.IsNormalPartForUser(e));
                     if (partitionInfo == null || partitionInfo.Partition_type == PartitionType.ESP || partitionInfo.Partition_type == PartitionType.MSR)
                     {
-                        this.TBNvARndoI.DisplayGotoMainPage();
+                        this.host.DisplayGotoMainPage();
                         this.M3SvryARF7();
                     }
                     else
                     {
                         this.Te2vNc45NW(partitionInfo, null);
                         operationType = PartitionOperationType.PartEdit;
-                        this.tTrKAaqfZi = partitionInfo.System_type.ToString();
-                        this.bR8KkoNZSb = (partitionInfo.Partition_type.HasFlag(PartitionType.GPT) ? "GPT" : "MBR");
+                        this.selectedFileSystem = partitionInfo.System_type.ToString();
+                        this.selectedTableType = (partitionInfo.Partition_type.HasFlag(PartitionType.GPT) ? "GPT" : "MBR");
                         Log.LogInfo(string.Concat("change to current operation: EnableNoDataAlignmentfordataCollection = false\r\nPartitionOperationType = ", new
                         {
                             GlobalVariable.CurrentDisk.DiskExtraInfo.EnableNoDataAlignmentfordataCollection,
@@ -591,7 +591,7 @@ namespace WindowsPartitionManager.ViewModels
                     }
                 }
             }
-            this.pK3vN56Q06 = operationType;
+            this.ChosenOperation = operationType;
             this.CheckConvertToMbr();
         }
 
@@ -773,20 +773,20 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (this.OnWhtdj1jZWQ<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.needWriteOperationLog = false;
             this.BiLKbItkkq();
             if (!this.currentDiskCanInitDisk)
             {
-                this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
+                this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
             }
             else
             {
                 this.qWxKaFQPpA(true);
             }
-            this.pK3vN56Q06 = PartitionOperationType.PartitionCloneWithoutCreatePartition;
+            this.ChosenOperation = PartitionOperationType.PartitionCloneWithoutCreatePartition;
         }
 
         private void DeleteAllPartitions()
@@ -801,11 +801,11 @@ namespace WindowsPartitionManager.ViewModels
                     TranslatedMsgInfo endData = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteAllPartition).FirstOrDefault<TranslatedMsgInfo>();
                     if (endData != null)
                     {
-                        this.W2TqNrJ6Cf = endData;
+                        this.pendingConfirmation = endData;
                         this.fgPqr0bI3V = true;
-                        this.FArqG7UYWF = TsLocalization.FindStringByLocal("DelAllPart");
+                        this.confirmationTitle = TsLocalization.FindStringByLocal("DelAllPart");
                         string confirm = TsLocalization.FindStringByLocal("OK");
-                        if (this.TBNvARndoI.MessageDisplay(endData.Describe, MsgType.Confirm, new List<string>() { confirm, TsLocalization.FindStringByLocal("Cancel") }) != confirm)
+                        if (this.host.MessageDisplay(endData.Describe, MsgType.Confirm, new List<string>() { confirm, TsLocalization.FindStringByLocal("Cancel") }) != confirm)
                         {
                             return;
                         }
@@ -861,9 +861,9 @@ namespace WindowsPartitionManager.ViewModels
                         GlobalVariable.AddApplyPartitionOperate(OperateType.DeletePart, string.Concat("The tool page uses the delete all option, the part ID: ", partId), partId);
                         GlobalVariable.ConvertMbrToGptInOnlyWipePartition = true;
                     }
-                    this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
+                    this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
                     GlobalVariable.FocusPendingOperationRed = true;
-                    this.TBNvARndoI.ApplyDeleteAllPart(GlobalVariable.CurrentDisk);
+                    this.host.ApplyDeleteAllPart(GlobalVariable.CurrentDisk);
                     this.ReloadCurrentDisk();
                 }
             }
@@ -873,54 +873,54 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (this.OnWhtdj1jZWQ<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.qWxKaFQPpA(false);
-            this.pK3vN56Q06 = PartitionOperationType.InitializationDisk;
+            this.ChosenOperation = PartitionOperationType.InitializationDisk;
         }
 
         private void GotoDiskCleanup()
         {
             Log.LogInfo("The disk selection button is clicked to go to the initialization or conversion type page.", "GotoInit", "PartManagerInnerError");
             this.Te2vNc45NW(null, null);
-            this.TBNvARndoI.DisplayGotoMainPage();
-            this.TBNvARndoI.ExecuteDiskToSelectOperateType = Tuple.Create<string, PartitionOperationType, int>(GlobalVariable.CurrentDisk.Device_id, PartitionOperationType.InitializationDisk, (int)PagejumpPathType.SinglePartTask);
+            this.host.DisplayGotoMainPage();
+            this.host.ExecuteDiskToSelectOperateType = Tuple.Create<string, PartitionOperationType, int>(GlobalVariable.CurrentDisk.Device_id, PartitionOperationType.InitializationDisk, (int)PagejumpPathType.SinglePartTask);
         }
 
         private void ConvertDiskToGpt()
         {
             if (this.OnWhtdj1jZWQ<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.fgPqr0bI3V = false;
             this.qWxKaFQPpA(false);
-            this.pK3vN56Q06 = PartitionOperationType.ConvertingDiskTypeToGPT;
+            this.ChosenOperation = PartitionOperationType.ConvertingDiskTypeToGPT;
         }
 
         private void ConvertDiskToMbr()
         {
             if (this.OnWhtdj1jZWQ<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.fgPqr0bI3V = false;
             this.qWxKaFQPpA(false);
-            this.pK3vN56Q06 = PartitionOperationType.ConvertingDiskTypeToMBR;
+            this.ChosenOperation = PartitionOperationType.ConvertingDiskTypeToMBR;
         }
 
         private void InitializeDiskByButton()
         {
             if (this.OnWhtdj1jZWQ<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.qWxKaFQPpA(false);
-            this.pK3vN56Q06 = PartitionOperationType.InitializationDisk;
+            this.ChosenOperation = PartitionOperationType.InitializationDisk;
             GlobalVariable.RequestRedisplayDialog.RestoreRedisplayDialog();
         }
 
@@ -928,7 +928,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (this.OnWhtdj1jZWQ<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             List<string> strs = (e as List<string>) ?? new List<string>();
@@ -944,9 +944,9 @@ namespace WindowsPartitionManager.ViewModels
                 }
             }
             // A name that does not parse keeps the current operation.
-            PartitionOperationType partitionOperationType = str.ToEnum<PartitionOperationType>(this.pK3vN56Q06);
-            this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
-            this.pK3vN56Q06 = partitionOperationType;
+            PartitionOperationType partitionOperationType = str.ToEnum<PartitionOperationType>(this.ChosenOperation);
+            this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
+            this.ChosenOperation = partitionOperationType;
         }
 
         private void SelectLeftPartitionOperation(object e)
@@ -956,13 +956,13 @@ namespace WindowsPartitionManager.ViewModels
 
         private void SelectRightPartitionOperation(object e)
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>() || string.IsNullOrEmpty(this.tTrKAaqfZi))
+            if (this.OnWhtdj1jZWQ<PartitionOperationType>() || string.IsNullOrEmpty(this.selectedFileSystem))
             {
                 return;
             }
             // The file system name is compared case-sensitively, and "EXFAT" is rewritten to the
             // "exFAT" spelling used for the operation names.
-            string str = (this.tTrKAaqfZi != "EXFAT" ? this.tTrKAaqfZi : "exFAT");
+            string str = (this.selectedFileSystem != "EXFAT" ? this.selectedFileSystem : "exFAT");
             List<string> strs = (e as List<string>) ?? new List<string>();
             string str1 = strs.FirstOrDefault<string>();
             if (strs.Count > 1)
@@ -974,20 +974,20 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
             }
-            PartitionOperationType partitionOperationType = str1.ToEnum<PartitionOperationType>(this.pK3vN56Q06);
+            PartitionOperationType partitionOperationType = str1.ToEnum<PartitionOperationType>(this.ChosenOperation);
             Log.LogInfo(partitionOperationType.ToString(), "SinglePartRightFunc");
             if (str.Equals(str1))
             {
-                this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
-                this.pK3vN56Q06 = partitionOperationType;
+                this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
+                this.ChosenOperation = partitionOperationType;
             }
-            else if (!this.VVbvY62QJ.Contains(str.ToUpper()))
+            else if (!this.recoverableFileSystems.Contains(str.ToUpper()))
             {
-                Log.LogInfo(string.Concat("\r\nfile system is not ", str, ", use the file recovery need to format partition first, the err operation:", this.pK3vN56Q06, "\r\n"), "FileRecovery", "PartManagerSinglePage");
+                Log.LogInfo(string.Concat("\r\nfile system is not ", str, ", use the file recovery need to format partition first, the err operation:", this.ChosenOperation, "\r\n"), "FileRecovery", "PartManagerSinglePage");
             }
             else
             {
-                this.pK3vN56Q06 = partitionOperationType;
+                this.ChosenOperation = partitionOperationType;
             }
         }
 
@@ -1048,14 +1048,14 @@ namespace WindowsPartitionManager.ViewModels
             };
             PageParamInfo pageParamInfo = new PageParamInfo()
             {
-                OperateType = this.pK3vN56Q06,
+                OperateType = this.ChosenOperation,
                 DiskID = GlobalVariable.CurrentDisk?.Device_id,
                 InfoData = new DiskManagerBaseModel.DiskFunctionModule()
                 {
                     DiskData = diskGaContext
                 }
             };
-            this.TBNvARndoI.Navigate(NaviEnum.StabilityTestPage, pageParamInfo);
+            this.host.Navigate(NaviEnum.StabilityTestPage, pageParamInfo);
         }
 
         private void NavigateToSectorScan()
@@ -1072,14 +1072,14 @@ namespace WindowsPartitionManager.ViewModels
             };
             PageParamInfo pageParamInfo = new PageParamInfo()
             {
-                OperateType = this.pK3vN56Q06,
+                OperateType = this.ChosenOperation,
                 DiskID = GlobalVariable.CurrentDisk?.Device_id,
                 InfoData = new DiskManagerBaseModel.DiskFunctionModule()
                 {
                     DiskData = diskGaContext
                 }
             };
-            this.TBNvARndoI.Navigate(NaviEnum.SectorScanPage, pageParamInfo);
+            this.host.Navigate(NaviEnum.SectorScanPage, pageParamInfo);
         }
 
         /// <summary>
@@ -1124,7 +1124,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // Only create and change-SID operations reselect a mounted partition that has some
             // other pending operation.
-            if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition || this.pK3vN56Q06 == PartitionOperationType.ChangePartitionSID)
+            if (this.ChosenOperation == PartitionOperationType.CreatePartition || this.ChosenOperation == PartitionOperationType.ChangePartitionSID)
             {
                 string currentHardwareID = GlobalVariable.CurrentDisk?.Device_id;
                 DiskInfo diskInfo = this.DiskInfoDatas?.FirstOrDefault<DiskInfo>((DiskInfo d) => d.Device_id == currentHardwareID);
@@ -1137,7 +1137,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 List<PartitionInfo> list = diskInfo.Partitions.ToList<PartitionInfo>();
-                PartitionOperationType partitionOperationType = this.pK3vN56Q06;
+                PartitionOperationType partitionOperationType = this.ChosenOperation;
                 List<string> strs = GlobalVariable.ApplyPartitionOperateData.ToList<PartitionOperation>()
                     .Where<PartitionOperation>((PartitionOperation op) => op.Type != partitionOperationType)
                     .Select<PartitionOperation, string>((PartitionOperation op) => op.PartitionID)
@@ -1155,9 +1155,9 @@ namespace WindowsPartitionManager.ViewModels
             if (this.OnWhtdj1jZWQ<PartitionOperationType>())
             {
                 this.qWxKaFQPpA(false);
-                Log.LogInfo(this.pK3vN56Q06.ToString(), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(this.ChosenOperation.ToString(), "OperationInProgress", "PartManagerInnerError");
             }
-            this.pK3vN56Q06 = GlobalVariable.OperationInProgress;
+            this.ChosenOperation = GlobalVariable.OperationInProgress;
         }
 
         private void HandleConfirmResult(List<string> e, bool o)
@@ -1177,23 +1177,23 @@ namespace WindowsPartitionManager.ViewModels
                         // Reaching here means the user confirmed "delete all". DeleteAllPartitions
                         // is called again and will show the same prompt again if a system or boot
                         // partition is still present.
-                        this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteAllPartition).FirstOrDefault<TranslatedMsgInfo>();
-                        this.FArqG7UYWF = TsLocalization.FindStringByLocal("DelAllPart");
+                        this.pendingConfirmation = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteAllPartition).FirstOrDefault<TranslatedMsgInfo>();
+                        this.confirmationTitle = TsLocalization.FindStringByLocal("DelAllPart");
                         this.DeleteAllPartitions();
                     }
                 }
                 else
                 {
-                    this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteMasterDiskFirstPart).FirstOrDefault<TranslatedMsgInfo>();
-                    this.FArqG7UYWF = TsLocalization.FindStringByLocal("SetMaintBoot");
-                    this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
+                    this.pendingConfirmation = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteMasterDiskFirstPart).FirstOrDefault<TranslatedMsgInfo>();
+                    this.confirmationTitle = TsLocalization.FindStringByLocal("SetMaintBoot");
+                    this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
                 }
             }
             else
             {
-                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeletePartition).FirstOrDefault<TranslatedMsgInfo>();
-                this.FArqG7UYWF = TsLocalization.FindStringByLocal("DelPart");
-                this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
+                this.pendingConfirmation = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeletePartition).FirstOrDefault<TranslatedMsgInfo>();
+                this.confirmationTitle = TsLocalization.FindStringByLocal("DelPart");
+                this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
             }
             // Every confirmation path clears these limit flags, so the next notice is built from
             // fresh checks.
@@ -1295,15 +1295,15 @@ namespace WindowsPartitionManager.ViewModels
             }
             // The check that an operation has been chosen runs only when no operation is set, or
             // when cgrp0Lneup reports the current one.
-            if (this.pK3vN56Q06 == PartitionOperationType.None || this.cgrp0Lneup(this.pK3vN56Q06, false))
+            if (this.ChosenOperation == PartitionOperationType.None || this.cgrp0Lneup(this.ChosenOperation, false))
             {
-                if (this.z3SKIK8YqH(!this.pK3vN56Q06.IsChosen()))
+                if (this.z3SKIK8YqH(!this.ChosenOperation.IsChosen()))
                 {
-                    this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("ChooseOperation"), MsgType.Error, true);
+                    this.host.MessageDisplay(TsLocalization.FindStringByLocal("ChooseOperation"), MsgType.Error, true);
                     Log.LogInfo(string.Concat("HaveDeleteIcon or no need selected operations on: ", new
                     {
                         GlobalVariable.CurrentDisk.Index,
-                        PartHaveDeleteIcon = this.pK3vN56Q06,
+                        PartHaveDeleteIcon = this.ChosenOperation,
                         CurPart = this.currentPartitionName
                     }), "Err", "PartManagerInnerError");
                     return false;
@@ -1320,7 +1320,7 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.Uuid == currentPartitionName);
                 // This is captured before the operation is changed below, so the log text still
                 // shows whether the user picked an operation before unlocking.
-                bool flag = this.pK3vN56Q06 == PartitionOperationType.None;
+                bool flag = this.ChosenOperation == PartitionOperationType.None;
                 if (GlobalVariable.ParallelScanLength == 1)
                 {
                     OperationLog operationLog = new OperationLog(partitionInfo, OperateType.BitLocker, "The user manually decrypts the Bitlocker and does not specify an operation.");
@@ -1344,7 +1344,7 @@ namespace WindowsPartitionManager.ViewModels
                 this.cgrp0Lneup();
                 if (flag)
                 {
-                    this.pK3vN56Q06 = PartitionOperationType.BitLocker;
+                    this.ChosenOperation = PartitionOperationType.BitLocker;
                 }
                 OperateType operateType = OperateType.BitLocker;
                 Tuple<string, long, string, string, string> tuple = e.a8rSDSmy3s();
@@ -1364,8 +1364,8 @@ namespace WindowsPartitionManager.ViewModels
                     GlobalVariable.RequestRedisplayDialog.RedisplayingDialog = nullable;
                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                     {
-                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, null);
-                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, null);
+                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, null);
+                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, null);
                     }
                 }
             }
@@ -1400,9 +1400,9 @@ namespace WindowsPartitionManager.ViewModels
                     where op.PartitionID == currentPartitionName && op.Type == PartitionOperationType.BitLocker
                     select op).ToList<PartitionOperation>();
                 SortApi.RemovePondingOperate(partitionOperations, null);
-                if (this.pK3vN56Q06 == PartitionOperationType.None)
+                if (this.ChosenOperation == PartitionOperationType.None)
                 {
-                    this.pK3vN56Q06 = PartitionOperationType.BitLocker;
+                    this.ChosenOperation = PartitionOperationType.BitLocker;
                 }
                 this.HandleConfirmResult(new List<string>()
                 {
@@ -1424,9 +1424,9 @@ namespace WindowsPartitionManager.ViewModels
                     where op.PartitionID == currentPartitionName && op.Type == PartitionOperationType.BitLocker
                     select op).ToList<PartitionOperation>();
                 SortApi.RemovePondingOperate(partitionOperations, null);
-                if (this.pK3vN56Q06 == PartitionOperationType.None)
+                if (this.ChosenOperation == PartitionOperationType.None)
                 {
-                    this.pK3vN56Q06 = PartitionOperationType.BitLocker;
+                    this.ChosenOperation = PartitionOperationType.BitLocker;
                 }
                 this.HandleConfirmResult(new List<string>()
                 {
@@ -1461,53 +1461,53 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CheckProhibitCertainOperation(PartitionOperationType e)
         {
-            if (e == this.pK3vN56Q06)
+            if (e == this.ChosenOperation)
             {
                 return;
             }
             // The operation is set only for as long as the boundary log is written, then the
             // previous value is restored. The change is meant for logging only and does not block
             // the operation.
-            PartitionOperationType partitionOperationType = this.pK3vN56Q06;
-            this.pK3vN56Q06 = e;
+            PartitionOperationType partitionOperationType = this.ChosenOperation;
+            this.ChosenOperation = e;
             Log.LogInfo(string.Concat("\r\n    global warning: The current user must not choose the ", e, " operation, the\r\n    current disk can modify its partition table, you can manually update conditions in the same\r\n    function of the code to force changes, current disk HardwareID: ", GlobalVariable.CurrentDisk, ", modify['CurrentDiskIsDynamic','CurrentDiskIsUnType'],\r\n    these are known conditions for the disk can not modify the partition table.\r\n    "), "ConditionBoundary", "PartManagerInnerError");
             LogFileUtils.OutputOperationLog(string.Concat("This boundary does not prevent the current app from performing the operation in the current state, it's just a reminder\r\n", this.BkHSExEB9H(GlobalVariable.CurrentDisk)), "Tool page restricts user operations", "PartManagerInnerError");
-            this.pK3vN56Q06 = partitionOperationType;
-            this.PQ0Tuov8hM = GlobalVariable.CurrentDisk.BitLockerLockStatus;
+            this.ChosenOperation = partitionOperationType;
+            this.diskBitLockerStatus = GlobalVariable.CurrentDisk.BitLockerLockStatus;
             // A single partition with ProtectionStatus above 0 marks the whole disk as locked,
             // even when the disk-level status says otherwise.
             if (GlobalVariable.CurrentDisk.Partitions.Any<PartitionInfo>((PartitionInfo p) => p.HasBitLocker))
             {
-                this.PQ0Tuov8hM = BitLockerStatus.Locked;
+                this.diskBitLockerStatus = BitLockerStatus.Locked;
             }
-            if (this.PQ0Tuov8hM == BitLockerStatus.Locked)
+            if (this.diskBitLockerStatus == BitLockerStatus.Locked)
             {
                 Log.LogInfo(string.Concat("PartitionManagerSingleTaskVM.CheckProhibitCertainOperation\r\n    The disk decryption tips that pop up when attempting to perform this operation are related to the current disk and are not the disk you have selected in the partition list,\r\n    unless the partition on the disk selected in the partition list is also on the current disk, the tips will prompt for decryption.\r\n    Current:", TsLocalization.LanguageInfoDic[TsLocalization.CurrentLanguageType].R2r5cXjbgh8Owe1Y8T5, "}"), "BitLock", "PartManagerSingleTaskPage");
                 GlobalVariable.CurrentActivatedUIWindow.JumpToTheMonitorThread();
                 // Both the user's choice and the permission check must pass. If either fails, the
                 // operation is reset to None and the global unlock flag is cleared.
-                if (this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
+                if (this.host.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
                 {
                     TsLocalization.FindStringByLocal("ConfirmUnlockDisk"),
                     TsLocalization.FindStringByLocal("NotUNBitlockertoContinue")
                 }) == "ConfirmUnlockDisk" && PermissionVerify.WnL3oTqUN7WQAUU8qG(0, "confirmUNLockDiskToContinue"))
                 {
                     GlobalVariable.UnlockAllBitlockDisk = true;
-                    this.pK3vN56Q06 = partitionOperationType;
+                    this.ChosenOperation = partitionOperationType;
                     return;
                 }
                 GlobalVariable.UnlockAllBitlockDisk = false;
-                this.pK3vN56Q06 = PartitionOperationType.None;
+                this.ChosenOperation = PartitionOperationType.None;
             }
         }
 
         private void CheckBitlockerBeforeOperation()
         {
-            if (this.PQ0Tuov8hM == BitLockerStatus.Locked)
+            if (this.diskBitLockerStatus == BitLockerStatus.Locked)
             {
                 Log.LogInfo(string.Concat("PartitionManagerSingleTaskVM.CheckProhibitCertainOperation\r\n    The disk decryption prompt that appears when attempting to perform this operation is related to the current disk and is not the disk you selected in the partition list, unless the disk you selected in the partition list is also on the current disk, the prompt will prompt for decryption.\r\n    Current: ", TsLocalization.LanguageInfoDic[TsLocalization.CurrentLanguageType].R2r5cXjbgh8Owe1Y8T5, "}"), "BitLock", "PartManagerSingleTaskPage");
                 GlobalVariable.CurrentActivatedUIWindow.JumpToTheMonitorThread();
-                if (this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
+                if (this.host.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
                 {
                     TsLocalization.FindStringByLocal("ConfirmUnlockDisk"),
                     TsLocalization.FindStringByLocal("NotUNBitlockertoContinue")
@@ -1517,7 +1517,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 GlobalVariable.UnlockAllBitlockDisk = false;
-                this.pK3vN56Q06 = PartitionOperationType.None;
+                this.ChosenOperation = PartitionOperationType.None;
             }
         }
 
@@ -1540,7 +1540,7 @@ namespace WindowsPartitionManager.ViewModels
                 GlobalVariable.CheckRunTheBitLocker = false;
                 Log.LogInfo("First automatically start operation, scan for Bitlocker protection, current disk not unlocked", "FirAutoStartOperation", "PartManagerSingleTaskPage");
                 GlobalVariable.CurrentActivatedUIWindow.JumpToTheMonitorThread();
-                string choice = this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
+                string choice = this.host.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
                 {
                     TsLocalization.FindStringByLocal("ConfirmUnlockDisk"),
                     TsLocalization.FindStringByLocal("NotUNBitlockertoContinue")
@@ -1751,7 +1751,7 @@ namespace WindowsPartitionManager.ViewModels
             this.newCreatedInfo = null;
             // The new partition is remembered only for creation, so the page can reselect it after
             // a refresh.
-            if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition && GlobalVariable.CurrentSelectedPartition != null)
+            if (this.ChosenOperation == PartitionOperationType.CreatePartition && GlobalVariable.CurrentSelectedPartition != null)
             {
                 this.newCreatedInfo = new Tuple<string, string>(GlobalVariable.CurrentDisk.Device_id, GlobalVariable.CurrentSelectedPartition.Uuid);
             }
@@ -1765,11 +1765,11 @@ namespace WindowsPartitionManager.ViewModels
             BasicWorkAPI.ClearLastOperationState();
             this.operationStarted = false;
             this.needWriteOperationLog = false;
-            Log.LogInfo(string.Concat("Start execute the ", this.pK3vN56Q06, " operation"), "OperationInProgress", "PartManagerInnerError");
-            this.TBNvARndoI.CurrentSinglePartInfo = GlobalVariable.CurrentSelectedPartition;
+            Log.LogInfo(string.Concat("Start execute the ", this.ChosenOperation, " operation"), "OperationInProgress", "PartManagerInnerError");
+            this.host.CurrentSinglePartInfo = GlobalVariable.CurrentSelectedPartition;
             GlobalVariable.EverSelectedPartInfo = GlobalVariable.CurrentSelectedPartition;
             this.RememberNewCreatedInfo();
-            if (this.pK3vN56Q06.CreatesPartition())
+            if (this.ChosenOperation.CreatesPartition())
             {
                 this.currentDiskIsDynamic = true;
                 this.currentDiskIsMBRType = true;
@@ -1777,7 +1777,7 @@ namespace WindowsPartitionManager.ViewModels
                 this.initDiskTypeIsMBR = false;
                 GlobalVariable.CurrentDisk.UseOnlyFreeSpace = false;
             }
-            if (!this.pK3vN56Q06.WorksOnWholeDisk())
+            if (!this.ChosenOperation.WorksOnWholeDisk())
             {
                 StorageAssistedOperation.StorageAssistedOperationTimeRefresh(1);
             }
@@ -1785,15 +1785,15 @@ namespace WindowsPartitionManager.ViewModels
             {
                 StorageAssistedOperation.ClearStorageAssistedOperationFlag();
             }
-            GlobalVariable.OperationInProgress = this.pK3vN56Q06;
-            this.TBNvARndoI.ExecuteDiskToSelectOperateType = null;
+            GlobalVariable.OperationInProgress = this.ChosenOperation;
+            this.host.ExecuteDiskToSelectOperateType = null;
             // IsCreatingPart is true for both creating a partition and initialising a disk.
-            GlobalVariable.IsCreatingPart = this.pK3vN56Q06.IsOneOf(new PartitionOperationType[] { PartitionOperationType.CreatePartition, PartitionOperationType.InitializationDisk });
+            GlobalVariable.IsCreatingPart = this.ChosenOperation.IsOneOf(new PartitionOperationType[] { PartitionOperationType.CreatePartition, PartitionOperationType.InitializationDisk });
         }
 
         private void CheckUseOnlyFreeSpace()
         {
-            if (this.pK3vN56Q06.ResizesPartition())
+            if (this.ChosenOperation.ResizesPartition())
             {
                 PartitionInfo currentPartition = GlobalVariable.CurrentSelectedPartition;
                 if (currentPartition.Partition_type == PartitionType.GPT_Reserved)
@@ -1825,7 +1825,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowBitlockerLimitMessage()
         {
-            if (this.PQ0Tuov8hM == BitLockerStatus.Locked && this.pK3vN56Q06 == PartitionOperationType.CreatePartition)
+            if (this.diskBitLockerStatus == BitLockerStatus.Locked && this.ChosenOperation == PartitionOperationType.CreatePartition)
             {
                 TranslatedMsgInfo info = ConfirmInfo.BaseInfo.FirstOrDefault<TranslatedMsgInfo>((TranslatedMsgInfo i) => i.Conditions == GlobalTranslatedMsg.BitLockerAndAlignError || i.Conditions == GlobalTranslatedMsg.BitLockerAndMaxSupportError);
                 if (info == null)
@@ -1835,7 +1835,7 @@ namespace WindowsPartitionManager.ViewModels
                 // The text filled into the message comes from the alignment prompt for the
                 // alignment error, and from the size prompt otherwise.
                 string message = (info.Conditions == GlobalTranslatedMsg.BitLockerAndAlignError ? this.currentDiskName : this.currentPartitionName);
-                this.W2TqNrJ6Cf = info;
+                this.pendingConfirmation = info;
                 List<string> styles = new List<string>();
                 if (this.currentDiskIsSystem)
                 {
@@ -1848,21 +1848,21 @@ namespace WindowsPartitionManager.ViewModels
                     styles.Add("StackpanelMarginFive");
                     styles.Add("StackpanelMarginFive");
                 }
-                this.yjnP8UOHxn = styles;
-                this.oXZPMmWdZt = info.hasOtherProtificationInfo;
-                this.ma4Pv3180E = string.Format(info.Describe, message);
-                if (this.XeDQaseNSI != null)
+                this.noticeStyles = styles;
+                this.noticeBlocksOperation = info.hasOtherProtificationInfo;
+                this.operationNotice = string.Format(info.Describe, message);
+                if (this.updateViewElement != null)
                 {
-                    this.XeDQaseNSI(PartitionManageVM.UIElementType.Icon, false);
+                    this.updateViewElement(PartitionManageVM.UIElementType.Icon, false);
                 }
-                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                 {
                     bool callHandle = PartitionManageVM.CallHandle;
                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                     {
-                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                     }
                 }
             }
@@ -1870,7 +1870,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CheckConvertToMbr()
         {
-            if (this.pK3vN56Q06 == PartitionOperationType.ConvertingDiskTypeToMBR)
+            if (this.ChosenOperation == PartitionOperationType.ConvertingDiskTypeToMBR)
             {
                 ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.Measure();
                 if (report.HasTableToConvert)
@@ -1888,16 +1888,16 @@ namespace WindowsPartitionManager.ViewModels
                             // produce no notice.
                             if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR))
                             {
-                                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR);
-                                this.ma4Pv3180E = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForMBR");
-                                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                                this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR);
+                                this.operationNotice = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForMBR");
+                                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                                 {
                                     bool callHandle = PartitionManageVM.CallHandle;
                                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                     {
-                                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                     }
                                 }
                             }
@@ -1907,16 +1907,16 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4))
                             {
-                                this.ma4Pv3180E = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
-                                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4);
-                                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                                this.operationNotice = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
+                                this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4);
+                                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                                 {
                                     bool callHandle1 = PartitionManageVM.CallHandle;
                                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle1;
                                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                     {
-                                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                     }
                                 }
                             }
@@ -1929,7 +1929,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CheckConvertToGpt()
         {
-            if (this.pK3vN56Q06 == PartitionOperationType.ConvertingDiskTypeToGPT)
+            if (this.ChosenOperation == PartitionOperationType.ConvertingDiskTypeToGPT)
             {
                 ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.Measure();
                 if (report.HasTableToConvert)
@@ -1940,16 +1940,16 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT))
                             {
-                                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT);
-                                this.ma4Pv3180E = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForGPT");
-                                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                                this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT);
+                                this.operationNotice = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForGPT");
+                                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                                 {
                                     bool callHandle = PartitionManageVM.CallHandle;
                                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                     {
-                                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                     }
                                 }
                             }
@@ -1960,16 +1960,16 @@ namespace WindowsPartitionManager.ViewModels
                             // Unlike the other cases, this one calls First without checking Any
                             // first, so it requires a ConvertingDiskTypeToPrimPart message to
                             // exist.
-                            this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
-                            this.ma4Pv3180E = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
-                            if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                            this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
+                            this.operationNotice = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
+                            if (!this.pendingConfirmation.hasOtherProtificationInfo)
                             {
                                 bool callHandle1 = PartitionManageVM.CallHandle;
                                 GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle1;
                                 if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                 {
-                                    this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                    this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                    this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                    this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                 }
                             }
                             break;
@@ -1978,16 +1978,16 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart))
                             {
-                                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
-                                this.ma4Pv3180E = string.Format(TsLocalization.FindStringByLocal("ConvertDiskToGPTNeedTurnFrom3to5Parts"), ConversionInfo.ExchangeConversionRow(0), report.Params);
-                                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                                this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
+                                this.operationNotice = string.Format(TsLocalization.FindStringByLocal("ConvertDiskToGPTNeedTurnFrom3to5Parts"), ConversionInfo.ExchangeConversionRow(0), report.Params);
+                                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                                 {
                                     bool callHandle2 = PartitionManageVM.CallHandle;
                                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle2;
                                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                     {
-                                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                     }
                                 }
                             }
@@ -2000,7 +2000,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowCreatePartitionNotice()
         {
-            if (this.pK3vN56Q06.CreatesPartition() && GlobalVariable.CurrentSelectedPartition.Partition_type.HasFlag(PartitionType.GPT) && !this.TBNvARndoI.PtEusevKTd())
+            if (this.ChosenOperation.CreatesPartition() && GlobalVariable.CurrentSelectedPartition.Partition_type.HasFlag(PartitionType.GPT) && !this.host.PtEusevKTd())
             {
                 if (!GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault() || PartitionManageVM.CallHandle)
                 {
@@ -2011,38 +2011,38 @@ namespace WindowsPartitionManager.ViewModels
                         double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
                         string usedSizeStr = (usedSize > 0 ? SizeStringHelper.ByteToString(usedSize, 2, SizeUnit.Auto, true) : TsLocalization.FindStringByLocal("Unknown"));
                         // This loop searches every message but keeps only the first match. If none
-                        // is found, W2TqNrJ6Cf keeps any earlier value rather than becoming null.
+                        // is found, pendingConfirmation keeps any earlier value rather than becoming null.
                         foreach (TranslatedMsgInfo info in ConfirmInfo.BaseInfo)
                         {
                             if (info.Conditions == GlobalTranslatedMsg.NeedAwareOnInitExtendFileDirWhenCreatePart)
                             {
-                                this.W2TqNrJ6Cf = info;
+                                this.pendingConfirmation = info;
                                 break;
                             }
                         }
-                        if (this.W2TqNrJ6Cf == null)
+                        if (this.pendingConfirmation == null)
                         {
                             return;
                         }
-                        this.ma4Pv3180E = string.Format(this.W2TqNrJ6Cf.Describe, usedSizeStr);
-                        if (this.XeDQaseNSI != null)
+                        this.operationNotice = string.Format(this.pendingConfirmation.Describe, usedSizeStr);
+                        if (this.updateViewElement != null)
                         {
-                            this.XeDQaseNSI(PartitionManageVM.UIElementType.Icon, false);
+                            this.updateViewElement(PartitionManageVM.UIElementType.Icon, false);
                         }
-                        this.yjnP8UOHxn = new List<string>()
+                        this.noticeStyles = new List<string>()
                         {
                             "StackpanelMarginNone",
                             "StackpanelMarginNone"
                         };
-                        this.oXZPMmWdZt = false;
-                        if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                        this.noticeBlocksOperation = false;
+                        if (!this.pendingConfirmation.hasOtherProtificationInfo)
                         {
                             bool callHandle = PartitionManageVM.CallHandle;
                             GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                             if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                             {
-                                this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                             }
                         }
                     }
@@ -2059,7 +2059,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowPartitionCloneNotice()
         {
-            if (this.pK3vN56Q06 == PartitionOperationType.PartitionClone)
+            if (this.ChosenOperation == PartitionOperationType.PartitionClone)
             {
                 if (!GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault() || PartitionManageVM.CallHandle)
                 {
@@ -2073,32 +2073,32 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             continue;
                         }
-                        this.W2TqNrJ6Cf = info;
+                        this.pendingConfirmation = info;
                         break;
                     }
-                    if (this.W2TqNrJ6Cf == null)
+                    if (this.pendingConfirmation == null)
                     {
                         return;
                     }
-                    this.ma4Pv3180E = string.Format(this.W2TqNrJ6Cf.Describe, usedSizeStr);
-                    if (this.XeDQaseNSI != null)
+                    this.operationNotice = string.Format(this.pendingConfirmation.Describe, usedSizeStr);
+                    if (this.updateViewElement != null)
                     {
-                        this.XeDQaseNSI(PartitionManageVM.UIElementType.Icon, false);
+                        this.updateViewElement(PartitionManageVM.UIElementType.Icon, false);
                     }
-                    this.yjnP8UOHxn = new List<string>()
+                    this.noticeStyles = new List<string>()
                     {
                         "StackpanelMarginNone",
                         "StackpanelMarginNone"
                     };
-                    this.oXZPMmWdZt = false;
-                    if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                    this.noticeBlocksOperation = false;
+                    if (!this.pendingConfirmation.hasOtherProtificationInfo)
                     {
                         bool callHandle = PartitionManageVM.CallHandle;
                         GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                         if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                         {
-                            this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                            this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                            this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                            this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                         }
                     }
                 }
@@ -2107,13 +2107,13 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowDiskLockedMessage()
         {
-            if (this.PQ0Tuov8hM == BitLockerStatus.Locked && this.pK3vN56Q06 != PartitionOperationType.CreatePartition)
+            if (this.diskBitLockerStatus == BitLockerStatus.Locked && this.ChosenOperation != PartitionOperationType.CreatePartition)
             {
-                this.oXZPMmWdZt = true;
-                this.ma4Pv3180E = TsLocalization.FindStringByLocal("CurrentDiskLockedErr");
-                if (this.XeDQaseNSI != null)
+                this.noticeBlocksOperation = true;
+                this.operationNotice = TsLocalization.FindStringByLocal("CurrentDiskLockedErr");
+                if (this.updateViewElement != null)
                 {
-                    this.XeDQaseNSI(PartitionManageVM.UIElementType.Icon, false);
+                    this.updateViewElement(PartitionManageVM.UIElementType.Icon, false);
                 }
             }
         }
@@ -2158,7 +2158,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (!GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault() || PartitionManageVM.CallHandle)
             {
-                this.W2TqNrJ6Cf.ResetAllState();
+                this.pendingConfirmation.ResetAllState();
                 // This summary is passed along with the redisplay message, so it must be rebuilt
                 // after the limit flags have changed.
                 this.jE2wnUtLUJ = string.Concat(new
@@ -2170,75 +2170,75 @@ namespace WindowsPartitionManager.ViewModels
                     LimitSame = this.currentDiskIsMBRType,
                     LimitTbit = this.currentDiskIsSystem
                 });
-                this.oXZPMmWdZt = false;
+                this.noticeBlocksOperation = false;
                 this.nUxeUzj47T = null;
                 // The checks run in priority order and the first one that applies decides the
                 // message. The hidden trigger comes first, then BitLocker, conversion, the size
                 // limit, same type, creation in progress and finally the system limit.
                 if (this.CheckHiddenTrigger("PartManagerSingleTaskPagePartitionMethod"))
                 {
-                    this.oXZPMmWdZt = true;
+                    this.noticeBlocksOperation = true;
                     Log.LogInfo(string.Concat("Someone is testing immunity PartManagerSingleTaskPagePartitionMethod ", new
                     {
                         gPartParallelScanLength = GlobalVariable.ParallelScanLength
                     }), "PartManagerInnerError", "PartManagerInnerError");
                 }
-                else if (this.PQ0Tuov8hM == BitLockerStatus.Locked)
+                else if (this.diskBitLockerStatus == BitLockerStatus.Locked)
                 {
                     if (this.BAvP0j83CG())
                     {
-                        this.oXZPMmWdZt = true;
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("GotoPartitioningUnlockBitlocker");
+                        this.noticeBlocksOperation = true;
+                        this.operationNotice = TsLocalization.FindStringByLocal("GotoPartitioningUnlockBitlocker");
                     }
                     else
                     {
                         // If the BitLocker check fails, the size-limit flag and the protection
                         // flag are set, so this notice blocks the operation.
                         this.fgPqr0bI3V = true;
-                        this.W2TqNrJ6Cf.hasOtherProtificationInfo = true;
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartFailRefreshOrGotoPartitioningUnlockBitlocker");
+                        this.pendingConfirmation.hasOtherProtificationInfo = true;
+                        this.operationNotice = TsLocalization.FindStringByLocal("PartFailRefreshOrGotoPartitioningUnlockBitlocker");
                     }
                 }
                 else if (GlobalVariable.IsConvertingDiskType)
                 {
                     if (GlobalVariable.ConvertToGPT)
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("partconversionerr4");
+                        this.operationNotice = TsLocalization.FindStringByLocal("partconversionerr4");
                     }
                     else
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartNumConversionErr");
+                        this.operationNotice = TsLocalization.FindStringByLocal("PartNumConversionErr");
                     }
-                    this.oXZPMmWdZt = true;
+                    this.noticeBlocksOperation = true;
                 }
                 else if (this.fgPqr0bI3V)
                 {
-                    this.ma4Pv3180E = TsLocalization.FindStringByLocal("6TDiskGPTPartNotAccept");
-                    this.oXZPMmWdZt = true;
+                    this.operationNotice = TsLocalization.FindStringByLocal("6TDiskGPTPartNotAccept");
+                    this.noticeBlocksOperation = true;
                 }
                 else if (this.currentDiskIsMBRType)
                 {
-                    this.ma4Pv3180E = TsLocalization.FindStringByLocal("SamePartFormatConvertNotNec");
-                    this.oXZPMmWdZt = true;
+                    this.operationNotice = TsLocalization.FindStringByLocal("SamePartFormatConvertNotNec");
+                    this.noticeBlocksOperation = true;
                 }
                 else if (GlobalVariable.CreatingPartitionUsedSize > 0.0)
                 {
-                    this.ma4Pv3180E = TsLocalization.FindStringByLocal("CreatingPartExcom");
-                    this.oXZPMmWdZt = true;
+                    this.operationNotice = TsLocalization.FindStringByLocal("CreatingPartExcom");
+                    this.noticeBlocksOperation = true;
                 }
                 else if (this.currentDiskIsSystem)
                 {
-                    this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartOver1tNotAccept");
-                    this.oXZPMmWdZt = true;
+                    this.operationNotice = TsLocalization.FindStringByLocal("PartOver1tNotAccept");
+                    this.noticeBlocksOperation = true;
                 }
-                if (this.W2TqNrJ6Cf != null && !this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                if (this.pendingConfirmation != null && !this.pendingConfirmation.hasOtherProtificationInfo)
                 {
                     bool callHandle = PartitionManageVM.CallHandle;
                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                     {
-                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                     }
                 }
             }
@@ -2246,7 +2246,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void PrepareOperation()
         {
-            this.CheckProhibitCertainOperation(this.pK3vN56Q06);
+            this.CheckProhibitCertainOperation(this.ChosenOperation);
             this.jE2wnUtLUJ = string.Concat(new
             {
                 tagpartname = this.currentPartitionName,
@@ -2258,63 +2258,63 @@ namespace WindowsPartitionManager.ViewModels
             });
             // Any message already set cancels the operation before the BitLocker and limit checks
             // below run.
-            if (this.ma4Pv3180E != null)
+            if (this.operationNotice != null)
             {
-                this.pK3vN56Q06 = PartitionOperationType.None;
+                this.ChosenOperation = PartitionOperationType.None;
             }
-            if (!this.oXZPMmWdZt)
+            if (!this.noticeBlocksOperation)
             {
                 this.CheckBitlockerBeforeOperation();
             }
-            if (!this.oXZPMmWdZt)
+            if (!this.noticeBlocksOperation)
             {
-                string lowerInvariant = this.pK3vN56Q06.ToString().ToLowerInvariant();
-                if (!lowerInvariant.Contains("initializa") && this.TBNvARndoI.PtEusevKTd())
+                string lowerInvariant = this.ChosenOperation.ToString().ToLowerInvariant();
+                if (!lowerInvariant.Contains("initializa") && this.host.PtEusevKTd())
                 {
                     // A limit message blocks only when nUxeUzj47T is null and the disk is locked.
                     // Otherwise the message is shown and the operation continues.
-                    bool flag = this.nUxeUzj47T != null || this.PQ0Tuov8hM != BitLockerStatus.Locked;
+                    bool flag = this.nUxeUzj47T != null || this.diskBitLockerStatus != BitLockerStatus.Locked;
                     if (GlobalVariable.IsConvertingDiskType)
                     {
                         if (GlobalVariable.ConvertToGPT)
                         {
-                            this.ma4Pv3180E = TsLocalization.FindStringByLocal("partconversionerr4");
+                            this.operationNotice = TsLocalization.FindStringByLocal("partconversionerr4");
                         }
                         else
                         {
-                            this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartNumConversionErr");
+                            this.operationNotice = TsLocalization.FindStringByLocal("PartNumConversionErr");
                         }
-                        this.oXZPMmWdZt = !flag;
+                        this.noticeBlocksOperation = !flag;
                     }
                     else if (this.fgPqr0bI3V)
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("6TDiskGPTPartNotAccept");
-                        this.oXZPMmWdZt = !flag;
+                        this.operationNotice = TsLocalization.FindStringByLocal("6TDiskGPTPartNotAccept");
+                        this.noticeBlocksOperation = !flag;
                     }
                     else if (this.currentDiskIsMBRType)
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("SamePartFormatConvertNotNec");
-                        this.oXZPMmWdZt = !flag;
+                        this.operationNotice = TsLocalization.FindStringByLocal("SamePartFormatConvertNotNec");
+                        this.noticeBlocksOperation = !flag;
                     }
                     else if (this.currentDiskIsSystem)
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartOver1tNotAccept");
-                        this.oXZPMmWdZt = !flag;
+                        this.operationNotice = TsLocalization.FindStringByLocal("PartOver1tNotAccept");
+                        this.noticeBlocksOperation = !flag;
                     }
                 }
             }
-            if (!this.oXZPMmWdZt && this.PQ0Tuov8hM == BitLockerStatus.Locked)
+            if (!this.noticeBlocksOperation && this.diskBitLockerStatus == BitLockerStatus.Locked)
             {
                 List<PartitionOperation> addOperate;
                 // Under BitLocker, edit and delete also queue every pending operation that targets
                 // a cursor, together with the current one. Create queues only pending
                 // create-partition operations. Any other operation queues just the current one.
-                if (this.pK3vN56Q06.IsOneOf(new PartitionOperationType[] { PartitionOperationType.PartEdit, PartitionOperationType.PartDelete }))
+                if (this.ChosenOperation.IsOneOf(new PartitionOperationType[] { PartitionOperationType.PartEdit, PartitionOperationType.PartDelete }))
                 {
                     addOperate = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.CursorTargetArgument || op.CursorDeleteTargetPartitionObject).ToList<PartitionOperation>();
                     addOperate.Add(GlobalVariable.BasicWork.GetOrCreateSelectedOperation());
                 }
-                else if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition)
+                else if (this.ChosenOperation == PartitionOperationType.CreatePartition)
                 {
                     addOperate = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.Type == PartitionOperationType.CreatePartition).ToList<PartitionOperation>();
                 }
@@ -2328,7 +2328,7 @@ namespace WindowsPartitionManager.ViewModels
                 GlobalVariable.BasicWork.QueueNew(addOperate);
                 // The queue has changed, so the prohibited-operation check and the summary are run
                 // again, so they reflect it.
-                this.CheckProhibitCertainOperation(this.pK3vN56Q06);
+                this.CheckProhibitCertainOperation(this.ChosenOperation);
                 this.jE2wnUtLUJ = string.Concat(new
                 {
                     tagpartname = this.currentPartitionName,
