@@ -82,11 +82,11 @@ namespace WindowsPartitionManager.ViewModels
             }
             set
             {
-                bool chosen = value != this.operationType && value.IsChosen() && !this.OnWhtdj1jZWQ<PartitionOperationType>();
+                bool chosen = value != this.operationType && value.IsChosen() && !this.IsOperationInProgress<PartitionOperationType>();
                 this.operationType = value;
                 if (chosen)
                 {
-                    this.cgrp0Lneup();
+                    this.TryStartOperation();
                 }
             }
         }
@@ -94,15 +94,15 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// An operation has been started and not ended yet.
         /// </summary>
-        private bool OnWhtdj1jZWQ<T>() where T : struct, Enum
+        private bool IsOperationInProgress<T>() where T : struct, Enum
         {
             return GlobalVariable.OperationInProgress is T operation && !operation.Equals(default(T));
         }
 
         /// <summary>
-        /// The operation is not a partition edit already.
+        /// The operation is a partition edit.
         /// </summary>
-        private bool tw2TuhnvP(PartitionOperationType e)
+        private bool IsPartEdit(PartitionOperationType e)
         {
             return e.IsOneOf(PartitionOperationType.PartEdit);
         }
@@ -120,7 +120,7 @@ namespace WindowsPartitionManager.ViewModels
         /// picked in the view, else the current one) and on it the partition e (else the one picked
         /// in the view, else the one selected before, else its first). The page then shows them.
         /// </summary>
-        private void Te2vNc45NW(PartitionInfo e, DiskInfo o)
+        private void SelectDiskAndPartition(PartitionInfo e, DiskInfo o)
         {
             DiskInfo disk = o ?? this.DiskInfoDatas?.FirstOrDefault(d => e != null && d.Partitions.Contains(e)) ?? this.CurrentDisk ?? GlobalVariable.CurrentDisk;
             if (disk == null)
@@ -152,7 +152,7 @@ namespace WindowsPartitionManager.ViewModels
         /// The page's disk list follows the disks the enumeration published (they are read when
         /// none was yet); e is the list shown. With no disk chosen yet, the first is.
         /// </summary>
-        private void nLggVHKemQ(IEnumerable<DiskInfo> e)
+        private void SyncDiskList(IEnumerable<DiskInfo> e)
         {
             HardwareHelper.ReadDisksIfNone();
             List<DiskInfo> disks = App.DiskInfoCollection.Disks.ToList();
@@ -162,23 +162,23 @@ namespace WindowsPartitionManager.ViewModels
             }
             if (GlobalVariable.CurrentDisk == null)
             {
-                this.Te2vNc45NW(null, this.DiskInfoDatas.FirstOrDefault());
+                this.SelectDiskAndPartition(null, this.DiskInfoDatas.FirstOrDefault());
             }
         }
 
         /// <summary>
         /// Selects the disk as read anew, keeping the partition that was selected on it.
         /// </summary>
-        private void yMK2vrdpD9(DiskInfo e)
+        private void ReselectDisk(DiskInfo e)
         {
-            this.Te2vNc45NW(PartitionManagerSingleTaskVM.FindMatchingPartition(new[] { e }, PartitionManagerSingleTaskVM.PartitionSnapshot.Create(GlobalVariable.CurrentSelectedPartition, false)), e);
+            this.SelectDiskAndPartition(PartitionManagerSingleTaskVM.FindMatchingPartition(new[] { e }, PartitionManagerSingleTaskVM.PartitionSnapshot.Create(GlobalVariable.CurrentSelectedPartition, false)), e);
         }
 
         /// <summary>
         /// Clears what the page showed for the last action before the next one: the notice, the
         /// SMART summary and, with e, the limit prompts.
         /// </summary>
-        private void qWxKaFQPpA(bool e)
+        private void ClearLastNotice(bool e)
         {
             this.operationNotice = null;
             this.noticeBlocksOperation = false;
@@ -193,9 +193,9 @@ namespace WindowsPartitionManager.ViewModels
         /// Takes the partition the next operation works on: it is selected, and the last notice and
         /// limit flags are cleared so the operation is checked anew.
         /// </summary>
-        private void qC4K4zBBBS(PartitionInfo e, DiskInfo o)
+        private void TakeTargetPartition(PartitionInfo e, DiskInfo o)
         {
-            this.Te2vNc45NW(e, o);
+            this.SelectDiskAndPartition(e, o);
             this.operationNotice = null;
             this.noticeBlocksOperation = false;
             this.currentDiskIsSystem = false;
@@ -211,10 +211,10 @@ namespace WindowsPartitionManager.ViewModels
         /// as in progress and the page is left, whose unload hands it to its dialog. A blocked operation
         /// is dropped, so it can be chosen again. True when it may start.
         /// </summary>
-        private bool cgrp0Lneup(PartitionOperationType e = PartitionOperationType.None, bool o = true)
+        private bool TryStartOperation(PartitionOperationType e = PartitionOperationType.None, bool o = true)
         {
             PartitionOperationType operation = this.ChosenOperation;
-            if ((e != PartitionOperationType.None && e != operation) || !operation.IsChosen() || this.OnWhtdj1jZWQ<PartitionOperationType>() || GlobalVariable.CurrentDisk == null)
+            if ((e != PartitionOperationType.None && e != operation) || !operation.IsChosen() || this.IsOperationInProgress<PartitionOperationType>() || GlobalVariable.CurrentDisk == null)
             {
                 return false;
             }
@@ -243,10 +243,10 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// The page is back on no operation and no disk values, as after leaving it for an error.
         /// </summary>
-        private void M3SvryARF7()
+        private void ResetPage()
         {
             this.ChosenOperation = PartitionOperationType.None;
-            this.qWxKaFQPpA(true);
+            this.ClearLastNotice(true);
             this.ResetDiskInfo();
         }
 
@@ -272,11 +272,11 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// A disk is chosen to run a disk function on.
         /// </summary>
-        private bool IdFvaaxd6()
+        private bool EnsureDiskChosen()
         {
             if (GlobalVariable.CurrentDisk == null)
             {
-                this.H8UvwV7oIY("No disk is chosen for the disk function.");
+                this.LogError("No disk is chosen for the disk function.");
                 return false;
             }
             return true;
@@ -285,7 +285,7 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// A partition of a disk is selected, so its limits can be checked.
         /// </summary>
-        private bool hLVKhPNxzw()
+        private bool HasSelectedPartition()
         {
             return GlobalVariable.CurrentDisk != null && GlobalVariable.CurrentSelectedPartition != null;
         }
@@ -293,7 +293,7 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// The disk has partitions off the 4 KiB alignment or is a Storage Spaces disk.
         /// </summary>
-        private bool R9DqbCqseQ()
+        private bool IsMisalignedOrStorageSpacesDisk()
         {
             return GlobalVariable.CurrentDisk != null && (GlobalVariable.CurrentDisk.AlignmentSize > 0 || GlobalVariable.CurrentDisk.IsStorageSpacesDisk());
         }
@@ -309,12 +309,12 @@ namespace WindowsPartitionManager.ViewModels
         /// <summary>
         /// The disk as the log shows it.
         /// </summary>
-        private string BkHSExEB9H(DiskInfo e)
+        private string DescribeDiskForLog(DiskInfo e)
         {
             return e == null ? "no disk" : string.Concat(new { e.Index, e.Name, e.Device_id, e.Dpt_type, e.Is_dynamic, e.Is_system_disk, e.Total_size, Partitions = e.Partitions.Count });
         }
 
-        private void H8UvwV7oIY(string e)
+        private void LogError(string e)
         {
             this._logger.Error(e);
         }
@@ -323,7 +323,7 @@ namespace WindowsPartitionManager.ViewModels
         /// The SMART summary of the disk (the current one when null) with the attribute rows the
         /// SMART tool reads; the disk keeps it.
         /// </summary>
-        private ShowSmartInfo GBZKFEfLQf(DiskInfo e = null)
+        private ShowSmartInfo ReadSmartSummary(DiskInfo e = null)
         {
             DiskInfo disk = e ?? GlobalVariable.CurrentDisk;
             if (disk == null)
@@ -350,7 +350,7 @@ namespace WindowsPartitionManager.ViewModels
             catch (Exception exception)
             {
                 // Without the SMART table or the tool the summary has no attribute rows.
-                this.H8UvwV7oIY(exception.ToString());
+                this.LogError(exception.ToString());
                 rows = new List<SmartInfoHelper.SmartInfo>();
             }
             disk.DiskSmartInfo = new ShowSmartInfo

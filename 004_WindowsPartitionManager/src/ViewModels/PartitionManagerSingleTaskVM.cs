@@ -337,13 +337,13 @@ namespace WindowsPartitionManager.ViewModels
             this.RefreshDiskList();
             if (GlobalVariable.CurrentDisk == null || GlobalVariable.CurrentSelectedPartition == null)
             {
-                this.H8UvwV7oIY(string.Concat("Error in the PartitionManagerSingleTaskVM constructor: ", new
+                this.LogError(string.Concat("Error in the PartitionManagerSingleTaskVM constructor: ", new
                 {
                     GlobalVariable.CurrentDisk,
                     GlobalVariable.CurrentSelectedPartition
                 }));
                 this.host.DisplayGotoMainPage();
-                this.M3SvryARF7();
+                this.ResetPage();
                 return;
             }
             this.z3SKIK8YqH(!GlobalVariable.IsCopyPartitionError);
@@ -351,7 +351,7 @@ namespace WindowsPartitionManager.ViewModels
             // rebuilding the merged partition info and only refresh the selection.
             if (!this.z3SKIK8YqH(!GlobalVariable.CurrentDisk.Is_dynamic) || !GlobalVariable.ApplyChangesFromTaskOnTime && GlobalVariable.OperationInProgress != PartitionOperationType.None)
             {
-                this.Te2vNc45NW(null, null);
+                this.SelectDiskAndPartition(null, null);
             }
             else
             {
@@ -369,12 +369,12 @@ namespace WindowsPartitionManager.ViewModels
                             GlobalVariable.CurrentDisk
                         }), "EverSelectedPartInfo", "PartManagerSingleTaskPageConstructor");
                         this.host.DisplayGotoMainPage();
-                        this.M3SvryARF7();
+                        this.ResetPage();
                         return;
                     }
                     this.host.CurrentSinglePartInfo = GlobalVariable.EverSelectedPartInfo;
                 }
-                this.Te2vNc45NW(null, null);
+                this.SelectDiskAndPartition(null, null);
             }
             this.isFirstLoad = false;
         }
@@ -420,7 +420,7 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             operationLog.DescribeEN += string.Format(" ({0}) ", this.selectedTableType);
                         }
-                        ShowSmartInfo smartInfo = this.GBZKFEfLQf();
+                        ShowSmartInfo smartInfo = this.ReadSmartSummary();
                         if (smartInfo != null)
                         {
                             Log.LogInfo(string.Concat("\r\n    output the disk SMART info when exiting the task page.\r\n    \r\n    ", new
@@ -507,7 +507,7 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
-                    this.Te2vNc45NW(partitionInfo, null);
+                    this.SelectDiskAndPartition(partitionInfo, null);
                 }
             }
         }
@@ -519,7 +519,7 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
-                    this.Te2vNc45NW(partitionInfo, null);
+                    this.SelectDiskAndPartition(partitionInfo, null);
                 }
             }
         }
@@ -532,7 +532,7 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
-                    this.Te2vNc45NW(partitionInfo, null);
+                    this.SelectDiskAndPartition(partitionInfo, null);
                 }
             }
             if (GlobalVariable.CurrentDisk != null && this.diskInfoDatas != null && this.diskInfoDatas.Any<DiskInfo>())
@@ -541,7 +541,7 @@ namespace WindowsPartitionManager.ViewModels
                 DiskInfo diskInfo = this.diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Device_id == hardwareID);
                 if (diskInfo != null)
                 {
-                    this.yMK2vrdpD9(diskInfo);
+                    this.ReselectDisk(diskInfo);
                 }
             }
         }
@@ -552,7 +552,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return;
             }
-            this.Te2vNc45NW(null, null);
+            this.SelectDiskAndPartition(null, null);
             if (GlobalVariable.CurrentDisk.Is_dynamic)
             {
                 return;
@@ -564,7 +564,7 @@ namespace WindowsPartitionManager.ViewModels
             // On a data disk chosen while an operation is running, the largest partition that is
             // not a normal user partition is selected and the operation switches to PartEdit.
             // Partitions that are ESP or MSR send the user back to the main page.
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>() && !this.tw2TuhnvP(operationType) && GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk))
+            if (this.IsOperationInProgress<PartitionOperationType>() && !this.IsPartEdit(operationType) && GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk))
             {
                 // A disk that is not in the list counts as not being a data disk.
                 bool? isDataDisk = diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Index.ToString() == diskIndex)?.IsDataDisk;
@@ -574,11 +574,11 @@ namespace WindowsPartitionManager.ViewModels
                     if (partitionInfo == null || partitionInfo.Partition_type == PartitionType.ESP || partitionInfo.Partition_type == PartitionType.MSR)
                     {
                         this.host.DisplayGotoMainPage();
-                        this.M3SvryARF7();
+                        this.ResetPage();
                     }
                     else
                     {
-                        this.Te2vNc45NW(partitionInfo, null);
+                        this.SelectDiskAndPartition(partitionInfo, null);
                         operationType = PartitionOperationType.PartEdit;
                         this.selectedFileSystem = partitionInfo.System_type.ToString();
                         this.selectedTableType = (partitionInfo.Partition_type.HasFlag(PartitionType.GPT) ? "GPT" : "MBR");
@@ -604,13 +604,13 @@ namespace WindowsPartitionManager.ViewModels
             this.ReloadCurrentDisk();
             // The offset -1 never matches a real partition, so in practice the lookup goes by ID.
             Tuple<string, long> tuple1 = new Tuple<string, long>(obj.ToString(), -1L);
-            this.Te2vNc45NW(null, null);
+            this.SelectDiskAndPartition(null, null);
             PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Disk_offset == tuple1.Item2);
             if (partitionInfo == null)
             {
                 partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == tuple1.Item1);
             }
-            this.Te2vNc45NW(partitionInfo, null);
+            this.SelectDiskAndPartition(partitionInfo, null);
             this.CheckConvertToMbr();
         }
 
@@ -618,7 +618,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand<object>((object e) => this.RunPartitionOperation(e), (object e) => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand<object>((object e) => this.RunPartitionOperation(e), (object e) => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -626,7 +626,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() => this.CloneDisk(), () => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand(() => this.CloneDisk(), () => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -634,7 +634,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() => this.DeleteAllPartitions(), () => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand(() => this.DeleteAllPartitions(), () => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -642,7 +642,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() => this.InitializeDisk(), () => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand(() => this.InitializeDisk(), () => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -666,7 +666,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() => this.ConvertDiskToMbr(), () => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand(() => this.ConvertDiskToMbr(), () => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -771,7 +771,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CloneDisk()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
                 Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
@@ -780,11 +780,11 @@ namespace WindowsPartitionManager.ViewModels
             this.BiLKbItkkq();
             if (!this.currentDiskCanInitDisk)
             {
-                this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
+                this.TakeTargetPartition(this.host.GetSelectedPartition, null);
             }
             else
             {
-                this.qWxKaFQPpA(true);
+                this.ClearLastNotice(true);
             }
             this.ChosenOperation = PartitionOperationType.PartitionCloneWithoutCreatePartition;
         }
@@ -861,7 +861,7 @@ namespace WindowsPartitionManager.ViewModels
                         GlobalVariable.AddApplyPartitionOperate(OperateType.DeletePart, string.Concat("The tool page uses the delete all option, the part ID: ", partId), partId);
                         GlobalVariable.ConvertMbrToGptInOnlyWipePartition = true;
                     }
-                    this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
+                    this.TakeTargetPartition(this.host.GetSelectedPartition, null);
                     GlobalVariable.FocusPendingOperationRed = true;
                     this.host.ApplyDeleteAllPart(GlobalVariable.CurrentDisk);
                     this.ReloadCurrentDisk();
@@ -871,62 +871,62 @@ namespace WindowsPartitionManager.ViewModels
 
         private void InitializeDisk()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
                 Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.ChosenOperation = PartitionOperationType.InitializationDisk;
         }
 
         private void GotoDiskCleanup()
         {
             Log.LogInfo("The disk selection button is clicked to go to the initialization or conversion type page.", "GotoInit", "PartManagerInnerError");
-            this.Te2vNc45NW(null, null);
+            this.SelectDiskAndPartition(null, null);
             this.host.DisplayGotoMainPage();
             this.host.ExecuteDiskToSelectOperateType = Tuple.Create<string, PartitionOperationType, int>(GlobalVariable.CurrentDisk.Device_id, PartitionOperationType.InitializationDisk, (int)PagejumpPathType.SinglePartTask);
         }
 
         private void ConvertDiskToGpt()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
                 Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.fgPqr0bI3V = false;
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.ChosenOperation = PartitionOperationType.ConvertingDiskTypeToGPT;
         }
 
         private void ConvertDiskToMbr()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
                 Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.fgPqr0bI3V = false;
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.ChosenOperation = PartitionOperationType.ConvertingDiskTypeToMBR;
         }
 
         private void InitializeDiskByButton()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
                 Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.ChosenOperation = PartitionOperationType.InitializationDisk;
             GlobalVariable.RequestRedisplayDialog.RestoreRedisplayDialog();
         }
 
         private void ShowAutoResize(object e)
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
                 Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
@@ -945,7 +945,7 @@ namespace WindowsPartitionManager.ViewModels
             }
             // A name that does not parse keeps the current operation.
             PartitionOperationType partitionOperationType = str.ToEnum<PartitionOperationType>(this.ChosenOperation);
-            this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
+            this.TakeTargetPartition(this.host.GetSelectedPartition, null);
             this.ChosenOperation = partitionOperationType;
         }
 
@@ -956,7 +956,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void SelectRightPartitionOperation(object e)
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>() || string.IsNullOrEmpty(this.selectedFileSystem))
+            if (this.IsOperationInProgress<PartitionOperationType>() || string.IsNullOrEmpty(this.selectedFileSystem))
             {
                 return;
             }
@@ -978,7 +978,7 @@ namespace WindowsPartitionManager.ViewModels
             Log.LogInfo(partitionOperationType.ToString(), "SinglePartRightFunc");
             if (str.Equals(str1))
             {
-                this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
+                this.TakeTargetPartition(this.host.GetSelectedPartition, null);
                 this.ChosenOperation = partitionOperationType;
             }
             else if (!this.recoverableFileSystems.Contains(str.ToUpper()))
@@ -994,7 +994,7 @@ namespace WindowsPartitionManager.ViewModels
         private void ShowDiskSmartDialog()
         {
             PartitionInfo partitionInfo;
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.DistributeDiskInfo();
             this.IsShowDiskSmartInfo = true;
             if (this.currentDiskSmartInfo == null && (partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault()) != null)
@@ -1024,19 +1024,19 @@ namespace WindowsPartitionManager.ViewModels
 
         private void RunDiskStabilityTest()
         {
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.NavigateToStabilityTest();
         }
 
         private void RunDiskBadSectorScan()
         {
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.NavigateToSectorScan();
         }
 
         private void NavigateToStabilityTest()
         {
-            if (!this.IdFvaaxd6())
+            if (!this.EnsureDiskChosen())
             {
                 return;
             }
@@ -1060,7 +1060,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void NavigateToSectorScan()
         {
-            if (!this.IdFvaaxd6())
+            if (!this.EnsureDiskChosen())
             {
                 return;
             }
@@ -1145,16 +1145,16 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = list.FirstOrDefault<PartitionInfo>((PartitionInfo p) => !string.IsNullOrEmpty(p.Mount_point) && strs.Contains(p.Uuid));
                 if (partitionInfo != null)
                 {
-                    this.Te2vNc45NW(partitionInfo, null);
+                    this.SelectDiskAndPartition(partitionInfo, null);
                 }
             }
         }
 
         private void RestoreOperationInProgress()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
-                this.qWxKaFQPpA(false);
+                this.ClearLastNotice(false);
                 Log.LogInfo(this.ChosenOperation.ToString(), "OperationInProgress", "PartManagerInnerError");
             }
             this.ChosenOperation = GlobalVariable.OperationInProgress;
@@ -1186,14 +1186,14 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     this.pendingConfirmation = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteMasterDiskFirstPart).FirstOrDefault<TranslatedMsgInfo>();
                     this.confirmationTitle = TsLocalization.FindStringByLocal("SetMaintBoot");
-                    this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
+                    this.TakeTargetPartition(this.host.GetSelectedPartition, null);
                 }
             }
             else
             {
                 this.pendingConfirmation = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeletePartition).FirstOrDefault<TranslatedMsgInfo>();
                 this.confirmationTitle = TsLocalization.FindStringByLocal("DelPart");
-                this.qC4K4zBBBS(this.host.GetSelectedPartition, null);
+                this.TakeTargetPartition(this.host.GetSelectedPartition, null);
             }
             // Every confirmation path clears these limit flags, so the next notice is built from
             // fresh checks.
@@ -1294,8 +1294,8 @@ namespace WindowsPartitionManager.ViewModels
                 return false;
             }
             // The check that an operation has been chosen runs only when no operation is set, or
-            // when cgrp0Lneup reports the current one.
-            if (this.ChosenOperation == PartitionOperationType.None || this.cgrp0Lneup(this.ChosenOperation, false))
+            // when TryStartOperation reports the current one.
+            if (this.ChosenOperation == PartitionOperationType.None || this.TryStartOperation(this.ChosenOperation, false))
             {
                 if (this.z3SKIK8YqH(!this.ChosenOperation.IsChosen()))
                 {
@@ -1341,7 +1341,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     GlobalTranslatedMsg.BitlockerViewPartitionDetailed.ToString()
                 }, false);
-                this.cgrp0Lneup();
+                this.TryStartOperation();
                 if (flag)
                 {
                     this.ChosenOperation = PartitionOperationType.BitLocker;
@@ -1408,7 +1408,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     GlobalTranslatedMsg.BitlockerViewPartitionDetailed.ToString()
                 }, false);
-                this.cgrp0Lneup();
+                this.TryStartOperation();
             }
         }
 
@@ -1416,7 +1416,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (this.isShowDiskSmartInfo)
             {
-                this.qWxKaFQPpA(false);
+                this.ClearLastNotice(false);
                 this.IsShowDiskSmartInfo = true;
                 string currentPartitionName = this.currentPartitionName;
                 List<PartitionOperation> partitionOperations = (
@@ -1432,7 +1432,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     GlobalTranslatedMsg.BitlockerViewPartitionDetailed.ToString()
                 }, false);
-                this.cgrp0Lneup();
+                this.TryStartOperation();
             }
         }
 
@@ -1440,7 +1440,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (GlobalVariable.CurrentDisk != null && !GlobalVariable.CurrentDisk.Is_dynamic)
             {
-                this.Te2vNc45NW(null, null);
+                this.SelectDiskAndPartition(null, null);
             }
         }
 
@@ -1454,7 +1454,7 @@ namespace WindowsPartitionManager.ViewModels
             // for this disk index. A missing entry counts as false.
             bool flag = (GlobalVariable.IsMoveVolume || GlobalVariable.IsMerageUnallocateSpace || GlobalVariable.IsKeepOriginPartBySettingSize || GlobalVariable.LayoutOnly || GlobalVariable.DedicatedInterface || !GlobalVariable.CanFormatToDisk.TryGetValue(GlobalVariable.CurrentDisk.Index, out var flag1) ? false : flag1);
             bool flag2 = (GlobalVariable.IsMoveVolume || GlobalVariable.LayoutOnly ? false : !GlobalVariable.IsMerageUnallocateSpace);
-            this.CurrentDiskSmartInfo = this.GBZKFEfLQf(currentDisk);
+            this.CurrentDiskSmartInfo = this.ReadSmartSummary(currentDisk);
             bool flag3 = (!this.CurrentDiskIsDynamic ? true : !GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk));
             BasicWorkAPI.ApplyDiskSelection(currentDisk, this.diskInfoDatas, mainThreadId, currentDiskIndex, flag, flag2, flag3);
         }
@@ -1471,7 +1471,7 @@ namespace WindowsPartitionManager.ViewModels
             PartitionOperationType partitionOperationType = this.ChosenOperation;
             this.ChosenOperation = e;
             Log.LogInfo(string.Concat("\r\n    global warning: The current user must not choose the ", e, " operation, the\r\n    current disk can modify its partition table, you can manually update conditions in the same\r\n    function of the code to force changes, current disk HardwareID: ", GlobalVariable.CurrentDisk, ", modify['CurrentDiskIsDynamic','CurrentDiskIsUnType'],\r\n    these are known conditions for the disk can not modify the partition table.\r\n    "), "ConditionBoundary", "PartManagerInnerError");
-            LogFileUtils.OutputOperationLog(string.Concat("This boundary does not prevent the current app from performing the operation in the current state, it's just a reminder\r\n", this.BkHSExEB9H(GlobalVariable.CurrentDisk)), "Tool page restricts user operations", "PartManagerInnerError");
+            LogFileUtils.OutputOperationLog(string.Concat("This boundary does not prevent the current app from performing the operation in the current state, it's just a reminder\r\n", this.DescribeDiskForLog(GlobalVariable.CurrentDisk)), "Tool page restricts user operations", "PartManagerInnerError");
             this.ChosenOperation = partitionOperationType;
             this.diskBitLockerStatus = GlobalVariable.CurrentDisk.BitLockerLockStatus;
             // A single partition with ProtectionStatus above 0 marks the whole disk as locked,
@@ -1563,7 +1563,7 @@ namespace WindowsPartitionManager.ViewModels
         private void CheckKeepPartitionLimit()
         {
             this.currentDiskCanInitDisk = false;
-            if (!this.hLVKhPNxzw())
+            if (!this.HasSelectedPartition())
             {
                 return;
             }
@@ -1619,7 +1619,7 @@ namespace WindowsPartitionManager.ViewModels
                 // Setting the flag false and then true again gives bound views a change of value
                 // even when the flag was already true.
                 this.IsShowDiskSmartInfo = false;
-                this.CurrentDiskSmartInfo = this.GBZKFEfLQf(GlobalVariable.CurrentDisk);
+                this.CurrentDiskSmartInfo = this.ReadSmartSummary(GlobalVariable.CurrentDisk);
             }
             this.IsShowDiskSmartInfo = true;
         }
@@ -1696,14 +1696,14 @@ namespace WindowsPartitionManager.ViewModels
 
         private void RefreshDiskList()
         {
-            this.nLggVHKemQ(this.DiskInfoDatas);
+            this.SyncDiskList(this.DiskInfoDatas);
             if (GlobalVariable.CurrentDisk != null && this.DiskInfoDatas != null)
             {
                 string hardwareID = GlobalVariable.CurrentDisk.Device_id;
                 DiskInfo diskInfo = this.DiskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Device_id == hardwareID);
                 if (diskInfo != null)
                 {
-                    this.yMK2vrdpD9(diskInfo);
+                    this.ReselectDisk(diskInfo);
                 }
             }
         }
@@ -2120,11 +2120,11 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CheckAlignmentLimit()
         {
-            if (this.R9DqbCqseQ())
+            if (this.IsMisalignedOrStorageSpacesDisk())
             {
                 this.currentPartitionName = null;
                 this.currentDiskCanInitDisk = false;
-                if (!this.hLVKhPNxzw())
+                if (!this.HasSelectedPartition())
                 {
                     return;
                 }
