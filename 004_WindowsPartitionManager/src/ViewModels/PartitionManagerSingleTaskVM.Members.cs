@@ -108,14 +108,6 @@ namespace WindowsPartitionManager.ViewModels
         }
 
         /// <summary>
-        /// The result of one of the page's checks, as it decides.
-        /// </summary>
-        private bool z3SKIK8YqH(bool e)
-        {
-            return e;
-        }
-
-        /// <summary>
         /// Takes the selection into the partition manager: the disk o (else e's disk, else the one
         /// picked in the view, else the current one) and on it the partition e (else the one picked
         /// in the view, else the one selected before, else its first). The page then shows them.

@@ -346,18 +346,17 @@ namespace WindowsPartitionManager.ViewModels
                 this.ResetPage();
                 return;
             }
-            this.z3SKIK8YqH(!GlobalVariable.IsCopyPartitionError);
             // Dynamic disks, or a pending operation when changes are not applied right away, skip
             // rebuilding the merged partition info and only refresh the selection.
-            if (!this.z3SKIK8YqH(!GlobalVariable.CurrentDisk.Is_dynamic) || !GlobalVariable.ApplyChangesFromTaskOnTime && GlobalVariable.OperationInProgress != PartitionOperationType.None)
+            if (GlobalVariable.CurrentDisk.Is_dynamic || !GlobalVariable.ApplyChangesFromTaskOnTime && GlobalVariable.OperationInProgress != PartitionOperationType.None)
             {
                 this.SelectDiskAndPartition(null, null);
             }
             else
             {
-                if (!this.z3SKIK8YqH(!GlobalVariable.IsMoveVolume))
+                if (GlobalVariable.IsMoveVolume)
                 {
-                    // When moving a volume is not in progress, the selected partition is merged
+                    // While a volume is being moved, the selected partition is merged
                     // with the free space around it. If the merge gives null, the page returns to
                     // the main page.
                     GlobalVariable.EverSelectedPartInfo = MergeDataInfo.MergTwoPartData(GlobalVariable.CurrentDisk, GlobalVariable.CurrentSelectedPartition, GlobalVariable.CurrentChoosePartFreeInfo, GlobalVariable.CurrentChooseNextPartFreeInfo);
@@ -568,7 +567,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 // A disk that is not in the list counts as not being a data disk.
                 bool? isDataDisk = diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Index.ToString() == diskIndex)?.IsDataDisk;
-                if (this.z3SKIK8YqH(!isDataDisk.GetValueOrDefault()))
+                if (!isDataDisk.GetValueOrDefault())
                 {
                     PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.OrderByDescending<PartitionInfo, double>((PartitionInfo e) => e.Total_size).FirstOrDefault<PartitionInfo>((PartitionInfo e) => !GlobalVariable.IsNormalPartForUser(e));
                     if (partitionInfo == null || partitionInfo.Partition_type == PartitionType.ESP || partitionInfo.Partition_type == PartitionType.MSR)
@@ -1297,7 +1296,7 @@ namespace WindowsPartitionManager.ViewModels
             // when TryStartOperation reports the current one.
             if (this.ChosenOperation == PartitionOperationType.None || this.TryStartOperation(this.ChosenOperation, false))
             {
-                if (this.z3SKIK8YqH(!this.ChosenOperation.IsChosen()))
+                if (!this.ChosenOperation.IsChosen())
                 {
                     this.host.MessageDisplay(TsLocalization.FindStringByLocal("ChooseOperation"), MsgType.Error, true);
                     Log.LogInfo(string.Concat("HaveDeleteIcon or no need selected operations on: ", new
