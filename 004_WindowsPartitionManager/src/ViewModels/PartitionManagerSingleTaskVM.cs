@@ -1011,7 +1011,7 @@ namespace WindowsPartitionManager.ViewModels
                 items1.DiskSize = SizeStringHelper.ByteToString(nullable.GetValueOrDefault(), 2, SizeUnit.Auto, true);
                 // AllowMaximumLBA times 512 gives the size in bytes, assuming 512-byte sectors.
                 // For example, 1000 sectors give 512000 bytes.
-                items1.AllowMaximumLBA = SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AllowMaximumLBA * 512L, 2, SizeUnit.Auto, true);
+                items1.AllowMaximumLBA = SizeStringHelper.ByteToString(GlobalVariable.CurrentDisk.AllowMaximumLBA * DiskBase.SectorSize, 2, SizeUnit.Auto, true);
                 this.CurrentDiskSmartInfo = items1;
                 Log.LogError(string.Concat("Error in obtain disk smart information: ", new
                 {
@@ -1806,7 +1806,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     // The used size is the partition size minus its free space. Any positive value
                     // means the free-space-only mode is turned off for the disk.
-                    double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
+                    double usedSize = currentPartition.Total_size - currentPartition.Free_size;
                     if (usedSize > 0)
                     {
                         Log.LogInfo(string.Concat(new
@@ -2064,7 +2064,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     this.currentDiskCanCloneDisk = false;
                     PartitionInfo currentPartition = GlobalVariable.CurrentSelectedPartition;
-                    double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
+                    double usedSize = currentPartition.Total_size - currentPartition.Free_size;
                     string usedSizeStr = (usedSize > 0 ? SizeStringHelper.ByteToString(usedSize, 2, SizeUnit.Auto, true) : TsLocalization.FindStringByLocal("Unknown"));
                     foreach (TranslatedMsgInfo info in ConfirmInfo.BaseInfo)
                     {
@@ -2129,7 +2129,7 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 if (GlobalVariable.CurrentDisk.AlignmentSize > 0)
                 {
-                    this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
+                    this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString(GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                 }
                 else if (GlobalVariable.CurrentDisk.IsStorageSpacesDisk() && !this.currentDiskCanInitDisk)
                 {
