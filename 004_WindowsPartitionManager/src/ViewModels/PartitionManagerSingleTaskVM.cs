@@ -337,27 +337,26 @@ namespace WindowsPartitionManager.ViewModels
             this.RefreshDiskList();
             if (GlobalVariable.CurrentDisk == null || GlobalVariable.CurrentSelectedPartition == null)
             {
-                this.H8UvwV7oIY(string.Concat("Error in the PartitionManagerSingleTaskVM constructor: ", new
+                this.LogError(string.Concat("Error in the PartitionManagerSingleTaskVM constructor: ", new
                 {
                     GlobalVariable.CurrentDisk,
                     GlobalVariable.CurrentSelectedPartition
                 }));
-                this.TBNvARndoI.DisplayGotoMainPage();
-                this.M3SvryARF7();
+                this.host.DisplayGotoMainPage();
+                this.ResetPage();
                 return;
             }
-            this.z3SKIK8YqH(!GlobalVariable.IsCopyPartitionError);
             // Dynamic disks, or a pending operation when changes are not applied right away, skip
             // rebuilding the merged partition info and only refresh the selection.
-            if (!this.z3SKIK8YqH(!GlobalVariable.CurrentDisk.Is_dynamic) || !GlobalVariable.ApplyChangesFromTaskOnTime && GlobalVariable.OperationInProgress != PartitionOperationType.None)
+            if (GlobalVariable.CurrentDisk.Is_dynamic || !GlobalVariable.ApplyChangesFromTaskOnTime && GlobalVariable.OperationInProgress != PartitionOperationType.None)
             {
-                this.Te2vNc45NW(null, null);
+                this.SelectDiskAndPartition(null, null);
             }
             else
             {
-                if (!this.z3SKIK8YqH(!GlobalVariable.IsMoveVolume))
+                if (GlobalVariable.IsMoveVolume)
                 {
-                    // When moving a volume is not in progress, the selected partition is merged
+                    // While a volume is being moved, the selected partition is merged
                     // with the free space around it. If the merge gives null, the page returns to
                     // the main page.
                     GlobalVariable.EverSelectedPartInfo = MergeDataInfo.MergTwoPartData(GlobalVariable.CurrentDisk, GlobalVariable.CurrentSelectedPartition, GlobalVariable.CurrentChoosePartFreeInfo, GlobalVariable.CurrentChooseNextPartFreeInfo);
@@ -368,13 +367,13 @@ namespace WindowsPartitionManager.ViewModels
                             Everincomingpartinfo = GlobalVariable.EverSelectedPartInfo,
                             GlobalVariable.CurrentDisk
                         }), "EverSelectedPartInfo", "PartManagerSingleTaskPageConstructor");
-                        this.TBNvARndoI.DisplayGotoMainPage();
-                        this.M3SvryARF7();
+                        this.host.DisplayGotoMainPage();
+                        this.ResetPage();
                         return;
                     }
-                    this.TBNvARndoI.CurrentSinglePartInfo = GlobalVariable.EverSelectedPartInfo;
+                    this.host.CurrentSinglePartInfo = GlobalVariable.EverSelectedPartInfo;
                 }
-                this.Te2vNc45NW(null, null);
+                this.SelectDiskAndPartition(null, null);
             }
             this.isFirstLoad = false;
         }
@@ -412,15 +411,15 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             GlobalVariable.ExecutePartitionOperateID
                         }), "Tool interface unknown operation");
-                        if (!string.IsNullOrEmpty(this.tTrKAaqfZi))
+                        if (!string.IsNullOrEmpty(this.selectedFileSystem))
                         {
-                            operationLog.DescribeEN += string.Format(" ({0})", this.tTrKAaqfZi);
+                            operationLog.DescribeEN += string.Format(" ({0})", this.selectedFileSystem);
                         }
-                        if (!string.IsNullOrEmpty(this.bR8KkoNZSb))
+                        if (!string.IsNullOrEmpty(this.selectedTableType))
                         {
-                            operationLog.DescribeEN += string.Format(" ({0}) ", this.bR8KkoNZSb);
+                            operationLog.DescribeEN += string.Format(" ({0}) ", this.selectedTableType);
                         }
-                        ShowSmartInfo smartInfo = this.GBZKFEfLQf();
+                        ShowSmartInfo smartInfo = this.ReadSmartSummary();
                         if (smartInfo != null)
                         {
                             Log.LogInfo(string.Concat("\r\n    output the disk SMART info when exiting the task page.\r\n    \r\n    ", new
@@ -481,7 +480,7 @@ namespace WindowsPartitionManager.ViewModels
             this.selectedPartitionSnapshot = PartitionManagerSingleTaskVM.PartitionSnapshot.Create(GlobalVariable.CurrentSelectedPartition, false);
             PageParamInfo pageParamInfo = new PageParamInfo()
             {
-                OperateType = this.pK3vN56Q06,
+                OperateType = this.ChosenOperation,
                 EverNewCreatedInfo = this.newCreatedInfo,
                 DiskID = GlobalVariable.CurrentDisk?.Device_id,
                 FileSysType = GlobalVariable.CurrentSelectedPartition?.System_type,
@@ -497,7 +496,7 @@ namespace WindowsPartitionManager.ViewModels
                     ConversionSize = this.selectedPartitionSnapshot.Size
                 }
             };
-            this.TBNvARndoI.Navigate(NaviEnum.SinglePartResizePage, pageParamInfo);
+            this.host.Navigate(NaviEnum.SinglePartResizePage, pageParamInfo);
         }
 
         protected override void OnBackToMain(OperateType operateType)
@@ -507,7 +506,7 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
-                    this.Te2vNc45NW(partitionInfo, null);
+                    this.SelectDiskAndPartition(partitionInfo, null);
                 }
             }
         }
@@ -519,7 +518,7 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
-                    this.Te2vNc45NW(partitionInfo, null);
+                    this.SelectDiskAndPartition(partitionInfo, null);
                 }
             }
         }
@@ -532,7 +531,7 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == this.newCreatedInfo.Item2);
                 if (partitionInfo != null)
                 {
-                    this.Te2vNc45NW(partitionInfo, null);
+                    this.SelectDiskAndPartition(partitionInfo, null);
                 }
             }
             if (GlobalVariable.CurrentDisk != null && this.diskInfoDatas != null && this.diskInfoDatas.Any<DiskInfo>())
@@ -541,7 +540,7 @@ namespace WindowsPartitionManager.ViewModels
                 DiskInfo diskInfo = this.diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Device_id == hardwareID);
                 if (diskInfo != null)
                 {
-                    this.yMK2vrdpD9(diskInfo);
+                    this.ReselectDisk(diskInfo);
                 }
             }
         }
@@ -552,36 +551,36 @@ namespace WindowsPartitionManager.ViewModels
             {
                 return;
             }
-            this.Te2vNc45NW(null, null);
+            this.SelectDiskAndPartition(null, null);
             if (GlobalVariable.CurrentDisk.Is_dynamic)
             {
                 return;
             }
-            PartitionOperationType operationType = this.pK3vN56Q06;
+            PartitionOperationType operationType = this.ChosenOperation;
             string diskIndex = obj.ToString();
             this.ReloadCurrentDisk();
             List<DiskInfo> diskInfoDatas = this.DiskInfoDatas.ToList<DiskInfo>();
             // On a data disk chosen while an operation is running, the largest partition that is
             // not a normal user partition is selected and the operation switches to PartEdit.
             // Partitions that are ESP or MSR send the user back to the main page.
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>() && !this.tw2TuhnvP(operationType) && GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk))
+            if (this.IsOperationInProgress<PartitionOperationType>() && !this.IsPartEdit(operationType) && GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk))
             {
                 // A disk that is not in the list counts as not being a data disk.
                 bool? isDataDisk = diskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Index.ToString() == diskIndex)?.IsDataDisk;
-                if (this.z3SKIK8YqH(!isDataDisk.GetValueOrDefault()))
+                if (!isDataDisk.GetValueOrDefault())
                 {
                     PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.OrderByDescending<PartitionInfo, double>((PartitionInfo e) => e.Total_size).FirstOrDefault<PartitionInfo>((PartitionInfo e) => !GlobalVariable.IsNormalPartForUser(e));
                     if (partitionInfo == null || partitionInfo.Partition_type == PartitionType.ESP || partitionInfo.Partition_type == PartitionType.MSR)
                     {
-                        this.TBNvARndoI.DisplayGotoMainPage();
-                        this.M3SvryARF7();
+                        this.host.DisplayGotoMainPage();
+                        this.ResetPage();
                     }
                     else
                     {
-                        this.Te2vNc45NW(partitionInfo, null);
+                        this.SelectDiskAndPartition(partitionInfo, null);
                         operationType = PartitionOperationType.PartEdit;
-                        this.tTrKAaqfZi = partitionInfo.System_type.ToString();
-                        this.bR8KkoNZSb = (partitionInfo.Partition_type.HasFlag(PartitionType.GPT) ? "GPT" : "MBR");
+                        this.selectedFileSystem = partitionInfo.System_type.ToString();
+                        this.selectedTableType = (partitionInfo.Partition_type.HasFlag(PartitionType.GPT) ? "GPT" : "MBR");
                         Log.LogInfo(string.Concat("change to current operation: EnableNoDataAlignmentfordataCollection = false\r\nPartitionOperationType = ", new
                         {
                             GlobalVariable.CurrentDisk.DiskExtraInfo.EnableNoDataAlignmentfordataCollection,
@@ -591,7 +590,7 @@ namespace WindowsPartitionManager.ViewModels
                     }
                 }
             }
-            this.pK3vN56Q06 = operationType;
+            this.ChosenOperation = operationType;
             this.CheckConvertToMbr();
         }
 
@@ -604,13 +603,13 @@ namespace WindowsPartitionManager.ViewModels
             this.ReloadCurrentDisk();
             // The offset -1 never matches a real partition, so in practice the lookup goes by ID.
             Tuple<string, long> tuple1 = new Tuple<string, long>(obj.ToString(), -1L);
-            this.Te2vNc45NW(null, null);
+            this.SelectDiskAndPartition(null, null);
             PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Disk_offset == tuple1.Item2);
             if (partitionInfo == null)
             {
                 partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo e) => e.Uuid == tuple1.Item1);
             }
-            this.Te2vNc45NW(partitionInfo, null);
+            this.SelectDiskAndPartition(partitionInfo, null);
             this.CheckConvertToMbr();
         }
 
@@ -618,7 +617,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand<object>((object e) => this.RunPartitionOperation(e), (object e) => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand<object>((object e) => this.RunPartitionOperation(e), (object e) => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -626,7 +625,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() => this.CloneDisk(), () => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand(() => this.CloneDisk(), () => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -634,7 +633,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() => this.DeleteAllPartitions(), () => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand(() => this.DeleteAllPartitions(), () => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -642,7 +641,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() => this.InitializeDisk(), () => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand(() => this.InitializeDisk(), () => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -666,7 +665,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                return new DelegateCommand(() => this.ConvertDiskToMbr(), () => !this.OnWhtdj1jZWQ<PartitionOperationType>());
+                return new DelegateCommand(() => this.ConvertDiskToMbr(), () => !this.IsOperationInProgress<PartitionOperationType>());
             }
         }
 
@@ -771,22 +770,22 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CloneDisk()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.needWriteOperationLog = false;
             this.BiLKbItkkq();
             if (!this.currentDiskCanInitDisk)
             {
-                this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
+                this.TakeTargetPartition(this.host.GetSelectedPartition, null);
             }
             else
             {
-                this.qWxKaFQPpA(true);
+                this.ClearLastNotice(true);
             }
-            this.pK3vN56Q06 = PartitionOperationType.PartitionCloneWithoutCreatePartition;
+            this.ChosenOperation = PartitionOperationType.PartitionCloneWithoutCreatePartition;
         }
 
         private void DeleteAllPartitions()
@@ -801,11 +800,11 @@ namespace WindowsPartitionManager.ViewModels
                     TranslatedMsgInfo endData = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteAllPartition).FirstOrDefault<TranslatedMsgInfo>();
                     if (endData != null)
                     {
-                        this.W2TqNrJ6Cf = endData;
+                        this.pendingConfirmation = endData;
                         this.fgPqr0bI3V = true;
-                        this.FArqG7UYWF = TsLocalization.FindStringByLocal("DelAllPart");
+                        this.confirmationTitle = TsLocalization.FindStringByLocal("DelAllPart");
                         string confirm = TsLocalization.FindStringByLocal("OK");
-                        if (this.TBNvARndoI.MessageDisplay(endData.Describe, MsgType.Confirm, new List<string>() { confirm, TsLocalization.FindStringByLocal("Cancel") }) != confirm)
+                        if (this.host.MessageDisplay(endData.Describe, MsgType.Confirm, new List<string>() { confirm, TsLocalization.FindStringByLocal("Cancel") }) != confirm)
                         {
                             return;
                         }
@@ -861,9 +860,9 @@ namespace WindowsPartitionManager.ViewModels
                         GlobalVariable.AddApplyPartitionOperate(OperateType.DeletePart, string.Concat("The tool page uses the delete all option, the part ID: ", partId), partId);
                         GlobalVariable.ConvertMbrToGptInOnlyWipePartition = true;
                     }
-                    this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
+                    this.TakeTargetPartition(this.host.GetSelectedPartition, null);
                     GlobalVariable.FocusPendingOperationRed = true;
-                    this.TBNvARndoI.ApplyDeleteAllPart(GlobalVariable.CurrentDisk);
+                    this.host.ApplyDeleteAllPart(GlobalVariable.CurrentDisk);
                     this.ReloadCurrentDisk();
                 }
             }
@@ -871,64 +870,64 @@ namespace WindowsPartitionManager.ViewModels
 
         private void InitializeDisk()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
-            this.qWxKaFQPpA(false);
-            this.pK3vN56Q06 = PartitionOperationType.InitializationDisk;
+            this.ClearLastNotice(false);
+            this.ChosenOperation = PartitionOperationType.InitializationDisk;
         }
 
         private void GotoDiskCleanup()
         {
             Log.LogInfo("The disk selection button is clicked to go to the initialization or conversion type page.", "GotoInit", "PartManagerInnerError");
-            this.Te2vNc45NW(null, null);
-            this.TBNvARndoI.DisplayGotoMainPage();
-            this.TBNvARndoI.ExecuteDiskToSelectOperateType = Tuple.Create<string, PartitionOperationType, int>(GlobalVariable.CurrentDisk.Device_id, PartitionOperationType.InitializationDisk, (int)PagejumpPathType.SinglePartTask);
+            this.SelectDiskAndPartition(null, null);
+            this.host.DisplayGotoMainPage();
+            this.host.ExecuteDiskToSelectOperateType = Tuple.Create<string, PartitionOperationType, int>(GlobalVariable.CurrentDisk.Device_id, PartitionOperationType.InitializationDisk, (int)PagejumpPathType.SinglePartTask);
         }
 
         private void ConvertDiskToGpt()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.fgPqr0bI3V = false;
-            this.qWxKaFQPpA(false);
-            this.pK3vN56Q06 = PartitionOperationType.ConvertingDiskTypeToGPT;
+            this.ClearLastNotice(false);
+            this.ChosenOperation = PartitionOperationType.ConvertingDiskTypeToGPT;
         }
 
         private void ConvertDiskToMbr()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             this.fgPqr0bI3V = false;
-            this.qWxKaFQPpA(false);
-            this.pK3vN56Q06 = PartitionOperationType.ConvertingDiskTypeToMBR;
+            this.ClearLastNotice(false);
+            this.ChosenOperation = PartitionOperationType.ConvertingDiskTypeToMBR;
         }
 
         private void InitializeDiskByButton()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
-            this.qWxKaFQPpA(false);
-            this.pK3vN56Q06 = PartitionOperationType.InitializationDisk;
+            this.ClearLastNotice(false);
+            this.ChosenOperation = PartitionOperationType.InitializationDisk;
             GlobalVariable.RequestRedisplayDialog.RestoreRedisplayDialog();
         }
 
         private void ShowAutoResize(object e)
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
-                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.pK3vN56Q06), "OperationInProgress", "PartManagerInnerError");
+                Log.LogInfo(string.Concat(TsLocalization.FindStringByLocal("Executing"), ": ", this.ChosenOperation), "OperationInProgress", "PartManagerInnerError");
                 return;
             }
             List<string> strs = (e as List<string>) ?? new List<string>();
@@ -944,9 +943,9 @@ namespace WindowsPartitionManager.ViewModels
                 }
             }
             // A name that does not parse keeps the current operation.
-            PartitionOperationType partitionOperationType = str.ToEnum<PartitionOperationType>(this.pK3vN56Q06);
-            this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
-            this.pK3vN56Q06 = partitionOperationType;
+            PartitionOperationType partitionOperationType = str.ToEnum<PartitionOperationType>(this.ChosenOperation);
+            this.TakeTargetPartition(this.host.GetSelectedPartition, null);
+            this.ChosenOperation = partitionOperationType;
         }
 
         private void SelectLeftPartitionOperation(object e)
@@ -956,13 +955,13 @@ namespace WindowsPartitionManager.ViewModels
 
         private void SelectRightPartitionOperation(object e)
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>() || string.IsNullOrEmpty(this.tTrKAaqfZi))
+            if (this.IsOperationInProgress<PartitionOperationType>() || string.IsNullOrEmpty(this.selectedFileSystem))
             {
                 return;
             }
             // The file system name is compared case-sensitively, and "EXFAT" is rewritten to the
             // "exFAT" spelling used for the operation names.
-            string str = (this.tTrKAaqfZi != "EXFAT" ? this.tTrKAaqfZi : "exFAT");
+            string str = (this.selectedFileSystem != "EXFAT" ? this.selectedFileSystem : "exFAT");
             List<string> strs = (e as List<string>) ?? new List<string>();
             string str1 = strs.FirstOrDefault<string>();
             if (strs.Count > 1)
@@ -974,27 +973,27 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
             }
-            PartitionOperationType partitionOperationType = str1.ToEnum<PartitionOperationType>(this.pK3vN56Q06);
+            PartitionOperationType partitionOperationType = str1.ToEnum<PartitionOperationType>(this.ChosenOperation);
             Log.LogInfo(partitionOperationType.ToString(), "SinglePartRightFunc");
             if (str.Equals(str1))
             {
-                this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
-                this.pK3vN56Q06 = partitionOperationType;
+                this.TakeTargetPartition(this.host.GetSelectedPartition, null);
+                this.ChosenOperation = partitionOperationType;
             }
-            else if (!this.VVbvY62QJ.Contains(str.ToUpper()))
+            else if (!this.recoverableFileSystems.Contains(str.ToUpper()))
             {
-                Log.LogInfo(string.Concat("\r\nfile system is not ", str, ", use the file recovery need to format partition first, the err operation:", this.pK3vN56Q06, "\r\n"), "FileRecovery", "PartManagerSinglePage");
+                Log.LogInfo(string.Concat("\r\nfile system is not ", str, ", use the file recovery need to format partition first, the err operation:", this.ChosenOperation, "\r\n"), "FileRecovery", "PartManagerSinglePage");
             }
             else
             {
-                this.pK3vN56Q06 = partitionOperationType;
+                this.ChosenOperation = partitionOperationType;
             }
         }
 
         private void ShowDiskSmartDialog()
         {
             PartitionInfo partitionInfo;
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.DistributeDiskInfo();
             this.IsShowDiskSmartInfo = true;
             if (this.currentDiskSmartInfo == null && (partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault()) != null)
@@ -1012,7 +1011,7 @@ namespace WindowsPartitionManager.ViewModels
                 items1.DiskSize = SizeStringHelper.ByteToString(nullable.GetValueOrDefault(), 2, SizeUnit.Auto, true);
                 // AllowMaximumLBA times 512 gives the size in bytes, assuming 512-byte sectors.
                 // For example, 1000 sectors give 512000 bytes.
-                items1.AllowMaximumLBA = SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AllowMaximumLBA * 512L, 2, SizeUnit.Auto, true);
+                items1.AllowMaximumLBA = SizeStringHelper.ByteToString(GlobalVariable.CurrentDisk.AllowMaximumLBA * DiskBase.SectorSize, 2, SizeUnit.Auto, true);
                 this.CurrentDiskSmartInfo = items1;
                 Log.LogError(string.Concat("Error in obtain disk smart information: ", new
                 {
@@ -1024,19 +1023,19 @@ namespace WindowsPartitionManager.ViewModels
 
         private void RunDiskStabilityTest()
         {
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.NavigateToStabilityTest();
         }
 
         private void RunDiskBadSectorScan()
         {
-            this.qWxKaFQPpA(false);
+            this.ClearLastNotice(false);
             this.NavigateToSectorScan();
         }
 
         private void NavigateToStabilityTest()
         {
-            if (!this.IdFvaaxd6())
+            if (!this.EnsureDiskChosen())
             {
                 return;
             }
@@ -1048,19 +1047,19 @@ namespace WindowsPartitionManager.ViewModels
             };
             PageParamInfo pageParamInfo = new PageParamInfo()
             {
-                OperateType = this.pK3vN56Q06,
+                OperateType = this.ChosenOperation,
                 DiskID = GlobalVariable.CurrentDisk?.Device_id,
                 InfoData = new DiskManagerBaseModel.DiskFunctionModule()
                 {
                     DiskData = diskGaContext
                 }
             };
-            this.TBNvARndoI.Navigate(NaviEnum.StabilityTestPage, pageParamInfo);
+            this.host.Navigate(NaviEnum.StabilityTestPage, pageParamInfo);
         }
 
         private void NavigateToSectorScan()
         {
-            if (!this.IdFvaaxd6())
+            if (!this.EnsureDiskChosen())
             {
                 return;
             }
@@ -1072,14 +1071,14 @@ namespace WindowsPartitionManager.ViewModels
             };
             PageParamInfo pageParamInfo = new PageParamInfo()
             {
-                OperateType = this.pK3vN56Q06,
+                OperateType = this.ChosenOperation,
                 DiskID = GlobalVariable.CurrentDisk?.Device_id,
                 InfoData = new DiskManagerBaseModel.DiskFunctionModule()
                 {
                     DiskData = diskGaContext
                 }
             };
-            this.TBNvARndoI.Navigate(NaviEnum.SectorScanPage, pageParamInfo);
+            this.host.Navigate(NaviEnum.SectorScanPage, pageParamInfo);
         }
 
         /// <summary>
@@ -1124,7 +1123,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             // Only create and change-SID operations reselect a mounted partition that has some
             // other pending operation.
-            if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition || this.pK3vN56Q06 == PartitionOperationType.ChangePartitionSID)
+            if (this.ChosenOperation == PartitionOperationType.CreatePartition || this.ChosenOperation == PartitionOperationType.ChangePartitionSID)
             {
                 string currentHardwareID = GlobalVariable.CurrentDisk?.Device_id;
                 DiskInfo diskInfo = this.DiskInfoDatas?.FirstOrDefault<DiskInfo>((DiskInfo d) => d.Device_id == currentHardwareID);
@@ -1137,7 +1136,7 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 List<PartitionInfo> list = diskInfo.Partitions.ToList<PartitionInfo>();
-                PartitionOperationType partitionOperationType = this.pK3vN56Q06;
+                PartitionOperationType partitionOperationType = this.ChosenOperation;
                 List<string> strs = GlobalVariable.ApplyPartitionOperateData.ToList<PartitionOperation>()
                     .Where<PartitionOperation>((PartitionOperation op) => op.Type != partitionOperationType)
                     .Select<PartitionOperation, string>((PartitionOperation op) => op.PartitionID)
@@ -1145,19 +1144,19 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = list.FirstOrDefault<PartitionInfo>((PartitionInfo p) => !string.IsNullOrEmpty(p.Mount_point) && strs.Contains(p.Uuid));
                 if (partitionInfo != null)
                 {
-                    this.Te2vNc45NW(partitionInfo, null);
+                    this.SelectDiskAndPartition(partitionInfo, null);
                 }
             }
         }
 
         private void RestoreOperationInProgress()
         {
-            if (this.OnWhtdj1jZWQ<PartitionOperationType>())
+            if (this.IsOperationInProgress<PartitionOperationType>())
             {
-                this.qWxKaFQPpA(false);
-                Log.LogInfo(this.pK3vN56Q06.ToString(), "OperationInProgress", "PartManagerInnerError");
+                this.ClearLastNotice(false);
+                Log.LogInfo(this.ChosenOperation.ToString(), "OperationInProgress", "PartManagerInnerError");
             }
-            this.pK3vN56Q06 = GlobalVariable.OperationInProgress;
+            this.ChosenOperation = GlobalVariable.OperationInProgress;
         }
 
         private void HandleConfirmResult(List<string> e, bool o)
@@ -1177,23 +1176,23 @@ namespace WindowsPartitionManager.ViewModels
                         // Reaching here means the user confirmed "delete all". DeleteAllPartitions
                         // is called again and will show the same prompt again if a system or boot
                         // partition is still present.
-                        this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteAllPartition).FirstOrDefault<TranslatedMsgInfo>();
-                        this.FArqG7UYWF = TsLocalization.FindStringByLocal("DelAllPart");
+                        this.pendingConfirmation = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteAllPartition).FirstOrDefault<TranslatedMsgInfo>();
+                        this.confirmationTitle = TsLocalization.FindStringByLocal("DelAllPart");
                         this.DeleteAllPartitions();
                     }
                 }
                 else
                 {
-                    this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteMasterDiskFirstPart).FirstOrDefault<TranslatedMsgInfo>();
-                    this.FArqG7UYWF = TsLocalization.FindStringByLocal("SetMaintBoot");
-                    this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
+                    this.pendingConfirmation = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeleteMasterDiskFirstPart).FirstOrDefault<TranslatedMsgInfo>();
+                    this.confirmationTitle = TsLocalization.FindStringByLocal("SetMaintBoot");
+                    this.TakeTargetPartition(this.host.GetSelectedPartition, null);
                 }
             }
             else
             {
-                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeletePartition).FirstOrDefault<TranslatedMsgInfo>();
-                this.FArqG7UYWF = TsLocalization.FindStringByLocal("DelPart");
-                this.qC4K4zBBBS(this.TBNvARndoI.GetSelectedPartition, null);
+                this.pendingConfirmation = ConfirmInfo.BaseInfo.Where<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.DeletePartition).FirstOrDefault<TranslatedMsgInfo>();
+                this.confirmationTitle = TsLocalization.FindStringByLocal("DelPart");
+                this.TakeTargetPartition(this.host.GetSelectedPartition, null);
             }
             // Every confirmation path clears these limit flags, so the next notice is built from
             // fresh checks.
@@ -1294,16 +1293,16 @@ namespace WindowsPartitionManager.ViewModels
                 return false;
             }
             // The check that an operation has been chosen runs only when no operation is set, or
-            // when cgrp0Lneup reports the current one.
-            if (this.pK3vN56Q06 == PartitionOperationType.None || this.cgrp0Lneup(this.pK3vN56Q06, false))
+            // when TryStartOperation reports the current one.
+            if (this.ChosenOperation == PartitionOperationType.None || this.TryStartOperation(this.ChosenOperation, false))
             {
-                if (this.z3SKIK8YqH(!this.pK3vN56Q06.hzJvjtOACw()))
+                if (!this.ChosenOperation.IsChosen())
                 {
-                    this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("ChooseOperation"), MsgType.Error, true);
+                    this.host.MessageDisplay(TsLocalization.FindStringByLocal("ChooseOperation"), MsgType.Error, true);
                     Log.LogInfo(string.Concat("HaveDeleteIcon or no need selected operations on: ", new
                     {
                         GlobalVariable.CurrentDisk.Index,
-                        PartHaveDeleteIcon = this.pK3vN56Q06,
+                        PartHaveDeleteIcon = this.ChosenOperation,
                         CurPart = this.currentPartitionName
                     }), "Err", "PartManagerInnerError");
                     return false;
@@ -1320,7 +1319,7 @@ namespace WindowsPartitionManager.ViewModels
                 PartitionInfo partitionInfo = GlobalVariable.CurrentDisk.Partitions.FirstOrDefault<PartitionInfo>((PartitionInfo p) => p.Uuid == currentPartitionName);
                 // This is captured before the operation is changed below, so the log text still
                 // shows whether the user picked an operation before unlocking.
-                bool flag = this.pK3vN56Q06 == PartitionOperationType.None;
+                bool flag = this.ChosenOperation == PartitionOperationType.None;
                 if (GlobalVariable.ParallelScanLength == 1)
                 {
                     OperationLog operationLog = new OperationLog(partitionInfo, OperateType.BitLocker, "The user manually decrypts the Bitlocker and does not specify an operation.");
@@ -1341,10 +1340,10 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     GlobalTranslatedMsg.BitlockerViewPartitionDetailed.ToString()
                 }, false);
-                this.cgrp0Lneup();
+                this.TryStartOperation();
                 if (flag)
                 {
-                    this.pK3vN56Q06 = PartitionOperationType.BitLocker;
+                    this.ChosenOperation = PartitionOperationType.BitLocker;
                 }
                 OperateType operateType = OperateType.BitLocker;
                 Tuple<string, long, string, string, string> tuple = e.DescribeForLog();
@@ -1364,8 +1363,8 @@ namespace WindowsPartitionManager.ViewModels
                     GlobalVariable.RequestRedisplayDialog.RedisplayingDialog = nullable;
                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                     {
-                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, null);
-                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, null);
+                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, null);
+                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, null);
                     }
                 }
             }
@@ -1400,15 +1399,15 @@ namespace WindowsPartitionManager.ViewModels
                     where op.PartitionID == currentPartitionName && op.Type == PartitionOperationType.BitLocker
                     select op).ToList<PartitionOperation>();
                 SortApi.RemovePondingOperate(partitionOperations, null);
-                if (this.pK3vN56Q06 == PartitionOperationType.None)
+                if (this.ChosenOperation == PartitionOperationType.None)
                 {
-                    this.pK3vN56Q06 = PartitionOperationType.BitLocker;
+                    this.ChosenOperation = PartitionOperationType.BitLocker;
                 }
                 this.HandleConfirmResult(new List<string>()
                 {
                     GlobalTranslatedMsg.BitlockerViewPartitionDetailed.ToString()
                 }, false);
-                this.cgrp0Lneup();
+                this.TryStartOperation();
             }
         }
 
@@ -1416,7 +1415,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (this.isShowDiskSmartInfo)
             {
-                this.qWxKaFQPpA(false);
+                this.ClearLastNotice(false);
                 this.IsShowDiskSmartInfo = true;
                 string currentPartitionName = this.currentPartitionName;
                 List<PartitionOperation> partitionOperations = (
@@ -1424,15 +1423,15 @@ namespace WindowsPartitionManager.ViewModels
                     where op.PartitionID == currentPartitionName && op.Type == PartitionOperationType.BitLocker
                     select op).ToList<PartitionOperation>();
                 SortApi.RemovePondingOperate(partitionOperations, null);
-                if (this.pK3vN56Q06 == PartitionOperationType.None)
+                if (this.ChosenOperation == PartitionOperationType.None)
                 {
-                    this.pK3vN56Q06 = PartitionOperationType.BitLocker;
+                    this.ChosenOperation = PartitionOperationType.BitLocker;
                 }
                 this.HandleConfirmResult(new List<string>()
                 {
                     GlobalTranslatedMsg.BitlockerViewPartitionDetailed.ToString()
                 }, false);
-                this.cgrp0Lneup();
+                this.TryStartOperation();
             }
         }
 
@@ -1440,7 +1439,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (GlobalVariable.CurrentDisk != null && !GlobalVariable.CurrentDisk.Is_dynamic)
             {
-                this.Te2vNc45NW(null, null);
+                this.SelectDiskAndPartition(null, null);
             }
         }
 
@@ -1454,60 +1453,60 @@ namespace WindowsPartitionManager.ViewModels
             // for this disk index. A missing entry counts as false.
             bool flag = (GlobalVariable.IsMoveVolume || GlobalVariable.IsMerageUnallocateSpace || GlobalVariable.IsKeepOriginPartBySettingSize || GlobalVariable.LayoutOnly || GlobalVariable.DedicatedInterface || !GlobalVariable.CanFormatToDisk.TryGetValue(GlobalVariable.CurrentDisk.Index, out var flag1) ? false : flag1);
             bool flag2 = (GlobalVariable.IsMoveVolume || GlobalVariable.LayoutOnly ? false : !GlobalVariable.IsMerageUnallocateSpace);
-            this.CurrentDiskSmartInfo = this.GBZKFEfLQf(currentDisk);
+            this.CurrentDiskSmartInfo = this.ReadSmartSummary(currentDisk);
             bool flag3 = (!this.CurrentDiskIsDynamic ? true : !GlobalVariable.IsDataDisk(GlobalVariable.CurrentDisk));
-            BasicWorkAPI.R4u59LJlIp(currentDisk, this.diskInfoDatas, mainThreadId, currentDiskIndex, flag, flag2, flag3);
+            BasicWorkAPI.ApplyDiskSelection(currentDisk, this.diskInfoDatas, mainThreadId, currentDiskIndex, flag, flag2, flag3);
         }
 
         private void CheckProhibitCertainOperation(PartitionOperationType e)
         {
-            if (e == this.pK3vN56Q06)
+            if (e == this.ChosenOperation)
             {
                 return;
             }
             // The operation is set only for as long as the boundary log is written, then the
             // previous value is restored. The change is meant for logging only and does not block
             // the operation.
-            PartitionOperationType partitionOperationType = this.pK3vN56Q06;
-            this.pK3vN56Q06 = e;
+            PartitionOperationType partitionOperationType = this.ChosenOperation;
+            this.ChosenOperation = e;
             Log.LogInfo(string.Concat("\r\n    global warning: The current user must not choose the ", e, " operation, the\r\n    current disk can modify its partition table, you can manually update conditions in the same\r\n    function of the code to force changes, current disk HardwareID: ", GlobalVariable.CurrentDisk, ", modify['CurrentDiskIsDynamic','CurrentDiskIsUnType'],\r\n    these are known conditions for the disk can not modify the partition table.\r\n    "), "ConditionBoundary", "PartManagerInnerError");
-            LogFileUtils.OutputOperationLog(string.Concat("This boundary does not prevent the current app from performing the operation in the current state, it's just a reminder\r\n", this.BkHSExEB9H(GlobalVariable.CurrentDisk)), "Tool page restricts user operations", "PartManagerInnerError");
-            this.pK3vN56Q06 = partitionOperationType;
-            this.PQ0Tuov8hM = GlobalVariable.CurrentDisk.BitLockerLockStatus;
+            LogFileUtils.OutputOperationLog(string.Concat("This boundary does not prevent the current app from performing the operation in the current state, it's just a reminder\r\n", this.DescribeDiskForLog(GlobalVariable.CurrentDisk)), "Tool page restricts user operations", "PartManagerInnerError");
+            this.ChosenOperation = partitionOperationType;
+            this.diskBitLockerStatus = GlobalVariable.CurrentDisk.BitLockerLockStatus;
             // A single partition with ProtectionStatus above 0 marks the whole disk as locked,
             // even when the disk-level status says otherwise.
             if (GlobalVariable.CurrentDisk.Partitions.Any<PartitionInfo>((PartitionInfo p) => p.HasBitLocker))
             {
-                this.PQ0Tuov8hM = BitLockerStatus.Locked;
+                this.diskBitLockerStatus = BitLockerStatus.Locked;
             }
-            if (this.PQ0Tuov8hM == BitLockerStatus.Locked)
+            if (this.diskBitLockerStatus == BitLockerStatus.Locked)
             {
                 Log.LogInfo(string.Concat("PartitionManagerSingleTaskVM.CheckProhibitCertainOperation\r\n    The disk decryption tips that pop up when attempting to perform this operation are related to the current disk and are not the disk you have selected in the partition list,\r\n    unless the partition on the disk selected in the partition list is also on the current disk, the tips will prompt for decryption.\r\n    Current:", TsLocalization.LanguageInfoDic[TsLocalization.CurrentLanguageType].EnglishName, "}"), "BitLock", "PartManagerSingleTaskPage");
                 GlobalVariable.CurrentActivatedUIWindow.JumpToTheMonitorThread();
                 // Both the user's choice and the permission check must pass. If either fails, the
                 // operation is reset to None and the global unlock flag is cleared.
-                if (this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
+                if (this.host.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
                 {
                     TsLocalization.FindStringByLocal("ConfirmUnlockDisk"),
                     TsLocalization.FindStringByLocal("NotUNBitlockertoContinue")
                 }) == "ConfirmUnlockDisk" && PermissionVerify.WnL3oTqUN7WQAUU8qG(0, "confirmUNLockDiskToContinue"))
                 {
                     GlobalVariable.UnlockAllBitlockDisk = true;
-                    this.pK3vN56Q06 = partitionOperationType;
+                    this.ChosenOperation = partitionOperationType;
                     return;
                 }
                 GlobalVariable.UnlockAllBitlockDisk = false;
-                this.pK3vN56Q06 = PartitionOperationType.None;
+                this.ChosenOperation = PartitionOperationType.None;
             }
         }
 
         private void CheckBitlockerBeforeOperation()
         {
-            if (this.PQ0Tuov8hM == BitLockerStatus.Locked)
+            if (this.diskBitLockerStatus == BitLockerStatus.Locked)
             {
                 Log.LogInfo(string.Concat("PartitionManagerSingleTaskVM.CheckProhibitCertainOperation\r\n    The disk decryption prompt that appears when attempting to perform this operation is related to the current disk and is not the disk you selected in the partition list, unless the disk you selected in the partition list is also on the current disk, the prompt will prompt for decryption.\r\n    Current: ", TsLocalization.LanguageInfoDic[TsLocalization.CurrentLanguageType].EnglishName, "}"), "BitLock", "PartManagerSingleTaskPage");
                 GlobalVariable.CurrentActivatedUIWindow.JumpToTheMonitorThread();
-                if (this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
+                if (this.host.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
                 {
                     TsLocalization.FindStringByLocal("ConfirmUnlockDisk"),
                     TsLocalization.FindStringByLocal("NotUNBitlockertoContinue")
@@ -1517,13 +1516,13 @@ namespace WindowsPartitionManager.ViewModels
                     return;
                 }
                 GlobalVariable.UnlockAllBitlockDisk = false;
-                this.pK3vN56Q06 = PartitionOperationType.None;
+                this.ChosenOperation = PartitionOperationType.None;
             }
         }
 
         private void CheckBitlockerOnFirstAutoStart()
         {
-            PartitionOperation partitionOperation = GlobalVariable.BasicWork.R2r5cXjbgh8OweA944();
+            PartitionOperation partitionOperation = GlobalVariable.BasicWork.GetOrCreateSelectedOperation();
             // The first-start prompt is skipped once a manual unlock has been recorded.
             // CheckRunTheBitLocker is cleared only after that check, so the prompt can still come
             // up later in this case.
@@ -1540,7 +1539,7 @@ namespace WindowsPartitionManager.ViewModels
                 GlobalVariable.CheckRunTheBitLocker = false;
                 Log.LogInfo("First automatically start operation, scan for Bitlocker protection, current disk not unlocked", "FirAutoStartOperation", "PartManagerSingleTaskPage");
                 GlobalVariable.CurrentActivatedUIWindow.JumpToTheMonitorThread();
-                string choice = this.TBNvARndoI.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
+                string choice = this.host.MessageDisplay(TsLocalization.FindStringByLocal("confirmUNLockDiskToContinue"), MsgType.Confirm, new List<string>()
                 {
                     TsLocalization.FindStringByLocal("ConfirmUnlockDisk"),
                     TsLocalization.FindStringByLocal("NotUNBitlockertoContinue")
@@ -1563,7 +1562,7 @@ namespace WindowsPartitionManager.ViewModels
         private void CheckKeepPartitionLimit()
         {
             this.currentDiskCanInitDisk = false;
-            if (!this.hLVKhPNxzw())
+            if (!this.HasSelectedPartition())
             {
                 return;
             }
@@ -1574,7 +1573,7 @@ namespace WindowsPartitionManager.ViewModels
             }
             else
             {
-                PartitionOperation partitionOperation = GlobalVariable.BasicWork.R2r5cXjbgh8OweA944();
+                PartitionOperation partitionOperation = GlobalVariable.BasicWork.GetOrCreateSelectedOperation();
                 if (!partitionOperation.n9erZqqFGQ)
                 {
                     double totalSize = Convert.ToDouble(partitionOperation.TotalSize);
@@ -1599,7 +1598,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         this.currentDiskName = string.Concat(this.currentDiskName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                     }
-                    else if (GlobalVariable.CurrentDisk.F02kAUKaQK())
+                    else if (GlobalVariable.CurrentDisk.IsStorageSpacesDisk())
                     {
                         this.currentDiskCanInitDisk = true;
                         this.currentDiskName = string.Concat(this.currentDiskName, TsLocalization.FindStringByLocal("StorageSpaceView"));
@@ -1619,7 +1618,7 @@ namespace WindowsPartitionManager.ViewModels
                 // Setting the flag false and then true again gives bound views a change of value
                 // even when the flag was already true.
                 this.IsShowDiskSmartInfo = false;
-                this.CurrentDiskSmartInfo = this.GBZKFEfLQf(GlobalVariable.CurrentDisk);
+                this.CurrentDiskSmartInfo = this.ReadSmartSummary(GlobalVariable.CurrentDisk);
             }
             this.IsShowDiskSmartInfo = true;
         }
@@ -1669,7 +1668,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                 }
-                else if (GlobalVariable.CurrentDisk.F02kAUKaQK() && !this.currentDiskCanInitDisk)
+                else if (GlobalVariable.CurrentDisk.IsStorageSpacesDisk() && !this.currentDiskCanInitDisk)
                 {
                     this.currentDiskCanInitDisk = true;
                     this.currentPartitionName = string.Concat(this.currentPartitionName, TsLocalization.FindStringByLocal("StorageSpaceView"));
@@ -1696,14 +1695,14 @@ namespace WindowsPartitionManager.ViewModels
 
         private void RefreshDiskList()
         {
-            this.nLggVHKemQ(this.DiskInfoDatas);
+            this.SyncDiskList(this.DiskInfoDatas);
             if (GlobalVariable.CurrentDisk != null && this.DiskInfoDatas != null)
             {
                 string hardwareID = GlobalVariable.CurrentDisk.Device_id;
                 DiskInfo diskInfo = this.DiskInfoDatas.FirstOrDefault<DiskInfo>((DiskInfo e) => e.Device_id == hardwareID);
                 if (diskInfo != null)
                 {
-                    this.yMK2vrdpD9(diskInfo);
+                    this.ReselectDisk(diskInfo);
                 }
             }
         }
@@ -1751,7 +1750,7 @@ namespace WindowsPartitionManager.ViewModels
             this.newCreatedInfo = null;
             // The new partition is remembered only for creation, so the page can reselect it after
             // a refresh.
-            if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition && GlobalVariable.CurrentSelectedPartition != null)
+            if (this.ChosenOperation == PartitionOperationType.CreatePartition && GlobalVariable.CurrentSelectedPartition != null)
             {
                 this.newCreatedInfo = new Tuple<string, string>(GlobalVariable.CurrentDisk.Device_id, GlobalVariable.CurrentSelectedPartition.Uuid);
             }
@@ -1762,14 +1761,14 @@ namespace WindowsPartitionManager.ViewModels
             // The flags for this page are cleared before the operation is published through
             // GlobalVariable.OperationInProgress. On unload, OnPageUnLoaded then writes the
             // operation log only if something sets these flags again.
-            BasicWorkAPI.MKa5nDJlIp();
+            BasicWorkAPI.ClearLastOperationState();
             this.operationStarted = false;
             this.needWriteOperationLog = false;
-            Log.LogInfo(string.Concat("Start execute the ", this.pK3vN56Q06, " operation"), "OperationInProgress", "PartManagerInnerError");
-            this.TBNvARndoI.CurrentSinglePartInfo = GlobalVariable.CurrentSelectedPartition;
+            Log.LogInfo(string.Concat("Start execute the ", this.ChosenOperation, " operation"), "OperationInProgress", "PartManagerInnerError");
+            this.host.CurrentSinglePartInfo = GlobalVariable.CurrentSelectedPartition;
             GlobalVariable.EverSelectedPartInfo = GlobalVariable.CurrentSelectedPartition;
             this.RememberNewCreatedInfo();
-            if (this.pK3vN56Q06.en1sthtFhe())
+            if (this.ChosenOperation.CreatesPartition())
             {
                 this.currentDiskIsDynamic = true;
                 this.currentDiskIsMBRType = true;
@@ -1777,7 +1776,7 @@ namespace WindowsPartitionManager.ViewModels
                 this.initDiskTypeIsMBR = false;
                 GlobalVariable.CurrentDisk.UseOnlyFreeSpace = false;
             }
-            if (!this.pK3vN56Q06.vrWJUmO3UG())
+            if (!this.ChosenOperation.WorksOnWholeDisk())
             {
                 StorageAssistedOperation.StorageAssistedOperationTimeRefresh(1);
             }
@@ -1785,15 +1784,15 @@ namespace WindowsPartitionManager.ViewModels
             {
                 StorageAssistedOperation.ClearStorageAssistedOperationFlag();
             }
-            GlobalVariable.OperationInProgress = this.pK3vN56Q06;
-            this.TBNvARndoI.ExecuteDiskToSelectOperateType = null;
+            GlobalVariable.OperationInProgress = this.ChosenOperation;
+            this.host.ExecuteDiskToSelectOperateType = null;
             // IsCreatingPart is true for both creating a partition and initialising a disk.
-            GlobalVariable.IsCreatingPart = this.pK3vN56Q06.tw2TuhnvP(new PartitionOperationType[] { PartitionOperationType.CreatePartition, PartitionOperationType.InitializationDisk });
+            GlobalVariable.IsCreatingPart = this.ChosenOperation.IsOneOf(new PartitionOperationType[] { PartitionOperationType.CreatePartition, PartitionOperationType.InitializationDisk });
         }
 
         private void CheckUseOnlyFreeSpace()
         {
-            if (this.pK3vN56Q06.BKExtJBFVZ())
+            if (this.ChosenOperation.ResizesPartition())
             {
                 PartitionInfo currentPartition = GlobalVariable.CurrentSelectedPartition;
                 if (currentPartition.Partition_type == PartitionType.GPT_Reserved)
@@ -1807,7 +1806,7 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     // The used size is the partition size minus its free space. Any positive value
                     // means the free-space-only mode is turned off for the disk.
-                    double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
+                    double usedSize = currentPartition.Total_size - currentPartition.Free_size;
                     if (usedSize > 0)
                     {
                         Log.LogInfo(string.Concat(new
@@ -1825,7 +1824,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowBitlockerLimitMessage()
         {
-            if (this.PQ0Tuov8hM == BitLockerStatus.Locked && this.pK3vN56Q06 == PartitionOperationType.CreatePartition)
+            if (this.diskBitLockerStatus == BitLockerStatus.Locked && this.ChosenOperation == PartitionOperationType.CreatePartition)
             {
                 TranslatedMsgInfo info = ConfirmInfo.BaseInfo.FirstOrDefault<TranslatedMsgInfo>((TranslatedMsgInfo i) => i.Conditions == GlobalTranslatedMsg.BitLockerAndAlignError || i.Conditions == GlobalTranslatedMsg.BitLockerAndMaxSupportError);
                 if (info == null)
@@ -1835,7 +1834,7 @@ namespace WindowsPartitionManager.ViewModels
                 // The text filled into the message comes from the alignment prompt for the
                 // alignment error, and from the size prompt otherwise.
                 string message = (info.Conditions == GlobalTranslatedMsg.BitLockerAndAlignError ? this.currentDiskName : this.currentPartitionName);
-                this.W2TqNrJ6Cf = info;
+                this.pendingConfirmation = info;
                 List<string> styles = new List<string>();
                 if (this.currentDiskIsSystem)
                 {
@@ -1848,21 +1847,21 @@ namespace WindowsPartitionManager.ViewModels
                     styles.Add("StackpanelMarginFive");
                     styles.Add("StackpanelMarginFive");
                 }
-                this.yjnP8UOHxn = styles;
-                this.oXZPMmWdZt = info.hasOtherProtificationInfo;
-                this.ma4Pv3180E = string.Format(info.Describe, message);
-                if (this.XeDQaseNSI != null)
+                this.noticeStyles = styles;
+                this.noticeBlocksOperation = info.hasOtherProtificationInfo;
+                this.operationNotice = string.Format(info.Describe, message);
+                if (this.updateViewElement != null)
                 {
-                    this.XeDQaseNSI(PartitionManageVM.UIElementType.Icon, false);
+                    this.updateViewElement(PartitionManageVM.UIElementType.Icon, false);
                 }
-                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                 {
                     bool callHandle = PartitionManageVM.CallHandle;
                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                     {
-                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                     }
                 }
             }
@@ -1870,34 +1869,34 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CheckConvertToMbr()
         {
-            if (this.pK3vN56Q06 == PartitionOperationType.ConvertingDiskTypeToMBR)
+            if (this.ChosenOperation == PartitionOperationType.ConvertingDiskTypeToMBR)
             {
-                ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.DPG8Ntsldh();
-                if (report.ka42n7s41S)
+                ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.Measure();
+                if (report.HasTableToConvert)
                 {
                     Log.LogInfo(string.Concat(new
                     {
                         conversionreport = report
                     }), "ConvertingDiskToMBR");
-                    switch (report.ZslLxTselw)
+                    switch (report.Conversion)
                     {
                         case ConversionType.Convert_GPT_2_MBR:
                         {
-                            // The GPT-to-MBR notice is shown only when the report's en7fths6Qf
+                            // The GPT-to-MBR notice is shown only when the report's DiskIsEmpty
                             // flag is false and a matching message exists. Other conversion types
                             // produce no notice.
-                            if (!report.en7fths6Qf && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR))
+                            if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR))
                             {
-                                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR);
-                                this.ma4Pv3180E = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForMBR");
-                                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                                this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR);
+                                this.operationNotice = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForMBR");
+                                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                                 {
                                     bool callHandle = PartitionManageVM.CallHandle;
                                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                     {
-                                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                     }
                                 }
                             }
@@ -1905,18 +1904,18 @@ namespace WindowsPartitionManager.ViewModels
                         }
                         case ConversionType.Convert_GPT_2_MBR_4_Params:
                         {
-                            if (!report.en7fths6Qf && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4))
+                            if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4))
                             {
-                                this.ma4Pv3180E = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
-                                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4);
-                                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                                this.operationNotice = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
+                                this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToMBR4);
+                                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                                 {
                                     bool callHandle1 = PartitionManageVM.CallHandle;
                                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle1;
                                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                     {
-                                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                     }
                                 }
                             }
@@ -1929,27 +1928,27 @@ namespace WindowsPartitionManager.ViewModels
 
         private void CheckConvertToGpt()
         {
-            if (this.pK3vN56Q06 == PartitionOperationType.ConvertingDiskTypeToGPT)
+            if (this.ChosenOperation == PartitionOperationType.ConvertingDiskTypeToGPT)
             {
-                ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.DPG8Ntsldh();
-                if (report.ka42n7s41S)
+                ChartWrapper report = GlobalVariable.CurrentDisk.CurDiskIO.Measure();
+                if (report.HasTableToConvert)
                 {
-                    switch (report.ZslLxTselw)
+                    switch (report.Conversion)
                     {
                         case ConversionType.Convert_MBR_2_GPT:
                         {
-                            if (!report.en7fths6Qf && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT))
+                            if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT))
                             {
-                                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT);
-                                this.ma4Pv3180E = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForGPT");
-                                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                                this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToGPT);
+                                this.operationNotice = TsLocalization.FindStringByLocal("MeasureResultConscendAskDoForGPT");
+                                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                                 {
                                     bool callHandle = PartitionManageVM.CallHandle;
                                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                     {
-                                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                     }
                                 }
                             }
@@ -1960,34 +1959,34 @@ namespace WindowsPartitionManager.ViewModels
                             // Unlike the other cases, this one calls First without checking Any
                             // first, so it requires a ConvertingDiskTypeToPrimPart message to
                             // exist.
-                            this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
-                            this.ma4Pv3180E = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
-                            if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                            this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
+                            this.operationNotice = string.Format(TsLocalization.FindStringByLocal("PartNumConversionErr"), report.Params);
+                            if (!this.pendingConfirmation.hasOtherProtificationInfo)
                             {
                                 bool callHandle1 = PartitionManageVM.CallHandle;
                                 GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle1;
                                 if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                 {
-                                    this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                    this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                    this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                    this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                 }
                             }
                             break;
                         }
                         case ConversionType.Convert_MBR_2_GPT_5_Params:
                         {
-                            if (!report.en7fths6Qf && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart))
+                            if (!report.DiskIsEmpty && ConfirmInfo.BaseInfo.Any<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart))
                             {
-                                this.W2TqNrJ6Cf = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
-                                this.ma4Pv3180E = string.Format(TsLocalization.FindStringByLocal("ConvertDiskToGPTNeedTurnFrom3to5Parts"), ConversionInfo.ExchangeConversionRow(0), report.Params);
-                                if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                                this.pendingConfirmation = ConfirmInfo.BaseInfo.First<TranslatedMsgInfo>((TranslatedMsgInfo info) => info.Conditions == GlobalTranslatedMsg.ConvertingDiskTypeToPrimPart);
+                                this.operationNotice = string.Format(TsLocalization.FindStringByLocal("ConvertDiskToGPTNeedTurnFrom3to5Parts"), ConversionInfo.ExchangeConversionRow(0), report.Params);
+                                if (!this.pendingConfirmation.hasOtherProtificationInfo)
                                 {
                                     bool callHandle2 = PartitionManageVM.CallHandle;
                                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle2;
                                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                                     {
-                                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                                     }
                                 }
                             }
@@ -2000,7 +1999,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowCreatePartitionNotice()
         {
-            if (this.pK3vN56Q06.en1sthtFhe() && GlobalVariable.CurrentSelectedPartition.Partition_type.HasFlag(PartitionType.GPT) && !this.TBNvARndoI.PtEusevKTd())
+            if (this.ChosenOperation.CreatesPartition() && GlobalVariable.CurrentSelectedPartition.Partition_type.HasFlag(PartitionType.GPT) && !this.host.PtEusevKTd())
             {
                 if (!GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault() || PartitionManageVM.CallHandle)
                 {
@@ -2011,38 +2010,38 @@ namespace WindowsPartitionManager.ViewModels
                         double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
                         string usedSizeStr = (usedSize > 0 ? SizeStringHelper.ByteToString(usedSize, 2, SizeUnit.Auto, true) : TsLocalization.FindStringByLocal("Unknown"));
                         // This loop searches every message but keeps only the first match. If none
-                        // is found, W2TqNrJ6Cf keeps any earlier value rather than becoming null.
+                        // is found, pendingConfirmation keeps any earlier value rather than becoming null.
                         foreach (TranslatedMsgInfo info in ConfirmInfo.BaseInfo)
                         {
                             if (info.Conditions == GlobalTranslatedMsg.NeedAwareOnInitExtendFileDirWhenCreatePart)
                             {
-                                this.W2TqNrJ6Cf = info;
+                                this.pendingConfirmation = info;
                                 break;
                             }
                         }
-                        if (this.W2TqNrJ6Cf == null)
+                        if (this.pendingConfirmation == null)
                         {
                             return;
                         }
-                        this.ma4Pv3180E = string.Format(this.W2TqNrJ6Cf.Describe, usedSizeStr);
-                        if (this.XeDQaseNSI != null)
+                        this.operationNotice = string.Format(this.pendingConfirmation.Describe, usedSizeStr);
+                        if (this.updateViewElement != null)
                         {
-                            this.XeDQaseNSI(PartitionManageVM.UIElementType.Icon, false);
+                            this.updateViewElement(PartitionManageVM.UIElementType.Icon, false);
                         }
-                        this.yjnP8UOHxn = new List<string>()
+                        this.noticeStyles = new List<string>()
                         {
                             "StackpanelMarginNone",
                             "StackpanelMarginNone"
                         };
-                        this.oXZPMmWdZt = false;
-                        if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                        this.noticeBlocksOperation = false;
+                        if (!this.pendingConfirmation.hasOtherProtificationInfo)
                         {
                             bool callHandle = PartitionManageVM.CallHandle;
                             GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                             if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                             {
-                                this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                                this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                                this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                                this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                             }
                         }
                     }
@@ -2059,13 +2058,13 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowPartitionCloneNotice()
         {
-            if (this.pK3vN56Q06 == PartitionOperationType.PartitionClone)
+            if (this.ChosenOperation == PartitionOperationType.PartitionClone)
             {
                 if (!GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault() || PartitionManageVM.CallHandle)
                 {
                     this.currentDiskCanCloneDisk = false;
                     PartitionInfo currentPartition = GlobalVariable.CurrentSelectedPartition;
-                    double usedSize = (double)currentPartition.Total_size - (double)currentPartition.Free_size;
+                    double usedSize = currentPartition.Total_size - currentPartition.Free_size;
                     string usedSizeStr = (usedSize > 0 ? SizeStringHelper.ByteToString(usedSize, 2, SizeUnit.Auto, true) : TsLocalization.FindStringByLocal("Unknown"));
                     foreach (TranslatedMsgInfo info in ConfirmInfo.BaseInfo)
                     {
@@ -2073,32 +2072,32 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             continue;
                         }
-                        this.W2TqNrJ6Cf = info;
+                        this.pendingConfirmation = info;
                         break;
                     }
-                    if (this.W2TqNrJ6Cf == null)
+                    if (this.pendingConfirmation == null)
                     {
                         return;
                     }
-                    this.ma4Pv3180E = string.Format(this.W2TqNrJ6Cf.Describe, usedSizeStr);
-                    if (this.XeDQaseNSI != null)
+                    this.operationNotice = string.Format(this.pendingConfirmation.Describe, usedSizeStr);
+                    if (this.updateViewElement != null)
                     {
-                        this.XeDQaseNSI(PartitionManageVM.UIElementType.Icon, false);
+                        this.updateViewElement(PartitionManageVM.UIElementType.Icon, false);
                     }
-                    this.yjnP8UOHxn = new List<string>()
+                    this.noticeStyles = new List<string>()
                     {
                         "StackpanelMarginNone",
                         "StackpanelMarginNone"
                     };
-                    this.oXZPMmWdZt = false;
-                    if (!this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                    this.noticeBlocksOperation = false;
+                    if (!this.pendingConfirmation.hasOtherProtificationInfo)
                     {
                         bool callHandle = PartitionManageVM.CallHandle;
                         GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                         if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                         {
-                            this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                            this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                            this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                            this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                         }
                     }
                 }
@@ -2107,32 +2106,32 @@ namespace WindowsPartitionManager.ViewModels
 
         private void ShowDiskLockedMessage()
         {
-            if (this.PQ0Tuov8hM == BitLockerStatus.Locked && this.pK3vN56Q06 != PartitionOperationType.CreatePartition)
+            if (this.diskBitLockerStatus == BitLockerStatus.Locked && this.ChosenOperation != PartitionOperationType.CreatePartition)
             {
-                this.oXZPMmWdZt = true;
-                this.ma4Pv3180E = TsLocalization.FindStringByLocal("CurrentDiskLockedErr");
-                if (this.XeDQaseNSI != null)
+                this.noticeBlocksOperation = true;
+                this.operationNotice = TsLocalization.FindStringByLocal("CurrentDiskLockedErr");
+                if (this.updateViewElement != null)
                 {
-                    this.XeDQaseNSI(PartitionManageVM.UIElementType.Icon, false);
+                    this.updateViewElement(PartitionManageVM.UIElementType.Icon, false);
                 }
             }
         }
 
         private void CheckAlignmentLimit()
         {
-            if (this.R9DqbCqseQ())
+            if (this.IsMisalignedOrStorageSpacesDisk())
             {
                 this.currentPartitionName = null;
                 this.currentDiskCanInitDisk = false;
-                if (!this.hLVKhPNxzw())
+                if (!this.HasSelectedPartition())
                 {
                     return;
                 }
                 if (GlobalVariable.CurrentDisk.AlignmentSize > 0)
                 {
-                    this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString((long)GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
+                    this.currentPartitionName = string.Concat(this.currentPartitionName, string.Format(TsLocalization.FindStringByLocal("AlignError"), SizeStringHelper.ByteToString(GlobalVariable.CurrentDisk.AlignmentSizeInByte, 0, SizeUnit.Auto, true)));
                 }
-                else if (GlobalVariable.CurrentDisk.F02kAUKaQK() && !this.currentDiskCanInitDisk)
+                else if (GlobalVariable.CurrentDisk.IsStorageSpacesDisk() && !this.currentDiskCanInitDisk)
                 {
                     this.currentDiskCanInitDisk = true;
                     this.currentPartitionName = string.Concat(this.currentPartitionName, TsLocalization.FindStringByLocal("StorageSpaceView"));
@@ -2158,7 +2157,7 @@ namespace WindowsPartitionManager.ViewModels
         {
             if (!GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault() || PartitionManageVM.CallHandle)
             {
-                this.W2TqNrJ6Cf.ResetAllState();
+                this.pendingConfirmation.ResetAllState();
                 // This summary is passed along with the redisplay message, so it must be rebuilt
                 // after the limit flags have changed.
                 this.jE2wnUtLUJ = string.Concat(new
@@ -2170,75 +2169,75 @@ namespace WindowsPartitionManager.ViewModels
                     LimitSame = this.currentDiskIsMBRType,
                     LimitTbit = this.currentDiskIsSystem
                 });
-                this.oXZPMmWdZt = false;
+                this.noticeBlocksOperation = false;
                 this.nUxeUzj47T = null;
                 // The checks run in priority order and the first one that applies decides the
                 // message. The hidden trigger comes first, then BitLocker, conversion, the size
                 // limit, same type, creation in progress and finally the system limit.
                 if (this.CheckHiddenTrigger("PartManagerSingleTaskPagePartitionMethod"))
                 {
-                    this.oXZPMmWdZt = true;
+                    this.noticeBlocksOperation = true;
                     Log.LogInfo(string.Concat("Someone is testing immunity PartManagerSingleTaskPagePartitionMethod ", new
                     {
                         gPartParallelScanLength = GlobalVariable.ParallelScanLength
                     }), "PartManagerInnerError", "PartManagerInnerError");
                 }
-                else if (this.PQ0Tuov8hM == BitLockerStatus.Locked)
+                else if (this.diskBitLockerStatus == BitLockerStatus.Locked)
                 {
                     if (this.BAvP0j83CG())
                     {
-                        this.oXZPMmWdZt = true;
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("GotoPartitioningUnlockBitlocker");
+                        this.noticeBlocksOperation = true;
+                        this.operationNotice = TsLocalization.FindStringByLocal("GotoPartitioningUnlockBitlocker");
                     }
                     else
                     {
                         // If the BitLocker check fails, the size-limit flag and the protection
                         // flag are set, so this notice blocks the operation.
                         this.fgPqr0bI3V = true;
-                        this.W2TqNrJ6Cf.hasOtherProtificationInfo = true;
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartFailRefreshOrGotoPartitioningUnlockBitlocker");
+                        this.pendingConfirmation.hasOtherProtificationInfo = true;
+                        this.operationNotice = TsLocalization.FindStringByLocal("PartFailRefreshOrGotoPartitioningUnlockBitlocker");
                     }
                 }
                 else if (GlobalVariable.IsConvertingDiskType)
                 {
                     if (GlobalVariable.ConvertToGPT)
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("partconversionerr4");
+                        this.operationNotice = TsLocalization.FindStringByLocal("partconversionerr4");
                     }
                     else
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartNumConversionErr");
+                        this.operationNotice = TsLocalization.FindStringByLocal("PartNumConversionErr");
                     }
-                    this.oXZPMmWdZt = true;
+                    this.noticeBlocksOperation = true;
                 }
                 else if (this.fgPqr0bI3V)
                 {
-                    this.ma4Pv3180E = TsLocalization.FindStringByLocal("6TDiskGPTPartNotAccept");
-                    this.oXZPMmWdZt = true;
+                    this.operationNotice = TsLocalization.FindStringByLocal("6TDiskGPTPartNotAccept");
+                    this.noticeBlocksOperation = true;
                 }
                 else if (this.currentDiskIsMBRType)
                 {
-                    this.ma4Pv3180E = TsLocalization.FindStringByLocal("SamePartFormatConvertNotNec");
-                    this.oXZPMmWdZt = true;
+                    this.operationNotice = TsLocalization.FindStringByLocal("SamePartFormatConvertNotNec");
+                    this.noticeBlocksOperation = true;
                 }
                 else if (GlobalVariable.CreatingPartitionUsedSize > 0.0)
                 {
-                    this.ma4Pv3180E = TsLocalization.FindStringByLocal("CreatingPartExcom");
-                    this.oXZPMmWdZt = true;
+                    this.operationNotice = TsLocalization.FindStringByLocal("CreatingPartExcom");
+                    this.noticeBlocksOperation = true;
                 }
                 else if (this.currentDiskIsSystem)
                 {
-                    this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartOver1tNotAccept");
-                    this.oXZPMmWdZt = true;
+                    this.operationNotice = TsLocalization.FindStringByLocal("PartOver1tNotAccept");
+                    this.noticeBlocksOperation = true;
                 }
-                if (this.W2TqNrJ6Cf != null && !this.W2TqNrJ6Cf.hasOtherProtificationInfo)
+                if (this.pendingConfirmation != null && !this.pendingConfirmation.hasOtherProtificationInfo)
                 {
                     bool callHandle = PartitionManageVM.CallHandle;
                     GlobalVariable.RequestRedisplayDialog.ArgsHandleNeedBreak = !callHandle;
                     if (GlobalVariable.RequestRedisplayDialog.RedisplayingDialog.GetValueOrDefault())
                     {
-                        this.TBNvARndoI.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.W2TqNrJ6Cf.Conditions, this.jE2wnUtLUJ));
-                        this.TBNvARndoI.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
+                        this.host.SendMessage<Tuple<GlobalTranslatedMsg, string>>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, new Tuple<GlobalTranslatedMsg, string>(this.pendingConfirmation.Conditions, this.jE2wnUtLUJ));
+                        this.host.SendMessage<string>(GlobalTranslatedMsg.RedisplayTasksNeedToBeConfirmedMethod, GlobalVariable.RequestRedisplayDialog.Remark);
                     }
                 }
             }
@@ -2246,7 +2245,7 @@ namespace WindowsPartitionManager.ViewModels
 
         private void PrepareOperation()
         {
-            this.CheckProhibitCertainOperation(this.pK3vN56Q06);
+            this.CheckProhibitCertainOperation(this.ChosenOperation);
             this.jE2wnUtLUJ = string.Concat(new
             {
                 tagpartname = this.currentPartitionName,
@@ -2258,63 +2257,63 @@ namespace WindowsPartitionManager.ViewModels
             });
             // Any message already set cancels the operation before the BitLocker and limit checks
             // below run.
-            if (this.ma4Pv3180E != null)
+            if (this.operationNotice != null)
             {
-                this.pK3vN56Q06 = PartitionOperationType.None;
+                this.ChosenOperation = PartitionOperationType.None;
             }
-            if (!this.oXZPMmWdZt)
+            if (!this.noticeBlocksOperation)
             {
                 this.CheckBitlockerBeforeOperation();
             }
-            if (!this.oXZPMmWdZt)
+            if (!this.noticeBlocksOperation)
             {
-                string lowerInvariant = this.pK3vN56Q06.ToString().ToLowerInvariant();
-                if (!lowerInvariant.Contains("initializa") && this.TBNvARndoI.PtEusevKTd())
+                string lowerInvariant = this.ChosenOperation.ToString().ToLowerInvariant();
+                if (!lowerInvariant.Contains("initializa") && this.host.PtEusevKTd())
                 {
                     // A limit message blocks only when nUxeUzj47T is null and the disk is locked.
                     // Otherwise the message is shown and the operation continues.
-                    bool flag = this.nUxeUzj47T != null || this.PQ0Tuov8hM != BitLockerStatus.Locked;
+                    bool flag = this.nUxeUzj47T != null || this.diskBitLockerStatus != BitLockerStatus.Locked;
                     if (GlobalVariable.IsConvertingDiskType)
                     {
                         if (GlobalVariable.ConvertToGPT)
                         {
-                            this.ma4Pv3180E = TsLocalization.FindStringByLocal("partconversionerr4");
+                            this.operationNotice = TsLocalization.FindStringByLocal("partconversionerr4");
                         }
                         else
                         {
-                            this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartNumConversionErr");
+                            this.operationNotice = TsLocalization.FindStringByLocal("PartNumConversionErr");
                         }
-                        this.oXZPMmWdZt = !flag;
+                        this.noticeBlocksOperation = !flag;
                     }
                     else if (this.fgPqr0bI3V)
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("6TDiskGPTPartNotAccept");
-                        this.oXZPMmWdZt = !flag;
+                        this.operationNotice = TsLocalization.FindStringByLocal("6TDiskGPTPartNotAccept");
+                        this.noticeBlocksOperation = !flag;
                     }
                     else if (this.currentDiskIsMBRType)
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("SamePartFormatConvertNotNec");
-                        this.oXZPMmWdZt = !flag;
+                        this.operationNotice = TsLocalization.FindStringByLocal("SamePartFormatConvertNotNec");
+                        this.noticeBlocksOperation = !flag;
                     }
                     else if (this.currentDiskIsSystem)
                     {
-                        this.ma4Pv3180E = TsLocalization.FindStringByLocal("PartOver1tNotAccept");
-                        this.oXZPMmWdZt = !flag;
+                        this.operationNotice = TsLocalization.FindStringByLocal("PartOver1tNotAccept");
+                        this.noticeBlocksOperation = !flag;
                     }
                 }
             }
-            if (!this.oXZPMmWdZt && this.PQ0Tuov8hM == BitLockerStatus.Locked)
+            if (!this.noticeBlocksOperation && this.diskBitLockerStatus == BitLockerStatus.Locked)
             {
                 List<PartitionOperation> addOperate;
                 // Under BitLocker, edit and delete also queue every pending operation that targets
                 // a cursor, together with the current one. Create queues only pending
                 // create-partition operations. Any other operation queues just the current one.
-                if (this.pK3vN56Q06.tw2TuhnvP(new PartitionOperationType[] { PartitionOperationType.PartEdit, PartitionOperationType.PartDelete }))
+                if (this.ChosenOperation.IsOneOf(new PartitionOperationType[] { PartitionOperationType.PartEdit, PartitionOperationType.PartDelete }))
                 {
                     addOperate = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.CursorTargetArgument || op.CursorDeleteTargetPartitionObject).ToList<PartitionOperation>();
-                    addOperate.Add(GlobalVariable.BasicWork.R2r5cXjbgh8OweA944());
+                    addOperate.Add(GlobalVariable.BasicWork.GetOrCreateSelectedOperation());
                 }
-                else if (this.pK3vN56Q06 == PartitionOperationType.CreatePartition)
+                else if (this.ChosenOperation == PartitionOperationType.CreatePartition)
                 {
                     addOperate = GlobalVariable.ApplyPartitionOperateData.Where<PartitionOperation>((PartitionOperation op) => op.Type == PartitionOperationType.CreatePartition).ToList<PartitionOperation>();
                 }
@@ -2322,13 +2321,13 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     addOperate = new List<PartitionOperation>()
                     {
-                        GlobalVariable.BasicWork.R2r5cXjbgh8OweA944()
+                        GlobalVariable.BasicWork.GetOrCreateSelectedOperation()
                     };
                 }
-                GlobalVariable.BasicWork.R2r5cXjbgh8Owex2Z(addOperate);
+                GlobalVariable.BasicWork.QueueNew(addOperate);
                 // The queue has changed, so the prohibited-operation check and the summary are run
                 // again, so they reflect it.
-                this.CheckProhibitCertainOperation(this.pK3vN56Q06);
+                this.CheckProhibitCertainOperation(this.ChosenOperation);
                 this.jE2wnUtLUJ = string.Concat(new
                 {
                     tagpartname = this.currentPartitionName,
