@@ -1,7 +1,6 @@
 // Stand-in for obfuscated members 004 calls under these names (TSKernelIntPtr, PrismOvn9aN088TwfNb5qNC,
 // ZapXHcAZBTupZSinWkq1). Path roots by key are hidden strings and are not decoded: each key gives a
 // distinct text of its own digits; the isolation id is not recovered either.
-using System.IO;
 using System.Xml;
 
 internal static class TSKernelIntPtr
