@@ -61,7 +61,7 @@ namespace std
     /// MSVC x86 std::wstring: buffer or pointer, size at 16, capacity at 20.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal struct ct
+    internal struct wstring
     {
     }
 
@@ -69,7 +69,7 @@ namespace std
     /// MSVC x86 std::string: buffer or pointer, size at 16, capacity at 20.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Size = 24)]
-    internal struct ck
+    internal struct @string
     {
     }
 }

@@ -30,7 +30,7 @@ namespace Tests.ObteRex
         {
             fixed (byte* p = buffer)
             {
-                return StringConverter.ToCSharpString((std.ck*)p, codePage);
+                return StringConverter.ToCSharpString((std.@string*)p, codePage);
             }
         }
 
@@ -38,7 +38,7 @@ namespace Tests.ObteRex
         {
             fixed (byte* p = buffer)
             {
-                return StringConverter.ToCSharpString((std.ct*)p);
+                return StringConverter.ToCSharpString((std.wstring*)p);
             }
         }
 

@@ -182,7 +182,7 @@ namespace std
 
 internal class StringConverter
 {
-    public unsafe static string ToCSharpString(std.ct* src)
+    public unsafe static string ToCSharpString(std.wstring* src)
     {
         // Reads the string inline unless the capacity field at offset 20 is 8 or more, in which
         // case the first field holds a heap pointer. The string must be null-terminated.
@@ -192,7 +192,7 @@ internal class StringConverter
         return new string(chPtr);
     }
 
-    public unsafe static string ToCSharpString(std.ck* src, uint codePage)
+    public unsafe static string ToCSharpString(std.@string* src, uint codePage)
     {
         // The length field sits at offset 16; the capacity at offset 20 decides the layout. Below
         // 16 the bytes are stored inline, otherwise the first field points to them.
