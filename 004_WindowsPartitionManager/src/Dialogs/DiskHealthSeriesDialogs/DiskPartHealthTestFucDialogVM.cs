@@ -504,12 +504,11 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                 return 0;
             }
 
-            // ProcessThroughputMBps is in MB/s and is scaled by config.BITS_OF_1MB into per-second
-            // units. AverageSpeed is used unscaled, which treats it as already being in those
-            // units. For example, with 2.5 MB/s the result is 2.5 * BITS_OF_1MB.
+            // ProcessThroughputMBps and the mean speed are both in MB/s; either is scaled by 1 MB
+            // into bytes per second. For example, with 2.5 MB/s the result is 2.5 * 1024 * 1024.
             return info.ProcessThroughputMBps.HasValue
                 ? Math.Max(0, info.ProcessThroughputMBps.GetValueOrDefault() * 1024 * 1024)
-                : Math.Max(0, info.Speed_mean_mib_s);
+                : Math.Max(0, info.Speed_mean_mib_s * 1024 * 1024);
         }
 
         private bool HasRenderableSpeedSample(DiskHealthTestStageMetricsInfo info)
