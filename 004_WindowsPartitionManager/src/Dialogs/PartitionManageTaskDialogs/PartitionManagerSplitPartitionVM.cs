@@ -350,6 +350,7 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                     }
                 }
                 //结果异常，程序正常结束
+                SetResultState(false);
                 AppHelper.PartitionManagerView.Dispatcher.Invoke(delegate
                 {
                     PartitionManagerTipView.ShowPartitionManagerLocalMessage(
