@@ -466,6 +466,13 @@ namespace WindowsPartitionManager.Dialogs.PartitionManageTaskDialogs
                 });
                 if (success)
                 {
+                    // The partition types are converted: the split runs next, as a task of its own.
+                    if (task.Type == TaskType.ConvertPartitionType)
+                    {
+                        IsCanConvert = false;
+                        StartNativeSplitPartition();
+                        return;
+                    }
                     //检测任务完成情况
                     if (CheckTaskCompleted(task))
                     {
