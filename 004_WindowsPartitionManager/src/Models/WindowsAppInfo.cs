@@ -68,14 +68,15 @@ namespace WindowsPartitionManager.Models
                     && !File.Exists(App_Primary_Lanucher)
                     && value)
                 {
-                    // The rejected tick leaves isChecked unchanged, but no change is raised, so a
-                    // bound checkbox may still show ticked.
+                    // The rejected tick leaves isChecked unchanged; the change raised below puts a
+                    // bound checkbox back to unticked.
                     MyMessageBox.Show(LangKeys.WindowsAppNotExist.ToLangKeyValue());
                 }
                 else
                 {
                     isChecked = value;
                 }
+                RaisePropertyChanged();
             }
         }
         #endregion 公共属性
