@@ -453,6 +453,7 @@ namespace WindowsPartitionManager.ViewModels
 
                 // Partitions with letters X, R and W are left out of the lists and the size
                 // totals.
+                FrontUnlocatePart.Clear();
                 foreach (var part in SourceDiskInfo.Partitions.Where(part =>
                         part.Mount_point != "X" && part.Mount_point != "R" && part.Mount_point != "W"))
                 {
@@ -483,6 +484,7 @@ namespace WindowsPartitionManager.ViewModels
                     TargetDiskInfos.Where(item => item.Dpt_type == PartitionTableType.MBR || item.Dpt_type == PartitionTableType.GPT).ForEach(item => item.CanConvert = true);
                 }
 
+                BackUnlocatePart.Clear();
                 foreach (var part in TargetDiskInfo.Partitions.Where(part =>
                         part.Mount_point != "X" && part.Mount_point != "R" && part.Mount_point != "W"))
                 {
