@@ -94,7 +94,7 @@ namespace WindowsPartitionManager.ViewModels
         /// Clicks are ignored while a clone is loading. Exceptions are logged and IsLoad is cleared
         /// so the page does not stay locked.
         /// </summary>
-        public DelegateCommand ExecuteGoTo => new DelegateCommand(() =>
+        public DelegateCommand ExecuteGoTo => new DelegateCommand(async () =>
         {
             if (IsLoad)
             {
@@ -102,7 +102,7 @@ namespace WindowsPartitionManager.ViewModels
             }
             try
             {
-                StartCloneDisk();
+                await StartCloneDisk();
             }
             catch (Exception e)
             {
@@ -345,7 +345,7 @@ namespace WindowsPartitionManager.ViewModels
             // not, or if it is the source disk itself.
             return (other != null && other.Partitions.Count == 1 && other.Partitions[0].Origin_partition_type == OriginPartitionType.Unallocated) || m_SourceDiskInfo == null || (m_SourceDiskInfos.Count > 0 && disk.Dpt_type != m_SourceDiskInfos[0].Dpt_type) || ((m_SourceDiskInfos.Count > 0 && m_SourceDiskInfos[0].Is_system_disk) && !disk.Is_system_disk) || disk.PhysicalDiskIndex == (m_SourceDiskInfos.Count > 0 ? m_SourceDiskInfos[0].PhysicalDiskIndex : null);
         }
-        public async void StartCloneDisk()
+        public async Task StartCloneDisk()
         {
             if (IsLoad)
             {
