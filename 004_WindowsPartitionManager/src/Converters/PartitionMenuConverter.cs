@@ -80,9 +80,9 @@ namespace WindowsPartitionManager.Converters
 			}
 			else
 			{
-				// A reserved partition in the selection drops the default Delete, and the check
-				// after Format keeps it from being re-added.
-				if (list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.Mount_point).Contains("<reserved partition>"))
+				// A single item or a reserved partition in the selection drops the default Delete;
+				// the check after Format adds it back, once, for a single item that is not reserved.
+				if (list2.Count == 1 || list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.Mount_point).Contains("<reserved partition>"))
 				{
 					list.Clear();
 				}
