@@ -114,12 +114,12 @@ namespace WindowsPartitionManager.Converters
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.HyperPartition));
 				}
-				if (partitionInfo.System_type.ToString().Contains("NTFS") || partitionInfo.System_type.ToString().Contains("FAT") || partitionInfo.System_type.ToString().Contains("REFS"))
+				if (partitionInfo.System_type.ToString().Contains("NTFS") || partitionInfo.System_type.ToString().Contains("FAT") || partitionInfo.System_type.ToString().Contains("ReFS"))
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.FormatPartition));
 					list.Add(new PartitionOperation(PartitionOperationType.ChangeDriveLetter));
 				}
-				// Non-native partitions can get Format a second time after the NTFS/FAT/REFS
+				// Non-native partitions can get Format a second time after the NTFS/FAT/ReFS
 				// branch; the list is not de-duplicated.
 				if (!IsNativePartition(partitionInfo))
 				{
