@@ -351,10 +351,10 @@ namespace WindowsPartitionManager.Controls
                 bool adjusted = false;
                 foreach (var existing in segments)
                 {
-                    // This compares an existing segment's right edge with the candidate width, not
-                    // with a position. On the first hit the width grows to at least that segment's
-                    // width plus 5, and the loop stops at the first match.
-                    if (existing.X + existing.Width > width)
+                    // An existing segment overlaps when its right edge lies past the new segment's
+                    // start. On the first hit the width grows to at least that segment's width
+                    // plus 5, and the loop stops at the first match.
+                    if (existing.X + existing.Width > scanX)
                     {
                         width = Math.Max(width, existing.Width + 5);
                         adjusted = true;
