@@ -231,7 +231,9 @@ namespace WindowsPartitionManager.Controls
                     }
                 }
 
-                RefreshArrangeLayout(grid, totalSizes);
+                // RefreshArrangeLayout takes each column's own width, as in the branch below, so
+                // each column gets its running total less the one before it.
+                RefreshArrangeLayout(grid, totalSizes.Select((t, i) => i == 0 ? t : t - totalSizes[i - 1]).ToArray());
             }
             else
             {
