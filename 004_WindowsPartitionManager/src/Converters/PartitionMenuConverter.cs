@@ -80,9 +80,9 @@ namespace WindowsPartitionManager.Converters
 			}
 			else
 			{
-				// A reserved partition in the selection drops the default Delete, and the check
-				// after Format keeps it from being re-added.
-				if (list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.Mount_point).Contains("<reserved partition>"))
+				// A single item or a reserved partition in the selection drops the default Delete;
+				// the check after Format adds it back, once, for a single item that is not reserved.
+				if (list2.Count == 1 || list2.Cast<PartitionInfo>().Select((PartitionInfo p) => p.Mount_point).Contains("<reserved partition>"))
 				{
 					list.Clear();
 				}
@@ -114,12 +114,12 @@ namespace WindowsPartitionManager.Converters
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.HyperPartition));
 				}
-				if (partitionInfo.System_type.ToString().Contains("NTFS") || partitionInfo.System_type.ToString().Contains("FAT") || partitionInfo.System_type.ToString().Contains("REFS"))
+				if (partitionInfo.System_type.ToString().Contains("NTFS") || partitionInfo.System_type.ToString().Contains("FAT") || partitionInfo.System_type.ToString().Contains("ReFS"))
 				{
 					list.Add(new PartitionOperation(PartitionOperationType.FormatPartition));
 					list.Add(new PartitionOperation(PartitionOperationType.ChangeDriveLetter));
 				}
-				// Non-native partitions can get Format a second time after the NTFS/FAT/REFS
+				// Non-native partitions can get Format a second time after the NTFS/FAT/ReFS
 				// branch; the list is not de-duplicated.
 				if (!IsNativePartition(partitionInfo))
 				{
