@@ -123,6 +123,41 @@ namespace Tests.Helper
         }
 
         [Fact]
+        public void AReplyThatComesAfterItsCallTimedOutIsNotTakenForTheNextCallsReply()
+        {
+            NamedPipeClient client = NamedPipeClient.Instance;
+            Connect(client);
+            client.TimeOut = 1000;
+            // Two reads on one pipe split the replies at random, so the exchange is tried a few times.
+            var peer = Task.Run(() =>
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    ReadRequest();
+                    ReadRequest();
+                    Task.Delay(100).Wait();
+                    // The late reply and the next one come together, as from a helper that caught up.
+                    byte[] late = Encoding.UTF8.GetBytes("{\"Cmd\":37,\"Error_code\":0,\"Data\":1}"), next = Encoding.UTF8.GetBytes("{\"Cmd\":37,\"Error_code\":0,\"Data\":2}");
+                    _replies.Write([.. BitConverter.GetBytes(late.Length), .. late, .. BitConverter.GetBytes(next.Length), .. next]);
+                }
+            });
+
+            try
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    Assert.Equal(ErrorCode.SrvTimeOut, client.GetVolumeNumber(new VolumeNumberGetMsg { Volume_id = "late" }).Error_code);
+                    PipeReturnResult<int> next = client.GetVolumeNumber(new VolumeNumberGetMsg { Volume_id = "next" });
+                    Assert.Equal((ErrorCode.None, 2), (next.Error_code, next.Data));
+                }
+            }
+            finally
+            {
+                client.TimeOut = 600 * 1000;
+            }
+        }
+
+        [Fact]
         public void QueryClientPollsTheMovedSize()
         {
             NamedPipeClientQuery client = NamedPipeClientQuery.Instance;

@@ -53,6 +53,11 @@ namespace WindowsPartitionManager.Helper
 
         protected readonly object _synLock = new object();
 
+        /// <summary>
+        /// The last read started on the current pipes; the next read starts once it has ended.
+        /// </summary>
+        private Task _reading = Task.CompletedTask;
+
         protected virtual void InitPipe()
         {
 
@@ -71,8 +76,9 @@ namespace WindowsPartitionManager.Helper
                 writer.SendData(json);
                 string json1 = string.Empty;
                 // The read runs on a separate task so the wait below can give up. After a timeout
-                // that task keeps reading.
-                Task th = Task.Factory.StartNew(() => { json1 = reader.ReadData(); });
+                // that task keeps reading, and the next call's read starts only once it has ended,
+                // so the late reply is taken by it and dropped.
+                Task th = _reading = _reading.ContinueWith(_ => { json1 = reader.ReadData(); });
                 if (!th.Wait(TimeOut))
                 {
                     CheckProcess();
@@ -119,6 +125,7 @@ namespace WindowsPartitionManager.Helper
             _process = processes.FirstOrDefault(p => p.Id != Process.GetCurrentProcess().Id);
             _writePipe = new NamedPipeClientStream(".", WritePipeName, PipeDirection.Out, PipeOptions.None);
             _readPipe = new NamedPipeClientStream(".", ReadPipeName, PipeDirection.In, PipeOptions.None);
+            _reading = Task.CompletedTask;
             // Each Connect waits up to 5000 ms and throws if the pipe is not available in time.
             _writePipe.Connect(5000);
             _readPipe.Connect(5000);
