@@ -95,5 +95,11 @@ namespace Tests.Backup
             Assert.Equal((int)EventType.EventType_BackupProxy_StopBackup, info.Request_cmd);
             Assert.Equal((StatusType.Fault, ErrorCode.SrvCrash), (info.Status, info.Error_code));
         }
+
+        [Fact]
+        public void WithoutAnAgentRunningNoneIsReportedPresent()
+        {
+            Assert.False(BackupProxySendingHelper.Instance.CheckExistProcess());
+        }
     }
 }

@@ -137,9 +137,9 @@ namespace WindowsPartitionManager.Helper
 
         protected bool CheckProcess()
         {
-            LogManager.GetLogger("Service").Fatal("CheckProcess ReuseOld:{0}", _process == null || (!_process.HasExited && _writePipe.IsConnected && _readPipe.IsConnected));
-            // Also true when _process is null, so a missing process handle counts as reusable.
-            return _process == null || (!_process.HasExited && _writePipe.IsConnected && _readPipe.IsConnected);
+            LogManager.GetLogger("Service").Fatal("CheckProcess ReuseOld:{0}", (_process == null || !_process.HasExited) && _writePipe?.IsConnected == true && _readPipe?.IsConnected == true);
+            // A missing process handle counts as reusable only while both pipes are connected.
+            return (_process == null || !_process.HasExited) && _writePipe?.IsConnected == true && _readPipe?.IsConnected == true;
         }
 
 
