@@ -301,7 +301,8 @@ namespace WindowsPartitionManager.Helper
             ret = default(PipeRepairReturnResult<T>);
 
             // The mapping is created lazily and kept for later calls; this path asks for 64 MiB,
-            // while ReceiveProgress asks for 64 KiB. Whichever runs first sets the size.
+            // while ReceiveProgress asks for 64 KiB, or the file's size when that is larger.
+            // Whichever runs first sets the size.
             if (memoryMappedFile == null)
                 memoryMappedFile = MemoryMappedFile.CreateFromFile(Path.GetDirectoryName(filePath) + @"\DataReturnPipe.tst",
                         FileMode.OpenOrCreate, null, 64 * 1024 * 1024, MemoryMappedFileAccess.ReadWriteExecute);
@@ -369,9 +370,11 @@ namespace WindowsPartitionManager.Helper
                     ReadWait();
                     //中间进度返回已经扫描过的分区数量
 
+                    // A mapping may not be smaller than its file, which a result read leaves at 64 MiB.
+                    FileInfo returnFile = new FileInfo(Path.GetDirectoryName(RepairHelper.JunkFilesPath) + @"\DataReturnPipe.tst");
                     if (memoryMappedFile == null)
-                        memoryMappedFile = MemoryMappedFile.CreateFromFile(Path.GetDirectoryName(RepairHelper.JunkFilesPath) + @"\DataReturnPipe.tst",
-                            FileMode.OpenOrCreate, null, 64 * 1024, MemoryMappedFileAccess.ReadWriteExecute);
+                        memoryMappedFile = MemoryMappedFile.CreateFromFile(returnFile.FullName,
+                            FileMode.OpenOrCreate, null, Max(64 * 1024, returnFile.Exists ? returnFile.Length : 0), MemoryMappedFileAccess.ReadWriteExecute);
                     if (memoryMapView == null)
                         memoryMapView = memoryMappedFile.CreateViewStream();
 
