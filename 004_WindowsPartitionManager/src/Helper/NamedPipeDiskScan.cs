@@ -420,9 +420,13 @@ namespace WindowsPartitionManager.Helper
             finally
             {
                 LogManager.CommonLogger.Info($"ReceiveProgress Finished");
-                // Every exit from the loop, including completion and errors, ends in Pause. That
-                // sends DoPause and waits again for the scan process.
-                Pause();
+                // A loop that ends on its own, by completion or error, pauses the scan process. One
+                // ended by Pause or Stop leaves the command to them, and passes on the signal it
+                // woke on, which may be the answer Pause waits for.
+                if (!source.IsCancellationRequested)
+                    Pause();
+                else
+                    NativeMethod.SetEvent(scanCompleteEvent);
             }
         }
     }
