@@ -56,6 +56,24 @@ namespace Tests.Helper
             Assert.True(Array.IndexOf(lines, "FORMAT FS=NTFS LABEL=\"Archive\" QUICK") < Array.IndexOf(lines, "ASSIGN LETTER=D"));
         }
 
+        /// <summary>
+        /// Each recreated partition is selected by its 1-based place in the list; the first one, a
+        /// FAT32 partition on a 1 MiB boundary, moves to 1 MiB.
+        /// </summary>
+        [Fact]
+        public void EachRecreatedPartitionIsSelectedByItsPlace()
+        {
+            var disk = new NativeHelper.DiskInfo { Index = 3, PartitionType = PartitionType.MBR };
+            disk.Partitions.Add(Part(1, 2097152, FileSystemType.FAT32, "G", "Boot"));
+            disk.Partitions.Add(Part(2, 11812208640, FileSystemType.NTFS, "H", "Data"));
+
+            ConvertDiskInfo(new List<NativeHelper.DiskInfo> { disk });
+
+            string[] lines = ConvertDptBuilder.ToString().Split(Environment.NewLine);
+            Assert.Equal("SELECT PARTITION 2", lines[Array.IndexOf(lines, "CREATE PARTITION PRIMARY OFFSET=11812208640") - 1]);
+            Assert.Equal("SELECT PARTITION 1", lines[Array.IndexOf(lines, "CREATE PARTITION PRIMARY OFFSET=1048576") - 1]);
+        }
+
         [Fact]
         public void OnGptTheCreateLinesGoOnPastErrors()
         {

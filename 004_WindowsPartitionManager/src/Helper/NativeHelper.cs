@@ -429,10 +429,8 @@ namespace WindowsPartitionManager.Helper
                     fileSystem = FileSystemType.NTFS;
                 }
 
-                // The partition number is not a counter. It is the current length of the whole
-                // script text divided by 4, so it changes with everything appended so far. For
-                // example, 400 characters gives `SELECT PARTITION 100`.
-                ConvertDptBuilder.Append($"SELECT PARTITION {ConvertDptBuilder.Length / 4}{Environment.NewLine}");
+                // The partition number is the 1-based place in the list, as in the deletes above.
+                ConvertDptBuilder.Append($"SELECT PARTITION {index + 1}{Environment.NewLine}");
                 switch (fileSystem)
                 {
                     case FileSystemType.NTFS:
@@ -447,10 +445,9 @@ namespace WindowsPartitionManager.Helper
                             var offset = partitionOffset;
                             if (diskInfoCollection[0].PartitionType == PartitionType.GPT)
                             {
-                                // On GPT the check `Length / 4 == 1` is true only while the script
-                                // is still very short. In that case the FAT32 partition is placed
-                                // at 1048576 bytes. Otherwise it keeps its recorded offset.
-                                offset = ConvertDptBuilder.Length / 4 == 1 ? 1024 * 1024 : partitionOffset;
+                                // On GPT the first partition in the list is placed at 1048576
+                                // bytes. Any other keeps its recorded offset.
+                                offset = index == 0 ? 1024 * 1024 : partitionOffset;
                             }
                             else
                             {
@@ -458,7 +455,7 @@ namespace WindowsPartitionManager.Helper
                                 // offset is an exact multiple of 1048576. An active partition then
                                 // starts 32256 bytes earlier, at 1016320.
                                 bool isFirstAlign = partitionOffset % (1024 * 1024) == 0;
-                                offset = ConvertDptBuilder.Length / 4 == 1 && isFirstAlign ?
+                                offset = index == 0 && isFirstAlign ?
                                 (isActive ? 1024 * 1024 - 32256 : 1024 * 1024) : partitionOffset;
                             }
                             // Any offset at or below 1048576 is raised to exactly 1048576. This
