@@ -197,11 +197,13 @@ namespace WindowsPartitionManager.Helper
                     // PartitionsInfo unset.
                     for (int i = 0; i < diskInfo.Partitions; i++)
                     {
-                        // 0x41 is ASCII 'A', so the query below matches only the root "A:\".
-                        byte driveLetter = 0x41;
+                        // The letter of partition i of this disk, from the logical disk WMI links
+                        // to it; 0 when it has none, which matches no root.
+                        byte driveLetter = (byte)new ManagementObjectSearcher($"ASSOCIATORS OF {{Win32_DiskPartition.DeviceID='Disk #{diskInfo.DiskIndex}, Partition #{i}'}} WHERE AssocClass = Win32_LogicalDiskToPartition")
+                            .Get().Cast<ManagementObject>().Select(l => Convert.ToString(l["DeviceID"])[0]).FirstOrDefault();
                         var linq = (from d in System.IO.DriveInfo.GetDrives()
                                     let p = d.RootDirectory
-                                    where (p.Name[0] >= 'c')
+                                    where (p.Name[0] >= 'C')
                                     where (d.DriveType == System.IO.DriveType.Network || d.DriveType == System.IO.DriveType.Removable || d.DriveType == System.IO.DriveType.Fixed) 
                                     where p.Name == $"{System.Text.Encoding.ASCII.GetString(new byte[] { driveLetter })}:\\"
                                     select d).ToList();
