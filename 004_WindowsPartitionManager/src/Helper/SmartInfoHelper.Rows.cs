@@ -76,8 +76,9 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// The columns of a stored attribute row, by smartctl device type; every type stores its
-        /// rows in the same thirteen columns.
+        /// The columns of a stored attribute row, by smartctl device type: where each of the
+        /// thirteen sits in a row object of the tool's attribute table, null where the row has
+        /// none. Every type stores its rows alike.
         /// </summary>
         private static class heads_templates
         {
@@ -85,8 +86,8 @@ namespace WindowsPartitionManager.Helper
             {
                 private static readonly string[] Columns =
                 {
-                    "ID#", "ATTRIBUTE_NAME", "FLAG", "VALUE_HEX", "VALUE", "WORST", "THRESH",
-                    "TYPE", "UPDATED", "WHEN_FAILED", "RAW_TYPE", "RAW_VALUE", "RAW_VALUES"
+                    "id", "name", "flags.value", null, "value", "worst", "thresh",
+                    null, null, "when_failed", null, "raw.string", "raw.value"
                 };
 
                 public static readonly string[] ata = Columns;

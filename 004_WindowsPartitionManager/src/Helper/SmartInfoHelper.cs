@@ -129,13 +129,13 @@ namespace WindowsPartitionManager.Helper
                     heads = heads_templates.templates.sssp;
                 foreach (var e in table)
                 {
-                    var values = heads.Select((t, i) => e[i] == null ? null : e[i].ToString())
+                    var values = heads.Select(t => t == null ? null : e.SelectToken(t)?.ToString())
                         .ToList();
                     var smartInfo = new SmartInfo
                     {
                         Id = Convert.ToInt64(values[0]),
                         AttributeName = values[1],
-                        Flags = Convert.ToInt64(values[2], 16),
+                        Flags = Convert.ToInt64(values[2]),
                         ValueHex = values[3],
                         Current = values[4] == null ? 0 : Convert.ToInt64(values[4]),
                         Worst = values[5] == null ? 0 : Convert.ToInt64(values[5]),
