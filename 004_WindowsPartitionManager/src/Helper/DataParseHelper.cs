@@ -157,10 +157,11 @@ namespace WindowsPartitionManager.Helper
                         if (data == null)
                             return null;
 
-                        // Walks the tree depth-first. Each popped folder adds its children's
-                        // DirectoryCount, FileCount, TotalSize and HasCompressed to its own. The
-                        // values added are the children's totals as they stand when the parent is
-                        // popped.
+                        // Walks the tree depth-first and notes each folder it pops. Afterwards
+                        // each folder adds its children's DirectoryCount, FileCount, TotalSize and
+                        // HasCompressed to its own, in the reverse of the walk and the root last,
+                        // so a child's totals are complete before its parent adds them.
+                        var walked = new List<DiskFolder> { data };
                         while (st.Count > 0)
                         {
                             var key = st.Pop();
@@ -170,6 +171,7 @@ namespace WindowsPartitionManager.Helper
                                 // IsCalSize is true only on the root built above. Every folder
                                 // walked here is marked false.
                                 folder.IsCalSize = false;
+                                walked.Add(folder);
                                 folder.Children.ForEachReverse(child =>
                                   {
                                       // When NoDeleted is set, deleted children are removed here.
@@ -182,14 +184,16 @@ namespace WindowsPartitionManager.Helper
 
                                       if (child.IsFolder)
                                           st.Push(child.Id);
-
-                                      folder.DirectoryCount += child.DirectoryCount;
-                                      folder.HasCompressed |= child.HasCompressed;
-                                      folder.FileCount += child.FileCount;
-                                      folder.TotalSize += child.TotalSize;
                                   });
                             }
                         }
+                        walked.ForEachReverse(folder => folder.Children.ForEach(child =>
+                          {
+                              folder.DirectoryCount += child.DirectoryCount;
+                              folder.HasCompressed |= child.HasCompressed;
+                              folder.FileCount += child.FileCount;
+                              folder.TotalSize += child.TotalSize;
+                          }));
                         _folderRoot = data;
                         // Wakes the parse thread once the root has been published.
                         DataParseWait.Set();
@@ -312,14 +316,16 @@ namespace WindowsPartitionManager.Helper
             if (data == null)
                 return;
 
+            var walked = new List<DiskFolder> { data };
             while (st.Count > 0)
             {
                 var folder = st.Pop();
                 if (folder != null)
                 {
                     folder.IsCalSize = false;
-                    // Same aggregation as in GetRootFolder, but it works on the DiskFolder objects
-                    // directly instead of looking ids up in FileDic.
+                    walked.Add(folder);
+                    // Same walk and sums as in GetRootFolder, but it works on the DiskFolder
+                    // objects directly instead of looking ids up in FileDic.
                     folder.Children.ForEachReverse(file =>
                       {
                           if (file.IsDeleted && DataParseSetting.NoDeleted)
@@ -330,14 +336,16 @@ namespace WindowsPartitionManager.Helper
 
                           if (file.IsFolder)
                               st.Push(file as DiskFolder);
-
-                          folder.DirectoryCount += file.DirectoryCount;
-                          folder.HasCompressed |= file.HasCompressed;
-                          folder.FileCount += file.FileCount;
-                          folder.TotalSize += file.TotalSize;
                       });
                 }
             }
+            walked.ForEachReverse(folder => folder.Children.ForEach(file =>
+              {
+                  folder.DirectoryCount += file.DirectoryCount;
+                  folder.HasCompressed |= file.HasCompressed;
+                  folder.FileCount += file.FileCount;
+                  folder.TotalSize += file.TotalSize;
+              }));
 
             _folderRoot = data;
         }
