@@ -187,13 +187,7 @@ namespace WindowsPartitionManager.Helper
                                   });
                             }
                         }
-                        walked.ForEachReverse(folder => folder.Children.ForEach(child =>
-                          {
-                              folder.DirectoryCount += child.DirectoryCount;
-                              folder.HasCompressed |= child.HasCompressed;
-                              folder.FileCount += child.FileCount;
-                              folder.TotalSize += child.TotalSize;
-                          }));
+                        AddChildTotals(walked);
                         _folderRoot = data;
                         // Wakes the parse thread once the root has been published.
                         DataParseWait.Set();
@@ -339,15 +333,24 @@ namespace WindowsPartitionManager.Helper
                       });
                 }
             }
-            walked.ForEachReverse(folder => folder.Children.ForEach(file =>
-              {
-                  folder.DirectoryCount += file.DirectoryCount;
-                  folder.HasCompressed |= file.HasCompressed;
-                  folder.FileCount += file.FileCount;
-                  folder.TotalSize += file.TotalSize;
-              }));
+            AddChildTotals(walked);
 
             _folderRoot = data;
+        }
+
+        /// <summary>
+        /// Each folder, in the reverse of the walk that listed it, adds its children's
+        /// DirectoryCount, FileCount, TotalSize and HasCompressed to its own.
+        /// </summary>
+        private static void AddChildTotals(List<DiskFolder> walked)
+        {
+            walked.ForEachReverse(folder => folder.Children.ForEach(child =>
+              {
+                  folder.DirectoryCount += child.DirectoryCount;
+                  folder.HasCompressed |= child.HasCompressed;
+                  folder.FileCount += child.FileCount;
+                  folder.TotalSize += child.TotalSize;
+              }));
         }
 
         public static void ClearAllDic()
