@@ -137,9 +137,10 @@ namespace WindowsPartitionManager.Helper
 
         protected bool CheckProcess()
         {
-            LogManager.GetLogger("Service").Fatal("CheckProcess ReuseOld:{0}", (_process == null || !_process.HasExited) && _writePipe?.IsConnected == true && _readPipe?.IsConnected == true);
             // A missing process handle counts as reusable only while both pipes are connected.
-            return (_process == null || !_process.HasExited) && _writePipe?.IsConnected == true && _readPipe?.IsConnected == true;
+            bool reuseOld = (_process == null || !_process.HasExited) && _writePipe?.IsConnected == true && _readPipe?.IsConnected == true;
+            LogManager.GetLogger("Service").Fatal("CheckProcess ReuseOld:{0}", reuseOld);
+            return reuseOld;
         }
 
 
