@@ -370,11 +370,13 @@ namespace WindowsPartitionManager.Helper
                     ReadWait();
                     //中间进度返回已经扫描过的分区数量
 
-                    // A mapping may not be smaller than its file, which a result read leaves at 64 MiB.
-                    FileInfo returnFile = new FileInfo(Path.GetDirectoryName(RepairHelper.JunkFilesPath) + @"\DataReturnPipe.tst");
                     if (memoryMappedFile == null)
+                    {
+                        // A mapping may not be smaller than its file, which a result read leaves at 64 MiB.
+                        FileInfo returnFile = new FileInfo(Path.GetDirectoryName(RepairHelper.JunkFilesPath) + @"\DataReturnPipe.tst");
                         memoryMappedFile = MemoryMappedFile.CreateFromFile(returnFile.FullName,
                             FileMode.OpenOrCreate, null, Max(64 * 1024, returnFile.Exists ? returnFile.Length : 0), MemoryMappedFileAccess.ReadWriteExecute);
+                    }
                     if (memoryMapView == null)
                         memoryMapView = memoryMappedFile.CreateViewStream();
 
