@@ -1774,7 +1774,7 @@ namespace WindowsPartitionManager.ViewModels
             BackToMainInfo.AllDiskInfos.AddRange(existDiskInfos_copy);
 
             DiskInfoCollection.Clear();
-            _tempDiskInfos.Clear();
+            _tempDiskInfos = new List<DiskInfo>();
             // Disks that are neither new nor deleted go to the main-page and stored lists with
             // their partition flags reset. New disks go to DiskInfoCollection with their flags
             // reset.
