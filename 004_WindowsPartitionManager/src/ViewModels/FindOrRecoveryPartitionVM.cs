@@ -1150,11 +1150,12 @@ namespace WindowsPartitionManager.ViewModels
         {
             get
             {
-                // Walks every grid row and updates the three pending lists for each row. A
-                // selected row adds deletes and creations. An unselected row removes them, subject
-                // to the system-partition rule.
+                // Walks every grid row and updates the three pending lists for each row. The
+                // deletes are collected afresh on each walk. A selected row adds deletes and
+                // creations. An unselected row removes them, subject to the system-partition rule.
                 return new DelegateCommand((obj) =>
                 {
+                    _deletePartitions.Clear();
                     foreach (System.Windows.Controls.DataGridRow item in _dataGridScanResult.Items)
                     {
                         #region 枚举类型信息
