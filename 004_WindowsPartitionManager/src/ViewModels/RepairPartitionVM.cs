@@ -158,12 +158,12 @@ namespace WindowsPartitionManager.ViewModels
                 }
                 else
                 {
-                    // Progress starts at 1, so with any command other than StartOnline this loop
-                    // body does not run.
-                    while (progress.Progress < 1)
+                    // Progress starts at 1, so with any command other than StartOnline the loop
+                    // body runs once and takes the branch below.
+                    while (progress.Progress <= 1)
                     {
-                        // The check repeats the loop condition, so this branch is only reachable
-                        // if Progress changes between the two reads.
+                        // Progress has reached 1: the progress notice, the failure check and the
+                        // jump are sent.
                         if (progress.Progress >= 1)
                         {
                             // 通知 修复进度界面(不会走 CommunicationServer.Instance.SendRequest 这个走的是PartitionRepairProgressInfo 中的进度值)
