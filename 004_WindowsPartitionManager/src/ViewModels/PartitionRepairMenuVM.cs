@@ -219,14 +219,14 @@ namespace WindowsPartitionManager.ViewModels
                     _logger.Info($"{TaskArgs3} 获取失败，改用从当前系统中获取目标分区(Field字段指定)");
                     // The fallback matches any partition whose DevicePath2 ends with TaskArgs3,
                     // and takes the first match. Unlike the exact match, it routes only Basic and
-                    // EfiOrMsr partitions.
+                    // EfiOrMsr partitions; no match at all takes the message and return below.
                     var partition2 = disk.Partitions.FirstOrDefault(p => p.Device_id.EndsWith(TaskArgs3));
-                    _logger.Info($"获取到对应的目标分区为{partition2.Device_id}，分区类型为{partition2.Partition_type}");
-                    if (partition2.Partition_type == PartitionType.Basic)
+                    _logger.Info($"获取到对应的目标分区为{partition2?.Device_id}，分区类型为{partition2?.Partition_type}");
+                    if (partition2?.Partition_type == PartitionType.Basic)
                     {
                         partition2.BubbleEvent("ConfirmPartitionRepair");
                     }
-                    else if (partition2.Partition_type == PartitionType.EfiOrMsr)
+                    else if (partition2?.Partition_type == PartitionType.EfiOrMsr)
                     {
                         partition2.BubbleEvent("ShowPartitionRepairMenuMain");
                     }
