@@ -162,15 +162,18 @@ namespace WindowsPartitionManager.ViewModels
                         {
                             var splitStr = TaskArgs2[i].Split(':');
                             // Find returns null when no partition has this DevicePath2, and the
-                            // next line then dereferences it.
+                            // entry is then left out.
                             var showPartitionInfo = App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).FirstOrDefault(t => t.Device_id == splitStr[0]);
-                            showPartitionInfo.IsCloudDisk = Convert.ToInt32(splitStr[1]);
-                            showPartitionInfos.Add(showPartitionInfo);
+                            if (showPartitionInfo != null)
+                            {
+                                showPartitionInfo.IsCloudDisk = Convert.ToInt32(splitStr[1]);
+                                showPartitionInfos.Add(showPartitionInfo);
+                            }
                             continue;
                         }
-                        // Entries without a colon are added as found, which can be null when
-                        // nothing matches.
-                        showPartitionInfos.Add(App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).FirstOrDefault(t => t.Device_id == TaskArgs2[i]));
+                        // Entries without a colon are added as found; one that matches nothing is
+                        // left out.
+                        showPartitionInfos.AddRange(App.DiskInfoCollection.Disks.SelectMany(d => d.Partitions).Where(t => t.Device_id == TaskArgs2[i]).Take(1));
                     }
                 }
                 _logger.Info("入口2", $"showPartitionInfos数量：{showPartitionInfos.Count}");
