@@ -547,7 +547,12 @@ namespace WindowsPartitionManager.ViewModels
             var errorCode = CurrentinstallProcess != null
                 ? $"{((ushort)CurrentinstallProcess.InstallProcessType).ToString()}{e}"
                 : "1211095";
-            ReportsInstallWindowsSuccess(0, errorDesc);
+            ReportsInstallWindowsSuccess((int)e, $"{errorCode} {errorDesc}");
+            if (IsCancelDeployWin == false)
+            {
+              if (isBackHomePage) WinInstallExecuteSwitchControl(InstallViewType);
+              if (!isReTry) InstallTotalProgressValue = 0;
+            }
             return;
           }
         }
