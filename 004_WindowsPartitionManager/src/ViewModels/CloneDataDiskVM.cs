@@ -1071,8 +1071,8 @@ namespace WindowsPartitionManager.ViewModels
                         CloneStatus = CloneStep.COMPLETE;
 
                         if (IsNeedRepairBoot &&
-                            (!DiskDataService.Instance.CloneOperatingTargetDisk.IsESPPart) ||
-                            (!DiskDataService.Instance.CloneOperatingTargetDisk.IsSysPart && !IsCompress)
+                            ((!DiskDataService.Instance.CloneOperatingTargetDisk.IsESPPart) ||
+                            (!DiskDataService.Instance.CloneOperatingTargetDisk.IsSysPart && !IsCompress))
                         )
                         {
                             OnRepairBoot();
