@@ -1162,14 +1162,13 @@ namespace WindowsPartitionManager.ViewModels
                     _parent.OnWindowLockEvent(BindingStaticValueCollection.SW_HIDE_REPAIR_BOOT, null, null);
                     break;
                 case CloneState.REPAIR_BOOT_ERROR:
-                    IsNeedRepairBoot = false;
                     CloneStatus = CloneStep.RepairBootError;
                     FailReslut = ErrorCode.REPARIR_BOOT_FAIL;
                     info.uRetCode = (int)ErrorCode.REPARIR_BOOT_FAIL;
                     BindingStaticValueCollection.SetValue(CloneDiskHandler.CloningTagValue, CloneDiskHandler.IncompleteRepairBootFlag);
 
                     // On a repair error, the recovery key is written from IsNeedRepairBoot, which
-                    // is set to false just above.
+                    // is set to false only after it, so a needed repair stays owed.
                     var k = ExceptionRecovery.GetFileExistenceSupperKey() + TargetDiskInfo.Column1Text;
                     if (IsNeedRepairBoot)
                         
@@ -1180,6 +1179,7 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         BindingStaticValueCollection.SetValue(k, CloneDiskHandler.CompleteFlag);
                     }
+                    IsNeedRepairBoot = false;
 
                     break;
                 case CloneState.REPAIR_BOOT_SUCCESS:
