@@ -1605,8 +1605,12 @@ namespace WindowsPartitionManager.ViewModels
                     {
                         datas.Add("0");
                     }
-                    for (int startIndex = datas.Count - 5 * (t - 6); TargetDiskInfo.Partitions.Count > t - 6; ++t)
+                    for (int startIndex = datas.Count - 5 * (t - 6); TargetDiskInfo.Partitions.Count > t - 6; ++t, startIndex += 5)
                     {
+                        while (datas.Count < startIndex + 5)
+                        {
+                            datas.Add("0");
+                        }
                         switch (TargetDiskInfo.Partitions[t - 6].Total_size)
                         {
                             case 3:
