@@ -1736,7 +1736,7 @@ namespace WindowsPartitionManager.ViewModels
         private void StartLogicalClone()
         {
             // Without a mixed disk there is a single clone path. Otherwise every selected
-            // partition is cloned from the source.
+            // partition other than the source itself is cloned from the source.
             if (!DataBaseHelper.IsMixDisk)
             {
                 LogInfo.UILog(LogType.Info, "OnStartPartitionClone Test：" + TargetPartitionInfo.Jsonstring(), "ClonePartitionPageVM");
@@ -1744,7 +1744,7 @@ namespace WindowsPartitionManager.ViewModels
                 return;
             }
 
-            foreach (PartitionInfo partitionInfo in DataBaseHelper.GetInfos<PartitionInfo>(p => p.IsSelected))
+            foreach (PartitionInfo partitionInfo in DataBaseHelper.GetInfos<PartitionInfo>(p => p.IsSelected && p != SourcePartitionInfo))
             {
                 if (partitionInfo == SourcePartitionInfo)
                 {
