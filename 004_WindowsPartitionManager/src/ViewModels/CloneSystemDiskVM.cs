@@ -375,7 +375,8 @@ namespace WindowsPartitionManager.ViewModels
                 if (PartitionManageAPI.CreatePartitionTable(phyDiskId, m_TargetDiskInfo.PreDiskInfo.Dpt_type, subdiskcout, false) != 0)
                 {
                     Log.LogInstance.Info("CreatePartitionTable fail.");
-                    // This early return leaves IsLoad true, unlike the retry-failure path below.
+                    // This early return clears IsLoad, as the retry-failure path below does.
+                    IsLoad = false;
                     return;
                 }
                 // Up to three more attempts are made, one second apart, while the operation result
@@ -445,10 +446,10 @@ namespace WindowsPartitionManager.ViewModels
                     return null;
                 });
 
-                // This return leaves IsLoad true, so ExecuteGoTo stays blocked until something
-                // else clears it.
+                // This return clears IsLoad, so ExecuteGoTo is not left blocked.
                 if (pi == null)
                 {
+                    IsLoad = false;
                     return;
                 }
             }
@@ -464,6 +465,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 if (SilentCopy.Instance.RunState(sourceDisk, m_TargetDiskInfo, pi) == 1)
                 {
+                    IsLoad = false;
                     return;
                 }
             }
@@ -471,6 +473,7 @@ namespace WindowsPartitionManager.ViewModels
             {
                 if (SilentCopy.Instance.RunState(sourceDisk, m_TargetDiskInfo, null) == 1)
                 {
+                    IsLoad = false;
                     return;
                 }
             }
