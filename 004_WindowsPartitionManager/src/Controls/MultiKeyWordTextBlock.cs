@@ -234,11 +234,11 @@ namespace WindowsPartitionManager.Controls
                 // pass continues.
                 if (null == Keyword || "" == Keyword || string.IsNullOrWhiteSpace(Keyword))
                 {
-                    this.Keyword = "";
+                    this.SetCurrentValue(KeywordProperty, "");
                 }
                 if (null == KeywordTwo || "" == KeywordTwo || string.IsNullOrWhiteSpace(KeywordTwo))
                 {
-                    this.KeywordTwo = "";
+                    this.SetCurrentValue(KeywordTwoProperty, "");
                 }
                 TextPointer pointer = base.ContentStart;
 
