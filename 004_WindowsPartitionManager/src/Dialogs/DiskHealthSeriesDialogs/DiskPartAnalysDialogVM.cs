@@ -442,7 +442,7 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                                 index = index - LanguageHelper.GetString("MVVM_LB_VOLUME").Length - 1;
                                 if (SelectPartition?.Analysis != null)
                                 {
-                                    var xpartition = SelectDisk.Partitions.Where(d =>
+                                    var xpartition = SelectDisk?.Partitions.Where(d =>
                                         d.Partition_type == PartitionType.Normal)?.FirstOrDefault(d => d.Index == index);
                                     if (xpartition?.System_type.ToString().Length >= 2)
                                     {
@@ -478,10 +478,10 @@ namespace WindowsPartitionManager.Dialogs.DiskHealthSeriesDialogs
                                 }
                                 else
                                 {
-                                    // This branch runs when the disk has no bitmap. It assumes
-                                    // SelectDisk is not null, and it matches paths by
+                                    // This branch runs when the disk has no bitmap. With no
+                                    // SelectDisk no partition is found, and it matches paths by
                                     // PartitionOriginalIndex rather than by partition number.
-                                    var partition = SelectDisk.Partitions.Where(d =>
+                                    var partition = SelectDisk?.Partitions.Where(d =>
                                         d.Partition_type == PartitionType.Normal)?.FirstOrDefault(d => d.Index == index);
                                     if (partition?.System_type.ToString().Length >= 2)
                                     {
