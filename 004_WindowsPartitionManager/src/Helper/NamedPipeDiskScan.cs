@@ -82,8 +82,8 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// Corrupted-state exceptions from the native side are caught here as well, so a failed
-        /// start is logged and never reaches the caller.
+        /// A failed start, corrupted-state exceptions from the native side included, is logged
+        /// and then passed on to the caller, so no one waits on a scan that never started.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
         [SecuritySafeCritical]
@@ -167,6 +167,7 @@ namespace WindowsPartitionManager.Helper
             catch (Exception e)
             {
                 LogManager.CommonLogger.Info($"Start:{e.Message} {e.StackTrace}");
+                throw;
             }
         }
 
