@@ -247,11 +247,13 @@ namespace WindowsPartitionManager.Helper
                 WriteWait();
 
                 // Fallback: if no result arrives in time, a ScanResult with code 500 is written
-                // into the shared view and completion is signalled. Sleep takes milliseconds, so
-                // 5000 * 1000 is 5,000,000 ms, about 83 minutes.
+                // into the shared view and completion is signalled. The wait takes milliseconds, so
+                // 5000 * 1000 is 5,000,000 ms, about 83 minutes; a result that arrives first ends it.
+                var resultArrived = new CancellationTokenSource();
                 Task.Run(() =>
                 {
-                    Thread.Sleep(5000 * 1000);
+                    if (resultArrived.Token.WaitHandle.WaitOne(5000 * 1000))
+                        return;
                     LogManager.CommonLogger.Info($"GetReturnStatus Timeout");
                     try
                     {
@@ -283,6 +285,7 @@ namespace WindowsPartitionManager.Helper
                 });
 
                 ReadWait();
+                resultArrived.Cancel();
 
                 LogManager.CommonLogger.Info("Get_Result returnByte " + memoryMapView.Length);
                 memoryMapView.Position = 0;
