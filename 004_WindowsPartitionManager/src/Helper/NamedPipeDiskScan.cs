@@ -368,10 +368,13 @@ namespace WindowsPartitionManager.Helper
             try
             {
                 // Each loop pass waits for a signal from the scan process, then reads one progress
-                // record from the start of the shared view.
+                // record from the start of the shared view. Pause and Stop end the wait by
+                // cancelling; the cancel handle comes first and wins when both are set, so the
+                // scan process's answer to them is left to Pause.
                 while (!source.IsCancellationRequested)
                 {
-                    ReadWait();
+                    if (NativeMethod.WaitForMultipleObjects(2, new[] { source.Token.WaitHandle.SafeWaitHandle.DangerousGetHandle(), scanCompleteEvent }, false, NativeMethod.INFINITE) == 0)
+                        break;
                     //中间进度返回已经扫描过的分区数量
 
                     if (memoryMappedFile == null)
@@ -427,12 +430,9 @@ namespace WindowsPartitionManager.Helper
             {
                 LogManager.CommonLogger.Info($"ReceiveProgress Finished");
                 // A loop that ends on its own, by completion or error, pauses the scan process. One
-                // ended by Pause or Stop leaves the command to them, and passes on the signal it
-                // woke on, which may be the answer Pause waits for.
+                // ended by Pause or Stop leaves the command and its answer to them.
                 if (!source.IsCancellationRequested)
                     Pause();
-                else
-                    NativeMethod.SetEvent(scanCompleteEvent);
             }
         }
     }
