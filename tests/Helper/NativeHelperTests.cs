@@ -110,6 +110,28 @@ namespace Tests.Helper
         }
 
         /// <summary>
+        /// A FAT partition that becomes FAT12 or FAT16 is created again before it is formatted.
+        /// </summary>
+        [Theory]
+        [InlineData(256UL, "FAT12")]
+        [InlineData(768UL, "FAT16")]
+        public void ASmallFatPartitionIsCreatedBeforeItsFormat(ulong mib, string fileSystem)
+        {
+            var disk = new NativeHelper.DiskInfo { Index = 1, PartitionType = PartitionType.MBR };
+            NativeHelper.PartitionInfo partition = Part(1, 1048576, FileSystemType.FAT, "F", "Usb");
+            partition.PartitionSize = mib * 1024 * 1024;
+            disk.Partitions.Add(partition);
+
+            ConvertDiskInfo(new List<NativeHelper.DiskInfo> { disk });
+
+            string[] lines = ConvertDptBuilder.ToString().Split(Environment.NewLine);
+            Assert.Contains("CREATE PARTITION PRIMARY OFFSET=1048576", lines);
+            int create = Array.IndexOf(lines, "CREATE PARTITION PRIMARY OFFSET=1048576");
+            Assert.Equal("SELECT PARTITION 1", lines[create - 1]);
+            Assert.True(create < Array.IndexOf(lines, $"FORMAT FS={fileSystem} LABEL=\"Usb\" QUICK"));
+        }
+
+        /// <summary>
         /// Unaligned partitions are checked; one at the old 63-sector start (32256 bytes) keeps its length.
         /// </summary>
         [Fact]

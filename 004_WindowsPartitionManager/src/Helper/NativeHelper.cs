@@ -471,10 +471,12 @@ namespace WindowsPartitionManager.Helper
                         }
                     case FileSystemType.FAT16:
                         {
+                            ConvertDptBuilder.Append($"CREATE PARTITION PRIMARY OFFSET={partitionOffset}{Environment.NewLine}");
                             break;
                         }
                     case FileSystemType.FAT12:
                         {
+                            ConvertDptBuilder.Append($"CREATE PARTITION PRIMARY OFFSET={partitionOffset}{Environment.NewLine}");
                             break;
                         }
                     case FileSystemType.exFAT:
