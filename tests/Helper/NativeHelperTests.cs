@@ -165,5 +165,33 @@ namespace Tests.Helper
             Assert.Equal("\"1,1048576,GPT,1,07\"", queued.Tag);
             Assert.Equal(new[] { "FH", "S", "" }, queued.Params);
         }
+
+        /// <summary>
+        /// A command whose setup fails is not run and counts as failed, even after an earlier
+        /// command succeeded; the run stops there.
+        /// </summary>
+        [Fact]
+        public void ACommandWhoseSetupFailsIsAFailure()
+        {
+            Reset();
+            string file = Path.GetTempFileName();
+            try
+            {
+                var written = new NativeHelper.NativeInfo { ExcuteType = NativeExcuteType.JustWrite, Command = file };
+                var setUp = new NativeHelper.NativeInfo { ExcuteType = NativeExcuteType.Format, Command = "format", BeforeCommands = new List<string> { "lock" }, BeforeNoCheckResultCommands = new List<bool> { false } };
+                var after = new NativeHelper.NativeInfo { ExcuteType = NativeExcuteType.JustWrite, Command = file, Tag = "after" };
+                DicNativeCommands.Add(1, new List<NativeHelper.NativeInfo> { written, setUp, after });
+
+                BuildNativeCommand();
+
+                Assert.True(written.Result);
+                Assert.False(setUp.Result);
+                Assert.False(after.Result);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
     }
 }

@@ -1207,6 +1207,8 @@ namespace WindowsPartitionManager.Helper
             foreach (var command in DicNativeCommands.SelectMany(d => d.Value))
             {
                 var beforeResult = true;
+                // Each command starts as failed, so one that does not run is not taken as done.
+                result = false;
                 if (command.BeforeCommands.IsNotNullOrAny())
                 {
                     for (var i = 0; i < command.BeforeCommands.Count; i++)
@@ -1215,7 +1217,7 @@ namespace WindowsPartitionManager.Helper
                         // at least as many items as the command list.
                         beforeResult = NativeMethods.RunNative(command.BeforeCommands[i], command.BeforeNoCheckResultCommands[i]);
                         // Stop at the first setup command that fails. When that happens the main
-                        // command is not run, and `result` keeps whatever value it had before.
+                        // command is not run, and it counts as failed.
                         if (!beforeResult)
                         {
                             break;
@@ -1227,7 +1229,7 @@ namespace WindowsPartitionManager.Helper
                     if (command.ExcuteType == NativeExcuteType.JustWrite)
                     {
                         // A JustWrite entry counts as done only when its file exists. Otherwise
-                        // `result` is left as it was.
+                        // it counts as failed.
                         if (File.Exists(command.Command))
                         {
                             ConvertInMemory.WriteInMemory("", command.Command, null);
