@@ -82,8 +82,8 @@ namespace WindowsPartitionManager.Helper
         }
 
         /// <summary>
-        /// Corrupted-state exceptions from the native side are caught here as well, so a failed
-        /// start is logged and never reaches the caller.
+        /// A failed start, corrupted-state exceptions from the native side included, is logged
+        /// and then passed on to the caller, so no one waits on a scan that never started.
         /// </summary>
         [HandleProcessCorruptedStateExceptions]
         [SecuritySafeCritical]
@@ -167,6 +167,7 @@ namespace WindowsPartitionManager.Helper
             catch (Exception e)
             {
                 LogManager.CommonLogger.Info($"Start:{e.Message} {e.StackTrace}");
+                throw;
             }
         }
 
@@ -246,11 +247,13 @@ namespace WindowsPartitionManager.Helper
                 WriteWait();
 
                 // Fallback: if no result arrives in time, a ScanResult with code 500 is written
-                // into the shared view and completion is signalled. Sleep takes milliseconds, so
-                // 5000 * 1000 is 5,000,000 ms, about 83 minutes.
+                // into the shared view and completion is signalled. The wait takes milliseconds, so
+                // 5000 * 1000 is 5,000,000 ms, about 83 minutes; a result that arrives first ends it.
+                var resultArrived = new CancellationTokenSource();
                 Task.Run(() =>
                 {
-                    Thread.Sleep(5000 * 1000);
+                    if (resultArrived.Token.WaitHandle.WaitOne(5000 * 1000))
+                        return;
                     LogManager.CommonLogger.Info($"GetReturnStatus Timeout");
                     try
                     {
@@ -282,6 +285,7 @@ namespace WindowsPartitionManager.Helper
                 });
 
                 ReadWait();
+                resultArrived.Cancel();
 
                 LogManager.CommonLogger.Info("Get_Result returnByte " + memoryMapView.Length);
                 memoryMapView.Position = 0;
@@ -364,10 +368,13 @@ namespace WindowsPartitionManager.Helper
             try
             {
                 // Each loop pass waits for a signal from the scan process, then reads one progress
-                // record from the start of the shared view.
+                // record from the start of the shared view. Pause and Stop end the wait by
+                // cancelling; the cancel handle comes first and wins when both are set, so the
+                // scan process's answer to them is left to Pause.
                 while (!source.IsCancellationRequested)
                 {
-                    ReadWait();
+                    if (NativeMethod.WaitForMultipleObjects(2, new[] { source.Token.WaitHandle.SafeWaitHandle.DangerousGetHandle(), scanCompleteEvent }, false, NativeMethod.INFINITE) == 0)
+                        break;
                     //中间进度返回已经扫描过的分区数量
 
                     if (memoryMappedFile == null)
@@ -423,12 +430,9 @@ namespace WindowsPartitionManager.Helper
             {
                 LogManager.CommonLogger.Info($"ReceiveProgress Finished");
                 // A loop that ends on its own, by completion or error, pauses the scan process. One
-                // ended by Pause or Stop leaves the command to them, and passes on the signal it
-                // woke on, which may be the answer Pause waits for.
+                // ended by Pause or Stop leaves the command and its answer to them.
                 if (!source.IsCancellationRequested)
                     Pause();
-                else
-                    NativeMethod.SetEvent(scanCompleteEvent);
             }
         }
     }
