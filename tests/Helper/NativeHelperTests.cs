@@ -132,6 +132,47 @@ namespace Tests.Helper
         }
 
         /// <summary>
+        /// A partition's saved folders and files are copied back under their own names.
+        /// </summary>
+        [Fact]
+        public void RestoredContentsKeepTheirNames()
+        {
+            var disk = new NativeHelper.DiskInfo { Index = 1, PartitionType = PartitionType.MBR };
+            NativeHelper.PartitionInfo partition = Part(1, 1048576, FileSystemType.NTFS, "D", "Data");
+            Directory.CreateDirectory(Path.Combine(partition.NtfsPartionName, "Docs"));
+            File.WriteAllText(Path.Combine(partition.NtfsPartionName, "a.txt"), "a");
+            disk.Partitions.Add(partition);
+            try
+            {
+                ConvertDiskInfo(new List<NativeHelper.DiskInfo> { disk });
+            }
+            finally
+            {
+                Directory.Delete(partition.NtfsPartionName, true);
+            }
+
+            string script = ConvertDptBuilder.ToString();
+            Assert.Contains("\"D:\\Docs\" /E", script);
+            Assert.Contains("\"D:\\a.txt\"", script);
+        }
+
+        /// <summary>
+        /// A partition with no alignment size is formatted without any pre-resize step.
+        /// </summary>
+        [Fact]
+        public void APartitionWithoutAlignmentIsFormatted()
+        {
+            var disk = new NativeHelper.DiskInfo { Index = 1, PartitionType = PartitionType.MBR };
+            disk.Partitions.Add(new NativeHelper.PartitionInfo { Index = 0, NoEndReservedShrinkSize = 4096 });
+            disk.Partitions.Add(new NativeHelper.PartitionInfo { Index = 1 });
+            var task = new NativeHelper.TaskInfo { FileSystem = FileSystemType.NTFS, LabelName = "Data", SourceDisk = disk, SourcePartition = disk.Partitions[0] };
+
+            ConvertFormatTaskCommand(task);
+
+            Assert.Equal("FORMAT FS=NTFS QUICK LABEL=\"Data\" OVERRIDE NO_WARNING ", task.Source[1]);
+        }
+
+        /// <summary>
         /// Unaligned partitions are checked; one at the old 63-sector start (32256 bytes) keeps its length.
         /// </summary>
         [Fact]

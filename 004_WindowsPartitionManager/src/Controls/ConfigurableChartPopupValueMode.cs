@@ -1,7 +1,7 @@
 namespace WindowsPartitionManager.Controls
 {
 	/// <summary>
-	/// Implicit values 0 to 2; DynamicOrFinal is the default for unset fields.
+	/// Implicit values 0 to 3; DynamicOrFinal is the default for unset fields.
 	/// </summary>
 	public enum ConfigurableChartPopupValueMode
 	{

@@ -527,9 +527,9 @@ namespace WindowsPartitionManager.Helper
                     for (int i = 0; i < foldersToCopy.Length; i++)
                     {
                         // Folders are copied with robocopy /E, using processor count plus 4
-                        // threads. Single files use a binary copy. Each item lands under a new
-                        // random name on the target letter.
-                        ConvertDptBuilder.Append($"{(Directory.Exists(foldersToCopy[i]) ? $"robocopy \"{foldersToCopy[i]}\" \"{driveLetter}:\\{Path.GetRandomFileName()}\" /E /MT:{Environment.ProcessorCount + 4}" : $"copy /y /b \"{foldersToCopy[i]}\" \"{driveLetter}:\\{Path.GetRandomFileName()}\"")}{Environment.NewLine}");
+                        // threads. Single files use a binary copy. Each item lands under its own
+                        // name on the target letter.
+                        ConvertDptBuilder.Append($"{(Directory.Exists(foldersToCopy[i]) ? $"robocopy \"{foldersToCopy[i]}\" \"{driveLetter}:\\{Path.GetFileName(foldersToCopy[i])}\" /E /MT:{Environment.ProcessorCount + 4}" : $"copy /y /b \"{foldersToCopy[i]}\" \"{driveLetter}:\\{Path.GetFileName(foldersToCopy[i])}\"")}{Environment.NewLine}");
                     }
 
                 }
@@ -623,11 +623,11 @@ namespace WindowsPartitionManager.Helper
             }
 
             //remark preresize count
-            if (sourcePartition.Index < sourcePartitionCount)
+            if (sourcePartition.Index < sourcePartitionCount && sourcePartition.AlignmentSize > 0)
             {
                 // This is a ceiling division, but only once at least one full step exists. Shrink
                 // 5 with alignment 2 gives 3. Shrink 1 with alignment 2 stays 0. An alignment size
-                // of 0 throws.
+                // of 0 adds no steps.
                 var preResizeStep = sourcePartition.NoEndReservedShrinkSize / sourcePartition.AlignmentSize;
                 if (preResizeStep > 0 && sourcePartition.NoEndReservedShrinkSize % sourcePartition.AlignmentSize > 0)
                 {

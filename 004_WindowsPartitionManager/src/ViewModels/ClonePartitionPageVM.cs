@@ -541,6 +541,7 @@ namespace WindowsPartitionManager.ViewModels
 
             // Three step entries are added in the order of the PartitionCloneViewType values.
             // SwitchViewState relies on that order when it indexes by view type.
+            ViewSwitchInfoList.Clear();
             ViewSwitchInfoList.Add(new ViewSwitchInfo()
             {
                 IsShow = false,
@@ -1127,14 +1128,15 @@ namespace WindowsPartitionManager.ViewModels
                         //问题单023313:克隆硬盘时克隆进度重置为0
                         if (targetPartitionInfo.ModuleID == ModuleIdType.CloneDisk)
                         {
-                            // For the CloneDisk module the stored progress is forced to 0. The
-                            // return also skips every remaining step of this handler.
+                            // For the CloneDisk module the stored progress is forced to 0.
                             target.ProcessValue = 0;
-                            return;
                         }
-                        // Multiplying and dividing by 1000 leaves Progress unchanged. The stored
-                        // value is the same percentage.
-                        target.ProcessValue = (Progress * 1000) / 1000;
+                        else
+                        {
+                            // Multiplying and dividing by 1000 leaves Progress unchanged. The
+                            // stored value is the same percentage.
+                            target.ProcessValue = (Progress * 1000) / 1000;
+                        }
                     }
                     #endregion
 

@@ -286,14 +286,14 @@ namespace WindowsPartitionManager.ViewModels
                 {
                     continue;
                 }
-                // The first full disk decides the result. With showTip set, a tip is shown and
-                // true is returned; without it, false is returned.
+                // The first full disk decides the result: false is returned, after a tip when
+                // showTip is set.
                 if (item.Partitions.Count >= PartitionManageAPI.GetPartitionMaxCountEachDisk(item))
                 {
                     if (showTip)
                     {
                         AppMessageBox.Instance.ShowMsgBox(LanguageInfo.tid_top_tip, LanguageInfo.tid_main_partition_max, MsgType.MT_WARN_OK);
-                        return true;
+                        return false;
                     }
 
                     return false;
@@ -918,14 +918,14 @@ namespace WindowsPartitionManager.ViewModels
         private void RestartAfterClone(MsgType msgType)
         {
             RemoveTempPartition();
-            CommonService.Instance.CallBaseCom.InvokeCommonFunction(CommonServiceFuntion.ReStartOs, msgType);
 
-            // The reboot flag is set only while a clone is running. The restart request has
-            // already been sent before this check.
+            // The reboot flag is set only while a clone is running, before the restart request
+            // is sent.
             if (IsLoad && m_IsStartClone)   //Smooth is start and clone process is running 
             {
                 CommonService.Instance.CallBaseCom.InvokeCommonFunction(CommonServiceFuntion.SetStmp0FlagWhenReboot);
             }
+            CommonService.Instance.CallBaseCom.InvokeCommonFunction(CommonServiceFuntion.ReStartOs, msgType);
         }
 
         private void RestartAfterFail(MsgType msgType)

@@ -1761,9 +1761,10 @@ namespace WindowsPartitionManager.ViewModels
             _logger.Info(existDiskInfos_copy.ToArray().ToJson());
 
             // An empty result returns before any list is cleared. The previous lists stay in place
-            // and IsRefreshing stays true.
+            // and the refresh ends.
             if (existDiskInfos_copy.Count == 0)
             {
+                IsRefreshing = false;
                 return;
             }
 
