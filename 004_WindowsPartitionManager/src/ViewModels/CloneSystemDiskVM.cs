@@ -293,7 +293,6 @@ namespace WindowsPartitionManager.ViewModels
                     if (showTip)
                     {
                         AppMessageBox.Instance.ShowMsgBox(LanguageInfo.tid_top_tip, LanguageInfo.tid_main_partition_max, MsgType.MT_WARN_OK);
-                        return false;
                     }
 
                     return false;
